@@ -1,0 +1,86 @@
+/*
+ * Quits the running application when a switch state variable is on. The switch may be a bool or an
+ * int. Init and Active both reread it from the state variable, so the decision reflects its value
+ * at the moment of the call. ParaParser accepts anything because the action takes no parameters.
+ */
+using Blueprint.framework.api;
+using UnityEngine;
+
+/// <summary>
+/// 响应：退出游戏
+/// </summary>
+namespace Blueprint.extension.Action
+{
+    public class Blue_Action_QUIT : BlueActionBehaviour
+    {
+        //初始化执行判断开关
+        bool _switch;
+        /// <summary>
+        /// Registers int and bool as the value types the switch variable may have.
+        /// </summary>
+        public Blue_Action_QUIT()
+        {
+            //开关为Int类型变量或者Bool类型变量
+            AddType(typeof(int));
+            AddType(typeof(bool));
+        }
+
+        //这里是【初始化】后，可以在编辑器下选择【状态变量】进行“主动执行设置开关”
+        //按select执行响应时，变量一旦设置开启，变量对应状态为true，则触发事件
+        public override void Init(StateVariable state_variable)
+        {
+            if (base.StateVar.ExpType == typeof(bool)) //开关为Bool类型时的赋值判断 事件运行状态
+            {
+                _switch = (bool)StateVar.GetValue();
+            }
+            else if (base.StateVar.ExpType == typeof(int)) //开关为Int类型时的赋值判断 事件运行状态
+            {
+                // An int switch counts as on for any nonzero value, so 1, 5 and -1 are all on and
+                // only 0 is off.
+                int v = (int)StateVar.GetValue();
+                if (v == 0)
+                {
+                    _switch = false;
+                }
+                else
+                {
+                    _switch = true;
+                }
+            }
+        }
+
+        //这里是【参数解析。参数合法解析完成执行后，可以在编辑器下【立即执行】的执行方法，放在Active()之前，执行一次，如果这个需要执行
+        public override bool ParaParser(string[] para_array)
+        {
+            return true;
+        }
+
+        //这里是【执行响应】方法，和【end响应】方法都可以在end行为中自动【立即执行】,默认不勾选自动，事件超时，且状态变量激活态就会循环执行
+        public override void Active()
+        {
+            if (base.StateVar.ExpType == typeof(bool)) //开关为Bool类型时的赋值判断 事件运行状态
+            {
+                _switch = (bool)StateVar.GetValue();
+            }
+            else if (base.StateVar.ExpType == typeof(int)) //开关为Int类型时的赋值判断 事件运行状态
+            {
+                int v = (int)StateVar.GetValue();
+                if (v == 0)
+                {
+                    _switch = false;
+                }
+                else
+                {
+                    _switch = true;
+                }
+            }
+
+            // Only Active acts on the switch, and Init reads it but never quits; Application.Quit
+            // is ignored while running inside the Unity editor.
+            if (_switch)
+            {
+                Application.Quit();
+            }
+        }
+    }
+}

@@ -1,0 +1,47 @@
+/*
+ * Shows a part's name and tints the part red while the cursor is over it. OnMouseEnter looks the
+ * object's name up in the FuncPara dictionary for the current language, sets the shared tip text
+ * and flag, and swaps every material for FuncPara.mat_red, keeping the originals. OnMouseExit
+ * clears the flag and restores the originals.
+ */
+using UnityEngine;
+
+public class PartsTips : MonoBehaviour
+{
+		private Material[] oldMaterials;
+
+		#region Unity Event Functions
+
+		private void OnMouseEnter ()
+		{
+				if (FuncPara.componentTips && gameObject.GetComponent<Renderer> ().isVisible && FuncPara.componentsDic.ContainsKey (gameObject.name)) {
+						if (!PlatformLanguage.IsEnglish) {
+								FuncPara.componentString = FuncPara.componentsDic [gameObject.name];
+						} else {
+								// Only componentsDic is checked above, so the English dictionary
+								// must hold the same name or the indexer throws.
+								FuncPara.componentString = FuncPara.componentsDic_Eng [gameObject.name];
+						}
+						TipsWindow.ComponentsFormat ();
+						FuncPara.componentDisplay = true;
+						oldMaterials = gameObject.GetComponent<Renderer> ().materials;
+						Material[] newMaterials = new Material[oldMaterials.Length];
+						for (int i=0; i<oldMaterials.Length; i++) {
+								newMaterials [i] = FuncPara.mat_red;
+						}
+						gameObject.GetComponent<Renderer> ().materials = newMaterials;
+				}
+		}
+
+		private void OnMouseExit ()
+		{
+			
+				FuncPara.componentDisplay = false;
+				// The originals are restored only when the material count is unchanged and the
+				// first material has that instanced name.
+				if (oldMaterials != null && gameObject.GetComponent<Renderer> ().materials.Length == oldMaterials.Length && gameObject.GetComponent<Renderer>().materials[0].name=="red (Instance)") {
+						gameObject.GetComponent<Renderer> ().materials = oldMaterials;
+				}
+		}
+		#endregion
+}

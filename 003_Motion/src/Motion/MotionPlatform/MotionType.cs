@@ -1,0 +1,87 @@
+/// <summary>
+/// 运动类型枚举
+/// 作用：用于电子教案运动对象类型
+/// </summary>
+namespace Motion.MotionPlatform
+{
+    /// <summary>
+    /// The explicit values 0–21 fix each motion type's number, so reordering or renumbering changes
+    /// what stored numbers map to.
+    /// </summary>
+    public enum MotionType
+    {
+        MoveOnly = 0,
+        AccelerateMove = 1,
+        RotateOnly = 2,
+        AccelerateRotate = 3,
+        MoveRotateSingle = 4,
+        MoveRotateEvery = 5,
+        WorldMove = 6,
+        RandomMotion = 7,
+        SetPos = 8,
+        SetTool = 9,
+        VisualPath = 10,
+        SetLuoDingPos = 11,
+        ProgramMove = 12,
+        ToolTransparent = 13,
+        ToolShow = 14,
+        ToolHighlighting = 15,
+        SetToolPos = 16,
+        MUSIC = 17,
+        ChangeMat = 18,
+        Mark=19,
+        HideShow=20,
+        SetVariable=21
+    }
+    /// <summary>
+    /// The values are fixed at 0, 1 and 2.
+    /// </summary>
+    public enum MotionPlatformMovement
+    {
+        Chai=0,
+        Zhuang=1,
+        Yuan=2
+    }
+    public enum CursorMotionType
+    {
+        /// <summary>
+        /// Circular gets the value 1 implicitly.
+        /// </summary>
+        Line = 0,
+        Circular
+    }
+
+    /// <summary>
+    /// 相机运动类型 和picturedisplay里面的一样，怕有什么问题，所以重建立一个
+    /// </summary>
+    public enum CameraMotionType
+    {
+        /// <summary>
+        /// Only Line is numbered explicitly. Circular follows as 1 and VisualPath as 2.
+        /// </summary>
+        Line = 0,
+        Circular,
+        VisualPath
+    }
+    
+
+    /// <summary>
+    /// Teaching, exercising and examining modes, numbered 0 to 2.
+    /// </summary>
+    public enum MotionPlatformState
+    {
+        Teaching = 0,
+        Exercising = 1,
+        Examining = 2
+    }
+
+    /// <summary>
+    /// Two display choices: Motion is 0 and Time is 1.
+    /// </summary>
+    public enum PictureDisplay
+    {
+        Motion=0,
+        Time=1,
+    }
+
+}

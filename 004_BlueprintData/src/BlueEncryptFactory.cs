@@ -1,0 +1,9 @@
+namespace Blueprint.Data
+{
+    /// <summary>
+    /// 蓝图加密解密工厂
+    /// </summary>
+    public class BlueEncryptFactory
+    {
+    }
+}
