@@ -1,0 +1,1 @@
+class Program { static void Main(string[] a){ System.Console.WriteLine("host " + string.Join(",", a)); } }
