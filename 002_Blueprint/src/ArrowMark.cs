@@ -10,6 +10,8 @@ using UnityEngine;
 using System.Collections.Generic;
 using Blueprint.Data;
 using System.IO;
+using Blueprint.extension.Tools;
+using Motion.MotionPlatform;
 
 /// <summary>
 /// 箭头贴图
@@ -84,12 +86,12 @@ public class ArrowMark : MonoBehaviour
     public void Add(GameObject obj, string picName, float angle, float scale, string programID)
     {
         //先判断下是否已经记录了箭头，如果记录了就取出来
-        if (File.Exists(MotionPara.taskRootPath + MotionPara.taskName + "/Arrow.json"))
+        if (File.Exists(MotionPlatformData.taskRootPath + MotionPlatformData.taskName + "/Arrow.json"))
         {
             JsonOperator jsonOperator = new JsonOperator();
             // The table name is excelName, an underscore and mainRowNumber + 2, e.g. excel "C3" at
             // row 5 gives "C3_7"; recordArrow writes under the same name.
-            recordData = jsonOperator.Blue_JsonReader(MotionPara.taskRootPath + MotionPara.taskName + "/Arrow.json", MotionPara.excelName + "_" + (MotionPara.mainRowNumber + 2));
+            recordData = jsonOperator.Blue_JsonReader(MotionPlatformData.taskRootPath + MotionPlatformData.taskName + "/Arrow.json", MotionPlatformData.excelName + "_" + (MotionPlatformData.mainRowNumber + 2));
             if (recordData != null)
             {
                 for (int i = 0; i < recordData.RowCount; i++)
@@ -104,8 +106,8 @@ public class ArrowMark : MonoBehaviour
                         GameObject tmpObj = GameObject.Find(row[1].ToString());
                         if (tmpObj == null)
                         {
-                            Debug.Log(MotionPara.taskRootPath + MotionPara.taskName + "可能需要删除Arrow.json,重新生成该文件");
-                            Debug.LogError(MotionPara.taskRootPath + MotionPara.taskName + "/Arrow.json文件中记录的添加箭头的物体" + row[1].ToString() + "在场景中不存在");
+                            Debug.Log(MotionPlatformData.taskRootPath + MotionPlatformData.taskName + "可能需要删除Arrow.json,重新生成该文件");
+                            Debug.LogError(MotionPlatformData.taskRootPath + MotionPlatformData.taskName + "/Arrow.json文件中记录的添加箭头的物体" + row[1].ToString() + "在场景中不存在");
                         }
                         // A missing object is still added as null, so that the lists stay aligned.
                         objs.Add(tmpObj);                      
@@ -186,7 +188,7 @@ public class ArrowMark : MonoBehaviour
             {
                 if (GUI.Button(new Rect(Screen.width - 200, 200, 120, 30), "记录当前箭头信息"))
                 {
-                    recordArrow(MotionPara.taskRootPath + MotionPara.taskName + "/Arrow.json", CameraObserver.MainCamera_Follow);
+                    recordArrow(MotionPlatformData.taskRootPath + MotionPlatformData.taskName + "/Arrow.json", CameraObserver.MainCamera_Follow);
                 }
                 if (editArrow >= 0)
                 {
@@ -347,6 +349,6 @@ public class ArrowMark : MonoBehaviour
             writeData[5, i] = worldPos.x + "," + worldPos.y + "," + worldPos.z;
 
         }
-        jsonOperator.JsonWriter(file_Path, MotionPara.excelName + "_" + (MotionPara.mainRowNumber + 2), fieldName, writeData, false);
+        jsonOperator.JsonWriter(file_Path, MotionPlatformData.excelName + "_" + (MotionPlatformData.mainRowNumber + 2), fieldName, writeData, false);
     }
 }

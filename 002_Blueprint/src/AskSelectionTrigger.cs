@@ -5,6 +5,7 @@
  */
 using UnityEngine;
 using Blueprint.Data;
+using Motion.MotionPlatform;
 /// <summary>
 /// 设置出现选择题
 /// </summary>
@@ -19,7 +20,7 @@ public class AskSelectionTrigger:TriggerInfo
         string id = tmpDataRow[3 + n].ToString();
         int id_int = int.Parse(id);
         var tableReader = new NewExcelOperator();
-        var selectQuestionTable = tableReader.ExcelReader(MotionPara.taskRootPath + MotionPara.taskName + "/题库.xls", "选择题");
+        var selectQuestionTable = tableReader.ExcelReader(MotionPlatformData.taskRootPath + MotionPlatformData.taskName + "/题库.xls", "选择题");
         // The id is offset by 2 to give a table index, so id 5 reads table row 3. answerStr joins
         // columns 3–6 with commas and appends column 7 after a bar; int.Parse throws on a
         // non-numeric id.

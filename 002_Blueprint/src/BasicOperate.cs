@@ -9,6 +9,7 @@
  */
 using UnityEngine;
 using System.Collections;
+using Motion.MotionPlatform;
 
 
 public class BasicOperate : MonoBehaviour {
@@ -356,12 +357,12 @@ public class BasicOperate : MonoBehaviour {
 				// is parsed, and rowName "7" passes as row 7. If either fails, an error about the
 				// configuration file is logged and placement is skipped.
 				if (int.TryParse(CNName.Substring(1), out tmpCollumn) && int.TryParse(rowName, out tmpRow)) {
-					MotionPara.taskName = taskName;
-					string tmpRotationUrl = MotionPara.taskRootPath + MotionPara.taskName + "/C/";
-					MotionPara.objLocationManager.LocationSet(MotionPara.objNameList, MotionPara.objTransformDic, CNName, tmpRow, tmpRotationUrl);
+					MotionPlatformData.taskName = taskName;
+					string tmpRotationUrl = MotionPlatformData.taskRootPath + MotionPlatformData.taskName + "/C/";
+					MotionPlatformData.objLocationManager.LocationSet(MotionPlatformData.objNameList, MotionPlatformData.objTransformDic, CNName, tmpRow, tmpRotationUrl);
 				}
 				else {
-					Debug.LogError("路径：/StreamingAssets/" + MotionPara.projectName + "/EquipmentConfiguration/EquipmentConfiguration.json文件中新手上路位置设置的表格名和行数填写错误！");
+					Debug.LogError("路径：/StreamingAssets/" + MotionPlatformData.projectName + "/EquipmentConfiguration/EquipmentConfiguration.json文件中新手上路位置设置的表格名和行数填写错误！");
 				}
 			}
 		}
@@ -396,7 +397,7 @@ public class BasicOperate : MonoBehaviour {
 	{			
 		NewExcelOperator fileReader = new NewExcelOperator ();
 		
-		Blueprint.Data.BlueTableSet tableSet = fileReader.ExcelReader (MotionPara.taskRootPath + "/_新手上路/" + fileName, sheetArray);
+		Blueprint.Data.BlueTableSet tableSet = fileReader.ExcelReader (MotionPlatformData.taskRootPath + "/_新手上路/" + fileName, sheetArray);
 		
 		// A missing or empty workbook only logs an error, so the caller's sequence continues with
 		// the next stage.

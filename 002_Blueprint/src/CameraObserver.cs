@@ -14,6 +14,7 @@ using System.Collections.Generic;
 using System.IO;
 using Blueprint.Data;
 using ELEMENTCOMMAND;
+using Blueprint.extension.Tools;
 
 public class CameraObserver {
     /// <summary>

@@ -16,6 +16,7 @@ using Newtonsoft.Json.Linq;
 using System.Text;
 using System;
 using DG.Tweening;
+using Motion.MotionPlatform;
 
 public partial class CaseIntro : MonoBehaviour
 {
@@ -282,9 +283,9 @@ public partial class CaseIntro : MonoBehaviour
         // created under StreamingAssets instead and nothing is shown.
         if (isEnabled)
         {
-            if (Directory.Exists(Application.dataPath + "/Resources/_Sketch/" + MotionPara.projectName + "/_案例说明/"))
+            if (Directory.Exists(Application.dataPath + "/Resources/_Sketch/" + MotionPlatformData.projectName + "/_案例说明/"))
             {
-                if (LoadFile(Application.dataPath + "/Resources/_Sketch/" + MotionPara.projectName + "/_案例说明/" + case_title + ".json"))
+                if (LoadFile(Application.dataPath + "/Resources/_Sketch/" + MotionPlatformData.projectName + "/_案例说明/" + case_title + ".json"))
                 {
                     leftArrowOn = false;
                     rightArrowOn = false;

@@ -10,6 +10,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.IO;
 using Blueprint.Data;
+using Motion.MotionPlatform;
 
 public class CaseIntroQuestion : MonoBehaviour {
 
@@ -55,7 +56,7 @@ public class CaseIntroQuestion : MonoBehaviour {
     /// </summary>
     void Initial()
     {
-        string path = Application.dataPath + "/Resources/_Sketch/" + MotionPara.projectName + "/_案例说明/案例说明问题.xls";
+        string path = Application.dataPath + "/Resources/_Sketch/" + MotionPlatformData.projectName + "/_案例说明/案例说明问题.xls";
         caseIntroQuestionDic.Clear();
         if (File.Exists(path))
         {
@@ -151,7 +152,7 @@ public class CaseIntroQuestion : MonoBehaviour {
             return true;
         }
         //视频
-        gameObject.GetComponent<TestVedioCamera>().SetVedioName(MotionPara.taskName + "~C1");
+        gameObject.GetComponent<TestVedioCamera>().SetVedioName(MotionPlatformData.taskName + "~C1");
         if (TestVedioCamera._vedioString != string.Empty)
         {
             //播放视频

@@ -8,6 +8,7 @@
 using UnityEngine;
 using Blueprint.Data;
 using System.Collections.Generic;
+using Motion.MotionPlatform;
 
 public class CheckTroubleTrigger : TriggerInfo
 {
@@ -90,8 +91,8 @@ public class CheckTroubleTrigger : TriggerInfo
         }
         else
         {
-            // With no fault objects listed, the click only clears MotionPara.triggerPlay.
-            MotionPara.triggerPlay = false;
+            // With no fault objects listed, the click only clears MotionPlatformData.triggerPlay.
+            MotionPlatformData.triggerPlay = false;
         }
     }
     private GameObject RayCollision()

@@ -6,6 +6,7 @@
  */
 using UnityEngine;
 using Blueprint.Data;
+using Motion.MotionPlatform;
 
 
 public class CircleRegionTrigger : TriggerInfo
@@ -26,7 +27,7 @@ public class CircleRegionTrigger : TriggerInfo
         // rest of the setup.
         if (!flag)
         {
-            MotionPara.shouldStop = true;
+            MotionPlatformData.shouldStop = true;
             if (Motion.MotionPlatform.Motion_Data.isEditor)
             {
                 Debug.LogError(triggerRowData.Pos(2) + "，获取触发类型错误！");

@@ -4,11 +4,12 @@
  * Material array up front in objMats, and it records whether the targets already show those
  * materials. SingleTrigger then passes single mouse-down clicks to MouseEvent. MouseEvent raycasts
  * from the ray camera and, on a name match, applies objMats through ChangeMats and clears
- * MotionPara.triggerPlay to end the step. InfoGet must run before any event is handled, because
+ * MotionPlatformData.triggerPlay to end the step. InfoGet must run before any event is handled, because
  * objMats and tempUnit are only filled there.
  */
 using System.Collections.Generic;
 using UnityEngine;
+using Motion.MotionPlatform;
 
 public class ClickChangeMatsTrigger : TriggerInfo
 {
@@ -97,11 +98,11 @@ public class ClickChangeMatsTrigger : TriggerInfo
 						matsArray [j] = MotionManager.recordObjMatsDic [obj] [j];
 					} 
 					else {
-						matsArray [j] = (Material)Resources.Load ("_Sketch/" + MotionPara.projectName + "/_材质及预制件/" + mats [j]);
+						matsArray [j] = (Material)Resources.Load ("_Sketch/" + MotionPlatformData.projectName + "/_材质及预制件/" + mats [j]);
 					}
 				}
 				else {
-					matsArray [j] = (Material)Resources.Load ("_Sketch/" + MotionPara.projectName + "/_材质及预制件/" + mats [j]);
+					matsArray [j] = (Material)Resources.Load ("_Sketch/" + MotionPlatformData.projectName + "/_材质及预制件/" + mats [j]);
 				}
 			}
 			objMats.Add(obj, matsArray);
@@ -160,7 +161,7 @@ public class ClickChangeMatsTrigger : TriggerInfo
                         // scoring is also flagged to ExamClass as a wrong input.
                         if (!ExerciseTips.IsExerciseTips())
                         {
-                            MotionPara.triggerPlay = false;
+                            MotionPlatformData.triggerPlay = false;
                             ChangeMats();
                             // Mark - 如果不是计分的情况下认为是错误动作
                             if (!computerScore)
@@ -175,11 +176,11 @@ public class ClickChangeMatsTrigger : TriggerInfo
                             // Mark - 如果是需要计分的动作在练习模式下就播放试错动作
                             if (computerScore)
                             {
-                                MotionPara.triggerPlay = false;
+                                MotionPlatformData.triggerPlay = false;
                                 ChangeMats();
                             }
                             // End - 如果是需要计分的动作在练习模式下就播放试错动作
-                            FuncPara.Main_GameObject.GetComponent<ExerciseTips>().StartExerciseTips(!MotionPara.triggerPlay);
+                            FuncPara.Main_GameObject.GetComponent<ExerciseTips>().StartExerciseTips(!MotionPlatformData.triggerPlay);
                         }
                         break;
                     }
@@ -188,7 +189,7 @@ public class ClickChangeMatsTrigger : TriggerInfo
         }
         else
         {
-            MotionPara.triggerPlay = false;
+            MotionPlatformData.triggerPlay = false;
         }
 	}
 	GameObject RayCollision()

@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 using UnityEngine;
+using Motion.MotionPlatform;
 
 /// <summary>
 /// 数据接口
@@ -57,9 +58,9 @@ public class DataManager
             if (!File.Exists(desktopPath + "/" + title + tmpFileName + ".xls"))
             {
                 if (GarreFenParams.IsSuccess == false)
-                    File.Copy(MotionPara.taskRootPath + tmpMobanName + ".xls", desktopPath + "/" + title + tmpFileName + ".xls", true);
+                    File.Copy(MotionPlatformData.taskRootPath + tmpMobanName + ".xls", desktopPath + "/" + title + tmpFileName + ".xls", true);
                 else
-                    File.Copy(MotionPara.taskRootPath + tmpMobanName + ".xls", desktopPath + "/" + tmpFileName + ".xls", true);
+                    File.Copy(MotionPlatformData.taskRootPath + tmpMobanName + ".xls", desktopPath + "/" + tmpFileName + ".xls", true);
             }
             ExcelOperatorAdd excel = new ExcelOperatorAdd();
             Debug.Log("_newDataDic :" + _newDataDic.Count);

@@ -7,6 +7,7 @@
  * up the time in the shared TriggerManager._triggerTime.
  */
 using UnityEngine;
+using Motion.MotionPlatform;
 
 public class DirectionTrigger : TriggerInfo
 {
@@ -23,11 +24,11 @@ public class DirectionTrigger : TriggerInfo
         string TriggerStr = triggerRowData[2].ToString().ToUpper();
         bool isValid = true;
         tempUnit.TriggerType = InterData.GetTriggerType(TriggerStr, ref isValid);
-        // An unknown trigger type sets MotionPara.shouldStop. In the editor, parsing also stops
+        // An unknown trigger type sets MotionPlatformData.shouldStop. In the editor, parsing also stops
         // here; elsewhere it carries on.
         if (!isValid)
         {
-            MotionPara.shouldStop = true;
+            MotionPlatformData.shouldStop = true;
             if (Motion.MotionPlatform.Motion_Data.isEditor)
             {
                 Debug.LogError(triggerRowData.Pos(2));
@@ -146,7 +147,7 @@ public class DirectionTrigger : TriggerInfo
             if (TriggerManager._triggerTime >= TriggerManager._triggerLimitTime)
             {
                 Debug.Log("_triggerTime : " + TriggerManager._triggerTime + "," + TriggerManager._triggerLimitTime);
-                MotionPara.triggerPlay = false;
+                MotionPlatformData.triggerPlay = false;
                 TriggerManager._triggerTime = 0;
             }
         }

@@ -2,10 +2,11 @@
  * Completes a step when the learner holds either Ctrl key and left-clicks two different parts from
  * the configured list. InfoGet registers the '&'-separated part names and gives each part a
  * dynamic collider. SingleTrigger passes single left clicks made with Ctrl held to MouseEvent.
- * MouseEvent remembers the first matching part in ctrlObj and clears MotionPara.triggerPlay when a
+ * MouseEvent remembers the first matching part in ctrlObj and clears MotionPlatformData.triggerPlay when a
  * second, differently named listed part is hit.
  */
 using UnityEngine;
+using Motion.MotionPlatform;
 
 public class DoubleSelectTrigger : TriggerInfo
 {
@@ -112,7 +113,7 @@ public class DoubleSelectTrigger : TriggerInfo
                             // does nothing, while A then B completes the step.
                             if (obj.name != ctrlObj)
                             {
-								MotionPara.triggerPlay = false;
+								MotionPlatformData.triggerPlay = false;
                             }
                         }
                         break;
@@ -123,7 +124,7 @@ public class DoubleSelectTrigger : TriggerInfo
         else
         {
             // With no parts configured, any Ctrl-click completes the step.
-            MotionPara.triggerPlay = false;
+            MotionPlatformData.triggerPlay = false;
         }
 	}
 }

@@ -1,12 +1,13 @@
 /*
  * Gives a learner feedback on a practice action. In exercise mode it sends a success or failure
  * message to SketchUIManager. In exam mode it counts consecutive wrong attempts, and once the
- * count reaches ExamAttemptNum it flags a wrong input and turns off MotionPara.triggerPlay. An
+ * count reaches ExamAttemptNum it flags a wrong input and turns off MotionPlatformData.triggerPlay. An
  * OnGUI window with an error sound can also be shown; Update hides it after totalTime seconds. The
  * attempt counters are static, so all instances share them, and InitialExamAttemptNum restarts the
  * count.
  */
 using UnityEngine;
+using Motion.MotionPlatform;
 
 /// <summary>
 /// 练习模式下的TIPS提示
@@ -128,7 +129,7 @@ public class ExerciseTips : MonoBehaviour {
 					ExamClass.WrongInput = true;
 					ExamClass.HaveInput = true;
                     //考试结束
-					MotionPara.triggerPlay = false;
+					MotionPlatformData.triggerPlay = false;
 				}
 			}
 		}

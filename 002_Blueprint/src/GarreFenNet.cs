@@ -10,6 +10,7 @@ using System;
 using Motion.Encryption;
 using System.IO;
 using UnityEngine;
+using Motion.MotionPlatform;
 
 public class GarreFenNet : MonoBehaviour {
     /// <summary>
@@ -40,7 +41,7 @@ public class GarreFenNet : MonoBehaviour {
         if (!hasConfirm) {
             IDParser idparser = new IDParser();
             // SoftwareID must be set before Confirm, because Confirm builds StartInfPath from it.
-            EncryptionManager.SoftwareID = idparser.ReadProjectID(MotionPara.projectName);
+            EncryptionManager.SoftwareID = idparser.ReadProjectID(MotionPlatformData.projectName);
             Confirm();        
         }
         if (GarreFenParams.IsSuccess)

@@ -4,6 +4,7 @@
  * the static field lets other code reach the current menu.
  */
 using UnityEngine;
+using Motion.MotionPlatform;
 
 public class HierarchyMenu : MonoBehaviour
 {
@@ -42,7 +43,7 @@ public class HierarchyMenu : MonoBehaviour
 
         //创建自适应的下拉层级菜单
         HierarchyMenuClass = new HierarchyCenter(FuncPara.sty_HierarchyBg, FuncPara.sty_HierarchyArrow, FuncPara.sty_HierarchyLine, FuncPara.sty_HierarchyFont, HierarchyObj);
-        HierarchyMenuClass.Init(Application.dataPath + "/Resources/_Sketch/" + MotionPara.projectName + "/_项目配置/下拉层级菜单.xls", "MENU");
+        HierarchyMenuClass.Init(Application.dataPath + "/Resources/_Sketch/" + MotionPlatformData.projectName + "/_项目配置/下拉层级菜单.xls", "MENU");
 
         //层级菜单读表后，编辑器打开读取Info.xml，然后未完成的剧情主干线导致跳转按钮和分支线按钮设置为保存界面失效，所以在读完菜单表后强制重新读取Info.xml
         GetComponent<TeachWinow>().CaseAllowInfoParse();

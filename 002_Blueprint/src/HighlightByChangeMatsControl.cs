@@ -8,7 +8,7 @@
  */
 using UnityEngine;
 using System.Collections.Generic;
-using Expression.fp_impl;
+using Expression.impl;
 using DG.Tweening;
 
 /// <summary>

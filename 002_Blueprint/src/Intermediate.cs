@@ -10,6 +10,7 @@ using System.Data;
 
 using System.Collections.Generic;
 using Sketch.Framework;
+using Motion.MotionPlatform;
 
 public class Intermediate  
 {	
@@ -83,7 +84,7 @@ public class Intermediate
 	
 	public static bool CompareScore()//做完一次，比较成绩
 	{
-		if (TaskScore.ContainsKey (MotionPara.taskName) && TaskScore[MotionPara.taskName] > GarreFenParams.Score)
+		if (TaskScore.ContainsKey (MotionPlatformData.taskName) && TaskScore[MotionPlatformData.taskName] > GarreFenParams.Score)
 		{
 			return  false;
 		}
@@ -94,7 +95,7 @@ public class Intermediate
 	{
 		if (!Table.ContainsKey (name))
 		{
-			Table.Add(name, MotionPara.taskName);	
+			Table.Add(name, MotionPlatformData.taskName);	
 		}
 	}
 	
@@ -364,7 +365,7 @@ public class Intermediate
 		//加密存储考试成绩
         string folderPath = System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments);
         score = AesEncrypt(score, "YOUR_AES_KEY_16B");
-        File.WriteAllText(folderPath + @"/" + MotionPara.taskName + GarreFenParams.STU_ID + ".txt", score);
+        File.WriteAllText(folderPath + @"/" + MotionPlatformData.taskName + GarreFenParams.STU_ID + ".txt", score);
 		
 	}
 
@@ -440,7 +441,7 @@ public class Intermediate
 				
 				foreach (string keytable in Table.Keys) 
 				{	
-					if(Table[keytable] == MotionPara.taskName)
+					if(Table[keytable] == MotionPlatformData.taskName)
 					{	
 						string fileName = keytable + ".xls";
 						string filePath = folderPath +@"\"+fileName;

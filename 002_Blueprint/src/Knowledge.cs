@@ -9,6 +9,7 @@ using System.Runtime.InteropServices;
 using System.IO;
 using System.Text;
 using UnityEngine;
+using Motion.MotionPlatform;
 
 public class Knowledge : MonoBehaviour
 {
@@ -32,7 +33,7 @@ public class Knowledge : MonoBehaviour
     {
         // When this file is missing pathDic stays empty and every OpenKnowledge call returns at
         // once.
-        string path = Application.dataPath + @"/Resources/_Sketch/" + MotionPara.projectName + @"/_知识查看/KnowledgeConfig.ini";
+        string path = Application.dataPath + @"/Resources/_Sketch/" + MotionPlatformData.projectName + @"/_知识查看/KnowledgeConfig.ini";
         if (File.Exists(path))
         {
             FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read);

@@ -8,7 +8,6 @@
  * FrameworkInitializer, registers the project and rewrites BlueProject from the registered list.
  */
 using UnityEngine;
-using Blueprint.framework.global;
 using Blueprint.framework.api;
 using System.IO;
 using Blueprint.ExcelLoad;

@@ -132,7 +132,7 @@ public enum MegaChannel
 }
 
 public enum MegaRepeatMode { Loop, Clamp, PingPong };
-public enum MotionState { Teaching, Exercising, Examining };
+public enum MotionState { Teaching, Exercising, Examining, None };
 public enum MegaNormalMethod { Unity, Mega }
 
 public enum MegaJobType

@@ -5,7 +5,7 @@
  * Motion_Factory, then plays them through MotionRunningCoroutine or, in auto-time, auto-assemble
  * and VAR modes, finishes them at once. Update advances _startTime and the factory each frame
  * while MotionActive is set and playback is not paused. The buttons only flip the shared
- * Motion_Data and MotionPara flags these coroutines read. StartSpecialRow replays rows from
+ * Motion_Data and MotionPlatformData flags these coroutines read. StartSpecialRow replays rows from
  * another task's file the same way.
  */
 using System;
@@ -94,14 +94,14 @@ public class MotionCoroutine : MonoBehaviour
     /// </summary>
     public void PlayButton()
     {
-        // When nothing is playing, this unpauses, clears MotionPara.shouldStop and starts from the
+        // When nothing is playing, this unpauses, clears MotionPlatformData.shouldStop and starts from the
         // first table at row 0. While a run is active in single-step mode, it instead turns single
         // stepping off and clears singlePlay, which releases SingleStepTimer so the remaining
         // tables play straight through.
         if (!Motion_Data.MotionActive)
         {
             Motion_Data.PauseControl = false;
-            MotionPara.shouldStop = false;
+            MotionPlatformData.shouldStop = false;
             StartCoroutine(MainCoroutine(0, 0));
         }
         else
@@ -109,7 +109,7 @@ public class MotionCoroutine : MonoBehaviour
             if (st_MotionManager.isSinglePlay)
             {
                 st_MotionManager.isSinglePlay = false;
-                MotionPara.singlePlay = false;
+                MotionPlatformData.singlePlay = false;
             }
         }
 
@@ -202,7 +202,7 @@ public class MotionCoroutine : MonoBehaviour
         // SingleStepTimer, this releases exactly one more table, and the next table end sets
         // singlePlay again and waits.
         st_MotionManager.isSinglePlay = true;
-        MotionPara.singlePlay = false;
+        MotionPlatformData.singlePlay = false;
     }
 
 
@@ -249,7 +249,7 @@ public class MotionCoroutine : MonoBehaviour
             int excalNum = -1;
             if (!int.TryParse(repeatExcelName, out excalNum))
             {
-                Debug.LogError(MotionPara.dataRootPath + "CID.xls" + "中" + (i + 2) + "行" + "D列" + "填写重复表格名错误");
+                Debug.LogError(MotionPlatformData.dataRootPath + "CID.xls" + "中" + (i + 2) + "行" + "D列" + "填写重复表格名错误");
                 yield break;
             }
             int firstRepeatSheet = -1;
@@ -334,7 +334,7 @@ public class MotionCoroutine : MonoBehaviour
                 // MAIN row, and is skipped once finalTrigger is set.
                 if (!st_MotionManager.finalTrigger)
                 {
-                    yield return st_MotionManager.StartCoroutine(st_MotionManager.TriggerCoroutine(_trigger_content, motion_data_set["TRIGGER"], motion_data_set[Motion_Data.TeachTable][MotionPara.mainRowNumber].Pos(6)));
+                    yield return st_MotionManager.StartCoroutine(st_MotionManager.TriggerCoroutine(_trigger_content, motion_data_set["TRIGGER"], motion_data_set[Motion_Data.TeachTable][MotionPlatformData.mainRowNumber].Pos(6)));
                 }
             }
             // Teaching mode plays the non-trigger pieces like a synchronized column: all of them
@@ -395,7 +395,7 @@ public class MotionCoroutine : MonoBehaviour
                 {
                     for (int i = 0; i < MotionManager.temporaryMotions.Count; i++)
                     {
-                        string _motionData = MotionPara.excelName + "_" + (MotionPara.mainRowNumber + 2) + "_";
+                        string _motionData = MotionPlatformData.excelName + "_" + (MotionPlatformData.mainRowNumber + 2) + "_";
                         string[] de = MotionManager.temporaryMotions[i].Split('_');
                         main_content = main_content + "|" + de[2];
                         Debug.Log(_motionData + "添加运动" + de[2] + "," + main_content);
@@ -551,7 +551,7 @@ public class MotionCoroutine : MonoBehaviour
         }
         else
         {
-            Debug.LogError("路径：" + motion_data_set[Motion_Data.TeachTable][MotionPara.mainRowNumber].Pos(5)
+            Debug.LogError("路径：" + motion_data_set[Motion_Data.TeachTable][MotionPlatformData.mainRowNumber].Pos(5)
                 + "，Sheet：" + Motion_Data.TeachTable + "，内容：" + motionStrArray
                 + "，该项填写格式错误，运动时将跳过，请检查！");
             // Returns true when the piece is skipped for bad format or a missing ID, and false
@@ -572,7 +572,7 @@ public class MotionCoroutine : MonoBehaviour
                 _shouldStop = true;
                 if (Motion_Data.isEditor)
                 {
-                    Debug.LogError(motion_data_set[Motion_Data.TeachTable][MotionPara.mainRowNumber].Pos(5) + "，" + motionStrArray + "：" + _excelSymbol + "表没有这个ID，注意，此时程序不停止，跳过此项运动后，继续Go On!");
+                    Debug.LogError(motion_data_set[Motion_Data.TeachTable][MotionPlatformData.mainRowNumber].Pos(5) + "，" + motionStrArray + "：" + _excelSymbol + "表没有这个ID，注意，此时程序不停止，跳过此项运动后，继续Go On!");
                 }
                 return true;
             }
@@ -585,7 +585,7 @@ public class MotionCoroutine : MonoBehaviour
             if(!_motionFactory.FactoryCreate(_excelSymbol, GetStateIndex(FuncPara.currentMotion), _dataRow, _enumString, motion_data_set[Motion_Data.GroupTable]))
             {
                 _shouldStop = true;
-                Debug.LogWarning(motion_data_set[Motion_Data.TeachTable][MotionPara.mainRowNumber].Pos(5) +
+                Debug.LogWarning(motion_data_set[Motion_Data.TeachTable][MotionPlatformData.mainRowNumber].Pos(5) +
                     "，内容：" + motionStrArray + "，该动画解析出错，将跳过运行，生成时间时请注意！");
             }
 
@@ -781,7 +781,7 @@ public class MotionCoroutine : MonoBehaviour
     {
         // Holds MainCoroutine after a table until PlayButton or SinglePlayButton clears
         // singlePlay, polling every 0.02 s.
-        while (MotionPara.singlePlay)
+        while (MotionPlatformData.singlePlay)
         {
             yield return new WaitForSeconds(0.02f);
         }
@@ -903,8 +903,8 @@ public class MotionCoroutine : MonoBehaviour
             st_MotionManager.st_FuncManager.PhaseSettings(_idcount);
             #endregion PhaseSetting
             #region SetExcelName
-            MotionPara.excelName = st_MotionManager.idList[_idcount];
-            Component.FindObjectOfType<TestVedioCamera>().SetVedioName(@MotionPara.taskName + "~" + MotionPara.excelName);
+            MotionPlatformData.excelName = st_MotionManager.idList[_idcount];
+            Component.FindObjectOfType<TestVedioCamera>().SetVedioName(@MotionPlatformData.taskName + "~" + MotionPlatformData.excelName);
             #endregion SetExcelName
             #region RepeatSheet
             string _repeatSheet = string.Empty;
@@ -919,7 +919,7 @@ public class MotionCoroutine : MonoBehaviour
                 }
                 else
                 {
-                    Debug.Log("跳过重复表格：" + MotionPara.dataRootPath + st_MotionManager.idList[_idcount]);
+                    Debug.Log("跳过重复表格：" + MotionPlatformData.dataRootPath + st_MotionManager.idList[_idcount]);
                     continue;
                 }
             }
@@ -943,30 +943,30 @@ public class MotionCoroutine : MonoBehaviour
             Motion_AutoAssemblyAndTime.tableTotalTime = 0;
 
 
-            st_MotionManager.tableNum = MotionPara.excelName.Substring(1);
+            st_MotionManager.tableNum = MotionPlatformData.excelName.Substring(1);
             BlueTableSet _motion_data_set = new BlueTableSet("Motion Data");
             motionDataSet_back = new BlueTableSet("Motion Data2");
 
             // A table with a branch loads "name_branch.xls" instead. Otherwise the plain file is
             // used, and in exercise or exam an exercise table listed for this index takes its
             // place.
-            if (!BranchManager.HaveBranch(MotionPara.excelName))
+            if (!BranchManager.HaveBranch(MotionPlatformData.excelName))
             {
-                _motion_data_set = _excelOperator.ExcelReader(MotionPara.dataRootPath + MotionPara.excelName + ".xls", _allSheetName);
+                _motion_data_set = _excelOperator.ExcelReader(MotionPlatformData.dataRootPath + MotionPlatformData.excelName + ".xls", _allSheetName);
                 if (FuncPara.currentMotion == MotionState.Exercising
                     || FuncPara.currentMotion == MotionState.Examining)
                 {
                     if (st_MotionManager.exerciseIdList[_idcount] != string.Empty)
                     {
-                        _motion_data_set = _excelOperator.ExcelReader(MotionPara.dataRootPath + st_MotionManager.exerciseIdList[_idcount] + ".xls", _allSheetName);
+                        _motion_data_set = _excelOperator.ExcelReader(MotionPlatformData.dataRootPath + st_MotionManager.exerciseIdList[_idcount] + ".xls", _allSheetName);
                     }
                 }
             }
             else
             {
-                _motion_data_set = _excelOperator.ExcelReader(MotionPara.dataRootPath + MotionPara.excelName + "_" + BranchManager.GetBranchName(MotionPara.excelName) + ".xls", _allSheetName);
+                _motion_data_set = _excelOperator.ExcelReader(MotionPlatformData.dataRootPath + MotionPlatformData.excelName + "_" + BranchManager.GetBranchName(MotionPlatformData.excelName) + ".xls", _allSheetName);
             }
-            motionDataSet_back = _excelOperator.ExcelReader(MotionPara.dataRootPath + MotionPara.excelName + ".xls", _allSheetName);
+            motionDataSet_back = _excelOperator.ExcelReader(MotionPlatformData.dataRootPath + MotionPlatformData.excelName + ".xls", _allSheetName);
 
             if (_motion_data_set != null && _motion_data_set.Count > 0)
             {
@@ -985,7 +985,7 @@ public class MotionCoroutine : MonoBehaviour
                     }
                     catch
                     {
-                        Debug.LogError("路径：" + MotionPara.dataRootPath + MotionPara.excelName + ".xls" + "，该文件中Sheet->" + sheetName
+                        Debug.LogError("路径：" + MotionPlatformData.dataRootPath + MotionPlatformData.excelName + ".xls" + "，该文件中Sheet->" + sheetName
                             + "的" + Motion_Data.IDRowColIndex + "列" + "有错误，无法设置主键，请检查！");
                     }
 
@@ -1031,7 +1031,7 @@ public class MotionCoroutine : MonoBehaviour
                 {
                     #region Set_MAIN_Row
 
-                    MotionPara.mainRowNumber = j;
+                    MotionPlatformData.mainRowNumber = j;
                     // rowNum is the sheet's row as users see it, zero-based index plus 2, matching
                     // the row numbers in the log messages.
                     st_MotionManager.rowNum = (j + 2).ToString();
@@ -1046,9 +1046,9 @@ public class MotionCoroutine : MonoBehaviour
                         if (Motion_Data.IsAutoTime)
                         {
                             int index = 0;
-                            while (index <= MotionPara.mainRowNumber)
+                            while (index <= MotionPlatformData.mainRowNumber)
                             {
-                                MotionPara.mainRowNumber = index;
+                                MotionPlatformData.mainRowNumber = index;
                                 if (_motion_data_set[Motion_Data.TeachTable][index][14].ToString().ToUpper() == "TRIGGER")
                                 {
                                     this.transform.GetComponent<CPManager>().CP_PositionBlockUpdate(MotionManager.current_angleID, "DO");
@@ -1068,16 +1068,16 @@ public class MotionCoroutine : MonoBehaviour
                     // Only the first row of the first task table resets state: continuous-state
                     // configs reinitialise the case and wait half a second, and other configs
                     // initialise from this table at sheet row 1.
-                    if (Motion_Data.isEditor && FuncPara.currentMotion == MotionState.Teaching && MotionPara.excelName == Motion_Data.TaskIDList[0] && MotionPara.mainRowNumber == 0)
+                    if (Motion_Data.isEditor && FuncPara.currentMotion == MotionState.Teaching && MotionPlatformData.excelName == Motion_Data.TaskIDList[0] && MotionPlatformData.mainRowNumber == 0)
                     {
-                        if(ConfigrationControl.IsStateContinuous)
+                        if(MotionPlatformData.IsStateContinuous)
                         {
                             CaseStateManager.CaseInit(false);
                             yield return new WaitForSeconds(0.5f);
                         }
                         else
                         {
-                            MotionPara.stateControlManager.InitState(MotionPara.excelName, MotionPara.mainRowNumber + 1);
+                            MotionPlatformData.stateControlManager.InitState(MotionPlatformData.excelName, MotionPlatformData.mainRowNumber + 1);
                         }
                     }
                     #endregion State_Control_Initialize                 
@@ -1088,12 +1088,12 @@ public class MotionCoroutine : MonoBehaviour
                         // 0.02 s; position-capture mode records it with isQuit true.
                         if (Motion_Data.IsAutoTime || Motion_Data.IsAutoAssemble)
                         {
-                            LocationManager.LocationCreate(MotionPara.excelName, (MotionPara.mainRowNumber + 2), isQuit: false);
+                            LocationManager.LocationCreate(MotionPlatformData.excelName, (MotionPlatformData.mainRowNumber + 2), isQuit: false);
                             yield return new WaitForSeconds(0.02f);
                         }
                         else if (Motion_Data.IsCreatePosition)
                         {
-                            LocationManager.LocationCreate(MotionPara.excelName, MotionPara.mainRowNumber + 2, isQuit: true);
+                            LocationManager.LocationCreate(MotionPlatformData.excelName, MotionPlatformData.mainRowNumber + 2, isQuit: true);
                         }
                     }
                     #endregion Set_Location_Info
@@ -1147,7 +1147,7 @@ public class MotionCoroutine : MonoBehaviour
                         string[] _fibo = new string[_motion_data_set[Motion_Data.TeachTable].ColumnCount];
                         for (int n = 0; n < _motion_data_set[Motion_Data.TeachTable].ColumnCount; n++)
                         {
-                            _fibo[n] = _motion_data_set[Motion_Data.TeachTable][MotionPara.mainRowNumber][n].ToString();
+                            _fibo[n] = _motion_data_set[Motion_Data.TeachTable][MotionPlatformData.mainRowNumber][n].ToString();
                         }
                         _fibo[Motion_Data.TimeColIndex] = Motion_AutoAssemblyAndTime.tableTotalTime.ToString();
                         Motion_AutoAssemblyAndTime.AutoTimeUpdate(_fibo, Motion_Data.TeachTable, Motion_Data.IDColIndex, false);
@@ -1158,7 +1158,7 @@ public class MotionCoroutine : MonoBehaviour
                     // finishing flags at the end are not reset.
                     if (!_isRowBlank)
                     {
-                        Debug.LogError(MotionPara.dataRootPath + MotionPara.excelName + ".xls表格，[MAIN]Sheet，第" + (MotionPara.mainRowNumber + 2) + "行为空！");
+                        Debug.LogError(MotionPlatformData.dataRootPath + MotionPlatformData.excelName + ".xls表格，[MAIN]Sheet，第" + (MotionPlatformData.mainRowNumber + 2) + "行为空！");
                         yield break;
                     }
                     else
@@ -1212,7 +1212,7 @@ public class MotionCoroutine : MonoBehaviour
                         // After the last row, a closing location is recorded one past the final
                         // sheet row (row count + 2). Auto-assemble instead records row 2 of a "Z"
                         // table numbered from the end; for example, 5 IDs at index 1 give "Z4".
-                        LocationManager.LocationCreate(MotionPara.excelName, _motion_data_set[Motion_Data.TeachTable].RowCount + 2, isQuit: true);
+                        LocationManager.LocationCreate(MotionPlatformData.excelName, _motion_data_set[Motion_Data.TeachTable].RowCount + 2, isQuit: true);
                         yield return new WaitForSeconds(0.02f);
                     }
                     else if (Motion_Data.IsAutoAssemble)
@@ -1229,7 +1229,7 @@ public class MotionCoroutine : MonoBehaviour
                 // singlePlay.
                 if (st_MotionManager.isSinglePlay)
                 {
-                    MotionPara.singlePlay = true;
+                    MotionPlatformData.singlePlay = true;
                     yield return StartCoroutine(SingleStepTimer());
                 }
                 #endregion Single_Play
@@ -1260,7 +1260,7 @@ public class MotionCoroutine : MonoBehaviour
                 {
                     // After the last table of an editor teaching run, the variable check results
                     // are written into the task folder.
-                    CheckVar.OutputCheckVar(MotionPara.taskRootPath + MotionPara.taskName + "/变量关联表.xls");
+                    CheckVar.OutputCheckVar(MotionPlatformData.taskRootPath + MotionPlatformData.taskName + "/变量关联表.xls");
                 }
 
                 #endregion Exam_Or_Level_Finish
@@ -1271,7 +1271,7 @@ public class MotionCoroutine : MonoBehaviour
                     // Writes the table's total time into column 2 of its row in CID.xls's ID
                     // sheet. The row index is assumed to equal the table's position in idList.
                     NewExcelOperator _excelOperator2 = new NewExcelOperator();
-                    BlueTable _motion_data_set2 = _excelOperator2.ExcelReader(MotionPara.dataRootPath + "CID.xls", "ID");
+                    BlueTable _motion_data_set2 = _excelOperator2.ExcelReader(MotionPlatformData.dataRootPath + "CID.xls", "ID");
                     string[] _fibo = new string[_motion_data_set2.ColumnCount];
                     for (int n = 0; n < _motion_data_set2.ColumnCount; n++) { _fibo[n] = _motion_data_set2[_idcount][n].ToString(); }
                     _fibo[2] = Motion_AutoAssemblyAndTime.tableTotalTime.ToString();
@@ -1284,7 +1284,7 @@ public class MotionCoroutine : MonoBehaviour
             }
             else
             {
-                Debug.LogError(MotionPara.dataRootPath + st_MotionManager.idList[_idcount] + ".xls表格为空，请检查！");
+                Debug.LogError(MotionPlatformData.dataRootPath + st_MotionManager.idList[_idcount] + ".xls表格为空，请检查！");
                 yield break;
             }
         }
@@ -1338,7 +1338,7 @@ public class MotionCoroutine : MonoBehaviour
         {
             NewExcelOperator _excelOperator = new NewExcelOperator();
             string[] _allSheetName = Motion_Data.AllSheetName.ToArray();
-            motion_data_set = _excelOperator.ExcelReader(MotionPara.taskRootPath + taskName + "/C/" + cnName + ".xls", _allSheetName);
+            motion_data_set = _excelOperator.ExcelReader(MotionPlatformData.taskRootPath + taskName + "/C/" + cnName + ".xls", _allSheetName);
             _dicSpecialRow.Add(taskName + "_" + cnName, motion_data_set);
         }
         else
@@ -1348,9 +1348,9 @@ public class MotionCoroutine : MonoBehaviour
 
         // The current task name and task root path are swapped for the other task while its rows
         // play, and restored at the end so the main run continues under its own task.
-        string _currentTask = MotionPara.taskName;
-        MotionPara.taskName = taskName;
-        Motion_Data.taskRootPath = MotionPara.taskRootPath + MotionPara.taskName;
+        string _currentTask = MotionPlatformData.taskName;
+        MotionPlatformData.taskName = taskName;
+        Motion_Data.taskRootPath = MotionPlatformData.taskRootPath + MotionPlatformData.taskName;
         // The number after the file name's first character is the table number for the location
         // setup, done at the starting row before any row runs.
         yield return StartCoroutine(st_FuncManager.st_Manager.SetLocationCoroutine(int.Parse(cnName.Substring(1)), rowNumber));
@@ -1367,7 +1367,7 @@ public class MotionCoroutine : MonoBehaviour
             }
             catch
             {
-                Debug.LogError("路径：" + MotionPara.taskRootPath + taskName + "/C/" + cnName + ".xls" + "，该文件中Sheet->" + sheetName
+                Debug.LogError("路径：" + MotionPlatformData.taskRootPath + taskName + "/C/" + cnName + ".xls" + "，该文件中Sheet->" + sheetName
                 + "的" + Motion_Data.IDRowColIndex + "列" + "有错误，无法设置主键，请检查！");
             }
         }
@@ -1409,8 +1409,8 @@ public class MotionCoroutine : MonoBehaviour
         // Clearing this releases MainCoroutine's wait after its current row, and the task name and
         // path are restored.
         _isRunningSpecialRow = false;
-        MotionPara.taskName = _currentTask;
-        Motion_Data.taskRootPath = MotionPara.taskRootPath + MotionPara.taskName;
+        MotionPlatformData.taskName = _currentTask;
+        Motion_Data.taskRootPath = MotionPlatformData.taskRootPath + MotionPlatformData.taskName;
     }
 
 

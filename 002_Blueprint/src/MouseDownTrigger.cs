@@ -5,10 +5,11 @@
  * direction and hold times. It also sets shared state such as TriggerManager._triggerLimitTime and
  * the tool panel. SingleTrigger dispatches each event by TriggerType[0], and by TriggerType[1] for
  * combinations, to MouseEvent, DragEvent or KeyboardEvent. These end the step by clearing
- * MotionPara.triggerPlay.
+ * MotionPlatformData.triggerPlay.
  */
 using System.Collections.Generic;
 using UnityEngine;
+using Motion.MotionPlatform;
 
 public class MouseDownTrigger : TriggerInfo
 {
@@ -50,7 +51,7 @@ public class MouseDownTrigger : TriggerInfo
         tempUnit.TriggerType = InterData.GetTriggerType(TriggerStr, ref isValid);
         if (!isValid)
         {
-            MotionPara.shouldStop = true;
+            MotionPlatformData.shouldStop = true;
             if (Motion.MotionPlatform.Motion_Data.isEditor)
             {
                 Debug.LogError(triggerRowData.Pos(2));
@@ -143,7 +144,7 @@ public class MouseDownTrigger : TriggerInfo
         }
         bool isDirectionValid = true;
         // Drag rows need column 7 as a vector. A missing or invalid value sets
-        // MotionPara.shouldStop.
+        // MotionPlatformData.shouldStop.
         if (tempUnit.TriggerType[0] == TriggerType.MouseDrag)
         {
             if (triggerRowData.Table.ColumnCount > 6)
@@ -157,7 +158,7 @@ public class MouseDownTrigger : TriggerInfo
             }
             if (!isDirectionValid)
             {
-                MotionPara.shouldStop = true;
+                MotionPlatformData.shouldStop = true;
                 if (Motion.MotionPlatform.Motion_Data.isEditor)
                 {
                     Debug.LogError(triggerRowData.Pos(6 + index) + ", 拖拽TRIGGER功能下拖拽方向填写错误!");
@@ -358,7 +359,7 @@ public class MouseDownTrigger : TriggerInfo
 				// Tool selection is polled: the step completes once ToolSystem reports that the
 				// right tool was picked.
 				if (ToolSystem.selectRightTools) {
-					MotionPara.triggerPlay = false;
+					MotionPlatformData.triggerPlay = false;
 				}
 			}
         }
@@ -465,17 +466,17 @@ public class MouseDownTrigger : TriggerInfo
                 {
 					Debug.Log ("目标物体:" + trigger_unit.TriggerOjb [i] + ",当前点击物体" + obj.name +","+(trigger_unit.TriggerOjb[i] == obj.name));
 					if (trigger_unit.TriggerOjb [i] == obj.name) {
-						MotionPara.triggerPlay = false;
+						MotionPlatformData.triggerPlay = false;
 						break;
 					}
                 }
             }
         }
 		else {
-			MotionPara.triggerPlay = false;
+			MotionPlatformData.triggerPlay = false;
 		}
 		// Always reports to ExerciseTips, passing true once triggerPlay has been cleared.
-		FuncPara.Main_GameObject.GetComponent<ExerciseTips>().StartExerciseTips(!MotionPara.triggerPlay);
+		FuncPara.Main_GameObject.GetComponent<ExerciseTips>().StartExerciseTips(!MotionPlatformData.triggerPlay);
 	}
     void DragEvent(Event current_event, TriggerUnit trigger_unit)
     {
@@ -544,7 +545,7 @@ public class MouseDownTrigger : TriggerInfo
                     float mouseAngle = Vector2.Angle(_refDirection, current_event.mousePosition - _mouseStart);
                     if (mouseAngle <= _angleDiff)
                     {
-                        MotionPara.triggerPlay = false;
+                        MotionPlatformData.triggerPlay = false;
                     }
                 }
             }
@@ -562,6 +563,6 @@ public class MouseDownTrigger : TriggerInfo
     /// </summary>
     void KeyboardEvent(TriggerUnit trigger_unit)
     {
-        MotionPara.triggerPlay = false;
+        MotionPlatformData.triggerPlay = false;
     }
 }

@@ -10,7 +10,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System;
-using Expression.fp_impl;
+using Expression.impl;
 
 public class Move : MonoBehaviour
 {

@@ -11,7 +11,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Blueprint.Data;
 using Motion.MotionPlatform;
-using Expression.fp_impl;
+using Expression.impl;
 
 public class MoveTrigger : TriggerInfo {
     public GameObject MyObj;
@@ -112,8 +112,8 @@ public class MoveTrigger : TriggerInfo {
             string tmpString = string.Empty;
             // The key is "Trigger_", the table name and the main row number plus two, e.g. table
             // "B" at row 10 gives "Trigger_B_12".
-            tmpString = Variables.getTriggerRelatedVar("Trigger_" + MotionPara.excelName + "_" +
-                ((MotionPara.mainRowNumber + 2)).ToString());
+            tmpString = Variables.getTriggerRelatedVar("Trigger_" + MotionPlatformData.excelName + "_" +
+                ((MotionPlatformData.mainRowNumber + 2)).ToString());
             // Unlike RotateTrigger, triggerFinish is not checked here, so the distance is recorded
             // whether or not the step finished; an existing entry is overwritten.
             if (ExpressionManager.IsCreatedExpression(tmpString)&&ExpressionManager.GetExpression(tmpString).ToString().Contains("RANDOM")&&!Motion_Data.IsVarProcess){

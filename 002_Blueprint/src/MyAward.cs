@@ -12,6 +12,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using Motion.MotionPlatform;
 
 public class MyAward : MonoBehaviour
 {
@@ -1145,7 +1146,7 @@ public class MyAward : MonoBehaviour
 
         // Lists at most five entries from the current task's list, which must exist in
         // dicExamInfo.
-        for (int i = 0; i < 5 && i < MyExamInfoManager.dicExamInfo[MotionPara.taskName].Count; i++)
+        for (int i = 0; i < 5 && i < MyExamInfoManager.dicExamInfo[MotionPlatformData.taskName].Count; i++)
         {
 
             // Highlights the student's own row when it is in the top five. Offsets are tuned per
@@ -1173,8 +1174,8 @@ public class MyAward : MonoBehaviour
             }
             // Rows sit 38 px apart, each with the rank badge, name and case score.
             GUI.DrawTexture(new Rect(131, 218 + i * 38, 44, 20), FuncPara.totalTexDic[(i + 1).ToString()]);
-            GUI.Label(new Rect(200, 218 + i * 38, 44, 20), MyExamInfoManager.dicExamInfo[MotionPara.taskName][i].studentName, FuncPara.sty_totalStuName);
-            GUI.Label(new Rect(300, 218 + i * 38, 44, 20), MyExamInfoManager.GetCaseScore(MyExamInfoManager.dicExamInfo[MotionPara.taskName][i].totalScore, MotionPara.taskName).ToString(), FuncPara.sty_totalStuScore);
+            GUI.Label(new Rect(200, 218 + i * 38, 44, 20), MyExamInfoManager.dicExamInfo[MotionPlatformData.taskName][i].studentName, FuncPara.sty_totalStuName);
+            GUI.Label(new Rect(300, 218 + i * 38, 44, 20), MyExamInfoManager.GetCaseScore(MyExamInfoManager.dicExamInfo[MotionPlatformData.taskName][i].totalScore, MotionPlatformData.taskName).ToString(), FuncPara.sty_totalStuScore);
         }
 
         // totalScore is a prepared string shown between the labels around it.

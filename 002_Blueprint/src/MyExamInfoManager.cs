@@ -11,6 +11,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
+using Blueprint.extension.Tools;
+using Motion.MotionPlatform;
 
 public class MyExamInfoManager : MonoBehaviour {
     /// <summary>
@@ -360,11 +362,11 @@ public class MyExamInfoManager : MonoBehaviour {
     public void GetCurrentRanking()
     {
         int rankingInt = -1;
-        // Finds the current attempt in the sorted list for MotionPara.taskName by its timeString;
+        // Finds the current attempt in the sorted list for MotionPlatformData.taskName by its timeString;
         // rankingInt stays -1 if it is not found.
-        for (int i = 0; i < dicExamInfo[MotionPara.taskName].Count; i++)
+        for (int i = 0; i < dicExamInfo[MotionPlatformData.taskName].Count; i++)
         {
-            if (currentExamInfo.timeString == dicExamInfo[MotionPara.taskName][i].timeString)
+            if (currentExamInfo.timeString == dicExamInfo[MotionPlatformData.taskName][i].timeString)
             {
                 rankingInt = i + 1;
                 break;
@@ -546,7 +548,7 @@ public class MyExamInfoManager : MonoBehaviour {
         if (!dicCasePhases.ContainsKey(caseName))
         {
             NewExcelOperator operater = new NewExcelOperator();
-            BlueTable blueTable = operater.ExcelReader(MotionPara.taskRootPath + caseName + "/C/CID.xls", "ID", "A", "D");
+            BlueTable blueTable = operater.ExcelReader(MotionPlatformData.taskRootPath + caseName + "/C/CID.xls", "ID", "A", "D");
 
             // An empty or missing sheet is logged but still cached as 0.
             if (blueTable.RowCount == 0)
@@ -617,7 +619,7 @@ public class MyExamInfoManager : MonoBehaviour {
         timeString += DateTime.Now.Second;
         this.currentExamInfo.timeString = timeString;
 
-        this.currentExamInfo.caseName = MotionPara.taskName;
+        this.currentExamInfo.caseName = MotionPlatformData.taskName;
         this.currentExamInfo.totalTime = 0;
 
         if (!dicExamInfo.ContainsKey(this.currentExamInfo.caseName))

@@ -615,7 +615,7 @@ public class PanelEditor : MonoBehaviour
         ModifiedWindowDic.Clear();
         ModifedWindowList.Clear();
         NewWindowList.Clear();
-        string filepath = Application.dataPath + "/Resources/_Sketch/" + MotionPara.projectName + "/" + MotionPara.taskName + "/_Panel/" + _windowListFile;
+        string filepath = Application.dataPath + "/Resources/_Sketch/" + MotionPlatformData.projectName + "/" + MotionPlatformData.taskName + "/_Panel/" + _windowListFile;
 
         if (File.Exists(filepath))
         {
@@ -633,7 +633,7 @@ public class PanelEditor : MonoBehaviour
                 _currentWindowList.Clear();
                 return;
             }
-            string editorFile = Application.dataPath + "/Resources/_Sketch/" + MotionPara.projectName + "/" + MotionPara.taskName + "/_Panel/" + _eidtorPanelFile;
+            string editorFile = Application.dataPath + "/Resources/_Sketch/" + MotionPlatformData.projectName + "/" + MotionPlatformData.taskName + "/_Panel/" + _eidtorPanelFile;
             if (File.Exists(editorFile))
             {
                 NewExcelOperator excel = new NewExcelOperator();
@@ -1194,13 +1194,13 @@ public class PanelEditor : MonoBehaviour
             // The window list is saved as indented JSON in UTF-8 so the next InitWindow finds the
             // new sheets.
             string resPath0 = JsonConvert.SerializeObject(_currentWindowList, Formatting.Indented);
-            File.WriteAllText(Application.dataPath + "/Resources/_Sketch/" + MotionPara.projectName + "/" + MotionPara.taskName + "/_Panel/" + _windowListFile, resPath0, System.Text.Encoding.UTF8);
+            File.WriteAllText(Application.dataPath + "/Resources/_Sketch/" + MotionPlatformData.projectName + "/" + MotionPlatformData.taskName + "/_Panel/" + _windowListFile, resPath0, System.Text.Encoding.UTF8);
         }
 
         // The whole sheet set, including untouched windows, is written on every save, even when
         // nothing changed.
         NewExcelOperator excel = new NewExcelOperator();
-        excel.ExcelWriter(Application.dataPath + "/Resources/_Sketch/" + MotionPara.projectName + "/" + MotionPara.taskName + "/_Panel/" + _eidtorPanelFile, _blueTableSet, true);
+        excel.ExcelWriter(Application.dataPath + "/Resources/_Sketch/" + MotionPlatformData.projectName + "/" + MotionPlatformData.taskName + "/_Panel/" + _eidtorPanelFile, _blueTableSet, true);
     }
     
     /// <summary>
@@ -2196,16 +2196,16 @@ public class PanelEditor : MonoBehaviour
                     if (PanelData.PanelWindowDic[s].ComponentDic[index].Txt.StartsWith("$"))
                     {
                         // The button is drawn first, and only then is FuncPara.currentMotion
-                        // compared with MOTION.NONE, so the button always appears but fires only
+                        // compared with MotionState.None, so the button always appears but fires only
                         // when a motion is set. The event name is "WINDOW_INDEX" in upper case.
-                        if (GUI.Button(PanelData.PanelWindowDic[s].ComponentDic[index].RectValue, VariableManager.GetValue(PanelData.PanelWindowDic[s].ComponentDic[index].Txt.Substring(1)).ToString()) && FuncPara.currentMotion != MOTION.NONE)
+                        if (GUI.Button(PanelData.PanelWindowDic[s].ComponentDic[index].RectValue, VariableManager.GetValue(PanelData.PanelWindowDic[s].ComponentDic[index].Txt.Substring(1)).ToString()) && FuncPara.currentMotion != MotionState.None)
                         {
                             TriggerManager.GUIButtonEvent((s + "_" + index).ToUpper());//触发GUI事件
                         }
                     }
                     else
                     {
-                        if (GUI.Button(PanelData.PanelWindowDic[s].ComponentDic[index].RectValue, PanelData.PanelWindowDic[s].ComponentDic[index].Txt) && FuncPara.currentMotion != MOTION.NONE)
+                        if (GUI.Button(PanelData.PanelWindowDic[s].ComponentDic[index].RectValue, PanelData.PanelWindowDic[s].ComponentDic[index].Txt) && FuncPara.currentMotion != MotionState.None)
                         {
                             TriggerManager.GUIButtonEvent((s + "_" + index).ToUpper());//触发GUI事件
                             // Only buttons with plain text also copy their linked text fields into
@@ -2218,14 +2218,14 @@ public class PanelEditor : MonoBehaviour
                 {
                     if (PanelData.PanelWindowDic[s].ComponentDic[index].Txt.StartsWith("$"))
                     {
-                        if (GUI.Button(PanelData.PanelWindowDic[s].ComponentDic[index].RectValue, VariableManager.GetValue(PanelData.PanelWindowDic[s].ComponentDic[index].Txt.Substring(1)).ToString(), PanelData.PanelWindowDic[s].ComponentDic[index].Style) && FuncPara.currentMotion != MOTION.NONE)
+                        if (GUI.Button(PanelData.PanelWindowDic[s].ComponentDic[index].RectValue, VariableManager.GetValue(PanelData.PanelWindowDic[s].ComponentDic[index].Txt.Substring(1)).ToString(), PanelData.PanelWindowDic[s].ComponentDic[index].Style) && FuncPara.currentMotion != MotionState.None)
                         {
                             TriggerManager.GUIButtonEvent((s + "_" + index).ToUpper());//触发GUI事件
                         }
                     }
                     else
                     {
-                        if (GUI.Button(PanelData.PanelWindowDic[s].ComponentDic[index].RectValue, PanelData.PanelWindowDic[s].ComponentDic[index].Txt, PanelData.PanelWindowDic[s].ComponentDic[index].Style) && FuncPara.currentMotion != MOTION.NONE)
+                        if (GUI.Button(PanelData.PanelWindowDic[s].ComponentDic[index].RectValue, PanelData.PanelWindowDic[s].ComponentDic[index].Txt, PanelData.PanelWindowDic[s].ComponentDic[index].Style) && FuncPara.currentMotion != MotionState.None)
                         {
                             TriggerManager.GUIButtonEvent((s + "_" + index).ToUpper());//触发GUI事件
                             BtnSetVar(s + "_" + index);
@@ -2447,14 +2447,14 @@ public class PanelEditor : MonoBehaviour
                     {
                         if (PanelData.PanelWindowDic[s].ADDGroupDic[groupIDStr][_index].Txt.StartsWith("$"))
                         {
-                            if (GUI.Button(PanelData.PanelWindowDic[s].ADDGroupDic[groupIDStr][_index].RectValue, VariableManager.GetValue(PanelData.PanelWindowDic[s].ADDGroupDic[groupIDStr][_index].Txt.Substring(1)).ToString()) && FuncPara.currentMotion != MOTION.NONE)
+                            if (GUI.Button(PanelData.PanelWindowDic[s].ADDGroupDic[groupIDStr][_index].RectValue, VariableManager.GetValue(PanelData.PanelWindowDic[s].ADDGroupDic[groupIDStr][_index].Txt.Substring(1)).ToString()) && FuncPara.currentMotion != MotionState.None)
                             {
                                 TriggerManager.GUIButtonEvent((s + "_" + _index).ToUpper());//触发GUI事件
                             }
                         }
                         else
                         {
-                            if (GUI.Button(PanelData.PanelWindowDic[s].ADDGroupDic[groupIDStr][_index].RectValue, PanelData.PanelWindowDic[s].ADDGroupDic[groupIDStr][_index].Txt) && FuncPara.currentMotion != MOTION.NONE)
+                            if (GUI.Button(PanelData.PanelWindowDic[s].ADDGroupDic[groupIDStr][_index].RectValue, PanelData.PanelWindowDic[s].ADDGroupDic[groupIDStr][_index].Txt) && FuncPara.currentMotion != MotionState.None)
                             {
                                 TriggerManager.GUIButtonEvent((s + "_" + _index).ToUpper());//触发GUI事件
                                 BtnSetVar(s + "_" + _index);
@@ -2465,14 +2465,14 @@ public class PanelEditor : MonoBehaviour
                     {
                         if (PanelData.PanelWindowDic[s].ADDGroupDic[groupIDStr][_index].Txt.StartsWith("$"))
                         {
-                            if (GUI.Button(PanelData.PanelWindowDic[s].ADDGroupDic[groupIDStr][_index].RectValue, VariableManager.GetValue(PanelData.PanelWindowDic[s].ADDGroupDic[groupIDStr][_index].Txt.Substring(1)).ToString(), PanelData.PanelWindowDic[s].ADDGroupDic[groupIDStr][_index].Style) && FuncPara.currentMotion != MOTION.NONE)
+                            if (GUI.Button(PanelData.PanelWindowDic[s].ADDGroupDic[groupIDStr][_index].RectValue, VariableManager.GetValue(PanelData.PanelWindowDic[s].ADDGroupDic[groupIDStr][_index].Txt.Substring(1)).ToString(), PanelData.PanelWindowDic[s].ADDGroupDic[groupIDStr][_index].Style) && FuncPara.currentMotion != MotionState.None)
                             {
                                 TriggerManager.GUIButtonEvent((s + "_" + _index).ToUpper());//触发GUI事件
                             }
                         }
                         else
                         {
-                            if (GUI.Button(PanelData.PanelWindowDic[s].ADDGroupDic[groupIDStr][_index].RectValue, PanelData.PanelWindowDic[s].ADDGroupDic[groupIDStr][_index].Txt, PanelData.PanelWindowDic[s].ADDGroupDic[groupIDStr][_index].Style) && FuncPara.currentMotion != MOTION.NONE)
+                            if (GUI.Button(PanelData.PanelWindowDic[s].ADDGroupDic[groupIDStr][_index].RectValue, PanelData.PanelWindowDic[s].ADDGroupDic[groupIDStr][_index].Txt, PanelData.PanelWindowDic[s].ADDGroupDic[groupIDStr][_index].Style) && FuncPara.currentMotion != MotionState.None)
                             {
                                 TriggerManager.GUIButtonEvent((s + "_" + _index).ToUpper());//触发GUI事件
                                 BtnSetVar(s + "_" + _index);

@@ -12,7 +12,7 @@ using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Blueprint;
-using Expression.fp_impl;
+using Expression.impl;
 using Motion;
 using Motion.MotionPlatform;
 using Interpreter;
@@ -79,9 +79,9 @@ public partial class PanelManager:MonoBehaviour
 			OBJDic.Clear ();
 			panelOBJ.Clear ();
 			panelPos.Clear ();
-			// The path depends on MotionPara.projectName and MotionPara.taskName, so both must be
+			// The path depends on MotionPlatformData.projectName and MotionPlatformData.taskName, so both must be
 			// set before this call.
-			string path = Application.dataPath+"/Resources/_Sketch/" + MotionPara.projectName + "/"+ MotionPara.taskName +"/_Panel/Panel位置修正.txt";
+			string path = Application.dataPath+"/Resources/_Sketch/" + MotionPlatformData.projectName + "/"+ MotionPlatformData.taskName +"/_Panel/Panel位置修正.txt";
 			if(File.Exists(path)) {
 				StreamReader sr=new StreamReader(path);
 				string str = null;
@@ -336,10 +336,10 @@ public partial class PanelManager:MonoBehaviour
 							// A click raises the trigger named window_component in upper case;
 							// panel "Quiz" component 4 gives "QUIZ_4". Buttons whose caption is a
 							// variable fire the trigger but never call BtnSetVar.
-							if(GUI.Button(PanelData.PanelWindowDic[window_name].ComponentDic[comp_id].RectValue,VariableManager.GetValue(PanelData.PanelWindowDic[window_name].ComponentDic[comp_id].Txt.Substring(1)).ToString()) && BtnFunction.Allow(PanelData.PanelWindowDic[window_name].ComponentDic[comp_id].Name.ToUpper()) && FuncPara.currentMotion != MotionState.Stop){
+							if(GUI.Button(PanelData.PanelWindowDic[window_name].ComponentDic[comp_id].RectValue,VariableManager.GetValue(PanelData.PanelWindowDic[window_name].ComponentDic[comp_id].Txt.Substring(1)).ToString()) && BtnFunction.Allow(PanelData.PanelWindowDic[window_name].ComponentDic[comp_id].Name.ToUpper()) && FuncPara.currentMotion != MotionState.None){
 								TriggerManager.GUIButtonEvent((window_name+"_"+comp_id).ToUpper());//调用跳转函数
 							}
-						}else if(GUI.Button(PanelData.PanelWindowDic[window_name].ComponentDic[comp_id].RectValue,PanelData.PanelWindowDic[window_name].ComponentDic[comp_id].Txt) && BtnFunction.Allow(PanelData.PanelWindowDic[window_name].ComponentDic[comp_id].Name.ToUpper()) && FuncPara.currentMotion != MotionState.Stop){
+						}else if(GUI.Button(PanelData.PanelWindowDic[window_name].ComponentDic[comp_id].RectValue,PanelData.PanelWindowDic[window_name].ComponentDic[comp_id].Txt) && BtnFunction.Allow(PanelData.PanelWindowDic[window_name].ComponentDic[comp_id].Name.ToUpper()) && FuncPara.currentMotion != MotionState.None){
 							TriggerManager.GUIButtonEvent((window_name+"_"+comp_id).ToUpper());//调用跳转函数
 							// BtnSetVar receives the key in its original case, so ButtonValueDic
 							// keys must match the panel name's spelling exactly, unlike the
@@ -349,10 +349,10 @@ public partial class PanelManager:MonoBehaviour
 					}
 					else{if(PanelData.PanelWindowDic[window_name].ComponentDic[comp_id].Txt.StartsWith("$")){
 							// Styled buttons repeat the same rules, passing the component's Style.
-							if(GUI.Button(PanelData.PanelWindowDic[window_name].ComponentDic[comp_id].RectValue,VariableManager.GetValue(PanelData.PanelWindowDic[window_name].ComponentDic[comp_id].Txt.Substring(1)).ToString(),PanelData.PanelWindowDic[window_name].ComponentDic[comp_id].Style) && BtnFunction.Allow(PanelData.PanelWindowDic[window_name].ComponentDic[comp_id].Name.ToUpper()) && FuncPara.currentMotion != MotionState.Stop){
+							if(GUI.Button(PanelData.PanelWindowDic[window_name].ComponentDic[comp_id].RectValue,VariableManager.GetValue(PanelData.PanelWindowDic[window_name].ComponentDic[comp_id].Txt.Substring(1)).ToString(),PanelData.PanelWindowDic[window_name].ComponentDic[comp_id].Style) && BtnFunction.Allow(PanelData.PanelWindowDic[window_name].ComponentDic[comp_id].Name.ToUpper()) && FuncPara.currentMotion != MotionState.None){
 								TriggerManager.GUIButtonEvent((window_name+"_"+comp_id).ToUpper());
 							}
-						}else if(GUI.Button(PanelData.PanelWindowDic[window_name].ComponentDic[comp_id].RectValue,PanelData.PanelWindowDic[window_name].ComponentDic[comp_id].Txt,PanelData.PanelWindowDic[window_name].ComponentDic[comp_id].Style) && BtnFunction.Allow(PanelData.PanelWindowDic[window_name].ComponentDic[comp_id].Name.ToUpper()) && FuncPara.currentMotion != MotionState.Stop){
+						}else if(GUI.Button(PanelData.PanelWindowDic[window_name].ComponentDic[comp_id].RectValue,PanelData.PanelWindowDic[window_name].ComponentDic[comp_id].Txt,PanelData.PanelWindowDic[window_name].ComponentDic[comp_id].Style) && BtnFunction.Allow(PanelData.PanelWindowDic[window_name].ComponentDic[comp_id].Name.ToUpper()) && FuncPara.currentMotion != MotionState.None){
 							TriggerManager.GUIButtonEvent((window_name+"_"+comp_id).ToUpper());
 							BtnSetVar(window_name+"_"+comp_id);//调用面板控件设置变量函数
 						}
@@ -553,19 +553,19 @@ public partial class PanelManager:MonoBehaviour
 								// BtnFunction.Allow. They use the same window_component trigger
 								// naming as main components, so a group id equal to a main id
 								// raises the same trigger name.
-								if(GUI.Button(PanelData.PanelWindowDic[window_name].ADDGroupDic[current_scroll_view][comp_id].RectValue,VariableManager.GetValue(PanelData.PanelWindowDic[window_name].ADDGroupDic[current_scroll_view][comp_id].Txt.Substring(1)).ToString()) && FuncPara.currentMotion != MotionState.Stop){
+								if(GUI.Button(PanelData.PanelWindowDic[window_name].ADDGroupDic[current_scroll_view][comp_id].RectValue,VariableManager.GetValue(PanelData.PanelWindowDic[window_name].ADDGroupDic[current_scroll_view][comp_id].Txt.Substring(1)).ToString()) && FuncPara.currentMotion != MotionState.None){
 									TriggerManager.GUIButtonEvent((window_name+"_"+comp_id).ToUpper());
 								}
-							}else if(GUI.Button(PanelData.PanelWindowDic[window_name].ADDGroupDic[current_scroll_view][comp_id].RectValue,PanelData.PanelWindowDic[window_name].ADDGroupDic[current_scroll_view][comp_id].Txt) && FuncPara.currentMotion != MotionState.Stop){
+							}else if(GUI.Button(PanelData.PanelWindowDic[window_name].ADDGroupDic[current_scroll_view][comp_id].RectValue,PanelData.PanelWindowDic[window_name].ADDGroupDic[current_scroll_view][comp_id].Txt) && FuncPara.currentMotion != MotionState.None){
 								TriggerManager.GUIButtonEvent((window_name+"_"+comp_id).ToUpper());
 								BtnSetVar(window_name+"_"+comp_id);//调用面板控件设置变量函数
 							}
 						}
 						else{if(PanelData.PanelWindowDic[window_name].ADDGroupDic[current_scroll_view][comp_id].Txt.StartsWith("$")){
-								if(GUI.Button(PanelData.PanelWindowDic[window_name].ADDGroupDic[current_scroll_view][comp_id].RectValue,VariableManager.GetValue(PanelData.PanelWindowDic[window_name].ADDGroupDic[current_scroll_view][comp_id].Txt.Substring(1)).ToString(),PanelData.PanelWindowDic[window_name].ADDGroupDic[current_scroll_view][comp_id].Style) && FuncPara.currentMotion != MotionState.Stop){
+								if(GUI.Button(PanelData.PanelWindowDic[window_name].ADDGroupDic[current_scroll_view][comp_id].RectValue,VariableManager.GetValue(PanelData.PanelWindowDic[window_name].ADDGroupDic[current_scroll_view][comp_id].Txt.Substring(1)).ToString(),PanelData.PanelWindowDic[window_name].ADDGroupDic[current_scroll_view][comp_id].Style) && FuncPara.currentMotion != MotionState.None){
 									TriggerManager.GUIButtonEvent((window_name+"_"+comp_id).ToUpper());
 								}
-							}else if(GUI.Button(PanelData.PanelWindowDic[window_name].ADDGroupDic[current_scroll_view][comp_id].RectValue,PanelData.PanelWindowDic[window_name].ADDGroupDic[current_scroll_view][comp_id].Txt,PanelData.PanelWindowDic[window_name].ADDGroupDic[current_scroll_view][comp_id].Style) && FuncPara.currentMotion != MotionState.Stop){
+							}else if(GUI.Button(PanelData.PanelWindowDic[window_name].ADDGroupDic[current_scroll_view][comp_id].RectValue,PanelData.PanelWindowDic[window_name].ADDGroupDic[current_scroll_view][comp_id].Txt,PanelData.PanelWindowDic[window_name].ADDGroupDic[current_scroll_view][comp_id].Style) && FuncPara.currentMotion != MotionState.None){
 								TriggerManager.GUIButtonEvent((window_name+"_"+comp_id).ToUpper());
 								BtnSetVar(window_name+"_"+comp_id);//调用面板控件设置变量函数
 							}
@@ -671,7 +671,7 @@ public partial class PanelManager:MonoBehaviour
 			// Dragging is allowed in the editor or while a motion is not stopped. Called last with
 			// no rect, DragWindow makes the whole window a drag handle, while the controls drawn
 			// above still receive their own clicks first.
-			if(Motion_Data.isEditor || FuncPara.currentMotion != MotionState.Stop){
+			if(Motion_Data.isEditor || FuncPara.currentMotion != MotionState.None){
 				GUI.DragWindow ();
 			}
 		}
@@ -730,7 +730,7 @@ public partial class PanelManager:MonoBehaviour
 									// index_str is only logged. The record key is excelName_row,
 									// where row is mainRowNumber+2; for example, sheet "Main" at
 									// mainRowNumber 5 gives "Main_7".
-									string index_str=MotionPara.excelName+"_"+(MotionPara.mainRowNumber+2)+"_"+PanelData.InputValueDic[value_name];
+									string index_str=MotionPlatformData.excelName+"_"+(MotionPlatformData.mainRowNumber+2)+"_"+PanelData.InputValueDic[value_name];
 									Debug.Log("记录输入变量 :"+index_str);
 									// _AllChangedVars keeps a per-variable history keyed by that
 									// sheet-row key. A new variable gets a new inner dictionary, a
@@ -738,14 +738,14 @@ public partial class PanelManager:MonoBehaviour
 									// latest value.
 									if(!CheckVar._AllChangedVars.ContainsKey(PanelData.InputValueDic[value_name])){
 										Dictionary<string,object> _change=new Dictionary<string, object>();
-										_change.Add(MotionPara.excelName+"_"+(MotionPara.mainRowNumber+2),value_float);
+										_change.Add(MotionPlatformData.excelName+"_"+(MotionPlatformData.mainRowNumber+2),value_float);
 										CheckVar._AllChangedVars.Add(PanelData.InputValueDic[value_name],_change);
 									}
-									else if(!CheckVar._AllChangedVars[PanelData.InputValueDic[value_name]].ContainsKey(MotionPara.excelName+"_"+(MotionPara.mainRowNumber+2))){
-										CheckVar._AllChangedVars[PanelData.InputValueDic[value_name]].Add(MotionPara.excelName+"_"+(MotionPara.mainRowNumber+2),value_float);
+									else if(!CheckVar._AllChangedVars[PanelData.InputValueDic[value_name]].ContainsKey(MotionPlatformData.excelName+"_"+(MotionPlatformData.mainRowNumber+2))){
+										CheckVar._AllChangedVars[PanelData.InputValueDic[value_name]].Add(MotionPlatformData.excelName+"_"+(MotionPlatformData.mainRowNumber+2),value_float);
 									}
 									else{
-										CheckVar._AllChangedVars[PanelData.InputValueDic[value_name]][MotionPara.excelName+"_"+(MotionPara.mainRowNumber+2)]=value_float;
+										CheckVar._AllChangedVars[PanelData.InputValueDic[value_name]][MotionPlatformData.excelName+"_"+(MotionPlatformData.mainRowNumber+2)]=value_float;
 									}
 									// _ChangedVars holds only the most recent value of each
 									// variable, adding it or overwriting the earlier one.
@@ -767,18 +767,18 @@ public partial class PanelManager:MonoBehaviour
 							// field, and are recorded in the same way as floats.
 							VariableManager.SetValue(PanelData.InputValueDic[value_name],txt,false);
 							if(ExpressionManager.IsCreatedVariable(PanelData.InputValueDic[value_name]) && !Motion_Data.IsVarProcess){
-								string index_str=MotionPara.excelName+"_"+(MotionPara.mainRowNumber+2)+"_"+PanelData.InputValueDic[value_name];
+								string index_str=MotionPlatformData.excelName+"_"+(MotionPlatformData.mainRowNumber+2)+"_"+PanelData.InputValueDic[value_name];
 								Debug.Log("记录输入变量 :"+index_str);
 								if(!CheckVar._AllChangedVars.ContainsKey(PanelData.InputValueDic[value_name])){
 									Dictionary<string,object> _change=new Dictionary<string, object>();
-									_change.Add(MotionPara.excelName+"_"+(MotionPara.mainRowNumber+2),txt);
+									_change.Add(MotionPlatformData.excelName+"_"+(MotionPlatformData.mainRowNumber+2),txt);
 									CheckVar._AllChangedVars.Add(PanelData.InputValueDic[value_name],_change);
 								}
-								else if(!CheckVar._AllChangedVars[PanelData.InputValueDic[value_name]].ContainsKey(MotionPara.excelName+"_"+(MotionPara.mainRowNumber+2))){
-									CheckVar._AllChangedVars[PanelData.InputValueDic[value_name]].Add(MotionPara.excelName+"_"+(MotionPara.mainRowNumber+2),txt);
+								else if(!CheckVar._AllChangedVars[PanelData.InputValueDic[value_name]].ContainsKey(MotionPlatformData.excelName+"_"+(MotionPlatformData.mainRowNumber+2))){
+									CheckVar._AllChangedVars[PanelData.InputValueDic[value_name]].Add(MotionPlatformData.excelName+"_"+(MotionPlatformData.mainRowNumber+2),txt);
 								}
 								else{
-									CheckVar._AllChangedVars[PanelData.InputValueDic[value_name]][MotionPara.excelName+"_"+(MotionPara.mainRowNumber+2)]=txt;
+									CheckVar._AllChangedVars[PanelData.InputValueDic[value_name]][MotionPlatformData.excelName+"_"+(MotionPlatformData.mainRowNumber+2)]=txt;
 								}
 								if(!CheckVar._ChangedVars.ContainsKey(PanelData.InputValueDic[value_name])){
 									CheckVar._ChangedVars.Add(PanelData.InputValueDic[value_name],txt);

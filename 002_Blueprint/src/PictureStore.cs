@@ -9,6 +9,8 @@
  */
 using UnityEngine;
 using System.Collections.Generic;
+using Blueprint.extension.Tools;
+using Motion.MotionPlatform;
 
 public class PictureStore
 {
@@ -69,10 +71,10 @@ public class PictureStore
 	{
 		// The prefix is a Resources path that picture names are appended to; the settings file
 		// sits under the task root in the same folder name.
-		_prefixPath = "_Sketch/" + MotionPara.projectName + "/" + task_name + "/_图片/";
-		_filePath = MotionPara.taskRootPath + task_name + "/_图片/PictureStore.json";
+		_prefixPath = "_Sketch/" + MotionPlatformData.projectName + "/" + task_name + "/_图片/";
+		_filePath = MotionPlatformData.taskRootPath + task_name + "/_图片/PictureStore.json";
 
-		if (System.IO.Directory.Exists(MotionPara.taskRootPath + task_name + "/_图片") && System.IO.File.Exists(_filePath)) 
+		if (System.IO.Directory.Exists(MotionPlatformData.taskRootPath + task_name + "/_图片") && System.IO.File.Exists(_filePath)) 
 		{
 			Clear();
 			PicReadIn(_filePath);

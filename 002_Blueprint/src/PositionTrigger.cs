@@ -2,11 +2,12 @@
  * A trigger that completes when two scene objects stay at a target distance, within a tolerance,
  * for long enough. InfoGet reads the trigger type, an optional countdown, two object names, the
  * distance and the tolerance from a blueprint row. SingleTrigger is then called repeatedly. It
- * adds to TriggerManager's shared timer and clears MotionPara.triggerPlay once the limit is
+ * adds to TriggerManager's shared timer and clears MotionPlatformData.triggerPlay once the limit is
  * reached.
  */
 using UnityEngine;
 using System;
+using Motion.MotionPlatform;
 
 /// <summary>
 /// 位置触发器：两物体间距离达到目标值时触发
@@ -33,7 +34,7 @@ public class PositionTrigger : TriggerInfo
         if (!tmpCanBeJudged)
         {
             //中断操作
-            MotionPara.shouldStop = true;
+            MotionPlatformData.shouldStop = true;
             if (Motion.MotionPlatform.Motion_Data.isEditor)
             {
                 Debug.LogError(triggerRowData.Pos(2));
@@ -127,7 +128,7 @@ public class PositionTrigger : TriggerInfo
             if (TriggerManager._triggerTime >= TriggerManager._triggerLimitTime)
             {
                 Debug.Log("_triggerTime : " + TriggerManager._triggerTime + "," + TriggerManager._triggerLimitTime);
-                MotionPara.triggerPlay = false;
+                MotionPlatformData.triggerPlay = false;
 
                 // Resetting the shared timer lets the next trigger start counting from zero.
                 TriggerManager._triggerTime = 0f;

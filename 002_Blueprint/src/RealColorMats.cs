@@ -9,6 +9,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using System.IO;
 using Blueprint.Data;
+using Motion.MotionPlatform;
 
 public class RealColorMats : MonoBehaviour
 {
@@ -30,7 +31,7 @@ public class RealColorMats : MonoBehaviour
 
     void Start()
     {
-        filpath = Application.dataPath + "/Resources/_Sketch/" + MotionPara.projectName + "/真实彩色材质.xls";
+        filpath = Application.dataPath + "/Resources/_Sketch/" + MotionPlatformData.projectName + "/真实彩色材质.xls";
         Initial();
     }
 

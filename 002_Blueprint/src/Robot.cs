@@ -1109,6 +1109,7 @@ public class Robot
         // instruction, and operands follow as (2, kind, value), operators as (1, code), and
         // element references as (3, 80, slot, index).
         List<List<int>> value = new List<List<int>>();
+        List<double[]> inlinePoints = new List<double[]>();
 
         // Tokens come from KeySplit, so the first token of each statement is its keyword;
         // typeResult then picks the operand loop below, and 0 means the codes are already
@@ -1120,6 +1121,7 @@ public class Robot
         for (int i = 0; i < thefileInfo.Count; i++)
         {
             List<int> v_temp = new List<int>();
+            double[] inline = new double[8];
             str = thefileInfo[i][0];
             // The first matching prefix wins, so a keyword tested earlier claims every later
             // keyword that starts with the same letters.
@@ -1300,6 +1302,7 @@ public class Robot
                             v_temp.Add(2);
                             str = Regex.Replace(str, @"^P\*\(", string.Empty, RegexOptions.IgnoreCase);
                             str = Regex.Replace(str, @"\)$", string.Empty, RegexOptions.IgnoreCase);
+                            inline = pathdata_(str);
                         }
                         else if (Regex.IsMatch(str, @"^Z\d+$"))
                         {
@@ -1340,6 +1343,7 @@ public class Robot
                             v_temp.Add(2);
                             str = Regex.Replace(str, @"^P\*\(", string.Empty, RegexOptions.IgnoreCase);
                             str = Regex.Replace(str, @"\)$", string.Empty, RegexOptions.IgnoreCase);
+                            inline = pathdata_(str);
                         }
                         else if (Regex.IsMatch(str, @"^Z\d+$"))
                         {
@@ -1378,6 +1382,7 @@ public class Robot
                             v_temp.Add(2);
                             str = Regex.Replace(str, @"^P\*\(", string.Empty, RegexOptions.IgnoreCase);
                             str = Regex.Replace(str, @"\)$", string.Empty, RegexOptions.IgnoreCase);
+                            inline = pathdata_(str);
                         }
                         else if (Regex.IsMatch(str, @"^Z\d+$"))
                         {
@@ -2256,6 +2261,13 @@ public class Robot
             }
             // Each statement's codes are collected in order in value.
             value.Add(v_temp);
+            inlinePoints.Add(inline);
+        }
+        // Each statement goes to the parser at its row, its codes ended by a 0, with its inline point.
+        for (int i = 0; i < value.Count; i++)
+        {
+            value[i].Add(0);
+            RBP_InsertParse(value[i].ToArray(), inlinePoints[i], i);
         }
     }
 

@@ -7,7 +7,7 @@
  */
 using UnityEngine;
 using System;
-using Expression.fp_impl;
+using Expression.impl;
 
 public class Rotate : MonoBehaviour
 {

@@ -9,7 +9,7 @@ using System;
 using UnityEngine;
 using Blueprint.Data;
 using Motion.MotionPlatform;
-using Expression.fp_impl;
+using Expression.impl;
 
 public class RotateTrigger : TriggerInfo
 {
@@ -110,8 +110,8 @@ public class RotateTrigger : TriggerInfo
             string tmpString = string.Empty;
             // The key is "Trigger_", the table name and the main row number plus two, e.g. table
             // "A" at row 5 gives "Trigger_A_7".
-            tmpString = Variables.getTriggerRelatedVar("Trigger_" + MotionPara.excelName + "_" +
-                ((MotionPara.mainRowNumber + 2)).ToString());
+            tmpString = Variables.getTriggerRelatedVar("Trigger_" + MotionPlatformData.excelName + "_" +
+                ((MotionPlatformData.mainRowNumber + 2)).ToString());
             // The angle is stored only when the step finished, the expression contains "RANDOM"
             // and IsVarProcess is false; an existing entry is overwritten.
             if (triggerFinish && ExpressionManager.IsCreatedExpression(tmpString) && ExpressionManager.GetExpression(tmpString).ToString().Contains("RANDOM") && !Motion_Data.IsVarProcess)

@@ -6,6 +6,7 @@
  */
 using UnityEngine;
 using System;
+using Motion.MotionPlatform;
 
 public class SelectObjByNameTrigger : TriggerInfo {
     private Camera rayCamera;
@@ -75,11 +76,11 @@ public class SelectObjByNameTrigger : TriggerInfo {
                 // Only the first name is compared, even when several targets were given colliders.
                 if (trigger_unit.TriggerOjb[0] == tmpGameObj.name)
                 {
-                    MotionPara.triggerPlay = false;
+                    MotionPlatformData.triggerPlay = false;
                     Debug.Log("操作得分");
                     TriggerSelectUI.ExitSelectOBJ();
                     // triggerPlay was just cleared, so this passes true.
-                    FuncPara.Main_GameObject.GetComponent<ExerciseTips>().StartExerciseTips(!MotionPara.triggerPlay);
+                    FuncPara.Main_GameObject.GetComponent<ExerciseTips>().StartExerciseTips(!MotionPlatformData.triggerPlay);
                 }
                 else
                 {
@@ -90,20 +91,20 @@ public class SelectObjByNameTrigger : TriggerInfo {
                     {
                         ExamClass.WrongInput = true;
                         ExamClass.HaveInput = true;// 有错误输入
-                        MotionPara.triggerPlay = false;
+                        MotionPlatformData.triggerPlay = false;
                         Debug.Log("操作不得分");
                         TriggerSelectUI.ExitSelectOBJ();
                     }
                     else
                     {
-                        FuncPara.Main_GameObject.GetComponent<ExerciseTips>().StartExerciseTips(!MotionPara.triggerPlay);
+                        FuncPara.Main_GameObject.GetComponent<ExerciseTips>().StartExerciseTips(!MotionPlatformData.triggerPlay);
                     }
                 }
             }
         }
         else
         {
-            MotionPara.triggerPlay = false;
+            MotionPlatformData.triggerPlay = false;
         }
     }
 

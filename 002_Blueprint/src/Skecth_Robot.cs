@@ -168,7 +168,7 @@ public class Skecth_Robot : MonoBehaviour
         StopAllCoroutines();
         if (tmpType == "教提示")
         {
-            LoadStringList(Application.dataPath + "/Resources/_Sketch" + "/" + MotionPara.projectName + "/_项目配置/提示.xls");
+            LoadStringList(Application.dataPath + "/Resources/_Sketch" + "/" + MotionPlatformData.projectName + "/_项目配置/提示.xls");
             StartCoroutine(StartCirculation());
         }
         else if (tmpType == "教暂停")

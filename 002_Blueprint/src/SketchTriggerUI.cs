@@ -402,8 +402,8 @@ public class SketchTriggerUI : MonoBehaviour
         {
             // A right answer clears triggerPlay, so StartExerciseTips receives true, and closes
             // the question UI.
-            MotionPara.triggerPlay = false;
-            FuncPara.Main_GameObject.GetComponent<ExerciseTips>().StartExerciseTips(!MotionPara.triggerPlay);
+            MotionPlatformData.triggerPlay = false;
+            FuncPara.Main_GameObject.GetComponent<ExerciseTips>().StartExerciseTips(!MotionPlatformData.triggerPlay);
             _SketchUIManager.CloseQuestionUI();
         }
         else
@@ -413,7 +413,7 @@ public class SketchTriggerUI : MonoBehaviour
             // nothing is reported.
             if (FuncPara.currentMotion == MotionState.Exercising)
             {
-                FuncPara.Main_GameObject.GetComponent<ExerciseTips>().StartExerciseTips(!MotionPara.triggerPlay);
+                FuncPara.Main_GameObject.GetComponent<ExerciseTips>().StartExerciseTips(!MotionPlatformData.triggerPlay);
             }
             // 考核答错
             if (FuncPara.currentMotion == MotionState.Examining)
@@ -421,7 +421,7 @@ public class SketchTriggerUI : MonoBehaviour
                 _SketchUIManager.CloseQuestionUI();
                 ExamClass.WrongInput = true;
                 ExamClass.HaveInput = true;
-                MotionPara.triggerPlay = false;
+                MotionPlatformData.triggerPlay = false;
             }
         }
     }

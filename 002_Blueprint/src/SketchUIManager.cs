@@ -265,7 +265,7 @@ public class SketchUIManager : MonoBehaviour
                     // state persists across scene loads.
                     StandardComponent.Clear();
 
-                    Expression.fp_impl.ExpressionManager.Clear();
+                    Expression.impl.ExpressionManager.Clear();
                     VariableManager.Clear();
                     FuncPara.Clear();
 
@@ -527,7 +527,7 @@ public class SketchUIManager : MonoBehaviour
                 // mainRowNumber 3 it is "ID_C1_5". Its position in getOperationID() is used to
                 // index StepDiscription, so both must list the steps in the same order.
                 var tmpCRowNumber = Motion_Data.CurrentExcelIndex + 1;
-                var tmpRRowNumber = MotionPara.mainRowNumber + 2;
+                var tmpRRowNumber = MotionPlatformData.mainRowNumber + 2;
 
                 if (ExamClass.getOperationID().Contains("ID_C" + tmpCRowNumber + "_" + tmpRRowNumber))
                 {
@@ -593,7 +593,7 @@ public class SketchUIManager : MonoBehaviour
                     // The IsEncrypted check is skipped when Motion_Data.isEditor is true and for
                     // the first task in HierarchyCenter.TaskNameList. When the check returns true
                     // the whole command stops, so the badge and panels stay as they were.
-                    if (!Motion_Data.isEditor && HierarchyCenter.TaskNameList[0] != MotionPara.taskName)
+                    if (!Motion_Data.isEditor && HierarchyCenter.TaskNameList[0] != MotionPlatformData.taskName)
                     {
                         if (_myFunctionManager.IsEncrypted(true))
                         {
@@ -615,7 +615,7 @@ public class SketchUIManager : MonoBehaviour
                     }
                     else if (FuncPara.currentMotion == MotionState.Examining)
                     {
-                        _myFunctionManager.TaskInit(MotionPara.taskName, FuncPara.examTitle);
+                        _myFunctionManager.TaskInit(MotionPlatformData.taskName, FuncPara.examTitle);
                     }
                 }
             }
@@ -638,7 +638,7 @@ public class SketchUIManager : MonoBehaviour
                     }
                     // Exam data is loaded before ExercisingProcess, and the help lookups read the
                     // same ExamClass lists.
-                    ExamClass.ExamDataAccess(MotionPara.taskName);
+                    ExamClass.ExamDataAccess(MotionPlatformData.taskName);
                     _myFunctionManager.st_Teaching.ExercisingProcess();
                     CameraObserver.isFocusMode = false;
                     CameraObserver.CaseCameraSet(false);
@@ -715,7 +715,7 @@ public class SketchUIManager : MonoBehaviour
             if (FuncPara.currentMotion == MotionState.None ||
                 FuncPara.currentMotion == MotionState.Exercising)
             {
-                if (!Motion_Data.isEditor && HierarchyCenter.TaskNameList[0] != MotionPara.taskName)
+                if (!Motion_Data.isEditor && HierarchyCenter.TaskNameList[0] != MotionPlatformData.taskName)
                 {
                     if (_myFunctionManager.IsEncrypted(true))
                     {
@@ -1228,7 +1228,7 @@ public class SketchUIManager : MonoBehaviour
             // example, 2 apples, 1 watermelon and 3 strawberries give 2 * 5 + 1 * 10 + 3 = 23.
             _specialUIDIc["Exam_Score"].GetComponent<Text>().text = MyExamInfoManager.GetCaseScore(
                 FuncPara.totalAppleCount * 5 + FuncPara.totalWatermelonCount * 10 + FuncPara.totalStrawberryCount,
-                MotionPara.taskName).ToString();
+                MotionPlatformData.taskName).ToString();
             _specialUIDIc["Exam_Time"].GetComponent<Text>().text = FuncPara.aniTimeString;
 
             // An exact string match, so the prompt is sent on every frame the timer text equals

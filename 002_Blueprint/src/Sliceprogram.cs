@@ -18,6 +18,7 @@ using Motion.MotionPlatform;
 using Motion.MotionPlatform.Tools;
 using Blueprint.Data;
 using System.Collections.Generic;
+using Blueprint.extension.Tools;
 
 
 public partial class SliceProgram : MonoBehaviour
@@ -124,10 +125,10 @@ public partial class SliceProgram : MonoBehaviour
         JsonOperator temp = new JsonOperator();
         // Creates a settings file containing only "{}" when none exists. File.Create throws if the
         // "_剖面" folder is missing.
-        if (!File.Exists(MotionPara.taskRootPath + "_剖面/PouMian.json"))
+        if (!File.Exists(MotionPlatformData.taskRootPath + "_剖面/PouMian.json"))
         {
             string tempStr = "{}";
-            using (FileStream fs = File.Create(MotionPara.taskRootPath + "_剖面/PouMian.json"))
+            using (FileStream fs = File.Create(MotionPlatformData.taskRootPath + "_剖面/PouMian.json"))
             {
                 // GetBytes never writes the byte-order mark, so the file holds exactly the two
                 // brace characters.
@@ -135,11 +136,11 @@ public partial class SliceProgram : MonoBehaviour
                 fs.Write(info, 0, info.Length);
             }
         }
-        BlueTable PouMian = temp.Blue_JsonReader(MotionPara.taskRootPath + "_剖面/PouMian.json", "PouMian");
+        BlueTable PouMian = temp.Blue_JsonReader(MotionPlatformData.taskRootPath + "_剖面/PouMian.json", "PouMian");
         // If the table is absent, the reset position and rotation set above stay in effect.
         if (PouMian == null)
         {
-            UnityEngine.Debug.LogError(MotionPara.taskRootPath + "_剖面/PouMian.json不存在PouMian剖面数据");
+            UnityEngine.Debug.LogError(MotionPlatformData.taskRootPath + "_剖面/PouMian.json不存在PouMian剖面数据");
             return;
         }
         BaseCompute Conversion = new BaseCompute();
@@ -159,7 +160,7 @@ public partial class SliceProgram : MonoBehaviour
         }
         else
         {
-            UnityEngine.Debug.LogError(MotionPara.taskRootPath + "_剖面/PouMian.json文件中剖面的面的信息填写错误");
+            UnityEngine.Debug.LogError(MotionPlatformData.taskRootPath + "_剖面/PouMian.json文件中剖面的面的信息填写错误");
             BasicPlane.transform.position = new Vector3(0, 0, 0);
             // Fallback size when the settings cannot be read.
             BasicPlane.transform.localScale = new Vector3(0.05f, 1, 0.05f);

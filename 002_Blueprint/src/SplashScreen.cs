@@ -5,6 +5,7 @@ using System.Collections;
 
 using Newtonsoft.Json;
 using System.IO;
+using Motion.MotionPlatform;
 
 
 public class SplashScreen : MonoBehaviour
@@ -89,12 +90,12 @@ public class SplashScreen : MonoBehaviour
         try
         {
             string EncompositionConfig = string.Empty;
-            EncompositionConfig += File.ReadAllText(MotionPara.taskRootPath + "_项目配置/EquipmentConfigration.json");
+            EncompositionConfig += File.ReadAllText(MotionPlatformData.taskRootPath + "_项目配置/EquipmentConfigration.json");
             ec = JsonConvert.DeserializeObject<ConfigrationData>(EncompositionConfig);
         }
         catch
         {
-            Debug.LogError("路径：" + MotionPara.taskRootPath + "_项目配置/EquipmentConfigration.json，设备配置文件格式错误，请检查该文件！");
+            Debug.LogError("路径：" + MotionPlatformData.taskRootPath + "_项目配置/EquipmentConfigration.json，设备配置文件格式错误，请检查该文件！");
             return;
         }
         if (ec.ConfigrationCenter.ContainsKey("程序启动界面"))
@@ -118,7 +119,7 @@ public class SplashScreen : MonoBehaviour
         }
         else
         {
-            Debug.LogError("路径：" + MotionPara.taskRootPath + "_项目配置/EquipmentConfigration.json没有配置程序启动界面，请检查该文件！");
+            Debug.LogError("路径：" + MotionPlatformData.taskRootPath + "_项目配置/EquipmentConfigration.json没有配置程序启动界面，请检查该文件！");
             return;
         }
     }

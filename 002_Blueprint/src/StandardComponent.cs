@@ -12,6 +12,7 @@ using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
+using Motion.MotionPlatform;
 
 public class StandardComponent
 {
@@ -36,18 +37,18 @@ public class StandardComponent
     public static void Initial()
     {
         // A missing or empty workbook only logs a warning and leaves the caches as they were.
-        if (!File.Exists(Application.dataPath + "/Resources/_Sketch/" + MotionPara.projectName + "/" + "标准件.xls"))
+        if (!File.Exists(Application.dataPath + "/Resources/_Sketch/" + MotionPlatformData.projectName + "/" + "标准件.xls"))
         {
-            UnityEngine.Debug.LogWarning("路径：" + Application.dataPath + "/Resources/_Sketch/" + MotionPara.projectName + "/" + "标准件.xls，标准件表格不存在，若要使用该功能，请添加该表格！");
+            UnityEngine.Debug.LogWarning("路径：" + Application.dataPath + "/Resources/_Sketch/" + MotionPlatformData.projectName + "/" + "标准件.xls，标准件表格不存在，若要使用该功能，请添加该表格！");
             return;
         }
 
         NewExcelOperator excel = new NewExcelOperator();
-        BlueTable table = excel.ExcelReader(Application.dataPath + "/Resources/_Sketch/" + MotionPara.projectName + "/" + "标准件.xls", "Sheets");
+        BlueTable table = excel.ExcelReader(Application.dataPath + "/Resources/_Sketch/" + MotionPlatformData.projectName + "/" + "标准件.xls", "Sheets");
 
         if (table == null || table.RowCount == 0)
         {
-            UnityEngine.Debug.LogWarning("路径：" + Application.dataPath + "/Resources/_Sketch/" + MotionPara.projectName + "/" + "标准件.xls，标准件表格为空，若要使用该功能，请添加该表格！");
+            UnityEngine.Debug.LogWarning("路径：" + Application.dataPath + "/Resources/_Sketch/" + MotionPlatformData.projectName + "/" + "标准件.xls，标准件表格为空，若要使用该功能，请添加该表格！");
             return;
         }
         for (int i = 0; i < table.RowCount; i++)
@@ -59,11 +60,11 @@ public class StandardComponent
             int indexGroup = Motion.MotionPlatform.Motion_Compute.IntConversion(row[1].ToString(), ref sucess);
             if (!sucess)
             {
-                UnityEngine.Debug.Log("路径：" + Application.dataPath + "/Resources/_Sketch/" + MotionPara.projectName + "/" + "标准件.xls，该表格中第"+i+"行主键列填写错误");
+                UnityEngine.Debug.Log("路径：" + Application.dataPath + "/Resources/_Sketch/" + MotionPlatformData.projectName + "/" + "标准件.xls，该表格中第"+i+"行主键列填写错误");
             }
 
             Dictionary<string, List<string>> value = new Dictionary<string, List<string>>();
-            BlueTable subTable = excel.ExcelReader(Application.dataPath + "/Resources/_Sketch/" + MotionPara.projectName + "/" + "标准件.xls", tablekey);
+            BlueTable subTable = excel.ExcelReader(Application.dataPath + "/Resources/_Sketch/" + MotionPlatformData.projectName + "/" + "标准件.xls", tablekey);
 
             for (int subRowId = 0; subRowId < subTable.RowCount; subRowId++)
             {
@@ -81,9 +82,9 @@ public class StandardComponent
                         int groupId = Motion.MotionPlatform.Motion_Compute.IntConversion(groupNames, ref sucess);
                         if (!sucess)
                         {
-                            UnityEngine.Debug.Log("路径：" + Application.dataPath + "/Resources/_Sketch/" + MotionPara.projectName + "/" + "标准件.xls，该表格中"+tablekey+"第" + subRowId + "行" + j + "列Group组号填写错误");
+                            UnityEngine.Debug.Log("路径：" + Application.dataPath + "/Resources/_Sketch/" + MotionPlatformData.projectName + "/" + "标准件.xls，该表格中"+tablekey+"第" + subRowId + "行" + j + "列Group组号填写错误");
                         }
-                        groupNames = GetGroupNames(groupId, Application.dataPath + "/Resources/_Sketch/" + MotionPara.projectName + "/" + "标准件.xls");
+                        groupNames = GetGroupNames(groupId, Application.dataPath + "/Resources/_Sketch/" + MotionPlatformData.projectName + "/" + "标准件.xls");
                     }
                     values.Add(subTable[subRowId][j].ToString());
                 }

@@ -7,6 +7,7 @@ using UnityEngine;
 using System.Collections;
 using Blueprint.Core.DataSource;
 using Blueprint;
+using Motion.MotionPlatform;
  
 /// <summary>
 /// 系统配置文件，系统显示图形界面。
@@ -26,8 +27,8 @@ public class SystemConfiguratin :MonoBehaviour
 	void Start ()
 	{
         ConfigurationMenuClass = new ConfigurationCenter();
-        // This is a file path under Application.dataPath, built from MotionPara.projectName.
-        ConfigurationMenuClass.Init(Application.dataPath + "/Resources/_Sketch/" + MotionPara.projectName + "/_项目配置/Configuration.xls", "MENU");
+        // This is a file path under Application.dataPath, built from MotionPlatformData.projectName.
+        ConfigurationMenuClass.Init(Application.dataPath + "/Resources/_Sketch/" + MotionPlatformData.projectName + "/_项目配置/Configuration.xls", "MENU");
 	}
 
     void OnGUI()

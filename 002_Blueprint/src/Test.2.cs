@@ -6,7 +6,7 @@
  */
 using UnityEngine;
 using System.Collections.Generic;
-using Expression.fp_impl;
+using Expression.impl;
 using jiamitxt;
 
 public class Test : MonoBehaviour {

@@ -103,7 +103,7 @@ public class TestVedioCamera : MonoBehaviour
             NewExcelOperator excelOperator = new NewExcelOperator();
             // Reads columns A to F of the Main sheet in the project's folder under Resources; the
             // loop uses indexes 1 to 5, and index 0 is not read.
-            BlueTable table = excelOperator.ExcelReader(Application.dataPath + "/Resources/_Sketch/" + MotionPara.projectName + "/视频.xls", "Main", "A", "F");
+            BlueTable table = excelOperator.ExcelReader(Application.dataPath + "/Resources/_Sketch/" + MotionPlatformData.projectName + "/视频.xls", "Main", "A", "F");
 
             if (table != null)
             {
@@ -137,7 +137,7 @@ public class TestVedioCamera : MonoBehaviour
                         {
                             // The error gives the sheet row as i + 2, so the first data row is
                             // reported as row 2; the row is still stored with the converted rect.
-                            Debug.LogError(MotionPara.taskRootPath + "/视频.xls文件里面第" + (i + 2) + "行的屏幕显示区域出现错误");
+                            Debug.LogError(MotionPlatformData.taskRootPath + "/视频.xls文件里面第" + (i + 2) + "行的屏幕显示区域出现错误");
                         }
                     }
 
@@ -155,7 +155,7 @@ public class TestVedioCamera : MonoBehaviour
             }
             else
             {
-                Debug.LogWarning(MotionPara.taskRootPath + "/视频.xls文件不存在，或内容为空");
+                Debug.LogWarning(MotionPlatformData.taskRootPath + "/视频.xls文件不存在，或内容为空");
             }
         }
 
@@ -308,7 +308,7 @@ public class TestVedioCamera : MonoBehaviour
 
         /// <summary>
         /// A task in the sheet qualifies under BasicOperation at any time, and under Case only in
-        /// the Null or Exercising motion state; in every other case the key is cleared and the icon
+        /// the None or Exercising motion state; in every other case the key is cleared and the icon
         /// hidden.
         /// </summary>
         public void SetVedioName(string tmpTaskCName)
@@ -318,7 +318,7 @@ public class TestVedioCamera : MonoBehaviour
             {
                 if (FuncPara.taskActive == Task.Case)//总任务是剧情
                 {
-                    if ((FuncPara.currentMotion == MotionState.Null) || (FuncPara.currentMotion == MotionState.Exercising))//总任务是剧情并且是准备阶段或练习才显示视频
+                    if ((FuncPara.currentMotion == MotionState.None) || (FuncPara.currentMotion == MotionState.Exercising))//总任务是剧情并且是准备阶段或练习才显示视频
                     {
                         _vedioString = tmpTaskCName;
                         _myHidingMenu.SetVedioIcon(true);

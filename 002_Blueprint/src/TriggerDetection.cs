@@ -6,7 +6,6 @@
  */
 using Motion.MotionPlatform;
 using UnityEngine;
-using MotionManager = Motion.MotionPlatform.MotionManager;
 
 public class TriggerDetection : MonoBehaviour {
 

@@ -134,16 +134,16 @@ public class TriggerSelectUI : MonoBehaviour
 			{
 				if (selectionItems[i] == correctItem)
 				{
-					MotionPara.triggerPlay = false;
+					MotionPlatformData.triggerPlay = false;
 					Debug.Log("操作得分");
 					ExitSelection();
 					// triggerPlay was just cleared, so the exercise tips receive true here; the
 					// wrong-answer tips branch leaves the window open for another try.
-					FuncPara.Main_GameObject.GetComponent<ExerciseTips>().StartExerciseTips(!MotionPara.triggerPlay);
+					FuncPara.Main_GameObject.GetComponent<ExerciseTips>().StartExerciseTips(!MotionPlatformData.triggerPlay);
 				}
 				else if(ExerciseTips.IsExerciseTips())
 				{
-					FuncPara.Main_GameObject.GetComponent<ExerciseTips>().StartExerciseTips(!MotionPara.triggerPlay);
+					FuncPara.Main_GameObject.GetComponent<ExerciseTips>().StartExerciseTips(!MotionPlatformData.triggerPlay);
 				}
 				else
 				{
@@ -151,7 +151,7 @@ public class TriggerSelectUI : MonoBehaviour
 					// clears triggerPlay.
 					ExamClass.WrongInput = true;
 					ExamClass.HaveInput = true;
-					MotionPara.triggerPlay = false;
+					MotionPlatformData.triggerPlay = false;
 					Debug.Log("操作不得分");
 					ExitSelection();
 				}

@@ -29,7 +29,7 @@ public class SelectionManager
 		objDic.Clear();
 		checkedSelectionList.Clear();
 
-		filePath = MotionPara.taskRootPath + MotionPara.taskName + "/选择触发考核.xls";
+		filePath = MotionPlatformData.taskRootPath + MotionPlatformData.taskName + "/选择触发考核.xls";
 		if (System.IO.File.Exists(filePath))
 		{
 			NewExcelOperator excelOperator = new NewExcelOperator();

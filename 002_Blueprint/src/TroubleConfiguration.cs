@@ -9,6 +9,7 @@
  */
 using UnityEngine;
 using System.Collections.Generic;
+using Motion.MotionPlatform;
 
 public class TroubleConfiguration : MonoBehaviour {
 		
@@ -413,7 +414,7 @@ public class TroubleConfiguration : MonoBehaviour {
 				if(FuncPara.taskActive== Task.Case)
 				{
 			    
-			      	string filePath=Application.dataPath+"/Resources/_Sketch/"+MotionPara.projectName+"/"+MotionPara.taskName+"/故障考核.xls";
+			      	string filePath=Application.dataPath+"/Resources/_Sketch/"+MotionPlatformData.projectName+"/"+MotionPlatformData.taskName+"/故障考核.xls";
 			        if(System.IO.File.Exists(filePath)){
 						    return true;
 				    }else{
@@ -465,8 +466,8 @@ public class TroubleConfiguration : MonoBehaviour {
 		
 		void FinishConfiguration(){
 				
-				string filePath=MotionPara.taskRootPath+MotionPara.taskName+"/故障考核.xls";
-				ExcelOperator excel=new ExcelOperator();
+				string filePath=MotionPlatformData.taskRootPath+MotionPlatformData.taskName+"/故障考核.xls";
+				NewExcelOperator excel=new NewExcelOperator();
 				string sheetname="故障考核";
 				
 				// One row per setting: column 0 holds a fixed number, column 1 a label and column

@@ -66,7 +66,7 @@ public class TroubleManager
     {
         // Key for both exam dictionaries. For example, excelName "A" with mainRowNumber 3 gives
         // "ID_A_5". Dictionary.Add throws if the same row is recorded twice in one exam.
-        string excelRow = "ID_" + MotionPara.excelName + "_" + (MotionPara.mainRowNumber+2);
+        string excelRow = "ID_" + MotionPlatformData.excelName + "_" + (MotionPlatformData.mainRowNumber+2);
 
         if (tmpBool == false)
         {
@@ -186,7 +186,7 @@ public class TroubleManager
         examCorrectOperationDic.Clear();
         examCurrentOperationDic.Clear();
 
-        filePath = MotionPara.taskRootPath + MotionPara.taskName + "/故障考核.xls";
+        filePath = MotionPlatformData.taskRootPath + MotionPlatformData.taskName + "/故障考核.xls";
 
         if (System.IO.File.Exists(filePath))
         {
@@ -388,7 +388,7 @@ public class TroubleManager
                 newMats[i] = materialDic[newMatNames[i]];
             }else
             {
-                newMats[i] = (Material)Resources.Load("_Sketch/" + MotionPara.projectName + "/_材质及预制件" + "/" + newMatNames[i]);
+                newMats[i] = (Material)Resources.Load("_Sketch/" + MotionPlatformData.projectName + "/_材质及预制件" + "/" + newMatNames[i]);
                 materialDic.Add(newMatNames[i], newMats[i]);
             }
         }

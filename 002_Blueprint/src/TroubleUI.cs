@@ -7,6 +7,7 @@
  */
 using UnityEngine;
 using System.Collections.Generic;
+using Motion.MotionPlatform;
 
 public class TroubleUI : MonoBehaviour
 {
@@ -73,7 +74,7 @@ public class TroubleUI : MonoBehaviour
 								Debug.Log("当前操作不得分");
 							}
 						}
-						MotionPara.triggerPlay = false;
+						MotionPlatformData.triggerPlay = false;
 						QuitCheckTroubleTrigger();
 					}
 					else
@@ -88,12 +89,12 @@ public class TroubleUI : MonoBehaviour
 							}
 							else
 							{
-								MotionPara.triggerPlay = false;
+								MotionPlatformData.triggerPlay = false;
 								TroubleManager.checkedTroubleList.Add(currentOBJName);
 							}
 						}
 						QuitCheckTroubleTrigger();
-						FuncPara.Main_GameObject.GetComponent<ExerciseTips>().StartExerciseTips(!MotionPara.triggerPlay);
+						FuncPara.Main_GameObject.GetComponent<ExerciseTips>().StartExerciseTips(!MotionPlatformData.triggerPlay);
 					}
 				}
 			}
@@ -127,7 +128,7 @@ public class TroubleUI : MonoBehaviour
 										Debug.Log("当前操作不得分");
 									}
 								}
-								MotionPara.triggerPlay = false;
+								MotionPlatformData.triggerPlay = false;
 								QuitCheckTroubleTrigger();
 							}
 							else
@@ -143,11 +144,11 @@ public class TroubleUI : MonoBehaviour
 									else
 									{
 										TroubleManager.checkedTroubleList.Add(currentOBJName);
-										MotionPara.triggerPlay = false;
+										MotionPlatformData.triggerPlay = false;
 									}
 								}
 								QuitCheckTroubleTrigger();
-								FuncPara.Main_GameObject.GetComponent<ExerciseTips>().StartExerciseTips(!MotionPara.triggerPlay);
+								FuncPara.Main_GameObject.GetComponent<ExerciseTips>().StartExerciseTips(!MotionPlatformData.triggerPlay);
 							}
 						}
 
@@ -182,7 +183,7 @@ public class TroubleUI : MonoBehaviour
 								}
 							}
 
-							MotionPara.triggerPlay = false;
+							MotionPlatformData.triggerPlay = false;
 							QuitCheckTroubleTrigger();
 						}
 						else
@@ -198,11 +199,11 @@ public class TroubleUI : MonoBehaviour
 								else
 								{
 									TroubleManager.checkedTroubleList.Add(currentOBJName);
-									MotionPara.triggerPlay = false;
+									MotionPlatformData.triggerPlay = false;
 								}
 							}
 							QuitCheckTroubleTrigger();
-							FuncPara.Main_GameObject.GetComponent<ExerciseTips>().StartExerciseTips(!MotionPara.triggerPlay);
+							FuncPara.Main_GameObject.GetComponent<ExerciseTips>().StartExerciseTips(!MotionPlatformData.triggerPlay);
 						}
 
 					}

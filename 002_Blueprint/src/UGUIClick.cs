@@ -1,14 +1,15 @@
 /*
- * OnClick clears MotionPara.triggerPlay, as the other trigger handlers do when their condition is
+ * OnClick clears MotionPlatformData.triggerPlay, as the other trigger handlers do when their condition is
  * met.
  */
 using UnityEngine;
+using Motion.MotionPlatform;
 
 public class UGUIClick : MonoBehaviour
 {
 
 	public void OnClick()
 	{
-		Motion.MotionPlatform.MotionPara.triggerPlay = false;
+		Motion.MotionPlatform.MotionPlatformData.triggerPlay = false;
 	}
 }

@@ -118,7 +118,7 @@ public class UIMappingTrigger : TriggerInfo {
     }
 
     private void CloseButton() {
-        MotionPara.triggerPlay = false;
+        MotionPlatformData.triggerPlay = false;
         _panelOBJ.SetActive(false);
         // Drags never made count as failures: with 2 results and 4 drag images, two false entries
         // are added.

@@ -1,6 +1,6 @@
 /*
  * Turns one spreadsheet trigger row into a TriggerUnit, then checks it each time SingleTrigger is
- * called and clears MotionPara.triggerPlay when the condition is met. InfoGet must run first. It
+ * called and clears MotionPlatformData.triggerPlay when the condition is met. InfoGet must run first. It
  * fills tempUnit, adds it to TriggerManager.triggerUnitList and may set the exam countdown and
  * TriggerManager._triggerLimitTime. VALUEOFFSET and VALUESCOPE compare a keyed value with a
  * number. VALUESTRING matches a keyed string against several targets and queues the motions paired
@@ -30,7 +30,7 @@ public class ValueOffsetTrigger : TriggerInfo
 		tempUnit.TriggerType = InterData.GetTriggerType(triggerType, ref triggerTypeError);
 		if (!triggerTypeError)
 		{
-			MotionPara.shouldStop = true;
+			MotionPlatformData.shouldStop = true;
 			if (Motion_Data.isEditor)
 			{
 				Debug.LogError(triggerRowData.Pos(2));
@@ -173,14 +173,14 @@ public class ValueOffsetTrigger : TriggerInfo
 							// Motion keys are scoped to table and row: excelName "Task",
 							// mainRowNumber 5 and motion "M1" give "Task_7_M1". The Contains check
 							// keeps each key only once.
-							string tempMotionKey = MotionPara.excelName + "_" + (MotionPara.mainRowNumber + 2) + "_" + tempMotions[j];
+							string tempMotionKey = MotionPlatformData.excelName + "_" + (MotionPlatformData.mainRowNumber + 2) + "_" + tempMotions[j];
 							if (!MotionManager.temporaryMotions.Contains(tempMotionKey))
 							{
 								MotionManager.temporaryMotions.Add(tempMotionKey);
 							}
 						}
 					}
-					MotionPara.triggerPlay = false;
+					MotionPlatformData.triggerPlay = false;
 				}
 				else
 				{
@@ -201,7 +201,7 @@ public class ValueOffsetTrigger : TriggerInfo
 					if (TriggerManager._triggerTime >= TriggerManager._triggerLimitTime)
 					{
 						Debug.Log("_triggerTime : " + TriggerManager._triggerTime + "," + TriggerManager._triggerLimitTime);
-						MotionPara.triggerPlay = false;
+						MotionPlatformData.triggerPlay = false;
 						TriggerManager._triggerTime = 0;
 					}
 				}
@@ -218,12 +218,12 @@ public class ValueOffsetTrigger : TriggerInfo
 				{
 					if (TriggerDetection.DetectValueOffset(tempUnit.TriggerKey[0], float.Parse(tempUnit.TriggerOjb[0]), tempUnit.TriggerLongPress))
 					{
-						MotionPara.triggerPlay = false;
+						MotionPlatformData.triggerPlay = false;
 					}
 					else
 					{
 						ExamClass.WrongInput = true;
-						MotionPara.triggerPlay = false;
+						MotionPlatformData.triggerPlay = false;
 					}
 				}
 			}
@@ -239,7 +239,7 @@ public class ValueOffsetTrigger : TriggerInfo
 					if (TriggerManager._triggerTime >= TriggerManager._triggerLimitTime)
 					{
 						Debug.Log("_triggerTime : " + TriggerManager._triggerTime + "," + TriggerManager._triggerLimitTime);
-						MotionPara.triggerPlay = false;
+						MotionPlatformData.triggerPlay = false;
 						TriggerManager._triggerTime = 0;
 					}
 				}
@@ -254,12 +254,12 @@ public class ValueOffsetTrigger : TriggerInfo
 				{
 					if (TriggerDetection.DetectValueScope(tempUnit.TriggerKey[0], float.Parse(tempUnit.TriggerOjb[0]), tempUnit.TriggerLongPress))
 					{
-						MotionPara.triggerPlay = false;
+						MotionPlatformData.triggerPlay = false;
 					}
 					else
 					{
 						ExamClass.WrongInput = true;
-						MotionPara.triggerPlay = false;
+						MotionPlatformData.triggerPlay = false;
 					}
 				}
 			}

@@ -12,7 +12,8 @@ using System.IO;
 using System.Net;
 using Blueprint.Data;
 using System.Collections.Generic;
-using Expression.fp_impl;
+using Motion.MotionPlatform;
+using Expression.impl;
 
 /// <summary> 对于表格变量进行测试 </summary>
 public class VariableTest : MonoBehaviour {
@@ -32,7 +33,7 @@ public class VariableTest : MonoBehaviour {
 
     void Start()
     {
-        _variablePath = Application.dataPath + "/Resources/_Sketch/" + MotionPara.projectName + "/公式表.xls";
+        _variablePath = Application.dataPath + "/Resources/_Sketch/" + MotionPlatformData.projectName + "/公式表.xls";
         Initial(_variablePath);
         show = false;
         // show becomes true only when the machine's host name equals one fixed name.

@@ -1,7 +1,8 @@
 /*
  * Helper added by RobotMotion when IsEditor is set: on Start it builds a Robot over the six arm
- * joints using the StreamingAssets path and runs its setup calls, and it draws one button that
- * calls VectorZero.
+ * joints using the StreamingAssets path and runs its setup calls. It draws a button that calls
+ * VectorZero, a field for a program name, a button that compiles that program and a toggle that
+ * runs it one statement after another.
  */
 using Motion.MotionPlatform;
 using UnityEngine;
@@ -37,5 +38,13 @@ public class test : MonoBehaviour
         {
             gsk.VectorZero();
         }
+        // 程序名（StreamingAssets/Programs/GSK 下，不含后缀）、编译、连续运行
+        str = GUI.TextField(new Rect(0, Screen.height / 2 + 20, 200, 30), str ?? string.Empty);
+        if (GUI.Button(new Rect(0, Screen.height / 2 + 55, 200, 30), "编译程序"))
+        {
+            gsk.Compile(str);
+            NextNum[0] = 0;
+        }
+        run = GUI.Toggle(new Rect(0, Screen.height / 2 + 90, 200, 30), run, "运行程序");
     }
 }

@@ -31,7 +31,7 @@ public class CheckVar : MonoBehaviour {
         if (!File.Exists(filePath))
             return;
 
-        Tools.NewExcelOperator excelOperator = new Tools.NewExcelOperator();
+        NewExcelOperator excelOperator = new NewExcelOperator();
         BlueTable table = excelOperator.ExcelReader(filePath, "Variables");
         if (table == null || table.RowCount == 0)
             return;
@@ -110,7 +110,7 @@ public class CheckVar : MonoBehaviour {
     /// again.
     /// </summary>
     public static void OutputCheckVar(string fileName) {
-        Tools.ExcelOperator excelOperator = new Tools.ExcelOperator();
+        NewExcelOperator excelOperator = new NewExcelOperator();
         string filePath = fileName;
         string sheetName = "Variables";
         List<string> liTitle = new List<string>();

@@ -9,10 +9,9 @@
  */
 using System;
 using System.Collections.Generic;
-using Expression.fp_impl;
+using Expression.impl;
 using Motion.MotionPlatform;
 using Blueprint.Data;
-using Motion.MotionPlatform.Tools;
 using UnityEngine;
 
 public class VariableManager {
@@ -24,6 +23,14 @@ public class VariableManager {
     public static Dictionary<string, int> _varDecimalPlaces = new Dictionary<string, int>();
 
     public static string triggerTeachingContent = "";
+
+    /// <summary>
+    /// 变量读取从该表格（如C1为第1个表格）的第2行开始
+    /// </summary>
+    public static void Set_Var_ID(string table_id) {
+        Motion_Data.VarProcessTable = int.Parse(table_id.Substring(1));
+        Motion_Data.VarProcessRow = 2;
+    }
 
     public static void Clear() {
         _varList.Clear();
@@ -320,8 +327,8 @@ public class VariableManager {
     /// unchanged.
     /// </summary>
     public static void SetValue(string ID, object value, bool changeRelated) {
-        if (Expression.fp_impl.ExpressionManager.IsCreatedVariable(ID)) {
-            Expression.fp_impl.ExpressionManager.ChangeValue(ID, value);
+        if (Expression.impl.ExpressionManager.IsCreatedVariable(ID)) {
+            Expression.impl.ExpressionManager.ChangeValue(ID, value);
         } else {
             Debug.LogError("参数表中不存在ID为" + ID + "的变量");
         }

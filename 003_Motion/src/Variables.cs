@@ -7,8 +7,8 @@ using System.IO;
 
 using Blueprint.Data;
 using Motion.MotionPlatform;
-using Motion.MotionPlatform.Tools;
 using UnityEngine;
+using Blueprint.extension.Tools;
 
 public class Variables {
     /// <summary>

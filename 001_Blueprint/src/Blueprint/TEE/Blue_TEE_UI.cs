@@ -8,9 +8,7 @@
  * and the groups exist only after MainUGUIInit has run.
  */
 using System;
-using Blueprint.framework.data;
 using Blueprint.framework.impl;
-using Blueprint.AI;
 
 using UnityEngine;
 using UnityEngine.UI;

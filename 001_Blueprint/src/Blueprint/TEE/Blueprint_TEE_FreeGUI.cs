@@ -9,7 +9,6 @@
 using System;
 using UnityEngine;
 using Blueprint.framework.impl;
-using Blueprint.framework.data;
 
 namespace Blueprint.TEE
 {

@@ -6,7 +6,6 @@ using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Blueprint.framework.impl;
-using Blueprint.framework.data;
 
 
 namespace Blueprint.TEE

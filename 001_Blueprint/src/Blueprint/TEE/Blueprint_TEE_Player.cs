@@ -145,9 +145,9 @@ namespace Blueprint.TEE
                         }
                         else
                         {
-                            // A None unit waits its StandardTime: _startTime is zeroed and Timer
+                            // A Time unit (TEETimeUnit) waits its StandardTime: _startTime is zeroed and Timer
                             // waits until Update has counted past _endTime.
-                            if (auto.Identifier == TEEMotionTyep.None)
+                            if (auto.Identifier == TEEMotionTyep.Time)
                             {
                                 _startTime = 0;
                                 _endTime = ((TEETimeUnit)auto).StandardTime;

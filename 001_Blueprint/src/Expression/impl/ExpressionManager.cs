@@ -48,6 +48,18 @@ namespace Expression.impl
         }
 
         /// <summary>
+        /// 清除所有变量，公式，error等，不轻易使用
+        /// </summary>
+        public static void Clear()
+        {
+            _scope = Scope.Create();
+            _expressionVariable.Clear();
+            Errors.Clear();
+            _varToExp.Clear();
+            _expToVar.Clear();
+        }
+
+        /// <summary>
         /// 创建数据类型变量
         /// </summary>
         /// <param name="name_id">变量名称</param>

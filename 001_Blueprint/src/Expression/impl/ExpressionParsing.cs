@@ -43,6 +43,20 @@ namespace Expression.impl
         //初始化表达式语法
         static ExpressionParsing()
         {
+            //注册内置数学函数
+            CustomFunctions.Add("sin", new SIN());
+            CustomFunctions.Add("asin", new ASIN());
+            CustomFunctions.Add("cos", new COS());
+            CustomFunctions.Add("acos", new ACOS());
+            CustomFunctions.Add("tan", new TAN());
+            CustomFunctions.Add("atan", new ATAN());
+            CustomFunctions.Add("pow", new POW());
+            CustomFunctions.Add("ln", new LN());
+            CustomFunctions.Add("lg", new LG());
+            CustomFunctions.Add("log", new LOG());
+            CustomFunctions.Add("sqrt", new SQRT());
+            CustomFunctions.Add("abs", new ABS());
+            CustomFunctions.Add("random", new RANDOM());
             //小括号，三大中括号，的两种字符风格
             _bracketPair.Add("(", ")");
             // AtomExp and FunctionCall look up the closing bracket here using the opener's trigger

@@ -11,8 +11,8 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using PanelManager;
-using Expression.fp_impl;
+using static PanelManager;
+using Expression.impl;
 
 namespace Motion.MotionPlatform
 {
@@ -200,10 +200,10 @@ namespace Motion.MotionPlatform
                     Hashtable temp_hash = new Hashtable();
                     temp_hash.Add("Show", "false");
                     // States are only recorded while running in the editor with the current motion
-                    // set to fpmExpFlow.
-                    if (Motion_Data.isEditor && FuncPara.currentMotion == cFuncParaMotion.fpmExpFlow)
+                    // set to CreateState.
+                    if (Motion_Data.isEditor && MotionPlatformData.currentMotion == MotionPlatformState.CreateState)
                     {
-                        MotionPara.stateControlManager.AddState(MotionPara.excelName, MotionPara.mainRowNumber + 2, "State_Diagram", window_name + "_" + key, temp_hash);
+                        MotionPlatformData.stateControlManager.AddState(MotionPlatformData.excelName, MotionPlatformData.mainRowNumber + 2, "State_Diagram", window_name + "_" + key, temp_hash);
                     }
                 }
 			    // The window's state is dropped after the loop; removing it inside the foreach

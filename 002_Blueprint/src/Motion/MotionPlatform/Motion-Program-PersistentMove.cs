@@ -10,7 +10,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Newtonsoft.Json;
-using Expression.fp_impl;
+using Expression.impl;
 
 namespace Motion.MotionPlatform
 {
@@ -109,7 +109,7 @@ namespace Motion.MotionPlatform
 	public class Motion_PersistentMove : IMotion
 	{
 		#region 实现方法
-		private CurrentState _state = CurrentState.Follow;
+		private CurrentState _state = CurrentState.Active;
 		/// <summary>
 		/// 当前状态
 		/// </summary>

@@ -8,7 +8,6 @@
 using UnityEngine;
 using Blueprint.Data;
 using System.Collections.Generic;
-using Motion.BlueprintExtension;
 
 namespace Motion.MotionPlatform
 {
@@ -76,7 +75,7 @@ namespace Motion.MotionPlatform
         private ArrowMark arrowMark;
 
         /// <summary>运动状态</summary>
-        private CurrentState _state = CurrentState.isRest;
+        private CurrentState _state = CurrentState.Active;
 
         public Motion_Arrow()
         { }
@@ -111,14 +110,14 @@ namespace Motion.MotionPlatform
         /// </summary>
         public float SpeedRate
         {
-            get { return MaskWindow.UI.Motion_Data.SpeedRate; }
-            set { MaskWindow.UI.Motion_Data.SpeedRate = value; }
+            get { return Motion_Data.SpeedRate; }
+            set { Motion_Data.SpeedRate = value; }
         }
 
         public bool PauseControl
         {
-            get { return MaskWindow.UI.Motion_Data.PauseControl; }
-            set { MaskWindow.UI.Motion_Data.PauseControl = value; }
+            get { return Motion_Data.PauseControl; }
+            set { Motion_Data.PauseControl = value; }
         }
 
         /// <summary>
@@ -131,7 +130,7 @@ namespace Motion.MotionPlatform
             {
                 arrowMark = FuncPara.Main_GameObject.GetComponent<ArrowMark>();
             } 
-            arrowMark.Add(obj, picName, angle, scale, MotionPara.mainRowNumber + 2 + "_" + programID);
+            arrowMark.Add(obj, picName, angle, scale, MotionPlatformData.mainRowNumber + 2 + "_" + programID);
         }
 
         /// <summary>
@@ -214,7 +213,7 @@ namespace Motion.MotionPlatform
             // Only rows with a written duration remove their mark here; rows left blank keep it.
             if (!generalMotion_Disappear)
             {
-                arrowMark.Remove(MotionPara.mainRowNumber + 2 + "_" + programID);
+                arrowMark.Remove(MotionPlatformData.mainRowNumber + 2 + "_" + programID);
             }
         }
 

@@ -9,7 +9,6 @@
 using UnityEngine;
 using Blueprint.Data;
 using System.Collections.Generic;
-using Motion.BlueprintExtension;
 
 namespace Motion.MotionPlatform
 {
@@ -63,7 +62,7 @@ namespace Motion.MotionPlatform
         public string branchNames = string.Empty;
 
         /// <summary>运动状态</summary>
-        private CurrentState _state = CurrentState.isRest;
+        private CurrentState _state = CurrentState.Active;
 
 
 
@@ -100,14 +99,14 @@ namespace Motion.MotionPlatform
         /// </summary>
         public float SpeedRate
         {
-            get { return MaskWindow.UI.Motion_Data.SpeedRate; }
-            set { MaskWindow.UI.Motion_Data.SpeedRate = value; }
+            get { return Motion_Data.SpeedRate; }
+            set { Motion_Data.SpeedRate = value; }
         }
 
         public bool PauseControl
         {
-            get { return MaskWindow.UI.Motion_Data.PauseControl; }
-            set { MaskWindow.UI.Motion_Data.PauseControl = value; }
+            get { return Motion_Data.PauseControl; }
+            set { Motion_Data.PauseControl = value; }
         }
 
         /// <summary>
@@ -127,7 +126,7 @@ namespace Motion.MotionPlatform
                 List<string> branchNameList = new List<string>(branchnames);
                 if (branchValueList.Contains(vv))
                 {
-                    BranchManager.SetBranch(MotionPara.excelName, branchNameList[branchValueList.IndexOf(vv)]);
+                    BranchManager.SetBranch(MotionPlatformData.excelName, branchNameList[branchValueList.IndexOf(vv)]);
                 }
             }
         }

@@ -8,9 +8,7 @@
 using UnityEngine;
 using System.Collections;
 using Blueprint.Data;
-using Motion.BlueprintExtension;
 using System.Collections.Generic;
-using MaskWindow.UI;
 
 namespace Motion.MotionPlatform
 {

@@ -347,8 +347,8 @@ namespace Motion.MotionPlatform
                 cursor_move_task.StandardTime = cursor_move_task.StandardTime / Motion_Data.SpeedRate;//修正运动时长
             }
             //速度设置
-            cursor_move_task.MoveSpeed = MotionPara.Move_Speed;
-            // MoveSpeed defaults to MotionPara.Move_Speed. Only a speed typed in column 4 of a
+            cursor_move_task.MoveSpeed = MotionPlatformData.Move_Speed;
+            // MoveSpeed defaults to MotionPlatformData.Move_Speed. Only a speed typed in column 4 of a
             // straight row also scales the duration.
             string move_speed = data_row[4].ToString();
             if (move_speed != string.Empty && !flag_rotate)
@@ -422,14 +422,14 @@ namespace Motion.MotionPlatform
             }
             if (flag_rotate)
             {
-                // Rotation duration is the angle over the base MotionPara.Rotate_Speed, then over
+                // Rotation duration is the angle over the base MotionPlatformData.Rotate_Speed, then over
                 // SpeedRate: an angle of 180 at a base speed of 90 gives 2 at a SpeedRate of 1.
-                cursor_move_task.StandardTime = cursor_move_task.RotateAngle / MotionPara.Rotate_Speed;
+                cursor_move_task.StandardTime = cursor_move_task.RotateAngle / MotionPlatformData.Rotate_Speed;
                 cursor_move_task.StandardTime = cursor_move_task.StandardTime / Motion_Data.SpeedRate;//修正运动时长s
             }
 
             //旋转速度
-            cursor_move_task.RotateSpeed = MotionPara.Rotate_Speed;
+            cursor_move_task.RotateSpeed = MotionPlatformData.Rotate_Speed;
             // Read after the rotation duration is set, so a speed in column 7 divides that result,
             // and the 2 from the example becomes 1 at a speed of 2. Without it, RotateSpeed is the
             // base speed and the duration stays unchanged.

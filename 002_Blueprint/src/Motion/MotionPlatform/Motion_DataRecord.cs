@@ -31,7 +31,7 @@ namespace Motion.MotionPlatform
 		private float restTime;
 		private float postTime;
 		private float lastFrameTime;//上一帧的时间
-		private CurrentState _state = CurrentState.PauseAtStart;  //当前的状态
+		private CurrentState _state = CurrentState.Active;  //当前的状态
 
 		//用户数据
 		public string dataInstruction;

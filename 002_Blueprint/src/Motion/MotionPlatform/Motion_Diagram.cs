@@ -8,10 +8,10 @@
  * DiagramData entry and expression variables, so InfoGet must run first.
  */
 using UnityEngine;
-using PanelManager;
+using static PanelManager;
 using System.Collections;
 using System.Collections.Generic;
-using Expression.fp_impl;
+using Expression.impl;
 
 namespace Motion.MotionPlatform
 {
@@ -29,7 +29,7 @@ namespace Motion.MotionPlatform
         public string WindowName = string.Empty;
         public string ID = string.Empty;
 
-        private CurrentState _state = CurrentState.StandbyState;
+        private CurrentState _state = CurrentState.Active;
         public CurrentState State
         {
             get
@@ -313,11 +313,11 @@ namespace Motion.MotionPlatform
             {
                 DiagramData.RemoveDiagram(WindowName, ID);
                 ht.Add("Show", "false");
-                if (Motion_Data.isEditor && FuncPara.currentMotion == MotionType.Menu)
+                if (Motion_Data.isEditor && MotionPlatformData.currentMotion == MotionPlatformState.CreateState)
                 {
                     // In editor menu mode the removal is recorded as a State_Diagram entry with
                     // Show set to false under the chart key.
-                    MotionPara.stateControlManager.AddState(MotionPara.excelName, MotionPara.mainRowNumber + 2, "State_Diagram", WindowName + "_" + ID, ht);
+                    MotionPlatformData.stateControlManager.AddState(MotionPlatformData.excelName, MotionPlatformData.mainRowNumber + 2, "State_Diagram", WindowName + "_" + ID, ht);
                 }
                 return true;
             }
@@ -734,7 +734,7 @@ namespace Motion.MotionPlatform
                         DiagramData.DiagramDic[WindowName + "_" + ID].SetVar = data_row[14].ToString().Substring(1);
                         // In editor menu mode, every VariableManager variable and its current
                         // value are recorded together as one State_Variables snapshot.
-                        if (Motion_Data.isEditor && MotionPlatformData.currentMotion == MotionPlatformState.Menu)
+                        if (Motion_Data.isEditor && MotionPlatformData.currentMotion == MotionPlatformState.CreateState)
                         {
                             Hashtable variable_ht = new Hashtable();
                             for (int i = 0; i < VariableManager._varList.Count; i++)
@@ -742,7 +742,7 @@ namespace Motion.MotionPlatform
                                 variable_ht.Add(VariableManager._varList[i], VariableManager.GetValue(VariableManager._varList[i]));
                             }
 
-                            MotionPara.stateControlManager.AddState(MotionPara.excelName, MotionPara.mainRowNumber + 2, "State_Variables", "Variables", variable_ht);
+                            MotionPlatformData.stateControlManager.AddState(MotionPlatformData.excelName, MotionPlatformData.mainRowNumber + 2, "State_Variables", "Variables", variable_ht);
                         }
                     }
                     else
@@ -788,7 +788,7 @@ namespace Motion.MotionPlatform
             {
                 DiagramData.DiagramState.Add(WindowName, new Dictionary<string, List<DiagramComponent>>() { { ID, new List<DiagramComponent> { DiagramData.DiagramDic[WindowName + "_" + ID].Clone() } } });
             }
-            if (Motion_Data.isEditor && FuncPara.currentMotion == MotionType.Menu)
+            if (Motion_Data.isEditor && MotionPlatformData.currentMotion == MotionPlatformState.CreateState)
             {
                 ht.Add("Show", "true");
                 // Every snapshot so far is recorded under its list index, together with Show set
@@ -797,7 +797,7 @@ namespace Motion.MotionPlatform
                 {
                     ht.Add(i.ToString(), DiagramData.DiagramState[WindowName][ID][i].ToString());
                 }
-                MotionPara.stateControlManager.AddState(MotionPara.excelName, MotionPara.mainRowNumber + 2, "State_Diagram", WindowName + "_" + ID, ht);
+                MotionPlatformData.stateControlManager.AddState(MotionPlatformData.excelName, MotionPlatformData.mainRowNumber + 2, "State_Diagram", WindowName + "_" + ID, ht);
             }
             // Only a fully parsed row queues a drawing step.
             motion_list.Add(motion_diagram);

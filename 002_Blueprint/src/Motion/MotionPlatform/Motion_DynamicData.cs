@@ -62,7 +62,7 @@ namespace Motion.MotionPlatform
         public float InitTime;
 
 
-        CurrentState _state = CurrentState.idle;
+        CurrentState _state = CurrentState.Active;
 
 
         public CurrentState State
@@ -109,10 +109,10 @@ namespace Motion.MotionPlatform
         {
             float _newValue = InitTime;
 
-            Expression.fp_impl.ExpressionManager.ChangeValue(_uguiOBJ.name,
+            Expression.impl.ExpressionManager.ChangeValue(_uguiOBJ.name,
                         _newValue);
 
-            _uguiOBJ.GetComponent<Text>().text = Expression.fp_impl.ExpressionManager.GetValue(_uguiOBJ.name + "_Exp").ToString();
+            _uguiOBJ.GetComponent<Text>().text = Expression.impl.ExpressionManager.GetValue(_uguiOBJ.name + "_Exp").ToString();
 
         }
 
@@ -160,8 +160,8 @@ namespace Motion.MotionPlatform
                     value = _timeRecoder + InitTime;
                     // Each intermediate step is written and evaluated in order, not just the last
                     // one, so a long frame still passes through every sampled time.
-                    Expression.fp_impl.ExpressionManager.ChangeValue(_uguiOBJ.name, value);
-                    _uguiOBJ.GetComponent<Text>().text = Expression.fp_impl.ExpressionManager.GetValue(_uguiOBJ.name+"_Exp").ToString();
+                    Expression.impl.ExpressionManager.ChangeValue(_uguiOBJ.name, value);
+                    _uguiOBJ.GetComponent<Text>().text = Expression.impl.ExpressionManager.GetValue(_uguiOBJ.name+"_Exp").ToString();
                     _startX = _endX;
                     _startY = _endY;
                 }
@@ -215,7 +215,7 @@ namespace Motion.MotionPlatform
                 // The "$" test runs on the raw cell, but the lookup name is trimmed and its first
                 // character dropped, so "$rate " looks up rate. A cell with spaces before the "$"
                 // goes to the literal branch instead.
-                if (!Expression.fp_impl.ExpressionManager.IsCreated(data_row[3].ToString().Trim().Substring(1)))
+                if (!Expression.impl.ExpressionManager.IsCreated(data_row[3].ToString().Trim().Substring(1)))
                 {
                     if (Motion_Data.isEditor)
                     {
@@ -229,7 +229,7 @@ namespace Motion.MotionPlatform
                     // or parsing the stored value lands in the catch and rejects the row.
                     try
                     {
-                        _dynamicMotion.Frequency = float.Parse(Expression.fp_impl.ExpressionManager.GetValue(data_row[3].ToString().Trim().Substring(1)).ToString());
+                        _dynamicMotion.Frequency = float.Parse(Expression.impl.ExpressionManager.GetValue(data_row[3].ToString().Trim().Substring(1)).ToString());
                     }
                     catch
                     {
@@ -259,7 +259,7 @@ namespace Motion.MotionPlatform
 //------------画图持续时间-----------
             if (data_row[4].ToString().StartsWith("$"))
             {
-                if (!Expression.fp_impl.ExpressionManager.IsCreated(data_row[4].ToString().Trim().Substring(1)))
+                if (!Expression.impl.ExpressionManager.IsCreated(data_row[4].ToString().Trim().Substring(1)))
                 {
                     if (Motion_Data.isEditor)
                     {
@@ -271,7 +271,7 @@ namespace Motion.MotionPlatform
                 {
                     try
                     {
-                        _dynamicMotion.TotalTime = float.Parse(Expression.fp_impl.ExpressionManager.GetValue(data_row[4].ToString().Trim().Substring(1)).ToString());
+                        _dynamicMotion.TotalTime = float.Parse(Expression.impl.ExpressionManager.GetValue(data_row[4].ToString().Trim().Substring(1)).ToString());
                     }
                     catch
                     {
@@ -305,7 +305,7 @@ namespace Motion.MotionPlatform
             {
                 if (data_row[5].ToString().StartsWith("$"))
                 {
-                    if (!Expression.fp_impl.ExpressionManager.IsCreated(data_row[5].ToString().Trim().Substring(1)))
+                    if (!Expression.impl.ExpressionManager.IsCreated(data_row[5].ToString().Trim().Substring(1)))
                     {
                         if (Motion_Data.isEditor)
                         {
@@ -317,7 +317,7 @@ namespace Motion.MotionPlatform
                     {
                         try
                         {
-                            _dynamicMotion.InitTime = float.Parse(Expression.fp_impl.ExpressionManager.GetValue(data_row[5].ToString().Trim().Substring(1)).ToString());
+                            _dynamicMotion.InitTime = float.Parse(Expression.impl.ExpressionManager.GetValue(data_row[5].ToString().Trim().Substring(1)).ToString());
                         }
                         catch
                         {
@@ -412,24 +412,24 @@ namespace Motion.MotionPlatform
             }
             // Creates the variable as float, or overwrites an existing one with InitTime, so a
             // reused name starts from this row's start time.
-            if (!Expression.fp_impl.ExpressionManager.IsCreatedVariable(der_var))
+            if (!Expression.impl.ExpressionManager.IsCreatedVariable(der_var))
             {
-                Expression.fp_impl.ExpressionManager.CreateVariable(der_var, "float", _dynamicMotion.InitTime);
+                Expression.impl.ExpressionManager.CreateVariable(der_var, "float", _dynamicMotion.InitTime);
             }
             else
             {
-                Expression.fp_impl.ExpressionManager.ChangeValue(der_var, _dynamicMotion.InitTime);
+                Expression.impl.ExpressionManager.ChangeValue(der_var, _dynamicMotion.InitTime);
             }
             // An existing expression with the same name is recompiled with the new formula rather
             // than created again. On either failure, every message in Errors is joined as "(0)
             // msg;(1) msg;" for the log.
-            if (!Expression.fp_impl.ExpressionManager.IsCreatedExpression(der_exp))
+            if (!Expression.impl.ExpressionManager.IsCreatedExpression(der_exp))
             {
-                if (!Expression.fp_impl.ExpressionManager.CreateExpression(der_exp, formula))
+                if (!Expression.impl.ExpressionManager.CreateExpression(der_exp, formula))
                 {
                     string error_msg = string.Empty;
-                    for (int i = 0; i < Expression.fp_impl.ExpressionManager.Errors.Count; i++)
-                        error_msg += "(" + i + ") " + Expression.fp_impl.ExpressionManager.Errors[i].GetMessage() + ";";
+                    for (int i = 0; i < Expression.impl.ExpressionManager.Errors.Count; i++)
+                        error_msg += "(" + i + ") " + Expression.impl.ExpressionManager.Errors[i].GetMessage() + ";";
 
                     if (Motion_Data.isEditor)
                     {
@@ -438,11 +438,11 @@ namespace Motion.MotionPlatform
                     return false;
                 }
             }
-            else if (!Expression.fp_impl.ExpressionManager.ChangeExpression(der_exp, formula))
+            else if (!Expression.impl.ExpressionManager.ChangeExpression(der_exp, formula))
             {
                 string error_msg = string.Empty;
-                for (int i = 0; i < Expression.fp_impl.ExpressionManager.Errors.Count; i++)
-                    error_msg += "(" + i + ") " + Expression.fp_impl.ExpressionManager.Errors[i].GetMessage() + ";";
+                for (int i = 0; i < Expression.impl.ExpressionManager.Errors.Count; i++)
+                    error_msg += "(" + i + ") " + Expression.impl.ExpressionManager.Errors[i].GetMessage() + ";";
 
                 if (Motion_Data.isEditor)
                 {

@@ -17,7 +17,7 @@ namespace Motion.MotionPlatform
         private float _standardTime;                 // 标准时间
         private float _startTime;                   // 动作执行的开始时间
         private float _endTime;                     // 动作执行的结束时间
-        private CurrentState _state = CurrentState.NotStart;//记录动作的当前状态
+        private CurrentState _state = CurrentState.Active;//记录动作的当前状态
         public  MotionType CurrentMotion;    //动作类型
         private float currentTimeRate;
         /// <summary>

@@ -14,7 +14,7 @@ namespace Motion.MotionPlatform
 {
     public class Motion_GetOBJPosInfo : IMotion
     {
-        private CurrentState _state = CurrentState.StandbyState;
+        private CurrentState _state = CurrentState.Active;
         public CurrentState State
         {
             get
@@ -202,7 +202,7 @@ namespace Motion.MotionPlatform
 
             string variableString = data_row[5].ToString();
             // The variable must already exist in the formula table, or the row is rejected.
-            if (!Expression.fp_impl.ExpressionManager.IsCreatedVariable(variableString))
+            if (!Expression.impl.ExpressionManager.IsCreatedVariable(variableString))
             {
                 Debug.LogError(variableString + "参数在公式表里面不存在");
                 return false;

@@ -12,7 +12,7 @@ namespace Motion.MotionPlatform
 {
     public class Motion_HideShowTerrain : IMotion
     {
-        private CurrentState _state = CurrentState.Prepare;
+        private CurrentState _state = CurrentState.Active;
         private float _standardTime;
         private float _startTime;
         private float _endTime;

@@ -11,7 +11,7 @@ namespace Motion.MotionPlatform
 {
     public class Motion_HighLightByChangeMats : IMotion
     {
-        private CurrentState _state = CurrentState.Prepare;
+        private CurrentState _state = CurrentState.Active;
         private float _standardTime;
         private float _startTime;
         private float _endTime;

@@ -5,13 +5,12 @@
  * PauseControl read and write the shared Motion_Data values.
  */
 using UnityEngine;
-using jiamitxt;
 
 namespace Motion.MotionPlatform
 {
     public class Motion_LightControl : IMotion
     {
-        private CurrentState _state = CurrentState.Prepare;
+        private CurrentState _state = CurrentState.Active;
         private float _standardTime;
         private float _startTime;
         private float _endTime;

@@ -14,7 +14,7 @@ namespace Motion.MotionPlatform
     public class Motion_MatChangeColor : IMotion
     {
         #region 成员变量
-        private CurrentState _state = CurrentState.Startup; // 运动状态
+        private CurrentState _state = CurrentState.Active; // 运动状态
         private float _standardTime; // 标准运动时间
         private float _startTime; // 开始时间
         private float _endTime; // 结束时间

@@ -40,7 +40,7 @@ namespace Motion.MotionPlatform
 			if(chuliValue.Length > 0 && chuliValue[0]=='$')
 			{
 
-				if(Expression.fp_impl.ExpressionManager.IsCreated (chuliValue.Substring (1)))
+				if(Expression.impl.ExpressionManager.IsCreated (chuliValue.Substring (1)))
 				{
 					motion_PC_record.dataVariable =chuliValue.Substring(1);
 					// The variable is read now, so the step records its value at load time, not
@@ -66,10 +66,10 @@ namespace Motion.MotionPlatform
 			{
 				string[] resultTemp=instructionName.Split('~');
 				// Only the first ~ part is checked, as a report template named with .xls under
-				// MotionPara.taskRootPath.
-				if(!File.Exists(MotionPara.taskRootPath + resultTemp[0] + ".xls"))
+				// MotionPlatformData.taskRootPath.
+				if(!File.Exists(MotionPlatformData.taskRootPath + resultTemp[0] + ".xls"))
 				{
-					Debug.LogError(MotionPara.taskRootPath + "目录下不存在名字为"+resultTemp[0]+"的实验报告模板。");
+					Debug.LogError(MotionPlatformData.taskRootPath + "目录下不存在名字为"+resultTemp[0]+"的实验报告模板。");
 				}
 			}
 			//将指令信息赋值给类的变量中

@@ -4,7 +4,7 @@
  * with the General step and a timed display set by columns 5 and 6. Every Button in the window
  * gets an ID registered in BtnFunction.BtnDic and written to FunctionManager.xls, which is created
  * with BUTTON and FUNCTION sheets if absent. The PanelMotion is queued and, in editor Normal mode,
- * its settings and the panel's state content are recorded through MotionPara.stateControlManager.
+ * its settings and the panel's state content are recorded through MotionPlatformData.stateControlManager.
  */
 using System.Collections.Generic;
 using Blueprint.Data;
@@ -39,7 +39,7 @@ namespace Motion.MotionPlatform
             string errInfo = string.Empty;
             // The load must succeed before the window name is used as a key into PanelWindowDic
             // below. Column 1 of the row goes to the loader as well.
-            if (!PanelManager.PanelData.Load(MotionPara.taskRootPath + MotionPara.taskName + "/_Panel/Panel.xls", panelState, ref errInfo, data_row[1].ToString()))
+            if (!PanelManager.PanelData.Load(MotionPlatformData.taskRootPath + MotionPlatformData.taskName + "/_Panel/Panel.xls", panelState, ref errInfo, data_row[1].ToString()))
             {
                 if (Motion_Data.isEditor)
                 {
@@ -52,8 +52,8 @@ namespace Motion.MotionPlatform
             string[] states = panelState.Split('_');
             motion_Panel.WindowName = states[0];
 
-            ExcelOperator excelOp = new ExcelOperator();
-            string btnFunPath = MotionPara.taskRootPath + MotionPara.taskName + "/FunctionManager.xls";
+            NewExcelOperator excelOp = new NewExcelOperator();
+            string btnFunPath = MotionPlatformData.taskRootPath + MotionPlatformData.taskName + "/FunctionManager.xls";
             if (!System.IO.File.Exists(btnFunPath))//不存在功能管理excel
             {
                 // Both sheets start with header rows only, and button rows are appended below
@@ -96,7 +96,7 @@ namespace Motion.MotionPlatform
                 valueList.Add("General", string.Empty);
             }
             
-            if(Motion_Data.isEditor&&(FuncPara.currentMotion==MotionPlatformState.Normal))
+            if(Motion_Data.isEditor&&(MotionPlatformData.currentMotion == MotionPlatformState.CreateState))
             {
                 string state = string.Empty;
                 if (states.Length == 2)
@@ -117,9 +117,9 @@ namespace Motion.MotionPlatform
             {
                 valueList.Add("Time", string.Empty);
                 valueList.Add("Disappear", string.Empty);
-                if (Motion_Data.isEditor && (FuncPara.currentMotion == MotionPlatformState.Normal))
+                if (Motion_Data.isEditor && (MotionPlatformData.currentMotion == MotionPlatformState.CreateState))
                 {
-                    MotionPara.stateControlManager.AddState(MotionPara.excelName, MotionPara.mainRowNumber + 2, "State_Panel", states[0], valueList);
+                    MotionPlatformData.stateControlManager.AddState(MotionPlatformData.excelName, MotionPlatformData.mainRowNumber + 2, "State_Panel", states[0], valueList);
                 }
                 motion_list.Add(motion_Panel);
                 return true;
@@ -154,9 +154,9 @@ namespace Motion.MotionPlatform
                 valueList.Add("Disappear", string.Empty);
             }
 
-            if (Motion_Data.isEditor && (FuncPara.currentMotion == MotionPlatformState.Normal))
+            if (Motion_Data.isEditor && (MotionPlatformData.currentMotion == MotionPlatformState.CreateState))
             {
-                MotionPara.stateControlManager.AddState(MotionPara.excelName, MotionPara.mainRowNumber + 2, "State_Panel", states[0], valueList);
+                MotionPlatformData.stateControlManager.AddState(MotionPlatformData.excelName, MotionPlatformData.mainRowNumber + 2, "State_Panel", states[0], valueList);
             }
             motion_list.Add(motion_Panel);
             return true;

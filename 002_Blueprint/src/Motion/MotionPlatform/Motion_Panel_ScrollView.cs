@@ -9,7 +9,7 @@
  */
 using System.Collections;
 using System.Collections.Generic;
-using Expression.fp_impl;
+using Expression.impl;
 using UnityEngine;
 
 namespace Motion.MotionPlatform
@@ -69,9 +69,9 @@ namespace Motion.MotionPlatform
 
 					if (Motion_Data.isEditor)
 					{
-						if (FuncPara.currentMotion == MotionPlatformState.Complex)
+						if (MotionPlatformData.currentMotion == MotionPlatformState.CreateState)
 						{
-							MotionPara.stateControlManager.AddState(MotionPara.excelName, MotionPara.mainRowNumber + 2, "State_ScrollView", windowStr + "_" + rightGroup, data);
+							MotionPlatformData.stateControlManager.AddState(MotionPlatformData.excelName, MotionPlatformData.mainRowNumber + 2, "State_ScrollView", windowStr + "_" + rightGroup, data);
 						}
 					}
 					return true;
@@ -260,14 +260,14 @@ namespace Motion.MotionPlatform
 			//将State信息保存在dictionary里面
 			if (Motion_Data.isEditor)
 			{
-				if (FuncPara.currentMotion == MotionPlatformState.Complex)
+				if (MotionPlatformData.currentMotion == MotionPlatformState.CreateState)
 				{
 					data.Add("Show", "true");
 					for (int i = 0; i < PanelManager.ScrollData.ScrollState[windowStr][rightGroup].Count; i++)
 					{
 						data.Add(i.ToString(), PanelManager.ScrollData.ScrollState[windowStr][rightGroup][i].ToString());
 					}
-					MotionPara.stateControlManager.AddState(MotionPara.excelName, MotionPara.mainRowNumber + 2, "State_ScrollView", windowStr + "_" + rightGroup, data);
+					MotionPlatformData.stateControlManager.AddState(MotionPlatformData.excelName, MotionPlatformData.mainRowNumber + 2, "State_ScrollView", windowStr + "_" + rightGroup, data);
 				}
 			}
 
@@ -283,7 +283,7 @@ namespace Motion.MotionPlatform
 	public class Motion_ScrollView : IMotion
 	{
 		#region 实现接口
-		private CurrentState _state = CurrentState.Follow;
+		private CurrentState _state = CurrentState.Active;
 		
 		public CurrentState State
 		{

@@ -9,9 +9,7 @@ using UnityEngine;
 using System.Collections;
 using Blueprint.Data;
 using System.Collections.Generic;
-using Motion.BlueprintExtension;
 using System.IO;
-using MaskWindow.UI;
 
 namespace Motion.MotionPlatform
 {

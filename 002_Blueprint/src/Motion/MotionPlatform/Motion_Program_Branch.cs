@@ -7,7 +7,6 @@ using UnityEngine;
 using System.Collections;
 using Blueprint.Data;
 using System.Collections.Generic;
-using Motion.BlueprintExtension;
 
 namespace Motion.MotionPlatform
 {
@@ -31,7 +30,7 @@ namespace Motion.MotionPlatform
             string branchVariable = data_row[3].ToString();
             // An unknown variable is only logged, and the motion is still added, so the lookup
             // happens again when it starts.
-            if (!Expression.fp_impl.ExpressionManager.IsCreatedVariable(branchVariable))
+            if (!Expression.impl.ExpressionManager.IsCreatedVariable(branchVariable))
             {
                 Debug.LogError(branchVariable + "参数在公示表里面不存在");
             }

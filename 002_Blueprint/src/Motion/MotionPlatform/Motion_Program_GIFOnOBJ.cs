@@ -103,7 +103,7 @@ namespace Motion.MotionPlatform
             gif_para.Add("IsPlay", motion_GIF._isPlay);
             gif_para.Add("Speed", motion_GIF._mSpeed);
             #region 状态添加
-            if (Motion_Data.isEditor && MotionPlatformData.currentMotion == MotionPlatformState.Record)       //编辑模式
+            if (Motion_Data.isEditor && MotionPlatformData.currentMotion == MotionPlatformState.CreateState)       //编辑模式
             {
                 Type ReflectionManagerType = Motion_TypeGet.MotionTypeGet("ReflectionManager");
                 // The manager is looked up only when none is stored yet, and is kept in

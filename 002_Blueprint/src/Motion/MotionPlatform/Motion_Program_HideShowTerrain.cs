@@ -120,7 +120,7 @@ namespace Motion.MotionPlatform
         
             motion_list.Add(motionHideShowTerrain);
 
-        	if(Motion_Data.isEditor&&(MotionPlatformData.currentMotion==MotionPlatformState.Normal))
+        	if(Motion_Data.isEditor&&(MotionPlatformData.currentMotion == MotionPlatformState.CreateState))
 			{
 				// The manager is found by type name and cached in MotionPlatformData, so
 				// FindObjectOfType runs only while the cache is empty.

@@ -1,7 +1,7 @@
 /*
  * Builds a Motion_HighLightByChangeMats from one script row. Column 3 names the object, column 4
  * gives the highlight material, and column 5 says whether to add or remove the highlight.
- * Materials are loaded with Resources.Load from the _Sketch folder of MotionPara.projectName. The
+ * Materials are loaded with Resources.Load from the _Sketch folder of MotionPlatformData.projectName. The
  * old and new material names and the flag are packed into valueList, the motion is queued, and in
  * editor Normal mode one state entry is sent through the ReflectionManager. The method always
  * returns true, and input problems are only logged.
@@ -36,21 +36,21 @@ namespace Motion.MotionPlatform
             {
 				// The folder check only logs. Resources.Load still runs and yields null when the
 				// asset is not found.
-				if(!System.IO.Directory.Exists(Application.dataPath + "/Resources/_Sketch/" + MotionPara.projectName + "/_材质及预制件"))
+				if(!System.IO.Directory.Exists(Application.dataPath + "/Resources/_Sketch/" + MotionPlatformData.projectName + "/_材质及预制件"))
                 {
-                    Debug.LogError(MotionPara.projectName + "目录下不存在_材质及预制件文件夹");
+                    Debug.LogError(MotionPlatformData.projectName + "目录下不存在_材质及预制件文件夹");
                 }
-				Material mats = (Material)UnityEngine.Resources.Load("_Sketch/" + MotionPara.projectName + "/_材质及预制件/" + mats_names[0]);
+				Material mats = (Material)UnityEngine.Resources.Load("_Sketch/" + MotionPlatformData.projectName + "/_材质及预制件/" + mats_names[0]);
                 Material[] m = {mats};
                 motion_Program.colorMaterials = m;
             }
             else if(mats_names.Length == 2)
             {
-				if (!System.IO.Directory.Exists(Application.dataPath + "/Resources/_Sketch/" + MotionPara.projectName + "/_材质及预制件"))
+				if (!System.IO.Directory.Exists(Application.dataPath + "/Resources/_Sketch/" + MotionPlatformData.projectName + "/_材质及预制件"))
                 {
-					Debug.LogError(MotionPara.projectName + "目录下不存在_材质及预制件文件夹");
+					Debug.LogError(MotionPlatformData.projectName + "目录下不存在_材质及预制件文件夹");
                 }
-				Material mat2 = (Material)UnityEngine.Resources.Load("_Sketch/" + MotionPara.projectName + "/_材质及预制件/" + mats_names[1]);
+				Material mat2 = (Material)UnityEngine.Resources.Load("_Sketch/" + MotionPlatformData.projectName + "/_材质及预制件/" + mats_names[1]);
 				// Renderer.materials hands back an array that can be edited without touching the
 				// renderer. For 1,Red, slot 1 becomes Red and the other slots keep the object's
 				// current materials. int.Parse throws if the index is not a number.
@@ -83,7 +83,7 @@ namespace Motion.MotionPlatform
 			valueList.Add("IsHighlight", motion_Program.isHighlight);
 			motion_list.Add(motion_Program); 
 
-			if(Motion_Data.isEditor&&(MotionPlatformData.currentMotion==MotionPlatformState.Normal))
+			if(Motion_Data.isEditor&&(MotionPlatformData.currentMotion == MotionPlatformState.CreateState))
 			{
 				System.Type type=Motion_TypeGet.MotionTypeGet("ReflectionManager");
 				// The ReflectionManager instance is found by type name once and cached in

@@ -6,7 +6,6 @@
  */
 using System.Collections.Generic;
 using Blueprint.Data;
-using jiamitxt;
 using UnityEngine;
 using System.Collections;
 
@@ -51,7 +50,7 @@ namespace Motion.MotionPlatform
             valueList.Add("IsLightOn", motion_Program.isLightOn);
             motion_list.Add(motion_Program);
 
-            if (Motion_Data.isEditor && (MotionPlatformData.currentMotion == MotionPlatformState.Normal))
+            if (Motion_Data.isEditor && (MotionPlatformData.currentMotion == MotionPlatformState.CreateState))
             {
                 System.Type type = Motion_TypeGet.MotionTypeGet("ReflectionManager");
                 // The manager found here is cached in MotionPlatformData, so later rows skip the

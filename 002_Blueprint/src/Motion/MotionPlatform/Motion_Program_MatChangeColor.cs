@@ -97,10 +97,10 @@ namespace Motion.MotionPlatform
                 Motion.StateControl.State_MatChangeColor._mtasShaderDic.Add(current_motion.currentOBJ.name, tmpShaderList);
             }
             //创建编辑器模块状态
-            if (Motion_Data.isEditor && MotionPlatformData.currentMotion == MotionPlatformState.Edit)
+            if (Motion_Data.isEditor && MotionPlatformData.currentMotion == MotionPlatformState.CreateState)
             {
                 string dataname = current_motion.currentOBJ.name;
-                global::MotionPara.stateControlManager.AddState(global::MotionPara.excelName,global::MotionPara.mainRowNumber+2,"State_MatChangeColor",dataname,hashTmp);
+                global::MotionPlatformData.stateControlManager.AddState(global::MotionPlatformData.excelName,global::MotionPlatformData.mainRowNumber+2,"State_MatChangeColor",dataname,hashTmp);
             }
 
             return true;

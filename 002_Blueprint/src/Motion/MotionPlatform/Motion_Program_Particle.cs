@@ -3,14 +3,13 @@
  * flag, size, gravity multiplier and rate, plus the names of any formula variables those values
  * came from. Values prefixed with $ are resolved through VariableManager while the row is parsed.
  * In editor mode during complex playback, the raw cell text is also recorded as tuning state for
- * the object. Init, Move and PostProcess apply nothing to the scene; the motion only tracks
- * timing, and ChangeRate rescales its remaining time.
+ * the object. The motion itself (Motion_Particle.cs) starts the effect at Init.
  */
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Newtonsoft.Json;
-using Expression.fp_impl;
+using Expression.impl;
 
 namespace Motion.MotionPlatform
 {
@@ -107,11 +106,11 @@ namespace Motion.MotionPlatform
 
             if (Motion_Data.isEditor)
             {
-                if (MotionPlatformData.currentMotion == MotionPlatformState.Complex)
+                if (MotionPlatformData.currentMotion == MotionPlatformState.CreateState)
                 {
                     // Tuning state is stored as State_Particle, keyed by the particle object's
                     // name.
-                    MotionPara.stateControlManager.AddState(MotionPara.excelName, MotionPara.mainRowNumber + 2, "State_Particle", particleOBJ.name, stateTable);
+                    MotionPlatformData.stateControlManager.AddState(MotionPlatformData.excelName, MotionPlatformData.mainRowNumber + 2, "State_Particle", particleOBJ.name, stateTable);
                 }
             }
 
@@ -119,13 +118,14 @@ namespace Motion.MotionPlatform
         }
     }
 
+#if false // 重复定义：粒子特效的动作以Motion_Particle.cs为准（该处的Init不启动粒子），此处不参与编译
     /// <summary>
     /// 粒子特效的动作 
     /// </summary>
     public class Motion_Particle : IMotion
     {
         #region 实现方法
-        private CurrentState _state = CurrentState.Follow;
+        private CurrentState _state = CurrentState.Active;
         /// <summary>
         /// 当前状态
         /// </summary>
@@ -275,4 +275,5 @@ namespace Motion.MotionPlatform
             return;
         }
     }
+#endif
 }

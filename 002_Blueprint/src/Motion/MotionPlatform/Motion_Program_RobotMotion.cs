@@ -80,7 +80,7 @@ namespace Motion.MotionPlatform
 	public class Motion_RobotMotion : IMotion
 	{
 		#region 实现方法
-		private CurrentState _state = CurrentState.Follow;
+		private CurrentState _state = CurrentState.Active;
 		/// <summary>
 		/// 当前状态
 		/// </summary>

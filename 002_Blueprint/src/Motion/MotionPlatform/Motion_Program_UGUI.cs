@@ -127,7 +127,7 @@ namespace Motion.MotionPlatform
                 hashdic.Add("UGUIShow", !ugui_call.generalMotion_Disappear);
 
                 //若是流程编辑模式，则需要在生成需要的时间位置文件后向CaseStateControl.json、CaseStateIndex.json添加相匹配的状态数据
-                if (Motion_Data.isEditor == true && MotionPlatformData.currentMotion == MotionPlatformState.Flow_StepBefore)
+                if (Motion_Data.isEditor == true && MotionPlatformData.currentMotion == MotionPlatformState.CreateState)
                 {
                     System.Type t_manager = Motion_TypeGet.MotionTypeGet("ReflectionManager");
                     // The manager instance is cached in MotionPlatformData and searched for only
@@ -188,7 +188,7 @@ namespace Motion.MotionPlatform
             hashdic.Add("UGUIShow", !ugui_call.time_Disappear);
 
             //若是流程编辑模式，则需要在生成需要的时间位置文件后向CaseStateControl.json、CaseStateIndex.json添加相匹配的状态数据
-            if (Motion_Data.isEditor == true && MotionPlatformData.currentMotion == MotionPlatformState.Flow_StepBefore)
+            if (Motion_Data.isEditor == true && MotionPlatformData.currentMotion == MotionPlatformState.CreateState)
             {
                 System.Type t_manager = Motion_TypeGet.MotionTypeGet("ReflectionManager");
                 if (!MotionPlatformData.st_ReflectionManager && t_manager != null)

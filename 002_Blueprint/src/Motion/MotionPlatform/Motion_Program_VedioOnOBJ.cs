@@ -132,7 +132,7 @@ namespace Motion.MotionPlatform
             pos.Add("IsPlay", _motionVedioOnOBJ._isPlay);
             pos.Add("IsLoop", _motionVedioOnOBJ._isLoop);
 
-            if (Motion_Data.isEditor && MotionPlatformData.currentMotion == MotionPlatformState.CAPTURE)
+            if (Motion_Data.isEditor && MotionPlatformData.currentMotion == MotionPlatformState.CreateState)
             {
                 //obj: 反射对象，args:方法参数
                 //向状态控制脚本传递物体名以及给物体添加的状态信息

@@ -11,6 +11,7 @@ using Newtonsoft.Json;
 
 namespace Motion.MotionPlatform
 {
+#if false // 重复定义：解析类以Motion_Program_SetOBJParent.cs为准（含状态记录），此处不参与编译
 	/// <summary>
 	/// 读取Excel设置子父关系的数据
 	/// </summary>
@@ -55,13 +56,15 @@ namespace Motion.MotionPlatform
 		}
 	}
 
+#endif
+
 	/// <summary>
 	/// 设置子父关系的动画
 	/// </summary>
 	public class Motion_SetOBJParent: IMotion
 	{
 		#region 实现方法
-		private CurrentState _state = CurrentState.Follow;
+		private CurrentState _state = CurrentState.Active;
 		/// <summary>
 		/// 当前状态
 		/// </summary>

@@ -25,7 +25,7 @@ namespace Motion.MotionPlatform
         /// Starts OFF; this class never changes it, so the state is only whatever the caller sets
         /// through State.
         /// </summary>
-        private CurrentState _state = CurrentState.OFF;
+        private CurrentState _state = CurrentState.Active;
 
         /// <summary>
         /// 当前运动类

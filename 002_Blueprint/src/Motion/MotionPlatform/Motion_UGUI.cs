@@ -12,7 +12,7 @@ namespace Motion.MotionPlatform
 {
 	public class Motion_UGUI : IMotion
 	{
-		private CurrentState _state = CurrentState.NULL;
+		private CurrentState _state = CurrentState.Active;
 
 		private float _standardTime;
 

@@ -18,7 +18,7 @@ namespace Motion.MotionPlatform
         private float _endTime = 0.0f;// 动作的结束时间
         public MotionType CurrentMotion;
 
-        private CurrentState _state = CurrentState.Stop;
+        private CurrentState _state = CurrentState.Active;
 
         /// <summary>
         /// Filled by Motion_Program_UGUIMove; every object receives the same target and duration.

@@ -23,7 +23,7 @@ namespace Motion.MotionPlatform
         private float _standardTime = 0.0f;
         private float _startTime = 0.0f;
         private float _endTime = 0.0f;
-        private CurrentState _state = CurrentState.OFF;
+        private CurrentState _state = CurrentState.Active;
 
         /// <summary>
         /// 当前运动类
@@ -243,7 +243,7 @@ namespace Motion.MotionPlatform
             string relatedStr = data_row[3].ToString();
             // IsCreated is evaluated even outside the editor; only the log is limited to editor
             // mode.
-            if (!Expression.fp_impl.ExpressionManager.IsCreated(relatedStr)&& Motion_Data.isEditor)
+            if (!Expression.impl.ExpressionManager.IsCreated(relatedStr)&& Motion_Data.isEditor)
             {
 
                 Debug.LogError(data_row.Pos(3) + "，U形管关联变量ID填写错误！");
@@ -313,7 +313,7 @@ namespace Motion.MotionPlatform
                 // The state key joins the six raw cell texts with '~' in column order, for example
                 // A, L, R, D, S and C give "A~L~R~D~S~C". The Hashtable carries the same texts
                 // under named keys.
-                MotionPara.stateControlManager.AddState(MotionPara.excelName, MotionPara.mainRowNumber+2, "State_UModel", stateParaStr, stateParaList);
+                MotionPlatformData.stateControlManager.AddState(MotionPlatformData.excelName, MotionPlatformData.mainRowNumber+2, "State_UModel", stateParaStr, stateParaList);
             }
             return true;
         }

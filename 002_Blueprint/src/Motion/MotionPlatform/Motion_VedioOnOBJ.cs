@@ -54,7 +54,7 @@ namespace Motion.MotionPlatform
         /// <summary>
         /// Starts as PAUSE, and only the State setter changes it.
         /// </summary>
-        private CurrentState _state = CurrentState.PAUSE;
+        private CurrentState _state = CurrentState.Active;
 
         public CurrentState State
         {

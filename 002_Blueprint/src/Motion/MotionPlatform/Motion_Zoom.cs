@@ -27,7 +27,7 @@ namespace Motion.MotionPlatform
         private float _standardTime = 0.0f;
         private float _startTime = 0.0f;
         private float _endTime = 0.0f;
-        private CurrentState _state = CurrentState.OFF;
+        private CurrentState _state = CurrentState.Active;
 
         /// <summary>
         /// 当前运动类
@@ -542,7 +542,7 @@ namespace Motion.MotionPlatform
                     stateParaStr += tmpT.name + "~";
                 }
                 stateParaStr = stateParaStr.Substring(0, stateParaStr.Length-1);
-                MotionPara.stateControlManager.AddState(MotionPara.excelName, MotionPara.mainRowNumber + 2, "State_Zoom", stateParaStr, stateParaList);
+                MotionPlatformData.stateControlManager.AddState(MotionPlatformData.excelName, MotionPlatformData.mainRowNumber + 2, "State_Zoom", stateParaStr, stateParaList);
             }
 
             return true;

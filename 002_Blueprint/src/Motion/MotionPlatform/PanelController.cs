@@ -13,12 +13,10 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Blueprint.Base;
 using Blueprint.Data;
 using UnityEngine;
 using Motion;
 using Motion.MotionPlatform;
-using Blueprint.Utility;
 using Newtonsoft.Json;
 using System.Runtime.InteropServices;
 
@@ -470,7 +468,7 @@ namespace Motion.MotionPlatform
 			// only in the editor, and the empty PanelID means any SpecialVar recorded during this
 			// load gets PANEL@ with no ID.
 			string error_info = string.Empty;
-			if (!global::PanelManager.PanelData.Load (MotionPara.taskRootPath + MotionPara.taskName + "/_Panel/Panel.xls", panel_hash ["Index"].ToString (), ref error_info, string.Empty) && Motion_Data.isEditor) {
+			if (!global::PanelManager.PanelData.Load (MotionPlatformData.taskRootPath + MotionPlatformData.taskName + "/_Panel/Panel.xls", panel_hash ["Index"].ToString (), ref error_info, string.Empty) && Motion_Data.isEditor) {
 				Debug.LogError ("PANEL跳转出错");
 			}
 		}
@@ -582,7 +580,7 @@ namespace Motion.MotionPlatform
 				//如果输入类组件设置变量或者视频按钮设置变量，将输入类组件ID绑定变量ID,然后加入字典中，方便给值
 				if (PanelWindowDic [window_name].ADDGroupDic [groupID] [serial].ComponentType == GUIType.TextArea || PanelWindowDic [window_name].ADDGroupDic [groupID] [serial].ComponentType == GUIType.TextField) {
 					// A variable name that is not defined in the formula table fails the row.
-					if (Expression.fp_impl.ExpressionManager.IsCreatedVariable (data_row [5].ToString ().Substring (1))) {
+					if (Expression.impl.ExpressionManager.IsCreatedVariable (data_row [5].ToString ().Substring (1))) {
 						// Binding the same window_serial key again only replaces the variable. A
 						// SpecialVar is recorded on a first binding only.
 						if (InputValueDic.ContainsKey (window_name + "_" + serial)) {
@@ -593,13 +591,13 @@ namespace Motion.MotionPlatform
 							//==CheckVar 生成指定输入控件变量中间值
 							if (!Motion_Data.IsVarProcess && Motion_Data.isEditor) {
 								string varID = data_row [5].ToString ().Substring (1);
-								if (Expression.fp_impl.ExpressionManager.IsCreatedVariable (varID)) {
+								if (Expression.impl.ExpressionManager.IsCreatedVariable (varID)) {
 									SpecialVar var = new SpecialVar ();
 									var.VarID = varID;
 									var.ExcelName = MotionPlatformData.excelName;
 									var.ExcelRow = MotionPlatformData.mainRowNumber + 2;
 									var.ExcelContent = "PANEL@" + currentPanelID;
-									var.relatedExps = Expression.fp_impl.ExpressionManager.AssociatedExpression (var.VarID);
+									var.relatedExps = Expression.impl.ExpressionManager.AssociatedExpression (var.VarID);
 									CheckVar._SpecialVars.Add (var);
 								}
 							}
@@ -1154,7 +1152,7 @@ namespace Motion.MotionPlatform
 				if (PanelWindowDic [window_name].ComponentDic [serial].ComponentType == GUIType.TextArea || PanelWindowDic [window_name].ComponentDic [serial].ComponentType == GUIType.TextField) {
 					// The variable must already be defined in the formula table, or the row fails
 					// with the F-column error.
-					if (Expression.fp_impl.ExpressionManager.IsCreatedVariable (data_row [5].ToString ().Substring (1))) {
+					if (Expression.impl.ExpressionManager.IsCreatedVariable (data_row [5].ToString ().Substring (1))) {
 						// The binding key is window_serial, for example Main_3. A repeated key
 						// only changes the variable, and a SpecialVar is recorded on the first
 						// binding only.
@@ -1166,13 +1164,13 @@ namespace Motion.MotionPlatform
 							//==CheckVar 生成指定输入控件变量中间值
 							if (!Motion_Data.IsVarProcess && Motion_Data.isEditor) {
 								string varID = data_row [5].ToString ().Substring (1);
-								if (Expression.fp_impl.ExpressionManager.IsCreatedVariable (varID)) {
+								if (Expression.impl.ExpressionManager.IsCreatedVariable (varID)) {
 									SpecialVar var = new SpecialVar ();
 									var.VarID = varID;
 									var.ExcelName = MotionPlatformData.excelName;
 									var.ExcelRow = MotionPlatformData.mainRowNumber + 2;
 									var.ExcelContent = "PANEL@" + currentPanelID;
-									var.relatedExps = Expression.fp_impl.ExpressionManager.AssociatedExpression (var.VarID);
+									var.relatedExps = Expression.impl.ExpressionManager.AssociatedExpression (var.VarID);
 									CheckVar._SpecialVars.Add (var);
 								}
 							}

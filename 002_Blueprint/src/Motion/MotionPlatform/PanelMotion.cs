@@ -9,7 +9,7 @@ namespace Motion.MotionPlatform
 {
     public class PanelMotion : IMotion 
     {
-        private CurrentState _state=CurrentState.Prepare;
+        private CurrentState _state=CurrentState.Active;
         private float _standardTime;
         private float _startTime;
         private float _endTime;

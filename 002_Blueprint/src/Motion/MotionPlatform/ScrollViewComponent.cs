@@ -9,7 +9,7 @@
  */
 using System.Collections.Generic;
 using UnityEngine;
-using Expression.fp_impl;
+using Expression.impl;
 using System;
 
 namespace Motion.MotionPlatform

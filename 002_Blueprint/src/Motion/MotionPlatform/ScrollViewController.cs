@@ -158,11 +158,11 @@ namespace Motion.MotionPlatform
                         // A variable that already exists keeps its current value in the expression
                         // manager, while the component's time table always takes the parsed value
                         // from the string.
-                        if (!Expression.fp_impl.ExpressionManager.IsCreatedVariable(strArray4[0]))
+                        if (!Expression.impl.ExpressionManager.IsCreatedVariable(strArray4[0]))
                         {
                             // float.Parse follows the current culture's decimal separator, and a
                             // parse failure throws out of this method rather than being logged.
-                            Expression.fp_impl.ExpressionManager.CreateVariable(strArray4[0], "float", float.Parse(strArray4[1]));
+                            Expression.impl.ExpressionManager.CreateVariable(strArray4[0], "float", float.Parse(strArray4[1]));
                         }
                         this.ScrollCompnentDic[strArray2[0] + strArray2[2]].DiagramTimeDic.Add(strArray4[0], float.Parse(strArray4[1]));
                     }
@@ -172,13 +172,13 @@ namespace Motion.MotionPlatform
                         string[] strArray6 = strArray5[j].Split(new char[] { ',' });
                         // Expressions are created the first time and otherwise replaced, so the
                         // saved text always overrides whatever was set before.
-                        if (!Expression.fp_impl.ExpressionManager.IsCreatedExpression(strArray6[0]))
+                        if (!Expression.impl.ExpressionManager.IsCreatedExpression(strArray6[0]))
                         {
-                            Expression.fp_impl.ExpressionManager.CreateExpression(strArray6[0], strArray6[1]);
+                            Expression.impl.ExpressionManager.CreateExpression(strArray6[0], strArray6[1]);
                         }
                         else
                         {
-                            Expression.fp_impl.ExpressionManager.ChangeExpression(strArray6[0], strArray6[1]);
+                            Expression.impl.ExpressionManager.ChangeExpression(strArray6[0], strArray6[1]);
                         }
                     }
                     string text = string.Empty;
@@ -207,7 +207,7 @@ namespace Motion.MotionPlatform
                         {
                             try
                             {
-                                this.ScrollCompnentDic[strArray2[0] + strArray2[2]].TotalTime = float.Parse(Expression.fp_impl.ExpressionManager.GetValue(strArray[6].Substring(1)).ToString());
+                                this.ScrollCompnentDic[strArray2[0] + strArray2[2]].TotalTime = float.Parse(Expression.impl.ExpressionManager.GetValue(strArray[6].Substring(1)).ToString());
                             }
                             catch
                             {
@@ -303,7 +303,7 @@ namespace Motion.MotionPlatform
         {
             // The workbook path is always taskRootPath + taskName + "/_Panel/Panel.xls", and the
             // window name selects the sheet.
-            string excelFileName = MotionPara.taskRootPath + MotionPara.taskName + "/_Panel/Panel.xls";
+            string excelFileName = MotionPlatformData.taskRootPath + MotionPlatformData.taskName + "/_Panel/Panel.xls";
             NewExcelOperator operator2 = new NewExcelOperator();
             BlueTable table = operator2.ExcelReader(excelFileName, window_name);
             // A null or empty table is reported together with the file path; a table with rows but
@@ -398,7 +398,7 @@ namespace Motion.MotionPlatform
         }
 
         /// <summary>
-        /// Drops every component recorded for the window. In the editor with currentMotion OFF, it
+        /// Drops every component recorded for the window. In the editor while it creates states, it
         /// also records a Show=false state for each saved area, so a later LoadFromState skips it.
         /// The window's own ScrollDic and ScrollIndex are left as they are.
         /// </summary>
@@ -423,12 +423,12 @@ namespace Motion.MotionPlatform
                     // before returning early.
                     Hashtable stateValue = new Hashtable();
                     stateValue.Add("Show", "false");
-                    if (Motion_Data.isEditor && (FuncPara.currentMotion == FUNCTION.OFF))
+                    if (Motion_Data.isEditor && (MotionPlatformData.currentMotion == MotionPlatformState.CreateState))
                     {
                         // The state is stored at row mainRowNumber + 2 under "State_ScrollView"
                         // with the key window_id, e.g. "Log_3", following the window-then-id
                         // nesting of ScrollState.
-                        MotionPara.stateControlManager.AddState(MotionPara.excelName, MotionPara.mainRowNumber + 2, "State_ScrollView", window_name + "_" + str, stateValue);
+                        MotionPlatformData.stateControlManager.AddState(MotionPlatformData.excelName, MotionPlatformData.mainRowNumber + 2, "State_ScrollView", window_name + "_" + str, stateValue);
                     }
                 }
                 // The window's whole snapshot history is discarded once its hidden states have

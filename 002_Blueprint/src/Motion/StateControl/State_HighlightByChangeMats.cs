@@ -15,6 +15,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using System.IO;
+using Motion.MotionPlatform;
 
 namespace Motion.StateControl
 {
@@ -138,19 +139,19 @@ namespace Motion.StateControl
                                         {
                                             // A missing folder is only logged; the load below is
                                             // still attempted.
-                                            if (!Directory.Exists(Application.dataPath + "/Resources/_Sketch/" + MotionPara.projectName + "/_材质及预制件"))
+                                            if (!Directory.Exists(Application.dataPath + "/Resources/_Sketch/" + MotionPlatformData.projectName + "/_材质及预制件"))
                                             {
-                                                Debug.LogError(Application.dataPath + "/Resources/_Sketch/" + MotionPara.projectName + "目录下不存在_材质及预制件文件夹");
+                                                Debug.LogError(Application.dataPath + "/Resources/_Sketch/" + MotionPlatformData.projectName + "目录下不存在_材质及预制件文件夹");
                                             }
                                             // The path is relative to a Resources folder and has
                                             // no file extension, e.g.
                                             // "_Sketch/<projectName>/_材质及预制件/Red". If the load
                                             // throws, the slot stays null.
-                                            MATReal[j] = (Material)Resources.Load("_Sketch/" + MotionPara.projectName + "/_材质及预制件/" + MATname);
+                                            MATReal[j] = (Material)Resources.Load("_Sketch/" + MotionPlatformData.projectName + "/_材质及预制件/" + MATname);
                                         }
                                         catch
                                         {
-                                            Debug.LogError(MATname + "材质球不在Resources/_Sketch/" + MotionPara.projectName + "/_材质及预制件目录下");
+                                            Debug.LogError(MATname + "材质球不在Resources/_Sketch/" + MotionPlatformData.projectName + "/_材质及预制件目录下");
                                         }
                                     }
                                 }
@@ -198,15 +199,15 @@ namespace Motion.StateControl
                                     {
                                         try
                                         {
-                                            if (!Directory.Exists(Application.dataPath + "/Resources/_Sketch/" + MotionPara.projectName + "/_材质及预制件"))
+                                            if (!Directory.Exists(Application.dataPath + "/Resources/_Sketch/" + MotionPlatformData.projectName + "/_材质及预制件"))
                                             {
-                                                Debug.LogError(Application.dataPath + "/Resources/_Sketch/" + MotionPara.projectName + "目录下不存在_材质及预制件文件夹");
+                                                Debug.LogError(Application.dataPath + "/Resources/_Sketch/" + MotionPlatformData.projectName + "目录下不存在_材质及预制件文件夹");
                                             }
-                                            MATReal[j] = (Material)Resources.Load("_Sketch/" + MotionPara.projectName + "/_材质及预制件/" + MATname);
+                                            MATReal[j] = (Material)Resources.Load("_Sketch/" + MotionPlatformData.projectName + "/_材质及预制件/" + MATname);
                                         }
                                         catch
                                         {
-                                            Debug.LogError(MATname + "材质球不在Resources/_Sketch/" + MotionPara.projectName + "/_材质及预制件目录下");
+                                            Debug.LogError(MATname + "材质球不在Resources/_Sketch/" + MotionPlatformData.projectName + "/_材质及预制件目录下");
                                         }
                                     }
                                 }
@@ -403,15 +404,15 @@ namespace Motion.StateControl
                                 {
                                     try
                                     {
-                                        if (!Directory.Exists(Application.dataPath + "/Resources/_Sketch/" + MotionPara.projectName + "/_材质及预制件"))
+                                        if (!Directory.Exists(Application.dataPath + "/Resources/_Sketch/" + MotionPlatformData.projectName + "/_材质及预制件"))
                                         {
-                                            Debug.LogError(Application.dataPath + "/Resources/_Sketch/" + MotionPara.projectName + "目录下不存在_材质及预制件文件夹");
+                                            Debug.LogError(Application.dataPath + "/Resources/_Sketch/" + MotionPlatformData.projectName + "目录下不存在_材质及预制件文件夹");
                                         }
-                                        MATReal[j] = (Material)Resources.Load("_Sketch/" + MotionPara.projectName + "/_材质及预制件/" + MATname);
+                                        MATReal[j] = (Material)Resources.Load("_Sketch/" + MotionPlatformData.projectName + "/_材质及预制件/" + MATname);
                                     }
                                     catch
                                     {
-                                        Debug.LogError(MATname + "材质球不在Resources/_Sketch/" + MotionPara.projectName + "/_材质及预制件目录下");
+                                        Debug.LogError(MATname + "材质球不在Resources/_Sketch/" + MotionPlatformData.projectName + "/_材质及预制件目录下");
                                     }
                                 }
                             }
@@ -456,15 +457,15 @@ namespace Motion.StateControl
                                 {
                                     try
                                     {
-                                        if (!Directory.Exists(Application.dataPath + "/Resources/_Sketch/" + MotionPara.projectName + "/_材质及预制件"))
+                                        if (!Directory.Exists(Application.dataPath + "/Resources/_Sketch/" + MotionPlatformData.projectName + "/_材质及预制件"))
                                         {
-                                            Debug.LogError(Application.dataPath + "/Resources/_Sketch/" + MotionPara.projectName + "目录下不存在_材质及预制件文件夹");
+                                            Debug.LogError(Application.dataPath + "/Resources/_Sketch/" + MotionPlatformData.projectName + "目录下不存在_材质及预制件文件夹");
                                         }
-                                        MATReal[j] = (Material)Resources.Load("_Sketch/" + MotionPara.projectName + "/_材质及预制件/" + MATname);
+                                        MATReal[j] = (Material)Resources.Load("_Sketch/" + MotionPlatformData.projectName + "/_材质及预制件/" + MATname);
                                     }
                                     catch
                                     {
-                                        Debug.LogError(MATname + "材质球不在Resources/_Sketch/" + MotionPara.projectName + "/_材质及预制件目录下");
+                                        Debug.LogError(MATname + "材质球不在Resources/_Sketch/" + MotionPlatformData.projectName + "/_材质及预制件目录下");
                                     }
                                 }
                             }

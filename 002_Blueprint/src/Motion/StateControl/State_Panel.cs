@@ -8,7 +8,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Motion;
-using PanelManager;
+using static PanelManager;
 
 namespace Motion.StateControl
 {

@@ -13,9 +13,8 @@ using System.Collections.Generic;
 using System;
 using Motion.MotionPlatform;
 using Blueprint.Data;
-using jiamitxt;
-using PanelManager;
-using PictureControler;
+using static PanelManager;
+using static PictureControler;
 using Motion.StateControl;
 
 namespace Motion.StateControl

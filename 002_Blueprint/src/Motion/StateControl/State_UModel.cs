@@ -13,8 +13,7 @@ using System.Collections.Generic;
 using System;
 using Motion.MotionPlatform;
 using Blueprint.Data;
-using jiamitxt;
-using PanelManager;
+using static PanelManager;
 using Motion.StateControl;
 
 namespace Motion.StateControl

@@ -9,7 +9,6 @@
 using System.IO;
 using UnityEngine;
 using Blueprint.Data;
-using Motion.MotionPlatform.Tools;
 
 namespace Motion.MotionPlatform
 {
@@ -183,7 +182,7 @@ namespace Motion.MotionPlatform
             string file_name = Motion_Data.taskRootPath + @"/Z/Z" + (Motion_Data.IDChartCount - Motion_Data.CurrentExcelIndex).ToString() + ".xls";
             // Uses the same mirrored numbering as ChartZNInit: with a count of 3 and
             // CurrentExcelIndex 0, this writes to Z3, the copy of C1.
-            ExcelOperator table_operator = new ExcelOperator();
+            NewExcelOperator table_operator = new NewExcelOperator();
             table_operator.UpdateData(file_name, sheet_name, contents, main_col);
         }
 
@@ -205,7 +204,7 @@ namespace Motion.MotionPlatform
             {
                 file_name = Motion_Data.taskRootPath + @"/C/CID.xls";
             }
-            ExcelOperator table_operator = new ExcelOperator();
+            NewExcelOperator table_operator = new NewExcelOperator();
             table_operator.UpdateData(file_name, sheet_name, contents, main_col);
         }
         #endregion

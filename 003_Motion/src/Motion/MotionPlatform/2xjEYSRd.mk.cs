@@ -74,6 +74,32 @@ namespace Motion.MotionPlatform
 
 
         /// <summary>
+        /// 触发等待：学员完成TRIGGER项的操作后由触发类置为false
+        /// </summary>
+        public static bool triggerPlay = false;
+        /// <summary>
+        /// 停止运动标识
+        /// </summary>
+        public static bool shouldStop = false;
+        /// <summary>
+        /// 单步播放时，一个表格播放完后等待
+        /// </summary>
+        public static bool singlePlay = false;
+        /// <summary>
+        /// 鼠标贴图的移动速度（像素/秒的倍率）与旋转速度（度/秒）
+        /// </summary>
+        public static float Move_Speed = 1f;
+        public static float Rotate_Speed = 60f;
+        /// <summary>
+        /// 受表格控制、记录位置的物体（ObjectName.xls）
+        /// </summary>
+        public static System.Collections.Generic.List<string> objNameList = new System.Collections.Generic.List<string>();
+        public static System.Collections.Generic.Dictionary<string, Transform> objTransformDic = new System.Collections.Generic.Dictionary<string, Transform>();
+        /// <summary>
+        /// 物体位置记录与恢复
+        /// </summary>
+        public static Motion.Location.LocationEntrance objLocationManager = new Motion.Location.LocationEntrance();
+        /// <summary>
         /// 当前平台的状态
         /// </summary>
         public static MotionPlatformState currentMotion = MotionPlatformState.Teaching;
@@ -159,6 +185,10 @@ namespace Motion.MotionPlatform
         /// 当前工具管理器
         /// </summary>
         public static ToolsManager toolsManager = new ToolsManager();
+        /// <summary>
+        /// 状态记录管理器
+        /// </summary>
+        public static Motion.StateControl.StateManager stateControlManager = new Motion.StateControl.StateManager();
 
         /// <summary>
         /// 场景放置计划的主要GameObject
@@ -187,7 +217,7 @@ namespace Motion.MotionPlatform
         /// <summary>
         /// 解码标识
         /// </summary>
-        public static Encryption.DecodingFlag _isDecoding = Encryption.DecodingFlag.Fail;
+        public static Blueprint.framework.impl.DecodingFlag _isDecoding = Blueprint.framework.impl.DecodingFlag.Fail;
         /// <summary>
         /// 加密管理器
         /// </summary>

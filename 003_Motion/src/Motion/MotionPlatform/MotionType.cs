@@ -48,7 +48,12 @@ namespace Motion.MotionPlatform
         /// Circular gets the value 1 implicitly.
         /// </summary>
         Line = 0,
-        Circular
+        Circular,
+        /// <summary>
+        /// 鼠标贴图的直线运动与旋转运动（Motion_CursorMove_Only），与Line、Circular相同
+        /// </summary>
+        Straight = Line,
+        Rotate = Circular
     }
 
     /// <summary>
@@ -72,16 +77,15 @@ namespace Motion.MotionPlatform
     {
         Teaching = 0,
         Exercising = 1,
-        Examining = 2
-    }
-
-    /// <summary>
-    /// Two display choices: Motion is 0 and Time is 1.
-    /// </summary>
-    public enum PictureDisplay
-    {
-        Motion=0,
-        Time=1,
+        Examining = 2,
+        /// <summary>
+        /// 教学（状态允许表第1列），与Teaching相同
+        /// </summary>
+        Idle = Teaching,
+        /// <summary>
+        /// 编辑器生成状态：运动解析时向ReflectionManager登记各物体状态
+        /// </summary>
+        CreateState = 3
     }
 
 }

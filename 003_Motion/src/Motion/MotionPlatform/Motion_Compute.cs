@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Motion.Data;
 using System;
 using Blueprint.Data;
 
@@ -94,6 +93,38 @@ namespace Motion.MotionPlatform
             {
                 return_value.x = (float)Convert.ToDouble(sub_info[0]);
                 return_value.y = (float)Convert.ToDouble(sub_info[1]);
+            }
+            catch
+            {
+                is_right = false;
+            }
+
+            return return_value;
+        }
+		
+        /// <summary>
+        /// 将一个数据类型为字符串的参数转换为颜色
+        /// </summary>
+        /// <param name="info">为一个代表颜色的字符串，用','隔开每个参数，取值0~255，如'255,128,0'或'255,128,0,255'</param>
+        /// <param name="is_right">传入参数，确认当前信息是否正确; 正确则不修改其值</param>
+        public static Color ColorConversion(string info, ref bool is_right)
+        {
+            Color return_value = new Color(0, 0, 0, 1);
+            string[] sub_info = info.Split(',', '，');
+
+            try
+            {
+                if (sub_info.Length != 3 && sub_info.Length != 4)
+                {
+                    throw new FormatException();
+                }
+                return_value.r = (float)Convert.ToDouble(sub_info[0]) / 255;
+                return_value.g = (float)Convert.ToDouble(sub_info[1]) / 255;
+                return_value.b = (float)Convert.ToDouble(sub_info[2]) / 255;
+                if (sub_info.Length == 4)
+                {
+                    return_value.a = (float)Convert.ToDouble(sub_info[3]) / 255;
+                }
             }
             catch
             {
@@ -438,7 +469,7 @@ namespace Motion.MotionPlatform
 									temp_str = temp_str.Split('$')[0];
 								}
 								
-								if (temp_param_paramList[j][0] == '$' && Expression.fp_impl.ExpressionManager.IsCreatedExpression(temp_str) && Expression.fp_impl.ExpressionManager.GetExpression(temp_str).ToString().Contains("RANDOM"))
+								if (temp_param_paramList[j][0] == '$' && Expression.impl.ExpressionManager.IsCreatedExpression(temp_str) && Expression.impl.ExpressionManager.GetExpression(temp_str).ToString().Contains("RANDOM"))
 								{
 									_param_isRandom = true;
 								}

@@ -10,7 +10,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Blueprint.Data;
-using Motion.MotionPlatform.Tools;
 
 namespace Motion.MotionPlatform
 {
@@ -18,6 +17,22 @@ namespace Motion.MotionPlatform
     {
         public static string GroupTable = "Group";
         public static string ID = "ID";
+        /// <summary>
+        /// 教学主表的Sheet名
+        /// </summary>
+        public static string TeachTable = "MAIN";
+        /// <summary>
+        /// 带ID页的Sheet中ID列的索引（B列），用于设置主键
+        /// </summary>
+        public static int IDRowColIndex = 1;
+        /// <summary>
+        /// 当前任务CID表中的表格ID列表
+        /// </summary>
+        public static List<string> TaskIDList = new List<string>();
+        /// <summary>
+        /// 是否在播放其他任务的特殊行
+        /// </summary>
+        public static bool IsSpecial = false;
         /// <summary>
         /// Appended to streamingAssetsPath + "/" + PlatformCode to locate the configuration
         /// workbook.

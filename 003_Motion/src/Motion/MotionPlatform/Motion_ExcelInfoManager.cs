@@ -13,7 +13,7 @@ using System.Linq;
 using Blueprint.Data;
 using UnityEngine;
 using Motion.MotionPlatform;
-using Expression.fp_impl;
+using Expression.impl;
 
 namespace Motion.MotionPlatform {
 	public class Motion_ExcelInfoManager : IMotionInfoManager{
@@ -204,7 +204,7 @@ namespace Motion.MotionPlatform {
 			// duration.
 			mot.EndTime = mot.StandardTime/mot.SpeedRate;
 			motion_list.Add(mot);
-			if (Motion_Data.isEditor && MotionPlatformData.currentMotion == EDITORORGAME.EDITOR) {
+			if (Motion_Data.isEditor && MotionPlatformData.currentMotion == MotionPlatformState.CreateState) {
 				if (mot.returnValue != "") {
 					// Takes a snapshot of every variable, with the bound one set to its target
 					// value, so the editor can store the state after this move.

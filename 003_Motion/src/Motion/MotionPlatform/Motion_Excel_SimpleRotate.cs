@@ -182,7 +182,7 @@ namespace Motion.MotionPlatform
 
 			// The table sent holds every known variable at its current value, except the bound
 			// one, which takes the target value.
-			if (Motion_Data.isEditor&&MotionPlatformData.currentMotion == MotionPlatformData.AssembleType.Excel && my_motion.returnValue != "") {
+			if (Motion_Data.isEditor&&MotionPlatformData.currentMotion == MotionPlatformState.CreateState && my_motion.returnValue != "") {
 				Hashtable temp_hash = new Hashtable ();
 				for (int i = 0; i < VariableManager._varList.Count; i++) {
 					if (my_motion.returnValue == VariableManager._varList [i]) {

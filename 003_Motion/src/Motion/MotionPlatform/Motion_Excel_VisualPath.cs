@@ -12,6 +12,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Motion.MotionPlatform.Tools;
 using Blueprint.Data;
+using Blueprint.extension.Tools;
 
 namespace  Motion.MotionPlatform
 {

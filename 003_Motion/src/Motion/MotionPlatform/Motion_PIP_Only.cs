@@ -221,7 +221,7 @@ namespace Motion.MotionPlatform
 			}
 
 			// state的创建
-			if (Motion_Data.isEditor && MotionPlatformData.currentMotion == MotionType.Program)
+			if (Motion_Data.isEditor && MotionPlatformData.currentMotion == MotionPlatformState.CreateState)
 			{
 				// The ReflectionManager type is looked up by name, and its scene instance is
 				// cached in MotionPlatformData.st_ReflectionManager so later rows skip the

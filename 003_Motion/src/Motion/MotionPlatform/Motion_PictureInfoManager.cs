@@ -7,7 +7,6 @@
 using System;
 using System.Collections.Generic;
 using Blueprint.Data;
-using Motion.MotionPlatform.Tools;
 using UnityEngine;
 
 namespace  Motion.MotionPlatform

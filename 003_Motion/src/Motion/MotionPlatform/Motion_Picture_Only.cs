@@ -123,7 +123,7 @@ namespace  Motion.MotionPlatform
                 // The state is only recorded while editing a single motion. The row number passed
                 // is mainRowNumber + 2, used as it stands.
                 if (Motion_Data.isEditor)
-                    if (MotionPlatformData.currentMotion == MotionType.Single)
+                    if (MotionPlatformData.currentMotion == MotionPlatformState.CreateState)
                         //调用ReflectionManagerType类中的ReflectionAddState方法更新初始化字典
                         if (MotionPlatformData.st_ReflectionManager && ReflectionManagerType != null)
                         {
@@ -181,7 +181,7 @@ namespace  Motion.MotionPlatform
                 temp_state_hashtable.Add("Show", !currentPictureMotion.NeedDispear);
 
                 if (Motion_Data.isEditor)
-                    if (MotionPlatformData.currentMotion == MotionType.Single)
+                    if (MotionPlatformData.currentMotion == MotionPlatformState.CreateState)
                         //调用ReflectionManagerType类中的ReflectionAddState方法更新初始化字典
                         if (MotionPlatformData.st_ReflectionManager && ReflectionManagerType != null)
                         {

@@ -109,7 +109,7 @@ namespace Motion.MotionPlatform
             mothion.EndTime = mothion.StandardTime / mothion.SpeedRate;
             motion_list.Add(mothion);
 
-            if (Motion_Data.isEditor && MotionPlatformData.currentMotion == MotionPlatformData.TargetSystem.React)
+            if (Motion_Data.isEditor && MotionPlatformData.currentMotion == MotionPlatformState.CreateState)
             {
                 System.Type rmType = Motion_TypeGet.MotionTypeGet("ReflectionManager");
                 // The manager is looked up once and cached in the shared static field for later

@@ -43,6 +43,7 @@ namespace Motion.MotionPlatform
             try
             {
                 GameObject this_gameObject = GameObject.Find(objName);
+                if (this_gameObject == null) throw new NullReferenceException(objName);
                 newMotion.obj = this_gameObject;
             }
             catch
@@ -125,7 +126,7 @@ namespace Motion.MotionPlatform
             // own StandardTime divided by SpeedRate.
             newMotion.EndTime = newMotion.StandardTime / newMotion.SpeedRate;
             motion_list.Add(newMotion);
-            if (Motion_Data.isEditor && MotionPlatformData.currentMotion == MotionType.MUSCODE)
+            if (Motion_Data.isEditor && MotionPlatformData.currentMotion == MotionPlatformState.CreateState)
             {
                 Type changeMat = Motion_TypeGet.MotionTypeGet("ReflectionManager");
                 if (!MotionPlatformData.st_ReflectionManager && changeMat != null)

@@ -89,7 +89,7 @@ namespace Motion.MotionPlatform
                 // This branch runs only when the flag is true, so "isPlaying" is always stored as
                 // false.
                 states.Add("isPlaying", !newMotion.generalMotion_Disappear);
-                if (Motion_Data.isEditor && MotionPlatformData.currentMotion == MotionType.MUSCODE)
+                if (Motion_Data.isEditor && MotionPlatformData.currentMotion == MotionPlatformState.CreateState)
                 {
                     highLightingControl = Motion_TypeGet.MotionTypeGet("ReflectionManager");
                     if (!MotionPlatformData.st_ReflectionManager && highLightingControl != null)
@@ -137,7 +137,7 @@ namespace Motion.MotionPlatform
             // Sound is recorded as still playing when it does not time out, meaning column 6 is
             // false.
             states.Add("isPlaying", !newMotion.time_Disappear);
-            if (Motion_Data.isEditor && MotionPlatformData.currentMotion == MotionType.MUSCODE)
+            if (Motion_Data.isEditor && MotionPlatformData.currentMotion == MotionPlatformState.CreateState)
             {
                 Type changeMat = Motion_TypeGet.MotionTypeGet("ReflectionManager");
                 if (!MotionPlatformData.st_ReflectionManager && changeMat != null)

@@ -26,7 +26,7 @@ namespace Motion.MotionPlatform
 
             string varID = data_row[3].ToString();
             // An unknown ID is logged, but the step is still built with it.
-            if (!Expression.fp_impl.ExpressionManager.IsCreatedVariable(varID))
+            if (!Expression.impl.ExpressionManager.IsCreatedVariable(varID))
             {
                 Debug.LogError(data_row.Pos(3) + "对应的公式表参数ID填写错误！");
             }
@@ -37,26 +37,26 @@ namespace Motion.MotionPlatform
             // A non-string target evaluates the formula as the expression tmpValue, while a string
             // target stores the text as the string variable tmpValue2. Both names are reused
             // across rows: each is created on first use and overwritten afterwards.
-            if (Expression.fp_impl.ExpressionManager.GetCurrentType(mothion.varID) != typeof(string))
+            if (Expression.impl.ExpressionManager.GetCurrentType(mothion.varID) != typeof(string))
             {
-                if (!Expression.fp_impl.ExpressionManager.IsCreatedExpression("tmpValue"))
+                if (!Expression.impl.ExpressionManager.IsCreatedExpression("tmpValue"))
                 {
-                    Expression.fp_impl.ExpressionManager.CreateExpression("tmpValue", formula);
+                    Expression.impl.ExpressionManager.CreateExpression("tmpValue", formula);
                 }
                 else
                 {
-                    Expression.fp_impl.ExpressionManager.ChangeExpression("tmpValue", formula);
+                    Expression.impl.ExpressionManager.ChangeExpression("tmpValue", formula);
                 }
             }
             else
             {
-                if (!Expression.fp_impl.ExpressionManager.IsCreated("tmpValue2"))
+                if (!Expression.impl.ExpressionManager.IsCreated("tmpValue2"))
                 {
-                    Expression.fp_impl.ExpressionManager.CreateVariable("tmpValue2", "string", formula);
+                    Expression.impl.ExpressionManager.CreateVariable("tmpValue2", "string", formula);
                 }
                 else
                 {
-                    Expression.fp_impl.ExpressionManager.ChangeValue("tmpValue2", formula);
+                    Expression.impl.ExpressionManager.ChangeValue("tmpValue2", formula);
                 }
             }
 
@@ -70,13 +70,13 @@ namespace Motion.MotionPlatform
             {
                 // An evaluation error is only logged and leaves tmpValue empty, so the numeric and
                 // bool parses below then fail.
-                if (Expression.fp_impl.ExpressionManager.GetCurrentType(mothion.varID) != typeof(string))
+                if (Expression.impl.ExpressionManager.GetCurrentType(mothion.varID) != typeof(string))
                 {
-                    tmpValue = Expression.fp_impl.ExpressionManager.GetValue("tmpValue").ToString();
+                    tmpValue = Expression.impl.ExpressionManager.GetValue("tmpValue").ToString();
                 }
                 else
                 {
-                    tmpValue = Expression.fp_impl.ExpressionManager.GetValue("tmpValue2").ToString();
+                    tmpValue = Expression.impl.ExpressionManager.GetValue("tmpValue2").ToString();
                 }
             }
             catch (System.Exception e)
@@ -86,7 +86,7 @@ namespace Motion.MotionPlatform
             // The evaluated text is parsed to the target's type. On failure the parse leaves the
             // default, 0 or false, which is still stored after the error is logged; e.g. "3.5" for
             // an int target logs an error and stores 0.
-            if (Expression.fp_impl.ExpressionManager.GetCurrentType(mothion.varID) == typeof(float))
+            if (Expression.impl.ExpressionManager.GetCurrentType(mothion.varID) == typeof(float))
             {
                 if (!float.TryParse(tmpValue, out varValue))
                 {
@@ -94,7 +94,7 @@ namespace Motion.MotionPlatform
                 }
                 mothion.varValue = varValue;
             }
-            else if (Expression.fp_impl.ExpressionManager.GetCurrentType(mothion.varID) == typeof(double))
+            else if (Expression.impl.ExpressionManager.GetCurrentType(mothion.varID) == typeof(double))
             {
                 if (!double.TryParse(tmpValue, out doubleValue))
                 {
@@ -102,7 +102,7 @@ namespace Motion.MotionPlatform
                 }
                 mothion.varValue = doubleValue;
             }
-            else if (Expression.fp_impl.ExpressionManager.GetCurrentType(mothion.varID) == typeof(bool))
+            else if (Expression.impl.ExpressionManager.GetCurrentType(mothion.varID) == typeof(bool))
             {
                 if (!bool.TryParse(tmpValue, out tmpBoolValue))
                 {
@@ -111,7 +111,7 @@ namespace Motion.MotionPlatform
                 }
                 mothion.varValue = tmpBoolValue;
             }
-            else if (Expression.fp_impl.ExpressionManager.GetCurrentType(mothion.varID) == typeof(int))
+            else if (Expression.impl.ExpressionManager.GetCurrentType(mothion.varID) == typeof(int))
             {
                 if (!int.TryParse(tmpValue, out tmpintValue))
                 {
@@ -131,7 +131,7 @@ namespace Motion.MotionPlatform
             mothion.EndTime = mothion.StandardTime / mothion.SpeedRate;
             motion_list.Add(mothion);
 
-            if (Motion_Data.isEditor && MotionPlatformData.currentMotion == MotionPlatformData.TargetSystem.React)
+            if (Motion_Data.isEditor && MotionPlatformData.currentMotion == MotionPlatformState.CreateState)
             {
                 Hashtable ht = new Hashtable();//用于参数传递
                 // Every known variable goes into the snapshot: the target gets its pending value

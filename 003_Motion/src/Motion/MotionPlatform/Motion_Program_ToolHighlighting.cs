@@ -139,7 +139,7 @@ namespace Motion.MotionPlatform
                 states.Add("isHighLighting", !newMotion.generalMotion_Disappear);
                 // States are recorded only in the editor while currentMotion is MUSCODE, with one
                 // ReflectionAddState call per object name, all sharing the same states table.
-                if (Motion_Data.isEditor && MotionPlatformData.currentMotion == MotionType.MUSCODE)
+                if (Motion_Data.isEditor && MotionPlatformData.currentMotion == MotionPlatformState.CreateState)
                 {
                     // The same variable is reused here to hold the ReflectionManager type rather
                     // than the HighlightingControl type.
@@ -217,7 +217,7 @@ namespace Motion.MotionPlatform
             // recorded as "1,0,0".
             states.Add("startColor", newMotion.startColor.r + "," + newMotion.startColor.g + "," + newMotion.startColor.b);
             states.Add("endColor", newMotion.endColor.r + "," + newMotion.endColor.g + "," + newMotion.endColor.b);
-            if (Motion_Data.isEditor && MotionPlatformData.currentMotion == MotionType.MUSCODE)
+            if (Motion_Data.isEditor && MotionPlatformData.currentMotion == MotionPlatformState.CreateState)
             {
                 Type changeMat = Motion_TypeGet.MotionTypeGet("ReflectionManager");
                 if (!MotionPlatformData.st_ReflectionManager && changeMat != null)

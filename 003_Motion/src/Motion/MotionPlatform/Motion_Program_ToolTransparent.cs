@@ -142,7 +142,7 @@ namespace Motion.MotionPlatform
                 //反射设置属性
                 if (Motion_Data.isEditor)
                 {
-                    if (MotionPlatformData.currentMotion == MotionPlatformData.ControlType.simulation)
+                    if (MotionPlatformData.currentMotion == MotionPlatformState.CreateState)
                     {
                         my_type = Motion_TypeGet.MotionTypeGet("ReflectionManager");
                         if (!MotionPlatformData.st_ReflectionManager && my_type != null)
@@ -202,7 +202,7 @@ namespace Motion.MotionPlatform
             properties_add.Add("isTransparent", !motion.time_Disappear);
             if (Motion_Data.isEditor)
             {
-                if (MotionPlatformData.currentMotion == MotionPlatformData.ControlType.simulation)
+                if (MotionPlatformData.currentMotion == MotionPlatformState.CreateState)
                 {
                     Type my_type = Motion_TypeGet.MotionTypeGet("ReflectionManager");
                     if (!MotionPlatformData.st_ReflectionManager && my_type != null)

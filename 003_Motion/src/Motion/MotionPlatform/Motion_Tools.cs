@@ -4,6 +4,7 @@ using System.IO;
 using System.Security.Cryptography;
 using System.Net.NetworkInformation;
 using Microsoft.Win32;
+using Blueprint.Data;
 
 namespace Motion.MotionPlatform
 {
@@ -57,7 +58,7 @@ namespace Motion.MotionPlatform
 					reader.Close();					
 					_fs.Close();
 					
-					RSADemo rsa = new RSADemo();					
+					RSACryptography rsa = new RSACryptography();					
 					string result_str = rsa.RSADecrypt(rsaKeyStr,miwen);			
 					
 					StringComparer comparer = StringComparer.OrdinalIgnoreCase;

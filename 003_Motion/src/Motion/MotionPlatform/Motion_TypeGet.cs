@@ -1,7 +1,6 @@
 using System;
 using System.Reflection;
 using UnityEngine;
-using Motion.Data;
 
 namespace Motion.MotionPlatform
 {

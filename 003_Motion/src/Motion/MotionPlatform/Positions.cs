@@ -10,9 +10,9 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Motion.MotionPlatform.Tools;
 using System.IO;
 using Blueprint.Data;
+using Blueprint.extension.Tools;
 
 namespace Motion.MotionPlatform
 {

@@ -10,7 +10,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Blueprint.Data;
-using Motion.MotionPlatform.Tools;
 
 namespace Motion.MotionPlatform
 {

@@ -11,7 +11,6 @@
  */
 using Blueprint.Data;
 using Motion.MotionPlatform;
-using Motion.MotionPlatform.Tools;
 using Newtonsoft.Json;
 using System;
 using System.Collections;
@@ -22,6 +21,7 @@ using UnityEngine;
 
 namespace Motion.StateControl
 {
+#if false // 接口以IStateInsterface.cs为准，此处重复的定义不参与编译
     /// <summary>
     /// The contract every state class implements. Both managers create implementations by
     /// reflection through Activator.CreateInstance, so each needs a public parameterless
@@ -71,6 +71,7 @@ namespace Motion.StateControl
 
         void CaseReginInit(StateCaseDataUnit sdu, string state_value, string state_para);
     }
+#endif
 
     /// <summary>
     /// 状态管理类

@@ -10,6 +10,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using Motion.MotionPlatform;
 using Blueprint.Data;
 
 namespace Motion.StateControl
@@ -51,7 +52,6 @@ namespace Motion.StateControl
                 if (is_success)
                 {
                     GameObject obj = null;
-                    BaseCompute tmp_compute = new BaseCompute();
 
                     if (CameraDic.TryGetValue(state_value, out obj))
                     {
@@ -61,12 +61,12 @@ namespace Motion.StateControl
                             // stored IsHide of true turns both off, so the object is neither drawn
                             // nor collided with; a stored false turns both on. A component the
                             // object lacks is skipped.
-                            obj.GetComponent<Renderer>().enabled = !tmp_compute.BoolConversion(state_para["IsHide"].ToString(), ref is_success);
+                            obj.GetComponent<Renderer>().enabled = !Motion_Compute.BoolConversion(state_para["IsHide"].ToString(), ref is_success);
                         }
 
                         if (obj.GetComponent<Collider>() != null)
                         {
-                            obj.GetComponent<Collider>().enabled = !tmp_compute.BoolConversion(state_para["IsHide"].ToString(), ref is_success);
+                            obj.GetComponent<Collider>().enabled = !Motion_Compute.BoolConversion(state_para["IsHide"].ToString(), ref is_success);
                         }
                     }
                     else
@@ -82,12 +82,12 @@ namespace Motion.StateControl
 
                             if (obj.GetComponent<Renderer>() != null)
                             {
-                                obj.GetComponent<Renderer>().enabled = !tmp_compute.BoolConversion(state_para["IsHide"].ToString(), ref is_success);
+                                obj.GetComponent<Renderer>().enabled = !Motion_Compute.BoolConversion(state_para["IsHide"].ToString(), ref is_success);
                             }
 
                             if (obj.GetComponent<Collider>() != null)
                             {
-                                obj.GetComponent<Collider>().enabled = !tmp_compute.BoolConversion(state_para["IsHide"].ToString(), ref is_success);
+                                obj.GetComponent<Collider>().enabled = !Motion_Compute.BoolConversion(state_para["IsHide"].ToString(), ref is_success);
                             }
                         }
                         catch
@@ -250,7 +250,6 @@ namespace Motion.StateControl
             if (is_success)
             {
                 GameObject obj = null;
-                BaseCompute tmp_compute = new BaseCompute();
 
                 // A cached name is applied straight away and the method returns. Only names seen
                 // for the first time reach the scene lookup in the else branch.
@@ -258,12 +257,12 @@ namespace Motion.StateControl
                 {
                     if (obj.GetComponent<Renderer>() != null)
                     {
-                        obj.GetComponent<Renderer>().enabled = !tmp_compute.BoolConversion(state_para["IsHide"].ToString(), ref is_success);
+                        obj.GetComponent<Renderer>().enabled = !Motion_Compute.BoolConversion(state_para["IsHide"].ToString(), ref is_success);
                     }
 
                     if (obj.GetComponent<Collider>() != null)
                     {
-                        obj.GetComponent<Collider>().enabled = !tmp_compute.BoolConversion(state_para["IsHide"].ToString(), ref is_success);
+                        obj.GetComponent<Collider>().enabled = !Motion_Compute.BoolConversion(state_para["IsHide"].ToString(), ref is_success);
                     }
 
                     return;
@@ -277,12 +276,12 @@ namespace Motion.StateControl
 
                         if (obj.GetComponent<Renderer>() != null)
                         {
-                            obj.GetComponent<Renderer>().enabled = !tmp_compute.BoolConversion(state_para["IsHide"].ToString(), ref is_success);
+                            obj.GetComponent<Renderer>().enabled = !Motion_Compute.BoolConversion(state_para["IsHide"].ToString(), ref is_success);
                         }
 
                         if (obj.GetComponent<Collider>() != null)
                         {
-                            obj.GetComponent<Collider>().enabled = !tmp_compute.BoolConversion(state_para["IsHide"].ToString(), ref is_success);
+                            obj.GetComponent<Collider>().enabled = !Motion_Compute.BoolConversion(state_para["IsHide"].ToString(), ref is_success);
                         }
                     }
                     catch

@@ -10,6 +10,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using Motion.MotionPlatform;
 using Blueprint.Data;
 
 namespace Motion.StateControl
@@ -48,7 +49,6 @@ namespace Motion.StateControl
                 if (is_success)
                 {
                     GameObject obj = null;
-                    BaseCompute tmp_compute = new BaseCompute();
 
                     if (CameraDic.TryGetValue(state_value, out obj))
                     {
@@ -57,7 +57,7 @@ namespace Motion.StateControl
                             // Terrain.enabled = !IsHide. For example, a stored value of true
                             // converts to true, so the terrain is disabled; a stored false enables
                             // it. An object without a Terrain component is left alone.
-                            obj.GetComponent<Terrain>().enabled = !tmp_compute.BoolConversion(state_para["IsHide"].ToString(), ref is_success);
+                            obj.GetComponent<Terrain>().enabled = !Motion_Compute.BoolConversion(state_para["IsHide"].ToString(), ref is_success);
                         }
                     }
                     else
@@ -72,12 +72,12 @@ namespace Motion.StateControl
 
                             if (obj.GetComponent<Terrain>() != null)
                             {
-                                obj.GetComponent<Terrain>().enabled = !tmp_compute.BoolConversion(state_para["IsHide"].ToString(), ref is_success);
+                                obj.GetComponent<Terrain>().enabled = !Motion_Compute.BoolConversion(state_para["IsHide"].ToString(), ref is_success);
                             }
 
                             if (obj.GetComponent<Collider>() != null)
                             {
-                                obj.GetComponent<Collider>().enabled = !tmp_compute.BoolConversion(state_para["IsHide"].ToString(), ref is_success);
+                                obj.GetComponent<Collider>().enabled = !Motion_Compute.BoolConversion(state_para["IsHide"].ToString(), ref is_success);
                             }
                         }
                         catch
@@ -235,7 +235,6 @@ namespace Motion.StateControl
             if (is_success)
             {
                 GameObject obj = null;
-                BaseCompute tmp_compute = new BaseCompute();
 
                 // Cached names are applied and the method returns at once. The lookup below runs
                 // only the first time a name is seen.
@@ -243,7 +242,7 @@ namespace Motion.StateControl
                 {
                     if (obj.GetComponent<Terrain>() != null)
                     {
-                        obj.GetComponent<Terrain>().enabled = !tmp_compute.BoolConversion(state_para["IsHide"].ToString(), ref is_success);
+                        obj.GetComponent<Terrain>().enabled = !Motion_Compute.BoolConversion(state_para["IsHide"].ToString(), ref is_success);
                     }
 
                     return;
@@ -257,12 +256,12 @@ namespace Motion.StateControl
 
                         if (obj.GetComponent<Terrain>() != null)
                         {
-                            obj.GetComponent<Terrain>().enabled = !tmp_compute.BoolConversion(state_para["IsHide"].ToString(), ref is_success);
+                            obj.GetComponent<Terrain>().enabled = !Motion_Compute.BoolConversion(state_para["IsHide"].ToString(), ref is_success);
                         }
 
                         if (obj.GetComponent<Collider>() != null)
                         {
-                            obj.GetComponent<Collider>().enabled = !tmp_compute.BoolConversion(state_para["IsHide"].ToString(), ref is_success);
+                            obj.GetComponent<Collider>().enabled = !Motion_Compute.BoolConversion(state_para["IsHide"].ToString(), ref is_success);
                         }
                     }
                     catch

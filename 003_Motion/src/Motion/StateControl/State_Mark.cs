@@ -12,6 +12,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
+using Motion.MotionPlatform;
 
 namespace Motion.StateControl
 {
@@ -50,10 +51,9 @@ namespace Motion.StateControl
                 bool is_inin = true;
                 // is_inin comes back false when case_data holds no record for this key, which
                 // skips the restore and only logs.
-                Hashtable json = case_data.GetHashData(state_value, out is_inin);
+                Hashtable json = case_data.GetHashData(state_value, ref is_inin);
                 if (is_inin == true)
                 {
-                    BaseCompute BC = new BaseCompute();
                     GameObject StateMat;
                     // For a cached key this still prefers a child of the recorded parent with the
                     // same name, so a mark re-created under that parent wins over the cached
@@ -97,12 +97,12 @@ namespace Motion.StateControl
                         // the recorded parent; for example, Pos "0,0,0" puts the mark at the
                         // parent's origin.
                         StateMat.transform.parent = FindStateParent.transform;
-                        StateMat.transform.localPosition = BC.Vector3Conversion(json["Pos"].ToString(), out is_inin);
-                        StateMat.transform.localEulerAngles = BC.Vector3Conversion(json["Eul"].ToString(), out is_inin);
-                        StateMat.transform.localScale = BC.Vector3Conversion(json["Scale"].ToString(), out is_inin);
+                        StateMat.transform.localPosition = Motion_Compute.Vector3Conversion(json["Pos"].ToString(), ref is_inin);
+                        StateMat.transform.localEulerAngles = Motion_Compute.Vector3Conversion(json["Eul"].ToString(), ref is_inin);
+                        StateMat.transform.localScale = Motion_Compute.Vector3Conversion(json["Scale"].ToString(), ref is_inin);
                         // Visibility is restored only through the Renderer, so the object itself
                         // stays active; a mark without a Renderer throws here.
-                        StateMat.GetComponent<Renderer>().enabled = BC.BoolConversion(json["Show"].ToString(), out is_inin);
+                        StateMat.GetComponent<Renderer>().enabled = Motion_Compute.BoolConversion(json["Show"].ToString(), ref is_inin);
                     }
                     else
                     {
@@ -133,10 +133,10 @@ namespace Motion.StateControl
                                 StateMat.name = state_value;
                             }
                             StateMat.transform.parent = FindStateParents.transform;
-                            StateMat.transform.localPosition = BC.Vector3Conversion(json["Pos"].ToString(), out is_inin);
-                            StateMat.transform.localEulerAngles = BC.Vector3Conversion(json["Eul"].ToString(), out is_inin);
-                            StateMat.transform.localScale = BC.Vector3Conversion(json["Scale"].ToString(), out is_inin);
-                            StateMat.GetComponent<Renderer>().enabled = BC.BoolConversion(json["Show"].ToString(), out is_inin);
+                            StateMat.transform.localPosition = Motion_Compute.Vector3Conversion(json["Pos"].ToString(), ref is_inin);
+                            StateMat.transform.localEulerAngles = Motion_Compute.Vector3Conversion(json["Eul"].ToString(), ref is_inin);
+                            StateMat.transform.localScale = Motion_Compute.Vector3Conversion(json["Scale"].ToString(), ref is_inin);
+                            StateMat.GetComponent<Renderer>().enabled = Motion_Compute.BoolConversion(json["Show"].ToString(), ref is_inin);
                             // The object is cached only after a full restore; a throw before this
                             // line leaves the key uncached, so the next call searches again.
                             matsDic.Add(state_value, StateMat);
@@ -313,10 +313,9 @@ namespace Motion.StateControl
         public void SetState(string excel_name, int table_row, string state_value)
         {
             bool is_inin = true;
-            Hashtable json= StateStorage.GetHashData(excel_name, table_row, state_value, out is_inin);
+            Hashtable json= StateStorage.GetHashData(excel_name, table_row, state_value, ref is_inin);
             if (is_inin == true)
             {
-                BaseCompute BC = new BaseCompute();
                 GameObject StateMat;
                 // Uses the same two lookup paths as the restore in CaseInit: the cached path
                 // returns right after applying, and the uncached path caches the object only after
@@ -344,10 +343,10 @@ namespace Motion.StateControl
                         StateMat.name = state_value;
                     }
                     StateMat.transform.parent = FindStateParent.transform;
-                    StateMat.transform.localPosition = BC.Vector3Conversion(json["Pos"].ToString(), out is_inin);
-                    StateMat.transform.localEulerAngles = BC.Vector3Conversion(json["Eul"].ToString(), out is_inin);
-                    StateMat.transform.localScale = BC.Vector3Conversion(json["Scale"].ToString(), out is_inin);
-                    StateMat.GetComponent<Renderer>().enabled = BC.BoolConversion(json["Show"].ToString(), out is_inin);
+                    StateMat.transform.localPosition = Motion_Compute.Vector3Conversion(json["Pos"].ToString(), ref is_inin);
+                    StateMat.transform.localEulerAngles = Motion_Compute.Vector3Conversion(json["Eul"].ToString(), ref is_inin);
+                    StateMat.transform.localScale = Motion_Compute.Vector3Conversion(json["Scale"].ToString(), ref is_inin);
+                    StateMat.GetComponent<Renderer>().enabled = Motion_Compute.BoolConversion(json["Show"].ToString(), ref is_inin);
                     return;
                 }
                 else
@@ -376,10 +375,10 @@ namespace Motion.StateControl
                             StateMat.name = state_value;
                         }
                         StateMat.transform.parent = FindStateParents.transform;
-                        StateMat.transform.localPosition = BC.Vector3Conversion(json["Pos"].ToString(), out is_inin);
-                        StateMat.transform.localEulerAngles = BC.Vector3Conversion(json["Eul"].ToString(), out is_inin);
-                        StateMat.transform.localScale = BC.Vector3Conversion(json["Scale"].ToString(), out is_inin);
-                        StateMat.GetComponent<Renderer>().enabled = BC.BoolConversion(json["Show"].ToString(), out is_inin);
+                        StateMat.transform.localPosition = Motion_Compute.Vector3Conversion(json["Pos"].ToString(), ref is_inin);
+                        StateMat.transform.localEulerAngles = Motion_Compute.Vector3Conversion(json["Eul"].ToString(), ref is_inin);
+                        StateMat.transform.localScale = Motion_Compute.Vector3Conversion(json["Scale"].ToString(), ref is_inin);
+                        StateMat.GetComponent<Renderer>().enabled = Motion_Compute.BoolConversion(json["Show"].ToString(), ref is_inin);
                         matsDic.Add(state_value, StateMat);
                     }
                     catch

@@ -41,7 +41,7 @@ namespace Motion.StateControl
             if (is_set_state)
             {
                 bool is_inin = true;
-                Hashtable json = case_data.GetHashData(state_value, out is_inin);
+                Hashtable json = case_data.GetHashData(state_value, ref is_inin);
                 if (is_inin == true)
                 {
                     GameObject StateCamera;
@@ -189,7 +189,7 @@ namespace Motion.StateControl
         public void SetState(string excel_name, int table_row,string state_value)
         {
             bool is_inin = true;
-            Hashtable json = StateStorage.GetHashData(excel_name, table_row, state_value, out is_inin);
+            Hashtable json = StateStorage.GetHashData(excel_name, table_row, state_value, ref is_inin);
             if (is_inin == true)
             {
                 GameObject StateCamera;

@@ -13,7 +13,6 @@ using UnityEngine;
 using Blueprint.framework.impl;
 using Expression.api;
 using Expression.impl;
-using Blueprint.data.impl;
 
 namespace Blueprint.framework.api
 {

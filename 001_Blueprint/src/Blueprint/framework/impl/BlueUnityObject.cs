@@ -6,6 +6,7 @@
 using System;
 using Blueprint.framework.api;
 using UnityEngine;
+using Object = UnityEngine.Object;
 
 namespace Blueprint.framework.impl {
     public class BlueUnityObject : IBlueVar {

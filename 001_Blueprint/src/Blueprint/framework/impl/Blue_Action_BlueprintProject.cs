@@ -10,7 +10,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Expression.impl;
-using Blueprint.data.impl;
 using Blueprint.framework.api;
 
 namespace Blueprint.framework.impl

@@ -12,7 +12,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Expression.impl;
 using Blueprint.framework.api;
-using Blueprint.data.impl;
 
 namespace Blueprint.framework.impl
 {

@@ -1,5 +1,5 @@
 /*
- * Converts a configuration string into a Color through TypeConversion.ColorConversion and returns
+ * Converts a configuration string into a Color through Motion_Compute.ColorConversion and returns
  * it boxed; "null", "none" or empty give null without touching is_right.
  */
 using System;
@@ -22,7 +22,7 @@ namespace Blueprint.framework.impl {
 			if(value_str.ToLower() == "null" || value_str.ToLower() == "none" || value_str == ""){
 				o = null;
 			} else {
-				Color color = TypeConversion.ColorConversion(value_str,ref is_right);
+				Color color = Motion.MotionPlatform.Motion_Compute.ColorConversion(value_str,ref is_right);
 				
 				// ColorConversion reports failure through is_right; only then is error_info
 				// filled, and null is returned.

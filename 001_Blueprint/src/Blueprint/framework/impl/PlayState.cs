@@ -1,5 +1,5 @@
 /*
- * Lists the run states: free, the three teaching modes, empty, recording and sleep.
+ * Lists the run states: free, the three teaching modes, empty, recording, sleep and edit.
  */
 namespace Blueprint.framework.impl
 {
@@ -12,6 +12,7 @@ namespace Blueprint.framework.impl
     /// Empty-加载立刻进入场景
     /// Recording-录制模式
     /// Sleep-睡眠状态，与场景资源灵敏断开
+    /// Edit-编辑模式（编辑器中导入数据）
     /// </summary>
     public enum PlayState
     {
@@ -21,6 +22,7 @@ namespace Blueprint.framework.impl
         Exam, 
         Empty,
         Recording,
-        Sleep
+        Sleep,
+        Edit
     }
 }

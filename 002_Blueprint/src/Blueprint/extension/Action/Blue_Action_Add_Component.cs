@@ -10,8 +10,6 @@ using System;
 using DG.Tweening;
 using Blueprint.framework.api;
 using Blueprint.framework.impl;
-using Blueprint.framework.utility;
-using Motion.MotionPlatform.Command;
 using System.Data;
 using UnityEngine;
 using Newtonsoft.Json;

@@ -4,6 +4,7 @@
 using UnityEngine;
 using Blueprint.framework.impl;
 using Blueprint.framework.api;
+using Motion.MotionPlatform;
 
 namespace Blueprint.extension.Action
 {
@@ -209,7 +210,7 @@ namespace Blueprint.extension.Action
                 // tp starts true and is passed by reference. If it is false after the call, the
                 // text did not convert.
                 bool tp = true;
-                _wrapType.Value = TypeConversion.IntConversion(para_array[2], ref tp);
+                _wrapType.Value = Motion_Compute.IntConversion(para_array[2], ref tp);
                 if (!tp)
                 {
                     Debug.LogError("Animation_Play|Animation动画播放 响应传入参数格式错误： " + para_array[2] + "，应为Int类型，请检查！");
@@ -241,7 +242,7 @@ namespace Blueprint.extension.Action
             else
             {
                 bool tp = true;
-                _animationSpeed.Value = TypeConversion.FloatConversion(para_array[3], ref tp);
+                _animationSpeed.Value = Motion_Compute.FloatConversion(para_array[3], ref tp);
                 if (!tp)
                 {
                     Debug.LogError("Animation_Play|Animation动画播放 响应传入参数格式错误： " + para_array[3] + "，应为Float类型，请检查！");
@@ -275,7 +276,7 @@ namespace Blueprint.extension.Action
                 bool tp = true;
                 // True plays the clip forwards. False plays it backwards from its end, as set up
                 // in OnUpdate.
-                _animationSequence.Value = TypeConversion.BoolConversion(para_array[4], ref tp);
+                _animationSequence.Value = Motion_Compute.BoolConversion(para_array[4], ref tp);
                 if (!tp)
                 {
                     Debug.LogError("Animation_Play|Animation动画播放 响应传入参数格式错误： " + para_array[4] + "，应为Bool类型，请检查！");

@@ -4,6 +4,7 @@
 using UnityEngine;
 using Blueprint.framework.impl;
 using Blueprint.framework.api;
+using Motion.MotionPlatform;
 
 namespace Blueprint.extension.Action
 {
@@ -167,7 +168,7 @@ namespace Blueprint.extension.Action
                 // tp is set to false by the conversion when the text is not a float, and that
                 // fails parsing.
                 bool tp = true;
-                _animationState.Value = TypeConversion.FloatConversion(para_array[2], ref tp);
+                _animationState.Value = Motion_Compute.FloatConversion(para_array[2], ref tp);
                 if (!tp)
                 {
                     Debug.LogError("Animation_SetState|Animation动画设置状态 响应传入参数格式错误： " + para_array[2] + "，应为Float类型，请检查！");

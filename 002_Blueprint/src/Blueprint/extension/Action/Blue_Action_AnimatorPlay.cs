@@ -4,6 +4,7 @@
 using UnityEngine;
 using Blueprint.framework.impl;
 using Blueprint.framework.api;
+using Motion.MotionPlatform;
 
 namespace Blueprint.extension.Action
 {
@@ -162,7 +163,7 @@ namespace Blueprint.extension.Action
                 bool tp = true;
                 // The wrap code is not range-checked here. It goes unchanged to the
                 // AnimatorManager calls.
-                _wrapType.Value = TypeConversion.IntConversion(para_array[1], ref tp);
+                _wrapType.Value = Motion_Compute.IntConversion(para_array[1], ref tp);
                 if (!tp)
                 {
                     Debug.LogError("Animator_Play|Animator动画播放 响应传入参数格式错误： " + para_array[1] + "，应为Int类型，请检查！");
@@ -195,7 +196,7 @@ namespace Blueprint.extension.Action
             {
                 bool tp = true;
                 // tp is set to false by the conversion for text that is not a float.
-                _animatorSpeed.Value = TypeConversion.FloatConversion(para_array[2], ref tp);
+                _animatorSpeed.Value = Motion_Compute.FloatConversion(para_array[2], ref tp);
                 if (!tp)
                 {
                     Debug.LogError("Animator_Play|Animator动画播放 响应传入参数格式错误： " + para_array[2] + "，应为Float类型，请检查！");
@@ -229,7 +230,7 @@ namespace Blueprint.extension.Action
                 bool tp = true;
                 // The sequence flag is only parsed here. Its meaning is left to the
                 // AnimatorManager methods.
-                _animatorSequence.Value = TypeConversion.BoolConversion(para_array[3], ref tp);
+                _animatorSequence.Value = Motion_Compute.BoolConversion(para_array[3], ref tp);
                 if (!tp)
                 {
                     Debug.LogError("Animator_Play|Animator动画播放 响应传入参数格式错误： " + para_array[3] + "，应为Bool类型，请检查！");

@@ -4,6 +4,7 @@
 using UnityEngine;
 using Blueprint.framework.impl;
 using Blueprint.framework.api;
+using Motion.MotionPlatform;
 
 namespace Blueprint.extension.Action
 {
@@ -125,7 +126,7 @@ namespace Blueprint.extension.Action
             {
                 bool tp = true;
                 // tp is set to false by the conversion when the text is not a float.
-                _animationState.Value = TypeConversion.FloatConversion(para_array[1], ref tp);
+                _animationState.Value = Motion_Compute.FloatConversion(para_array[1], ref tp);
                 if (!tp)
                 {
                     Debug.LogError("Animator_SetState|Animator动画设置状态 响应传入参数格式错误： " + para_array[1] + "，应为Float类型，请检查！");

@@ -8,6 +8,7 @@
 using UnityEngine;
 using Blueprint.framework.api;
 using Blueprint.framework.impl;
+using Motion.MotionPlatform;
 
 /// <summary>
 /// 系统动作行为
@@ -158,7 +159,7 @@ namespace Blueprint.extension.Action
             if (para_array[1].StartsWith("*"))
             {
                 // The loop flag is either a BlueBool variable or a literal converted later by
-                // TypeConversion.BoolConversion.
+                // Motion_Compute.BoolConversion.
                 if (BlueVarManager.IsCreated(para_array[1].Substring(1)))
                 {
                     try
@@ -182,7 +183,7 @@ namespace Blueprint.extension.Action
                 bool f_Success = true;
                 // The conversion reports failure through f_Success, which turns the parse into a
                 // logged false return.
-                _musicLoop.Value = TypeConversion.BoolConversion(para_array[1], out f_Success);
+                _musicLoop.Value = Motion_Compute.BoolConversion(para_array[1], ref f_Success);
                 if (!f_Success)
                 {
                     Debug.LogError("Blue_Action_AudioPlay|声音播放 响应传入参数格式错误： " + para_array[1] + "，应为Bool类型，请检查！");
@@ -217,9 +218,9 @@ namespace Blueprint.extension.Action
             else
             {
                 bool f_Success = true;
-                // Literal volume text goes through TypeConversion.FloatConversion, which reports
+                // Literal volume text goes through Motion_Compute.FloatConversion, which reports
                 // success through f_Success.
-                _musicVolume.Value = TypeConversion.FloatConversion(para_array[2], out f_Success);
+                _musicVolume.Value = Motion_Compute.FloatConversion(para_array[2], ref f_Success);
                 if (!f_Success)
                 {
                     Debug.LogError("Blue_Action_AudioPlay|声音播放 响应传入参数格式错误： " + para_array[2] + "，应为Float类型，请检查！");

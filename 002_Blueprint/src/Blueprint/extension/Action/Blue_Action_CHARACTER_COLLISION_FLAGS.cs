@@ -8,10 +8,8 @@
  * before any update runs.
  */
 using UnityEngine;
-using Blueprint.tool;
 using Blueprint.framework.api;
 using Blueprint.framework.impl;
-using DS.Core;
 using System;
 
 namespace Blueprint.extension.Action

@@ -8,10 +8,8 @@
  * Init and Active only set the _switch flag from the action's state value.
  */
 using UnityEngine;
-using Blueprint.tool;
 using Blueprint.framework.api;
 using Blueprint.framework.impl;
-using DS.Core;
 using System;
 
 namespace Blueprint.extension.Action

@@ -240,7 +240,7 @@ namespace Blueprint.extension.Action
                         }
                         string errow_info = string.Empty;
                         object result = null;
-                        if (!BlueDataConvert.ConvertValue(ret_type, action_state[1], ref result, ref errow_info))
+                        if (!BlueDataConvert.ConvertValue(ret_type, action_state[1], out result, ref errow_info))
                         {
                             UnityEngine.Debug.LogError("报错:"+errow_info);
                             return false;
@@ -260,7 +260,7 @@ namespace Blueprint.extension.Action
                         }
                         string errow_info = string.Empty;
                         object result = null;
-                        if (!BlueDataConvert.ConvertValue(ret_type, action_state[2], ref result, ref errow_info))
+                        if (!BlueDataConvert.ConvertValue(ret_type, action_state[2], out result, ref errow_info))
                         {
                             UnityEngine.Debug.LogError("报错:"+errow_info);
                             return false;

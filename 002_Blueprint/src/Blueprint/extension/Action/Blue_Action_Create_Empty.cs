@@ -11,13 +11,10 @@ using System;
 using DG.Tweening;
 using Blueprint.framework.api;
 using Blueprint.framework.impl;
-using Blueprint.framework.utility;
-using Motion.MotionPlatform.Command;
 using System.Data;
 using UnityEngine;
 using Newtonsoft.Json;
-using Motion.GoldenHammer;
-using Motion.MotionPlatform.Robot;
+using Motion.MotionPlatform;
 namespace Blueprint.@extension.Action
 {
     /// <summary>
@@ -117,9 +114,9 @@ namespace Blueprint.@extension.Action
             else
             {
                 bool is_execute = true;
-                // Literal text goes through TypeConversion.Vector3Conversion, which clears
+                // Literal text goes through Motion_Compute.Vector3Conversion, which clears
                 // is_execute when it cannot parse the value.
-                _position.Value = TypeConversion.Vector3Conversion(para_array[1], ref is_execute);
+                _position.Value = Motion_Compute.Vector3Conversion(para_array[1], ref is_execute);
                 if (!is_execute)
                 {
                     Debug.LogError("CREATE_EMPTY|创建空物体 响应传入参数格式错误： " + para_array[1] + "，不是Vector3类型！");
@@ -155,7 +152,7 @@ namespace Blueprint.@extension.Action
             else
             {
                 bool is_execute = true;
-                _rotation.Value = TypeConversion.Vector3Conversion(para_array[2], ref is_execute);
+                _rotation.Value = Motion_Compute.Vector3Conversion(para_array[2], ref is_execute);
                 if (!is_execute)
                 {
                     Debug.LogError("CREATE_EMPTY|创建空物体 响应传入参数格式错误： " + para_array[2] + "，不是Vector3类型！");

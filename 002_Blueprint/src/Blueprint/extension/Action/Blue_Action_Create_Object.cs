@@ -10,10 +10,9 @@ using System;
 using DG.Tweening;
 using Blueprint.framework.api;
 using Blueprint.framework.impl;
-using Blueprint.framework.utility;
-using Motion.MotionPlatform.Command;
 using System.Data;
 using UnityEngine;
+using Motion.MotionPlatform;
 namespace Blueprint.@extension.Action
 {
     /// <summary>
@@ -129,9 +128,9 @@ namespace Blueprint.@extension.Action
             else
             {
                 bool is_execute = true;
-                // The text is lower-cased and then parsed by TypeConversion.Vector3Conversion,
+                // The text is lower-cased and then parsed by Motion_Compute.Vector3Conversion,
                 // which clears is_execute when it cannot read it.
-                _position.Value = TypeConversion.Vector3Conversion(para_array[2].ToLower(), ref is_execute);
+                _position.Value = Motion_Compute.Vector3Conversion(para_array[2].ToLower(), ref is_execute);
                 if (!is_execute)
                 {
                     Debug.LogError("CREATE_OBJECT|创建物体 响应物体位置参数传入错误： "+para_array[2] +"，应为Vector3类型！");
@@ -147,7 +146,7 @@ namespace Blueprint.@extension.Action
             else
             {
                 bool is_execute = true;
-                _rotation.Value = TypeConversion.Vector3Conversion(para_array[3].ToLower(), ref is_execute);
+                _rotation.Value = Motion_Compute.Vector3Conversion(para_array[3].ToLower(), ref is_execute);
                 if (!is_execute)
                 {
                     Debug.LogError("CREATE_OBJECT|创建物体 响应物体角度参数传入错误： " + para_array[3] + "，应为Vector3类型！");

@@ -8,6 +8,7 @@
 using Blueprint.framework.api;
 using Blueprint.framework.impl;
 using UnityEngine;
+using Motion.MotionPlatform;
 
 namespace Blueprint.extension.Action
 {
@@ -116,9 +117,9 @@ namespace Blueprint.extension.Action
             else
             {
                 bool success = true;
-                // Text without * goes to TypeConversion.ColorConversion. A false success flag
+                // Text without * goes to Motion_Compute.ColorConversion. A false success flag
                 // fails the parse and leaves the previous colour in place.
-                Color value2 = TypeConversion.ColorConversion(para_array[0], out success);
+                Color value2 = Motion_Compute.ColorConversion(para_array[0], ref success);
                 if (!success)
                 {
                     Debug.LogError("DRAW_LINE|调试画线 响应传入颜色参数格式错误，请参考相关文档： " + para_array[0] + "，请检查相关变量！");

@@ -9,6 +9,7 @@
 using UnityEngine;
 using Blueprint.framework.api;
 using Blueprint.framework.impl;
+using Motion.MotionPlatform;
 
 namespace Blueprint.extension.Action
 {
@@ -110,7 +111,7 @@ namespace Blueprint.extension.Action
                 // the converter can reject the text. A literal colour is fixed here and does not
                 // change at update time.
                 bool ret = true;
-                _blueColor.Value = TypeConversion.ColorConversion(para_array[0], ref ret);
+                _blueColor.Value = Motion_Compute.ColorConversion(para_array[0], ref ret);
                 if (ret == false)
                 {
                     Debug.LogError("GET_COLOR_RGBA|获取颜色通道值 响应传入参数格式错误： " + para_array[0] + "，应为Color类型参数，当前参数不符合，请检查！");

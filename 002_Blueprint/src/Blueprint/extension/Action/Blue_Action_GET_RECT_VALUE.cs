@@ -10,9 +10,6 @@ namespace Blueprint.extension.Action
     using DG.Tweening;
     using Blueprint.framework.api;
     using Blueprint.framework.impl;
-    using Engine.DataModule;
-    using Engine.ResModule;
-    using Engine.SceneModule;
     using UnityEngine;
     using Application = UnityEngine.Application;
     using Object = UnityEngine.Object;

@@ -9,6 +9,7 @@
 using UnityEngine;
 using Blueprint.framework.api;
 using Blueprint.framework.impl;
+using Motion.MotionPlatform;
 
 namespace Blueprint.@extension.Action
 {
@@ -100,7 +101,7 @@ namespace Blueprint.@extension.Action
                 bool conv_succ = true;
                 // A literal index is converted once and cast to BlueInt, so it stays fixed for the
                 // node's life.
-                _blueInt = (BlueInt)TypeConversion.IntConversion(para_array[1], ref conv_succ);
+                _blueInt = (BlueInt)Motion_Compute.IntConversion(para_array[1], ref conv_succ);
                 if (!conv_succ)
                 {
                     Debug.LogError("GET_LIST_VALUE|获取数组单元的值  响应传入参数格式错误： " + para_array[1] + "，该变量转化成Int变量发生错误！");

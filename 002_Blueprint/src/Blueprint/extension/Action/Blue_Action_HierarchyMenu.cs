@@ -15,6 +15,7 @@ using Blueprint.framework.impl;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
+using Motion.MotionPlatform;
 
 namespace Blueprint.@extension.Action
 {
@@ -446,7 +447,7 @@ namespace Blueprint.@extension.Action
             menuRoot.SetActive(false);
 
             var temp1 = true;
-            _acceptMouse = TypeConversion.BoolConversion(para_array[3], ref temp1);
+            _acceptMouse = Motion_Compute.BoolConversion(para_array[3], ref temp1);
             // temp1 comes back false when the text is not a valid bool.
             if (!temp1)
             {

@@ -10,7 +10,7 @@ using System;
 using Blueprint.framework.api;
 using UnityEngine;
 using Blueprint.framework.impl;
-using Blueprint.extension.runtime_var;
+using Motion.MotionPlatform;
 
 namespace Blueprint.extension.Action
 {
@@ -134,7 +134,7 @@ namespace Blueprint.extension.Action
                     bool is_transform = true;
                     // Vector3Conversion clears the ref flag on a parse failure, which is why the
                     // flag starts true.
-                    _directionVec.Value =TypeConversion.Vector3Conversion(para_array[1], ref is_transform);
+                    _directionVec.Value =Motion_Compute.Vector3Conversion(para_array[1], ref is_transform);
                     if (!is_transform)
                     {
                         Debug.LogError("INVERSE_TRANSFORM_DIRECTION|世界坐标方向转相对坐标方向 响应中，传入参数" + para_array[1] + "不是Vector3类型！");

@@ -11,7 +11,7 @@ using System;
 using Blueprint.framework.api;
 using UnityEngine;
 using Blueprint.framework.impl;
-using Blueprint.extension.runtime_var;
+using Motion.MotionPlatform;
 
 namespace Blueprint.extension.Action
 {
@@ -133,7 +133,7 @@ namespace Blueprint.extension.Action
                 {
                     bool is_transform = true;
                     // A parse failure clears is_transform instead of throwing.
-                    _directionVec.Value = TypeConversion.Vector3Conversion(para_array[1], ref is_transform);
+                    _directionVec.Value = Motion_Compute.Vector3Conversion(para_array[1], ref is_transform);
                     if (!is_transform)
                     {
                         Debug.LogError("INVERSE_TRANSFORM_POINT|世界坐标点转相对坐标点 响应中，传入参数" + para_array[1] + "不是Vector3类型！");

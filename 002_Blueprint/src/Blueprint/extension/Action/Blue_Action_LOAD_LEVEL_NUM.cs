@@ -84,7 +84,7 @@ namespace Blueprint.extension.Action
                 }
                 else
                 {
-                    Debug.LogError("LOAD_LEVEL|加载场景 响应传入参数格式错误： " + para_array[0] + "，系统中没有该BlueVar变量！");
+                    Debug.LogError("LOAD_LEVEL_NUM|按索引加载场景 响应传入参数格式错误： " + para_array[0] + "，系统中没有该BlueVar变量！");
                     return false;
                 }
             }
@@ -107,7 +107,7 @@ namespace Blueprint.extension.Action
             {
                 // With an index, CanStreamedLevelBeLoaded checks it against the build's scene
                 // list, so index 5 fails in a build with three scenes.
-                Debug.LogError("LOAD_LEVEL|加载场景 响应传入参数格式错误： " + _sceneNum.Value + "，当前程序中没有该Level场景！");
+                Debug.LogError("LOAD_LEVEL_NUM|按索引加载场景 响应传入参数格式错误： " + _sceneNum.Value + "，当前程序中没有该Level场景！");
                 return false;
             }
             if (para_array[1].ToLower() == "true")

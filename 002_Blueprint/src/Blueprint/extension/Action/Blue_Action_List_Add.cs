@@ -12,6 +12,7 @@ using UnityEngine;
 
 using Blueprint.framework.api;
 using Blueprint.framework.impl;
+using Motion.MotionPlatform;
 
 namespace Blueprint.@extension.Action
 {
@@ -143,7 +144,7 @@ namespace Blueprint.@extension.Action
                     bool conv_succ = true;
                     // A literal index is converted once and cast to BlueInt; a '*' reference
                     // instead is read again on every Add.
-                    _blueInt = (BlueInt)TypeConversion.IntConversion(para_array[2], ref conv_succ);
+                    _blueInt = (BlueInt)Motion_Compute.IntConversion(para_array[2], ref conv_succ);
                     if (!conv_succ)
                     {
                         Debug.LogError("List_Add|数组添加单元  响应传入参数格式错误： " + para_array[2] + "，该变量转化成Int变量发生错误！");

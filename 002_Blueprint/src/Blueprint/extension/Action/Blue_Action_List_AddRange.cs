@@ -10,6 +10,7 @@ using Blueprint.framework.impl;
 using System.Collections.Generic;
 using System;
 using UnityEngine;
+using Motion.MotionPlatform;
 
 namespace Blueprint.extension.Action
 {
@@ -220,7 +221,7 @@ namespace Blueprint.extension.Action
                     bool tmp_error_bool = true;
                     // IntConversion clears tmp_error_bool when the text is not an integer, which
                     // the check below turns into a parse failure.
-                    _blueInt = (BlueInt)TypeConversion.IntConversion(para_array[3], ref tmp_error_bool);
+                    _blueInt = (BlueInt)Motion_Compute.IntConversion(para_array[3], ref tmp_error_bool);
                     if (!tmp_error_bool)
                     {
                         Debug.LogError("List_AddRange|数组叠加  响应传入参数格式错误： " + para_array[3] + "，该变量转化成Int变量发生错误！");

@@ -10,7 +10,7 @@ using System;
 using Blueprint.framework.api;
 using UnityEngine;
 using Blueprint.framework.impl;
-using Blueprint.extension.runtime_var;
+using Motion.MotionPlatform;
 
 namespace Blueprint.extension.Action
 {
@@ -209,7 +209,7 @@ namespace Blueprint.extension.Action
                         bool is_transform = true;
                         // Vector3Conversion reports a parse failure by clearing the ref flag
                         // rather than throwing.
-                        _pointVec.Value = TypeConversion.Vector3Conversion(para_array[2], ref is_transform);
+                        _pointVec.Value = Motion_Compute.Vector3Conversion(para_array[2], ref is_transform);
                         if (!is_transform)
                         {
                             Debug.LogError("LOOK_AT|围绕一点旋转 响应中，传入参数格式错误" + para_array[2] + "，应为Vector3变量！");
@@ -242,7 +242,7 @@ namespace Blueprint.extension.Action
                 else
                 {
                     bool is_transform = true;
-                    _directionVec.Value = TypeConversion.Vector3Conversion(para_array[3], ref is_transform);
+                    _directionVec.Value = Motion_Compute.Vector3Conversion(para_array[3], ref is_transform);
                     if (!is_transform)
                     {
                         Debug.LogError("LOOK_AT|围绕一点旋转 响应中，传入参数格式错误" + para_array[3] + "，应为Vector3变量！");

@@ -641,14 +641,14 @@ namespace Blueprint.extension.Action
                                 // The grab offset is added to the ray origin in world space before
                                 // converting, so the intersection is shifted by the same offset as
                                 // in the world frame.
-                                Vector3 origin = _moveRef.InverseTransformPoint(ray.origin + offset);
+                                Vector3 local_origin = _moveRef.InverseTransformPoint(ray.origin + offset);
                                 Vector3 default_pos = _moveRef.InverseTransformPoint(_moveTrans.position);
 
                                 // Same ray-plane parameter as in the world frame, but on the local
                                 // z through the object's current local position; the result is
                                 // converted back to world space below.
-                                temp = (default_pos.z - origin.z) / direction.z;
-                                Vector3 temp_pos = new Vector3(origin.x + direction.x * temp, origin.y + direction.y * temp, default_pos.z);
+                                temp = (default_pos.z - local_origin.z) / direction.z;
+                                Vector3 temp_pos = new Vector3(local_origin.x + direction.x * temp, local_origin.y + direction.y * temp, default_pos.z);
                                 _moveTrans.position = _moveRef.TransformPoint(temp_pos);
                             }
                         }
@@ -656,11 +656,11 @@ namespace Blueprint.extension.Action
                         {
                             if (Mathf.Abs(direction.y) > EPSILON) //射线与直线不平行
                             {
-                                Vector3 origin = _moveRef.InverseTransformPoint(ray.origin + offset);
+                                Vector3 local_origin = _moveRef.InverseTransformPoint(ray.origin + offset);
                                 Vector3 default_pos = _moveRef.InverseTransformPoint(_moveTrans.position);
 
-                                temp = (default_pos.y - origin.y) / direction.y;
-                                Vector3 temp_pos = new Vector3(origin.x + direction.x * temp, default_pos.y, origin.z + direction.z * temp);
+                                temp = (default_pos.y - local_origin.y) / direction.y;
+                                Vector3 temp_pos = new Vector3(local_origin.x + direction.x * temp, default_pos.y, local_origin.z + direction.z * temp);
                                 _moveTrans.position = _moveRef.TransformPoint(temp_pos);
                             }
                         }
@@ -668,11 +668,11 @@ namespace Blueprint.extension.Action
                         {
                             if (Mathf.Abs(direction.x) > EPSILON) //射线与直线不平行
                             {
-                                Vector3 origin = _moveRef.InverseTransformPoint(ray.origin + offset);
+                                Vector3 local_origin = _moveRef.InverseTransformPoint(ray.origin + offset);
                                 Vector3 default_pos = _moveRef.InverseTransformPoint(_moveTrans.position);
 
-                                temp = (default_pos.x - origin.x) / direction.x;
-                                Vector3 temp_pos = new Vector3(default_pos.x, origin.y + direction.y * temp, origin.z + direction.z * temp);
+                                temp = (default_pos.x - local_origin.x) / direction.x;
+                                Vector3 temp_pos = new Vector3(default_pos.x, local_origin.y + direction.y * temp, local_origin.z + direction.z * temp);
                                 _moveTrans.position = _moveRef.TransformPoint(temp_pos);
                             }
                         }
@@ -731,11 +731,11 @@ namespace Blueprint.extension.Action
                         {
                             if (Mathf.Abs(direction.z) > EPSILON)
                             {
-                                Vector3 origin = _moveRef.InverseTransformPoint(ray.origin + offset);
+                                Vector3 local_origin = _moveRef.InverseTransformPoint(ray.origin + offset);
                                 Vector3 default_pos = _moveRef.InverseTransformPoint(_moveTrans.position);
 
-                                temp = (default_pos.z - origin.z) / direction.z;
-                                Vector3 temp_pos = new Vector3(origin.x + direction.x * temp, origin.y + direction.y * temp, default_pos.z);
+                                temp = (default_pos.z - local_origin.z) / direction.z;
+                                Vector3 temp_pos = new Vector3(local_origin.x + direction.x * temp, local_origin.y + direction.y * temp, default_pos.z);
                                 _moveTrans.position = _moveRef.TransformPoint(temp_pos);
                             }
                         }
@@ -743,11 +743,11 @@ namespace Blueprint.extension.Action
                         {
                             if (Mathf.Abs(direction.y) > EPSILON)
                             {
-                                Vector3 origin = _moveRef.InverseTransformPoint(ray.origin + offset);
+                                Vector3 local_origin = _moveRef.InverseTransformPoint(ray.origin + offset);
                                 Vector3 default_pos = _moveRef.InverseTransformPoint(_moveTrans.position);
 
-                                temp = (default_pos.y - origin.y) / direction.y;
-                                Vector3 temp_pos = new Vector3(origin.x + direction.x * temp, default_pos.y, origin.z + direction.z * temp);
+                                temp = (default_pos.y - local_origin.y) / direction.y;
+                                Vector3 temp_pos = new Vector3(local_origin.x + direction.x * temp, default_pos.y, local_origin.z + direction.z * temp);
                                 _moveTrans.position = _moveRef.TransformPoint(temp_pos);
                             }
                         }
@@ -755,11 +755,11 @@ namespace Blueprint.extension.Action
                         {
                             if (Mathf.Abs(direction.x) > EPSILON)
                             {
-                                Vector3 origin = _moveRef.InverseTransformPoint(ray.origin + offset);
+                                Vector3 local_origin = _moveRef.InverseTransformPoint(ray.origin + offset);
                                 Vector3 default_pos = _moveRef.InverseTransformPoint(_moveTrans.position);
 
-                                temp = (default_pos.x - origin.x) / direction.x;
-                                Vector3 temp_pos = new Vector3(default_pos.x, origin.y + direction.y * temp, origin.z + direction.z * temp);
+                                temp = (default_pos.x - local_origin.x) / direction.x;
+                                Vector3 temp_pos = new Vector3(default_pos.x, local_origin.y + direction.y * temp, local_origin.z + direction.z * temp);
                                 _moveTrans.position = _moveRef.TransformPoint(temp_pos);
                             }
                         }

@@ -11,12 +11,11 @@
 #pragma warning disable 0168
 using Blueprint.framework.api;
 using Blueprint.framework.impl;
-using Blueprint.framework.utility;
 using UnityEngine;
 using DG.Tweening;
 using System;
 using System.Collections.Generic;
-using Motion.GoldenHammer;
+using Motion.MotionPlatform;
 
 namespace Blueprint.@extension.Action
 {
@@ -191,9 +190,9 @@ namespace Blueprint.@extension.Action
             else
             {
                 bool is_execute = true;
-                // A literal colour goes through TypeConversion.ColorConversion, which clears
+                // A literal colour goes through Motion_Compute.ColorConversion, which clears
                 // is_execute when it cannot read the text.
-                _newColor.Value = TypeConversion.ColorConversion(para_array[1], ref is_execute);
+                _newColor.Value = Motion_Compute.ColorConversion(para_array[1], ref is_execute);
                 if (!is_execute)
                 {
                     Debug.LogError("MOUSE_HIGHLIGHT|鼠标移入高亮 响应传入参数格式错误： " + para_array[1] + "，应为Color类型参数，当前参数不符合，请检查！");

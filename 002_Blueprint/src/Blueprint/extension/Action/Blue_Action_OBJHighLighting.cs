@@ -10,6 +10,7 @@ using System;
 using Blueprint.framework.api;
 using Blueprint.framework.impl;
 using UnityEngine;
+using Motion.MotionPlatform;
 
 /// <summary>
 /// 物体高亮 响应，为指定相机添加高亮组件，指定参数为高亮相机、高亮目标、高亮颜色、再次颜色、是否递归高亮等参数
@@ -207,7 +208,7 @@ namespace Blueprint.extension.Action
                 // isError starts true, and the text counts as unparsable only when ColorConversion
                 // leaves it false.
                 bool isError = true;
-                _startColor.Value = TypeConversion.ColorConversion(para_array[2], ref isError);
+                _startColor.Value = Motion_Compute.ColorConversion(para_array[2], ref isError);
                 if (!isError)
                 {
                     Debug.LogError("OBJ_HighLighting|物体高亮 响应传入参数格式错误： " + para_array[2] + "，应为Color类型参数，当前参数不符合，请检查！");
@@ -239,7 +240,7 @@ namespace Blueprint.extension.Action
             else
             {
                 bool isError = true;
-                _endColor.Value = TypeConversion.ColorConversion(para_array[3], ref isError);
+                _endColor.Value = Motion_Compute.ColorConversion(para_array[3], ref isError);
                 if (!isError)
                 {
                     Debug.LogError("OBJ_HighLighting|物体高亮 响应传入参数格式错误： " + para_array[3] + "，应为Color类型参数，当前参数不符合，请检查！");
@@ -275,7 +276,7 @@ namespace Blueprint.extension.Action
                 // As with the colors, a false isError from BoolConversion is treated as a parse
                 // failure.
                 bool isError = true;
-                _isRecursion.Value = TypeConversion.BoolConversion(para_array[4], ref isError);
+                _isRecursion.Value = Motion_Compute.BoolConversion(para_array[4], ref isError);
                 if (!isError)
                 {
                     Debug.LogError("OBJ_HighLighting|物体高亮 响应传入参数格式错误： " + para_array[4] + "，应为Bool类型参数，当前参数不符合，请检查！");

@@ -959,7 +959,7 @@ namespace Blueprint.@extension.Action
                             GameObject objStr = GameObjectTools.FindGameObject(((BlueString)blueObj).Value);
                             if (objStr == null)
                             {
-                                Debug.LogError("MOUSE_DRAG|鼠标拖拽 响应传入参数格式错误，当前BlueString对应的GameObject在场景中找不到，BlueString为： " + para_array[2] + "，其值为：" + ((BlueString)blueObj).Value + "，请检查！");
+                                Debug.LogError("PRECISE_COLLISION|精确碰撞 响应传入参数格式错误，当前BlueString对应的GameObject在场景中找不到，BlueString为： " + para_array[2] + "，其值为：" + ((BlueString)blueObj).Value + "，请检查！");
                                 return false;
                             }
                             _refObj.Value = objStr;
@@ -969,20 +969,20 @@ namespace Blueprint.@extension.Action
                             GameObject objStr = ((BlueGameObject)blueObj).Value;
                             if (objStr == null)
                             {
-                                Debug.LogError("MOUSE_DRAG|鼠标拖拽 响应传入参数格式错误，当前BlueGameObject对应的GameObject为null，BlueGameObject为： " + para_array[2] + "，请检查！");
+                                Debug.LogError("PRECISE_COLLISION|精确碰撞 响应传入参数格式错误，当前BlueGameObject对应的GameObject为null，BlueGameObject为： " + para_array[2] + "，请检查！");
                                 return false;
                             }
                             _refObj = (BlueGameObject)blueObj;
                         }
                         else
                         {
-                            Debug.LogError("MOUSE_DRAG|鼠标拖拽  响应传入参数格式错误： " + para_array[2] + "，该BlueVar变量不是BlueString类型或者BlueGameObject类型！");
+                            Debug.LogError("PRECISE_COLLISION|精确碰撞  响应传入参数格式错误： " + para_array[2] + "，该BlueVar变量不是BlueString类型或者BlueGameObject类型！");
                             return false;
                         }
                     }
                     else
                     {
-                        Debug.LogError("MOUSE_DRAG|鼠标拖拽 响应传入参数格式错误： " + para_array[2] + "，系统中没有该BlueVar变量！");
+                        Debug.LogError("PRECISE_COLLISION|精确碰撞 响应传入参数格式错误： " + para_array[2] + "，系统中没有该BlueVar变量！");
                         return false;
                     }
                 }
@@ -991,7 +991,7 @@ namespace Blueprint.@extension.Action
                     GameObject obj = GameObjectTools.FindGameObject(para_array[2]);
                     if (obj == null)
                     {
-                        Debug.LogError("MOUSE_DRAG|鼠标拖拽 响应参数错误，第3个参数应该为“World”或者“世界”、“Self”或者“相对”、或者某个物体的名字，当前场景中找不到该物体，当前填写参数为：" + para_array[2] + "，请检查！");
+                        Debug.LogError("PRECISE_COLLISION|精确碰撞 响应参数错误，第3个参数应该为“World”或者“世界”、“Self”或者“相对”、或者某个物体的名字，当前场景中找不到该物体，当前填写参数为：" + para_array[2] + "，请检查！");
                         return false;
                     }
                     _refObj.Value = obj;
@@ -1031,7 +1031,7 @@ namespace Blueprint.@extension.Action
                 string[] vec3 = para_array[3].Split(new char[] { ',', '，' });
                 if (vec3.Length != 3)
                 {
-                    Debug.LogError("MOUSE_DRAG|鼠标拖拽 响应参数错误，此处填Vector3变量，应该以2个逗号分隔，当前值为：" + para_array[3] + "，请检查！");
+                    Debug.LogError("PRECISE_COLLISION|精确碰撞 响应参数错误，此处填Vector3变量，应该以2个逗号分隔，当前值为：" + para_array[3] + "，请检查！");
                     return false;
                 }
                 float vec;

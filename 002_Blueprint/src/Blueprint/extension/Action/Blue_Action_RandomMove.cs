@@ -8,11 +8,9 @@
  * the captured start. PostProcess snaps to the exact target, clears the flags and writes false
  * back to the state variable.
  */
-using Motion.MotionCore;
 using UnityEngine;
 using System;
 using DG.Tweening;
-using OPS.AntiCheat.Field;
 using Blueprint.framework.api;
 using Blueprint.framework.impl;
 namespace Blueprint.extension.Action

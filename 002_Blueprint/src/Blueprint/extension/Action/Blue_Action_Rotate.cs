@@ -8,9 +8,9 @@
  */
 using Blueprint.framework.api;
 using Blueprint.framework.impl;
-using Blueprint.extension.runtime_var;
 using UnityEngine;
 using DG.Tweening;
+using Motion.MotionPlatform;
 
 namespace Blueprint.extension.Action
 {
@@ -327,7 +327,7 @@ namespace Blueprint.extension.Action
                     {
                         bool is_transform = true;
                         // A parse failure clears the ref flag instead of throwing.
-                        _vecVar.Value = TypeConversion.Vector3Conversion(para_array[1], ref is_transform);
+                        _vecVar.Value = Motion_Compute.Vector3Conversion(para_array[1], ref is_transform);
                         if (!is_transform)
                         {
                             Debug.LogError("ROTATE|自转 响应传入参数格式错误： " + para_array[1] + "，应为Vector3类型，请检查！");

@@ -12,6 +12,7 @@
 using Blueprint.framework.api;
 using Blueprint.framework.impl;
 using UnityEngine;
+using Motion.MotionPlatform;
 
 #endregion
 
@@ -453,7 +454,7 @@ namespace Blueprint.@extension.Action
                     var convertSuccess = true;
                     // Vector3Conversion reports failure through the ref flag, which starts true
                     // here. False afterwards means the text was not a usable Vector3.
-                    _rotatePoint.Value = TypeConversion.Vector3Conversion(para_array[1], ref convertSuccess);
+                    _rotatePoint.Value = Motion_Compute.Vector3Conversion(para_array[1], ref convertSuccess);
                     if (!convertSuccess)
                     {
                         Debug.LogError("ROTATE_AROUND|公转 响应传入参数格式错误： " +
@@ -642,7 +643,7 @@ namespace Blueprint.@extension.Action
                     var convertSuccess = true;
                     // Same ref-flag conversion as for the pivot. A false flag rejects the axis
                     // text.
-                    _rotateAxis.Value = TypeConversion.Vector3Conversion(para_array[2], ref convertSuccess);
+                    _rotateAxis.Value = Motion_Compute.Vector3Conversion(para_array[2], ref convertSuccess);
                     if (!convertSuccess)
                     {
                         Debug.LogError("ROTATE_AROUND|公转 响应传入参数格式错误： " +

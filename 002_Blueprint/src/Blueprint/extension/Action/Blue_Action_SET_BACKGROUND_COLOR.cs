@@ -9,6 +9,7 @@ using UnityEngine;
 using Blueprint.framework.impl;
 using Blueprint.framework.api;
 using System;
+using Motion.MotionPlatform;
 
 namespace Blueprint.@extension.Action
 {
@@ -119,7 +120,7 @@ namespace Blueprint.@extension.Action
             {
                 //传入直接的数值
                 bool status = true;
-                _bgColor.Value = TypeConversion.ColorConversion(para_array[1], ref status);
+                _bgColor.Value = Motion_Compute.ColorConversion(para_array[1], ref status);
                 if (!status)
                 {
                     Debug.LogError("SET_BACKGROUND_COLOR|设置背景颜色 响应中，" + para_array[1] + "，该颜色参数转化错误，请查看填写格式是否正确！");

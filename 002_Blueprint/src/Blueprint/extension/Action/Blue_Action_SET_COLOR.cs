@@ -8,6 +8,7 @@
 using UnityEngine;
 using Blueprint.framework.api;
 using Blueprint.framework.impl;
+using Motion.MotionPlatform;
 
 namespace Blueprint.extension.Action
 {
@@ -95,7 +96,7 @@ namespace Blueprint.extension.Action
             {
                 // ret starts true, and only ColorConversion can set it false to reject the text.
                 bool ret = true;
-                _inputColor.Value = TypeConversion.ColorConversion(para_array[0], ref ret);
+                _inputColor.Value = Motion_Compute.ColorConversion(para_array[0], ref ret);
                 if (ret == false)
                 {
                     Debug.LogError("SET_COLOR|设置颜色 响应传入Color参数格式错误： " + para_array[0] + "，请检查相关变量！");

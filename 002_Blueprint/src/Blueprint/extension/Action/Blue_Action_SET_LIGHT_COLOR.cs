@@ -8,6 +8,7 @@
 using Blueprint.framework.api;
 using Blueprint.framework.impl;
 using UnityEngine;
+using Motion.MotionPlatform;
 
 namespace Blueprint.extension.Action
 {
@@ -147,9 +148,9 @@ namespace Blueprint.extension.Action
             else
             {
                 bool success = true;
-                // Plain colour text goes through TypeConversion.ColorConversion, and a false
+                // Plain colour text goes through Motion_Compute.ColorConversion, and a false
                 // success flag fails the parse.
-                Color value = TypeConversion.ColorConversion(para_array[1], out success);
+                Color value = Motion_Compute.ColorConversion(para_array[1], ref success);
                 if (!success)
                 {
                     Debug.LogError("SET_LIGHT_COLOR|设置灯光颜色 响应传入参数格式错误： " + para_array[1] + "，请检查相关变量！");

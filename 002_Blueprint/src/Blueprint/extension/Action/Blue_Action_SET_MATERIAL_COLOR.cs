@@ -10,6 +10,7 @@
 using Blueprint.framework.api;
 using Blueprint.framework.impl;
 using UnityEngine;
+using Motion.MotionPlatform;
 
 namespace Blueprint.extension.Action
 {
@@ -331,7 +332,7 @@ namespace Blueprint.extension.Action
                 var isParse = true;
                 // isParse starts true, and the converted colour is kept only if ColorConversion
                 // leaves it true.
-                _blueColor.Value = TypeConversion.ColorConversion(para_array[4], ref isParse);
+                _blueColor.Value = Motion_Compute.ColorConversion(para_array[4], ref isParse);
                 if (!isParse)
                 {
                     Debug.LogError("SET_MATERIAL_COLOR|设置颜色 传入参数格式错误 响应： " + para_array[4] + "，请检查相关变量！");

@@ -9,7 +9,6 @@
 using UnityEngine;
 using Blueprint.framework.api;
 using DG.Tweening;
-using Motion.Interpolation;
 using Blueprint.framework.impl;
 
 namespace Blueprint.extension.Action

@@ -8,7 +8,6 @@
 using UnityEngine;
 using Blueprint.framework.api;
 using DG.Tweening;
-using Motion.Interpolation;
 using Blueprint.framework.impl;
 
 namespace Blueprint.extension.Action

@@ -11,7 +11,6 @@ using UnityEngine;
 using System;
 using Blueprint.framework.api;
 using Blueprint.framework.impl;
-using Blueprint.api;
 
 namespace Blueprint.extension.Action
 {

@@ -11,7 +11,6 @@ using System;
 using System.Linq;
 using Blueprint.framework.api;
 using Blueprint.framework.impl;
-using Blueprint.api;
 
 namespace Blueprint.extension.Action
 {

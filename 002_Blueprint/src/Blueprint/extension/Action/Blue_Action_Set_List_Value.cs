@@ -8,6 +8,7 @@ using Blueprint.framework.api;
 using Blueprint.framework.impl;
 using System;
 using UnityEngine;
+using Motion.MotionPlatform;
 
 namespace Blueprint.extension.Action
 {
@@ -124,7 +125,7 @@ namespace Blueprint.extension.Action
                 // IntConversion clears tmp_error_bool when the text is not an integer; for
                 // example, "3" gives a fixed index of 3.
                 bool tmp_error_bool = true;
-                _blueInt = (BlueInt)TypeConversion.IntConversion(para_array[1], ref tmp_error_bool);
+                _blueInt = (BlueInt)Motion_Compute.IntConversion(para_array[1], ref tmp_error_bool);
                 if (!tmp_error_bool)
                 {
                     Debug.LogError("SET_LIST_VALUE|设置数组单元的值  响应传入参数格式错误： " + para_array[1] + "，该变量转化成Int变量发生错误！");

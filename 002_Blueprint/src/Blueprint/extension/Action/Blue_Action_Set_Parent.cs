@@ -10,7 +10,6 @@ using System;
 using System.Collections.Generic;
 using Blueprint.framework.api;
 using Blueprint.framework.impl;
-using Blueprint.api;
 using UnityEngine.UI;
 
 namespace Blueprint.extension.Action

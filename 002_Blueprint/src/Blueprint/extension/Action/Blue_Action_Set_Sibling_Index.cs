@@ -7,7 +7,6 @@ using UnityEngine;
 using System;
 using Blueprint.framework.api;
 using Blueprint.framework.impl;
-using Blueprint.api;
 
 namespace Blueprint.extension.Action
 {

@@ -7,11 +7,9 @@
  * times frame time along the normalized direction. PostProcess snaps to the end position and
  * writes false back to the state variable.
  */
-using Motion.MotionCore;
 using UnityEngine;
 using System;
 using DG.Tweening;
-using OPS.AntiCheat.Field;
 using Blueprint.framework.api;
 using Blueprint.framework.impl;
 namespace Blueprint.extension.Action {

@@ -10,7 +10,7 @@ using UnityEngine;
 using System;
 using Blueprint.framework.api;
 using Blueprint.framework.impl;
-using Blueprint.api;
+using Motion.MotionPlatform;
 
 namespace Blueprint.extension.Action
 {
@@ -121,7 +121,7 @@ namespace Blueprint.extension.Action
                 // Starts true; Vector3Conversion gets this flag by ref, and the check below treats
                 // false as a failed conversion.
                 bool is_conversion = true;
-                _directionVec.Value = TypeConversion.Vector3Conversion(para_array[1], ref is_conversion);
+                _directionVec.Value = Motion_Compute.Vector3Conversion(para_array[1], ref is_conversion);
                 if(!is_conversion)
                 {
                     Debug.LogError("TRANSFORM_DIRECTION|相对坐标方向转世界坐标方向 响应中，传入参数"+para_array[1]+"不是Vector3类型！");

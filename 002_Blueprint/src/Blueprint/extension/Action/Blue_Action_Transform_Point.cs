@@ -12,6 +12,7 @@ namespace Blueprint.extension.Action
 	using Blueprint.framework.impl;
 	using System;
 	using UnityEngine;
+	using Motion.MotionPlatform;
 	
 	public class Blue_Action_Transform_Point : BlueActionBehaviour
 	{
@@ -126,7 +127,7 @@ namespace Blueprint.extension.Action
             else
             {
                 bool flag = true;
-                this._directionVec.Value = TypeConversion.Vector3Conversion(para_array[1], ref flag);
+                this._directionVec.Value = Motion_Compute.Vector3Conversion(para_array[1], ref flag);
                 if (!flag)
                 {
                     Debug.LogError("TRANSFORM_POINT|相对坐标点转世界坐标点 响应中，传入参数" + para_array[1] + "不是Vector3类型！");

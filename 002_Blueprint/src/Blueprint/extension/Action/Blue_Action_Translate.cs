@@ -13,6 +13,7 @@ namespace Blueprint.extension.Action
 	using Blueprint.framework.impl;
 	using System;
 	using UnityEngine;
+	using Motion.MotionPlatform;
 	
 	public class Blue_Action_Translate : BlueActionBehaviour
 	{
@@ -351,7 +352,7 @@ namespace Blueprint.extension.Action
                 else
                 {
                     bool flag = true;
-                    this._vecVar.Value = TypeConversion.Vector3Conversion(para_array[1], ref flag);
+                    this._vecVar.Value = Motion_Compute.Vector3Conversion(para_array[1], ref flag);
                     if (!flag)
                     {
                         Debug.LogError("TRANSLATE|直线运动 响应传入参数格式错误： " + para_array[1] + "，应为Vector3类型，请检查！");

@@ -10,6 +10,7 @@ using DG.Tweening;
 using Blueprint.framework.api;
 using Blueprint.framework.impl;
 using System;
+using Motion.MotionPlatform;
 namespace Blueprint.extension.Action
 {
     public class Blue_Action_UGUI_ANIMATION : BlueActionBehaviour
@@ -176,7 +177,7 @@ namespace Blueprint.extension.Action
                 bool flag = true;
                 // The conversion helpers report a parse failure by clearing the ref flag, which is
                 // why each one is given a flag set to true.
-                _blueV2 = (BlueVector2)TypeConversion.Vector2Conversion(para_array[2], ref flag);
+                _blueV2 = (BlueVector2)Motion_Compute.Vector2Conversion(para_array[2], ref flag);
                 if (!flag)
                 {
                     UnityEngine.Debug.LogError("UGUI_ANIMATION|UGUI动画 响应传入参数格式错误： " + para_array[2] + "，该变量转化Vecror2发生错误！");
@@ -186,7 +187,7 @@ namespace Blueprint.extension.Action
             else if(para_array[1] == "平移" || para_array[1] == "旋转")
             {
                 bool flag = true;
-                _blueV3 = (BlueVector3)TypeConversion.Vector3Conversion(para_array[2], ref flag);
+                _blueV3 = (BlueVector3)Motion_Compute.Vector3Conversion(para_array[2], ref flag);
                 if (!flag)
                 {
                     UnityEngine.Debug.LogError("UGUI_ANIMATION|UGUI动画 响应传入参数格式错误： " + para_array[2] + "，该变量转化Vecror3发生错误！");
@@ -196,7 +197,7 @@ namespace Blueprint.extension.Action
             else if(para_array[1] == "透明")
             {
                 bool flag = true;
-                _blueFloat = (BlueFloat)TypeConversion.FloatConversion(para_array[2], ref flag);
+                _blueFloat = (BlueFloat)Motion_Compute.FloatConversion(para_array[2], ref flag);
                 if (!flag)
                 {
                     UnityEngine.Debug.LogError("UGUI_ANIMATION|UGUI动画 响应传入参数格式错误： " + para_array[2] + "，该变量转化Float发生错误！");
@@ -206,7 +207,7 @@ namespace Blueprint.extension.Action
             else if(para_array[1] == "颜色")
             {
                 bool flag = true;
-                _blueColor = (BlueColor)TypeConversion.ColorConversion(para_array[2], ref flag);
+                _blueColor = (BlueColor)Motion_Compute.ColorConversion(para_array[2], ref flag);
                 if (!flag)
                 {
                     UnityEngine.Debug.LogError("UGUI_ANIMATION|UGUI动画 响应传入参数格式错误： " + para_array[2] + "，该变量转化Color发生错误！");
@@ -240,7 +241,7 @@ namespace Blueprint.extension.Action
             else 
             {
                 bool flag = true;
-                _time = (BlueFloat)TypeConversion.FloatConversion(para_array[3], ref flag);
+                _time = (BlueFloat)Motion_Compute.FloatConversion(para_array[3], ref flag);
                 if (!flag)
                 {
                     UnityEngine.Debug.LogError("UGUI_ANIMATION|UGUI动画 响应传入参数格式错误： " + para_array[3] + "，该变量转化Floar发生错误！");
@@ -250,7 +251,7 @@ namespace Blueprint.extension.Action
 
             bool flag1 = true;
             // The loop count is always a literal; no '*' variable form is accepted here.
-            _loopCount = TypeConversion.IntConversion(para_array[4], ref flag1);
+            _loopCount = Motion_Compute.IntConversion(para_array[4], ref flag1);
             if (!flag1)
             {
                 UnityEngine.Debug.LogError("UGUI_ANIMATION|UGUI动画 响应传入参数格式错误： " + para_array[4] + "，该变量转化Int发生错误！");

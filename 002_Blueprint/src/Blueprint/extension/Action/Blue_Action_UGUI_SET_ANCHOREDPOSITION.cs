@@ -13,6 +13,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using Motion.MotionPlatform;
 
 namespace Blueprint.extension.Action
 {
@@ -332,7 +333,7 @@ namespace Blueprint.extension.Action
                         bool canConversion = true;
                         // The flag starts true, and a false value after the call is treated as a
                         // parse failure; the Vector3 branch uses the same pattern.
-                        _posVec2.Value = TypeConversion.Vector2Conversion(para_array[2],ref canConversion);
+                        _posVec2.Value = Motion_Compute.Vector2Conversion(para_array[2],ref canConversion);
                         if (!canConversion)
                         {
                             Debug.LogError("UGUI_SET_ANCHOREDPOSITION|设置UGUI位置 响应传入参数格式错误： 类型为Vector2，当前填写为：" + para_array[2] + "，请检查！");
@@ -342,7 +343,7 @@ namespace Blueprint.extension.Action
                     else
                     {
                         bool canConversion = true;
-                        _posVec3.Value = TypeConversion.Vector3Conversion(para_array[2], ref canConversion);
+                        _posVec3.Value = Motion_Compute.Vector3Conversion(para_array[2], ref canConversion);
                         if (!canConversion)
                         {
                             Debug.LogError("UGUI_SET_ANCHOREDPOSITION|设置UGUI位置 响应传入参数格式错误： 类型为Vector3，当前填写为：" + para_array[2] + "，请检查！");

@@ -13,6 +13,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using Motion.MotionPlatform;
 
 namespace Blueprint.extension.Action
 {
@@ -153,7 +154,7 @@ namespace Blueprint.extension.Action
                 bool canConversion=true;
                 // Writes into this behaviour's own BlueColor instance, which is linked to no
                 // outside variable.
-                _blueColor.Value = TypeConversion.ColorConversion(para_array[1],ref canConversion);
+                _blueColor.Value = Motion_Compute.ColorConversion(para_array[1],ref canConversion);
 
                 if (!canConversion)
                 {

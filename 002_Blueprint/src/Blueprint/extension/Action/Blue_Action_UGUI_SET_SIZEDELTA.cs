@@ -9,6 +9,7 @@
 using UnityEngine;
 using Blueprint.framework.api;
 using Blueprint.framework.impl;
+using Motion.MotionPlatform;
 
 /// <summary>
 /// 系统动作行为
@@ -274,9 +275,9 @@ namespace Blueprint.extension.Action
                 else
                 {
 					bool f_Success = true;
-					// Literal Vector2 text goes through TypeConversion.Vector2Conversion, which
+					// Literal Vector2 text goes through Motion_Compute.Vector2Conversion, which
 					// reports success through f_Success.
-					_posVec.Value = TypeConversion.Vector2Conversion(para_array[2], out f_Success);
+					_posVec.Value = Motion_Compute.Vector2Conversion(para_array[2], ref f_Success);
 					if (!f_Success)
 					{
 						Debug.LogError("UGUI_SET_SIZEDELTA|设置UGUI大小 响应传入参数格式错误：, 类型为Vector2，当前填写为：" + para_array[2] + "，请检查！");

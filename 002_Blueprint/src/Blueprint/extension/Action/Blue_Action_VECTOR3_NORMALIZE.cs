@@ -114,13 +114,13 @@ namespace Blueprint.extension.Action
                     }
                     else
                     {
-                        Debug.LogError("VECTOR3_INVERT|向量取反  响应传入参数格式错误： " + para_array[0] + "，该BlueVar变量不是Vector3类型！");
+                        Debug.LogError("VECTOR3_NORMALIZE|向量标准化  响应传入参数格式错误： " + para_array[0] + "，该BlueVar变量不是Vector3类型！");
                         return false;
                     }
                 }
                 else
                 {
-                    Debug.LogError("VECTOR3_INVERT|向量取反  响应传入参数格式错误： " + para_array[0] + "，系统中没有该BlueVar变量！");
+                    Debug.LogError("VECTOR3_NORMALIZE|向量标准化  响应传入参数格式错误： " + para_array[0] + "，系统中没有该BlueVar变量！");
                     return false;
                 }
                 _isVec = true;
@@ -149,13 +149,13 @@ namespace Blueprint.extension.Action
                                 }
                                 else
                                 {
-                                    Debug.LogError("VECTOR3_INVERT|向量取反  响应传入参数格式错误： " + temp[i] + "，该BlueVar变量不是Float类型！");
+                                    Debug.LogError("VECTOR3_NORMALIZE|向量标准化  响应传入参数格式错误： " + temp[i] + "，该BlueVar变量不是Float类型！");
                                     return false;
                                 }
                             }
                             else
                             {
-                                Debug.LogError("VECTOR3_INVERT|向量取反  响应传入参数格式错误： " + temp[i] + "，系统中没有该BlueVar变量！");
+                                Debug.LogError("VECTOR3_NORMALIZE|向量标准化  响应传入参数格式错误： " + temp[i] + "，系统中没有该BlueVar变量！");
                                 return false;
                             }
                         }
@@ -168,7 +168,7 @@ namespace Blueprint.extension.Action
                             }
                             catch
                             {
-                                Debug.LogError("VECTOR3_INVERT|向量取反  响应传入参数格式错误： " + temp[i] + "，应为float格式，请检查！");
+                                Debug.LogError("VECTOR3_NORMALIZE|向量标准化  响应传入参数格式错误： " + temp[i] + "，应为float格式，请检查！");
                                 return false;
                             }
                         }
@@ -176,7 +176,7 @@ namespace Blueprint.extension.Action
                 }
                 else
                 {
-                    Debug.LogError("VECTOR3_INVERT|向量取反  响应传入参数格式错误： " + para_array[0] + "，应为Vector3格式，请检查！");
+                    Debug.LogError("VECTOR3_NORMALIZE|向量标准化  响应传入参数格式错误： " + para_array[0] + "，应为Vector3格式，请检查！");
                     return false;
                 }
             }

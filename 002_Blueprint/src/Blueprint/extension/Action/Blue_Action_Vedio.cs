@@ -10,6 +10,7 @@ using UnityEngine;
 using Blueprint.framework.api;
 using Blueprint.framework.impl;
 using Blueprint.@extension.Tools;
+using Motion.MotionPlatform;
 
 namespace Blueprint.@extension.Action
 {
@@ -162,7 +163,7 @@ namespace Blueprint.@extension.Action
                 // conv_succ starts true and the conversion helper reports bad text through it; the
                 // accepted text format is defined by that helper.
                 bool conv_succ = true;
-                _vedioPos.Value = TypeConversion.Vector2Conversion(para_array[1], ref conv_succ);
+                _vedioPos.Value = Motion_Compute.Vector2Conversion(para_array[1], ref conv_succ);
                 if (!conv_succ)
                 {
                     Debug.LogError("Blue_Action_Vedio|视频播放 响应传入参数格式错误： " + para_array[1] + "，应为Vector2类型，请检查！");
@@ -194,7 +195,7 @@ namespace Blueprint.@extension.Action
             else
             {
                 bool conv_succ = true;
-                _vedioSize.Value = TypeConversion.Vector2Conversion(para_array[2], ref conv_succ);
+                _vedioSize.Value = Motion_Compute.Vector2Conversion(para_array[2], ref conv_succ);
                 if (!conv_succ)
                 {
                     Debug.LogError("Blue_Action_Vedio|视频播放 响应传入参数格式错误： " + para_array[2] + "，应为Vector2类型，请检查！");
@@ -228,7 +229,7 @@ namespace Blueprint.@extension.Action
                 bool conv_succ = true;
                 // The loop flag is parsed the same way, with TypeConversion deciding which texts
                 // count as true or false.
-                _vedioLoop.Value = TypeConversion.BoolConversion(para_array[3], ref conv_succ);
+                _vedioLoop.Value = Motion_Compute.BoolConversion(para_array[3], ref conv_succ);
                 if (!conv_succ)
                 {
                     Debug.LogError("Blue_Action_Vedio|视频播放 响应传入参数格式错误： " + para_array[3] + "，应为Bool类型，请检查！");

@@ -11,6 +11,7 @@ using UnityEngine;
 using Blueprint.framework.api;
 using Blueprint.framework.impl;
 using Blueprint.@extension.Tools;
+using Motion.MotionPlatform;
 
 namespace Blueprint.@extension.Action
 {
@@ -184,7 +185,7 @@ namespace Blueprint.@extension.Action
                 bool conv_succ = true;
                 // The loop flag text is converted by TypeConversion, which reports bad text
                 // through conv_succ.
-                _vedioLoop.Value = TypeConversion.BoolConversion(para_array[2], ref conv_succ);
+                _vedioLoop.Value = Motion_Compute.BoolConversion(para_array[2], ref conv_succ);
                 if (!conv_succ)
                 {
                     Debug.LogError("Blue_Action_VedioOnOBJ|物体上视频播放 响应传入参数格式错误： " + para_array[2] + "，应为Bool类型，请检查！");

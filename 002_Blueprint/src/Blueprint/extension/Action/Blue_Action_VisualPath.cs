@@ -14,6 +14,7 @@ using UnityEngine;
 using Blueprint.Data;
 using System.Collections.Generic;
 using Blueprint.extension.Tools;
+using Motion.MotionPlatform.Tools;
 namespace Blueprint.extension.Action
 {
     public class Blue_Action_VisualPath : BlueActionBehaviour

@@ -7,7 +7,6 @@
 using System;
 using UnityEngine;
 using Blueprint.framework.api;
-using Blueprint.framework.datastruct;
 using Blueprint.framework.impl;
 
 namespace Blueprint.extension.Trigger

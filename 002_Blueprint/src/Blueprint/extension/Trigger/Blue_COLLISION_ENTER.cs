@@ -11,7 +11,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Blueprint.framework.api;
-using Blueprint.framework.datastruct;
 using Blueprint.framework.impl;
 
 namespace Blueprint.extension.Trigger

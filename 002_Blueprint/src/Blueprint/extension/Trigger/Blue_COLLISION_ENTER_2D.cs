@@ -11,7 +11,6 @@ using System.Collections.Generic;
 using Blueprint.framework.api;
 using UnityEngine;
 using Blueprint.framework.impl;
-using Blueprint.framework.datastruct;
 
 namespace Blueprint.extension.Trigger
 {

@@ -141,14 +141,14 @@ namespace Blueprint.extension.Trigger
                     }
                     else
                     {
-                        UnityEngine.Debug.LogError("STRING_CONTAINS|字符串包含 触发传入参数格式错误： + " + para_array[2] +
+                        UnityEngine.Debug.LogError("FLOAT_APPROXIMATELY|浮点数等于 触发传入参数格式错误： + " + para_array[2] +
                                        "，应为以*开头的BlueBool变量，请检查！");
                         return false;
                     }
                 }
                 else
                 {
-                    UnityEngine.Debug.LogError("STRING_CONTAINS|字符串包含 触发传入参数格式错误： + " + para_array[2] +
+                    UnityEngine.Debug.LogError("FLOAT_APPROXIMATELY|浮点数等于 触发传入参数格式错误： + " + para_array[2] +
                                    "，该BlueBool变量未创建，请检查公式表填写！");
                     return false;
                 }
@@ -158,7 +158,7 @@ namespace Blueprint.extension.Trigger
                 // None or Null, in any case, leaves the outcome in the private default flag.
                 if (para_array[2].ToLower() != "none" && para_array[2].ToLower() != "null")
                 {
-                    UnityEngine.Debug.LogError("STRING_CONTAINS|字符串包含 触发传入参数格式错误： + " + para_array[2] +
+                    UnityEngine.Debug.LogError("FLOAT_APPROXIMATELY|浮点数等于 触发传入参数格式错误： + " + para_array[2] +
                                    "，应为以*开头的BlueBool变量或者None，请检查！");
                     return false;
                 }

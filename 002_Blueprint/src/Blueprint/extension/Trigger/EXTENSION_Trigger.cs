@@ -17,6 +17,7 @@ namespace Blueprint.extension.Trigger
     using global::System.Reflection;
     using UnityEngine;
 
+#if false // these nine classes stand again in their own files (Blue_COLLISION_*.cs, Blue_MOUSE_DOWN/DRAG/ENTER.cs), which are built
     /// <summary>
     /// Raises its event whenever something starts touching the target object in 3D physics. The
     /// target is chosen by ParaParser.
@@ -856,6 +857,7 @@ namespace Blueprint.extension.Trigger
             return true;
         }
     }
+#endif
 
     /// <summary>
     /// Raises its event once when the pointer leaves the target's collider.

@@ -1,0 +1,24 @@
+// Stand-in for UnityEngine.EventSystems.BaseEventData (the Unity engine can't be had here): data of a UI event.
+namespace UnityEngine.EventSystems
+{
+	public class BaseEventData
+	{
+		protected readonly EventSystem m_EventSystem;
+
+		public BaseEventData(EventSystem eventSystem)
+		{
+			m_EventSystem = eventSystem;
+		}
+
+		public bool used { get; private set; }
+
+		public void Use() { used = true; }
+		public void Reset() { used = false; }
+
+		public GameObject selectedObject
+		{
+			get { return m_EventSystem != null ? m_EventSystem.currentSelectedGameObject : null; }
+			set { if (m_EventSystem != null) m_EventSystem.SetSelectedGameObject(value, this); }
+		}
+	}
+}

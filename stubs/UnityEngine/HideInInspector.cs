@@ -1,0 +1,8 @@
+// Stand-in for the Unity engine's script attribute HideInInspector (the Unity engine can't be had here): it only marks.
+using System;
+
+namespace UnityEngine
+{
+	[AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
+	public sealed class HideInInspector : Attribute { }
+}

@@ -1,0 +1,12 @@
+// Stand-in for UnityEngine.LogType (the Unity engine can't be had here).
+namespace UnityEngine
+{
+	public enum LogType
+	{
+		Error = 0,
+		Assert = 1,
+		Warning = 2,
+		Log = 3,
+		Exception = 4
+	}
+}

@@ -1,0 +1,12 @@
+// Stand-in for UnityEngine.PhysicMaterial (the Unity engine can't be had here): friction/bounce values kept.
+namespace UnityEngine
+{
+	public class PhysicMaterial : Object
+	{
+		public PhysicMaterial() { }
+		public PhysicMaterial(string name) { this.name = name; }
+		public float dynamicFriction { get; set; } = 0.6f;
+		public float staticFriction { get; set; } = 0.6f;
+		public float bounciness { get; set; }
+	}
+}

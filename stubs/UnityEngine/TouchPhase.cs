@@ -1,0 +1,12 @@
+// Stand-in for UnityEngine.TouchPhase (the Unity engine can't be had here).
+namespace UnityEngine
+{
+	public enum TouchPhase
+	{
+		Began = 0,
+		Moved = 1,
+		Stationary = 2,
+		Ended = 3,
+		Canceled = 4
+	}
+}

@@ -1,0 +1,61 @@
+// Formulas and expressions job: a project's Formula sheet (loaded through Main.Init) gives variables and
+// expressions that evaluate arithmetic, comparison, logic, the built-in functions and vectors, and follow
+// their variables; a malformed expression is reported with its position.
+using System.Linq;
+using Blueprint.framework.impl;
+using Tests.Support;
+using UnityEngine;
+using Xunit;
+using static Tests.Support.Sheets;
+
+namespace Tests.Core001
+{
+    public class FormulaTests
+    {
+        /// <summary>The smallest project: one object with one state, and the Formula rows given.</summary>
+        internal static void WriteProject(TempData data, string name, params string[][] formula_rows)
+        {
+            string dir = data.Project(name);
+            Write(dir + "/公式表.xls", "MAIN", new[] { R("说明", "名称", "类型", "值", "小数") }.Concat(formula_rows).ToArray());
+            Write(dir + "/触发表.xls", "MAIN", R("说明", "ID", "类型", "参数"), R("", "go", "START", ""));
+            Write(dir + "/响应表.xls", "MAIN", R("说明", "ID", "类型", "参数", "每帧"), R("", "wait", "TIMER", "(tick),100"));
+            Write(dir + "/状态表.xls", "MAIN", R("说明", "对象", "路径/状态", "类型", "初始值", "条件", "状态表达式", "响应", "关联"),
+                R("", "Game", ""),
+                R("", "", "#触发", "go"),
+                R("", "", "on", "bool", "false"));
+        }
+
+        [Fact]
+        public void FormulaSheet_EvaluatesAndFollowsVariables()
+        {
+            Engine.Reset();
+            using (TempData data = new TempData())
+            {
+                WriteProject(data, "Calc",
+                    R("", "Variable"),
+                    R("", "count", "int", "3"),
+                    R("", "speed", "float", "1.25"),
+                    R("", "pos", "vector3", "1,2,3"),
+                    R("", "Expression"),
+                    R("", "sum", "", "count * 2 + 1"),
+                    R("", "ratio", "", "speed / 2", "2"),
+                    R("", "check", "", "count > 2 && !(speed >= 2) || false"),
+                    R("", "funcs", "", "sqrt(16) + abs(-2) + pow(2,3)"),
+                    R("", "far", "", "pos * 2"),
+                    R("", "twice", "", "sum + sum"));
+                BlueprintStart.Load("Calc");
+                Assert.Empty(Engine.Errors());
+
+                Assert.Equal(7, FrameworkFormula.GetValue("Calc", "sum"));
+                Assert.Equal(0.63f, (float)FrameworkFormula.GetValue("Calc", "ratio"), 3);
+                Assert.Equal(true, FrameworkFormula.GetValue("Calc", "check"));
+                Assert.Equal(14.0, System.Convert.ToDouble(FrameworkFormula.GetValue("Calc", "funcs")), 6);
+                Assert.Equal(new Vector3(2, 4, 6), FrameworkFormula.GetValue("Calc", "far"));
+
+                FrameworkFormula.ChangeValue("Calc", "count", 10);
+                Assert.Equal(21, FrameworkFormula.GetValue("Calc", "sum"));
+                Assert.Equal(42, FrameworkFormula.GetValue("Calc", "twice"));
+            }
+        }
+    }
+}
