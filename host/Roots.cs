@@ -17,6 +17,17 @@ static class Roots
 		GameObject es = new GameObject("EventSystem");
 		es.AddComponent<EventSystem>();
 
+		// The motion platform: GUIInitial fills the shared IMGUI styles, and "MainScript" (FuncPara.Main_GameObject)
+		// carries the managers and the components the code finds on it. Components not in the build are left out.
+		AddRoot("GUIInitial", "GUIInitial");
+		AddRoot("MainScript", "FunctionManager", "MotionManager", "MotionCoroutine", "TeachWinow", "AssembleWinow",
+			"ExamControl", "BasicOperate", "MyExamInfoManager", "RealColorMats", "HighlightingControl", "Transparent",
+			"ArrowMark", "HighlightByChangeMatsControl", "PanelButton", "PanelManager", "PictureControler", "ExerciseTips", "PersistentMove", "PersistentRotate", "RobotMotion",
+			"ToolSystem", "SystemConfiguratin", "TreeStructure", "ChooseGroup", "HierarchyMenu", "HidingMenu",
+			"TestVedioCamera", "CPManager", "ReflectionManager", "TriggerManager", "MyAward", "TriggerSelectUI", "TroubleUI",
+			"TroubleConfiguration", "CommunicationManager");
+		GameObject.Find("MainScript").AddComponent<AudioSource>();
+
 		// Main: made inactive so that its BlueProject is set before Awake runs (the engine fills
 		// serialized fields before Awake). Found by name so the host builds without Main in the build.
 		Type mainType = Type.GetType("Main, Assembly-CSharp");
@@ -31,5 +42,18 @@ static class Roots
 		if (projects.Length > 0)
 			mainType.GetField("BlueProject", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(m, projects);
 		main.SetActive(true);
+	}
+
+	// A root with the named components of Assembly-CSharp that are in the build; all are added before their Awake.
+	static void AddRoot(string name, params string[] components)
+	{
+		GameObject root = new GameObject(name);
+		root.SetActive(false);
+		foreach (string component in components)
+		{
+			Type type = Type.GetType(component + ", Assembly-CSharp");
+			if (type != null) root.AddComponent(type);
+		}
+		root.SetActive(true);
 	}
 }

@@ -129,5 +129,11 @@ public class BranchManager
     /// </summary>
     public static void UpdateBranch()
     {
+        // 当前任务的每个表格都有一条分支记录，未经过分支的为空
+        foreach (string excelName in Motion.MotionPlatform.Motion_Data.TaskIDList)
+        {
+            if (!ExcelNameBranchNameDic.ContainsKey(excelName))
+                ExcelNameBranchNameDic.Add(excelName, string.Empty);
+        }
     }
 }

@@ -13,7 +13,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Blueprint.Data;
-using ELEMENTCOMMAND;
 using Blueprint.extension.Tools;
 
 public class CameraObserver {
@@ -241,9 +240,9 @@ public class CameraObserver {
             {
                 MainCamera_Follow.GetComponent<Camera>().enabled = true;
                 MainCamera_Follow.GetComponent<CameraControl>().enabled = false;
-                // With MotionType.Normal only layer 8 is hidden; in any other motion layers 8 and
+                // With no motion running (MotionState.None) only layer 8 is hidden; in any other motion layers 8 and
                 // 9 are both hidden, for the main and minimap cameras alike.
-                if (FuncPara.currentMotion == MotionType.Normal)
+                if (FuncPara.currentMotion == MotionState.None)
                 {
                     MainCamera_Follow.GetComponent<Camera>().cullingMask = ~(1 << 8);
                     if (MinmapCamera != null)

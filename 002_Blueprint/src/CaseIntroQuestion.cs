@@ -160,6 +160,7 @@ public class CaseIntroQuestion : MonoBehaviour {
         }
         //窗口
         gameObject.GetComponent<CaseIntroQuestion>().CaseStart(FuncPara.examTitle);
+        CaseIntro.SetActive(true);
         CaseIntro.CaseStart(FuncPara.examTitle);
 
         return false;

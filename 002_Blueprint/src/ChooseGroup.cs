@@ -56,7 +56,7 @@ public class ChooseGroup : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-
+        initial();
     }
 
 	/// <summary>

@@ -139,7 +139,6 @@ public class ConfigurationCenter
             // null.
             if (ListBet[0][0].ToString() != string.Empty)
             {
-                BaseCompute bc = new BaseCompute();
                 // A single error flag for every row of every sheet. It is passed by ref to each
                 // parser and checked by Debug_logError after each field.
                 bool is_right = true;
@@ -188,7 +187,7 @@ public class ConfigurationCenter
                             Debug_logError(is_right, file_path, config_string[i], j, "type");//#错误输出
                             // Column C is parsed by RectConversion into the control's window-local
                             // position and size.
-                            CData.rect = bc.RectConversion(table[j][2].ToString(), ref is_right);
+                            CData.rect = Motion_Compute.RectConversion(table[j][2].ToString(), ref is_right);
                             Debug_logError(is_right, file_path, config_string[i], j, "rect");//#错误输出
                             CData.txt = table[j][3].ToString();
                             // Toolbar labels come from the text column split on commas, so
@@ -221,7 +220,7 @@ public class ConfigurationCenter
                             // no limit.
                             if (table[j][7].ToString() != string.Empty)
                             {
-                                CData.guiStyle.fontSize = bc.IntConversion(table[j][7].ToString(), ref is_right);
+                                CData.guiStyle.fontSize = Motion_Compute.IntConversion(table[j][7].ToString(), ref is_right);
                             }
                             Debug_logError(is_right, file_path, config_string[i], j, "fontsize");//#错误输出
 
@@ -240,7 +239,7 @@ public class ConfigurationCenter
 
                             if (table[j][10].ToString() != string.Empty)
                             {
-                                CData.maxLength = bc.IntConversion(table[j][10].ToString(), ref is_right);
+                                CData.maxLength = Motion_Compute.IntConversion(table[j][10].ToString(), ref is_right);
                             }
                             Debug_logError(is_right, file_path, config_string[i], j, "maxLength");//#错误输出
 
@@ -249,14 +248,14 @@ public class ConfigurationCenter
                             // segment.
                             if (table[j][11].ToString() != string.Empty)
                             {
-                                CData.toolbarInt = bc.IntConversion(table[j][11].ToString(), ref is_right);
+                                CData.toolbarInt = Motion_Compute.IntConversion(table[j][11].ToString(), ref is_right);
                             }
                             Debug_logError(is_right, file_path, config_string[i], j, "toolbarInt");//#错误输出
 
 
                             if (table[j][12].ToString() != string.Empty)
                             {
-                                CData.toggleBool = bc.BoolConversion(table[j][12].ToString(), ref is_right);
+                                CData.toggleBool = Motion_Compute.BoolConversion(table[j][12].ToString(), ref is_right);
                             }
                             Debug_logError(is_right, file_path, config_string[i], j, "toggleBool");//#错误输出
 
@@ -264,21 +263,21 @@ public class ConfigurationCenter
                             // both ends need filling for a usable range.
                             if (table[j][13].ToString() != string.Empty)
                             {
-                                CData.sliderValue = bc.FloatConversion(table[j][13].ToString(), ref is_right);
+                                CData.sliderValue = Motion_Compute.FloatConversion(table[j][13].ToString(), ref is_right);
                             }
                             Debug_logError(is_right, file_path, config_string[i], j, "sliderValue");//#错误输出
 
 
                             if (table[j][14].ToString() != string.Empty)
                             {
-                                CData.slideMinValue = bc.FloatConversion(table[j][14].ToString(), ref is_right);
+                                CData.slideMinValue = Motion_Compute.FloatConversion(table[j][14].ToString(), ref is_right);
                             }
                             Debug_logError(is_right, file_path, config_string[i], j, "sliderMinValue");//#错误输出
 
 
                             if (table[j][15].ToString() != string.Empty)
                             {
-                                CData.slideMaxValue = bc.FloatConversion(table[j][15].ToString(), ref is_right);
+                                CData.slideMaxValue = Motion_Compute.FloatConversion(table[j][15].ToString(), ref is_right);
                             }
                             Debug_logError(is_right, file_path, config_string[i], j, "sliderMaxValue");//#错误输出
 
@@ -641,8 +640,7 @@ public class ConfigurationCenter
         Color color = Color.white;
         if (str.Contains(","))
         {
-            BaseCompute bc = new BaseCompute();
-            Rect rect = bc.RectConversion(str, ref is_right);
+            Rect rect = Motion_Compute.RectConversion(str, ref is_right);
             color = new Vector4(rect.x, rect.y, rect.width, rect.height);
         }
         else if (str == "white")

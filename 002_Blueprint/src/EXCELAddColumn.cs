@@ -32,15 +32,15 @@ public class ExcelAddColumn : MonoBehaviour {
             // The sheet is addressed as [Sheet1$]; any closing bracket in the column name is
             // doubled, so "a]b" becomes [a]]b] and stays a single identifier.
             string updateStr = "ALTER TABLE [" + this.sheetName + "$" + "]" + " ADD [" + column_name.Replace("]", "]]") + "] string";
-            Debug.Log("updateStr:" + updateStr);
+            UnityEngine.Debug.Log("updateStr:" + updateStr);
             comm.CommandText = updateStr;
             comm.ExecuteNonQuery();
             myConn.Close();
         }
         catch (System.Exception ex)
         {
-            Debug.LogError(ex.Message);
-            Debug.LogError("Excel更新错误，请检查相关信息---");
+            UnityEngine.Debug.LogError(ex.Message);
+            UnityEngine.Debug.LogError("Excel更新错误，请检查相关信息---");
             myConn.Close();
         }
     }
@@ -64,8 +64,8 @@ public class ExcelAddColumn : MonoBehaviour {
         }
         catch (System.Exception ex)
         {
-            Debug.LogError(ex.Message);
-            Debug.LogError("Excel更新错误，请检查相关信息---");
+            UnityEngine.Debug.LogError(ex.Message);
+            UnityEngine.Debug.LogError("Excel更新错误，请检查相关信息---");
             myConn.Close();
         }
     }

@@ -215,6 +215,9 @@ public class FunctionManager : MonoBehaviour
 		if (!st_Manager.IDInit(MotionPlatformData.dataRootPath + "CID.xls"))
 			return;
 		st_Teaching.CaseAllowInfoParse();
+		//分支
+		BranchManager.Clear();
+		BranchManager.UpdateBranch();
 
 		//受控物体
 		ObjectInit(MotionPlatformData.taskRootPath + task_name + "/ObjectName.xls");
@@ -222,9 +225,12 @@ public class FunctionManager : MonoBehaviour
 		MotionPlatformData.toolsManager.Load();
 		//状态记录
 		MotionPlatformData.stateControlManager.ParaInitialize(MotionPlatformData.taskRootPath + task_name + "/", "C/",
-			Application.streamingAssetsPath + "/" + MotionPlatformData.PlatformCode + "/Extension/StateControl.xls");
+			Application.streamingAssetsPath + "/" + MotionPlatformData.PlatformCode + ConstData.stateControlPath);
 		//变量记录
 		CheckVar.Initial(MotionPlatformData.taskRootPath + task_name + "/变量关联表.xls");
+		//图片与面板位置
+		PictureControler.Picture.PicInitialize(task_name);
+		PanelManager.InitialPanelPosCorrection();
 
 		StartCoroutine(st_Manager.SetLocationCoroutine(1, 2));
 	}
@@ -271,6 +277,8 @@ public class FunctionManager : MonoBehaviour
 	/// </summary>
 	public void PassCurrentStep()
 	{
+		// 跳过的步骤不得分
+		ExamClass.WrongInput = true;
 		MotionPlatformData.triggerPlay = false;
 	}
 
@@ -285,6 +293,7 @@ public class FunctionManager : MonoBehaviour
 			FuncPara.examWindow = true;
 			FuncPara.examStart = true;
 			FuncPara.levelTime = 0f;
+			ExamClass.ExamDataAccess(MotionPlatformData.taskName);
 			FruitManager.Clear();
 			st_myExamInfoManager.StartExam();
 			st_Manager.StartMotion(1, 2);

@@ -114,7 +114,7 @@ public class GIFOnOBJ : MonoBehaviour
                 var newBitMap = new Bitmap(image.Width, image.Height);
                 // Drawing the active frame into a fresh bitmap of the image size gives a plain
                 // bitmap to read with GetPixel.
-                Graphics.FromImage(newBitMap).DrawImage(image, System.Drawing.Point.Empty);
+                System.Drawing.Graphics.FromImage(newBitMap).DrawImage(image, System.Drawing.Point.Empty);
 
                 Texture2D t2d = new Texture2D(newBitMap.Width, newBitMap.Height);
                 for (int subxx = 0; subxx < newBitMap.Width; subxx++)

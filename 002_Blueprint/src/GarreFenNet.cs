@@ -7,7 +7,7 @@
  * quit window two seconds later, and quitting deletes the per-software file.
  */
 using System;
-using Motion.Encryption;
+using Blueprint.framework.impl;
 using System.IO;
 using UnityEngine;
 using Motion.MotionPlatform;

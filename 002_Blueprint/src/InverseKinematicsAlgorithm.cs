@@ -134,7 +134,7 @@ public class InverseKinematicsAlgorithm
     }
 
     /// <summary>
-    /// from 坐标系的姿态下，to 坐标系（TOOL）保持当前位置时的六个关节角
+    /// from 坐标系的姿态下，to 坐标系（TOOL）保持当前位置时的六个关节角（腕部取零度附近的解）
     /// </summary>
     public float[] GetPosture(float[] current, string from, string to)
     {
@@ -150,7 +150,9 @@ public class InverseKinematicsAlgorithm
         }
         if (to != "TOOL")
             Debug.LogError("只能移动TOOL坐标系：" + to);
-        return AcceptInterPointPosture(SolutionOfKinematics(current), posture, current);
+        // 腕部三轴取最接近零度的解
+        float[] reference = { current[0], current[1], current[2], 0, 0, 0 };
+        return AcceptInterPointPosture(SolutionOfKinematics(current), posture, reference);
     }
 
     // 与当前角度相差最小、且在软限位内的等价角度；没有则为 NaN

@@ -149,8 +149,7 @@ public class MouseDownTrigger : TriggerInfo
         {
             if (triggerRowData.Table.ColumnCount > 6)
             {
-                Motion.MotionPlatform.Tools.BaseCompute baseCompute = new Motion.MotionPlatform.Tools.BaseCompute();
-                tempUnit.DragDirection = baseCompute.Vector3Conversion(triggerRowData[6 + index].ToString(), ref isDirectionValid);
+                tempUnit.DragDirection = Motion_Compute.Vector3Conversion(triggerRowData[6 + index].ToString(), ref isDirectionValid);
             }
             else
             {

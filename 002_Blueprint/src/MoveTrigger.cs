@@ -18,11 +18,11 @@ public class MoveTrigger : TriggerInfo {
     private TriggerUnit tempUnit;
 
     public override void InfoGet(string triggerKeyStr, BlueTableRow tmpDataRow) {
-        // The column offset comes from TriggerType.INDEX rather than a fixed 1.
-        int addInt = TriggerType.INDEX;
+        // Column offset past the countdown in column 3, as in the other triggers.
+        int addInt = 1;
         this.tempUnit.ID = 0;
         bool isCorrectTrigger = true;
-        this.tempUnit._triggerType = TriggerManager.GetTriggerType(tmpDataRow[2].ToString().ToUpper(), ref isCorrectTrigger);
+        this.tempUnit.TriggerType = InterData.GetTriggerType(tmpDataRow[2].ToString().ToUpper(), ref isCorrectTrigger);
         string triggerOBJName = tmpDataRow[5 + addInt].ToString();
         GameObject triggerOBJ;
         // Shares the name cache with the other triggers, so a name found once is reused by later

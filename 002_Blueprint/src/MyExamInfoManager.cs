@@ -2,8 +2,8 @@
  * Loads exam records from ExamInfo.json into per-case lists, keeps each student's best attempt per
  * case, and ranks students by total score and by average score rate, with shorter total time
  * breaking ties. Initial must run first so that filePath is set. StartExam then adds an in-memory
- * attempt, and RecordPhaseExamInfo fills it phase by phase, rewriting the record and re-ranking
- * after each new phase. The static dictionaries are shared with the query methods, which read the
+ * attempt, and RecordPhaseExamInfo fills it phase by phase, rewriting the record, re-ranking
+ * and opening the phase's evaluation (MyAward) after each new phase. The static dictionaries are shared with the query methods, which read the
  * sorted lists to place the current student and rate the result through GetEvaluationString.
  */
 using Blueprint.Data;
@@ -663,6 +663,10 @@ public class MyExamInfoManager : MonoBehaviour {
             WirteExamInfo();
 
             SortDicionary();
+
+            // 阶段评价
+            FuncPara.levelString = GetCasePhaseEvaluation(phaseName);
+            MyAward.ShowLevelEvaluation = true;
         }
     }
 

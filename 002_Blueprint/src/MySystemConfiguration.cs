@@ -8,7 +8,6 @@
  */
 using UnityEngine;
 using System.Collections.Generic;
-using Blueprint.Core.DataSource;
 public class MySystemConfiguration : MonoBehaviour
 {
     //是否显示窗体
@@ -167,7 +166,8 @@ public class MySystemConfiguration : MonoBehaviour
         txtDic.Add("淡蓝色", "Color");
         txtDic.Add("浅青绿色", "Color");
         // Initial must run after the tables are filled, and it reads the current material,
-        // language and full-screen state.
+        // language and full-screen state; the language is the one Confirm kept in PlayerPrefs.
+        PlatformLanguage.SetPlatformLanguageFromPC();
         Initial();
     }
     /// <summary>

@@ -163,6 +163,13 @@ public class ContourData
     public float zValue;
     public bool isUsedFlag;
 
+    /// <summary>
+    /// An empty record, to be replaced by a found one.
+    /// </summary>
+    public ContourData()
+    {
+    }
+
     public ContourData(int Index, Vector3 Position, int In_outFlag, float XValue, float YValue, float ZValue, bool IsUsedFlag)
     {
         this.index = Index;
@@ -190,6 +197,12 @@ public class Range
     public int seFlag;
     public bool tFlag;
 
+    /// <summary>
+    /// Without a tFlag the range is an ordinary one (tFlag false).
+    /// </summary>
+    public Range(int Index, float RValue, int SEFlag) : this(Index, RValue, SEFlag, false)
+    {
+    }
     public Range(int Index, float RValue, int SEFlag, bool TFlag)
     {
         this.index = Index;

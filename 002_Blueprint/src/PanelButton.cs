@@ -4,10 +4,7 @@
  * false.
  */
 using UnityEngine;
-using IUStatePanel;
-using InterUIData = TriggerPara.InterUIData;
 using Blueprint.Data;
-using MotionMenuPanel;
 
 
 public class PanelButton: MonoBehaviour

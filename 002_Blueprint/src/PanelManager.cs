@@ -15,7 +15,6 @@ using Blueprint;
 using Expression.impl;
 using Motion;
 using Motion.MotionPlatform;
-using Interpreter;
 using Motion.MotionPlatform.Tools;
 using Newtonsoft.Json;
 
@@ -109,12 +108,11 @@ public partial class PanelManager:MonoBehaviour
 							return;
 						}
 						//解析偏差
-						BaseCompute bm = new BaseCompute();
 						bool isRight = true;
 						// Vector2Conversion reports a parse failure through isRight rather than an
 						// exception. On failure, the rest of the file is abandoned in the same
 						// way.
-						Vector2 offset = bm.Vector2Conversion(readStr[2], ref isRight);
+						Vector2 offset = Motion_Compute.Vector2Conversion(readStr[2], ref isRight);
 						if (!isRight)
 						{
 							Debug.LogError(path + "填写错误偏差错误" + readStr[2]);
@@ -129,6 +127,17 @@ public partial class PanelManager:MonoBehaviour
 					}
 				}
 			}
+		}
+
+		/// <summary>
+		/// 位置修正：列在偏差表中的面板跟随其物体，窗口左上角放在物体的屏幕位置（GUI坐标，y向下）加上偏差处
+		/// </summary>
+		static void PanelPosCorrect(string window_name, ref Rect window_rect) {
+			if (!panelPos.ContainsKey (window_name) || FuncPara.MainCameraObj == null || OBJDic [panelOBJ [window_name]] == null)
+				return;
+			Vector3 screenPos = FuncPara.MainCameraObj.GetComponent<Camera> ().WorldToScreenPoint (OBJDic [panelOBJ [window_name]].transform.position);
+			window_rect.x = screenPos.x + panelPos [window_name].x;
+			window_rect.y = Screen.height - screenPos.y + panelPos [window_name].y;
 		}
 
 		// Update is called once per frame

@@ -43,7 +43,7 @@ public class PersistentMove : MonoBehaviour {
         {
             bool tmpPersistenRotateJudge = false;
             // The move is gated on the bool that BoolConversion returns.
-            bool temPersistentRotateJudge = Motion_Compute.BoolConversion(VariableManager.GetValue(tmpKeyList[i]).ToString(), out tmpPersistenRotateJudge);
+            bool temPersistentRotateJudge = Motion_Compute.BoolConversion(VariableManager.GetValue(tmpKeyList[i]).ToString(), ref tmpPersistenRotateJudge);
             if (temPersistentRotateJudge)
             {
                 // Pausing holds objects in place but keeps every registration.

@@ -37,7 +37,7 @@ public class PersistentRotate : MonoBehaviour
         {
             bool tmpPersistenRotateJudge = false;
             // Rotation is gated on the bool that BoolConversion returns.
-            bool temPersistentRotateJudge = Motion_Compute.BoolConversion(VariableManager.GetValue(tmpKeyList[i]).ToString(), out tmpPersistenRotateJudge);
+            bool temPersistentRotateJudge = Motion_Compute.BoolConversion(VariableManager.GetValue(tmpKeyList[i]).ToString(), ref tmpPersistenRotateJudge);
             if (temPersistentRotateJudge)
             {
                 // Pausing freezes the rotation but keeps every registration.

@@ -15,6 +15,11 @@ using Motion.MotionPlatform;
 public class PictureStore
 {
     /// <summary>
+    /// 自动时间生成结束前，MotionCoroutine等待图片信息处理完成（置为true）
+    /// </summary>
+    public bool AutoTimeLabel = false;
+
+    /// <summary>
     /// Set when a press lands on a visible picture and cleared on release; only then does a held
     /// button move anything.
     /// </summary>

@@ -165,7 +165,6 @@ class CommunicationServer
         {
             if (newsock != null)//关闭socket对象
             {
-                newsock.Shutdown(System.Net.Sockets.SocketShutdown.Both);
                 newsock.Close();
                 Debug.Log("newsock Close 2");
             }

@@ -2263,10 +2263,10 @@ public class Robot
             value.Add(v_temp);
             inlinePoints.Add(inline);
         }
-        // Each statement goes to the parser at its row, its codes ended by a 0, with its inline point.
+        // Each statement goes to the parser at its row, its codes ended by -1 (codes are never negative), with its inline point.
         for (int i = 0; i < value.Count; i++)
         {
-            value[i].Add(0);
+            value[i].Add(-1);
             RBP_InsertParse(value[i].ToArray(), inlinePoints[i], i);
         }
     }

@@ -25,7 +25,6 @@ public class RobotMotion:MonoBehaviour
     private Vector3[] _vecSpeed = new Vector3[6];                       // 速度
     private Vector3[] _finalPos = new Vector3[6];                       // 最终位置
     public static bool isMotion ;                                        //   是否运动中
-    private BaseCompute bc = new BaseCompute();                         //   计算工具
 
     /// <summary>
     /// Duration in seconds of one motion, replaced by each StartMotion call; it divides every
@@ -109,12 +108,12 @@ public class RobotMotion:MonoBehaviour
             _startPos[5] = Sixth.transform.localEulerAngles;
             // The target is passed by ref, so GetAngleDiff may adjust it; _finalPos is copied
             // after these calls and so holds the target as they left it.
-            _diffAngle[0] = bc.GetAngleDiff(_startPos[0], ref _currentMotion[0]);
-            _diffAngle[1] = bc.GetAngleDiff(_startPos[1], ref _currentMotion[1]);
-            _diffAngle[2] = bc.GetAngleDiff(_startPos[2], ref _currentMotion[2]);
-            _diffAngle[3] = bc.GetAngleDiff(_startPos[3], ref _currentMotion[3]);
-            _diffAngle[4] = bc.GetAngleDiff(_startPos[4], ref _currentMotion[4]);
-            _diffAngle[5] = bc.GetAngleDiff(_startPos[5], ref _currentMotion[5]);
+            _diffAngle[0] = Motion_Compute.GetAngleDiff(_startPos[0], ref _currentMotion[0]);
+            _diffAngle[1] = Motion_Compute.GetAngleDiff(_startPos[1], ref _currentMotion[1]);
+            _diffAngle[2] = Motion_Compute.GetAngleDiff(_startPos[2], ref _currentMotion[2]);
+            _diffAngle[3] = Motion_Compute.GetAngleDiff(_startPos[3], ref _currentMotion[3]);
+            _diffAngle[4] = Motion_Compute.GetAngleDiff(_startPos[4], ref _currentMotion[4]);
+            _diffAngle[5] = Motion_Compute.GetAngleDiff(_startPos[5], ref _currentMotion[5]);
             // Rate in degrees per second per axis. For example, a 90 degree difference with Speed
             // 2.5 gives 36 deg/s, which is 0.36 degrees per 0.01 s tick in Move.
             _vecSpeed[0] = _diffAngle[0] /Speed;

@@ -18,11 +18,11 @@ public class RotateTrigger : TriggerInfo
 
     public override void InfoGet(string triggerKeyStr, BlueTableRow tmpDataRow)
     {
-        int addInt = TriggerType.INDEX;
+        int addInt = 1;
         this.tempUnit.ID = 0;
         bool isCorrectTrigger = true;
         // Column 2 holds the trigger type name, uppercased before the lookup.
-        this.tempUnit._triggerType = TriggerManager.GetTriggerType(tmpDataRow[2].ToString().ToUpper(), ref isCorrectTrigger);
+        this.tempUnit.TriggerType = InterData.GetTriggerType(tmpDataRow[2].ToString().ToUpper(), ref isCorrectTrigger);
         string triggerOBJName = tmpDataRow[5 + addInt].ToString();
         GameObject triggerOBJ;
         // Lookups are cached by name in the shared _triggerObjs dictionary, so later rows naming

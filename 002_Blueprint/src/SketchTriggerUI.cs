@@ -9,7 +9,6 @@
 using System;
 using System.Collections.Generic;
 using Blueprint.framework;
-using Blueprint.framework.core;
 using Motion.MotionPlatform;
 using UnityEngine;
 

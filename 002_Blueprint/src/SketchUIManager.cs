@@ -14,7 +14,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Blueprint.framework.impl;
 using DG.Tweening;
-using HierarchyMenu;
 using Motion.MotionPlatform;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -651,6 +650,12 @@ public class SketchUIManager : MonoBehaviour
                 if (FuncPara.currentMotion != MotionState.Examining)
                 {
                     if (_myFunctionManager.IsEncrypted(true))
+                    {
+                        return;
+                    }
+                    // The case introduction and its question come first; the exam starts once the
+                    // question is answered.
+                    if (!_myFunctionManager.GetComponent<CaseIntroQuestion>().GetConfirmCaseIntroQuestion())
                     {
                         return;
                     }

@@ -14,9 +14,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Blueprint.Data;
 using DG.Tweening;
-using Motion.MotionPlatform.Log;
 using Motion.MotionPlatform;
-using Motion.MotionPlatform.Driver;
 using Newtonsoft.Json;
 using System.Linq;
 

@@ -143,15 +143,14 @@ public partial class SliceProgram : MonoBehaviour
             UnityEngine.Debug.LogError(MotionPlatformData.taskRootPath + "_剖面/PouMian.json不存在PouMian剖面数据");
             return;
         }
-        BaseCompute Conversion = new BaseCompute();
         // The same flag is passed by ref to all three conversions, so the values are applied only
         // if it is still true after all of them.
         bool SecFlag = true;
         // Row 0 of the table is read with column 1 as the position and columns 2 and 3 as width
         // and height.
-        Vector3 pos = Conversion.Vector3Conversion(PouMian[0][1].ToString(), ref SecFlag);
-        float width = Conversion.FloatConversion(PouMian[0][2].ToString(), ref SecFlag);
-        float height = Conversion.FloatConversion(PouMian[0][3].ToString(), ref SecFlag);
+        Vector3 pos = Motion_Compute.Vector3Conversion(PouMian[0][1].ToString(), ref SecFlag);
+        float width = Motion_Compute.FloatConversion(PouMian[0][2].ToString(), ref SecFlag);
+        float height = Motion_Compute.FloatConversion(PouMian[0][3].ToString(), ref SecFlag);
         if (SecFlag)
         {
             BasicPlane.transform.position = pos;

@@ -13,6 +13,7 @@ using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Motion.MotionPlatform;
+using Blueprint.Data;
 
 public class StandardComponent
 {
@@ -278,9 +279,9 @@ public class StandardComponent
                                 // The text after the six-character "Group:" prefix names an
                                 // object, which becomes the number of its single-object group.
                                 // Example: "Group:Bolt" looks up Bolt and may add a column to the
-                                // workbook.
+                                // workbook. GetGroupNumer adds the extension itself.
                                 string objName = strs[i].Substring(6);
-                                tmp_TextFields[i] = StandardComponent.GetGroupNumer(objName, filepath).ToString();
+                                tmp_TextFields[i] = StandardComponent.GetGroupNumer(objName, Path.ChangeExtension(filepath, null)).ToString();
                                 Debug.Log("groupid"+tmp_TextFields[i]);
                             }
                             else

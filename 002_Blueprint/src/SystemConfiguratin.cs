@@ -5,7 +5,6 @@
  */
 using UnityEngine;
 using System.Collections;
-using Blueprint.Core.DataSource;
 using Blueprint;
 using Motion.MotionPlatform;
  

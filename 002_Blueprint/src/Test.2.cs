@@ -7,7 +7,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Expression.impl;
-using jiamitxt;
 
 public class Test : MonoBehaviour {
 
@@ -94,7 +93,7 @@ public class Test : MonoBehaviour {
         // Entries of Error severity go to the error log, and all others go to the warning log.
         for (int i = 0; i < error_list.Count; i++)
         {
-            if (error_list[i].GetSeverity() == ParseError.Severity.Error)
+            if (error_list[i].GetSeverity() == ParseError.Severity.ERROR)
             {
                 Debug.LogError(error_list[i].GetMessage());
             }

@@ -130,9 +130,8 @@ public class TestVedioCamera : MonoBehaviour
                     Rect tmpRect = new Rect(0, 0, 100, 100);
                     if (dataRow[5].ToString() != string.Empty)
                     {
-                        BaseCompute compute = new BaseCompute();
                         bool isRight = true;
-                        tmpRect = compute.RectConversion(dataRow[5].ToString(), ref isRight);
+                        tmpRect = Motion_Compute.RectConversion(dataRow[5].ToString(), ref isRight);
                         if(!isRight)
                         {
                             // The error gives the sheet row as i + 2, so the first data row is

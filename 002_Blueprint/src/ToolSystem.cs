@@ -12,8 +12,6 @@ using Blueprint.Data;
 using Motion.MotionPlatform;
 using System;
 using System.Windows.Forms;
-using Contents;
-using ConfigMY;
 
 
 public class ToolSystem:MonoBehaviour
@@ -58,7 +56,12 @@ public class ToolSystem:MonoBehaviour
         btn_x = UnityEngine.Screen.width - 2 * btn_width-60;
         btn_y = 55;
 
-        
+        // 工具菜单表：项目配置文件夹中的工具系统.xls
+        string toolPath = UnityEngine.Application.dataPath + "/Resources/" + ConstData.PlatformCodeResources + "/" + MotionPlatformData.projectName + "/" + ConstData.excelSettingsPath + ConstData.toolSystem;
+        if (System.IO.File.Exists(toolPath))
+        {
+            initial(toolPath, "工具系统");
+        }
     }
     //Excel的行数和列数可能会变化
     public void initial(string xlsPath, string sheetName)
@@ -139,7 +142,7 @@ public class ToolSystem:MonoBehaviour
     }
     void OnGUI()
     {
-        if (FuncPara.currentMotion == Motion.MotionPlatform.MotionState_Type.released)
+        if (FuncPara.currentMotion == MotionState.None)
         {
             show = false;
         }

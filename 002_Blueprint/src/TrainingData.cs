@@ -109,6 +109,7 @@ public enum Task
 	BasicOperation,						
 	Case,							
 	CaseLine,
+	Assemble,
 }
 
 public enum Movement

@@ -52,6 +52,8 @@ public class TriggerFunctionManager
 	/// <param name="tmpDataRow"></param>
 	public static void TriggerFunction(string triggerKeyStr, BlueTableRow tmpDataRow)
 	{
+		if (_currentTriggerInfoList.Count == 0)
+			TriggerManager.TriggerStart();
 		int ControllerType = 1;
 		TriggerInfo temptTriggerInfo;
 		System.Type temptTriggerClass;
@@ -65,9 +67,8 @@ public class TriggerFunctionManager
 		{
 			temptTriggerClass = Motion_TypeGet.MotionTypeGet(_triggerClassDic[tmpDataRow[2].ToString()]);
 		}
-		// The class needs a public parameterless constructor and must derive from TriggerInfo, or
-		// creation or the cast fails.
-		temptTriggerInfo = (TriggerInfo)System.Activator.CreateInstance(temptTriggerClass);
+		// The class must derive from TriggerInfo, a component of the main object, or the cast fails.
+		temptTriggerInfo = (TriggerInfo)FuncPara.Main_GameObject.AddComponent(temptTriggerClass);
 		temptTriggerInfo.InfoGet(triggerKeyStr, tmpDataRow);
 
 		_currentTriggerInfoList.Add(temptTriggerInfo);
@@ -81,7 +82,9 @@ public class TriggerFunctionManager
 		for (int i = 0; i < _currentTriggerInfoList.Count; i++)
 		{
 			_currentTriggerInfoList[i].AfterMotionInvalid(triggerFinish);
+			Object.Destroy(_currentTriggerInfoList[i]);
 		}
+		TriggerManager.TriggerEnd(triggerFinish);
 		_currentTriggerInfoList.Clear();
 	}
 }

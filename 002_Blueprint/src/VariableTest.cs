@@ -166,7 +166,7 @@ public class VariableTest : MonoBehaviour {
     {
         for (int i = 0; i < error_list.Count; i++)
         {
-            if (error_list[i].GetSeverity() == ParseError.Severity.Error)
+            if (error_list[i].GetSeverity() == ParseError.Severity.ERROR)
             {
                 Debug.LogError(error_list[i].GetMessage());
             }

@@ -1,5 +1,6 @@
 // Stand-in for DOTween's update loop: holds the live tweens and advances them once a frame by
-// Time.deltaTime, from a hidden "[DOTween]" object whose Update the engine runs each frame.
+// Time.deltaTime, from a "[DOTween]" object whose Update the engine runs each frame; EngineLoop.Reset
+// clears them.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -9,6 +10,12 @@ namespace DG.Tweening
     {
         static readonly List<Tween> _tweens = new List<Tween>();
         static DOTweenComponent _runner;
+
+        static TweenManager()
+        {
+            // a fresh engine (EngineLoop.Reset) has no tweens and no runner object
+            EngineLoop.OnReset += () => { _tweens.Clear(); _runner = null; };
+        }
 
         internal static void Add(Tween t)
         {

@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.Event (the Unity engine can't be had here): the IMGUI event of the current
 // OnGUI pass. GUIInput.BeginPass builds it from this frame's Input (mouse press/release, keys, wheel,
-// drag); a pass with no input is a Repaint.
+// drag); a pass with no input is a Repaint. A mouse press soon after one of the same button at the same
+// place counts one more click (clickCount 2 for a double click).
 using System;
 
 namespace UnityEngine
@@ -24,10 +25,20 @@ namespace UnityEngine
 		static Event _current = new Event();
 		static Vector2 _lastMouse;
 		static KeyCode[] _keys;
+		// the last mouse press: a press of the same button within 0.3 s and 4 pixels of it counts one more click
+		static int _clickButton = -1;
+		static float _clickTime;
+		static Vector2 _clickPosition;
+		static int _clicks;
+
+		static Event()
+		{
+			EngineLoop.OnReset += () => _clickButton = -1;
+		}
 
 		public static Event current
 		{
-			get { return _current; }
+			get { GUIInput.EnsureHooks(); return _current; }
 			set { _current = value ?? new Event(); }
 		}
 
@@ -69,9 +80,9 @@ namespace UnityEngine
 			e.alt = Input.GetKey(KeyCode.LeftAlt) || Input.GetKey(KeyCode.RightAlt);
 
 			for (int b = 0; b < 3; b++)
-				if (Input.GetMouseButtonDown(b)) { e.Set(EventType.MouseDown); e.button = b; e.clickCount = 1; return e; }
+				if (Input.GetMouseButtonDown(b)) { e.Set(EventType.MouseDown); e.button = b; e.clickCount = Clicks(b, e.mousePosition); return e; }
 			for (int b = 0; b < 3; b++)
-				if (Input.GetMouseButtonUp(b)) { e.Set(EventType.MouseUp); e.button = b; e.clickCount = 1; return e; }
+				if (Input.GetMouseButtonUp(b)) { e.Set(EventType.MouseUp); e.button = b; e.clickCount = b == _clickButton ? _clicks : 1; return e; }
 			if (_keys == null) _keys = (KeyCode[])Enum.GetValues(typeof(KeyCode));
 			foreach (KeyCode k in _keys)
 				if (k != KeyCode.None && k < KeyCode.Mouse0 && Input.GetKeyDown(k)) { e.Set(EventType.KeyDown); e.keyCode = k; e.character = Character(k); return e; }
@@ -88,6 +99,19 @@ namespace UnityEngine
 			}
 			e.Set(EventType.Repaint);
 			return e;
+		}
+
+		static int Clicks(int button, Vector2 position)
+		{
+			float t = Time.time;
+			if (button == _clickButton && t >= _clickTime && t - _clickTime <= 0.3f && (position - _clickPosition).magnitude <= 4f)
+				_clicks++;
+			else
+				_clicks = 1;
+			_clickButton = button;
+			_clickTime = t;
+			_clickPosition = position;
+			return _clicks;
 		}
 
 		void Set(EventType t)

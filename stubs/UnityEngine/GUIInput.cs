@@ -4,8 +4,10 @@
 // GUIInput.Type(key, text), where key is the field's current text or "#n" (its 0-based order among the
 // text fields of the frame's OnGUI calls). Whatever is pending when a frame's OnGUI calls begin is taken
 // by the first matching control of that frame; what no control took is dropped when they end.
+// Several controls answering to one name (textless buttons sharing a picture): `gui <name>#k` clicks the
+// k-th of them (1-based) in the order the frame's OnGUI calls draw them.
 // It uses EngineLoop's IMGUI hooks (BeforeGUI, BeforeGUIPass, AfterGUI), set when this class is first
-// touched (EngineLoop.Reset, or the host setting PendingClick).
+// touched (EngineLoop.Reset, the host's PendingClick/Type, or the first read of Event.current).
 using System;
 using System.Collections.Generic;
 
@@ -23,6 +25,7 @@ namespace UnityEngine
 		static string _click;
 		static readonly Dictionary<string, string> _typed = new Dictionary<string, string>();
 		static int _fieldIndex;
+		static int _nameIndex;
 		static Event _frameEvent = new Event();
 
 		static GUIInput()
@@ -31,6 +34,9 @@ namespace UnityEngine
 			EngineLoop.BeforeGUIPass += BeginPass;
 			EngineLoop.AfterGUI += EndGUI;
 		}
+
+		/// Touching the class sets the hooks (Event.current does so on its first read).
+		internal static void EnsureHooks() { }
 
 		public static void Type(string key, string text)
 		{
@@ -62,6 +68,7 @@ namespace UnityEngine
 		static void BeginPass(int pass)
 		{
 			_fieldIndex = 0;
+			_nameIndex = 0;
 			GUI.changed = false;
 			Event.current = new Event(_frameEvent);
 		}
@@ -77,9 +84,19 @@ namespace UnityEngine
 		internal static bool TakeClick(string text)
 		{
 			if (!_inGUI || _click == null || !GUI.enabled || text == null) return false;
-			if (!string.Equals(_click.Trim(), text.Trim(), StringComparison.Ordinal)) return false;
+			if (!string.Equals(_click.Trim(), text.Trim(), StringComparison.Ordinal) && !TakeNth(text)) return false;
 			_click = null;
 			return true;
+		}
+
+		/// "name#k": true at the k-th control answering to name in this pass.
+		static bool TakeNth(string text)
+		{
+			int hash = _click.LastIndexOf('#');
+			int k;
+			if (hash <= 0 || !int.TryParse(_click.Substring(hash + 1), out k)) return false;
+			if (text.Length == 0 || !string.Equals(_click.Substring(0, hash).Trim(), text.Trim(), StringComparison.Ordinal)) return false;
+			return ++_nameIndex == k;
 		}
 
 		/// A control without text is named by its style: the style's name or its background picture's name.

@@ -125,6 +125,7 @@ namespace UnityEngine
 			string name = Path.GetFileNameWithoutExtension(file);
 			if (make == typeof(TextAsset)) return new TextAsset(bytes, name);
 			if (make == typeof(GameObject)) return new GameObject(name, true);
+			if (make == typeof(GUISkin)) return GUISkin.FromText(System.Text.Encoding.UTF8.GetString(bytes));
 			if (make.Name == "Sprite")
 			{
 				Object tex = Create(KindOf(file), file);

@@ -3,7 +3,7 @@
  * Only the entry points Robot.cs calls, written from what Robot.cs sends and reads:
  *  - Compile sends the file name, clears the parser, sends each point declaration Pnnn (8 values)
  *    through RBP_Set_Path_Data, each statement's codes through RBP_InsertParse (row by row, ended
- *    by a 0) and the PX slots and integer registers.
+ *    by -1) and the PX slots and integer registers.
  *  - A statement's codes are a leading triple (2, group, op) then operands (2, kind, value),
  *    operators (1, code) and element references (3, 80, slot, index).
  *  - RBP_RunParse runs one row and answers what Robot.Run switches on: 1/2/3 joint/linear/arc
@@ -147,13 +147,13 @@ int RBP_Set_Path_Data(int num, const double *pathdata)
 	return 0;
 }
 
-/* data: the statement's codes ended by a 0; pathdata: an inline point (P*(...)); rowNum: its row */
+/* data: the statement's codes ended by -1; pathdata: an inline point (P*(...)); rowNum: its row */
 int RBP_InsertParse(const int *data, const double *pathdata, int rowNum)
 {
 	int n = 0, i;
 	Row r;
 	if (rowNum < 0 || rowNum > rowCount) return -1;
-	while (data[n] != 0) n++;
+	while (data[n] != -1) n++;
 	r.code = malloc(sizeof(int) * (n + 1));
 	memcpy(r.code, data, sizeof(int) * n);
 	r.n = n;

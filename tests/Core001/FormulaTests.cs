@@ -57,5 +57,27 @@ namespace Tests.Core001
                 Assert.Equal(42, FrameworkFormula.GetValue("Calc", "twice"));
             }
         }
+    
+        [Fact]
+        public void MalformedExpression_IsReportedWithItsPosition_AndTheProjectStops()
+        {
+            Engine.Reset();
+            using (TempData data = new TempData())
+            {
+                WriteProject(data, "Bad",
+                    R("", "Variable"),
+                    R("", "count", "int", "3"),
+                    R("", "Expression"),
+                    R("", "broken", "", "count + (2 * 3"),
+                    R("", "unknown", "", "count + nothing"));
+                BlueprintStart.Load("Bad");
+
+                var errors = Engine.Errors();
+                Assert.Contains(errors, e => e.Contains("公式名：broken") && e.Contains("行号：1，字符序号：14"));
+                Assert.Contains(errors, e => e.Contains("公式名：unknown") && e.Contains("字符序号：9") && e.Contains("nothing"));
+                Assert.Contains(errors, e => e.Contains("公式表初始化"));
+                Assert.False(FrameworkFormula.IsCreated("Bad", "broken"));
+            }
+        }
     }
 }

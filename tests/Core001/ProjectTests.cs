@@ -107,5 +107,49 @@ namespace Tests.Core001
                 Assert.False(FrameworkFormula.IsCreated("Hub", "Hub.on"));
             }
         }
+    
+        [Fact]
+        public void AwakeTrigger_FiresForAnObjectThatIsActiveAtLoad()
+        {
+            Engine.Reset();
+            using (TempData data = new TempData())
+            {
+                string dir = data.Project("Wake");
+                Write(dir + "/公式表.xls", "MAIN", R("说明", "名称", "类型", "值", "小数"), R("", "Variable"), R("", "n", "int", "0"));
+                Write(dir + "/触发表.xls", "MAIN", R("说明", "ID", "类型", "参数"), R("", "up", "AWAKE", ""));
+                Write(dir + "/响应表.xls", "MAIN", R("说明", "ID", "类型", "参数", "每帧"), R("", "noop", "BLUEPRINT_PROJECT", "null"));
+                Write(dir + "/状态表.xls", "MAIN", R("说明", "对象", "路径/状态", "类型", "初始值", "条件", "状态表达式", "响应", "关联"),
+                    R("", "Box", ""),
+                    R("", "", "#触发", "up", "", "Box"),
+                    R("", "", "awake", "bool", "false", "激活触发 == \"Box.up\"", "state>true"));
+
+                BlueprintStart.Load("Wake");
+                Assert.Empty(Engine.Errors());
+                Engine.Frames(1);
+                Assert.Equal(true, FrameworkFormula.GetValue("Wake", "Box.awake"));
+            }
+        }
+    
+        [Fact]
+        public void ProjectWithoutFormulaTable_StillLoadsAndFollowsItsTriggers()
+        {
+            Engine.Reset();
+            using (TempData data = new TempData())
+            {
+                string dir = data.Project("Plain");
+                Write(dir + "/触发表.xls", "MAIN", R("说明", "ID", "类型", "参数"), R("", "go", "START", ""));
+                Write(dir + "/响应表.xls", "MAIN", R("说明", "ID", "类型", "参数", "每帧"), R("", "noop", "BLUEPRINT_PROJECT", "null"));
+                Write(dir + "/状态表.xls", "MAIN", R("说明", "对象", "路径/状态", "类型", "初始值", "条件", "状态表达式", "响应", "关联"),
+                    R("", "Box", ""),
+                    R("", "", "#触发", "go", "", "Box"),
+                    R("", "", "started", "bool", "false", "ActiveTrigger == \"Box.go\"", "state>true"));
+
+                BlueprintStart.Load("Plain");
+                Assert.Empty(Engine.Errors());
+                Assert.Contains(Engine.Logged(LogType.Warning), w => w.Contains("该公式表不存在"));
+                Engine.Frames(1);
+                Assert.Equal(true, FrameworkFormula.GetValue("Plain", "Box.started"));
+            }
+        }
     }
 }

@@ -1,4 +1,6 @@
-// Transform nodes: rotate, translate, set position, random scale, look at, and the readers.
+// Transform nodes (set and animate, read back) and hierarchy/GameObject nodes, each through a project
+// loaded as Main loads it: every action here is switched on by its initial value, so it runs at load.
+using Blueprint.framework.impl;
 using Tests.Support;
 using UnityEngine;
 using Xunit;
@@ -8,28 +10,106 @@ namespace Tests.Nodes002
 {
     public class NodesTransformTests
     {
+        static void Near(Vector3 expected, Vector3 actual)
+        {
+            Assert.True((expected - actual).magnitude < 0.01f, "expected " + expected + ", got " + actual);
+        }
+
         [Fact]
-        public void RotateTranslateAndSetPosition_MoveTheObjects()
+        public void TransformActions_MoveTurnScaleAndReadBack()
         {
             Engine.Reset();
             using (TempData data = new TempData())
             {
                 GameObject cube = new GameObject("Cube");
+                GameObject box = new GameObject("Box");
+                GameObject ball = new GameObject("Ball");
+                GameObject eye = new GameObject("Eye");
+                new GameObject("Target").transform.position = new Vector3(10, 0, 0);
                 NodesProject p = new NodesProject
                 {
+                    Formulas = new[] { R("BlueVar"), R("pos", "vector3", "0,0,0") },
                     Actions = new[] {
                         R("Spin", "ROTATE", "Cube,(0,90,0),Self,false", "true"),
+                        R("Move", "TRANSLATE", "Cube,(1,0,0),World,false"),
+                        R("Put", "SET_POSITION", "Box,World,vector3,(5,6,7)"),
+                        R("Scale", "SET_RANDOM_SCALE", "Ball,Self,(2,3),old,(4,4)"),
+                        R("Look", "LOOK_AT", "Eye,true,Target,(0,1,0)"),
+                        R("Read", "GET_POSITION", "Box,World,vector3,*pos"),
                     },
                     States = new[] {
                         R("Obj", "Cube"),
                         R("", "#响应", "Spin", "bool", "true"),
+                        R("", "#响应", "Move", "bool", "true"),
+                        R("", "#响应", "Put", "bool", "true"),
+                        R("", "#响应", "Scale", "bool", "true"),
+                        R("", "#响应", "Look", "bool", "true"),
+                        R("", "#响应", "Read", "bool", "true"),
                     },
                 };
                 p.Load(data);
-                foreach (var m in Debug.Messages) System.Console.WriteLine("MSG " + m.type + " " + m.message);
                 Engine.Frames(2);
-                System.Console.WriteLine(cube.transform.eulerAngles);
                 Assert.Empty(Engine.Errors());
+                // Init turned it once, then one turn a frame (the load's frame and two more)
+                Assert.Equal(270f, cube.transform.eulerAngles.y, 1);
+                Near(new Vector3(1, 0, 0), cube.transform.position);
+                Near(new Vector3(5, 6, 7), box.transform.position);
+                Assert.InRange(ball.transform.localScale.x, 2f, 3f);
+                Assert.Equal(1f, ball.transform.localScale.y);
+                Assert.Equal(4f, ball.transform.localScale.z);
+                Assert.Equal(90f, eye.transform.eulerAngles.y, 1);
+                Near(new Vector3(5, 6, 7), ((BlueVector3)BlueVarManager.GetBlueVar("pos")).Value);
+            }
+        }
+
+        [Fact]
+        public void HierarchyActions_FindRenameParentActivateAndComponents()
+        {
+            Engine.Reset();
+            using (TempData data = new TempData())
+            {
+                GameObject root = new GameObject("Root");
+                GameObject child = new GameObject("Child");
+                GameObject leaf = new GameObject("Leaf");
+                leaf.transform.SetParent(child.transform);
+                GameObject lamp = new GameObject("Lamp");
+                GameObject old = new GameObject("Old");
+                NodesProject p = new NodesProject
+                {
+                    Formulas = new[] { R("BlueVar"), R("found", "gameobject", ""), R("deep", "gameobject", "") },
+                    Actions = new[] {
+                        R("Parent", "SET_PARENT", "(Child),Root"),
+                        R("Find", "FIND", "Root,false,*found"),
+                        R("FindChild", "FIND_CHILD", "Root,Leaf,*deep"),
+                        R("Name", "SET_NAME", "Lamp,Light1"),
+                        R("Tag", "SET_TAG", "Light1,Player"),
+                        R("Off", "SET_ACTIVE", "Light1"),
+                        R("Add", "ADD_COMPONENT", "Root,RepeatPressEventTrigger"),
+                        R("Kill", "DESTROY_OBJECT", "Old,0,false"),
+                    },
+                    States = new[] {
+                        R("Obj", "Root"),
+                        R("", "#响应", "Parent", "bool", "true"),
+                        R("", "#响应", "Find", "bool", "true"),
+                        R("", "#响应", "FindChild", "bool", "true"),
+                        R("", "#响应", "Name", "bool", "true"),
+                        R("", "#响应", "Tag", "bool", "true"),
+                        R("", "#响应", "Off", "bool", "false"),
+                        R("", "#响应", "Add", "bool", "true"),
+                        R("", "#响应", "Kill", "bool", "true"),
+                    },
+                };
+                p.Load(data);
+                Engine.Frames(2);
+                Assert.Empty(Engine.Errors());
+                Assert.Same(root.transform, child.transform.parent);
+                Assert.Same(root, ((BlueGameObject)BlueVarManager.GetBlueVar("found")).Value);
+                Assert.Same(leaf, ((BlueGameObject)BlueVarManager.GetBlueVar("deep")).Value);
+                Assert.Equal("Light1", lamp.name);
+                Assert.Equal("Player", lamp.tag);
+                Assert.False(lamp.activeSelf);
+                Assert.NotNull(root.GetComponent<RepeatPressEventTrigger>());
+                Assert.True(old == null);
             }
         }
     }

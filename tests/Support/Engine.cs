@@ -50,6 +50,11 @@ namespace Tests.Support
             {
                 ((IDictionary)GetStatic(game, "Blueprint.framework.impl.BlueVarManager", field)).Clear();
             }
+            // the objects that blink by material (a new run has none)
+            foreach (string field in new[] { "OBJ_OldMats_Dic", "OBJ_ColorMats_Dic", "OBJ_time" })
+            {
+                ((IDictionary)GetStatic(game, "HighlightByChangeMatsControl", field)).Clear();
+            }
             while (FrameworkErrorManager.Count > 0)
             {
                 FrameworkErrorManager.Print();

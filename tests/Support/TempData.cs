@@ -14,7 +14,7 @@ namespace Tests.Support
 
         public string StreamingAssets { get { return Root + "/StreamingAssets"; } }
 
-        /// <summary>Creates the folder, copies the shipped StreamingAssets into it (unless told not to) and points Application.dataPath at it.</summary>
+        /// <summary>Creates the folder, copies the shipped StreamingAssets and Resources into it (unless told not to) and points Application.dataPath at it.</summary>
         public TempData(bool shipped = true)
         {
             Root = Path.Combine(Path.GetTempPath(), "bp_test_" + Guid.NewGuid().ToString("N")).Replace('\\', '/');
@@ -22,6 +22,7 @@ namespace Tests.Support
             if (shipped)
             {
                 CopyDir(RepoPath("Assets/StreamingAssets"), StreamingAssets);
+                CopyDir(RepoPath("Assets/Resources"), Root + "/Resources");
             }
             else
             {
@@ -68,10 +69,7 @@ namespace Tests.Support
             Directory.CreateDirectory(to);
             if (!Directory.Exists(from)) return;
             foreach (string f in Directory.GetFiles(from))
-            {
-                if (Environment.GetEnvironmentVariable("CORE001_DEV") != null && f.Contains("Extension002")) continue; // DEV-ONLY, remove
                 System.IO.File.Copy(f, Path.Combine(to, Path.GetFileName(f)));
-            }
             foreach (string d in Directory.GetDirectories(from))
                 CopyDir(d, Path.Combine(to, Path.GetFileName(d)));
         }

@@ -720,14 +720,15 @@ namespace Blueprint.TEE
             }
             if (event_id == "重命名表格")
             {
-                // The title position is the table index minus START_ROW_INDEX.
-                _tableTitle[e.TableIndex - START_ROW_INDEX] = _args.StringPara;
+                // The title position is the table index minus START_TABLE_INDEX; the new title
+                // comes with the event.
+                _tableTitle[e.TableIndex - Blueprint_TEE_Global.START_TABLE_INDEX] = e.StringPara;
                 _callBack(event_id, e);
             }
             if (event_id == "删除表格")
             {
                 // The same position is used in the name, title and index lists.
-                int pos = e.TableIndex - START_ROW_INDEX;
+                int pos = e.TableIndex - Blueprint_TEE_Global.START_TABLE_INDEX;
                 _tableNameList.RemoveAt(pos);
                 _tableTitle.RemoveAt(pos);
 

@@ -81,9 +81,10 @@ namespace Expression.impl
             return _value == '\0';
         }
 
+        //输入结束标记没有可显示的文本
         public override string ToString()
         {
-            return _value.ToString();
+            return IsEndOfInput() ? "" : _value.ToString();
         }
     }
 }

@@ -338,7 +338,6 @@ namespace Blueprint.ExcelLoad
                 if (!File.Exists(file_path + key + ".xls"))
                 {
                     FrameworkErrorManager.Add(FrameworkError.Warning("无", "该公式表不存在，如果需要使用变量和公式，请添加该公式表！", file_path + key + ".xls"));
-                    result = false;
                     continue;
                 }
                 BlueTableSet tableSet = new BlueTableSet(file_path + key + ".xls");

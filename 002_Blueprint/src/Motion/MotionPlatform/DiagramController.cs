@@ -231,7 +231,6 @@ namespace Motion.MotionPlatform
 			    return;
 		    }	
 		
-		    Tools.BaseCompute base_compute = new Tools.BaseCompute();
 		    bool compute_is_true = true;	
 		    // Every key other than "Show" carries one diagram record, and Hashtable key order is
 		    // not defined, so records may be drawn in any order.
@@ -249,7 +248,7 @@ namespace Motion.MotionPlatform
 				    string id = diagram_state[1];
 				    // Any parse error logs and returns from the whole method, so records not yet
 				    // handled are skipped while diagrams already drawn stay in place.
-				    Rect tex_rect = base_compute.RectConversion(diagram_state[2].Trim(),ref compute_is_true);
+				    Rect tex_rect = Motion_Compute.RectConversion(diagram_state[2].Trim(),ref compute_is_true);
 				    if(!compute_is_true)
 				    {
 					    Debug.LogError("Diagram状态转化错误！");									    
@@ -283,7 +282,7 @@ namespace Motion.MotionPlatform
 				    {
 					    // Frequency is the time step between samples, not samples per second: a
 					    // value of 0.5 samples the formula every 0.5 time units.
-					    DiagramDic[window+"_"+id].Frequency = base_compute.FloatConversion(diagram_state[3],ref compute_is_true);
+					    DiagramDic[window+"_"+id].Frequency = Motion_Compute.FloatConversion(diagram_state[3],ref compute_is_true);
 					    if(!compute_is_true)
 					    {
 						    Debug.LogError("Diagram状态转化错误！");
@@ -303,7 +302,7 @@ namespace Motion.MotionPlatform
 				    }
 				    else
 				    {
-					    DiagramDic[window+"_"+id].TotalTime = base_compute.FloatConversion(diagram_state[4],ref compute_is_true);
+					    DiagramDic[window+"_"+id].TotalTime = Motion_Compute.FloatConversion(diagram_state[4],ref compute_is_true);
 					    if(!compute_is_true)
 					    {
 						    Debug.LogError("Diagram状态转化错误！");
@@ -327,7 +326,7 @@ namespace Motion.MotionPlatform
 					    }
 					    else
 					    {
-						    DiagramDic[window + "_" + id].InitTime = base_compute.FloatConversion(diagram_state[5], ref compute_is_true);
+						    DiagramDic[window + "_" + id].InitTime = Motion_Compute.FloatConversion(diagram_state[5], ref compute_is_true);
 						    if (!compute_is_true)
 						    {
 							    Debug.LogError("Diagram状态初始时间转化错误！");
@@ -495,7 +494,7 @@ namespace Motion.MotionPlatform
 				    }
 				    else
 				    {
-					    DiagramDic[window+"_"+id].Horizon = base_compute.FloatConversion(diagram_state[7],ref compute_is_true);
+					    DiagramDic[window+"_"+id].Horizon = Motion_Compute.FloatConversion(diagram_state[7],ref compute_is_true);
 					    if(!compute_is_true)
 					    {
 						    Debug.LogError("Diagram状态转化错误！");
@@ -517,7 +516,7 @@ namespace Motion.MotionPlatform
 				    }
 				    else
 				    {
-					    DiagramDic[window+"_"+id].Vertical = base_compute.FloatConversion(diagram_state[8],ref compute_is_true);
+					    DiagramDic[window+"_"+id].Vertical = Motion_Compute.FloatConversion(diagram_state[8],ref compute_is_true);
 					    if(!compute_is_true)
 					    {
 						    Debug.LogError("Diagram状态转化错误！");
@@ -527,7 +526,7 @@ namespace Motion.MotionPlatform
 				    // An empty colour field keeps the component's existing LineColor.
 				    if(diagram_state[9] != string.Empty)
 				    {
-					    DiagramDic[window+"_"+id].LineColor = base_compute.GetColor(diagram_state[9],ref compute_is_true);
+					    DiagramDic[window+"_"+id].LineColor = Motion_Compute.ColorConversion(diagram_state[9],ref compute_is_true);
 					    if(!compute_is_true)
 					    {
 						    Debug.LogError("Diagram状态转化错误！");
@@ -539,7 +538,7 @@ namespace Motion.MotionPlatform
 				    // the stroke width.
 				    if(diagram_state[10] != string.Empty)
 				    {
-					    DiagramDic[window+"_"+id].Thickness = base_compute.IntConversion(diagram_state[10],ref compute_is_true);
+					    DiagramDic[window+"_"+id].Thickness = Motion_Compute.IntConversion(diagram_state[10],ref compute_is_true);
 					    if(!compute_is_true)
 					    {
 						    Debug.LogError("Diagram状态转化错误！");						

@@ -306,7 +306,6 @@ namespace Motion.MotionPlatform
             string ID = data_row[4].ToString().Trim();
             motion_diagram.WindowName = WindowName;
             motion_diagram.ID = ID;
-            Motion.MotionPlatform.Tools.BaseCompute motion_info = new Motion.MotionPlatform.Tools.BaseCompute();
             // NONE or NULL in the rect column, in any letter case, removes the chart instead of
             // drawing one.
             if (data_row[5].ToString().Trim().ToUpper() == "NONE" || data_row[5].ToString().Trim().ToUpper() == "NULL")
@@ -321,7 +320,7 @@ namespace Motion.MotionPlatform
                 }
                 return true;
             }
-            Rect rect = motion_info.RectConversion(data_row[5].ToString().Trim(), ref isTrue);
+            Rect rect = Motion_Compute.RectConversion(data_row[5].ToString().Trim(), ref isTrue);
             if (!isTrue)
             {
                 if (Motion_Data.isEditor)
@@ -375,7 +374,7 @@ namespace Motion.MotionPlatform
             }
             else
             {
-                DiagramData.DiagramDic[WindowName + "_" + ID].Frequency = motion_info.FloatConversion(data_row[6].ToString(), ref isTrue);
+                DiagramData.DiagramDic[WindowName + "_" + ID].Frequency = Motion_Compute.FloatConversion(data_row[6].ToString(), ref isTrue);
                 if (!isTrue)
                 {
                     if (Motion_Data.isEditor)
@@ -415,7 +414,7 @@ namespace Motion.MotionPlatform
             }
             else
             {
-                DiagramData.DiagramDic[WindowName + "_" + ID].TotalTime = motion_info.FloatConversion(data_row[7].ToString(), ref isTrue);
+                DiagramData.DiagramDic[WindowName + "_" + ID].TotalTime = Motion_Compute.FloatConversion(data_row[7].ToString(), ref isTrue);
                 if (!isTrue)
                 {
                     if (Motion_Data.isEditor)
@@ -461,7 +460,7 @@ namespace Motion.MotionPlatform
                 }
                 else
                 {
-                    DiagramData.DiagramDic[WindowName + "_" + ID].InitTime = motion_info.FloatConversion(data_row[8].ToString(), ref isTrue);
+                    DiagramData.DiagramDic[WindowName + "_" + ID].InitTime = Motion_Compute.FloatConversion(data_row[8].ToString(), ref isTrue);
                     if (!isTrue)
                     {
                         if (Motion_Data.isEditor)
@@ -646,7 +645,7 @@ namespace Motion.MotionPlatform
             }
             else
             {
-                DiagramData.DiagramDic[WindowName + "_" + ID].Horizon = motion_info.FloatConversion(data_row[10].ToString(), ref isTrue);
+                DiagramData.DiagramDic[WindowName + "_" + ID].Horizon = Motion_Compute.FloatConversion(data_row[10].ToString(), ref isTrue);
                 if (!isTrue)
                 {
                     if (Motion_Data.isEditor)
@@ -685,7 +684,7 @@ namespace Motion.MotionPlatform
             }
             else
             {
-                DiagramData.DiagramDic[WindowName + "_" + ID].Vertical = motion_info.FloatConversion(data_row[11].ToString(), ref isTrue);
+                DiagramData.DiagramDic[WindowName + "_" + ID].Vertical = Motion_Compute.FloatConversion(data_row[11].ToString(), ref isTrue);
                 if (!isTrue)
                 {
                     if (Motion_Data.isEditor)
@@ -700,7 +699,7 @@ namespace Motion.MotionPlatform
             // but ColorStr is always overwritten.
             if (data_row[12].ToString() != string.Empty)
             {
-                DiagramData.DiagramDic[WindowName + "_" + ID].LineColor = motion_info.GetColor(data_row[12].ToString(), ref isTrue);
+                DiagramData.DiagramDic[WindowName + "_" + ID].LineColor = Motion_Compute.ColorConversion(data_row[12].ToString(), ref isTrue);
                 if (!isTrue)
                 {
                     if (Motion_Data.isEditor)
@@ -713,7 +712,7 @@ namespace Motion.MotionPlatform
             DiagramData.DiagramDic[WindowName + "_" + ID].ColorStr = data_row[12].ToString();
             if (data_row[13].ToString() != string.Empty)
             {
-                DiagramData.DiagramDic[WindowName + "_" + ID].Thickness = motion_info.IntConversion(data_row[13].ToString(), ref isTrue);
+                DiagramData.DiagramDic[WindowName + "_" + ID].Thickness = Motion_Compute.IntConversion(data_row[13].ToString(), ref isTrue);
                 if (!isTrue)
                 {
                     if (Motion_Data.isEditor)

@@ -207,7 +207,6 @@ namespace Motion.MotionPlatform
             Motion_DynamicData _dynamicMotion = new Motion_DynamicData();
             bool isCorrect = true;
             Hashtable groupArgs = new Hashtable();
-            BaseCompute com = new BaseCompute();
 
 //--------------采样频率--------------
             if (data_row[3].ToString().StartsWith("$"))
@@ -245,7 +244,7 @@ namespace Motion.MotionPlatform
             {
                 // isCorrect is shared by all the conversions. Because a false result ends the
                 // method at once, a later check never sees an earlier failure.
-                _dynamicMotion.Frequency = com.FloatConversion(data_row[3].ToString(), ref isCorrect);
+                _dynamicMotion.Frequency = Motion_Compute.FloatConversion(data_row[3].ToString(), ref isCorrect);
                 if (!isCorrect)
                 {
                     if (Motion_Data.isEditor)
@@ -285,7 +284,7 @@ namespace Motion.MotionPlatform
             }
             else
             {
-                _dynamicMotion.TotalTime = com.FloatConversion(data_row[4].ToString(), ref isCorrect);
+                _dynamicMotion.TotalTime = Motion_Compute.FloatConversion(data_row[4].ToString(), ref isCorrect);
                 if (!isCorrect)
                 {
                     if (Motion_Data.isEditor)
@@ -331,7 +330,7 @@ namespace Motion.MotionPlatform
                 }
                 else
                 {
-                    _dynamicMotion.InitTime = com.FloatConversion(data_row[5].ToString(), ref isCorrect);
+                    _dynamicMotion.InitTime = Motion_Compute.FloatConversion(data_row[5].ToString(), ref isCorrect);
                     if (!isCorrect)
                     {
                         if (Motion_Data.isEditor)

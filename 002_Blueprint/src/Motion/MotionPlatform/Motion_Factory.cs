@@ -3,8 +3,9 @@
  * that PlatformExtension.xls registers for the row's symbol; the manager's parsers add plain
  * motions to _motionList and chains to _complexMotionList. Init starts every plain motion and the
  * first motion of each chain; the chain's later motions (Future) follow one after another, each
- * starting when the one before it ends. Move, Pause, ChangeRate, TimesUp and PostProcess are
- * handed to every motion.
+ * starting when the one before it ends. Move, Pause, ChangeRate and TimesUp are handed to every
+ * motion; once all of them are up, the group is post-processed (each motion put in its end state),
+ * once per Init.
  */
 using System;
 using System.Collections.Generic;
@@ -23,6 +24,10 @@ namespace Motion.MotionPlatform
         /// 复合运动队列：每个子队列中的运动依次播放
         /// </summary>
         public List<IList<IMotion>> _complexMotionList = new List<IList<IMotion>>();
+        /// <summary>
+        /// 本组运动是否已完成后期处理
+        /// </summary>
+        bool _postProcessed = false;
 
         /// <summary>
         /// 运动个数
@@ -116,6 +121,7 @@ namespace Motion.MotionPlatform
 
         public void Init()
         {
+            _postProcessed = false;
             for (int i = 0; i < _motionList.Count; i++)
             {
                 _motionList[i].Init();
@@ -209,7 +215,7 @@ namespace Motion.MotionPlatform
         }
 
         /// <summary>
-        /// 所有运动都已到时间
+        /// 所有运动都已到时间（到时间后进行后期处理）
         /// </summary>
         public bool TimesUp(float current_time)
         {
@@ -227,11 +233,16 @@ namespace Motion.MotionPlatform
                         timesUp = false;
                 }
             }
+            if (timesUp)
+                PostProcess();
             return timesUp;
         }
 
         public void PostProcess()
         {
+            if (_postProcessed)
+                return;
+            _postProcessed = true;
             for (int i = 0; i < _motionList.Count; i++)
             {
                 _motionList[i].PostProcess();
@@ -257,6 +268,7 @@ namespace Motion.MotionPlatform
 
         public void Clear()
         {
+            _postProcessed = false;
             _motionList.Clear();
             _complexMotionList.Clear();
         }

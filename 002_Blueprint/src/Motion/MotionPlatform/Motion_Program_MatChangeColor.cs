@@ -100,7 +100,7 @@ namespace Motion.MotionPlatform
             if (Motion_Data.isEditor && MotionPlatformData.currentMotion == MotionPlatformState.CreateState)
             {
                 string dataname = current_motion.currentOBJ.name;
-                global::MotionPlatformData.stateControlManager.AddState(global::MotionPlatformData.excelName,global::MotionPlatformData.mainRowNumber+2,"State_MatChangeColor",dataname,hashTmp);
+                MotionPlatformData.stateControlManager.AddState(MotionPlatformData.excelName,MotionPlatformData.mainRowNumber+2,"State_MatChangeColor",dataname,hashTmp);
             }
 
             return true;

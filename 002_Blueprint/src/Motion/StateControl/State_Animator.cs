@@ -9,6 +9,7 @@
  * recorded data.
  */
 using Blueprint;
+using Blueprint.extension.Action;
 using Motion.MotionPlatform;
 using System.Collections;
 using System.Collections.Generic;
@@ -57,7 +58,6 @@ namespace Motion.StateControl
                 if (is_true)//如果状态控制集合记录该状态属性控制的值，执行该状态控制
                 {
                     GameObject gameObject = null;            //声明物体
-                    BaseCompute baseCompute = new BaseCompute();
                     // A cached object is reused directly; otherwise the else branch finds it by
                     // name, caches it, and applies the same steps.
                     if (CameraDic.TryGetValue(state_value, out gameObject))
@@ -75,9 +75,9 @@ namespace Motion.StateControl
                         // The stored IsSequence value is turned into text and parsed back to bool.
                         // The same value goes to both calls, start first and finish second.
                         animatorManager.StartAnimatorMotion(
-                            baseCompute.BoolConversion(attribute_para["IsSequence"].ToString(), ref is_true));
+                            Motion_Compute.BoolConversion(attribute_para["IsSequence"].ToString(), ref is_true));
                         animatorManager.FinishAnimationMotion(
-                        baseCompute.BoolConversion(attribute_para["IsSequence"].ToString(), ref is_true));
+                        Motion_Compute.BoolConversion(attribute_para["IsSequence"].ToString(), ref is_true));
                     }
                     else
                     {
@@ -95,9 +95,9 @@ namespace Motion.StateControl
                             AnimatorManager animatorManager = gameObject.GetComponent<AnimatorManager>();
                             gameObject.GetComponent<Animator>().enabled = true;
                             animatorManager.StartAnimatorMotion(
-                                baseCompute.BoolConversion(attribute_para["IsSequence"].ToString(), ref is_true));
+                                Motion_Compute.BoolConversion(attribute_para["IsSequence"].ToString(), ref is_true));
                             animatorManager.FinishAnimationMotion(
-                            baseCompute.BoolConversion(attribute_para["IsSequence"].ToString(), ref is_true));
+                            Motion_Compute.BoolConversion(attribute_para["IsSequence"].ToString(), ref is_true));
                         }
                         catch
                         {
@@ -230,7 +230,6 @@ namespace Motion.StateControl
             if (is_true)//如果状态控制集合记录该状态属性控制的值，执行该状态控制
             {
                 GameObject gameObject = null;            //声明物体
-                BaseCompute baseCompute = new BaseCompute();
                 // Same replay steps as CaseInit, but the parameters come from StateStorage instead
                 // of case_data.
                 if (CameraDic.TryGetValue(state_value, out gameObject))
@@ -242,9 +241,9 @@ namespace Motion.StateControl
                     AnimatorManager animatorManager = gameObject.GetComponent<AnimatorManager>();
                     gameObject.GetComponent<Animator>().enabled = true;
                     animatorManager.StartAnimatorMotion(
-                        baseCompute.BoolConversion(attribute_para["IsSequence"].ToString(), ref is_true));
+                        Motion_Compute.BoolConversion(attribute_para["IsSequence"].ToString(), ref is_true));
                     animatorManager.FinishAnimationMotion(
-                    baseCompute.BoolConversion(attribute_para["IsSequence"].ToString(), ref is_true));
+                    Motion_Compute.BoolConversion(attribute_para["IsSequence"].ToString(), ref is_true));
                 }
                 else
                 {
@@ -259,9 +258,9 @@ namespace Motion.StateControl
                         AnimatorManager animatorManager = gameObject.GetComponent<AnimatorManager>();
                         gameObject.GetComponent<Animator>().enabled = true;
                         animatorManager.StartAnimatorMotion(
-                            baseCompute.BoolConversion(attribute_para["IsSequence"].ToString(), ref is_true));
+                            Motion_Compute.BoolConversion(attribute_para["IsSequence"].ToString(), ref is_true));
                         animatorManager.FinishAnimationMotion(
-                        baseCompute.BoolConversion(attribute_para["IsSequence"].ToString(), ref is_true));
+                        Motion_Compute.BoolConversion(attribute_para["IsSequence"].ToString(), ref is_true));
                     }
                     catch
                     {

@@ -11,6 +11,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System;
+using Motion.MotionPlatform;
 namespace Motion.StateControl
 {
     /// <summary>
@@ -93,7 +94,6 @@ namespace Motion.StateControl
                         // reference object.
                         if (hash_in_data["Ref_Obj"] != null)
                             refObj = (string)hash_in_data["Ref_Obj"];
-                        BaseCompute baseCompute = new BaseCompute();
                         bool para = false;
                         if (refObj != string.Empty)
                         {
@@ -102,8 +102,8 @@ namespace Motion.StateControl
                             // keeps the resulting world pose, so the camera lands relative to the
                             // reference but does not follow it afterwards.
                             curGo.transform.parent = GameObject.Find(refObj).transform;
-                            curGo.transform.localPosition = baseCompute.Vector3Conversion(hash_in_data["Camera_Pos"].ToString(), ref para);
-                            curGo.transform.localEulerAngles = baseCompute.Vector3Conversion(hash_in_data["Camera_Elu"].ToString(), ref para);
+                            curGo.transform.localPosition = Motion_Compute.Vector3Conversion(hash_in_data["Camera_Pos"].ToString(), ref para);
+                            curGo.transform.localEulerAngles = Motion_Compute.Vector3Conversion(hash_in_data["Camera_Elu"].ToString(), ref para);
                             curGo.transform.parent = null;
                         }
                         else
@@ -111,8 +111,8 @@ namespace Motion.StateControl
                             // Without a reference the values are local, so they equal world
                             // coordinates only while curGo has no parent. A parent left by an
                             // earlier Focus_Obj step makes them relative to that object.
-                            curGo.transform.localPosition = baseCompute.Vector3Conversion(hash_in_data["Camera_Pos"].ToString(), ref para);
-                            curGo.transform.localEulerAngles = baseCompute.Vector3Conversion(hash_in_data["Camera_Elu"].ToString(), ref para);
+                            curGo.transform.localPosition = Motion_Compute.Vector3Conversion(hash_in_data["Camera_Pos"].ToString(), ref para);
+                            curGo.transform.localEulerAngles = Motion_Compute.Vector3Conversion(hash_in_data["Camera_Elu"].ToString(), ref para);
                         }
 
                         // Camera_Size means orthographicSize for an orthographic camera and
@@ -167,19 +167,18 @@ namespace Motion.StateControl
                             string refObj = string.Empty;
                             if (hash_in_data["Ref_Obj"] != null)
                                 refObj = (string)hash_in_data["Ref_Obj"];
-                            BaseCompute baseCompute = new BaseCompute();
                             bool para = false;
                             if (refObj != string.Empty)
                             {
                                 curGo.transform.parent = GameObject.Find(refObj).transform;
-                                curGo.transform.localPosition = baseCompute.Vector3Conversion(hash_in_data["Camera_Pos"].ToString(), ref para);
-                                curGo.transform.localEulerAngles = baseCompute.Vector3Conversion(hash_in_data["Camera_Elu"].ToString(), ref para);
+                                curGo.transform.localPosition = Motion_Compute.Vector3Conversion(hash_in_data["Camera_Pos"].ToString(), ref para);
+                                curGo.transform.localEulerAngles = Motion_Compute.Vector3Conversion(hash_in_data["Camera_Elu"].ToString(), ref para);
                                 curGo.transform.parent = null;
                             }
                             else
                             {
-                                curGo.transform.localPosition = baseCompute.Vector3Conversion(hash_in_data["Camera_Pos"].ToString(), ref para);
-                                curGo.transform.localEulerAngles = baseCompute.Vector3Conversion(hash_in_data["Camera_Elu"].ToString(), ref para);
+                                curGo.transform.localPosition = Motion_Compute.Vector3Conversion(hash_in_data["Camera_Pos"].ToString(), ref para);
+                                curGo.transform.localEulerAngles = Motion_Compute.Vector3Conversion(hash_in_data["Camera_Elu"].ToString(), ref para);
                             }
 
                             if (curGo.GetComponent<Camera>().orthographic)
@@ -381,7 +380,6 @@ namespace Motion.StateControl
                     string refObj = string.Empty;
                     if (hash_in_data["Ref_Obj"] != null)
                         refObj = (string)hash_in_data["Ref_Obj"];
-                    BaseCompute baseCompute = new BaseCompute();
                     bool para = false;
                     if (refObj != string.Empty)
                     {
@@ -389,14 +387,14 @@ namespace Motion.StateControl
                         // reference object. The parent is cleared straight after, which keeps the
                         // world pose.
                         curGo.transform.parent = GameObject.Find(refObj).transform;
-                        curGo.transform.localPosition = baseCompute.Vector3Conversion(hash_in_data["Camera_Pos"].ToString(), ref para);
-                        curGo.transform.localEulerAngles = baseCompute.Vector3Conversion(hash_in_data["Camera_Elu"].ToString(), ref para);
+                        curGo.transform.localPosition = Motion_Compute.Vector3Conversion(hash_in_data["Camera_Pos"].ToString(), ref para);
+                        curGo.transform.localEulerAngles = Motion_Compute.Vector3Conversion(hash_in_data["Camera_Elu"].ToString(), ref para);
                         curGo.transform.parent = null;
                     }
                     else
                     {
-                        curGo.transform.localPosition = baseCompute.Vector3Conversion(hash_in_data["Camera_Pos"].ToString(), ref para);
-                        curGo.transform.localEulerAngles = baseCompute.Vector3Conversion(hash_in_data["Camera_Elu"].ToString(), ref para);
+                        curGo.transform.localPosition = Motion_Compute.Vector3Conversion(hash_in_data["Camera_Pos"].ToString(), ref para);
+                        curGo.transform.localEulerAngles = Motion_Compute.Vector3Conversion(hash_in_data["Camera_Elu"].ToString(), ref para);
                     }
 
                     if (curGo.GetComponent<Camera>().orthographic)
@@ -439,19 +437,18 @@ namespace Motion.StateControl
                         string refObj = string.Empty;
                         if (hash_in_data["Ref_Obj"] != null)
                             refObj = (string)hash_in_data["Ref_Obj"];
-                        BaseCompute baseCompute = new BaseCompute();
                         bool para = false;
                         if (refObj != string.Empty)
                         {
                             curGo.transform.parent = GameObject.Find(refObj).transform;
-                            curGo.transform.localPosition = baseCompute.Vector3Conversion(hash_in_data["Camera_Pos"].ToString(), ref para);
-                            curGo.transform.localEulerAngles = baseCompute.Vector3Conversion(hash_in_data["Camera_Elu"].ToString(), ref para);
+                            curGo.transform.localPosition = Motion_Compute.Vector3Conversion(hash_in_data["Camera_Pos"].ToString(), ref para);
+                            curGo.transform.localEulerAngles = Motion_Compute.Vector3Conversion(hash_in_data["Camera_Elu"].ToString(), ref para);
                             curGo.transform.parent = null;
                         }
                         else
                         {
-                            curGo.transform.localPosition = baseCompute.Vector3Conversion(hash_in_data["Camera_Pos"].ToString(), ref para);
-                            curGo.transform.localEulerAngles = baseCompute.Vector3Conversion(hash_in_data["Camera_Elu"].ToString(), ref para);
+                            curGo.transform.localPosition = Motion_Compute.Vector3Conversion(hash_in_data["Camera_Pos"].ToString(), ref para);
+                            curGo.transform.localEulerAngles = Motion_Compute.Vector3Conversion(hash_in_data["Camera_Elu"].ToString(), ref para);
                         }
 
                         if (curGo.GetComponent<Camera>().orthographic)

@@ -11,6 +11,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Motion;
+using Motion.MotionPlatform;
 namespace Motion.StateControl
 {
     /// <summary>
@@ -69,7 +70,6 @@ namespace Motion.StateControl
                 if (type)
                 {
                     GameObject curGo = null;
-                    BaseCompute baseCompute = new BaseCompute();
                     // Cached path: this runs without a try, so any exception below, such as an
                     // empty Size string, reaches the caller.
                     if (CameraDic.TryGetValue(state_value, out curGo))
@@ -113,10 +113,10 @@ namespace Motion.StateControl
                             VarDictionary.Add("Rate", VarRateStr.Substring(1));
                         }
                         else if (!float.TryParse(VarRateStr, out VarRate)) { Debug.LogError(state_value + "粒子特效的速度填写错误！"); }
-                        // IsEmit is converted by BaseCompute.BoolConversion, which also receives
+                        // IsEmit is converted by Motion_Compute.BoolConversion, which also receives
                         // type by reference. The argument order is emit, size, rate, gravity, then
                         // the variable names.
-                        curGo.GetComponent<ParticleControl>().StartParticle(baseCompute.BoolConversion(hash_in_data["IsEmit"].ToString(), ref type), VarStartSize, VarRate, VarGravityMultiplier, VarDictionary);
+                        curGo.GetComponent<ParticleControl>().StartParticle(Motion_Compute.BoolConversion(hash_in_data["IsEmit"].ToString(), ref type), VarStartSize, VarRate, VarGravityMultiplier, VarDictionary);
                         #endregion
                     }
                     else
@@ -159,7 +159,7 @@ namespace Motion.StateControl
                                 VarDictionary.Add("Rate", VarRateStr.Substring(1));
                             }
                             else if (!float.TryParse(VarRateStr, out VarRate)) { Debug.LogError(state_value + "粒子特效的速度填写错误！"); }
-                            curGo.GetComponent<ParticleControl>().StartParticle(baseCompute.BoolConversion(hash_in_data["IsEmit"].ToString(), ref type), VarStartSize, VarRate, VarGravityMultiplier, VarDictionary);
+                            curGo.GetComponent<ParticleControl>().StartParticle(Motion_Compute.BoolConversion(hash_in_data["IsEmit"].ToString(), ref type), VarStartSize, VarRate, VarGravityMultiplier, VarDictionary);
                             #endregion
                         }
                         catch
@@ -294,7 +294,6 @@ namespace Motion.StateControl
             if (type)
             {
                 GameObject curGo = null;
-                BaseCompute baseCompute = new BaseCompute();
                 // Cached path: no try wraps this, so a failure while reading or applying the
                 // values reaches the caller.
                 if (CameraDic.TryGetValue(state_value, out curGo))
@@ -327,7 +326,7 @@ namespace Motion.StateControl
                         VarDictionary.Add("Rate", VarRateStr.Substring(1));
                     }
                     else if (!float.TryParse(VarRateStr, out VarRate)) { Debug.LogError(state_value + "粒子特效的速度填写错误！"); }
-                    curGo.GetComponent<ParticleControl>().StartParticle(baseCompute.BoolConversion(hash_in_data["IsEmit"].ToString(), ref type), VarStartSize, VarRate, VarGravityMultiplier, VarDictionary);
+                    curGo.GetComponent<ParticleControl>().StartParticle(Motion_Compute.BoolConversion(hash_in_data["IsEmit"].ToString(), ref type), VarStartSize, VarRate, VarGravityMultiplier, VarDictionary);
                     #endregion
                 }
                 else
@@ -371,7 +370,7 @@ namespace Motion.StateControl
                             VarDictionary.Add("Rate", VarRateStr.Substring(1));
                         }
                         else if (!float.TryParse(VarRateStr, out VarRate)) { Debug.LogError(state_value + "粒子特效的速度填写错误！"); }
-                        curGo.GetComponent<ParticleControl>().StartParticle(baseCompute.BoolConversion(hash_in_data["IsEmit"].ToString(), ref type), VarStartSize, VarRate, VarGravityMultiplier, VarDictionary);
+                        curGo.GetComponent<ParticleControl>().StartParticle(Motion_Compute.BoolConversion(hash_in_data["IsEmit"].ToString(), ref type), VarStartSize, VarRate, VarGravityMultiplier, VarDictionary);
                         #endregion
                     }
                     catch

@@ -48,12 +48,11 @@ namespace Motion.StateControl
                 if (bResult)
                 {
                     GameObject go = null;
-                    BaseCompute compute = new BaseCompute();
                     if (CameraDic.TryGetValue(state_value, out go))
                     {
                         // A cache hit skips the scene search; the stored UGUIShow value is turned
-                        // to text and parsed by BaseCompute.BoolConversion before SetActive.
-                        go.SetActive(compute.BoolConversion(HashDictionary["UGUIShow"].ToString(), ref bResult));
+                        // to text and parsed by Motion_Compute.BoolConversion before SetActive.
+                        go.SetActive(Motion_Compute.BoolConversion(HashDictionary["UGUIShow"].ToString(), ref bResult));
                     }
                     else
                     {
@@ -63,7 +62,7 @@ namespace Motion.StateControl
                         {
                             go = UGUITools.Find(state_value);
                             CameraDic.Add(state_value, go);
-                            go.SetActive(compute.BoolConversion(HashDictionary["UGUIShow"].ToString(), ref bResult));
+                            go.SetActive(Motion_Compute.BoolConversion(HashDictionary["UGUIShow"].ToString(), ref bResult));
                         }
                         catch
                         {
@@ -194,10 +193,9 @@ namespace Motion.StateControl
             if (bResult)
             {
                 GameObject go = null;
-                BaseCompute compute = new BaseCompute();
                 if (CameraDic.TryGetValue(state_value, out go))
                 {
-                    go.SetActive(compute.BoolConversion(HashDictionary["UGUIShow"].ToString(), ref bResult));
+                    go.SetActive(Motion_Compute.BoolConversion(HashDictionary["UGUIShow"].ToString(), ref bResult));
                 }
                 else
                 {
@@ -205,7 +203,7 @@ namespace Motion.StateControl
                     {
                         go = UGUITools.Find(state_value);
                         CameraDic.Add(state_value, go);
-                        go.SetActive(compute.BoolConversion(HashDictionary["UGUIShow"].ToString(), ref bResult));
+                        go.SetActive(Motion_Compute.BoolConversion(HashDictionary["UGUIShow"].ToString(), ref bResult));
                     }
                     catch
                     {

@@ -31,7 +31,13 @@ namespace Motion.MotionPlatform
         ChangeMat = 18,
         Mark=19,
         HideShow=20,
-        SetVariable=21
+        SetVariable=21,
+        /// <summary>
+        /// 002运动平台的地形显隐、故障初始化运动；INVALID为未指定类型
+        /// </summary>
+        Motion_HideShowTerrain=22,
+        TroubleInitial=23,
+        INVALID=-1
     }
     /// <summary>
     /// The values are fixed at 0, 1 and 2.

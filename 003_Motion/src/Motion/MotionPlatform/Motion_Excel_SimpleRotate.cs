@@ -3,7 +3,7 @@
  * motion list. The row's group number selects a column of the group table: its top cell names the
  * object that turns and the cells below name objects that follow it. Axis, speed and angle are
  * read from the row, and a temporary object is rotated to find the end pose, which is then thrown
- * away. In editor Excel mode, a variable bound to the angle is written back through a reflection
+ * away. In editor CreateState mode, a variable bound to the angle is written back through a reflection
  * call. When auto-assembly is on, a reversed copy of the row is produced.
  */
 using UnityEngine;

@@ -4,7 +4,7 @@
  * focus object, a disappear flag and a square flag. Each parsed value goes into a PIPInfoClass
  * and, under a field name, into a hashtable. A bad number, vector or flag, or an object name
  * missing from the scene, ends the parse with false and is logged only in the editor. Otherwise
- * the step is appended to motion_list and true is returned, and in editor Program mode the
+ * the step is appended to motion_list and true is returned, and in editor CreateState mode the
  * hashtable is also passed by reflection to a ReflectionManager in the scene.
  */
 namespace Motion.MotionPlatform

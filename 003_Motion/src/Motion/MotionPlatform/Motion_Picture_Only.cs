@@ -3,7 +3,7 @@
  * and column 4 chooses between a picture that stays after its step and one shown for a set time.
  * For the timed kind, column 5 gives the seconds and column 6 says whether it disappears. The
  * picture is checked, scaled and registered through ReflectionManager by reflection, and in
- * single-motion editor mode its initial shown state is recorded. Each successful row adds one
+ * CreateState editor mode its initial shown state is recorded. Each successful row adds one
  * motion.
  */
 using UnityEngine;
@@ -120,7 +120,7 @@ namespace  Motion.MotionPlatform
                 // A picture that stays after its step is recorded as not shown.
                 temp_state_hashtable.Add("Show", false);
 
-                // The state is only recorded while editing a single motion. The row number passed
+                // The state is only recorded in the editor's CreateState mode. The row number passed
                 // is mainRowNumber + 2, used as it stands.
                 if (Motion_Data.isEditor)
                     if (MotionPlatformData.currentMotion == MotionPlatformState.CreateState)

@@ -4,7 +4,7 @@
  * replacements, which are loaded from the project's Resources folder. The i-th replacement goes to
  * the i-th matched slot. Count mismatches and missing materials are only logged, so the motion is
  * still added. Comma-joined material names before and after the swap are recorded under
- * "State_ChangeMats" in editor MUSCODE mode.
+ * "State_ChangeMats" in editor CreateState mode.
  */
 using UnityEngine;
 using System;

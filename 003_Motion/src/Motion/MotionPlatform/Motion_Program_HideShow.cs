@@ -2,7 +2,7 @@
  * Builds one hide/show motion step from a script row. The row's group number picks a column of
  * group_table, and each object named in that column is found in the scene. Either that object, or
  * every rendered object beneath it, is added to the step's selection. The hide flag is stored on
- * the step, which is then appended to motion_list. In the editor, under the React target, each
+ * the step, which is then appended to motion_list. In the editor, in CreateState mode, each
  * selected object's hide state is also recorded through a ReflectionManager that is found by type
  * name and called by reflection. A bad group entry or any missing object rejects the whole row.
  */

@@ -3,7 +3,7 @@
  * column 4 names the prefab loaded from the project's Resources folder, columns 5 to 7 give the
  * relative position, rotation and scale, and column 8 gives the show flag. Apart from the name
  * lookup, a failed cell is only logged: the motion is still added and true is returned. In editor
- * MUSCODE mode the raw cell texts are recorded under "State_Mark", keyed as "object~prefab".
+ * CreateState mode the raw cell texts are recorded under "State_Mark", keyed as "object~prefab".
  */
 using UnityEngine;
 using System.Collections;

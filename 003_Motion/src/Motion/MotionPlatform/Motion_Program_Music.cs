@@ -4,7 +4,7 @@
  * static FunctionMotion.audioSource, which is fetched from Main_GameObject on first use. Column 4
  * is a stop flag that is copied into the static generalMotionSource. When that flag is set, the
  * row becomes a fixed 0.05 s step. Otherwise the duration in column 5 and the time-out flag in
- * column 6 are read. In editor MUSCODE mode the state is recorded under "State_Music" with the
+ * column 6 are read. In editor CreateState mode the state is recorded under "State_Music" with the
  * fixed object name "Music".
  */
 using UnityEngine;

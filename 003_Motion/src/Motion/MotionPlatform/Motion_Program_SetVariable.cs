@@ -3,7 +3,7 @@
  * from the expression text in column 4. The text is evaluated through a scratch expression or a
  * scratch string variable, so the target variable itself is not changed while the row is read. The
  * result is converted to the target's current type, stored on a near-instant step and appended to
- * motion_list. In the editor, under the React target, a snapshot of all variables is recorded
+ * motion_list. In the editor, in CreateState mode, a snapshot of all variables is recorded
  * through the reflected ReflectionManager, with the target shown at its new value.
  */
 using Blueprint.Data;

@@ -3,7 +3,7 @@
  * the first bad cell. First it resolves the group's scene objects, then reads the stop flag in
  * column 5. When that flag is set, the row becomes a fixed 0.05 s step that tells
  * HighlightingControl about the objects and skips the timing and colour columns. Otherwise it
- * reads the duration, the time-out flag and the optional start and end colours. In editor MUSCODE
+ * reads the duration, the time-out flag and the optional start and end colours. In editor CreateState
  * mode the resulting state is recorded for each object by ReflectionManager, and in auto-assemble
  * mode an adjusted copy of the row is handed to AutoUpdate.
  */
@@ -137,7 +137,7 @@ namespace Motion.MotionPlatform
                 // This branch runs only when generalMotion_Disappear is true, so the stored value
                 // is always false.
                 states.Add("isHighLighting", !newMotion.generalMotion_Disappear);
-                // States are recorded only in the editor while currentMotion is MUSCODE, with one
+                // States are recorded only in the editor while currentMotion is CreateState, with one
                 // ReflectionAddState call per object name, all sharing the same states table.
                 if (Motion_Data.isEditor && MotionPlatformData.currentMotion == MotionPlatformState.CreateState)
                 {

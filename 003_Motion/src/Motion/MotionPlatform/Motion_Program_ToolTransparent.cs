@@ -4,7 +4,7 @@
  * between two modes. When it is true, the motion is fixed at 0.05 seconds, the objects go to the
  * 'Transparent' component's AfterMotionAdd, and the method returns without auto-assembly. When it
  * is false, the duration, hide-after-time flag and optional start value come from columns 6 to 8.
- * In both modes, during editor simulation, each object name is sent to ReflectionAddState with the
+ * In both modes, in the editor's CreateState mode, each object name is sent to ReflectionAddState with the
  * same property table.
  */
 using System;

@@ -76,8 +76,10 @@ namespace Blueprint.framework.impl
             else
             {
                 // A missing formula table is only a warning on every load, so projects without
-                // variables still start.
+                // variables still start; the trigger variables (激活触发, ActiveTrigger, 关联状态,
+                // StateID) that FormulaInitializer creates are still made.
                 FrameworkErrorManager.Add(FrameworkError.Warning("无", "公式表无数据，如果在框架中使用了任何变量和公式，请添加相应的公式表！", ""));
+                new FormulaInitializer(new List<BlueTableSet>()).Init(project_name);
             }
             FrameworkErrorManager.PrintWarnning("公式表初始化");
 

@@ -96,6 +96,24 @@ namespace Blueprint.extension.Action
 			}
 		}
 
+		/// <summary>
+		/// 按当前的循环方式和速度，朝指定方向开始播放（状态恢复时调用）
+		/// </summary>
+		public void StartAnimatorMotion(bool tmpIsSenquence)
+		{
+			StartAnimatorMotion(loopType, animatorSpeed, tmpIsSenquence);
+		}
+
+		/// <summary>
+		/// 直接到达该方向播放结束时的姿态并停止
+		/// </summary>
+		public void FinishAnimationMotion(bool tmpIsSenquence)
+		{
+			isSequence = tmpIsSenquence;
+			m_CurTime = isSequence ? real_RecordStopTime : animator.recorderStartTime;
+			finish = true;
+		}
+
 		//初始化录制动画
 		private void InitAnimator()
 		{

@@ -1,0 +1,235 @@
+// The learner's triggers, exercises, exams and fault diagnosis (exam006), one test a job, from the roots
+// the host makes, with lesson data written into the data folder.
+using Motion.MotionPlatform;
+using Tests.Support;
+using UnityEngine;
+using Xunit;
+using static Tests.Support.Sheets;
+using static Tests.App002.AppStart;
+using static Tests.Exam006.ExamLesson;
+
+namespace Tests.Exam006
+{
+    public class ExamTests
+    {
+        /// <summary>
+        /// Exercise mode: row 1 waits until the learner clicks Box (a click on another object does not
+        /// do), row 2 until the right name is chosen in the selection window; then row 3 moves Box.
+        /// </summary>
+        [Fact]
+        public void Exercise_TriggerRowsWaitForTheLearner_ThenPlaybackGoesOn()
+        {
+            using (TempData data = new TempData())
+            {
+                ExamReset();
+                string project = Project(data, "T1");
+                string task = Task(project, "T1", R("C1", "拆外壳"));
+                Table(task, "C1", new[] { R("1", "M1", "", "", "", "", "TRIGGER@1", ""), R("2", "M2", "", "", "", "", "TRIGGER@2", ""),
+                        R("3", "M3", "", "", "", "EXCEL@1", "", "") },
+                    Sheet("Group", R("组", "G0"), R("", "Box")),
+                    Sheet("EXCEL", ExcelTitle, R("1", "1", "0", "SimpleMove", "", "4", "0,4,0", "", "", "", "", "", "", "")),
+                    Sheet("TRIGGER", TriggerTitle,
+                        R("1", "1", "MOUSEDOWN", "", "0", "Box", "", ""),
+                        R("2", "2", "SELECTION", "", "Box", "这是什么零件？", "螺栓,外壳,垫片|外壳", "")));
+                GameObject box = new GameObject("Box");
+                GameObject other = new GameObject("Other", typeof(BoxCollider));
+                other.transform.position = new Vector3(3, 0, 0);
+                Canvas();
+                FunctionManager functions = ExamRoots();
+                Engine.Frames(1);
+                functions.Hierarchy("Case1", "T1", "任务1");
+                ExamClass.ExamDataAccess("T1");
+                functions.st_Teaching.ExercisingProcess();
+                Engine.Frames(10);
+
+                Assert.True(MotionPlatformData.triggerPlay, Errors());
+                Click(other);
+                Engine.Frames(10);
+                Assert.True(MotionPlatformData.triggerPlay);
+                Assert.Equal(0, MotionPlatformData.mainRowNumber);
+                Click(box);
+                Engine.Frames(5);
+                Assert.True(MotionPlatformData.triggerPlay);
+                Assert.Equal(1, MotionPlatformData.mainRowNumber);
+                Gui("外壳");
+                PlayToEnd();
+
+                Tests.Motion003.MotionLesson.Near(new Vector3(0, 4, 0), box.transform.position);
+                Assert.Null(box.GetComponent<Collider>());
+                Assert.Empty(TriggerFunctionManager._currentTriggerInfoList);
+            }
+        }
+
+        /// <summary>
+        /// Exam mode with level awards: three scored steps of 10 (考核.xls). The first is done at once (full
+        /// marks, a watermelon), the second after its 1 s limit ran out (half, an apple), the third with a
+        /// wrong choice (nothing, a bomb). The exam ends with the table: 15 of 30 is 50 %, the attempt is
+        /// recorded in ExamInfo.json and ranked first, and the phase and total evaluations open.
+        /// </summary>
+        [Fact]
+        public void Exam_ScoresEachStep_RecordsAndRanksTheAttempt()
+        {
+            using (TempData data = new TempData())
+            {
+                ExamReset();
+                System.IO.File.WriteAllText(data.File("StreamingAssets/Blueprint/Config/Settings/1代平台启动文件.txt"), "Project:P1\nUseLevelAward:true\n");
+                string project = Project(data, "T1");
+                string task = Task(project, "T1", R("C1", "拆外壳"));
+                Table(task, "C1", new[] { R("1", "M1", "", "", "", "", "TRIGGER@1", ""), R("2", "M2", "", "", "", "", "TRIGGER@2", ""),
+                        R("3", "M3", "", "", "", "", "TRIGGER@3", "") },
+                    Sheet("TRIGGER", TriggerTitle,
+                        R("1", "1", "MOUSEDOWN", "", "0", "Box", "", ""),
+                        R("2", "2", "MOUSEDOWN", "1", "0", "Box", "", ""),
+                        R("3", "3", "SELECTION", "", "Box", "它用什么材料？", "钢,铝|铝", "")));
+                Write(task + "/考核.xls", "考核", R("操作ID", "步骤", "分值", "得分提示", "失分提示"),
+                    R("ID_C1_2", "点击外壳", "10", "点击正确", "应点击外壳"),
+                    R("ID_C1_3", "再次点击外壳", "10", "点击正确", "应点击外壳"),
+                    R("ID_C1_4", "识别材料", "10", "选择正确", "外壳是铝的"));
+                new GameObject("Box");
+                Canvas();
+                FunctionManager functions = ExamRoots();
+                Engine.Frames(1);
+                functions.Hierarchy("Case1", "T1", "任务1");
+                functions.ExamState("start");
+                Until(() => MotionPlatformData.triggerPlay);
+
+                Click(GameObject.Find("Box"));
+                Until(() => MotionPlatformData.mainRowNumber == 1 && MotionPlatformData.triggerPlay);
+                Engine.Frames(70);
+                Click(GameObject.Find("Box"));
+                Until(() => MotionPlatformData.mainRowNumber == 2);
+                Gui("钢");
+                Until(() => MyAward.ShowTotalEvaluation, 600);
+
+                Assert.Equal(new[] { 10f, 5f, 0f }, ExamClass.ItemScore);
+                Assert.Equal(1, FuncPara.totalWatermelonCount);
+                Assert.Equal(1, FuncPara.totalAppleCount);
+                Assert.Equal(1, MyAward.BombCount);
+                Assert.Equal("50", FuncPara.totalScore);
+                Assert.False(FuncPara.examStart);
+                Assert.True(MyAward.ShowLevelEvaluation);
+                Assert.Equal("学渣", FuncPara.totalString);
+                Assert.Equal(1, FuncPara.currentRankingInt);
+                Assert.Equal("外壳是铝的", ExamClass.StepHintContent2[2]);
+                Assert.Contains("张三~001~", System.IO.File.ReadAllText(data.StreamingAssets + "/ExamInfo.json"));
+                new MyExamInfoManager().Initial();
+                Assert.Equal(15, MyExamInfoManager.dicExamInfo["T1"][0].totalScore);
+            }
+        }
+
+        /// <summary>
+        /// Fault diagnosis in an exam: 故障考核.xls gives Pump the fault 漏油 (its material turns to Rust when
+        /// the faults are set). The learner double-clicks Pump, says it has a fault, names it and its
+        /// remedy: the remedy puts the material back and the step scores its full marks.
+        /// </summary>
+        [Fact]
+        public void FaultDiagnosis_FaultSetFoundAndScored()
+        {
+            using (TempData data = new TempData())
+            {
+                ExamReset();
+                string project = Project(data, "T1");
+                string task = Task(project, "T1", R("C1", "排故"));
+                Table(task, "C1", new[] { R("1", "M1", "", "", "", "PROGRAM@1", "", ""), R("2", "M2", "", "", "", "", "TRIGGER@1", "") },
+                    Sheet("PROGRAM", R("序号", "ID", "类型"), R("1", "1", "TroubleInitial")),
+                    Sheet("TRIGGER", TriggerTitle, R("1", "1", "CHECKTROUBLE", "", "Pump", "true", "", "")));
+                Write(task + "/故障考核.xls", "故障部件", R("ID", "物体", "名称", "区域", "故障", "故障动作", "排除方法", "排除动作"),
+                    R("2", "Pump", "泵", "A", "漏油", "ChangeMats:Pump|Rust", "更换密封圈", "ChangeMats:Pump|Steel"),
+                    R("3", "Valve", "阀", "A", "卡死", "HideShow:Valve|true", "清洗阀芯", "HideShow:Valve|false"));
+                Write(task + "/故障考核.xls", "故障考核", R("序号", "项", "值"), R("2", "考核故障数量", "1"), R("3", "指定的考核故障", "2"), R("4", "故障范围", "A"));
+                Write(task + "/考核.xls", "考核", R("操作ID", "步骤", "分值", "得分提示", "失分提示"), R("ID_C1_3", "排除泵的故障", "10", "", ""));
+                System.IO.File.WriteAllText(data.File("Resources/_Sketch/P1/_材质及预制件/Rust.mat"), "");
+                GameObject pump = new GameObject("Pump", typeof(MeshRenderer));
+                pump.GetComponent<Renderer>().material = new Material("") { name = "Steel" };
+                new GameObject("Valve", typeof(MeshRenderer)).transform.position = new Vector3(3, 0, 0);
+                Canvas();
+                FunctionManager functions = ExamRoots();
+                Engine.Frames(1);
+                functions.Hierarchy("Case1", "T1", "任务1");
+                functions.ExamState("start");
+                Until(() => MotionPlatformData.triggerPlay);
+                Assert.Equal("Rust", pump.GetComponent<Renderer>().material.name);
+
+                Click(pump);
+                Click(pump);
+                Gui("该部件有故障");
+                Gui("漏油");
+                Gui("更换密封圈");
+                Engine.Frames(5);
+
+                Assert.False(MotionPlatformData.triggerPlay);
+                Assert.Equal("Steel", pump.GetComponent<Renderer>().material.name);
+                Assert.Equal(10f, ExamClass.ItemScore[0]);
+                Assert.Contains("故障类型是否选择正确:正确", ExamClass.StepHintContent[0]);
+            }
+        }
+
+        /// <summary>
+        /// Standard parts: 标准件.xls lists bolt M8 of group Bolt1 with a nut. A form whose group (0 in the
+        /// lesson's Group sheet) holds Bolt1 is filled from that row; the nut, which has no group of its own
+        /// in the lesson, gets a new one, added to the lesson's Group sheet by the sheet program.
+        /// </summary>
+        [Fact]
+        public void StandardParts_FillTheFormFromTheMatchingPart()
+        {
+            using (TempData data = new TempData())
+            {
+                ExamReset();
+                ExcelOpration(data);
+                string project = Project(data, "T1");
+                Write(project + "/标准件.xls", "Sheets", R("表", "组列", "类型"), R("螺栓", "1", "紧固件"));
+                Write(project + "/标准件.xls", "螺栓", R("规格", "组", "长度", "螺母"), R("M8", "0", "40", "Group:Nut"));
+                Write(project + "/标准件.xls", "Group", R("组", "G0"), R("", "Bolt1"));
+                string lesson = project + "/T1/C/C1.xls";
+                Write(lesson, "Group", R("组", "G0"), R("", "Bolt1"));
+
+                StandardComponent.Clear();
+                StandardComponent.Initial();
+                string[] form = { "", "0", "", "" };
+                StandardComponent.SetValue("螺栓", 1, ref form, lesson, "紧固件");
+
+                Assert.Equal(new[] { "M8", "0", "40", "1" }, form);
+                Assert.Equal("Nut", WaitForCell(lesson, "Group", 1, 2, "Nut"));
+                Assert.Equal("Group1", WaitForCell(lesson, "Group", 0, 2, "Group1"));
+            }
+        }
+
+        /// <summary>
+        /// Data export in an exam: a row records the variable temp into sheet 数据 of the report template
+        /// 报告 at row 3, column 1; the next row exports: the template is copied to the desktop under the
+        /// learner's name and the value written into its cell by the sheet program.
+        /// </summary>
+        [Fact]
+        public void Exam_DataManagerExportsTheRecordedValues()
+        {
+            using (TempData data = new TempData())
+            {
+                ExamReset();
+                ExcelOpration(data);
+                string desktop = data.Root + "/Desktop";
+                System.IO.Directory.CreateDirectory(desktop);
+                System.Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", desktop);
+                string project = Project(data, "T1");
+                string task = Task(project, "T1", R("C1", "测量"));
+                Write(project + "/报告.xls", "数据", R("实验报告"));
+                Table(task, "C1", new[] { R("1", "M1", "", "", "", "PANEL@1", "", ""), R("2", "M2", "", "", "", "PANEL@2", "", "") },
+                    Sheet("PANEL", R("序号", "ID", "类型", "参数1", "参数2"), R("1", "1", "DataRecord", "报告~数据~3~1", "$temp"), R("2", "2", "DataExport", "实验报告", "报告")));
+                DataManager.Clear();
+                Canvas();
+                FunctionManager functions = ExamRoots();
+                Engine.Frames(1);
+                functions.Hierarchy("Case1", "T1", "任务1");
+                Expression.impl.ExpressionManager.CreateVariable("temp", "float", "36.5");
+                VariableManager._varList.Add("temp");
+                VariableManager._varDecimalPlaces.Add("temp", 1);
+                functions.ExamState("start");
+                PlayToEnd();
+
+                string[] files = System.IO.Directory.GetFiles(desktop, "张三-001-*-实验报告.xls");
+                Assert.Single(files);
+                Assert.True("36.5" == WaitForCell(files[0], "数据", 3, 1, "36.5"), string.Join("\n", Engine.Logged(LogType.Log)) + Errors());
+            }
+        }
+
+    }
+}

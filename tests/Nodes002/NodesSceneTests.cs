@@ -1,0 +1,117 @@
+// Camera, light, material, highlight and transparency nodes; application, scene and system nodes;
+// debug; speech (the stand-in speech program) — through a project loaded as Main loads it.
+using System.IO;
+using System.Linq;
+using Blueprint.framework.impl;
+using Tests.Support;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+using static Tests.Support.Sheets;
+
+namespace Tests.Nodes002
+{
+    public class NodesSceneTests
+    {
+        [Fact]
+        public void CameraLightMaterialHighlightAndTransparency()
+        {
+            Engine.Reset();
+            using (TempData data = new TempData())
+            {
+                new GameObject("Host");
+                Camera cam1 = new GameObject("Cam1").AddComponent<Camera>();
+                Camera cam2 = new GameObject("Cam2").AddComponent<Camera>();
+                cam1.enabled = false;
+                Light sun = new GameObject("Sun").AddComponent<Light>();
+                GameObject cube = new GameObject("Cube");
+                Renderer r = cube.AddComponent<MeshRenderer>();
+                r.material = new Material(Shader.Find("Standard"));
+                GameObject glass = new GameObject("Glass");
+                Renderer g = glass.AddComponent<MeshRenderer>();
+                g.material = new Material(Shader.Find("Standard"));
+                NodesProject p = NodesValueTests.AllOn(new string[0][],
+                    R("Cam", "ACTIVE_CAMERA", "Cam1,Cam2"),
+                    R("Light", "SET_LIGHT_INTENSITY", "Sun,2.5"),
+                    R("Paint", "SET_MATERIAL_COLOR", "Cube,0,none,_Color,(255,0,0,255)"),
+                    R("Glow", "OBJ_HighLighting", "Cam1,Cube,(255,0,0),(255,255,0),false"),
+                    R("Fade", "OBJ_Transparent", "Glass,0.5"),
+                    R("Line", "DRAW_LINE", "(0,255,0),(0,0,0),(1,1,1)"));
+                // highlight and transparency are switched on by a state change (Active): a trigger that always holds
+                p.Triggers = new[] { R("Go", "FLOAT_COMPARE", "1,0,0,>") };
+                p.States = p.States.Concat(new[] {
+                    R("", "#触发", "Go", "", "Obj.S"),
+                    R("", "S", "bool", "false", "ActiveTrigger==\"Obj.Go\"", "state>true", "Obj.Glow>true,Obj.Fade>true") }).ToArray();
+                p.Load(data);
+                Engine.Frames(1);
+                Assert.Empty(Engine.Errors());
+                Assert.True(cam1.enabled);
+                Assert.False(cam2.enabled);
+                Assert.Equal(2.5f, sun.intensity);
+                Assert.Equal(Color.red, r.material.color);
+                Assert.NotNull(cam1.GetComponent<HighlightingEffect>());
+                Assert.NotNull(cube.GetComponent<CompoundObjectController>());
+                Assert.Equal(0.5f, g.material.color.a, 3);
+            }
+        }
+
+        [Fact]
+        public void ApplicationSceneSystemAndDebug()
+        {
+            Engine.Reset();
+            using (TempData data = new TempData())
+            {
+                new GameObject("Host");
+                NodesProject p = NodesValueTests.AllOn(new[] { R("BlueVar"), R("now", "string", "") },
+                    R("Slow", "SET_TIMESCALE", "0.5"),
+                    R("Clock", "GET_SYSTEM_DATA_TIME", "*now,yyyy"),
+                    R("Say", "DEBUG", "Log,hello + world"),
+                    R("Quit", "QUIT", "x"),
+                    R("Level", "LOAD_LEVEL", "Lesson2,true,true"));
+                // QUIT acts on a state change (Active): a trigger that always holds
+                p.Triggers = new[] { R("Go", "FLOAT_COMPARE", "1,0,0,>") };
+                p.States = p.States.Where(r => r.Length < 3 || r[2] != "Quit").Concat(new[] {
+                    R("", "#响应", "Quit", "bool", "false"),
+                    R("", "#触发", "Go", "", "Obj.S"),
+                    R("", "S", "bool", "false", "ActiveTrigger==\"Obj.Go\"", "state>true", "Obj.Quit>true") }).ToArray();
+                p.Load(data);
+                Engine.Frames(1);
+                Assert.Empty(Engine.Errors());
+                Assert.Equal(0.5f, Time.timeScale);
+                Assert.Equal(System.DateTime.Now.ToString("yyyy"), (string)BlueVarManager.GetBlueVar("now").GetValue());
+                Assert.Contains("hello world", Engine.Logged(LogType.Log));
+                Assert.True(SceneManager.GetSceneByName("Lesson2").isLoaded, "scene");   // added to the scene
+                Assert.True(EngineLoop.Quitting, "quit");
+            }
+        }
+
+        [Fact]
+        public void WindowsVoice_StartsTheSpeechProgramWithTheText()
+        {
+            Engine.Reset();
+            using (TempData data = new TempData())
+            {
+                // the speech program stands where the shipped Voice路径.txt points a player build
+                string exe = data.File("Resources/ReleaseFile/Debug/T7_Console.exe");
+                File.Copy(Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "T7_Console.exe"), exe);
+                new GameObject("Host");
+                new NodesProject
+                {
+                    Triggers = new[] { R("Go", "FLOAT_COMPARE", "1,0,0,>") },
+                    Actions = new[] { R("Voice", "WindowsVoice", "x") },
+                    States = new[] {
+                        R("Obj", "Host"),
+                        R("", "#触发", "Go", "", "Obj.S"),
+                        R("", "#响应", "Voice", "string", ""),
+                        R("", "S", "bool", "false", "ActiveTrigger==\"Obj.Go\"", "state>true", "Obj.Voice>\"你好世界\""),
+                    },
+                }.Load(data);
+                Engine.Frames(1);
+                Assert.Empty(Engine.Errors());
+                string log = Path.Combine(Path.GetDirectoryName(exe), "T7_Console.log");
+                for (int i = 0; i < 100 && !File.Exists(log); i++) System.Threading.Thread.Sleep(100);
+                Assert.Equal("你好世界", File.ReadAllText(log).Trim());
+            }
+        }
+    }
+}

@@ -1,0 +1,107 @@
+// Trigger nodes (collision volume, object mouse press, value compare, GameObject state) driving their
+// states through a project loaded as Main loads it, and the error paths of the node parameters: a
+// wrong parameter gives the node's own error and the load goes on without a throw.
+using Blueprint.framework.api;
+using Blueprint.framework.impl;
+using Tests.Support;
+using UnityEngine;
+using Xunit;
+using static Tests.Support.Sheets;
+
+namespace Tests.Nodes002
+{
+    public class NodesTriggerTests
+    {
+        static bool State(string name) { return (bool)FrameworkFormula.GetStateVariable("P", name).GetValue(); }
+
+        static string[] On(string state, string trigger)
+        {
+            return R("", state, "bool", "false", "ActiveTrigger==\"Obj." + trigger + "\"", "state>true");
+        }
+
+        [Fact]
+        public void Triggers_CollisionMousePressCompareAndActive()
+        {
+            Engine.Reset();
+            using (TempData data = new TempData())
+            {
+                Camera cam = new GameObject("Main Camera").AddComponent<Camera>();
+                cam.tag = "MainCamera";
+                cam.transform.position = new Vector3(0, 0, -10);
+                GameObject wall = new GameObject("Wall");
+                wall.AddComponent<BoxCollider>();
+                GameObject ball = new GameObject("Ball");
+                ball.transform.position = new Vector3(5, 0, 0);
+                ball.AddComponent<BoxCollider>();
+                ball.AddComponent<Rigidbody>();
+                GameObject lamp = new GameObject("Lamp");
+                new NodesProject
+                {
+                    Formulas = new[] { R("BlueVar"), R("hit", "gameobject", ""), R("speed", "float", "1"),
+                                       R("lamp", "gameobject", "Lamp"), R("lampOn", "bool", "false") },
+                    Triggers = new[] {
+                        R("Hit", "COLLISION_ENTER", "*hit,None"),
+                        R("Press", "ON_MOUSE_DOWN", ""),
+                        R("Fast", "FLOAT_COMPARE", "*speed,5,0,>"),
+                        R("Lit", "GAMEOBJECT_IS_ACTIVE", "*lamp,*lampOn"),
+                    },
+                    States = new[] {
+                        R("Obj", "Wall"),
+                        R("", "#触发", "Hit", "", "Obj.SHit"),
+                        R("", "#触发", "Press", "", "Obj.SPress"),
+                        R("", "#触发", "Fast", "", "Obj.SFast"),
+                        R("", "#触发", "Lit", "", "Obj.SLit"),
+                        On("SHit", "Hit"), On("SPress", "Press"), On("SFast", "Fast"), On("SLit", "Lit"),
+                    },
+                }.Load(data);
+                // recorded triggers (the mouse ones) update in the Empty play state, which the TEE sets
+                StateGlobalVar.CurrentPlayState = PlayState.Empty;
+                lamp.SetActive(false);
+                Engine.Frames(2);
+                Assert.False(State("Obj.SHit") || State("Obj.SPress") || State("Obj.SFast") || State("Obj.SLit"));
+
+                ball.transform.position = Vector3.zero;
+                Input.mousePosition = cam.WorldToScreenPoint(wall.transform.position);
+                Input.SetMouseButton(0, true);
+                ((BlueFloat)BlueVarManager.GetBlueVar("speed")).Value = 7;
+                lamp.SetActive(true);
+                Engine.Frames(2);
+                Assert.Empty(Engine.Errors());
+                Assert.True(State("Obj.SHit"));
+                Assert.Same(ball, ((BlueGameObject)BlueVarManager.GetBlueVar("hit")).Value);
+                Assert.True(State("Obj.SPress"));
+                Assert.True(State("Obj.SFast"));
+                Assert.True(State("Obj.SLit"));
+                Assert.True((bool)BlueVarManager.GetBlueVar("lampOn").GetValue());
+            }
+        }
+
+        [Theory]
+        [InlineData("ROTATE", "Nope,(0,90,0),Self,false", "ROTATE|自转")]
+        [InlineData("SET_STRING_VALUE", "hello,*missing", "SET_STRING_VALUE|字符串赋值")]
+        [InlineData("FlOAT_ADD", "1,2,*missing", "FlOAT_ADD|浮点数加法")]
+        [InlineData("UGUI_SET_TEXT", "NoLabel,x", "UGUI_SET_TEXT|设置UGUI文字")]
+        [InlineData("VECTOR3_NORMALIZE", "*missing,*missing2", "VECTOR3_NORMALIZE|向量标准化")]
+        [InlineData("KEY_DOWN", "NotAKey", "KEY_DOWN|键盘按下")]
+        [InlineData("FLOAT_APPROXIMATELY", "1,1,Maybe", "FLOAT_APPROXIMATELY|浮点数等于")]
+        public void WrongParameter_GivesTheNodesOwnError(string type, string parameters, string id)
+        {
+            Engine.Reset();
+            using (TempData data = new TempData())
+            {
+                new GameObject("Host");
+                bool trigger = type == "KEY_DOWN" || type == "FLOAT_APPROXIMATELY";
+                NodesProject p = new NodesProject
+                {
+                    States = new[] { R("Obj", "Host"), trigger ? R("", "#触发", "N") : R("", "#响应", "N", "bool", "true") },
+                };
+                if (trigger) p.Triggers = new[] { R("N", type, parameters) };
+                else p.Actions = new[] { R("N", type, parameters) };
+                p.Load(data);
+                Engine.Frames(1);
+                Assert.Contains(Engine.Logged(LogType.Error), m => m.StartsWith(id) || m.StartsWith(" " + id));
+                Assert.Empty(Engine.Logged(LogType.Exception));
+            }
+        }
+    }
+}
