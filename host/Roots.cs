@@ -25,7 +25,7 @@ static class Roots
 			"ArrowMark", "HighlightByChangeMatsControl", "PanelButton", "PanelManager", "PictureControler", "ExerciseTips", "PersistentMove", "PersistentRotate", "RobotMotion",
 			"ToolSystem", "SystemConfiguratin", "TreeStructure", "ChooseGroup", "HierarchyMenu", "HidingMenu",
 			"TestVedioCamera", "CPManager", "ReflectionManager", "TriggerManager", "MyAward", "TriggerSelectUI", "TroubleUI",
-			"TroubleConfiguration", "CommunicationManager");
+			"TroubleConfiguration", "CommunicationManager", "CaseIntro", "CaseIntroQuestion", "MySystemConfiguration", "WarningTips");
 		GameObject.Find("MainScript").AddComponent<AudioSource>();
 
 		// Main: made inactive so that its BlueProject is set before Awake runs (the engine fills

@@ -61,6 +61,71 @@ namespace Tests.Exam006
         }
 
         /// <summary>
+        /// Exercise mode, the other actions: dragging Lid up until the variable lift is in 1..5 (MOVE with a
+        /// VALUESCOPE check), typing 50 for force in the input window (INPUT with a VALUEOFFSET check) and
+        /// pressing the UI button OK (UGUI) each end their step.
+        /// </summary>
+        [Fact]
+        public void Exercise_DragTypeAndUIButton_EachEndTheirStep()
+        {
+            using (TempData data = new TempData())
+            {
+                ExamReset();
+                string project = Project(data, "T1");
+                string task = Task(project, "T1", R("C1", "调整"));
+                Table(task, "C1", new[] { R("1", "M1", "", "", "", "", "TRIGGER@1|TRIGGER@2", ""), R("2", "M2", "", "", "", "", "TRIGGER@3|TRIGGER@4", ""),
+                        R("3", "M3", "", "", "", "", "TRIGGER@5", "") },
+                    Sheet("TRIGGER", R("序号", "ID", "类型", "倒计时", "参数1", "参数2", "参数3", "参数4", "参数5", "参数6", "参数7", "参数8", "参数9"),
+                        R("1", "1", "FUNCTION", "", "MOVE", "lift", "Lid", "0,1,0", "1", "true", "0", "5", ""),
+                        R("2", "2", "VALUESCOPE", "", "lift", "1", "5", "0.1", "", "", "", "", ""),
+                        R("3", "3", "INPUT", "", "", "force", "1", "力", "float", "100,100,80,30", "", "", ""),
+                        R("4", "4", "VALUEOFFSET", "", "force", "50", "1", "0.1", "", "", "", "", ""),
+                        R("5", "5", "UGUI", "", "OK", "", "", "", "", "", "", "", "")));
+                GameObject lid = new GameObject("Lid", typeof(BoxCollider));
+                GameObject ok = new GameObject("OK", typeof(RectTransform), typeof(UnityEngine.UI.Image), typeof(UnityEngine.UI.Button));
+                Canvas();
+                FunctionManager functions = ExamRoots();
+                Engine.Frames(1);
+                functions.Hierarchy("Case1", "T1", "任务1");
+                foreach (string variable in new[] { "lift", "force" })
+                {
+                    Expression.impl.ExpressionManager.CreateVariable(variable, "float", "0");
+                    VariableManager._varList.Add(variable);
+                    VariableManager._varDecimalPlaces.Add(variable, 2);
+                }
+                functions.st_Teaching.ExercisingProcess();
+                Until(() => MotionPlatformData.triggerPlay);
+
+                Vector3 mouse = Camera.main.WorldToScreenPoint(lid.transform.position);
+                Input.mousePosition = mouse;
+                Engine.Frames(2);
+                Input.SetMouseButton(0, true);
+                for (int i = 1; i <= 10; i++)
+                {
+                    Input.mousePosition = mouse + new Vector3(0, 10 * i, 0);
+                    Engine.Frames(1);
+                }
+                Input.SetMouseButton(0, false);
+                Until(() => MotionPlatformData.mainRowNumber == 1, 60);
+                Assert.True(lid.transform.position.y > 1f, "Lid dragged up: " + lid.transform.position);
+
+                Until(() => functions.GetComponent<TriggerWindow>() != null, 60);
+                GUIInput.Type("0", "50");
+                Engine.Frames(1);
+                Gui("确定");
+                Until(() => MotionPlatformData.mainRowNumber == 2, 60);
+                Assert.Equal(50f, (float)VariableManager.GetValue("force"));
+                Engine.Frames(5);
+                Assert.True(MotionPlatformData.triggerPlay);
+
+                UnityEngine.EventSystems.EventSystem.Click(ok);
+                Engine.Frames(5);
+                Assert.False(MotionPlatformData.triggerPlay);
+                Assert.Null(ok.GetComponent<UGUIClick>());
+            }
+        }
+
+        /// <summary>
         /// Exam mode with level awards: three scored steps of 10 (考核.xls). The first is done at once (full
         /// marks, a watermelon), the second after its 1 s limit ran out (half, an apple), the third with a
         /// wrong choice (nothing, a bomb). The exam ends with the table: 15 of 30 is 50 %, the attempt is
@@ -114,6 +179,49 @@ namespace Tests.Exam006
                 Assert.Contains("张三~001~", System.IO.File.ReadAllText(data.StreamingAssets + "/ExamInfo.json"));
                 new MyExamInfoManager().Initial();
                 Assert.Equal(15, MyExamInfoManager.dicExamInfo["T1"][0].totalScore);
+            }
+        }
+
+        /// <summary>
+        /// In an exam with two attempts allowed (ExerciseTips.ExamAttemptNum), a wrong click is counted; the
+        /// second wrong click in a row ends the step without score, and the count starts again for the next
+        /// step, where one wrong click is followed by the right one and scores.
+        /// </summary>
+        [Fact]
+        public void Exam_WrongActionsAreCounted_UpToTheAttemptLimit()
+        {
+            using (TempData data = new TempData())
+            {
+                ExamReset();
+                ExerciseTips.ExamAttemptNum = 2;
+                string project = Project(data, "T1");
+                string task = Task(project, "T1", R("C1", "拆外壳"));
+                Table(task, "C1", new[] { R("1", "M1", "", "", "", "", "TRIGGER@1", ""), R("2", "M2", "", "", "", "", "TRIGGER@1", "") },
+                    Sheet("TRIGGER", TriggerTitle, R("1", "1", "MOUSEDOWN", "", "0", "Box", "", "")));
+                Write(task + "/考核.xls", "考核", R("操作ID", "步骤", "分值", "得分提示", "失分提示"),
+                    R("ID_C1_2", "点击外壳", "10", "", ""), R("ID_C1_3", "再次点击外壳", "10", "", ""));
+                GameObject box = new GameObject("Box");
+                GameObject other = new GameObject("Other", typeof(BoxCollider));
+                other.transform.position = new Vector3(3, 0, 0);
+                Canvas();
+                FunctionManager functions = ExamRoots();
+                Engine.Frames(1);
+                functions.Hierarchy("Case1", "T1", "任务1");
+                functions.ExamState("start");
+                Until(() => MotionPlatformData.triggerPlay);
+
+                Click(other);
+                Engine.Frames(30);
+                Assert.True(MotionPlatformData.triggerPlay);
+                Click(other);
+                Until(() => MotionPlatformData.mainRowNumber == 1 && MotionPlatformData.triggerPlay);
+                Click(other);
+                Engine.Frames(30);
+                Click(box);
+                Engine.Frames(5);
+
+                Assert.Equal(new[] { 0f, 10f }, ExamClass.ItemScore);
+                Assert.Equal(1, MyAward.BombCount);
             }
         }
 
@@ -227,7 +335,45 @@ namespace Tests.Exam006
 
                 string[] files = System.IO.Directory.GetFiles(desktop, "张三-001-*-实验报告.xls");
                 Assert.Single(files);
-                Assert.True("36.5" == WaitForCell(files[0], "数据", 3, 1, "36.5"), string.Join("\n", Engine.Logged(LogType.Log)) + Errors());
+                Assert.Equal("36.5", WaitForCell(files[0], "数据", 3, 1, "36.5"));
+                System.Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", null);
+            }
+        }
+
+        /// <summary>
+        /// Branches: table C1 takes branch B when the variable mode is 2 (a Branch step), so table C2 is
+        /// played from C2_B.xls, which moves Box up, instead of C2.xls or C2_A.xls.
+        /// </summary>
+        [Fact]
+        public void Branch_TheNextTableIsPlayedFromTheBranchTaken()
+        {
+            using (TempData data = new TempData())
+            {
+                ExamReset();
+                string project = Project(data, "T1");
+                string task = Task(project, "T1", R("C1", "判断"), R("C2", "处理"));
+                Table(task, "C1", new[] { R("1", "M1", "", "", "", "PROGRAM@1", "", "") },
+                    Sheet("PROGRAM", R("序号", "ID", "类型", "变量", "值", "分支"), R("1", "1", "Branch", "mode", "1~2", "A~B")));
+                string[] move = { "4,0,0", "0,0,4", "0,4,0" };
+                string[] tables = { "C2", "C2_A", "C2_B" };
+                for (int i = 0; i < 3; i++)
+                {
+                    Table(task, tables[i], new[] { R("1", "M1", "", "", "", "EXCEL@1", "", "") },
+                        Sheet("Group", R("组", "G0"), R("", "Box")),
+                        Sheet("EXCEL", ExcelTitle, R("1", "1", "0", "SimpleMove", "", "4", move[i], "", "", "", "", "", "", "")));
+                }
+                GameObject box = new GameObject("Box");
+                Canvas();
+                FunctionManager functions = ExamRoots();
+                Engine.Frames(1);
+                functions.Hierarchy("Case1", "T1", "任务1");
+                Expression.impl.ExpressionManager.CreateVariable("mode", "int", "2");
+                VariableManager._varList.Add("mode");
+                VariableManager._varDecimalPlaces.Add("mode", 0);
+                PlayToEnd();
+
+                Assert.Equal("B", BranchManager.GetBranchName("C2"));
+                Tests.Motion003.MotionLesson.Near(new Vector3(0, 4, 0), box.transform.position);
             }
         }
 

@@ -92,7 +92,11 @@ public class FunctionManager : MonoBehaviour
 			string key = line.Substring(0, index).Trim();
 			string value = line.Substring(index + 1).Trim();
 			if (key == "Project")
+			{
 				MotionPlatformData.projectName = value;
+				// 项目文件夹（启动界面等在打开任务前读取其中的项目配置）
+				MotionPlatformData.taskRootPath = Application.dataPath + "/Resources/" + MotionPlatformData.PlatformCodeResources + "/" + value + "/";
+			}
 			else if (key == "Case")
 				_startCase = value;
 			else if (key == "UseLevelAward")

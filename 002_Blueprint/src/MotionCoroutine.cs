@@ -625,6 +625,7 @@ public class MotionCoroutine : MonoBehaviour
             // finished, so no visual or sound is cut short.
             yield return StartCoroutine(MotionTimer());
             PictureControler.Picture.InvalidAfterMotion();
+            PanelManager.DisappearPanelAfterMotion();
             st_MotionManager.st_HightLighting.InvaliAfterMotion();
             st_MotionManager.st_Transparent.InvaliAfterMotion();
             if (FunctionMotion.generalMotionSource && FunctionMotion.audioSource)

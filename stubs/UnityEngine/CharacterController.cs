@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.CharacterController (the Unity engine can't be had here): Move shifts the transform;
 // each other solid collider the moved box then overlaps gets an OnControllerColliderHit message to this object;
-// isGrounded is true when the move ended on (overlapping) a collider below.
+// isGrounded is true when the move ended on (overlapping) a collider below, and the controller is lifted out of
+// that collider onto its top.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -34,6 +35,7 @@ namespace UnityEngine
 			velocity = Time.deltaTime > 0f ? motion / Time.deltaTime : Vector3.zero;
 			CollisionFlags flags = CollisionFlags.None;
 			Bounds me = ComputeBounds();
+			float lift = 0f;
 			foreach (Collider other in Physics.AllColliders())
 			{
 				if (other == this || other.isTrigger || other.gameObject == gameObject) continue;
@@ -41,7 +43,7 @@ namespace UnityEngine
 				if (!me.Intersects(b)) continue;
 				Vector3 p = b.ClosestPoint(me.center);
 				Vector3 n = me.center - p;
-				if (p.y <= me.min.y + skinWidth + 1E-04f && b.max.y <= me.center.y) flags |= CollisionFlags.Below;
+				if (p.y <= me.min.y + skinWidth + 1E-04f && b.max.y <= me.center.y) { flags |= CollisionFlags.Below; lift = Mathf.Max(lift, b.max.y - me.min.y); }
 				else if (b.min.y >= me.center.y) flags |= CollisionFlags.Above;
 				else flags |= CollisionFlags.Sides;
 				ControllerColliderHit hit = new ControllerColliderHit
@@ -51,6 +53,8 @@ namespace UnityEngine
 				};
 				gameObject.SendMessage("OnControllerColliderHit", hit, SendMessageOptions.DontRequireReceiver);
 			}
+			// a solid collider stops the move: the controller ends standing on the one below it
+			if (lift > 0f) transform.position += new Vector3(0f, lift, 0f);
 			collisionFlags = flags;
 			isGrounded = (flags & CollisionFlags.Below) != 0;
 			return flags;

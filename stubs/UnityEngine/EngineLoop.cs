@@ -16,7 +16,8 @@
 //   9. Input's one-frame states end (key "down" lasts one frame, a tapped key is "up" the next), Time advances by Time.frameStep
 // Run(n) runs n frames (stops early once Quitting). Reset() destroys everything and clears every stand-in static
 // that holds scene state (time, input, invokes, coroutines, scene record, log); other stand-ins add theirs to OnReset.
-// Quitting is set by Application.Quit; SendApplicationQuit() sends OnApplicationQuit to the behaviours.
+// Quitting is set by Application.Quit; SendApplicationQuit() sends OnApplicationQuit to the behaviours,
+// SendApplicationFocus(bool)/SendApplicationPause(bool) send OnApplicationFocus/OnApplicationPause.
 using System;
 using System.Collections.Generic;
 
@@ -172,6 +173,19 @@ namespace UnityEngine
 		{
 			foreach (MonoBehaviour mb in MonoBehaviour.s_All.ToArray())
 				if (mb) Messages.Call(mb, "OnApplicationQuit");
+		}
+
+		// the player window gaining or losing focus, and the player pausing or resuming (the host's platform reports these)
+		public static void SendApplicationFocus(bool hasFocus)
+		{
+			foreach (MonoBehaviour mb in MonoBehaviour.s_All.ToArray())
+				if (mb) Messages.Call(mb, "OnApplicationFocus", hasFocus, true);
+		}
+
+		public static void SendApplicationPause(bool pauseStatus)
+		{
+			foreach (MonoBehaviour mb in MonoBehaviour.s_All.ToArray())
+				if (mb) Messages.Call(mb, "OnApplicationPause", pauseStatus, true);
 		}
 
 		// a fresh engine: no objects, time 0, no input, no pending work

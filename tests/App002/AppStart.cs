@@ -31,6 +31,7 @@ namespace Tests.App002
             Motion_Data.CurrentExcelIndex = 0;
             MotionCoroutine._dicSpecialRow.Clear();
             CursorMotion.IsShow = false;
+            CameraObserver.MainCamera_Follow = null;
         }
 
         /// <summary>The camera, GUIInitial and MainScript roots, as the host creates them (its Roots).</summary>
@@ -40,6 +41,8 @@ namespace Tests.App002
             cam.tag = "MainCamera";
             cam.transform.position = new Vector3(0f, 1f, -10f);
             cam.AddComponent<Camera>();
+            // the follow camera the steps draw over (the scene's _Sketch rig; nothing in the build calls CameraObserver.Init)
+            CameraObserver.MainCamera_Follow = cam;
             Root("GUIInitial", typeof(GUIInitial));
             GameObject main = Root("MainScript", typeof(FunctionManager), typeof(MotionManager), typeof(MotionCoroutine),
                 typeof(TeachWinow), typeof(AssembleWinow), typeof(ExamControl), typeof(BasicOperate), typeof(MyExamInfoManager),

@@ -25,6 +25,8 @@ namespace Tests.App002
             return row;
         }
 
+        static string[] cells15(string[] c) { return c.Concat(Enumerable.Repeat("", 15 - c.Length)).ToArray(); }
+
         [Fact]
         public void EachStepKind_OneRowEach_ChangesItsObject()
         {
@@ -40,10 +42,17 @@ namespace Tests.App002
                 string[] kinds = { "LightControl", "SetOBJParent", "Particle", "Zoom", "UGUI", "UGUIMove", "Branch", "GetOBJPosInfo",
                     "RobotMotion", "PersistentMove", "PersistentRotate", "Arrow", "HighLightByChangeMats", "MatChangeColor",
                     "HideShowTerrain", "VedioOnOBJ", "GIFOnOBJ", "UModel", "TroubleInitial" };
-                Write(task + "/_Panel/Panel.xls", "Help", Enumerable.Range(0, 20).Select(i => "列" + i).ToArray(),
-                    new[] { "", "", "", "", "100,100,300,200", "帮助|Help" }.Concat(Enumerable.Repeat("", 14)).ToArray(),
-                    new[] { "", "", "1", "Label", "10,30,200,20", "说明|Note" }.Concat(Enumerable.Repeat("", 14)).ToArray());
-                Table(task, "C1", kinds.Select((k, i) => Main(i + 1, "PROGRAM@" + (i + 1))).Concat(new[] { Main(kinds.Length + 1, "CURSORMOVE@1"), Main(kinds.Length + 2, "PANEL@1") }).ToArray(),
+                Func<string[], string[]> cells = c => c.Concat(Enumerable.Repeat("", 26 - c.Length)).ToArray();
+                Write(task + "/_Panel/Panel.xls", "Help", Enumerable.Range(0, 26).Select(i => "列" + i).ToArray(),
+                    cells(new[] { "", "", "", "", "100,100,300,200", "帮助|Help" }),
+                    cells(new[] { "", "", "1", "Label", "10,30,200,20", "说明|Note" }),
+                    cells(new[] { "", "S1", "2", "BeginScrollView", "10,60,200,100", "" }.Concat(Enumerable.Repeat("", 16)).Concat(new[] { "0,0,180,300_false_true" }).ToArray()),
+                    cells(new[] { "", "", "3", "Label", "0,0,100,20", "$_index" }),
+                    cells(new[] { "", "", "4", "Label", "100,0,100,20", "$dp" }),
+                    cells(new[] { "", "", "5", "EndScrollView", "", "" }));
+                Write(project + "/Report.xls", "Report", R("A", "B"), R("", ""));
+                Table(task, "C1", kinds.Select((k, i) => Main(i + 1, "PROGRAM@" + (i + 1))).Concat(new[] { Main(kinds.Length + 1, "CURSORMOVE@1"), Main(kinds.Length + 2, "PANEL@1") })
+                        .Concat(Enumerable.Range(2, 6).Select(i => Main(kinds.Length + 1 + i, "PANEL@" + i))).ToArray(),
                     Sheet("Group", R("组", "G0", "G1", "G2"), R("", "Box", "Canvas.Panel1", "Ground")),
                     Sheet("PROGRAM", Program(0, "类型", "参数"),
                         Program(1, "LightControl", "Lamp", "false"),
@@ -67,12 +76,22 @@ namespace Tests.App002
                         Program(19, "TroubleInitial")),
                     Sheet("CURSORMOVE", R("序号", "ID", "起点", "终点", "速度", "中心", "方向", "角速度", "角度", "长按", "消失", "按钮", "等待"),
                         R("1", "1", "100,100", "300,100", "", "", "", "", "", "", "false", "", "")),
-                    Sheet("PANEL", R("序号", "ID", "类型", "面板", "通用", "时间", "消失"), R("1", "1", "ONLY", "Help", "false", "1", "true")));
+                    Sheet("PANEL", cells15(R("序号", "ID", "类型", "面板", "通用", "时间", "消失")),
+                        cells15(R("1", "1", "ONLY", "Help", "false", "0.3", "false")),
+                        cells15(R("2", "2", "DIAGRAM", "Help", "D1", "10,130,100,50", "0.1", "0.5", "", "t*2", "10", "10", "255,0,0", "1", "$diag")),
+                        cells15(R("3", "3", "DYNAMICDATA", "0.1", "0.5", "", "t*4", "Reading")),
+                        cells15(R("4", "4", "SCROLLVIEW", "Help_S1", "R1", "true", "true")),
+                        cells15(R("5", "5", "DATARECORD", "Report~v~2~3", "$dp")),
+                        cells15(R("6", "6", "DATAEXPORT", "Out", "Report")),
+                        cells15(R("7", "7", "ONLY", "Help", "false", "0.1", "true"))));
                 Expression.impl.ExpressionManager.CreateVariable("mode", "float", "2");
                 VariableManager._varDecimalPlaces.Add("mode", 0);
                 Expression.impl.ExpressionManager.CreateVariable("pos", "string", "");
                 Expression.impl.ExpressionManager.CreateVariable("run", "bool", "true");
                 Expression.impl.ExpressionManager.CreateVariable("dp", "float", "0");
+                Expression.impl.ExpressionManager.CreateVariable("diag", "float", "0");
+                DataManager._newDataDic.Clear();
+                Text reading = new GameObject("Reading", typeof(RectTransform), typeof(Text)).GetComponent<Text>();
                 VariableManager._varDecimalPlaces.Add("dp", 1);
                 Light lamp = new GameObject("Lamp", typeof(Light)).GetComponent<Light>();
                 GameObject child = new GameObject("Child"), holder = new GameObject("Holder");
@@ -93,22 +112,24 @@ namespace Tests.App002
                 screen.GetComponent<Renderer>().material = new Material(Shader.Find("Standard"));
                 GameObject sign = new GameObject("Sign", typeof(MeshRenderer));
                 sign.GetComponent<Renderer>().material = new Material(Shader.Find("Standard"));
-                GameObject left = new GameObject("LeftColumn"), right = new GameObject("RightColumn");
+                GameObject left = new GameObject("LeftColumn", typeof(MeshRenderer)), right = new GameObject("RightColumn", typeof(MeshRenderer));
                 FunctionManager functions = Roots();
                 ArrowMark arrows = functions.GetComponent<ArrowMark>();
                 Engine.Frames(1);
 
                 functions.Hierarchy("Case1", "T1", "任务1");
-                bool arrowShown = false, panelShown = false;
+                bool arrowShown = false, panelShown = false; string[] scrollRows = null;
                 for (int i = 0; i < 10 && !Motion_Data.MotionActive; i++) Engine.Frames(1);
                 for (int i = 0; i < 3000 && Motion_Data.MotionActive; i++)
                 {
                     Engine.Frames(1);
                     arrowShown |= MotionPlatformData.mainRowNumber == 11 && ArrowCount(arrows) == 1;
                     panelShown |= MotionPlatformData.mainRowNumber == kinds.Length + 1 && PanelManager.PanelData.WindowNameList.Contains("Help");
+                    if (MotionPlatformData.mainRowNumber == kinds.Length + 5 && scrollRows == null && PanelManager.ScrollData.ScrollCompnentDic.ContainsKey("HelpR1"))
+                        scrollRows = PanelManager.ScrollData.ScrollCompnentDic["HelpR1"].ShowComponent.Select(c => c.Txt).ToArray();
                 }
 
-                Assert.True(MotionPlatformData.mainRowNumber == kinds.Length + 1, "rows played: " + (MotionPlatformData.mainRowNumber + 1) + "\n" + Errors());
+                Assert.True(MotionPlatformData.mainRowNumber == kinds.Length + 7, "rows played: " + (MotionPlatformData.mainRowNumber + 1) + "\n" + Errors() + string.Join("\n", Engine.Logged(LogType.Warning)));
                 Assert.False(lamp.enabled);
                 Assert.Same(holder.transform, child.transform.parent);
                 Assert.True(smoke.isPlaying);
@@ -134,8 +155,10 @@ namespace Tests.App002
                 Assert.Equal(new Vector2(300, 100), FuncPara.cursorPosition);
                 Assert.True(CursorMotion.IsShow);
                 Assert.True(panelShown, "the panel shows for its time");
-                var fac = (Motion_Factory)typeof(MotionCoroutine).GetField("_motionFactory", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(functions.GetComponent<MotionCoroutine>());
-                Assert.True(false, string.Join(";", fac._motionList.Select(m => m.GetType().Name + ":" + m.EndTime + ":" + ((m as PanelMotion) == null ? "" : (m as PanelMotion).WindowName + (m as PanelMotion).DisappearAtLast))));
+                Assert.Equal(1f, Convert.ToSingle(Expression.impl.ExpressionManager.GetValue("diag")), 3);
+                Assert.Equal("2", reading.text);
+                Assert.Equal(new[] { "1", "0" }, scrollRows);
+                Assert.Contains("2~3~0", DataManager._newDataDic["Report"]["v"]);
                 Assert.DoesNotContain("Help", PanelManager.PanelData.WindowNameList);
             }
         }

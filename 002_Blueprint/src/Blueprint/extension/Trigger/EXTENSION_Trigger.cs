@@ -1487,7 +1487,7 @@ namespace Blueprint.extension.Trigger
                 this.BecameInvisible();
             }
         }
-        private void OnBecomeVisible()
+        private void OnBecameVisible()
         {
             if(this.BecomeVisible != null)
             {
