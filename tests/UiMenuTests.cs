@@ -249,5 +249,33 @@ namespace Tests.Ui007
                 Assert.Equal("2", excel.ExcelReader(path, "S")[0][0].ToString());
             }
         }
+        /// <summary>
+        /// Error paths of the menu and introduction data: a menu row whose parent comes later stops the
+        /// menu there (rows before it stay, no task list is made); a case without its introduction file
+        /// gets a template file and no board.
+        /// </summary>
+        [Fact]
+        public void MenuAndIntroduction_BadOrMissingData()
+        {
+            using (TempData data = new TempData())
+            {
+                Reset();
+                string path = data.File("Resources/_Sketch/P1/_项目配置/下拉层级菜单.xls");
+                Write(path, "MENU", R("隶属", "显示", "文件夹", "ID", "English"), R("", "案例", "", "Case", "Case"),
+                    R("Case", "任务1", "T1", "Case1", "Task1"), R("Later", "任务2", "T2", "Case2", "Task2"), R("", "以后", "", "Later", "Later"));
+                HierarchyCenter menu = new HierarchyCenter(new GUIStyle(), new GUIStyle(), new GUIStyle(), new GUIStyle(), new GameObject("Text", typeof(GUIText)));
+                menu.Init(path, "MENU");
+                Assert.True(menu._hierarchyIDDic.ContainsKey("Case1"));
+                Assert.False(menu._hierarchyIDDic.ContainsKey("Case2"));
+                Assert.Empty(HierarchyCenter.TaskNameList);
+
+                MotionPlatformData.projectName = "P1";
+                Directory.CreateDirectory(data.Root + "/Resources/_Sketch/P1/_案例说明");
+                CaseIntro.SetActive(true);
+                CaseIntro.CaseStart("任务9");
+                Assert.False(CaseIntro.GetCaseIntroShow_Only());
+                Assert.Contains("ContentList", File.ReadAllText(data.Root + "/Resources/_Sketch/P1/_案例说明/任务9.json"));
+            }
+        }
     }
 }

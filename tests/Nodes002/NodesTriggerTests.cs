@@ -82,6 +82,10 @@ namespace Tests.Nodes002
         [InlineData("FlOAT_ADD", "1,2,*missing", "FlOAT_ADD|浮点数加法")]
         [InlineData("UGUI_SET_TEXT", "NoLabel,x", "UGUI_SET_TEXT|设置UGUI文字")]
         [InlineData("VECTOR3_NORMALIZE", "*missing,*missing2", "VECTOR3_NORMALIZE|向量标准化")]
+        [InlineData("CHARACTER_MOVE", "Nope,(1,0,0),World,true", "CHARACTER_MOVE|角色控制器移动")]
+        [InlineData("PRECISE_COLLISION", "Nope,Host,World,(1,0,0),*hit", "PRECISE_COLLISION|精确碰撞")]
+        [InlineData("Blue_Action_AudioPlay", "NoSuchClip,true,1", "Blue_Action_AudioPlay|声音播放")]
+        [InlineData("VISUAL_PATH", "Nope,Fly,5", "VISUAL_PATH|一代平台路径运动")]
         [InlineData("KEY_DOWN", "NotAKey", "KEY_DOWN|键盘按下")]
         [InlineData("FLOAT_APPROXIMATELY", "1,1,Maybe", "FLOAT_APPROXIMATELY|浮点数等于")]
         public void WrongParameter_GivesTheNodesOwnError(string type, string parameters, string id)
