@@ -27,6 +27,13 @@ static class Roots
 			"TestVedioCamera", "CPManager", "ReflectionManager", "TriggerManager", "MyAward", "TriggerSelectUI", "TroubleUI",
 			"TroubleConfiguration", "CommunicationManager", "CaseIntro", "CaseIntroQuestion", "MySystemConfiguration", "WarningTips");
 		GameObject.Find("MainScript").AddComponent<AudioSource>();
+		// The uGUI root that MotionCoroutine finds by name. The scene's panels under it are not written, so the
+		// SketchUIManager that drives them is there switched off, as in a scene where it is unchecked.
+		GameObject canvas = new GameObject("Canvas");
+		canvas.SetActive(false);
+		canvas.AddComponent<Canvas>();
+		((Behaviour)canvas.AddComponent(Type.GetType("SketchUIManager, Assembly-CSharp"))).enabled = false;
+		canvas.SetActive(true);
 
 		// Main: made inactive so that its BlueProject is set before Awake runs (the engine fills
 		// serialized fields before Awake). Found by name so the host builds without Main in the build.
