@@ -1,6 +1,5 @@
 // The scene's root objects, as a scene of the program would hold them.
 using System;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 
@@ -18,7 +17,7 @@ static class Roots
 		es.AddComponent<EventSystem>();
 
 		// The motion platform: GUIInitial fills the shared IMGUI styles, and "MainScript" (FuncPara.Main_GameObject)
-		// carries the managers and the components the code finds on it. Components not in the build are left out.
+		// carries the managers and the components the code finds on it.
 		AddRoot("GUIInitial", "GUIInitial");
 		AddRoot("MainScript", "FunctionManager", "MotionManager", "MotionCoroutine", "TeachWinow", "AssembleWinow",
 			"ExamControl", "BasicOperate", "MyExamInfoManager", "RealColorMats", "HighlightingControl", "Transparent",
@@ -32,34 +31,27 @@ static class Roots
 		GameObject canvas = new GameObject("Canvas");
 		canvas.SetActive(false);
 		canvas.AddComponent<Canvas>();
-		((Behaviour)canvas.AddComponent(Type.GetType("SketchUIManager, Assembly-CSharp"))).enabled = false;
+		canvas.AddComponent<SketchUIManager>().enabled = false;
 		canvas.SetActive(true);
 
 		// Main: made inactive so that its BlueProject is set before Awake runs (the engine fills
-		// serialized fields before Awake). Found by name so the host builds without Main in the build.
-		Type mainType = Type.GetType("Main, Assembly-CSharp");
-		if (mainType == null)
-		{
-			Console.WriteLine("[Host] Main is not in Assembly-CSharp; the Main root is left out");
-			return;
-		}
+		// serialized fields before Awake).
 		GameObject main = new GameObject("Main");
 		main.SetActive(false);
-		Component m = main.AddComponent(mainType);
+		Main m = main.AddComponent<Main>();
 		if (projects.Length > 0)
-			mainType.GetField("BlueProject", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(m, projects);
+			m.BlueProject = projects;
 		main.SetActive(true);
 	}
 
-	// A root with the named components of Assembly-CSharp that are in the build; all are added before their Awake.
+	// A root with the named components of Assembly-CSharp; all are added before their Awake.
 	static void AddRoot(string name, params string[] components)
 	{
 		GameObject root = new GameObject(name);
 		root.SetActive(false);
 		foreach (string component in components)
 		{
-			Type type = Type.GetType(component + ", Assembly-CSharp");
-			if (type != null) root.AddComponent(type);
+			root.AddComponent(Type.GetType(component + ", Assembly-CSharp", true));
 		}
 		root.SetActive(true);
 	}

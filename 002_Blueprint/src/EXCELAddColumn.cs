@@ -6,6 +6,7 @@
  */
 using UnityEngine;
 using System.Diagnostics;
+using Debug = UnityEngine.Debug;
 using System.Data.Odbc;
 
 public class ExcelAddColumn : MonoBehaviour {
@@ -32,15 +33,15 @@ public class ExcelAddColumn : MonoBehaviour {
             // The sheet is addressed as [Sheet1$]; any closing bracket in the column name is
             // doubled, so "a]b" becomes [a]]b] and stays a single identifier.
             string updateStr = "ALTER TABLE [" + this.sheetName + "$" + "]" + " ADD [" + column_name.Replace("]", "]]") + "] string";
-            UnityEngine.Debug.Log("updateStr:" + updateStr);
+            Debug.Log("updateStr:" + updateStr);
             comm.CommandText = updateStr;
             comm.ExecuteNonQuery();
             myConn.Close();
         }
         catch (System.Exception ex)
         {
-            UnityEngine.Debug.LogError(ex.Message);
-            UnityEngine.Debug.LogError("Excel更新错误，请检查相关信息---");
+            Debug.LogError(ex.Message);
+            Debug.LogError("Excel更新错误，请检查相关信息---");
             myConn.Close();
         }
     }
@@ -64,8 +65,8 @@ public class ExcelAddColumn : MonoBehaviour {
         }
         catch (System.Exception ex)
         {
-            UnityEngine.Debug.LogError(ex.Message);
-            UnityEngine.Debug.LogError("Excel更新错误，请检查相关信息---");
+            Debug.LogError(ex.Message);
+            Debug.LogError("Excel更新错误，请检查相关信息---");
             myConn.Close();
         }
     }

@@ -12,6 +12,7 @@ using System.Collections.Generic;
 using Expression.impl;
 using Motion.MotionPlatform;
 using Blueprint.Data;
+using Motion.MotionPlatform.Tools;
 using UnityEngine;
 
 public class VariableManager {

@@ -7,6 +7,7 @@ using System.IO;
 
 using Blueprint.Data;
 using Motion.MotionPlatform;
+using Motion.MotionPlatform.Tools;
 using UnityEngine;
 using Blueprint.extension.Tools;
 

@@ -13,7 +13,6 @@ namespace DG.Tweening
         internal bool autoKill = true;
         internal bool isPlaying = true;
         internal bool isBackwards;
-        internal bool isComplete;
         internal bool active = true;
         /// <summary>Time run through the whole tween, from 0 to duration x loops.</summary>
         internal float position;
@@ -52,7 +51,6 @@ namespace DG.Tweening
                 position = FullDuration;
                 Goto(position);
                 isPlaying = false;
-                isComplete = true;
                 if (autoKill)
                 {
                     Kill();
@@ -66,7 +64,6 @@ namespace DG.Tweening
                 isPlaying = false;
                 return;
             }
-            isComplete = false;
             Goto(position);
         }
 
@@ -119,15 +116,6 @@ namespace DG.Tweening
             }
         }
 
-        public void PlayForward()
-        {
-            if (active)
-            {
-                isBackwards = false;
-                isPlaying = true;
-            }
-        }
-
         /// <summary>Rewinds to the start value and plays forward from there.</summary>
         public void Restart(bool includeDelay = true)
         {
@@ -141,41 +129,20 @@ namespace DG.Tweening
                 startupDone = true;
             }
             isBackwards = false;
-            isComplete = false;
             position = 0;
             Goto(0);
             isPlaying = true;
         }
 
-        public void Kill(bool complete = false)
+        void Kill()
         {
             if (!active)
             {
                 return;
             }
-            if (complete)
-            {
-                if (!startupDone)
-                {
-                    Startup();
-                    startupDone = true;
-                }
-                position = loops < 0 ? duration : FullDuration;
-                Goto(position);
-            }
             active = false;
             isPlaying = false;
             TweenManager.Remove(this);
-        }
-
-        public bool IsPlaying()
-        {
-            return active && isPlaying;
-        }
-
-        public bool IsComplete()
-        {
-            return isComplete;
         }
     }
 }

@@ -10,9 +10,7 @@ namespace UnityEngine
 		List<AnimationState> _states = new List<AnimationState>();
 		AnimationClip _clip;
 
-		public bool playAutomatically = true;
 		public WrapMode wrapMode;
-		public bool animatePhysics;
 
 		public AnimationClip clip
 		{
@@ -39,36 +37,10 @@ namespace UnityEngine
 			_states.Add(s);
 		}
 
-		public void RemoveClip(string clipName)
-		{
-			AnimationState s = Find(clipName);
-			if (s != null) _states.Remove(s);
-		}
-
-		public void RemoveClip(AnimationClip clip) { _states.RemoveAll(s => s.clip == clip); }
-
-		public int GetClipCount() { return _states.Count; }
-
 		public AnimationClip GetClip(string name)
 		{
 			AnimationState s = Find(name);
 			return s != null ? s.clip : null;
-		}
-
-		public bool isPlaying
-		{
-			get
-			{
-				foreach (AnimationState s in _states)
-					if (s.enabled) return true;
-				return false;
-			}
-		}
-
-		public bool IsPlaying(string name)
-		{
-			AnimationState s = Find(name);
-			return s != null && s.enabled;
 		}
 
 		public bool Play() { return _clip != null && Play(_clip.name); }
@@ -85,9 +57,6 @@ namespace UnityEngine
 			return true;
 		}
 
-		public void CrossFade(string animation) { Play(animation); }
-		public void CrossFade(string animation, float fadeLength) { Play(animation); }
-
 		public void Stop()
 		{
 			foreach (AnimationState s in _states) { s.enabled = false; s.time = 0f; }
@@ -97,17 +66,6 @@ namespace UnityEngine
 		{
 			AnimationState s = Find(name);
 			if (s != null) { s.enabled = false; s.time = 0f; }
-		}
-
-		public void Rewind()
-		{
-			foreach (AnimationState s in _states) s.time = 0f;
-		}
-
-		public void Rewind(string name)
-		{
-			AnimationState s = Find(name);
-			if (s != null) s.time = 0f;
 		}
 
 		/// Would pose the object at the states' current times; nothing is posed here.

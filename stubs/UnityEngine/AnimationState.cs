@@ -17,7 +17,6 @@ namespace UnityEngine
 		public float speed { get; set; } = 1f;
 		public float time { get; set; }
 		public WrapMode wrapMode { get; set; }
-		public int layer { get; set; }
 
 		public float length { get { return clip != null ? clip.length : 0f; } }
 
@@ -25,12 +24,6 @@ namespace UnityEngine
 		{
 			get { return length > 0f ? time / length : 0f; }
 			set { time = value * length; }
-		}
-
-		public float normalizedSpeed
-		{
-			get { return length > 0f ? speed / length : 0f; }
-			set { speed = value * length; }
 		}
 	}
 }

@@ -12,22 +12,9 @@ namespace UnityEngine
 		// the data folder (the host sets it from its first argument)
 		public static string dataPath { get { return s_DataPath; } set { s_DataPath = Path.GetFullPath(value).Replace('\\', '/').TrimEnd('/'); } }
 		public static string streamingAssetsPath { get { return dataPath + "/StreamingAssets"; } }
-		public static string persistentDataPath { get { return dataPath + "/PersistentData"; } }
-		public static string temporaryCachePath { get { return dataPath + "/Temp"; } }
 
 		public static bool isEditor { get { return false; } }
-		public static bool isPlaying { get { return true; } }
-		public static bool isFocused { get { return true; } }
-		public static bool isMobilePlatform { get { return false; } }
-		public static RuntimePlatform platform { get { return RuntimePlatform.WindowsPlayer; } }
 		public static bool runInBackground { get; set; }
-		public static int targetFrameRate { get; set; } = -1;
-		public static string productName { get; set; } = "Player";
-		public static string companyName { get; set; } = "";
-		public static string version { get; set; } = "1.0";
-		public static string unityVersion { get { return "5.6.0f3"; } }
-		public static SystemLanguage systemLanguage { get { return SystemLanguage.Chinese; } }
-		public static ThreadPriority backgroundLoadingPriority { get; set; }
 
 		// what OpenURL and CaptureScreenshot were asked for (nothing is opened or written)
 		public static readonly List<string> OpenedURLs = new List<string>();

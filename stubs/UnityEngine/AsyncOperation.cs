@@ -12,11 +12,7 @@ namespace UnityEngine
 		Action m_Work;
 		public bool isDone { get; private set; }
 		public float progress { get; private set; }
-		public int priority { get; set; }
 		public bool allowSceneActivation { get; set; } = true;
-		public event Action<AsyncOperation> completed;
-
-		internal static AsyncOperation Done() { return new AsyncOperation { isDone = true, progress = 1f }; }
 		internal static AsyncOperation Pending(Action work)
 		{
 			AsyncOperation op = new AsyncOperation { m_Work = work };
@@ -33,7 +29,6 @@ namespace UnityEngine
 				if (op.m_Work != null) op.m_Work();
 				op.progress = 1f;
 				op.isDone = true;
-				if (op.completed != null) op.completed(op);
 			}
 		}
 	}

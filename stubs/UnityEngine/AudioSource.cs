@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.AudioSource (the Unity engine can't be had here): plays nothing, but a played
-// clip runs for its length on the engine's (frame-stepped) clock, so isPlaying and time change as in play;
+// clip runs for its length on the engine's (frame-stepped) clock, so isPlaying changes as in play;
 // loop keeps it running until Stop.
 namespace UnityEngine
 {
@@ -7,22 +7,16 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public bool loop;
-		public bool mute;
-		public bool playOnAwake = true;
 		public int priority = 128;
-		public float spatialBlend;
-		public float minDistance = 1f;
 		public float maxDistance = 500f;
 
 		float _volume = 1f;
-		float _pitch = 1f;
 		bool _playing;
 		bool _paused;
 		float _startedAt;
 		float _pausedPosition;
 
 		public float volume { get { return _volume; } set { _volume = Mathf.Clamp01(value); } }
-		public float pitch { get { return _pitch; } set { _pitch = value; } }
 
 		static float Now { get { return Time.realtimeSinceStartup; } }
 
@@ -34,7 +28,7 @@ namespace UnityEngine
 			get
 			{
 				if (_paused || !_playing) return _pausedPosition;
-				return _pausedPosition + (Now - _startedAt) * Mathf.Abs(_pitch);
+				return _pausedPosition + (Now - _startedAt);
 			}
 		}
 
@@ -51,23 +45,6 @@ namespace UnityEngine
 			}
 		}
 
-		public float time
-		{
-			get
-			{
-				float p = Position;
-				float len = Length;
-				if (len <= 0f) return 0f;
-				if (loop) return p % len;
-				return Mathf.Min(p, len);
-			}
-			set
-			{
-				_pausedPosition = Mathf.Max(0f, value);
-				_startedAt = Now;
-			}
-		}
-
 		public void Play()
 		{
 			if (clip == null) return;
@@ -79,31 +56,11 @@ namespace UnityEngine
 
 		public void Play(ulong delay) { Play(); }
 
-		public void PlayOneShot(AudioClip clip) { }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { }
-
-		public void Pause()
-		{
-			if (!_playing || _paused) return;
-			_pausedPosition = Position;
-			_paused = true;
-		}
-
-		public void UnPause()
-		{
-			if (!_paused) return;
-			_paused = false;
-			_startedAt = Now;
-		}
-
 		public void Stop()
 		{
 			_playing = false;
 			_paused = false;
 			_pausedPosition = 0f;
 		}
-
-		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }
-		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) { }
 	}
 }

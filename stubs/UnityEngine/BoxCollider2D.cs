@@ -4,7 +4,6 @@ namespace UnityEngine
 	public class BoxCollider2D : Collider2D
 	{
 		public Vector2 size { get; set; } = Vector2.one;
-		public float edgeRadius { get; set; }
 		internal override Vector2 LocalSize { get { return size; } }
 	}
 }

@@ -15,19 +15,11 @@ namespace UnityEngine
 		public float orthographicSize { get; set; } = 5f;
 		public float depth { get; set; }
 		public int cullingMask { get; set; } = -1;
-		public int eventMask { get; set; } = -1;
-		public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
 		public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
 		public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
-		public bool useOcclusionCulling { get; set; } = true;
-		public bool allowHDR { get; set; }
-		public bool hdr { get; set; }
-		public DepthTextureMode depthTextureMode { get; set; }
-		public RenderingPath renderingPath { get; set; } = RenderingPath.UsePlayerSettings;
 
 		float? m_Aspect;
 		public float aspect { get { return m_Aspect ?? pixelWidth / (float)Math.Max(1, pixelHeight); } set { m_Aspect = value; } }
-		public void ResetAspect() { m_Aspect = null; }
 
 		public Rect pixelRect
 		{
@@ -49,7 +41,6 @@ namespace UnityEngine
 				return null;
 			}
 		}
-		public static Camera current { get { return main; } }
 		public static Camera[] allCameras
 		{
 			get
@@ -58,30 +49,6 @@ namespace UnityEngine
 				r.RemoveAll(c => !c.enabled);
 				r.Sort((a, b) => a.depth.CompareTo(b.depth));
 				return r.ToArray();
-			}
-		}
-		public static int allCamerasCount { get { return allCameras.Length; } }
-
-		public void Render() { }
-		public void ResetProjectionMatrix() { }
-		public void ResetWorldToCameraMatrix() { }
-
-		// view space: the camera at the origin looking along -Z (so a point in front has negative z)
-		public Matrix4x4 worldToCameraMatrix
-		{
-			get
-			{
-				Matrix4x4 m = Matrix4x4.Scale(new Vector3(1f, 1f, -1f)) * Matrix4x4.TRS(transform.position, transform.rotation, Vector3.one).inverse;
-				return m;
-			}
-		}
-		public Matrix4x4 cameraToWorldMatrix { get { return worldToCameraMatrix.inverse; } }
-		public Matrix4x4 projectionMatrix
-		{
-			get
-			{
-				if (orthographic) return Matrix4x4.Ortho(-orthographicSize * aspect, orthographicSize * aspect, -orthographicSize, orthographicSize, nearClipPlane, farClipPlane);
-				return Matrix4x4.Perspective(fieldOfView, aspect, nearClipPlane, farClipPlane);
 			}
 		}
 

@@ -1,5 +1,5 @@
 // Stand-in helper (part of the Unity engine stand-in): copies component fields for Object.Instantiate.
-// Scripts (types outside this assembly) get the fields the engine serializes: public or [SerializeField],
+// Scripts (types outside this assembly) get the fields the engine serializes: public,
 // not [NonSerialized], of serializable kinds; the engine's own components get all their fields. References
 // to objects inside the copied tree point at the copies; arrays, lists and serializable classes are copied.
 using System;
@@ -49,7 +49,7 @@ namespace UnityEngine
 		static bool Serialized(FieldInfo f)
 		{
 			if (f.IsNotSerialized) return false;
-			if (!f.IsPublic && f.GetCustomAttributes(typeof(SerializeField), true).Length == 0) return false;
+			if (!f.IsPublic) return false;
 			return SerializableType(f.FieldType);
 		}
 

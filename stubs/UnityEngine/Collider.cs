@@ -6,9 +6,7 @@ namespace UnityEngine
 	{
 		public bool enabled { get; set; } = true;
 		public bool isTrigger { get; set; }
-		public float contactOffset { get; set; } = 0.01f;
 		public PhysicMaterial material { get; set; }
-		public PhysicMaterial sharedMaterial { get { return material; } set { material = value; } }
 
 		public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
 
@@ -28,18 +26,5 @@ namespace UnityEngine
 		}
 
 		internal bool Live { get { return enabled && !m_Destroyed && gameObject != null && gameObject.activeInHierarchy; } }
-
-		public Vector3 ClosestPoint(Vector3 position) { return ComputeBounds().ClosestPoint(position); }
-		public Vector3 ClosestPointOnBounds(Vector3 position) { return ComputeBounds().ClosestPoint(position); }
-
-		public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
-		{
-			hitInfo = new RaycastHit();
-			float d;
-			Bounds b = ComputeBounds();
-			if (!b.IntersectRay(ray, out d) || d > maxDistance) return false;
-			hitInfo = Physics.MakeHit(this, b, ray, d);
-			return true;
-		}
 	}
 }

@@ -8,8 +8,6 @@ namespace UnityEngine
 	{
 		public bool isTrigger { get; set; }
 		public Vector2 offset { get; set; }
-		public float density { get; set; } = 1f;
-		public bool usedByEffector { get; set; }
 		public Rigidbody2D attachedRigidbody { get { return GetComponentInParent<Rigidbody2D>(); } }
 
 		// the local box of the shape (center, size)
@@ -29,12 +27,6 @@ namespace UnityEngine
 				}
 				return b;
 			}
-		}
-
-		public bool OverlapPoint(Vector2 point)
-		{
-			Bounds b = bounds;
-			return point.x >= b.min.x && point.x <= b.max.x && point.y >= b.min.y && point.y <= b.max.y;
 		}
 
 		internal bool Overlaps(Collider2D o)

@@ -7,11 +7,7 @@ namespace UnityEngine
 		public Collider collider { get; internal set; }
 		public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
 		public Transform transform { get { return collider != null ? collider.transform : null; } }
-		public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
 		public Vector3 relativeVelocity { get; internal set; }
-		public Vector3 impulse { get; internal set; }
 		public ContactPoint[] contacts { get; internal set; } = new ContactPoint[0];
-		public int contactCount { get { return contacts.Length; } }
-		public ContactPoint GetContact(int index) { return contacts[index]; }
 	}
 }

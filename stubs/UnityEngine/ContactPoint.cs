@@ -7,6 +7,5 @@ namespace UnityEngine
 		public Vector3 normal { get; internal set; }
 		public Collider thisCollider { get; internal set; }
 		public Collider otherCollider { get; internal set; }
-		public float separation { get; internal set; }
 	}
 }

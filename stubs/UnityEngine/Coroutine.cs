@@ -8,7 +8,7 @@ namespace UnityEngine
 {
 	public sealed class Coroutine : YieldInstruction
 	{
-		internal enum Phase { Update, EndOfFrame, Fixed }
+		internal enum Phase { Update, EndOfFrame }
 
 		internal readonly MonoBehaviour m_Owner;
 		internal readonly IEnumerator m_Root;
@@ -42,8 +42,6 @@ namespace UnityEngine
 			object w = m_Wait;
 			if (w is WaitForEndOfFrame)
 				return phase == Phase.EndOfFrame && (Time.frameCount > m_WaitFrame || !m_YieldedAtEndOfFrame);
-			if (w is WaitForFixedUpdate)
-				return phase == Phase.Fixed && Time.frameCount > m_WaitFrame;
 			if (phase != Phase.Update) return false;
 			if (w is WaitForSeconds) return Time.time >= m_WaitUntil && Time.frameCount > m_WaitFrame;
 			if (w is Coroutine) return ((Coroutine)w).m_Done;

@@ -7,7 +7,6 @@ namespace UnityEngine
 		public static CursorLockMode lockState { get; set; }
 		public static Texture2D texture { get; private set; }
 		public static Vector2 hotspot { get; private set; }
-		public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode cursorMode) { Cursor.texture = texture; Cursor.hotspot = hotspot; }
 
 		internal static void Reset() { visible = true; lockState = CursorLockMode.None; texture = null; hotspot = Vector2.zero; }
 	}

@@ -4,8 +4,6 @@ namespace UnityEngine
 	public class EdgeCollider2D : Collider2D
 	{
 		public Vector2[] points { get; set; } = new[] { new Vector2(-0.5f, 0f), new Vector2(0.5f, 0f) };
-		public int pointCount { get { return points.Length; } }
-		public int edgeCount { get { return points.Length - 1; } }
 		internal override Vector2 LocalSize { get { return PolygonCollider2D.SizeOf(points); } }
 	}
 }

@@ -3,9 +3,9 @@
 // EngineLoop.Frame() runs one frame, in this order:
 //   0. pending AsyncOperations (LoadSceneAsync) complete
 //   1. Start of every awake, enabled, active behaviour that hasn't started (also those made by other Starts)
-//   2. physics step: collision/trigger messages (Physics.Step), then WaitForFixedUpdate coroutines
+//   2. physics step: collision/trigger messages (Physics.Step)
 //   3. mouse messages OnMouseEnter/Over/Exit/Down/Drag/Up/UpAsButton by raycast from Camera.main at Input.mousePosition
-//   4. Update; then Invoke/InvokeRepeating timers; then coroutines (yield null, WaitForSeconds, Coroutine, AsyncOperation, CustomYieldInstruction)
+//   4. Update; then Invoke timers; then coroutines (yield null, WaitForSeconds, Coroutine, AsyncOperation, nested IEnumerator)
 //   5. LateUpdate
 //   6. IMGUI: BeforeGUI(); then GUIPassCount passes of { BeforeGUIPass(pass); OnGUI of each active+enabled started behaviour }; AfterGUI()
 //      (the IMGUI stand-in sets these hooks (GUIInput.cs): the host's `gui <text>` sets GUIInput.PendingClick = text and
@@ -39,7 +39,7 @@ namespace UnityEngine
 		internal static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
 		internal static bool s_InEndOfFrame;
 
-		class PendingInvoke { public MonoBehaviour owner; public string method; public float due; public float rate; }
+		class PendingInvoke { public MonoBehaviour owner; public string method; public float due; }
 		static readonly List<PendingInvoke> s_Invokes = new List<PendingInvoke>();
 
 		class PendingDestroy { public Object target; public float due; }
@@ -58,7 +58,6 @@ namespace UnityEngine
 				AsyncOperation.RunPending();
 				RunStarts();
 				Physics.Step();
-				RunCoroutines(Coroutine.Phase.Fixed);
 				Physics.MouseStep();
 				CallAll("Update");
 				RunInvokes();
@@ -129,17 +128,13 @@ namespace UnityEngine
 		}
 
 		// ---- invokes
-		internal static void AddInvoke(MonoBehaviour owner, string method, float time, float rate)
+		internal static void AddInvoke(MonoBehaviour owner, string method, float time)
 		{
-			s_Invokes.Add(new PendingInvoke { owner = owner, method = method, due = Time.time + time, rate = rate });
+			s_Invokes.Add(new PendingInvoke { owner = owner, method = method, due = Time.time + time });
 		}
 		internal static void CancelInvoke(MonoBehaviour owner, string method)
 		{
 			s_Invokes.RemoveAll(p => p.owner == (object)owner && (method == null || p.method == method));
-		}
-		internal static bool IsInvoking(MonoBehaviour owner, string method)
-		{
-			return s_Invokes.Exists(p => p.owner == (object)owner && (method == null || p.method == method));
 		}
 		static void RunInvokes()
 		{
@@ -148,7 +143,7 @@ namespace UnityEngine
 				if (!s_Invokes.Contains(p)) continue;
 				if (p.owner == null) { s_Invokes.Remove(p); continue; }
 				if (p.due > Time.time) continue;
-				if (p.rate > 0f) p.due += p.rate; else s_Invokes.Remove(p);
+				s_Invokes.Remove(p);
 				if (!Messages.Call(p.owner, p.method))
 					Debug.LogError("Trying to Invoke method: " + p.owner.GetType().Name + "." + p.method + " couldn't be called.");
 			}

@@ -57,16 +57,6 @@ namespace UnityEngine
 			get { return type == EventType.MouseDown || type == EventType.MouseUp || type == EventType.MouseMove || type == EventType.MouseDrag; }
 		}
 
-		public bool isKey
-		{
-			get { return type == EventType.KeyDown || type == EventType.KeyUp; }
-		}
-
-		public void Use()
-		{
-			type = EventType.Used;
-		}
-
 		/// The event of this frame's input: GUI coordinates run from the top of the screen.
 		internal static Event FromInput()
 		{

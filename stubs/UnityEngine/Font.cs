@@ -10,7 +10,6 @@ namespace UnityEngine
 		public Font(string name) { this.name = name; }
 
 		public int fontSize { get; internal set; }
-		public bool dynamic { get { return true; } }
 
 		internal static Vector2 Measure(string text, int size, float lineSpacing)
 		{

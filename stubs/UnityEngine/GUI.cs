@@ -57,8 +57,6 @@ namespace UnityEngine
 		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) { }
 		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend) { }
 		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend, float imageAspect) { }
-		public static void DrawTextureWithTexCoords(Rect position, Texture image, Rect texCoords) { }
-		public static void DrawTextureWithTexCoords(Rect position, Texture image, Rect texCoords, bool alphaBlend) { }
 
 		// Buttons: true when the host clicked a control with this text.
 		public static bool Button(Rect position, string text) { return GUIInput.TakeClick(text); }
@@ -167,7 +165,6 @@ namespace UnityEngine
 		public static void DragWindow(Rect position) { }
 		public static void BringWindowToFront(int windowID) { }
 		public static void BringWindowToBack(int windowID) { }
-		public static void FocusWindow(int windowID) { }
 
 		// Scroll views and groups keep the position the code passes.
 		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect) { return scrollPosition; }

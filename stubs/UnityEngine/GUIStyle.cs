@@ -66,8 +66,6 @@ namespace UnityEngine
 			stretchHeight = other.stretchHeight;
 		}
 
-		public static GUIStyle none { get { return new GUIStyle(); } }
-
 		/// A style named in a skin, looked up in the current skin.
 		public static implicit operator GUIStyle(string str)
 		{

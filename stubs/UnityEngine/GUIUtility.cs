@@ -3,19 +3,10 @@ namespace UnityEngine
 {
 	public class GUIUtility
 	{
-		public static int hotControl;
-		public static int keyboardControl;
-
 		public static void RotateAroundPivot(float angle, Vector2 pivotPoint)
 		{
 			Vector3 pivot = new Vector3(pivotPoint.x, pivotPoint.y, 0f);
 			GUI.matrix = Matrix4x4.TRS(pivot, Quaternion.Euler(0f, 0f, angle), Vector3.one) * Matrix4x4.TRS(-pivot, Quaternion.identity, Vector3.one) * GUI.matrix;
-		}
-
-		public static void ScaleAroundPivot(Vector2 scale, Vector2 pivotPoint)
-		{
-			Vector3 pivot = new Vector3(pivotPoint.x, pivotPoint.y, 0f);
-			GUI.matrix = Matrix4x4.TRS(pivot, Quaternion.identity, new Vector3(scale.x, scale.y, 1f)) * Matrix4x4.TRS(-pivot, Quaternion.identity, Vector3.one) * GUI.matrix;
 		}
 	}
 }

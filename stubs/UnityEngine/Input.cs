@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.Input (the Unity engine can't be had here): whatever the host's commands or a test set.
 // Setters: SetKeyDown (pressed this frame, released the next), HoldKey/ReleaseKey, SetMouseButton(button, down),
-// ClickMouse(button) (pressed this frame, released the next), mousePosition (settable), SetAxis, SetButton,
-// inputString, AddTouch. "Down"/"Up" states last one frame; EngineLoop ends them after each frame.
+// ClickMouse(button) (pressed this frame, released the next), mousePosition (settable), SetAxis,
+// inputString. "Down"/"Up" states last one frame; EngineLoop ends them after each frame.
 using System;
 using System.Collections.Generic;
 
@@ -11,22 +11,13 @@ namespace UnityEngine
 	{
 		static readonly HashSet<KeyCode> s_Held = new HashSet<KeyCode>(), s_Down = new HashSet<KeyCode>(), s_Up = new HashSet<KeyCode>(), s_Tapped = new HashSet<KeyCode>();
 		static readonly Dictionary<string, float> s_Axes = new Dictionary<string, float>();
-		static readonly HashSet<string> s_ButtonsHeld = new HashSet<string>(), s_ButtonsDown = new HashSet<string>(), s_ButtonsUp = new HashSet<string>();
+		static readonly HashSet<string> s_ButtonsHeld = new HashSet<string>();
 		static readonly List<Touch> s_Touches = new List<Touch>();
 		static Vector3 s_MousePosition;
 
 		public static Vector3 mousePosition { get { return s_MousePosition; } set { s_MousePosition = value; } }
 		public static Vector2 mouseScrollDelta { get; set; }
 		public static string inputString { get; set; } = "";
-		public static bool multiTouchEnabled { get; set; } = true;
-		public static bool touchSupported { get { return false; } }
-		public static bool mousePresent { get { return true; } }
-		public static IMECompositionMode imeCompositionMode { get; set; }
-		public static Vector2 compositionCursorPos { get; set; }
-		public static string compositionString { get { return ""; } }
-
-		public static bool anyKey { get { return s_Held.Count > 0; } }
-		public static bool anyKeyDown { get { return s_Down.Count > 0; } }
 
 		public static bool GetKey(KeyCode key) { return s_Held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return s_Down.Contains(key); }
@@ -51,16 +42,10 @@ namespace UnityEngine
 			}
 			return 0f;
 		}
-		public static float GetAxisRaw(string axisName) { float v = GetAxis(axisName); return v > 0f ? 1f : (v < 0f ? -1f : 0f); }
 		public static bool GetButton(string buttonName) { return s_ButtonsHeld.Contains(buttonName); }
-		public static bool GetButtonDown(string buttonName) { return s_ButtonsDown.Contains(buttonName); }
-		public static bool GetButtonUp(string buttonName) { return s_ButtonsUp.Contains(buttonName); }
 
 		public static int touchCount { get { return s_Touches.Count; } }
-		public static Touch[] touches { get { return s_Touches.ToArray(); } }
 		public static Touch GetTouch(int index) { return s_Touches[index]; }
-
-		public static void ResetInputAxes() { s_Axes.Clear(); s_Held.Clear(); s_Down.Clear(); s_Up.Clear(); s_Tapped.Clear(); }
 
 		// ---- setters for the host and tests
 		public static void SetKeyDown(KeyCode key) { s_Down.Add(key); s_Held.Add(key); s_Tapped.Add(key); }
@@ -69,13 +54,6 @@ namespace UnityEngine
 		public static void SetMouseButton(int button, bool down) { if (down) HoldKey(KeyCode.Mouse0 + button); else ReleaseKey(KeyCode.Mouse0 + button); }
 		public static void ClickMouse(int button) { SetKeyDown(KeyCode.Mouse0 + button); }
 		public static void SetAxis(string axisName, float value) { s_Axes[axisName] = value; }
-		public static void SetButton(string buttonName, bool down)
-		{
-			if (down) { if (s_ButtonsHeld.Add(buttonName)) s_ButtonsDown.Add(buttonName); }
-			else if (s_ButtonsHeld.Remove(buttonName)) s_ButtonsUp.Add(buttonName);
-		}
-		public static void AddTouch(Touch t) { s_Touches.Add(t); }
-		public static void ClearTouches() { s_Touches.Clear(); }
 
 		// the key a name like "a", "space", "left ctrl", "[1]" or a KeyCode name stands for
 		public static KeyCode KeyFromName(string name)
@@ -121,8 +99,6 @@ namespace UnityEngine
 			s_Up.Clear();
 			foreach (KeyCode k in s_Tapped) if (s_Held.Remove(k)) s_Up.Add(k);
 			s_Tapped.Clear();
-			s_ButtonsDown.Clear();
-			s_ButtonsUp.Clear();
 			mouseScrollDelta = Vector2.zero;
 			inputString = "";
 		}
@@ -130,7 +106,7 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			s_Held.Clear(); s_Down.Clear(); s_Up.Clear(); s_Tapped.Clear();
-			s_Axes.Clear(); s_ButtonsHeld.Clear(); s_ButtonsDown.Clear(); s_ButtonsUp.Clear(); s_Touches.Clear();
+			s_Axes.Clear(); s_ButtonsHeld.Clear(); s_Touches.Clear();
 			s_MousePosition = Vector3.zero;
 			mouseScrollDelta = Vector2.zero;
 			inputString = "";

@@ -9,9 +9,7 @@ namespace UnityEngine
 		public float range = 10f;
 		public float spotAngle = 30f;
 		public float shadowStrength = 1f;
-		public float bounceIntensity = 1f;
 		public Texture cookie;
-		public float cookieSize = 10f;
 		public Flare flare;
 		public int cullingMask = -1;
 	}

@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.Mesh (the Unity engine can't be had here): real vertex and triangle data.
-// The arrays are copied in and out; setting triangles or vertices keeps the bounds current, and
-// RecalculateNormals averages the face normals at each vertex.
+// The arrays are copied in and out; setting triangles or vertices keeps the bounds current.
 using System;
 using System.Collections.Generic;
 
@@ -38,28 +37,10 @@ namespace UnityEngine
 			set { _normals = Checked(value, _normals, "normals"); }
 		}
 
-		public Vector4[] tangents
-		{
-			get { return (Vector4[])_tangents.Clone(); }
-			set { _tangents = Checked(value, _tangents, "tangents"); }
-		}
-
 		public Vector2[] uv
 		{
 			get { return (Vector2[])_uv.Clone(); }
 			set { _uv = Checked(value, _uv, "uv"); }
-		}
-
-		public Vector2[] uv2
-		{
-			get { return (Vector2[])_uv2.Clone(); }
-			set { _uv2 = Checked(value, _uv2, "uv2"); }
-		}
-
-		public Color[] colors
-		{
-			get { return (Color[])_colors.Clone(); }
-			set { _colors = Checked(value, _colors, "colors"); }
 		}
 
 		/// A per-vertex array must be empty or one entry a vertex; a wrong length is refused.
@@ -124,8 +105,6 @@ namespace UnityEngine
 			return (int[])_subMeshes[submesh].Clone();
 		}
 
-		public int[] GetIndices(int submesh) { return GetTriangles(submesh); }
-
 		bool CheckIndices(int[] t)
 		{
 			if (t.Length % 3 != 0)
@@ -141,10 +120,6 @@ namespace UnityEngine
 				}
 			return true;
 		}
-
-		public void SetVertices(List<Vector3> inVertices) { vertices = inVertices.ToArray(); }
-		public void SetNormals(List<Vector3> inNormals) { normals = inNormals.ToArray(); }
-		public void SetUVs(int channel, List<Vector2> uvs) { if (channel == 0) uv = uvs.ToArray(); else if (channel == 1) uv2 = uvs.ToArray(); }
 
 		public Bounds bounds
 		{
@@ -173,26 +148,6 @@ namespace UnityEngine
 			for (int i = 1; i < _vertices.Length; i++) b.Encapsulate(_vertices[i]);
 			_bounds = b;
 		}
-
-		public void RecalculateNormals()
-		{
-			Vector3[] n = new Vector3[_vertices.Length];
-			foreach (int[] t in _subMeshes)
-				for (int i = 0; i + 2 < t.Length; i += 3)
-				{
-					Vector3 face = Vector3.Cross(_vertices[t[i + 1]] - _vertices[t[i]], _vertices[t[i + 2]] - _vertices[t[i]]);
-					n[t[i]] += face;
-					n[t[i + 1]] += face;
-					n[t[i + 2]] += face;
-				}
-			for (int i = 0; i < n.Length; i++) n[i] = n[i].normalized;
-			_normals = n;
-		}
-
-		public void RecalculateTangents() { }
-		public void Optimize() { }
-		public void MarkDynamic() { }
-		public void UploadMeshData(bool markNoLongerReadable) { }
 
 		internal override Object CloneInternal(Transform parent, bool worldPositionStays)
 		{

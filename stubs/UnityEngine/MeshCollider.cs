@@ -6,7 +6,6 @@ namespace UnityEngine
 	{
 		public Mesh sharedMesh { get; set; }
 		public bool convex { get; set; }
-		public bool inflateMesh { get; set; }
 		internal override Bounds ComputeBounds()
 		{
 			if (sharedMesh == null) return WorldBox(Vector3.zero, Vector3.one);

@@ -17,8 +17,6 @@ namespace UnityEngine
 		internal bool m_Started;
 		internal bool m_OnEnableCalled;
 
-		public bool useGUILayout { get; set; } = true;
-
 		internal override void OnAttached() { if (!m_GameObject.m_IsAsset) s_All.Add(this); }
 
 		internal override void OnBecameActive()
@@ -61,8 +59,6 @@ namespace UnityEngine
 			s_All.Remove(this);
 		}
 
-		public static void print(object message) { Debug.Log(message); }
-
 		// ---- coroutines
 		public Coroutine StartCoroutine(IEnumerator routine) { return StartCoroutineNamed(routine, null); }
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
@@ -79,8 +75,6 @@ namespace UnityEngine
 			catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); return null; }
 			return StartCoroutineNamed(routine, methodName);
 		}
-		[Obsolete("use StartCoroutine")]
-		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
 
 		Coroutine StartCoroutineNamed(IEnumerator routine, string methodName)
 		{
@@ -117,11 +111,8 @@ namespace UnityEngine
 		}
 
 		// ---- invokes (game time; they go on while the behaviour is disabled)
-		public void Invoke(string methodName, float time) { EngineLoop.AddInvoke(this, methodName, time, -1f); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineLoop.AddInvoke(this, methodName, time, repeatRate); }
+		public void Invoke(string methodName, float time) { EngineLoop.AddInvoke(this, methodName, time); }
 		public void CancelInvoke() { EngineLoop.CancelInvoke(this, null); }
 		public void CancelInvoke(string methodName) { EngineLoop.CancelInvoke(this, methodName); }
-		public bool IsInvoking() { return EngineLoop.IsInvoking(this, null); }
-		public bool IsInvoking(string methodName) { return EngineLoop.IsInvoking(this, methodName); }
 	}
 }

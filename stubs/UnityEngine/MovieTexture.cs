@@ -14,7 +14,6 @@ namespace UnityEngine
 		float _position;
 
 		public float duration { get; internal set; }
-		public bool isReadyToPlay { get { return true; } }
 
 		static float Now { get { return Time.realtimeSinceStartup; } }
 

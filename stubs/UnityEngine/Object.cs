@@ -51,16 +51,12 @@ namespace UnityEngine
 			if (IsNull(obj)) return;
 			obj.DestroyNow();
 		}
-		public static void DestroyObject(Object obj) { Destroy(obj); }
-		public static void DestroyObject(Object obj, float t) { Destroy(obj, t); }
 
 		internal virtual void DestroyNow() { m_Destroyed = true; }
 
 		public static void DontDestroyOnLoad(Object target)
 		{
-			GameObject go = target as GameObject;
-			if ((object)go == null && target is Component) go = ((Component)target).gameObject;
-			if (go != null) go.transform.root.gameObject.m_DontDestroyOnLoad = true;
+			// scene loads destroy nothing here (SceneManager), so every object already stays
 		}
 
 		// ---- cloning

@@ -10,22 +10,12 @@ namespace UnityEngine
 {
 	public static class Physics
 	{
-		public const int IgnoreRaycastLayer = 4;
 		public const int DefaultRaycastLayers = -5;
 		public const int AllLayers = -1;
 
 		public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
 		public static bool queriesHitTriggers { get; set; } = true;
 
-		static readonly HashSet<long> s_IgnoredLayerPairs = new HashSet<long>();
-		public static void IgnoreLayerCollision(int layer1, int layer2) { IgnoreLayerCollision(layer1, layer2, true); }
-		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore)
-		{
-			long k = LayerKey(layer1, layer2);
-			if (ignore) s_IgnoredLayerPairs.Add(k); else s_IgnoredLayerPairs.Remove(k);
-		}
-		public static bool GetIgnoreLayerCollision(int layer1, int layer2) { return s_IgnoredLayerPairs.Contains(LayerKey(layer1, layer2)); }
-		static long LayerKey(int a, int b) { return a < b ? ((long)a << 32) | (uint)b : ((long)b << 32) | (uint)a; }
 
 		internal static List<Collider> AllColliders()
 		{
@@ -98,19 +88,6 @@ namespace UnityEngine
 		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance) { return RaycastAll(new Ray(origin, direction), maxDistance); }
 		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) { return RaycastAll(new Ray(origin, direction), maxDistance, layerMask); }
 
-		public static bool Linecast(Vector3 start, Vector3 end) { RaycastHit h; return Linecast(start, end, out h); }
-		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo) { return Raycast(new Ray(start, end - start), out hitInfo, (end - start).magnitude); }
-
-		public static Collider[] OverlapSphere(Vector3 position, float radius) { return OverlapSphere(position, radius, AllLayers); }
-		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask)
-		{
-			List<Collider> r = new List<Collider>();
-			foreach (Collider c in AllColliders())
-				if (((1 << c.gameObject.layer) & layerMask) != 0 && c.ComputeBounds().SqrDistance(position) <= radius * radius) r.Add(c);
-			return r.ToArray();
-		}
-		public static bool CheckSphere(Vector3 position, float radius) { return OverlapSphere(position, radius).Length > 0; }
-
 		// ---- the physics step: contacts between boxes
 		struct Pair { public Component a, b; public bool trigger, is2D; }
 		static Dictionary<long, Pair> s_Contacts = new Dictionary<long, Pair>();
@@ -130,7 +107,7 @@ namespace UnityEngine
 				for (int j = i + 1; j < cols.Count; j++)
 				{
 					Collider a = cols[i], b = cols[j];
-					if (a.gameObject == b.gameObject || GetIgnoreLayerCollision(a.gameObject.layer, b.gameObject.layer)) continue;
+					if (a.gameObject == b.gameObject) continue;
 					if (!boxes[i].Intersects(boxes[j])) continue;
 					object ba = Body(a), bb = Body(b);
 					if (ba == null && bb == null || ba == bb) continue;
@@ -252,7 +229,6 @@ namespace UnityEngine
 			s_Contacts.Clear();
 			s_MouseOver = null;
 			s_MouseDown = null;
-			s_IgnoredLayerPairs.Clear();
 			gravity = new Vector3(0f, -9.81f, 0f);
 			queriesHitTriggers = true;
 		}

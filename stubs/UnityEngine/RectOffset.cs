@@ -18,12 +18,6 @@ namespace UnityEngine
 			this.left = left; this.right = right; this.top = top; this.bottom = bottom;
 		}
 
-		public int horizontal { get { return left + right; } }
-		public int vertical { get { return top + bottom; } }
-
-		public Rect Add(Rect rect) { return new Rect(rect.x - left, rect.y - top, rect.width + horizontal, rect.height + vertical); }
-		public Rect Remove(Rect rect) { return new Rect(rect.x + left, rect.y + top, rect.width - horizontal, rect.height - vertical); }
-
 		public override string ToString()
 		{
 			return "RectOffset (l:" + left + " r:" + right + " t:" + top + " b:" + bottom + ")";

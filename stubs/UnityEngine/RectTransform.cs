@@ -7,9 +7,6 @@ namespace UnityEngine
 {
 	public sealed class RectTransform : Transform
 	{
-		public enum Edge { Left = 0, Right = 1, Top = 2, Bottom = 3 }
-		public enum Axis { Horizontal = 0, Vertical = 1 }
-
 		Vector2 m_AnchorMin = new Vector2(0.5f, 0.5f);
 		Vector2 m_AnchorMax = new Vector2(0.5f, 0.5f);
 		Vector2 m_Pivot = new Vector2(0.5f, 0.5f);
@@ -34,7 +31,6 @@ namespace UnityEngine
 
 		public Vector2 anchorMin { get { return m_AnchorMin; } set { Vector2 ap = anchoredPosition; m_AnchorMin = value; anchoredPosition = ap; } }
 		public Vector2 anchorMax { get { return m_AnchorMax; } set { Vector2 ap = anchoredPosition; m_AnchorMax = value; anchoredPosition = ap; } }
-		public Vector2 pivot { get { return m_Pivot; } set { Vector2 ap = anchoredPosition; m_Pivot = value; anchoredPosition = ap; } }
 		public Vector2 sizeDelta { get { return m_SizeDelta; } set { Vector2 ap = anchoredPosition; m_SizeDelta = value; anchoredPosition = ap; } }
 
 		public Vector2 anchoredPosition
@@ -59,67 +55,6 @@ namespace UnityEngine
 				return new Rect(-Vector2.Scale(m_Pivot, size), size);
 			}
 		}
-
-		public Vector2 offsetMin
-		{
-			get { return anchoredPosition - Vector2.Scale(m_SizeDelta, m_Pivot); }
-			set
-			{
-				Vector2 d = value - offsetMin;
-				m_SizeDelta -= d;
-				anchoredPosition += Vector2.Scale(d, Vector2.one - m_Pivot);
-			}
-		}
-		public Vector2 offsetMax
-		{
-			get { return anchoredPosition + Vector2.Scale(m_SizeDelta, Vector2.one - m_Pivot); }
-			set
-			{
-				Vector2 d = value - offsetMax;
-				m_SizeDelta += d;
-				anchoredPosition += Vector2.Scale(d, m_Pivot);
-			}
-		}
-
-		public void SetSizeWithCurrentAnchors(Axis axis, float size)
-		{
-			RectTransform p = ParentRect;
-			float parentSize = p == null ? 0f : p.rect.size[(int)axis];
-			Vector2 sd = m_SizeDelta;
-			sd[(int)axis] = size - parentSize * (m_AnchorMax[(int)axis] - m_AnchorMin[(int)axis]);
-			sizeDelta = sd;
-		}
-
-		public void SetInsetAndSizeFromParentEdge(Edge edge, float inset, float size)
-		{
-			int axis = (edge == Edge.Top || edge == Edge.Bottom) ? 1 : 0;
-			bool end = edge == Edge.Top || edge == Edge.Right;
-			float a = end ? 1f : 0f;
-			Vector2 min = m_AnchorMin, max = m_AnchorMax, sd = m_SizeDelta;
-			min[axis] = a; max[axis] = a;
-			m_AnchorMin = min; m_AnchorMax = max;
-			sd[axis] = size;
-			m_SizeDelta = sd;
-			Vector2 ap = anchoredPosition;
-			ap[axis] = end ? -inset - size * (1f - m_Pivot[axis]) : inset + size * m_Pivot[axis];
-			anchoredPosition = ap;
-		}
-
-		public void GetLocalCorners(Vector3[] corners)
-		{
-			Rect r = rect;
-			corners[0] = new Vector3(r.xMin, r.yMin, 0f);
-			corners[1] = new Vector3(r.xMin, r.yMax, 0f);
-			corners[2] = new Vector3(r.xMax, r.yMax, 0f);
-			corners[3] = new Vector3(r.xMax, r.yMin, 0f);
-		}
-		public void GetWorldCorners(Vector3[] corners)
-		{
-			GetLocalCorners(corners);
-			for (int i = 0; i < 4; i++) corners[i] = TransformPoint(corners[i]);
-		}
-
-		public void ForceUpdateRectTransforms() { }
 
 		internal override void CopyLocalFrom(Transform o)
 		{

@@ -38,19 +38,5 @@ namespace UnityEngine
 			localPoint = new Vector2(local.x, local.y);
 			return true;
 		}
-
-		public static Vector2 WorldToScreenPoint(Camera cam, Vector3 worldPoint)
-		{
-			if (cam == null) return new Vector2(worldPoint.x, worldPoint.y);
-			Vector3 p = cam.WorldToScreenPoint(worldPoint);
-			return new Vector2(p.x, p.y);
-		}
-
-		public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam)
-		{
-			Vector2 local;
-			if (!ScreenPointToLocalPointInRectangle(rect, screenPoint, cam, out local)) return false;
-			return rect.rect.Contains(local);
-		}
 	}
 }

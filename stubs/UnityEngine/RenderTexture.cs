@@ -12,10 +12,6 @@ namespace UnityEngine
 			this.depth = depth;
 		}
 
-		public static RenderTexture active { get; set; }
-
-		public bool IsCreated() { return true; }
 		public bool Create() { return true; }
-		public void Release() { }
 	}
 }

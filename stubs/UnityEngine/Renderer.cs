@@ -25,11 +25,6 @@ namespace UnityEngine
 		/// No cameras draw here: an enabled renderer on an active object counts as seen.
 		public bool isVisible { get { return _enabled && gameObject != null && gameObject.activeInHierarchy; } }
 
-		public bool receiveShadows = true;
-		public int sortingOrder;
-		public string sortingLayerName = "Default";
-		public int lightmapIndex = -1;
-
 		public Material sharedMaterial
 		{
 			get { return _slots.Length > 0 ? _slots[0] : null; }

@@ -2,7 +2,7 @@
 // A path names a file without its extension; the extension says what kind of object it becomes (text -> TextAsset,
 // image -> Texture2D (or Sprite when asked), audio -> AudioClip, .mat -> Material, .ttf/.otf -> Font, .prefab -> an
 // empty GameObject outside the scene that Instantiate copies, ...). A missing file, or one that isn't of the asked
-// type, gives null. The same file and type give the same object again until Reset/UnloadUnusedAssets.
+// type, gives null. The same file and type give the same object again until Reset.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -95,13 +95,6 @@ namespace UnityEngine
 				if (o != null) r.Add(o);
 			}
 			return r.ToArray();
-		}
-
-		public static AsyncOperation UnloadUnusedAssets() { s_Cache.Clear(); return AsyncOperation.Done(); }
-		public static void UnloadAsset(Object assetToUnload)
-		{
-			foreach (KeyValuePair<string, Object> kv in new List<KeyValuePair<string, Object>>(s_Cache))
-				if (kv.Value == (object)assetToUnload) s_Cache.Remove(kv.Key);
 		}
 
 		static Object LoadFile(string file, Type want)

@@ -8,11 +8,7 @@ namespace UnityEngine
 		public static int width { get { return s_Width; } set { s_Width = value; } }
 		public static int height { get { return s_Height; } set { s_Height = value; } }
 		public static bool fullScreen { get; set; }
-		public static float dpi { get { return 96f; } }
-		public static int sleepTimeout { get; set; }
-		public static ScreenOrientation orientation { get; set; }
 		public static Resolution currentResolution { get { return new Resolution { width = s_Width, height = s_Height, refreshRate = 60 }; } }
-		public static Resolution[] resolutions { get { return new[] { currentResolution }; } }
 
 		public static void SetResolution(int width, int height, bool fullscreen) { s_Width = width; s_Height = height; fullScreen = fullscreen; }
 		public static void SetResolution(int width, int height, bool fullscreen, int preferredRefreshRate) { SetResolution(width, height, fullscreen); }

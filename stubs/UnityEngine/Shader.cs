@@ -7,13 +7,9 @@ namespace UnityEngine
 	public class Shader : Object
 	{
 		static readonly Dictionary<string, Shader> _byName = new Dictionary<string, Shader>();
-		static readonly Dictionary<string, float> _globalFloats = new Dictionary<string, float>();
-		static readonly Dictionary<string, Color> _globalColors = new Dictionary<string, Color>();
 
 		internal readonly HashSet<string> properties = new HashSet<string> { "_Color", "_MainTex" };
 
-		public int maximumLOD = -1;
-		public bool isSupported { get { return true; } }
 		public int renderQueue { get; internal set; }
 
 		public static Shader Find(string name)
@@ -29,12 +25,5 @@ namespace UnityEngine
 			}
 			return s;
 		}
-
-		public static int PropertyToID(string name) { return name == null ? 0 : name.GetHashCode(); }
-
-		public static void SetGlobalFloat(string name, float value) { _globalFloats[name] = value; }
-		public static float GetGlobalFloat(string name) { float v; return _globalFloats.TryGetValue(name, out v) ? v : 0f; }
-		public static void SetGlobalColor(string name, Color value) { _globalColors[name] = value; }
-		public static Color GetGlobalColor(string name) { Color v; return _globalColors.TryGetValue(name, out v) ? v : default(Color); }
 	}
 }

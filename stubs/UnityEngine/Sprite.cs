@@ -8,18 +8,6 @@ namespace UnityEngine
 		public Vector2 pivot { get; private set; }
 		public float pixelsPerUnit { get; private set; }
 
-		public Rect textureRect { get { return rect; } }
-
-		public Bounds bounds
-		{
-			get
-			{
-				Vector3 size = new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0f);
-				Vector3 center = new Vector3((rect.width * 0.5f - pivot.x) / pixelsPerUnit, (rect.height * 0.5f - pivot.y) / pixelsPerUnit, 0f);
-				return new Bounds(center, size);
-			}
-		}
-
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return Create(texture, rect, pivot, 100f); }
 
 		/// pivot is given relative to the rectangle (0..1) and kept in pixels, as the engine reports it.

@@ -11,7 +11,6 @@ namespace UnityEngine
 		public static string operatingSystem { get { return Environment.OSVersion.ToString() + (Environment.Is64BitOperatingSystem ? " 64bit" : ""); } }
 		public static DeviceType deviceType { get { return DeviceType.Desktop; } }
 		public static int processorCount { get { return Environment.ProcessorCount; } }
-		public static string deviceUniqueIdentifier { get { return ReadLine("/etc/machine-id", null) ?? Environment.MachineName; } }
 
 		public static string processorType
 		{

@@ -3,7 +3,5 @@ namespace UnityEngine
 {
 	public class Terrain : Behaviour
 	{
-		public static Terrain activeTerrain { get; private set; }
-		public bool drawTreesAndFoliage = true;
 	}
 }

@@ -19,7 +19,6 @@ namespace UnityEngine
 				return Encoding.UTF8.GetString(m_Bytes, skip, m_Bytes.Length - skip);
 			}
 		}
-		public byte[] bytes { get { return (byte[])m_Bytes.Clone(); } }
 		public override string ToString() { return text; }
 	}
 }

@@ -7,7 +7,6 @@ namespace UnityEngine
 		public Font font;
 		public int fontSize;
 		public FontStyle fontStyle;
-		public float characterSize = 1f;
 		public Color color = Color.white;
 		public TextAnchor anchor;
 		public TextAlignment alignment;

@@ -11,7 +11,6 @@ namespace UnityEngine
 
 		public TextureFormat format { get; private set; }
 		public int mipmapCount { get; private set; }
-		public bool alphaIsTransparency;
 
 		public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
 
@@ -47,49 +46,6 @@ namespace UnityEngine
 		{
 			int i = Index(x, y);
 			return i < 0 ? Color.clear : _pixels[i];
-		}
-
-		public Color GetPixelBilinear(float u, float v)
-		{
-			return GetPixel(Mathf.FloorToInt(u * m_Width), Mathf.FloorToInt(v * m_Height));
-		}
-
-		public Color[] GetPixels() { return (Color[])_pixels.Clone(); }
-
-		public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
-		{
-			Color[] block = new Color[blockWidth * blockHeight];
-			for (int j = 0; j < blockHeight; j++)
-				for (int i = 0; i < blockWidth; i++)
-					block[j * blockWidth + i] = GetPixel(x + i, y + j);
-			return block;
-		}
-
-		public void SetPixels(Color[] colors)
-		{
-			if (colors == null || colors.Length != _pixels.Length) throw new ArgumentException("Array size must be width*height");
-			Array.Copy(colors, _pixels, colors.Length);
-		}
-
-		public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
-		{
-			if (colors == null || colors.Length < blockWidth * blockHeight) throw new ArgumentException("Array size must be at least width*height");
-			for (int j = 0; j < blockHeight; j++)
-				for (int i = 0; i < blockWidth; i++)
-					SetPixel(x + i, y + j, colors[j * blockWidth + i]);
-		}
-
-		public Color32[] GetPixels32()
-		{
-			Color32[] result = new Color32[_pixels.Length];
-			for (int i = 0; i < _pixels.Length; i++) result[i] = _pixels[i];
-			return result;
-		}
-
-		public void SetPixels32(Color32[] colors)
-		{
-			if (colors == null || colors.Length != _pixels.Length) throw new ArgumentException("Array size must be width*height");
-			for (int i = 0; i < colors.Length; i++) _pixels[i] = colors[i];
 		}
 
 		public void Apply() { }

@@ -13,18 +13,11 @@ namespace UnityEngine
 
 		public static float timeScale { get { return s_TimeScale; } set { s_TimeScale = value < 0f ? 0f : value; } }
 		public static float deltaTime { get { return frameStep * s_TimeScale; } }
-		public static float unscaledDeltaTime { get { return frameStep; } }
-		public static float smoothDeltaTime { get { return deltaTime; } }
 		public static float fixedDeltaTime { get; set; } = 0.02f;
-		public static float fixedUnscaledDeltaTime { get { return fixedDeltaTime; } }
-		public static float maximumDeltaTime { get; set; } = 0.3333333f;
 		public static float time { get { return s_Time; } }
-		public static float fixedTime { get { return s_Time; } }
-		public static float unscaledTime { get { return s_UnscaledTime; } }
 		public static float realtimeSinceStartup { get { return s_UnscaledTime; } }
 		public static float timeSinceLevelLoad { get { return s_Time - s_LevelLoadTime; } }
 		public static int frameCount { get { return s_FrameCount; } }
-		public static int captureFramerate { get; set; }
 
 		internal static void Advance()
 		{

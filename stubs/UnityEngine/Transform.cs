@@ -45,18 +45,6 @@ namespace UnityEngine
 		public Vector3 right { get { return rotation * Vector3.right; } set { rotation = Quaternion.FromToRotation(Vector3.right, value); } }
 		public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
 
-		public Matrix4x4 localToWorldMatrix
-		{
-			get
-			{
-				Matrix4x4 m = Matrix4x4.TRS(m_LocalPosition, m_LocalRotation, m_LocalScale);
-				return m_Parent == null ? m : m_Parent.localToWorldMatrix * m;
-			}
-		}
-		public Matrix4x4 worldToLocalMatrix { get { return localToWorldMatrix.inverse; } }
-
-		public void SetPositionAndRotation(Vector3 position, Quaternion rotation) { this.position = position; this.rotation = rotation; }
-
 		// ---- conversions
 		public Vector3 TransformPoint(Vector3 p)
 		{
@@ -74,16 +62,6 @@ namespace UnityEngine
 		public Vector3 TransformDirection(float x, float y, float z) { return TransformDirection(new Vector3(x, y, z)); }
 		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 		public Vector3 InverseTransformDirection(float x, float y, float z) { return InverseTransformDirection(new Vector3(x, y, z)); }
-		public Vector3 TransformVector(Vector3 v)
-		{
-			Vector3 r = m_LocalRotation * Vector3.Scale(m_LocalScale, v);
-			return m_Parent == null ? r : m_Parent.TransformVector(r);
-		}
-		public Vector3 InverseTransformVector(Vector3 v)
-		{
-			Vector3 q = m_Parent == null ? v : m_Parent.InverseTransformVector(v);
-			return DivScale(Quaternion.Inverse(m_LocalRotation) * q, m_LocalScale);
-		}
 		static Vector3 DivScale(Vector3 v, Vector3 s)
 		{
 			return new Vector3(s.x != 0f ? v.x / s.x : 0f, s.y != 0f ? v.y / s.y : 0f, s.z != 0f ? v.z / s.z : 0f);
@@ -205,7 +183,6 @@ namespace UnityEngine
 		}
 
 		List<Transform> Siblings { get { return m_Parent != null ? m_Parent.m_Children : s_Roots; } }
-		public int GetSiblingIndex() { return Siblings.IndexOf(this); }
 		public void SetSiblingIndex(int index)
 		{
 			List<Transform> s = Siblings;

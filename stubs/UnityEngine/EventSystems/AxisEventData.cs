@@ -4,8 +4,5 @@ namespace UnityEngine.EventSystems
 	public class AxisEventData : BaseEventData
 	{
 		public AxisEventData(EventSystem eventSystem) : base(eventSystem) { }
-
-		public Vector2 moveVector { get; set; }
-		public MoveDirection moveDir { get; set; }
 	}
 }

@@ -18,15 +18,10 @@ namespace UnityEngine.EventSystems
 	{
 		public static EventSystem current { get; set; }
 
-		public GameObject firstSelectedGameObject;
-		public bool sendNavigationEvents = true;
-		public int pixelDragThreshold = 10;
-
 		GameObject _selected;
 		bool _selecting;
 		static readonly List<GameObject> _hovered = new List<GameObject>();
 
-		public GameObject currentSelectedGameObject { get { return _selected; } }
 		public bool alreadySelecting { get { return _selecting; } }
 
 		protected override void OnEnable()

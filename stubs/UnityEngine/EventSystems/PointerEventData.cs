@@ -10,28 +10,19 @@ namespace UnityEngine.EventSystems
 
 		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
 
-		public int pointerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 delta { get; set; }
 		public Vector2 pressPosition { get; set; }
-		public Vector2 scrollDelta { get; set; }
 		public InputButton button { get; set; }
 		public int clickCount { get; set; }
 		public float clickTime { get; set; }
 		public bool eligibleForClick { get; set; }
-		public bool dragging { get; set; }
-		public bool useDragThreshold { get; set; }
 		public GameObject pointerEnter { get; set; }
 		public GameObject pointerPress { get; set; }
 		public GameObject rawPointerPress { get; set; }
 		public GameObject lastPress { get; set; }
-		public GameObject pointerDrag { get; set; }
 		public List<GameObject> hovered = new List<GameObject>();
 		public Camera enterEventCamera { get; set; }
 		public Camera pressEventCamera { get; set; }
-
-		public bool IsPointerMoving() { return delta.sqrMagnitude > 0f; }
-		public bool IsScrolling() { return scrollDelta.sqrMagnitude > 0f; }
 
 		public override string ToString()
 		{

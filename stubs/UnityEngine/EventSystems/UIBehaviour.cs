@@ -14,10 +14,5 @@ namespace UnityEngine.EventSystems
 		{
 			return enabled && gameObject.activeInHierarchy;
 		}
-
-		public bool IsDestroyed()
-		{
-			return this == null;
-		}
 	}
 }

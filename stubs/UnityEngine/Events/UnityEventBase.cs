@@ -36,12 +36,6 @@ namespace UnityEngine.Events
 			Calls.Clear();
 		}
 
-		/// Listeners set in a scene file; there are none here.
-		public int GetPersistentEventCount()
-		{
-			return 0;
-		}
-
 		public override string ToString()
 		{
 			return base.ToString() + " " + GetType().FullName;

@@ -11,10 +11,7 @@ namespace UnityEngine.SceneManagement
 
 		public string name { get { return m_Name; } set { m_Name = value; } }
 		public int buildIndex { get { return m_BuildIndex; } }
-		public string path { get { return m_Name == null ? null : "Assets/" + m_Name + ".unity"; } }
 		public bool isLoaded { get { return m_Name != null && SceneManager.IsLoaded(m_Name); } }
-		public bool IsValid() { return m_Name != null; }
-		public int rootCount { get { return GetRootGameObjects().Length; } }
 		// every scene shares the one set of objects the stand-in holds
 		public GameObject[] GetRootGameObjects()
 		{

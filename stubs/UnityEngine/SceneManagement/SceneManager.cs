@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.SceneManagement.SceneManager (the Unity engine can't be had here). Scenes aren't written:
 // LoadScene records the name (LoadedScenes), makes it the active scene (Single) or adds it (Additive), restarts
-// Time.timeSinceLevelLoad and raises sceneLoaded/activeSceneChanged. The objects stay as they are.
+// Time.timeSinceLevelLoad and raises sceneLoaded. The objects stay as they are.
 // LoadSceneAsync does the same at the start of the next frame (or when allowSceneActivation turns true).
 using System.Collections.Generic;
 using UnityEngine.Events;
@@ -18,22 +18,10 @@ namespace UnityEngine.SceneManagement
 		public static readonly List<string> LoadedScenes = new List<string>();
 
 		public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
-		public static event UnityAction<Scene> sceneUnloaded;
-		public static event UnityAction<Scene, Scene> activeSceneChanged;
 
 		public static int sceneCount { get { return s_Loaded.Count; } }
-		public static int sceneCountInBuildSettings { get { return s_Loaded.Count; } }
 
 		public static Scene GetActiveScene() { return s_Active; }
-		public static bool SetActiveScene(Scene scene)
-		{
-			if (!scene.IsValid() || !IsLoaded(scene.name)) return false;
-			Scene old = s_Active;
-			s_Active = scene;
-			if (activeSceneChanged != null && old != scene) activeSceneChanged(old, scene);
-			return true;
-		}
-		public static Scene GetSceneAt(int index) { return s_Loaded[index]; }
 		public static Scene GetSceneByName(string name)
 		{
 			foreach (Scene s in s_Loaded) if (s.name == name) return s;
@@ -51,13 +39,9 @@ namespace UnityEngine.SceneManagement
 		public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return LoadSceneAsync(sceneBuildIndex, LoadSceneMode.Single); }
 		public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode) { return AsyncOperation.Pending(() => LoadScene(sceneBuildIndex, mode)); }
 
-		public static AsyncOperation UnloadSceneAsync(string sceneName) { Unload(sceneName); return AsyncOperation.Done(); }
-		public static AsyncOperation UnloadSceneAsync(Scene scene) { Unload(scene.name); return AsyncOperation.Done(); }
-
 		static void Load(Scene scene, LoadSceneMode mode)
 		{
 			LoadedScenes.Add(mode == LoadSceneMode.Additive ? scene.name + " (Additive)" : scene.name);
-			Scene old = s_Active;
 			if (mode == LoadSceneMode.Single)
 			{
 				s_Loaded.Clear();
@@ -67,17 +51,6 @@ namespace UnityEngine.SceneManagement
 			}
 			else s_Loaded.Add(scene);
 			if (sceneLoaded != null) sceneLoaded(scene, mode);
-			if (mode == LoadSceneMode.Single && activeSceneChanged != null) activeSceneChanged(old, scene);
-		}
-
-		static void Unload(string name)
-		{
-			int i = s_Loaded.FindIndex(s => s.name == name);
-			if (i < 0 || s_Loaded.Count == 1) return;
-			Scene s = s_Loaded[i];
-			s_Loaded.RemoveAt(i);
-			if (s_Active == s) s_Active = s_Loaded[0];
-			if (sceneUnloaded != null) sceneUnloaded(s);
 		}
 
 		internal static void Reset()
@@ -87,8 +60,6 @@ namespace UnityEngine.SceneManagement
 			s_Active = s_Loaded[0];
 			LoadedScenes.Clear();
 			sceneLoaded = null;
-			sceneUnloaded = null;
-			activeSceneChanged = null;
 		}
 	}
 }

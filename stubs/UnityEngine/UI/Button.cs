@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.UI.Button (the Unity engine can't be had here): a left click or submit runs onClick
-// while the button is active and interactable.
+// while the button is active.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;

@@ -14,27 +14,9 @@ namespace UnityEngine.UI
 		}
 
 		public virtual Material material { get; set; }
-		public bool raycastTarget = true;
 
 		public RectTransform rectTransform { get { return transform as RectTransform; } }
 
-		/// The nearest canvas above this graphic.
-		public Canvas canvas
-		{
-			get
-			{
-				for (Transform t = transform; t != null; t = t.parent)
-				{
-					Canvas c = t.GetComponent<Canvas>();
-					if (c != null) return c;
-				}
-				return null;
-			}
-		}
-
-		public virtual void SetAllDirty() { }
-		public virtual void SetVerticesDirty() { }
-		public virtual void SetMaterialDirty() { }
 		public virtual void SetNativeSize() { }
 	}
 }

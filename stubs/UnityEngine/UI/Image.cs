@@ -4,11 +4,9 @@ namespace UnityEngine.UI
 	public class Image : MaskableGraphic
 	{
 		public enum Type { Simple, Sliced, Tiled, Filled }
-		public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
 
 		public Sprite sprite;
 		Sprite _overrideSprite;
-		float _fillAmount = 1f;
 
 		public Sprite overrideSprite
 		{
@@ -17,19 +15,6 @@ namespace UnityEngine.UI
 		}
 
 		public Type type;
-		public FillMethod fillMethod;
-		public int fillOrigin;
-		public bool fillClockwise = true;
-		public bool fillCenter = true;
-		public bool preserveAspect;
-
-		public float fillAmount
-		{
-			get { return _fillAmount; }
-			set { _fillAmount = Mathf.Clamp01(value); }
-		}
-
-		public Texture mainTexture { get { return overrideSprite != null ? overrideSprite.texture : null; } }
 
 		public override void SetNativeSize()
 		{

@@ -20,7 +20,6 @@ namespace UnityEngine.UI
 		public Graphic placeholder;
 		public int characterLimit;
 		public bool readOnly;
-		public char asteriskChar = '*';
 
 		public SubmitEvent onEndEdit = new SubmitEvent();
 		public OnChangeEvent onValueChanged = new OnChangeEvent();

@@ -1,28 +1,18 @@
 // Stand-in for UnityEngine.UI.Selectable (the Unity engine can't be had here): a UI control that can be
-// switched off (interactable) and selected by a press.
+// selected by a press.
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
 	public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler, ISelectHandler, IDeselectHandler
 	{
-		bool _interactable = true;
-
-		public Graphic targetGraphic;
-
-		public bool interactable
-		{
-			get { return _interactable; }
-			set { _interactable = value; }
-		}
-
 		protected bool isPointerInside { get; private set; }
 		protected bool isPointerDown { get; private set; }
 		protected bool hasSelection { get; private set; }
 
 		public virtual bool IsInteractable()
 		{
-			return _interactable;
+			return true;
 		}
 
 		public virtual void Select()

@@ -17,16 +17,8 @@ namespace UnityEngine.UI
 		public FontStyle fontStyle;
 		public TextAnchor alignment;
 		public float lineSpacing = 1f;
-		public bool supportRichText = true;
-		public bool resizeTextForBestFit;
-		public int resizeTextMinSize = 10;
-		public int resizeTextMaxSize = 40;
-		public bool alignByGeometry;
-		public HorizontalWrapMode horizontalOverflow;
-		public VerticalWrapMode verticalOverflow;
 
 		public virtual float preferredWidth { get { return Font.Measure(_text, fontSize, lineSpacing).x; } }
-		public virtual float preferredHeight { get { return Font.Measure(_text, fontSize, lineSpacing).y; } }
 
 		public override string ToString()
 		{

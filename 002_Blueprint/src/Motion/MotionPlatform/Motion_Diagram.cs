@@ -314,7 +314,7 @@ namespace Motion.MotionPlatform
                 ht.Add("Show", "false");
                 if (Motion_Data.isEditor && MotionPlatformData.currentMotion == MotionPlatformState.CreateState)
                 {
-                    // In editor menu mode the removal is recorded as a State_Diagram entry with
+                    // In editor CreateState mode the removal is recorded as a State_Diagram entry with
                     // Show set to false under the chart key.
                     MotionPlatformData.stateControlManager.AddState(MotionPlatformData.excelName, MotionPlatformData.mainRowNumber + 2, "State_Diagram", WindowName + "_" + ID, ht);
                 }
@@ -731,7 +731,7 @@ namespace Motion.MotionPlatform
                     if (ExpressionManager.IsCreatedVariable(data_row[14].ToString().Trim().Substring(1)))
                     {
                         DiagramData.DiagramDic[WindowName + "_" + ID].SetVar = data_row[14].ToString().Substring(1);
-                        // In editor menu mode, every VariableManager variable and its current
+                        // In editor CreateState mode, every VariableManager variable and its current
                         // value are recorded together as one State_Variables snapshot.
                         if (Motion_Data.isEditor && MotionPlatformData.currentMotion == MotionPlatformState.CreateState)
                         {

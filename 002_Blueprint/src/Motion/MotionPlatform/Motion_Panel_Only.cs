@@ -3,7 +3,7 @@
  * which is loaded from the task's _Panel/Panel.xls. Column 4 chooses between closing the window
  * with the General step and a timed display set by columns 5 and 6. Every Button in the window
  * gets an ID registered in BtnFunction.BtnDic and written to FunctionManager.xls, which is created
- * with BUTTON and FUNCTION sheets if absent. The PanelMotion is queued and, in editor Normal mode,
+ * with BUTTON and FUNCTION sheets if absent. The PanelMotion is queued and, in editor CreateState mode,
  * its settings and the panel's state content are recorded through MotionPlatformData.stateControlManager.
  */
 using System.Collections.Generic;

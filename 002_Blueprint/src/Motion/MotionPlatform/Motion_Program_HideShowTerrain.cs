@@ -2,7 +2,7 @@
  * Turns one script row into a Motion_HideShowTerrain. Column 3 picks a column of the group table,
  * and every object named down that column is looked up in the scene. Column 4 says whether those
  * objects are hidden. When column 5 is TRUE, each named object is replaced by itself and all its
- * descendants that carry a Renderer. The motion is queued in motion_list and, in editor Normal
+ * descendants that carry a Renderer. The motion is queued in motion_list and, in editor CreateState
  * mode, each chosen object's IsHide value is reported to the ReflectionManager. A bad group number
  * or any missing object returns false, and the row adds nothing.
  */

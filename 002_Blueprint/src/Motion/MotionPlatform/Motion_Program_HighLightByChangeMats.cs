@@ -3,7 +3,7 @@
  * gives the highlight material, and column 5 says whether to add or remove the highlight.
  * Materials are loaded with Resources.Load from the _Sketch folder of MotionPlatformData.projectName. The
  * old and new material names and the flag are packed into valueList, the motion is queued, and in
- * editor Normal mode one state entry is sent through the ReflectionManager. The method always
+ * editor CreateState mode one state entry is sent through the ReflectionManager. The method always
  * returns true, and input problems are only logged.
  */
 using System.Collections.Generic;

@@ -1,7 +1,7 @@
 /*
  * Reads a light-control row in which column 3 names the light object and column 4 must be TRUE or
  * FALSE in any case. It always queues a Motion_LightControl and returns true, logging bad input
- * only in the editor. In editor Normal mode it also sends one IsLightOn state entry through the
+ * only in the editor. In editor CreateState mode it also sends one IsLightOn state entry through the
  * ReflectionManager found by type name.
  */
 using System.Collections.Generic;

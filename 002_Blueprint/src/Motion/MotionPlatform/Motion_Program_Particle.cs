@@ -2,7 +2,7 @@
  * Reads a particle-effect row into a Motion_Particle. The motion holds the target object, emit
  * flag, size, gravity multiplier and rate, plus the names of any formula variables those values
  * came from. Values prefixed with $ are resolved through VariableManager while the row is parsed.
- * In editor mode during complex playback, the raw cell text is also recorded as tuning state for
+ * In editor CreateState mode, the raw cell text is also recorded as tuning state for
  * the object. The motion itself (Motion_Particle.cs) starts the effect at Init.
  */
 using System.Collections;
@@ -125,7 +125,7 @@ namespace Motion.MotionPlatform
     public class Motion_Particle : IMotion
     {
         #region 实现方法
-        private CurrentState _state = CurrentState.Active;
+        private CurrentState _state = CurrentState.Follow;
         /// <summary>
         /// 当前状态
         /// </summary>

@@ -22,7 +22,7 @@ namespace Motion.MotionPlatform
         private float _startTime = 0.0f;
         private float _endTime = 0.0f;
         /// <summary>
-        /// Starts OFF; this class never changes it, so the state is only whatever the caller sets
+        /// Starts Active; this class never changes it, so the state is only whatever the caller sets
         /// through State.
         /// </summary>
         private CurrentState _state = CurrentState.Active;

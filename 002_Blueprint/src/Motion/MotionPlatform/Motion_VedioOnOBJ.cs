@@ -52,7 +52,7 @@ namespace Motion.MotionPlatform
         private VedioOnOBJ _vedioOnOBJ;
 
         /// <summary>
-        /// Starts as PAUSE, and only the State setter changes it.
+        /// Starts as Active, and only the State setter changes it.
         /// </summary>
         private CurrentState _state = CurrentState.Active;
 

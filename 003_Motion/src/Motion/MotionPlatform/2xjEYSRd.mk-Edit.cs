@@ -9,6 +9,7 @@
 using System.IO;
 using UnityEngine;
 using Blueprint.Data;
+using Motion.MotionPlatform.Tools;
 
 namespace Motion.MotionPlatform
 {

@@ -48,12 +48,6 @@ namespace Motion.MotionPlatform
 		public float SpeedRate
 		{
 			get { return Motion_Data.SpeedRate; }
-			set { Motion_Data.SpeedRate = value; }
-		}
-		public bool PauseControl
-		{
-			get { return Motion_Data.PauseControl; }
-			set { Motion_Data.PauseControl = value; }
 		}
 
 		// 运动物体及跟随物体

@@ -5,7 +5,7 @@
 namespace Motion.MotionPlatform
 {
     /// <summary>
-    /// The explicit values 0–21 fix each motion type's number, so reordering or renumbering changes
+    /// The explicit values (0–23, INVALID -1) fix each motion type's number, so reordering or renumbering changes
     /// what stored numbers map to.
     /// </summary>
     public enum MotionType
@@ -77,7 +77,7 @@ namespace Motion.MotionPlatform
     
 
     /// <summary>
-    /// Teaching, exercising and examining modes, numbered 0 to 2.
+    /// Teaching, exercising and examining modes, numbered 0 to 2, and the editor's CreateState, 3.
     /// </summary>
     public enum MotionPlatformState
     {
@@ -93,5 +93,16 @@ namespace Motion.MotionPlatform
         /// </summary>
         CreateState = 3
     }
+
+#if false // 与Picture_Class.cs中的PictureDisplay重复，以该文件为准，此处不参与编译
+    /// <summary>
+    /// Two display choices: Motion is 0 and Time is 1.
+    /// </summary>
+    public enum PictureDisplay
+    {
+        Motion=0,
+        Time=1,
+    }
+#endif
 
 }

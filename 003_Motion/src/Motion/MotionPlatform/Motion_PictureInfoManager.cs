@@ -7,6 +7,7 @@
 using System;
 using System.Collections.Generic;
 using Blueprint.Data;
+using Motion.MotionPlatform.Tools;
 using UnityEngine;
 
 namespace  Motion.MotionPlatform

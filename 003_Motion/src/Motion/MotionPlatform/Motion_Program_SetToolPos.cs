@@ -11,6 +11,7 @@ using System.Diagnostics;
 using System.Collections;
 using System.Collections.Generic;
 using Blueprint.Data;
+using Motion.MotionPlatform.Tools;
 using Blueprint.extension.Tools;
 
 namespace Motion.MotionPlatform

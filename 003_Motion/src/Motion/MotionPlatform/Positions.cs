@@ -10,6 +10,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using Motion.MotionPlatform.Tools;
 using System.IO;
 using Blueprint.Data;
 using Blueprint.extension.Tools;

@@ -10,6 +10,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Blueprint.Data;
+using Motion.MotionPlatform.Tools;
 
 namespace Motion.MotionPlatform
 {

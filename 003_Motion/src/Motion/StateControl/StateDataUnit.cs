@@ -7,6 +7,7 @@
  * sheet 1. Sheet names must be one letter followed by digits, or int.Parse throws.
  */
 using Blueprint.Data;
+using Motion.MotionPlatform.Tools;
 using System;
 using System.Collections;
 using System.Collections.Generic;

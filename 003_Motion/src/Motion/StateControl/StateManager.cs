@@ -11,6 +11,7 @@
  */
 using Blueprint.Data;
 using Motion.MotionPlatform;
+using Motion.MotionPlatform.Tools;
 using Newtonsoft.Json;
 using System;
 using System.Collections;

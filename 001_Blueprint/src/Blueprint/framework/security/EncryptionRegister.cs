@@ -1,8 +1,8 @@
 /*
  * The registry side of the trial record that EncryptionTimer keeps (its file is the other side).
  * Each software has a key HKEY_CURRENT_USER\Software\<name> holding the first-use time, the
- * last-use time, the trial days and the seconds used so far. Only CreateRegedit and Flag write it;
- * nothing here creates a record that was not there.
+ * last-use time, the trial days and the seconds used so far. Only CreateRegedit (with the values
+ * EncryptionTimer read from its file) and Flag (on an existing record) write it.
  */
 using System;
 using System.Globalization;

@@ -1,8 +1,0 @@
-// Stand-in for the Unity engine's script attribute SerializeField (the Unity engine can't be had here): it only marks.
-using System;
-
-namespace UnityEngine
-{
-	[AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
-	public sealed class SerializeField : Attribute { }
-}
