@@ -24,7 +24,7 @@ static class Roots
 			"ArrowMark", "HighlightByChangeMatsControl", "PanelButton", "PanelManager", "PictureControler", "ExerciseTips", "PersistentMove", "PersistentRotate", "RobotMotion",
 			"ToolSystem", "SystemConfiguratin", "TreeStructure", "ChooseGroup", "HierarchyMenu", "HidingMenu",
 			"TestVedioCamera", "CPManager", "ReflectionManager", "TriggerManager", "MyAward", "TriggerSelectUI", "TroubleUI",
-			"TroubleConfiguration", "CommunicationManager", "CaseIntro", "CaseIntroQuestion", "MySystemConfiguration", "WarningTips");
+			"TroubleConfiguration", "CommunicationManager", "CaseIntro", "CaseIntroQuestion", "MySystemConfiguration", "WarningTips", "VariableTest");
 		GameObject.Find("MainScript").AddComponent<AudioSource>();
 		// The uGUI root that MotionCoroutine finds by name. The scene's panels under it are not written, so the
 		// SketchUIManager that drives them is there switched off, as in a scene where it is unchecked.

@@ -48,7 +48,7 @@ namespace Tests.App002
                 typeof(TeachWinow), typeof(AssembleWinow), typeof(ExamControl), typeof(BasicOperate), typeof(MyExamInfoManager),
                 typeof(RealColorMats), typeof(HighlightingControl), typeof(Transparent), typeof(ArrowMark), typeof(HighlightByChangeMatsControl), typeof(PanelButton),
                 typeof(PanelManager), typeof(PictureControler), typeof(PersistentMove), typeof(PersistentRotate),
-                typeof(RobotMotion), typeof(HierarchyMenu), typeof(HidingMenu), typeof(TestVedioCamera), typeof(CPManager));
+                typeof(RobotMotion), typeof(HierarchyMenu), typeof(HidingMenu), typeof(TestVedioCamera), typeof(CPManager), typeof(VariableTest));
             return main.GetComponent<FunctionManager>();
         }
 
