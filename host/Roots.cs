@@ -3,15 +3,11 @@ using System;
 using UnityEngine;
 using UnityEngine.EventSystems;
 
-static class Roots
+public static class Roots
 {
 	public static void Create(string[] projects)
 	{
-		GameObject cam = new GameObject("Main Camera");
-		cam.tag = "MainCamera";
-		cam.transform.position = new Vector3(0f, 1f, -10f);
-		cam.AddComponent<Camera>();
-		cam.AddComponent<AudioListener>();
+		Cameras();
 
 		GameObject es = new GameObject("EventSystem");
 		es.AddComponent<EventSystem>();
@@ -42,6 +38,29 @@ static class Roots
 		if (projects.Length > 0)
 			m.BlueProject = projects;
 		main.SetActive(true);
+	}
+
+	// The scene's camera rig that CameraObserver.Init looks up: "_Sketch" with its "Main Camera" (the scene's main
+	// camera, followed in a case), "FocusCamera" (free first person), "Fakeman" walking with its "Scene_Camera" and
+	// "WallCollider"; "CameraTrans", carried by the focus camera; and the picture-in-picture camera with its minmap.
+	public static void Cameras()
+	{
+		Transform sketch = new GameObject("_Sketch").transform;
+		GameObject cam = Child(sketch, "Main Camera", typeof(Camera), typeof(AudioListener), typeof(CameraControl));
+		cam.tag = "MainCamera";
+		cam.transform.position = new Vector3(0f, 1f, -10f);
+		Child(sketch, "FocusCamera", typeof(Camera), typeof(CameraControl));
+		Child(Child(sketch, "Fakeman", typeof(CharactorMove)).transform, "Scene_Camera", typeof(Camera));
+		Child(sketch, "WallCollider");
+		new GameObject("CameraTrans");
+		new GameObject("PipCamera", typeof(Camera), typeof(minmap)).GetComponent<Camera>().enabled = false;
+	}
+
+	static GameObject Child(Transform parent, string name, params Type[] components)
+	{
+		GameObject child = new GameObject(name, components);
+		child.transform.SetParent(parent, false);
+		return child;
 	}
 
 	// A root with the named components of Assembly-CSharp; all are added before their Awake.

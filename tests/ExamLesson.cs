@@ -42,9 +42,6 @@ namespace Tests.Exam006
             main.AddComponent<AudioSource>();
             foreach (Type t in new[] { typeof(TriggerManager), typeof(ExerciseTips), typeof(MyAward), typeof(TriggerSelectUI), typeof(TroubleUI) })
                 main.AddComponent(t);
-            CameraObserver.FocusCamera = Camera.main.gameObject;
-            CameraObserver.isFocusMode = true;
-            CameraObserver.IsCameraFree = true;
             return functions;
         }
 

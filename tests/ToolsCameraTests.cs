@@ -1,4 +1,4 @@
-// Camera job: CameraObserver over the sketch's camera rig (_Sketch: Main Camera, FocusCamera, Fakeman with its
+// Camera job: CameraObserver over the sketch's camera rig as the host makes it (_Sketch: Main Camera, FocusCamera, Fakeman with its
 // Scene_Camera, WallCollider) switches between free first person (FocusCamera, turned by CameraControl with the
 // right mouse), scene walk-through (Fakeman walked by CharactorMove, walls solid) and the following camera of a
 // case; the background colour goes to the cameras and is kept; CameraDepthOfField focuses where a variable says.
@@ -12,32 +12,18 @@ namespace Tests
 {
     public class ToolsCameraTests
     {
-        static GameObject Child(Transform parent, string name)
-        {
-            GameObject g = new GameObject(name);
-            if (parent != null) g.transform.SetParent(parent, false);
-            return g;
-        }
-
         [Fact]
         public void Observer_SwitchesViews_AndTheirControlsMoveThem()
         {
             Engine.Reset();
             using (TempData data = new TempData())
             {
-                Transform sketch = Child(null, "_Sketch").transform;
-                GameObject follow = Child(sketch, "Main Camera");
-                follow.AddComponent<Camera>();
-                follow.AddComponent<CameraControl>();
+                global::Roots.Cameras();
+                GameObject follow = GameObject.Find("_Sketch/Main Camera");
                 follow.transform.position = new Vector3(0, 2, -6);
-                GameObject focus = Child(sketch, "FocusCamera");
-                focus.AddComponent<Camera>();
-                focus.AddComponent<CameraControl>();
-                GameObject fakeman = Child(sketch, "Fakeman");
-                fakeman.AddComponent<CharactorMove>();
-                Child(fakeman.transform, "Scene_Camera").AddComponent<Camera>();
-                Child(Child(sketch, "WallCollider").transform, "Wall").AddComponent<BoxCollider>();
-                Child(null, "CameraTrans");
+                GameObject focus = GameObject.Find("_Sketch/FocusCamera");
+                GameObject fakeman = GameObject.Find("_Sketch/Fakeman");
+                new GameObject("Wall", typeof(BoxCollider)).transform.SetParent(GameObject.Find("_Sketch/WallCollider").transform);
 
                 CameraObserver.MainCamera_Follow = CameraObserver.FocusCamera = CameraObserver.SceneCamera = CameraObserver.SceneObj = CameraObserver.CameraTrans = null;
                 CameraObserver.WallCollider = null;

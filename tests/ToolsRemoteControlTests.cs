@@ -51,6 +51,7 @@ namespace Tests
                 Expression.impl.ExpressionManager.CreateVariable("speed", "int", 1);
                 new GameObject("Valve").transform.position = new Vector3(1, 2.5f, -3);
 
+                global::Roots.Cameras();
                 GameObject main = new GameObject("MainScript");
                 main.SetActive(false);
                 main.AddComponent<MotionManager>();

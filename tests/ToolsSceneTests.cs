@@ -83,13 +83,10 @@ namespace Tests
             FuncPara.componentDisplay = false;
             using (TempData data = new TempData())
             {
-                GameObject cam = new GameObject("Main Camera");
-                cam.tag = "MainCamera";
-                cam.AddComponent<Camera>();
-                cam.transform.position = new Vector3(0, 0, -10);
-                CameraObserver.MainCamera_Follow = cam;
                 GameObject pump = Part("Pump", "Steel");
-                GameObject main = new GameObject("MainScript");
+                pump.transform.position = Vector3.up;          // level with the camera
+                global::Roots.Cameras();
+                GameObject main = new GameObject("MainScript", typeof(FunctionManager));   // it finds the camera rig
                 ArrowMark arrows = main.AddComponent<ArrowMark>();
                 Engine.Frames(1);
 
@@ -106,7 +103,7 @@ namespace Tests
                 ArrowMark.arrowTexturesSize["arrow"] = new Vector2(32, 128);
                 arrows.Add(pump, "arrow", 0, 1, "7_1");
                 Engine.Frames(1);
-                arrows.recordArrow(data.Root + "/again.json", cam);
+                arrows.recordArrow(data.Root + "/again.json", CameraObserver.MainCamera_Follow);
                 BlueTable again = new JsonOperator().Blue_JsonReader(data.Root + "/again.json", "C1_7");
                 Assert.Equal("45", again[0][3].ToString());
                 Assert.Equal("0.5", again[0][4].ToString());

@@ -80,12 +80,8 @@ namespace Tests.Ui007
                 string[,] colours = new string[1, 10];
                 for (int i = 0; i < 10; i++) colours[0, i] = (20 * i) + ",128,200";
                 new JsonOperator().Blue_JsonWriter(data.File("StreamingAssets/Sketch/背景色/BGColor.json"), "COLOR", new[] { "RGB" }, colours, true);
-                GameObject sketch = new GameObject("_Sketch");
-                new GameObject("Main Camera", typeof(Camera)).transform.SetParent(sketch.transform);
-                new GameObject("FocusCamera", typeof(Camera)).transform.SetParent(sketch.transform);
                 FunctionManager functions = Roots();
                 Add<MySystemConfiguration>(functions);
-                CameraObserver.Init();
                 Engine.Frames(2);
                 Assert.True(PlatformLanguage.IsEnglish);
                 Assert.Equal("Task1", HierarchyCenter.IntroTaskNameList["T1"]);

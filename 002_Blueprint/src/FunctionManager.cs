@@ -1,6 +1,7 @@
 /*
  * The platform's function manager on the main object (MainScript, FuncPara.Main_GameObject). Awake
- * registers the main object and camera and reads the platform start file that a blueprint project
+ * registers the main object, the main and picture-in-picture cameras, finds the camera rig
+ * (CameraObserver.Init) and reads the platform start file that a blueprint project
  * writes (1代平台启动文件.txt: Project, Case, UseLevelAward). Hierarchy carries out the hierarchy
  * menu's entries: the software introduction, the beginner guide, and the tasks (cases) of the
  * menu's Case entry. A task other than the first one is opened only when the licence check
@@ -58,6 +59,8 @@ public class FunctionManager : MonoBehaviour
 	{
 		FuncPara.Main_GameObject = gameObject;
 		FuncPara.MainCameraObj = GameObject.Find(MotionPlatformData.mainCameraStr);
+		FuncPara.PipCameraObj = FindObjectOfType<minmap>().gameObject;
+		CameraObserver.Init();
 		st_Manager = GetComponent<MotionManager>();
 		st_Teaching = GetComponent<TeachWinow>();
 		st_Exam = GetComponent<ExamControl>();

@@ -34,15 +34,10 @@ namespace Tests.App002
             CameraObserver.MainCamera_Follow = null;
         }
 
-        /// <summary>The camera, GUIInitial and MainScript roots, as the host creates them (its Roots).</summary>
+        /// <summary>The host's camera rig, and the GUIInitial and MainScript roots as the host creates them (its Roots).</summary>
         public static FunctionManager Roots()
         {
-            GameObject cam = new GameObject("Main Camera");
-            cam.tag = "MainCamera";
-            cam.transform.position = new Vector3(0f, 1f, -10f);
-            cam.AddComponent<Camera>();
-            // the follow camera the steps draw over (the scene's _Sketch rig; nothing in the build calls CameraObserver.Init)
-            CameraObserver.MainCamera_Follow = cam;
+            global::Roots.Cameras();
             Root("GUIInitial", typeof(GUIInitial));
             GameObject main = Root("MainScript", typeof(FunctionManager), typeof(MotionManager), typeof(MotionCoroutine),
                 typeof(TeachWinow), typeof(AssembleWinow), typeof(ExamControl), typeof(BasicOperate), typeof(MyExamInfoManager),
