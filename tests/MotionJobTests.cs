@@ -71,9 +71,9 @@ namespace Tests.Motion003
                 steel.color = Color.white;
                 box.GetComponent<Renderer>().material = steel;
                 lamp.GetComponent<Renderer>().material = new Material(steel);
-                MotionPlatformData.Main_GameObject = Obj("MainScript", Vector3.zero, typeof(AudioSource));
+                global::Roots.Cameras();
+                Obj("MainScript", Vector3.zero, typeof(AudioSource), typeof(FunctionManager));   // the main object, the PiP camera
                 MotionPlatformData.Main_GameObject.GetComponent<AudioSource>().loop = true;   // plays until the step stops it
-                MotionPlatformData.PipCameraObj = Obj("Minmap_Camera", Vector3.zero, typeof(Camera), typeof(minmap));
                 Obj("Reflection", Vector3.zero, typeof(ReflectionManager));
                 Obj("Effects", Vector3.zero, typeof(HighlightingControl), typeof(Transparent));
                 string res = "Resources/_Sketch/P1/";
