@@ -14,7 +14,9 @@ namespace Tests.Exam006
     {
         /// <summary>
         /// Exercise mode: row 1 waits until the learner clicks Box (a click on another object does not
-        /// do), row 2 until the right name is chosen in the selection window; then row 3 moves Box.
+        /// do), row 2 until the right name is chosen in the selection window, row 3 until Box and Other
+        /// are clicked with Ctrl held, row 4 until Box is double-clicked by its name; then row 5 moves Box.
+        /// The triggers pick through the camera rig the platform's start finds.
         /// </summary>
         [Fact]
         public void Exercise_TriggerRowsWaitForTheLearner_ThenPlaybackGoesOn()
@@ -25,12 +27,15 @@ namespace Tests.Exam006
                 string project = Project(data, "T1");
                 string task = Task(project, "T1", R("C1", "拆外壳"));
                 Table(task, "C1", new[] { R("1", "M1", "", "", "", "", "TRIGGER@1", ""), R("2", "M2", "", "", "", "", "TRIGGER@2", ""),
-                        R("3", "M3", "", "", "", "EXCEL@1", "", "") },
+                        R("3", "M3", "", "", "", "", "TRIGGER@3", ""), R("4", "M4", "", "", "", "", "TRIGGER@4", ""),
+                        R("5", "M5", "", "", "", "EXCEL@1", "", "") },
                     Sheet("Group", R("组", "G0"), R("", "Box")),
                     Sheet("EXCEL", ExcelTitle, R("1", "1", "0", "SimpleMove", "", "4", "0,4,0", "", "", "", "", "", "", "")),
                     Sheet("TRIGGER", TriggerTitle,
                         R("1", "1", "MOUSEDOWN", "", "0", "Box", "", ""),
-                        R("2", "2", "SELECTION", "", "Box", "这是什么零件？", "螺栓,外壳,垫片|外壳", "")));
+                        R("2", "2", "SELECTION", "", "Box", "这是什么零件？", "螺栓,外壳,垫片|外壳", ""),
+                        R("3", "3", "DOUBLESELECT", "", "Box&Other", "", "", ""),
+                        R("4", "4", "SELECTOBJBYNAME", "", "外壳", "Box", "外壳", "")));
                 GameObject box = new GameObject("Box");
                 GameObject other = new GameObject("Other", typeof(BoxCollider));
                 other.transform.position = new Vector3(3, 0, 0);
@@ -52,6 +57,20 @@ namespace Tests.Exam006
                 Assert.True(MotionPlatformData.triggerPlay);
                 Assert.Equal(1, MotionPlatformData.mainRowNumber);
                 Gui("外壳");
+                Engine.Frames(5);
+                Assert.Equal(2, MotionPlatformData.mainRowNumber);
+                Input.HoldKey(KeyCode.LeftControl);
+                Click(other);
+                Engine.Frames(30);
+                Click(other);
+                Engine.Frames(5);
+                Assert.Equal(2, MotionPlatformData.mainRowNumber);       // the same part twice is not two parts
+                Click(box);
+                Input.ReleaseKey(KeyCode.LeftControl);
+                Engine.Frames(30);
+                Assert.Equal(3, MotionPlatformData.mainRowNumber);
+                Click(box);
+                Click(box);
                 PlayToEnd();
 
                 Tests.Motion003.MotionLesson.Near(new Vector3(0, 4, 0), box.transform.position);

@@ -35,7 +35,6 @@ namespace Tests.App002
                 Reset();
                 string project = Project(data, "T1");
                 string task = Task(project, "T1", R("C1", "步骤"));
-                File.WriteAllBytes(data.File("Resources/_Sketch/Texture/Arrows/arrow.png"), Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR4nGP4z8DwHwAFAAH/iZk9HQAAAABJRU5ErkJggg=="));
                 File.WriteAllText(data.File("Resources/_Sketch/P1/_材质及预制件/red.mat"), "");
                 File.WriteAllText(data.File("Resources/_Sketch/Vedio/clip.mp4"), "");
                 File.WriteAllBytes(data.File("anim.gif"), Convert.FromBase64String("R0lGODlhAQABAIAAAP///wAAACwAAAAAAQABAAACAkQBADs="));
