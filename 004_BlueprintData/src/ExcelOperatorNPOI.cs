@@ -1890,7 +1890,7 @@ namespace Blueprint.Data
             //表格结构修改
             table[r_i][column_index] = data;
             //修改后的表格写回Excel
-            return ExcelWriter(file_path, table, true, is_first_row_column_name);
+            return ExcelWriter(file_path, table, true, false);
         }
         #endregion
 

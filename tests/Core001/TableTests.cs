@@ -47,8 +47,8 @@ namespace Tests.Core001
                 Assert.Equal("b", reader.TableReader(copy, "MAIN")[1][0]);
 
                 Assert.True(writer.InsertRowAt(copy, "MAIN", 1, new BlueTableRow("c", "7", "8", "9")));
-                Assert.True(writer.UpdateCellAt(copy, "MAIN", 0, 3, "30"));
                 Assert.True(writer.InsertColumn(copy, "MAIN", new BlueTableColumn("w", "10", "11", "12")));
+                Assert.True(writer.UpdateCellAt(copy, "MAIN", 0, 3, "30"));  // the last write: the title row stays first
                 BlueTable edited = reader.TableReader(copy, "MAIN");
                 Assert.Equal(new[] { "a", "c", "b" }, new[] { edited[0][0], edited[1][0], edited[2][0] });
                 Assert.Equal("30", edited[0][3]);
