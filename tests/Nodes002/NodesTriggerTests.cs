@@ -1,6 +1,6 @@
-// Trigger nodes (collision volume, object mouse press, value compare, GameObject state) driving their
-// states through a project loaded as Main loads it, and the error paths of the node parameters: a
-// wrong parameter gives the node's own error and the load goes on without a throw.
+// Trigger nodes (collision volume, object mouse press, value and object compare, GameObject state)
+// driving their states through a project loaded as Main loads it, and the error paths of the node
+// parameters: a wrong parameter gives the node's own error and the load goes on without a throw.
 using Blueprint.framework.api;
 using Blueprint.framework.impl;
 using Tests.Support;
@@ -44,6 +44,7 @@ namespace Tests.Nodes002
                         R("Press", "ON_MOUSE_DOWN", ""),
                         R("Fast", "FLOAT_COMPARE", "*speed,5,0,>"),
                         R("Lit", "GAMEOBJECT_IS_ACTIVE", "*lamp,*lampOn"),
+                        R("Same", "OBJECT_COMPARE", "*hit,Ball,None,true"),
                     },
                     States = new[] {
                         R("Obj", "Wall"),
@@ -51,14 +52,17 @@ namespace Tests.Nodes002
                         R("", "#触发", "Press", "", "Obj.SPress"),
                         R("", "#触发", "Fast", "", "Obj.SFast"),
                         R("", "#触发", "Lit", "", "Obj.SLit"),
+                        R("", "#触发", "Same", "", "Obj.SSame"),
                         On("SHit", "Hit"), On("SPress", "Press"), On("SFast", "Fast"), On("SLit", "Lit"),
+                        On("SSame", "Same"),
                     },
                 }.Load(data);
                 // recorded triggers (the mouse ones) update in the Empty play state, which the TEE sets
                 StateGlobalVar.CurrentPlayState = PlayState.Empty;
                 lamp.SetActive(false);
                 Engine.Frames(2);
-                Assert.False(State("Obj.SHit") || State("Obj.SPress") || State("Obj.SFast") || State("Obj.SLit"));
+                Assert.False(State("Obj.SHit") || State("Obj.SPress") || State("Obj.SFast") || State("Obj.SLit")
+                             || State("Obj.SSame"));
 
                 ball.transform.position = Vector3.zero;
                 Input.mousePosition = cam.WorldToScreenPoint(wall.transform.position);
@@ -72,6 +76,7 @@ namespace Tests.Nodes002
                 Assert.True(State("Obj.SPress"));
                 Assert.True(State("Obj.SFast"));
                 Assert.True(State("Obj.SLit"));
+                Assert.True(State("Obj.SSame"));        // the variable now holds the object named
                 Assert.True((bool)BlueVarManager.GetBlueVar("lampOn").GetValue());
             }
         }
@@ -88,13 +93,14 @@ namespace Tests.Nodes002
         [InlineData("VISUAL_PATH", "Nope,Fly,5", "VISUAL_PATH|一代平台路径运动")]
         [InlineData("KEY_DOWN", "NotAKey", "KEY_DOWN|键盘按下")]
         [InlineData("FLOAT_APPROXIMATELY", "1,1,Maybe", "FLOAT_APPROXIMATELY|浮点数等于")]
+        [InlineData("OBJECT_COMPARE", "Host,Nope,None,true", "OBJECT_COMPARE|通用对象比较")]
         public void WrongParameter_GivesTheNodesOwnError(string type, string parameters, string id)
         {
             Engine.Reset();
             using (TempData data = new TempData())
             {
                 new GameObject("Host");
-                bool trigger = type == "KEY_DOWN" || type == "FLOAT_APPROXIMATELY";
+                bool trigger = type == "KEY_DOWN" || type == "FLOAT_APPROXIMATELY" || type == "OBJECT_COMPARE";
                 NodesProject p = new NodesProject
                 {
                     States = new[] { R("Obj", "Host"), trigger ? R("", "#触发", "N") : R("", "#响应", "N", "bool", "true") },

@@ -2,9 +2,10 @@
  * Fires an event on each update while two Unity object values are equal, or while they differ,
  * depending on a mode flag. ParaParser takes four parameters: the input object, the object to
  * compare with, an optional result variable, and the mode. Each object is either a shared "*name"
- * BlueUnityObject that is tracked live, or literal text passed to SetValue on this component's own
- * instance. OnUpdate writes whether the chosen condition holds into _resultBool and sends the
- * event whenever it holds.
+ * variable holding a Unity object (a gameobject, transform, material, ...) that is tracked live,
+ * or the name of a scene object, found once through GameObjectTools.FindGameObject. OnUpdate
+ * compares the two objects with == and writes whether the chosen condition holds into
+ * _resultBool, and sends the event whenever it holds.
  */
 using UnityEngine;
 using Blueprint.framework.api;
@@ -25,15 +26,15 @@ namespace Blueprint.extension.Trigger
         /// into a variable that only this component holds.
         /// </summary>
         BlueBool _resultBool = new BlueBool();
-        BlueUnityObject _inObject = new BlueUnityObject();
-        BlueUnityObject _compareObject = new BlueUnityObject();
+        IBlueVar _inObject = new BlueUnityObject();
+        IBlueVar _compareObject = new BlueUnityObject();
         public override void OnUpdate()
         {
             if (_activeMode)
             {
                 // In both modes _resultBool ends up true exactly when the event is sent during
-                // this update. The comparison uses BlueUnityObject.Equals on the two wrappers.
-                if (_inObject.Equals(_compareObject))
+                // this update. The comparison is of the objects the two variables hold.
+                if ((Object)_inObject.GetValue() == (Object)_compareObject.GetValue())
                 {
                     _resultBool.Value = true;
                     SendEvent();
@@ -47,7 +48,7 @@ namespace Blueprint.extension.Trigger
             {
                 // With the mode false the test is inverted, so the event fires while the objects
                 // differ.
-                if (!_inObject.Equals(_compareObject))
+                if ((Object)_inObject.GetValue() != (Object)_compareObject.GetValue())
                 {
                     _resultBool.Value = true;
                     SendEvent();
@@ -67,34 +68,38 @@ namespace Blueprint.extension.Trigger
                 return false;
             }
 
-            // Binding to a shared variable requires its exact runtime type to be BlueUnityObject;
-            // a subtype or any other type is rejected.
+            // Binding to a shared variable requires its type to hold a Unity object; any other
+            // type is rejected.
             if (para_array[0].StartsWith("*"))
             {
                 if (BlueVarManager.IsCreated(para_array[0].Substring(1)))
                 {
                     IBlueVar iv = BlueVarManager.GetBlueVar(para_array[0].Substring(1));
-                    if (iv.GetType() == typeof(BlueUnityObject))
+                    if (typeof(Object).IsAssignableFrom(iv.VarType))
                     {
-                        _inObject = (BlueUnityObject)iv;
+                        _inObject = iv;
                     }
                     else
                     {
-                        Debug.LogError("OBJECT_COMPARE|通用对象比较 触发传入参数格式错误： + " + para_array[0] + "，应为以*开头的BlueUnityObject变量，请检查！");
+                        Debug.LogError("OBJECT_COMPARE|通用对象比较 触发传入参数格式错误： + " + para_array[0] + "，应为以*开头的Unity对象变量，请检查！");
                         return false;
                     }
                 }
                 else
                 {
-                    Debug.LogError("OBJECT_COMPARE|通用对象比较 触发传入参数格式错误： + " + para_array[0] + "，该BlueUnityObject变量未创建，请检查公式表填写！");
+                    Debug.LogError("OBJECT_COMPARE|通用对象比较 触发传入参数格式错误： + " + para_array[0] + "，该Unity对象变量未创建，请检查公式表填写！");
                     return false;
                 }
             }
             else
             {
-                // The literal text goes to SetValue on this component's own instance. How that
-                // text becomes an object is decided by BlueUnityObject.
-                _inObject.SetValue(para_array[0]);
+                // The literal text names a scene object, held by this component's own instance.
+                _inObject.SetValue(GameObjectTools.FindGameObject(para_array[0]));
+                if (_inObject.GetValue() == null)
+                {
+                    Debug.LogError("OBJECT_COMPARE|通用对象比较 触发传入参数格式错误： + " + para_array[0] + "，该物体不存在，请检查！");
+                    return false;
+                }
             }
 
             if (para_array[1].StartsWith("*"))
@@ -102,25 +107,30 @@ namespace Blueprint.extension.Trigger
                 if (BlueVarManager.IsCreated(para_array[1].Substring(1)))
                 {
                     IBlueVar iv = BlueVarManager.GetBlueVar(para_array[1].Substring(1));
-                    if (iv.GetType() == typeof(BlueUnityObject))
+                    if (typeof(Object).IsAssignableFrom(iv.VarType))
                     {
-                        _compareObject = (BlueUnityObject)iv;
+                        _compareObject = iv;
                     }
                     else
                     {
-                        Debug.LogError("OBJECT_COMPARE|通用对象比较 触发传入参数格式错误： + " + para_array[1] + "，应为以*开头的BlueUnityObject变量，请检查！");
+                        Debug.LogError("OBJECT_COMPARE|通用对象比较 触发传入参数格式错误： + " + para_array[1] + "，应为以*开头的Unity对象变量，请检查！");
                         return false;
                     }
                 }
                 else
                 {
-                    Debug.LogError("OBJECT_COMPARE|通用对象比较 触发传入参数格式错误： + " + para_array[1] + "，该BlueUnityObject变量未创建，请检查公式表填写！");
+                    Debug.LogError("OBJECT_COMPARE|通用对象比较 触发传入参数格式错误： + " + para_array[1] + "，该Unity对象变量未创建，请检查公式表填写！");
                     return false;
                 }
             }
             else
             {
-                _compareObject.SetValue(para_array[1]);
+                _compareObject.SetValue(GameObjectTools.FindGameObject(para_array[1]));
+                if (_compareObject.GetValue() == null)
+                {
+                    Debug.LogError("OBJECT_COMPARE|通用对象比较 触发传入参数格式错误： + " + para_array[1] + "，该物体不存在，请检查！");
+                    return false;
+                }
             }
 
             // The third parameter is either a "*name" BlueBool that receives the result, or
