@@ -74,9 +74,11 @@ namespace Tests.Nodes002
                 leaf.transform.SetParent(child.transform);
                 GameObject lamp = new GameObject("Lamp");
                 GameObject old = new GameObject("Old");
+                System.IO.File.WriteAllText(data.File("Resources/Crate.prefab"), "");
                 NodesProject p = new NodesProject
                 {
-                    Formulas = new[] { R("BlueVar"), R("found", "gameobject", ""), R("deep", "gameobject", "") },
+                    Formulas = new[] { R("BlueVar"), R("found", "gameobject", ""), R("deep", "gameobject", ""),
+                                       R("made", "gameobject", "") },
                     Actions = new[] {
                         R("Parent", "SET_PARENT", "(Child),Root"),
                         R("Find", "FIND", "Root,false,*found"),
@@ -86,6 +88,7 @@ namespace Tests.Nodes002
                         R("Off", "SET_ACTIVE", "Light1"),
                         R("Add", "ADD_COMPONENT", "Root,RepeatPressEventTrigger"),
                         R("Kill", "DESTROY_OBJECT", "Old,0,false"),
+                        R("Make", "CREATE_OBJECT", "Crate,Crate1,(1,2,3),none,*made"),
                     },
                     States = new[] {
                         R("Obj", "Root"),
@@ -97,6 +100,7 @@ namespace Tests.Nodes002
                         R("", "#响应", "Off", "bool", "false"),
                         R("", "#响应", "Add", "bool", "true"),
                         R("", "#响应", "Kill", "bool", "true"),
+                        R("", "#响应", "Make", "bool", "true"),
                     },
                 };
                 p.Load(data);
@@ -110,6 +114,7 @@ namespace Tests.Nodes002
                 Assert.False(lamp.activeSelf);
                 Assert.NotNull(root.GetComponent<RepeatPressEventTrigger>());
                 Assert.True(old == null);
+                Assert.Same(GameObject.Find("Crate1"), ((BlueGameObject)BlueVarManager.GetBlueVar("made")).Value);
             }
         }
     }

@@ -3,7 +3,8 @@
  * state switches on, and can rename the copy. ParaParser loads the prefab once, from a literal
  * path or a "*"-prefixed BlueString. It also parses the name, position and rotation and an
  * optional receiving BlueGameObject variable. Init and Active read the bool and, when it is true,
- * instantiate what _blueObj holds and store the copy back in _blueObj.
+ * instantiate what _blueObj holds and store the copy back in _blueObj and in the receiving
+ * variable.
  */
 #pragma warning disable 0168
 using System;
@@ -202,8 +203,8 @@ namespace Blueprint.@extension.Action
                 // a quarter turn about the y axis.
                 Quaternion temp = Quaternion.Euler(_rotation.Value);
                 // Instantiate places the copy at the parsed world position with that rotation, and
-                // the copy replaces _blueObj's value.
-                _blueObj.Value = UnityEngine.Object.Instantiate(_blueObj.Value, _position.Value, temp);
+                // the copy replaces _blueObj's value and the receiving variable's.
+                _receiveObj.Value = _blueObj.Value = UnityEngine.Object.Instantiate(_blueObj.Value, _position.Value, temp);
                 if (_setName)
                 {
                     // The rename runs only when a name was parsed.
@@ -224,7 +225,7 @@ namespace Blueprint.@extension.Action
             if (_switch)
             {
                 Quaternion temp = Quaternion.Euler(_rotation.Value);
-                _blueObj.Value = UnityEngine.Object.Instantiate(_blueObj.Value, _position.Value, temp);
+                _receiveObj.Value = _blueObj.Value = UnityEngine.Object.Instantiate(_blueObj.Value, _position.Value, temp);
                 if (_setName)
                 {
                     _blueObj.Value.name = _name.Value;
