@@ -28,8 +28,9 @@ namespace Tests.Ui007
         }
 
         /// <summary>
-        /// Configuration.xls: the MENU sheet lists two tabs; the second tab's button (QuitFullScreen)
-        /// leaves full screen through SystemConfiguratin; the close icon hides the window.
+        /// Configuration.xls: the MENU sheet lists two tabs and a third whose sheet is missing (reported);
+        /// the second tab's button (QuitFullScreen) leaves full screen through SystemConfiguratin; the
+        /// close icon hides the window.
         /// </summary>
         [Fact]
         public void SystemConfiguration_TabsFromTheSheet_AndTheirButtonsAct()
@@ -39,12 +40,13 @@ namespace Tests.Ui007
                 Reset();
                 string project = Project(data, "T1");
                 string path = project + "/_项目配置/Configuration.xls";
-                Write(path, "MENU", R("页"), R("显示"), R("退出全屏"));
+                Write(path, "MENU", R("页"), R("显示"), R("退出全屏"), R("缺页"));
                 Write(path, "显示", R("名称", "类型", "位置", "文字"), R("字幕", "Toggle", "10,10,100,30", "显示字幕", "", "", "", "", "", "", "", "", "true"));
                 Write(path, "退出全屏", R("名称", "类型", "位置", "文字"), R("QuitFullScreen", "Button", "10,10,100,30", "确定退出"));
                 FunctionManager functions = Roots();
                 Add<SystemConfiguratin>(functions);
                 Engine.Frames(1);
+                Assert.Contains(Engine.Logged(LogType.Error), m => m.Contains("Sheet：缺页，表格加载为空"));
                 Screen.fullScreen = true;
 
                 SystemConfiguratin.ConfigurationMenuClass.SetActive(true);

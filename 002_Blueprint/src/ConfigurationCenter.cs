@@ -165,7 +165,7 @@ public class ConfigurationCenter
                     // colour, alignment, max length, toolbar index, toggle state, slider value,
                     // slider minimum, slider maximum.
                     BlueTable table = reader.ExcelReader(file_path, ListBet[i][0].ToString(), "A", "P");
-                    if (table.RowCount != 0)
+                    if (table != null && table.RowCount != 0)
                     {
                         for (int j = 0; j < table.RowCount; j++)
                         {
@@ -288,7 +288,7 @@ public class ConfigurationCenter
                     }
                     else
                     {
-                        // Stops at the first empty sheet. Tabs read before it stay in the
+                        // Stops at the first empty or missing sheet. Tabs read before it stay in the
                         // dictionary, and the remaining config_string entries stay null.
                         Debug.LogError("路径：" + file_path + "，Sheet：" + ListBet[i][0].ToString() + "，表格加载为空，请检查！");
                         return;
