@@ -4,7 +4,9 @@
  * BlueVarManager. It then parses the task's index text file into a DataIndex that names, per kind,
  * which workbooks and sheets to read, loads those formula, trigger, state and respond sheets, and
  * finally scans three extension folders. Every problem is reported to FrameworkErrorManager and
- * turns the overall result false, but loading carries on, so one call gathers every error at once.
+ * loading carries on, so one call gathers every error at once. Each problem turns the overall
+ * result false, except a missing or empty index file and a missing formula workbook, which are
+ * warnings only.
  * A static flag makes the system-variable and extension steps run only on the first call, while
  * the task tables are read on every call.
  */
