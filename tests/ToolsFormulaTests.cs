@@ -1,5 +1,6 @@
 // Formula and sheet tools job: VariableTest reads the project's 公式表.xls (sheet Variables) into variables and
-// expressions that evaluate and follow their variables, with decimal places; SheetProcess reads the motion
+// expressions (also over other expressions) that evaluate and follow their variables, with decimal places, and
+// a lesson's SetVariable and Branch steps use them from the platform's start; SheetProcess reads the motion
 // editor's ProgramMotionID.xls into parameter names, the types that use them, defaults and choice lists.
 using System.Collections.Generic;
 using Expression.impl;
@@ -8,6 +9,7 @@ using Tests.Support;
 using UnityEngine;
 using Xunit;
 using static Tests.Support.Sheets;
+using static Tests.App002.AppStart;
 
 namespace Tests
 {
@@ -29,6 +31,7 @@ namespace Tests
                     R("count", "台数", "int", "3", "", ""),
                     R("Expression"),
                     R("total", "总流量", "", "flow * count", "1", "false"),
+                    R("share", "占比", "", "flow / total", "", ""),
                     R("bad", "错误", "", "flow +", "", ""));
                 new GameObject("MainScript").AddComponent<VariableTest>();
                 Engine.Frames(1);
@@ -36,10 +39,46 @@ namespace Tests
                 Assert.Equal(7.5, System.Convert.ToDouble(ExpressionManager.GetValue("total")), 5);
                 ExpressionManager.ChangeValue("count", 4);
                 Assert.Equal(10.0, System.Convert.ToDouble(ExpressionManager.GetValue("total")), 5);
+                Assert.Equal(0.25, System.Convert.ToDouble(ExpressionManager.GetValue("share")), 5);   // a formula over a formula, kept whole
                 Assert.Equal(new List<string> { "flow", "count" }, VariableManager._varList);
                 Assert.Equal(2, VariableManager._varDecimalPlaces["flow"]);
                 Assert.Equal(-1, VariableManager._varDecimalPlaces["count"]);
                 Assert.NotEmpty(Engine.Errors());                      // the malformed formula is reported
+            }
+        }
+
+        /// <summary>
+        /// The platform's start file names project P1 and task T1; the project's 公式表.xls gives mode = 5, c = mode * 2
+        /// and d = c - 3 (a formula over a formula). C1 sets mode to d (7) and branches on mode, so C2 plays its
+        /// branch table C2_A, which moves Box to x 7.
+        /// </summary>
+        [Fact]
+        public void FormulaSheet_FromTheStart_SetsAVariableAndChoosesTheBranch()
+        {
+            using (TempData data = new TempData())
+            {
+                Reset();
+                System.IO.File.WriteAllText(data.File("StreamingAssets/Blueprint/Config/Settings/1代平台启动文件.txt"), "Project:P1\nCase:T1\n");
+                string project = Project(data, "T1");
+                Write(project + "/公式表.xls", "Variables", R("ID", "名称", "类型", "值", "小数", "输出"),
+                    R("Variable"), R("mode", "模式", "int", "5", "", ""),
+                    R("Expression"), R("c", "二倍", "", "mode * 2", "", ""), R("d", "差", "", "c - 3", "", ""));
+                string task = Task(project, "T1", R("C1", "选择"), R("C2", "移动"));
+                string[] program = { "序号", "ID", "类型", "参数", "", "", "", "", "", "" };
+                Table(task, "C1", new[] { R("1", "M1", "", "", "", "PROGRAM@1", "", ""), R("2", "M2", "", "", "", "PROGRAM@2", "", "") },
+                    Sheet("PROGRAM", program, R("1", "1", "SetVariable", "mode", "d", "", "", "", "", ""), R("2", "2", "Branch", "mode", "5~7", "B~A", "", "", "", "")));
+                string[] excel = { "序号", "ID", "组", "类型", "加速", "速度", "向量", "轴", "", "角速度", "角度", "参考", "位置", "角度" };
+                foreach (string table in new[] { "C2", "C2_A" })
+                    Table(task, table, new[] { R("1", "M1", "", "", "", "EXCEL@1", "", "") },
+                        Sheet("Group", R("组", "G0"), R("", "Box")),
+                        Sheet("EXCEL", excel, R("1", "1", "0", "SetPos", "", "", "", "", "", "", "", "", table == "C2" ? "1,0,0" : "7,0,0", "0,0,0")));
+                GameObject box = new GameObject("Box");
+                Canvas();
+                Roots();
+                PlayToEnd();
+
+                Assert.True(box.transform.position == new Vector3(7, 0, 0), box.transform.position + "\n" + Errors());
+                Assert.Equal(11, ExpressionManager.GetValue("d"));
             }
         }
 

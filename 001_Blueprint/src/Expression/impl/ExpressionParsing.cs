@@ -676,8 +676,9 @@ namespace Expression.impl
                 Variable var = null;
                 string name_id = "";
                 // Resolution order with a package set is local 'Package:Name', local 'Name', state
-                // 'Package:Name', state 'Name', formula 'Package:Name', formula 'Name'. Without a
-                // package, each of the three stages tries only the bare name. name_id keeps the
+                // 'Package:Name', state 'Name', formula 'Package:Name', formula 'Name', then
+                // ExpressionManager's formula 'Name'. Without a package, each of the three
+                // framework stages tries only the bare name. name_id keeps the
                 // form that matched, and that form is what VarExpRelation records.
                 if (FrameworkFormula.PackageName != "")
                 {
@@ -757,11 +758,8 @@ namespace Expression.impl
                                 }
                                 else
                                 {
-                                    // Nothing matched at any stage, so one error is added, the
-                                    // name is consumed and an empty constant is returned.
-                                    _tokenizer.AddError(_tokenizer.current(), "变量名：" + _tokenizer.current().GetContents() + "，该变量在变量作用域中未定义，也未定义该表达式，无法识别!");
-                                    _tokenizer.consume();
-                                    return ConstantExpression.Empty();
+                                    // No framework formula matched: ExpressionManager's are tried last.
+                                    return ManagerExpression();
                                 }
                             default:
                                 // With a package set, 'Package:Name' takes precedence over the
@@ -798,9 +796,7 @@ namespace Expression.impl
                                 }
                                 else
                                 {
-                                    _tokenizer.AddError(_tokenizer.current(), "变量名：" + _tokenizer.current().GetContents() + "，该变量在变量作用域中未定义，也未定义该表达式，无法识别!");
-                                    _tokenizer.consume();
-                                    return ConstantExpression.Empty();
+                                    return ManagerExpression();
                                 }
 
                         }
@@ -871,6 +867,28 @@ namespace Expression.impl
             // name, keyword or bracket. Every branch of AtomExp calls consume at least once, which
             // keeps the argument loop in FunctionCall moving.
             _tokenizer.AddError(_tokenizer.current(), "检测到无效字符: " + _tokenizer.current().GetSource() + "！");
+            _tokenizer.consume();
+            return ConstantExpression.Empty();
+        }
+
+        //框架中找不到的标识符，检查是否为ExpressionManager中的公式（运动平台的公式表）
+        static private ExpressionTree ManagerExpression()
+        {
+            if (ExpressionManager.IsCreatedExpression(_tokenizer.current().GetContents()))
+            {
+                //建立表达式链接
+                ExpressionManager.VarExpRelation(_expName, _tokenizer.current().GetContents());
+                //调用该表达式，二元表达式封印
+                ExpressionTree exp = ExpressionManager.GetExpression(_tokenizer.consume().GetContents()).Clone();
+                if (exp.GetType() == typeof(BinaryExpression))
+                {
+                    ((BinaryExpression)exp).SetSeal();
+                }
+                return exp;
+            }
+            // Nothing matched at any stage, so one error is added, the name is consumed and an
+            // empty constant is returned.
+            _tokenizer.AddError(_tokenizer.current(), "变量名：" + _tokenizer.current().GetContents() + "，该变量在变量作用域中未定义，也未定义该表达式，无法识别!");
             _tokenizer.consume();
             return ConstantExpression.Empty();
         }
