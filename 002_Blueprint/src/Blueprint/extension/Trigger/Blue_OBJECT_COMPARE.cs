@@ -81,13 +81,13 @@ namespace Blueprint.extension.Trigger
                     }
                     else
                     {
-                        Debug.LogError("OBJECT_COMPARE|通用对象比较 触发传入参数格式错误： + " + para_array[0] + "，应为以*开头的Unity对象变量，请检查！");
+                        Debug.LogError("OBJECT_COMPARE|通用对象比较 触发传入参数格式错误： + " + para_array[0] + "，应为以*开头的BlueUnityObject变量，请检查！");
                         return false;
                     }
                 }
                 else
                 {
-                    Debug.LogError("OBJECT_COMPARE|通用对象比较 触发传入参数格式错误： + " + para_array[0] + "，该Unity对象变量未创建，请检查公式表填写！");
+                    Debug.LogError("OBJECT_COMPARE|通用对象比较 触发传入参数格式错误： + " + para_array[0] + "，该BlueUnityObject变量未创建，请检查公式表填写！");
                     return false;
                 }
             }
@@ -113,13 +113,13 @@ namespace Blueprint.extension.Trigger
                     }
                     else
                     {
-                        Debug.LogError("OBJECT_COMPARE|通用对象比较 触发传入参数格式错误： + " + para_array[1] + "，应为以*开头的Unity对象变量，请检查！");
+                        Debug.LogError("OBJECT_COMPARE|通用对象比较 触发传入参数格式错误： + " + para_array[1] + "，应为以*开头的BlueUnityObject变量，请检查！");
                         return false;
                     }
                 }
                 else
                 {
-                    Debug.LogError("OBJECT_COMPARE|通用对象比较 触发传入参数格式错误： + " + para_array[1] + "，该Unity对象变量未创建，请检查公式表填写！");
+                    Debug.LogError("OBJECT_COMPARE|通用对象比较 触发传入参数格式错误： + " + para_array[1] + "，该BlueUnityObject变量未创建，请检查公式表填写！");
                     return false;
                 }
             }
