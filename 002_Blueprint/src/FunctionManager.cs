@@ -125,6 +125,8 @@ public class FunctionManager : MonoBehaviour
 				windowStyle.normal.background = FuncPara.t2d_colorWindow[_tipsColor.Value];
 			_tipsRect = GUI.Window(40, _tipsRect, TipsWindowFunc, string.Empty, windowStyle);
 		}
+		// 部件提示（PartsTips、ShowVariable）
+		global::TipsWindow.ComponentsGUI();
 		if (CursorMotion.IsShow)
 		{
 			GUI.Label(new Rect(FuncPara.cursorPosition.x, FuncPara.cursorPosition.y, 33, 33), string.Empty, FuncPara.sty_Cursor);
