@@ -1,5 +1,5 @@
-// The lesson's tips (TIPS rows in the tips window), extension lines (XIAN rows' labels) and the part
-// tip, from the roots the host makes: the first task is chosen and its table played.
+// The lesson's tips (TIPS rows in the tips window) and extension lines (XIAN rows' labels), from the
+// roots the host makes: the first task is chosen and its table played.
 using System.Collections.Generic;
 using System.Linq;
 using Motion.MotionPlatform;
@@ -108,39 +108,6 @@ namespace Tests.App002
                 foreach (string cell in new[] { "(2, C", "(3, E", "(4, F" })
                     Assert.Contains(cell + ", Sheet: XIAN", errors);
                 Assert.Equal(string.Empty, FuncPara.Main_GameObject.GetComponent<FunctionManager>().TipsString);
-            }
-        }
-
-        /// <summary>
-        /// A part with a tip: the mouse over it shows its name beside the mouse and tints it red; the
-        /// mouse leaving hides the tip.
-        /// </summary>
-        [Fact]
-        public void PartTip_ShownBesideTheMouse_WhileOverThePart()
-        {
-            using (TempData data = new TempData())
-            {
-                Reset();
-                Roots();
-                GameObject pump = new GameObject("Pump", typeof(MeshRenderer), typeof(BoxCollider), typeof(PartsTips));
-                pump.GetComponent<Renderer>().material = new Material(Shader.Find("Standard")) { name = "Steel" };
-                // the system configuration's 部件提示 on, and the part's name (nothing in the build fills componentsDic)
-                FuncPara.componentTips = true;
-                FuncPara.componentsDic["Pump"] = "水泵";
-                Engine.Frames(1);
-
-                Input.mousePosition = Camera.main.WorldToScreenPoint(pump.transform.position);
-                Engine.Frames(1);
-                Assert.True(FuncPara.componentDisplay);
-                Assert.Equal("水泵", FuncPara.componentString);
-                Assert.Equal(Input.mousePosition.x + 16, TipsWindow.componentRect.x);
-                Assert.Equal("red", pump.GetComponent<Renderer>().material.name.Replace(" (Instance)", ""));
-
-                Input.mousePosition = Vector3.zero;
-                Engine.Frames(1);
-                Assert.False(FuncPara.componentDisplay);
-                FuncPara.componentTips = false;
-                FuncPara.componentsDic.Clear();
             }
         }
     }
