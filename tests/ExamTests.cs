@@ -14,7 +14,8 @@ namespace Tests.Exam006
     {
         /// <summary>
         /// Exercise mode: row 1 waits until the learner clicks Box (a click on another object does not
-        /// do), row 2 until the right name is chosen in the selection window; then row 3 moves Box.
+        /// do), row 2 until the right name is chosen in the selection window; row 3's trigger type is not
+        /// registered: it is reported and playback goes on; then row 4 moves Box.
         /// </summary>
         [Fact]
         public void Exercise_TriggerRowsWaitForTheLearner_ThenPlaybackGoesOn()
@@ -25,12 +26,13 @@ namespace Tests.Exam006
                 string project = Project(data, "T1");
                 string task = Task(project, "T1", R("C1", "拆外壳"));
                 Table(task, "C1", new[] { R("1", "M1", "", "", "", "", "TRIGGER@1", ""), R("2", "M2", "", "", "", "", "TRIGGER@2", ""),
-                        R("3", "M3", "", "", "", "EXCEL@1", "", "") },
+                        R("3", "M3", "", "", "", "", "TRIGGER@3", ""), R("4", "M4", "", "", "", "EXCEL@1", "", "") },
                     Sheet("Group", R("组", "G0"), R("", "Box")),
                     Sheet("EXCEL", ExcelTitle, R("1", "1", "0", "SimpleMove", "", "4", "0,4,0", "", "", "", "", "", "", "")),
                     Sheet("TRIGGER", TriggerTitle,
                         R("1", "1", "MOUSEDOWN", "", "0", "Box", "", ""),
-                        R("2", "2", "SELECTION", "", "Box", "这是什么零件？", "螺栓,外壳,垫片|外壳", "")));
+                        R("2", "2", "SELECTION", "", "Box", "这是什么零件？", "螺栓,外壳,垫片|外壳", ""),
+                        R("3", "3", "NOSUCH", "", "", "", "", "")));
                 GameObject box = new GameObject("Box");
                 GameObject other = new GameObject("Other", typeof(BoxCollider));
                 other.transform.position = new Vector3(3, 0, 0);
@@ -54,6 +56,7 @@ namespace Tests.Exam006
                 Gui("外壳");
                 PlayToEnd();
 
+                Assert.Contains("(4, C, Sheet: TRIGGER", Errors());
                 Tests.Motion003.MotionLesson.Near(new Vector3(0, 4, 0), box.transform.position);
                 Assert.Null(box.GetComponent<Collider>());
                 Assert.Empty(TriggerFunctionManager._currentTriggerInfoList);
@@ -303,9 +306,10 @@ namespace Tests.Exam006
         }
 
         /// <summary>
-        /// Data export in an exam: a row records the variable temp into sheet 数据 of the report template
-        /// 报告 at row 3, column 1; the next row exports: the template is copied to the desktop under the
-        /// learner's name and the value written into its cell by the sheet program.
+        /// Data export in an exam, run from another folder: a row records the variable temp into sheet 数据
+        /// of the report template 报告 at row 3, column 1; the next row exports: the template is copied to
+        /// the desktop under the learner's name and the value written into its cell by the sheet program.
+        /// The exam then ends (the Canvas's score sheet, switched off, is left alone).
         /// </summary>
         [Fact]
         public void Exam_DataManagerExportsTheRecordedValues()
@@ -317,6 +321,8 @@ namespace Tests.Exam006
                 string desktop = data.Root + "/Desktop";
                 System.IO.Directory.CreateDirectory(desktop);
                 System.Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", desktop);
+                string cwd = System.Environment.CurrentDirectory;
+                System.Environment.CurrentDirectory = data.Root;   // run from elsewhere than the test's folder
                 string project = Project(data, "T1");
                 string task = Task(project, "T1", R("C1", "测量"));
                 Write(project + "/报告.xls", "数据", R("实验报告"));
@@ -333,10 +339,12 @@ namespace Tests.Exam006
                 functions.ExamState("start");
                 PlayToEnd();
 
+                Assert.DoesNotContain("ExamFinish", Errors());   // the exam ended without the switched-off score sheet
                 string[] files = System.IO.Directory.GetFiles(desktop, "张三-001-*-实验报告.xls");
                 Assert.Single(files);
                 Assert.Equal("36.5", WaitForCell(files[0], "数据", 3, 1, "36.5"));
                 System.Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", null);
+                System.Environment.CurrentDirectory = cwd;
             }
         }
 

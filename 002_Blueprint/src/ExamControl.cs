@@ -8,7 +8,8 @@
  * scores a finished step (ExamClass.StepScore): a scoring step feeds a fruit to the award panel
  * (FruitManager's counts), a step without score a bomb. ExamFinish ends the exam after its last
  * table: once the last fruit is eaten the last phase is recorded, the score in percent of the
- * task's full marks, the evaluation and the ranking are set, and the score sheet is shown.
+ * task's full marks, the evaluation and the ranking are set, and the score sheet is shown (by the
+ * Canvas's SketchUIManager, when it is on).
  * ExamOver ends the exam when the learner leaves it for another mode.
  */
 using System.Collections;
@@ -129,7 +130,7 @@ public class ExamControl : MonoBehaviour
 		}
 		ExamOver();
 		SketchUIManager sketchUI = FindObjectOfType<SketchUIManager>();
-		if (sketchUI != null)
+		if (sketchUI != null && sketchUI.isActiveAndEnabled)
 		{
 			sketchUI.ShowExamInfo();
 		}

@@ -52,21 +52,20 @@ public class TriggerFunctionManager
 	/// <param name="tmpDataRow"></param>
 	public static void TriggerFunction(string triggerKeyStr, BlueTableRow tmpDataRow)
 	{
-		if (_currentTriggerInfoList.Count == 0)
-			TriggerManager.TriggerStart();
 		int ControllerType = 1;
 		TriggerInfo temptTriggerInfo;
-		System.Type temptTriggerClass;
+		string temptTriggerClassName;
 		// FUNCTION rows name their class in column 4 instead of column 2; a name missing from the
-		// table throws KeyNotFoundException.
-		if (tmpDataRow[2].ToString() == "FUNCTION")
+		// table is reported and the row is skipped.
+		int typeColumn = tmpDataRow[2].ToString() == "FUNCTION" ? 3 + ControllerType : 2;
+		if (!_triggerClassDic.TryGetValue(tmpDataRow[typeColumn].ToString(), out temptTriggerClassName))
 		{
-			temptTriggerClass = Motion_TypeGet.MotionTypeGet(_triggerClassDic[tmpDataRow[3 + ControllerType].ToString()]);
+			Debug.LogError(tmpDataRow.Pos(typeColumn) + "，内容：" + tmpDataRow[typeColumn].ToString() + "，TriggerExtension.xls中没有该触发类型，请检查！");
+			return;
 		}
-		else
-		{
-			temptTriggerClass = Motion_TypeGet.MotionTypeGet(_triggerClassDic[tmpDataRow[2].ToString()]);
-		}
+		if (_currentTriggerInfoList.Count == 0)
+			TriggerManager.TriggerStart();
+		System.Type temptTriggerClass = Motion_TypeGet.MotionTypeGet(temptTriggerClassName);
 		// The class must derive from TriggerInfo, a component of the main object, or the cast fails.
 		temptTriggerInfo = (TriggerInfo)FuncPara.Main_GameObject.AddComponent(temptTriggerClass);
 		temptTriggerInfo.InfoGet(triggerKeyStr, tmpDataRow);

@@ -9,11 +9,25 @@
 //                                                        come unquoted, are the rest of the line)
 using System;
 using System.IO;
+using System.Reflection;
 using NPOI.SS.UserModel;
 
 class ExcelOpration
 {
 	static int Main(string[] args)
+	{
+		// Started by a backslash path (ExcelOperatorAdd's), Mono takes the current folder for the
+		// program's own: the libraries are loaded from beside the program.
+		AppDomain.CurrentDomain.AssemblyResolve += (sender, e) =>
+		{
+			string exe = typeof(ExcelOpration).Assembly.Location.Replace('\\', '/');
+			string dll = Path.Combine(Path.GetDirectoryName(exe.Substring(exe.LastIndexOf("//") + 1)), new AssemblyName(e.Name).Name + ".dll");
+			return File.Exists(dll) ? Assembly.LoadFrom(dll) : null;
+		};
+		return Run(args);
+	}
+
+	static int Run(string[] args)
 	{
 		try
 		{

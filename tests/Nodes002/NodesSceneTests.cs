@@ -91,9 +91,9 @@ namespace Tests.Nodes002
             Engine.Reset();
             using (TempData data = new TempData())
             {
-                // the speech program stands where the shipped Voice路径.txt points a player build
-                string exe = data.File("Resources/ReleaseFile/Debug/T7_Console.exe");
-                File.Copy(Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "T7_Console.exe"), exe);
+                // the build put the speech program where the shipped Voice路径.txt points a player build
+                string log = data.File("Resources/ReleaseFile/Debug/T7_Console.log");
+                File.Delete(log);   // a host run's, copied with the folder
                 new GameObject("Host");
                 new NodesProject
                 {
@@ -108,7 +108,6 @@ namespace Tests.Nodes002
                 }.Load(data);
                 Engine.Frames(1);
                 Assert.Empty(Engine.Errors());
-                string log = Path.Combine(Path.GetDirectoryName(exe), "T7_Console.log");
                 for (int i = 0; i < 100 && !File.Exists(log); i++) System.Threading.Thread.Sleep(100);
                 Assert.Equal("你好世界", File.ReadAllText(log).Trim());
             }
