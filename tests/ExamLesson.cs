@@ -1,6 +1,6 @@
 // Test support for the learner's triggers and the exam (exam006): the host's MainScript root (AppStart's,
-// with the trigger driver, the tips, the award panel and the trigger windows the host adds), the ray
-// camera the triggers use, the statics a new run starts with, and the learner's clicks.
+// with the trigger driver, the tips, the award panel and the trigger windows the host adds), the statics
+// a new run starts with, and the learner's clicks.
 using System;
 using Motion.MotionPlatform;
 using Tests.App002;

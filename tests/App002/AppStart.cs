@@ -31,7 +31,6 @@ namespace Tests.App002
             Motion_Data.CurrentExcelIndex = 0;
             MotionCoroutine._dicSpecialRow.Clear();
             CursorMotion.IsShow = false;
-            CameraObserver.MainCamera_Follow = null;
         }
 
         /// <summary>The host's camera rig, and the GUIInitial and MainScript roots as the host creates them (its Roots).</summary>
