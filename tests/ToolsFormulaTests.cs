@@ -1,5 +1,5 @@
 // Formula and sheet tools job: VariableTest reads the project's 公式表.xls (sheet Variables) into variables and
-// expressions (also over other expressions) that evaluate and follow their variables, with decimal places, and
+// expressions (also over other expressions) that evaluate and follow their variables, with their links and decimal places, and
 // a lesson's SetVariable and Branch steps use them from the platform's start; SheetProcess reads the motion
 // editor's ProgramMotionID.xls into parameter names, the types that use them, defaults and choice lists.
 using System.Collections.Generic;
@@ -40,6 +40,8 @@ namespace Tests
                 ExpressionManager.ChangeValue("count", 4);
                 Assert.Equal(10.0, System.Convert.ToDouble(ExpressionManager.GetValue("total")), 5);
                 Assert.Equal(0.25, System.Convert.ToDouble(ExpressionManager.GetValue("share")), 5);   // a formula over a formula, kept whole
+                Assert.Equal(new List<string> { "total", "share" }, ExpressionManager.AssociatedExpression("count"));   // what a change of count reaches
+                Assert.Equal(new List<string> { "flow", "total", "count" }, ExpressionManager.AssociatedSubVariable("share"));
                 Assert.Equal(new List<string> { "flow", "count" }, VariableManager._varList);
                 Assert.Equal(2, VariableManager._varDecimalPlaces["flow"]);
                 Assert.Equal(-1, VariableManager._varDecimalPlaces["count"]);

@@ -48,11 +48,6 @@ public class FunctionManager : MonoBehaviour
 	/// </summary>
 	WindowColor? _tipsColor = null;
 	GUIStyle _tipsFont = new GUIStyle();
-	/// <summary>
-	/// 当前朗读的文字及朗读速度
-	/// </summary>
-	public string voiceString = string.Empty;
-	public int voiceSpeed = 0;
 	#endregion
 
 	void Awake()
@@ -413,17 +408,16 @@ public class FunctionManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// 朗读文字，空字符串停止朗读
+	/// 朗读文字（语音程序WindowsVoiceControl，每次朗读先结束上一句），空字符串停止朗读
 	/// </summary>
 	public void Voice(string voice_string)
 	{
-		Voice(voice_string, 0);
+		Blueprint.extension.Action.WindowsVoiceControl.GetInstance().DoVoice(voice_string);
 	}
 
 	public void Voice(string voice_string, int voice_speed)
 	{
-		voiceString = voice_string;
-		voiceSpeed = voice_speed;
+		Blueprint.extension.Action.WindowsVoiceControl.GetInstance().DoVoice(voice_string, voice_speed.ToString());
 	}
 	#endregion
 }

@@ -1,7 +1,9 @@
 // The lesson's tips (TIPS rows in the tips window) and extension lines (XIAN rows' labels), from the
 // roots the host makes: the first task is chosen and its table played.
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Threading;
 using Motion.MotionPlatform;
 using Tests.Support;
 using UnityEngine;
@@ -18,6 +20,18 @@ namespace Tests.App002
 
         static string[] Tips(string id, params string[] cells) { return new[] { id, id }.Concat(cells).Concat(Enumerable.Repeat("", 12 - cells.Length)).ToArray(); }
 
+        /// <summary>
+        /// The lines the speech program (the T7_Console stand-in the build puts beside the data) has spoken, once
+        /// it has spoken `count` of them: it is a program of its own, started as the platform speaks.
+        /// </summary>
+        static string[] Spoken(TempData data, int count)
+        {
+            string log = data.Root + "/Resources/ReleaseFile/Debug/T7_Console.log";
+            for (int i = 0; i < 200 && (!File.Exists(log) || File.ReadAllLines(log).Length < count); i++)
+                Thread.Sleep(50);
+            return File.Exists(log) ? File.ReadAllLines(log) : new string[0];
+        }
+
         static FunctionManager PlayFirstTask(TempData data, string[][] main_rows, params KeyValuePair<string, string[][]>[] sheets)
         {
             string task = Task(Project(data, "T1"), "T1", R("C1", "提示"));
@@ -30,7 +44,7 @@ namespace Tests.App002
         }
 
         /// <summary>
-        /// A tip played with a move is in the tips window and voiced while the move runs; a tip marked to
+        /// A tip played with a move is in the tips window and spoken at its speed while the move runs; a tip marked to
         /// stay (at a screen point, as a title) is still shown after the lesson's last row.
         /// </summary>
         [Fact]
@@ -44,21 +58,21 @@ namespace Tests.App002
                     new[] { R("1", "M1", "", "", "", "TIPS@1|EXCEL@1", "", ""), R("2", "M2", "", "", "", "TIPS@2", "", "") },
                     Sheet("Group", R("组", "G0"), R("", "Box")),
                     Sheet("EXCEL", Enumerable.Range(0, 14).Select(i => "列" + i).ToArray(), R("1", "1", "0", "SimpleMove", "", "2", "2,0,0", "", "", "", "", "", "", "")),
-                    Sheet("TIPS", TipsTitle, Tips("1", "拆下外壳", "请拆下外壳", "", "center"), Tips("2", "完成", "", "", "100,50", "true", "", "TRUE", "20", "255,0,0")));
+                    Sheet("TIPS", TipsTitle, Tips("1", "拆下外壳", "请拆下外壳", "3", "center"), Tips("2", "完成", "", "", "100,50", "true", "", "TRUE", "20", "255,0,0")));
 
                 Engine.Frames(30);
                 Assert.Equal("拆下外壳", functions.TipsString);
-                Assert.Equal("请拆下外壳", functions.voiceString);
+                Assert.Equal(new[] { "请拆下外壳||3" }, Spoken(data, 1));
                 Assert.True(box.transform.position.x > 0.1f && box.transform.position.x < 1.9f);
                 PlayToEnd();
 
                 Assert.Equal("完成", functions.TipsString);
-                Assert.Equal("完成", functions.voiceString);
+                Assert.Equal(new[] { "请拆下外壳||3", "完成||0" }, Spoken(data, 2));
             }
         }
 
         /// <summary>
-        /// Two XIAN rows in one cell: their labels are shown and voiced one after another; playing the
+        /// Two XIAN rows in one cell: their labels are shown and spoken one after another; playing the
         /// task again shows the same two labels, not the last run's as well.
         /// </summary>
         [Fact]
@@ -75,13 +89,13 @@ namespace Tests.App002
                 {
                     PlayToEnd();
                     Assert.Equal(new[] { "外壳" }, DoLabelMotion.Label_name);
-                    Assert.Equal("外壳", functions.voiceString);
+                    Assert.Equal("外壳", Spoken(data, 2 * run + 1).Last());
                     Engine.Frames(200);
                     Assert.Equal(new[] { "外壳", "盖子" }, DoLabelMotion.Label_name);
                     Assert.Equal(new[] { box, lid }, DoLabelMotion.Label_obj);
                     Assert.Equal(new[] { new Vector3(1, 2, 0), new Vector3(0, 3, 0) }, DoLabelMotion.Label_pos);
                     Assert.Equal(new[] { 0, 2 }, DoLabelMotion.Label_layer);
-                    Assert.Equal("盖子", functions.voiceString);
+                    Assert.Equal("盖子", Spoken(data, 2 * run + 2).Last());
                     functions.GetComponent<MotionCoroutine>().PlayButton();
                 }
             }

@@ -31,7 +31,7 @@ namespace Expression.impl
         //表达式关联的自变量
         private static Dictionary<string, List<string>> _expToVar;
         //创建该公式的工程名（方便确定引用公式的工程域）
-        private static string _projectName = "__WORLD__";
+        internal static string _projectName = "__WORLD__";
         
         /// <summary>
         /// Runs once before any static member is used, so every public method can assume the scope

@@ -815,8 +815,11 @@ namespace Expression.impl
                 {
                     //消费该标识符
                     _tokenizer.consume().GetContents();
-                    //建立表达式链接
-                    FrameworkFormula.VarExpRelation(_projectName, _expName, name_id);
+                    //建立表达式链接（ExpressionManager的公式记在它自己的映射里）
+                    if (_projectName == ExpressionManager._projectName)
+                        ExpressionManager.VarExpRelation(_expName, name_id);
+                    else
+                        FrameworkFormula.VarExpRelation(_projectName, _expName, name_id);
                     // A variable found in scope becomes a VariableExpression. The link uses
                     // name_id as resolved above, so with a package set it may be 'Package:Name'.
                     return new VariableExpression(var);
