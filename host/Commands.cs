@@ -7,7 +7,7 @@ using System.Text;
 using UnityEngine;
 using UnityEngine.EventSystems;
 
-static class Commands
+public static class Commands
 {
 	public static void Run(string line)
 	{
@@ -53,15 +53,28 @@ static class Commands
 		return g;
 	}
 
-	// the mouse goes to the object's screen point (its collider's centre, else its position) and clicks there
+	// the mouse goes to the object's screen point (its collider's centre, else its position) in the camera showing
+	// the scene, and clicks there
 	static void Click(GameObject g)
 	{
-		Camera cam = Camera.main;
-		if (cam == null) throw new InvalidOperationException("no main camera");
+		Camera cam = Shown();
+		if (cam == null) throw new InvalidOperationException("no camera shows the scene");
 		Collider c = g.GetComponent<Collider>();
 		Vector3 p = c != null && c.enabled ? c.bounds.center : g.transform.position;
 		Input.mousePosition = cam.WorldToScreenPoint(p);
 		Input.ClickMouse(0);
+	}
+
+	// the camera showing the scene: of the enabled cameras on active objects, drawn by depth, the last full-screen one
+	static Camera Shown()
+	{
+		Camera shown = null;
+		foreach (Camera c in Camera.allCameras)
+		{
+			Rect r = c.rect;
+			if (r.xMin <= 0f && r.yMin <= 0f && r.xMax >= 1f && r.yMax >= 1f) shown = c;
+		}
+		return shown;
 	}
 
 	// type <path> <text>: the longest leading words that name an object; else an IMGUI field's key and its text

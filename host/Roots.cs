@@ -43,6 +43,8 @@ public static class Roots
 	// The scene's camera rig that CameraObserver.Init looks up: "_Sketch" with its "Main Camera" (the scene's main
 	// camera, followed in a case), "FocusCamera" (free first person), "Fakeman" walking with its "Scene_Camera" and
 	// "WallCollider"; "CameraTrans", carried by the focus camera; and the picture-in-picture camera with its minmap.
+	// All stay active for Init's lookups; the walker starts where the main camera stands, its camera off until
+	// CameraTypeSet turns it on for the scene view.
 	public static void Cameras()
 	{
 		Transform sketch = new GameObject("_Sketch").transform;
@@ -50,7 +52,9 @@ public static class Roots
 		cam.tag = "MainCamera";
 		cam.transform.position = new Vector3(0f, 1f, -10f);
 		Child(sketch, "FocusCamera", typeof(Camera), typeof(CameraControl));
-		Child(Child(sketch, "Fakeman", typeof(CharactorMove)).transform, "Scene_Camera", typeof(Camera));
+		GameObject fakeman = Child(sketch, "Fakeman", typeof(CharactorMove));
+		fakeman.transform.position = cam.transform.position;
+		Child(fakeman.transform, "Scene_Camera", typeof(Camera)).GetComponent<Camera>().enabled = false;
 		Child(sketch, "WallCollider");
 		new GameObject("CameraTrans");
 		new GameObject("PipCamera", typeof(Camera), typeof(minmap)).GetComponent<Camera>().enabled = false;

@@ -45,12 +45,12 @@ namespace Tests.Exam006
             return functions;
         }
 
-        /// <summary>The host's `click`: the mouse goes to the object's screen point, presses and releases.</summary>
+        /// <summary>The host's `click` on the object's path: the mouse goes to its screen point, presses and releases.</summary>
         public static void Click(GameObject obj)
         {
-            Input.mousePosition = Camera.main.WorldToScreenPoint(obj.transform.position);
-            Input.ClickMouse(0);
-            Engine.Frames(2);
+            string path = obj.name;
+            for (Transform t = obj.transform.parent; t != null; t = t.parent) path = t.name + "/" + path;
+            Commands.Run("click " + path);
         }
 
         /// <summary>The host's `gui`: clicks the IMGUI control with this text.</summary>

@@ -16,8 +16,9 @@ namespace Tests.Exam006
         /// Exercise mode: row 1 waits until the learner clicks Box (a click on another object does not
         /// do), row 2 until the right name is chosen in the selection window, row 3 until Box and Other
         /// are clicked with Ctrl held, row 4 until Box is double-clicked by its name; row 5's trigger type
-        /// is not registered: it is reported and playback goes on; then row 6 moves Box. The triggers pick
-        /// through the camera rig the platform's start finds.
+        /// is not registered: it is reported and playback goes on; then row 6 moves Box. Exercise mode is
+        /// entered as the task panel's button does, which shows the scene through the walker's camera; the
+        /// learner's clicks go through the host's `click`.
         /// </summary>
         [Fact]
         public void Exercise_TriggerRowsWaitForTheLearner_ThenPlaybackGoesOn()
@@ -45,11 +46,14 @@ namespace Tests.Exam006
                 FunctionManager functions = ExamRoots();
                 Engine.Frames(1);
                 functions.Hierarchy("Case1", "T1", "任务1");
-                ExamClass.ExamDataAccess("T1");
+                ExamClass.ExamDataAccess(MotionPlatformData.taskName);
                 functions.st_Teaching.ExercisingProcess();
+                CameraObserver.isFocusMode = false;
+                CameraObserver.CaseCameraSet(false);
                 Engine.Frames(10);
 
                 Assert.True(MotionPlatformData.triggerPlay, Errors());
+                Assert.Null(Camera.main);                            // the scene is shown through the walker's camera
                 Click(other);
                 Engine.Frames(10);
                 Assert.True(MotionPlatformData.triggerPlay);

@@ -53,7 +53,7 @@ namespace Tests
                 Input.SetAxis("Vertical", 1);
                 Engine.Frames(60);
                 Input.SetAxis("Vertical", 0);
-                Assert.Equal(2f, fakeman.transform.position.z, 3);
+                Assert.Equal(-8f, fakeman.transform.position.z, 3);   // 2 on from z -10, where the rig starts it
 
                 // back to first person, then a case's following camera
                 CameraObserver.ChangeObserver();
