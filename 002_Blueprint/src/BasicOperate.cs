@@ -168,7 +168,7 @@ public class BasicOperate : MonoBehaviour {
 				}
 
 				computeText.text = tmpStr;
-				if (computeText.GetScreenRect().width > tipsLineMaxWidth) {
+				if (!tmpFlag && computeText.GetScreenRect().width > tipsLineMaxWidth) {
 					tmpFlag = true;
 					tmpStr = tipsStr[i].ToString();
 					firstLineString = firstLineString.Substring(0, firstLineString.Length - 1);

@@ -378,6 +378,12 @@ public class FunctionManager : MonoBehaviour
 		_tipsString = tips_string;
 		if (PlatformLanguage.IsEnglish && english_content1 + english_content2 != string.Empty)
 			_tipsString = english_content1 + english_content2;
+		// 新手上路时提示由其两行提示窗口显示（隐藏亦然），本窗口不再显示
+		if (st_basicOperate.isBasicOperation)
+		{
+			st_basicOperate.TipsWindow(_tipsString, is_show);
+			_tipsShow = false;
+		}
 		_tipsMoveable = is_moveable;
 		_tipsColor = window_color;
 		if (pos.x < 0 && pos.y < 0)
@@ -405,7 +411,7 @@ public class FunctionManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// 当前显示的提示内容（未显示时为空）
+	/// 本窗口当前显示的提示内容（未显示时为空；新手上路的提示不在本窗口显示）
 	/// </summary>
 	public string TipsString
 	{
