@@ -204,6 +204,9 @@ public class FunctionManager : MonoBehaviour
 	/// </summary>
 	public void TaskInit(string task_name, string title)
 	{
+		// 打开任务即结束新手上路（其提示窗口不再接管任务的提示）
+		if (st_basicOperate.isBasicOperation)
+			st_basicOperate.Stop();
 		st_Manager.StopButton();
 		FuncPara.taskActive = Task.Case;
 		FuncPara.currentMotion = MotionState.None;

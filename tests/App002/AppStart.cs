@@ -69,8 +69,8 @@ namespace Tests.App002
         }
 
         /// <summary>
-        /// Project P1 under Resources/_Sketch with a hierarchy menu whose Case entry lists the tasks, and
-        /// the platform start file naming it. Returns the project folder.
+        /// Project P1 under Resources/_Sketch with a hierarchy menu whose Case entry lists the tasks.
+        /// Returns the project folder.
         /// </summary>
         public static string Project(TempData data, params string[] tasks)
         {
