@@ -15,8 +15,7 @@ namespace Tests.App002
     {
         /// <summary>
         /// A new run's statics (Engine.Reset, the motion platform's registries read again from the data
-        /// folder) and the platform's own: mode, task, playback flags, the speech part (it finds its program in
-        /// the data folder once a run).
+        /// folder) and the platform's own: mode, task, playback flags.
         /// </summary>
         public static void Reset()
         {
@@ -32,7 +31,6 @@ namespace Tests.App002
             Motion_Data.CurrentExcelIndex = 0;
             MotionCoroutine._dicSpecialRow.Clear();
             CursorMotion.IsShow = false;
-            typeof(Blueprint.extension.Action.WindowsVoiceControl).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
         }
 
         /// <summary>The host's camera rig, and the GUIInitial and MainScript roots as the host creates them (its Roots).</summary>

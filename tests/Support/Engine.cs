@@ -14,7 +14,7 @@ namespace Tests.Support
     {
         /// <summary>
         /// Clears the scene (EngineLoop.Reset), runs the project's own reset (BlueprintReset.Clear) and puts
-        /// back the statics that a new run starts with: StateGlobalVar, the loaders' once-only flags and the
+        /// back the statics that a new run starts with: StateGlobalVar, the loaders' once-only flags, the speech part and the
         /// type and extension registries that only a new run empties.
         /// </summary>
         public static void Reset()
@@ -38,6 +38,8 @@ namespace Tests.Support
             Assembly game = typeof(StateGlobalVar).Assembly;
             SetStatic(game, "Blueprint.ExcelLoad.ExcelDataLoader", "_loaded", false);
             SetStatic(game, "Blueprint.framework.impl.FrameworkInitializer", "_loaded", false);
+            // the speech part finds its program in the data folder once a run
+            SetStatic(game, "Blueprint.extension.Action.WindowsVoiceControl", "_instance", null);
             foreach (string type in new[] {
                 "Blueprint.framework.impl.InputTypeConfig",
                 "Blueprint.framework.impl.TriggerExtensionManager",
