@@ -1,9 +1,7 @@
 // The lesson's tips (TIPS rows in the tips window) and extension lines (XIAN rows' labels), from the
 // roots the host makes: the first task is chosen and its table played.
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Threading;
 using Motion.MotionPlatform;
 using Tests.Support;
 using UnityEngine;
@@ -19,18 +17,6 @@ namespace Tests.App002
         static readonly string[] XianTitle = { "序号", "ID", "物体", "标签", "位置", "层级" };
 
         static string[] Tips(string id, params string[] cells) { return new[] { id, id }.Concat(cells).Concat(Enumerable.Repeat("", 12 - cells.Length)).ToArray(); }
-
-        /// <summary>
-        /// The lines the speech program (the T7_Console stand-in the build puts beside the data) has spoken, once
-        /// it has spoken `count` of them: it is a program of its own, started as the platform speaks.
-        /// </summary>
-        static string[] Spoken(TempData data, int count)
-        {
-            string log = data.Root + "/Resources/ReleaseFile/Debug/T7_Console.log";
-            for (int i = 0; i < 200 && (!File.Exists(log) || File.ReadAllLines(log).Length < count); i++)
-                Thread.Sleep(50);
-            return File.Exists(log) ? File.ReadAllLines(log) : new string[0];
-        }
 
         static FunctionManager PlayFirstTask(TempData data, string[][] main_rows, params KeyValuePair<string, string[][]>[] sheets)
         {
@@ -62,12 +48,12 @@ namespace Tests.App002
 
                 Engine.Frames(30);
                 Assert.Equal("拆下外壳", functions.TipsString);
-                Assert.Equal(new[] { "请拆下外壳||3" }, Spoken(data, 1));
+                Assert.Equal(new[] { "请拆下外壳||3" }, data.Spoken(1));
                 Assert.True(box.transform.position.x > 0.1f && box.transform.position.x < 1.9f);
                 PlayToEnd();
 
                 Assert.Equal("完成", functions.TipsString);
-                Assert.Equal(new[] { "请拆下外壳||3", "完成||0" }, Spoken(data, 2));
+                Assert.Equal(new[] { "请拆下外壳||3", "完成||0" }, data.Spoken(2));
             }
         }
 
@@ -89,13 +75,13 @@ namespace Tests.App002
                 {
                     PlayToEnd();
                     Assert.Equal(new[] { "外壳" }, DoLabelMotion.Label_name);
-                    Assert.Equal("外壳", Spoken(data, 2 * run + 1).Last());
+                    Assert.Equal("外壳", data.Spoken(2 * run + 1).Last());
                     Engine.Frames(200);
                     Assert.Equal(new[] { "外壳", "盖子" }, DoLabelMotion.Label_name);
                     Assert.Equal(new[] { box, lid }, DoLabelMotion.Label_obj);
                     Assert.Equal(new[] { new Vector3(1, 2, 0), new Vector3(0, 3, 0) }, DoLabelMotion.Label_pos);
                     Assert.Equal(new[] { 0, 2 }, DoLabelMotion.Label_layer);
-                    Assert.Equal("盖子", Spoken(data, 2 * run + 2).Last());
+                    Assert.Equal("盖子", data.Spoken(2 * run + 2).Last());
                     functions.GetComponent<MotionCoroutine>().PlayButton();
                 }
             }

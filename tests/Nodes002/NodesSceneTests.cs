@@ -1,6 +1,5 @@
 // Camera, light, material, highlight and transparency nodes; application, scene and system nodes;
 // debug; speech (the stand-in speech program) — through a project loaded as Main loads it.
-using System.IO;
 using System.Linq;
 using Blueprint.framework.impl;
 using Tests.Support;
@@ -91,9 +90,6 @@ namespace Tests.Nodes002
             Engine.Reset();
             using (TempData data = new TempData())
             {
-                // the build put the speech program where the shipped Voice路径.txt points a player build
-                string log = data.File("Resources/ReleaseFile/Debug/T7_Console.log");
-                File.Delete(log);   // a host run's, copied with the folder
                 new GameObject("Host");
                 new NodesProject
                 {
@@ -108,8 +104,8 @@ namespace Tests.Nodes002
                 }.Load(data);
                 Engine.Frames(1);
                 Assert.Empty(Engine.Errors());
-                for (int i = 0; i < 100 && !File.Exists(log); i++) System.Threading.Thread.Sleep(100);
-                Assert.Equal("你好世界", File.ReadAllText(log).Trim());
+                // the build put the speech program where the shipped Voice路径.txt points a player build
+                Assert.Equal(new[] { "你好世界" }, data.Spoken(1));
             }
         }
     }

@@ -23,6 +23,7 @@ namespace Tests.Support
             {
                 CopyDir(RepoPath("Assets/StreamingAssets"), StreamingAssets);
                 CopyDir(RepoPath("Assets/Resources"), Root + "/Resources");
+                System.IO.File.Delete(Root + SpeechLog);   // a host run's, copied with the folder
             }
             else
             {
@@ -37,6 +38,21 @@ namespace Tests.Support
             string dir = StreamingAssets + "/Blueprint/数据表格/" + name;
             Directory.CreateDirectory(dir);
             return dir;
+        }
+
+        /// <summary>Where the speech program (the T7_Console stand-in the build puts beside the data) writes what it speaks.</summary>
+        const string SpeechLog = "/Resources/ReleaseFile/Debug/T7_Console.log";
+
+        /// <summary>
+        /// The lines the speech program has spoken, once it has spoken `count` of them (or 10 s have passed): it is
+        /// a program of its own, started as the platform speaks.
+        /// </summary>
+        public string[] Spoken(int count)
+        {
+            string log = Root + SpeechLog;
+            for (int i = 0; i < 200 && (!System.IO.File.Exists(log) || System.IO.File.ReadAllLines(log).Length < count); i++)
+                System.Threading.Thread.Sleep(50);
+            return System.IO.File.Exists(log) ? System.IO.File.ReadAllLines(log) : new string[0];
         }
 
         /// <summary>A path under the data folder, with its folder created.</summary>
