@@ -45,6 +45,22 @@ namespace Tests.Exam006
             return functions;
         }
 
+        /// <summary>
+        /// A click step's scene and start: Box at the origin and Other (with its collider) beside it, the Canvas and
+        /// the roots, one frame, then the hierarchy menu's entry.
+        /// </summary>
+        public static FunctionManager OpenWithBoxAndOther(string id, string fold, string title, out GameObject box, out GameObject other)
+        {
+            box = new GameObject("Box");
+            other = new GameObject("Other", typeof(BoxCollider));
+            other.transform.position = new Vector3(3, 0, 0);
+            AppStart.Canvas();
+            FunctionManager functions = ExamRoots();
+            Engine.Frames(1);
+            functions.Hierarchy(id, fold, title);
+            return functions;
+        }
+
         /// <summary>The host's `click` on the object's path: the mouse goes to its screen point, presses and releases.</summary>
         public static void Click(GameObject obj)
         {

@@ -39,13 +39,8 @@ namespace Tests.Exam006
                         R("3", "3", "DOUBLESELECT", "", "Box&Other", "", "", ""),
                         R("4", "4", "SELECTOBJBYNAME", "", "外壳", "Box", "外壳", ""),
                         R("5", "5", "NOSUCH", "", "", "", "", "")));
-                GameObject box = new GameObject("Box");
-                GameObject other = new GameObject("Other", typeof(BoxCollider));
-                other.transform.position = new Vector3(3, 0, 0);
-                Canvas();
-                FunctionManager functions = ExamRoots();
-                Engine.Frames(1);
-                functions.Hierarchy("Case1", "T1", "任务1");
+                GameObject box, other;
+                FunctionManager functions = OpenWithBoxAndOther("Case1", "T1", "任务1", out box, out other);
                 ExamClass.ExamDataAccess(MotionPlatformData.taskName);
                 functions.st_Teaching.ExercisingProcess();
                 CameraObserver.isFocusMode = false;
@@ -226,13 +221,8 @@ namespace Tests.Exam006
                     Sheet("TRIGGER", TriggerTitle, R("1", "1", "MOUSEDOWN", "", "0", "Box", "", "")));
                 Write(task + "/考核.xls", "考核", R("操作ID", "步骤", "分值", "得分提示", "失分提示"),
                     R("ID_C1_2", "点击外壳", "10", "", ""), R("ID_C1_3", "再次点击外壳", "10", "", ""));
-                GameObject box = new GameObject("Box");
-                GameObject other = new GameObject("Other", typeof(BoxCollider));
-                other.transform.position = new Vector3(3, 0, 0);
-                Canvas();
-                FunctionManager functions = ExamRoots();
-                Engine.Frames(1);
-                functions.Hierarchy("Case1", "T1", "任务1");
+                GameObject box, other;
+                FunctionManager functions = OpenWithBoxAndOther("Case1", "T1", "任务1", out box, out other);
                 functions.ExamState("start");
                 Until(() => MotionPlatformData.triggerPlay);
 

@@ -159,6 +159,7 @@ public class FunctionManager : MonoBehaviour
 		if (id == "BasicOperation")
 		{
 			FuncPara.taskActive = Task.BasicOperation;
+			FuncPara.currentMotion = MotionState.Exercising;
 			st_basicOperate.StartBasicOperation();
 			return;
 		}
