@@ -81,7 +81,7 @@ namespace Blueprint.TEE
             //播放控制器伸縮
             _uguiSwitch.AddElement("播放控制器", "播放控制器开", CanvasName, "PlayControlWindow");
             _uguiSwitch.AddElement("播放控制器", "播放控制器开", CanvasName, "__BlueCanvas.TEEEditor.Auto.AutoTEEPanel.Player.PlayBtnOff");
-            _uguiSwitch.AddElement("播放控制器", "表格编辑器关", CanvasName, "__BlueCanvas.TEEEditor.Auto.AutoTEEPanel.Player.PlayBtn");
+            _uguiSwitch.AddElement("播放控制器", "播放控制器关", CanvasName, "__BlueCanvas.TEEEditor.Auto.AutoTEEPanel.Player.PlayBtn");
 
 
             /*自動界面的分頁效果（播放與記錄）*/
@@ -97,7 +97,7 @@ namespace Blueprint.TEE
             _uguiSwitch.AddElement("教练考窗口", "播放控制", CanvasName, "__BlueCanvas.TEEEditor.Auto.AutoTEEPanel.AutoRecordPanel");
             _uguiSwitch.AddElement("教练考窗口", "播放控制", CanvasName, "__BlueCanvas.TEEEditor.Auto.AutoTEEPanel.PlayerPanelOn");
             _uguiSwitch.AddElement("播放控制器", "播放控制器开", CanvasName, "__BlueCanvas.TEEEditor.Auto.AutoTEEPanel.Player.PlayBtnOff");
-            _uguiSwitch.AddElement("播放控制器", "表格编辑器关", CanvasName, "__BlueCanvas.TEEEditor.Auto.AutoTEEPanel.Player.PlayBtn");
+            _uguiSwitch.AddElement("播放控制器", "播放控制器关", CanvasName, "__BlueCanvas.TEEEditor.Auto.AutoTEEPanel.Player.PlayBtn");
 
             //暫停相關
             _uguiSwitch.AddElement("播放按钮控制", "播放", CanvasName, "__BlueCanvas.TEEEditor.Auto.AutoTEEPanel.Player.Pause");
