@@ -131,6 +131,7 @@ namespace Blueprint.TEE
             // of walking again.
             _fullNameButtonDic.Add(canvas_id, new Dictionary<string, Button>());
             _singleNameButtonDic.Add(canvas_id, new Dictionary<string, Button>());
+            AddMissingCanvasTables(canvas_id);
 
             if (apply_canvas.transform.childCount > 0)
             {
@@ -158,9 +159,8 @@ namespace Blueprint.TEE
             Button button = trans.gameObject.GetComponent<Button>();
             if (button != null)
             {
-                // Creates the canvas entry when the walk was started by a toggle or input field
-                // lookup. Later button lookups on this canvas then read these tables without
-                // walking again.
+                // Creates the canvas entry if it is still missing. Later button lookups on this
+                // canvas then read these tables without walking again.
                 if (!_fullNameButtonDic.ContainsKey(canvas_id))
                 {
                     _fullNameButtonDic.Add(canvas_id, new Dictionary<string, Button>());
@@ -283,9 +283,8 @@ namespace Blueprint.TEE
         /// </summary>
         private UnityEngine.UI.Toggle.ToggleEvent OnValueChange(string canvas_id, string toggle_id)
         {
-            // These tables exist only if a walk has met a toggle on this canvas or this method
-            // created them. Otherwise this branch is skipped and the canvas is walked again from
-            // the scene.
+            // These tables exist once any lookup has walked this canvas. Otherwise this branch is
+            // skipped and the canvas is walked from the scene.
             if (_singleNameToggleDic.ContainsKey(canvas_id) || _fullNameToggleDic.ContainsKey(canvas_id))
             {
                 if (_singleNameToggleDic[canvas_id].ContainsKey(toggle_id))
@@ -320,6 +319,7 @@ namespace Blueprint.TEE
             // call below.
             _fullNameToggleDic.Add(canvas_id, new Dictionary<string, UnityEngine.UI.Toggle>());
             _singleNameToggleDic.Add(canvas_id, new Dictionary<string, UnityEngine.UI.Toggle>());
+            AddMissingCanvasTables(canvas_id);
 
             if (apply_canvas.transform.childCount > 0)
             {
@@ -399,6 +399,7 @@ namespace Blueprint.TEE
 
             _fullNameInputFieldDic.Add(canvas_id, new Dictionary<string, InputField>());
             _singleNameInputFieldDic.Add(canvas_id, new Dictionary<string, InputField>());
+            AddMissingCanvasTables(canvas_id);
 
             if (apply_canvas.transform.childCount > 0)
             {
@@ -424,6 +425,28 @@ namespace Blueprint.TEE
             _singleNameToggleDic.Clear();
             _fullNameInputFieldDic.Clear();
             _singleNameInputFieldDic.Clear();
+        }
+
+        // Adds any missing table for the canvas, so one walk marks it loaded for every control type.
+        private void AddMissingCanvasTables(string canvas_id)
+        {
+            if (!_fullNameButtonDic.ContainsKey(canvas_id))
+            {
+                _fullNameButtonDic.Add(canvas_id, new Dictionary<string, Button>());
+                _singleNameButtonDic.Add(canvas_id, new Dictionary<string, Button>());
+            }
+
+            if (!_fullNameToggleDic.ContainsKey(canvas_id))
+            {
+                _fullNameToggleDic.Add(canvas_id, new Dictionary<string, UnityEngine.UI.Toggle>());
+                _singleNameToggleDic.Add(canvas_id, new Dictionary<string, UnityEngine.UI.Toggle>());
+            }
+
+            if (!_fullNameInputFieldDic.ContainsKey(canvas_id))
+            {
+                _fullNameInputFieldDic.Add(canvas_id, new Dictionary<string, InputField>());
+                _singleNameInputFieldDic.Add(canvas_id, new Dictionary<string, InputField>());
+            }
         }
     }
 }
