@@ -120,13 +120,18 @@ namespace Blueprint.TEE
             bool is_recorder = false;
             // The anchored position of the old group's first object is copied to the new group's
             // first object, so the new screen sits where the old one was. Both first objects need
-            // a RectTransform. The position is copied only when an old group existed.
+            // a RectTransform. The position is copied only when recorder_pos is set and an old
+            // group with a first object existed.
             if (_UGUIElementDic.ContainsKey(_lastKey))
             {
                 SetActive(false, _UGUIElementDic[_lastKey]);
-                is_recorder = true;
+                List<GameObject> last_elements = _UGUIElementDic[_lastKey];
+                is_recorder = recorder_pos && last_elements.Count > 0 && last_elements[0] != null;
 
-                position = _UGUIElementDic[_lastKey][0].GetComponent<RectTransform>().anchoredPosition;
+                if (is_recorder)
+                {
+                    position = last_elements[0].GetComponent<RectTransform>().anchoredPosition;
+                }
             }
 
             _lastKey = key;
