@@ -185,7 +185,7 @@ namespace Blueprint.TEE
             if (_UGUIElementDic.ContainsKey(group_id) == false)
             {
                 _UGUIElementDic.Add(group_id, new Dictionary<string, List<GameObject>>());
-                _lastKeyDic.Add(group_id, key);
+                if (_lastKeyDic.ContainsKey(group_id) == false) { _lastKeyDic.Add(group_id, key); }
             }
             if (_UGUIElementDic[group_id].ContainsKey(key) == true)
             {
@@ -215,7 +215,7 @@ namespace Blueprint.TEE
             if (_UGUIElementDic.ContainsKey(group_id) == false)
             {
                 _UGUIElementDic.Add(group_id, new Dictionary<string, List<GameObject>>());
-                _lastKeyDic.Add(group_id, key);
+                if (_lastKeyDic.ContainsKey(group_id) == false) { _lastKeyDic.Add(group_id, key); }
             }
             if (_UGUIElementDic[group_id].ContainsKey(key) == true)
             {
@@ -353,8 +353,9 @@ namespace Blueprint.TEE
                 _lastGroup = ""; _lastKey = "";
                 _lastKeyDic.Add(group_id, "");
             }
-            // The position is copied only when a previous key's objects were actually hidden;
-            // otherwise postion_state stays false and the new objects keep their own positions.
+            // The position is copied only when recorder_pos is set and a previous key's objects were
+            // actually hidden; otherwise postion_state stays false and the new objects keep their own
+            // positions.
             Vector2 anchored_pos = Vector2.zero;
             bool postion_state = false;
             if (_UGUIElementDic.ContainsKey(_lastGroup))
@@ -362,10 +363,10 @@ namespace Blueprint.TEE
                 if (_UGUIElementDic[_lastGroup].ContainsKey(_lastKey))
                 {
                     SetActive(false, _UGUIElementDic[_lastGroup][_lastKey]);
-                    postion_state = true;
+                    postion_state = recorder_pos && _UGUIElementDic[_lastGroup][_lastKey][0] != null;
                     // Index 0 exists because stored lists are never empty; this line needs that
                     // first object to have a RectTransform.
-                    anchored_pos = _UGUIElementDic[_lastGroup][_lastKey][0].GetComponent<RectTransform>().anchoredPosition;
+                    if (postion_state) { anchored_pos = _UGUIElementDic[_lastGroup][_lastKey][0].GetComponent<RectTransform>().anchoredPosition; }
                 }
             }
             _lastGroup = group_id;
@@ -452,6 +453,7 @@ namespace Blueprint.TEE
             // Removes this instance's groups and objects but does not change their active states,
             // so whatever is shown stays shown.
             _UGUIElementDic.Clear();
+            _lastKeyDic.Clear();
             _lastKey = "";
             _lastGroup = "";
         }
