@@ -196,7 +196,7 @@ namespace Blueprint.TEE
                 {
                     _warnRect.x = (Screen.width - _warnRect.width) / 2;
                     _warnRect.y = (Screen.height - _warnRect.height) / 2;
-                    _warnMsg = "案例：" + StateGlobalVar.TaskName + "，案例创建成功！";
+                    _warnMsg = "案例：" + _caseName + "，案例创建成功！";
                     _warnSwitch = true;
 
                     _currentState = AutoRecordState.Edit;
@@ -350,9 +350,9 @@ namespace Blueprint.TEE
         ///<summary>将案例索引写入所对应索引文件</summary>
         private void UpdateCaseIndex(string file_path)
         {
-            // Rewrites only an index file that already exists; FileMode.Create truncates it, so
-            // afterwards the file holds exactly the entries of _caseIndex.
-            if(File.Exists(file_path))
+            // Creates the index file if it is missing, as long as its folder exists; FileMode.Create
+            // truncates it, so afterwards the file holds exactly the entries of _caseIndex.
+            if(Directory.Exists(Path.GetDirectoryName(file_path)))
             {
                 FileStream sw = new FileStream(file_path, FileMode.Create, FileAccess.Write);
                 StreamWriter writter = new StreamWriter(sw);
