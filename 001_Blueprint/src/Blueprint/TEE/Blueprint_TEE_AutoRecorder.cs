@@ -280,7 +280,7 @@ namespace Blueprint.TEE {
                     
                 }
             }else if( Blueprint_TEE_Continuous.FrameSymbol == 0 && _frameSymbol == Blueprint_TEE_Continuous.TIMES ||
-                      _frameSymbol == Blueprint_TEE_Continuous.FrameSymbol - 1 ){
+                      _frameSymbol != -1 && _frameSymbol == Blueprint_TEE_Continuous.FrameSymbol - 1 ){
                 //重连记录
                 if( _teeTriggerUnit == null ){
                     Debug.LogError( "TEE Trigger出错，实例为null，不应该存在该情况，Code：FrameSymbol！" );
