@@ -180,10 +180,17 @@ namespace Blueprint.TEE
                 {
                     _args.Clear();
                     _args.CaseName = _caseName;
-                    // int.Parse throws a FormatException if a field holds non-numeric text, such
-                    // as an empty string after the user clears it; a run switches no panel.
-                    _args.TableIndex = int.Parse(_inputFieldDic["表序号输入"]);
-                    _args.RowIndex = int.Parse(_inputFieldDic["行序号输入"]);
+                    // Both fields must hold integers, otherwise a warning pops up and nothing runs;
+                    // a run switches no panel.
+                    int table_index, row_index;
+                    if (!int.TryParse(_inputFieldDic["表序号输入"], out table_index)
+                        || !int.TryParse(_inputFieldDic["行序号输入"], out row_index))
+                    {
+                        PopupWarnningWindow("表序号或行序号不是有效的整数！");
+                        return;
+                    }
+                    _args.TableIndex = table_index;
+                    _args.RowIndex = row_index;
                     _args.Type = TEEDataCenterEventArgs.ActionType.Auto;
                     _editorManager.TEEEvent(action_id, _args);
                     return;
@@ -319,6 +326,20 @@ namespace Blueprint.TEE
                 return;
             }
             _caseNameList.Clear();
+            foreach (Transform btn in _caseBtnList)
+            {
+                btn.GetComponent<Button>().onClick.RemoveAllListeners();
+                if (btn != _dynamicBtn)
+                {
+                    UnityEngine.Object.Destroy(btn.gameObject);
+                }
+            }
+            if (_dynamicBtn != null)
+            {
+                _dynamicBtn.gameObject.SetActive(false);
+            }
+            _caseBtnList.Clear();
+            _caseListMenuDic.Clear();
             string 文件全名 = file_dir + "/" + _caseIndexFile;
             if (File.Exists(文件全名))
             {
