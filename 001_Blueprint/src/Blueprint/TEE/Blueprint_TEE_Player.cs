@@ -166,6 +166,9 @@ namespace Blueprint.TEE
                     newRow = 0;
                 }
                 yield return null;
+                Blueprint_TEE_Global.TEERunning = false;
+                StateGlobalVar.CurrentPlayState = PlayState.Empty;
+                _callBack("停止", _args);
             }
             
         }
