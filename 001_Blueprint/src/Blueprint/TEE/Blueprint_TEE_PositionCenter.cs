@@ -88,14 +88,16 @@ namespace Blueprint.TEE
 			{
 				FileStream fs_read = new FileStream(file_path, FileMode.Open, FileAccess.Read);
 				StreamReader sr = new StreamReader(fs_read);
+				try
+				{
 				string line = sr.ReadLine();
 
 				string name = "";
 				while (line != null)
 				{
-					line.Trim();
-					line.Trim('\n');
-					line.Trim('\r');
+					line = line.Trim();
+					line = line.Trim('\n');
+					line = line.Trim('\r');
 					if (line != "")
 					{
 						if ((!line.StartsWith("//")))
@@ -157,6 +159,11 @@ namespace Blueprint.TEE
 							v3_arr[0] = new Vector3(float.Parse(pos_arr[0]), float.Parse(pos_arr[1]), float.Parse(pos_arr[2]));
 							v3_arr[1] = new Vector3(float.Parse(pos_arr[3]), float.Parse(pos_arr[4]), float.Parse(pos_arr[5]));
 
+							if (!_posDic.ContainsKey(name))
+							{
+								line = sr.ReadLine();
+								continue;
+							}
 							_posDic[name].AddPosition(table_index, row_index, v3_arr);
 							// A record from any one object at the start table and row marks the
 							// whole center as having a start record.
@@ -168,15 +175,19 @@ namespace Blueprint.TEE
 					}
 					line = sr.ReadLine();
 				}
-				sr.Close();
-				fs_read.Close();
+				}
+				finally
+				{
+					sr.Close();
+					fs_read.Close();
+				}
 			}
 			else
 			{
 				TEEDebug.LogError("教练考---无法加载位置信息，文件路径：" + file_path);
 				return false;
 			}
-			return false;
+			return true;
 		}
 
 		/// <summary>
