@@ -1,7 +1,9 @@
 // TEE job, as far as it runs without the editor's canvas (__BlueCanvas, a scene object that is not
 // written): a recorded trigger reaches the recorder's hook only while recording, a TEETriggerUnit plays it
-// back, and the editor manager reports the missing canvas.
+// back, the editor manager reports the missing canvas, and the state records of two cases stay apart.
 using System.Collections.Generic;
+using System.IO;
+using Blueprint.Data;
 using Blueprint.framework.impl;
 using Blueprint.TEE;
 using Tests.Support;
@@ -60,6 +62,38 @@ namespace Tests.Core001
                 // missing element
                 new GameObject("TEE").AddComponent<Blueprint_TEE_EditorManager>();
                 Assert.Contains(Engine.Errors(), e => e.Contains("__BlueCanvas"));
+            }
+        }
+
+        [Fact]
+        public void StateRecords_OfTwoCases_StayApart()
+        {
+            Engine.Reset();
+            using (TempData data = new TempData(false))
+            {
+                Blueprint_TEE_Global.Reader.Setter(new BlueExcelReader());
+                Blueprint_TEE_Global.TEE_PATH = data.Root + "/TEE/";
+                Write(Blueprint_TEE_Global.TEE_PATH + "ObjectName.xls", "NAME", R("物体", "说明"), R("Box", ""));
+                Directory.CreateDirectory(Blueprint_TEE_Global.TEE_PATH + "A");
+                Directory.CreateDirectory(Blueprint_TEE_Global.TEE_PATH + "B");
+                GameObject box = new GameObject("Box");
+                Blueprint_TEE_StateControlManager states = new Blueprint_TEE_StateControlManager(1, 2);
+                states.InitTask("T");
+
+                // Case A: start pose at x 1, moved to x 5 at row 3; case B: start pose at x 2 only
+                box.transform.position = new Vector3(1, 0, 0);
+                states.StateWrite(Blueprint_TEE_Global.TEE_PATH, 1, 2, "A", true);
+                box.transform.position = new Vector3(5, 0, 0);
+                states.StateWrite(Blueprint_TEE_Global.TEE_PATH, 1, 3, "A", true);
+                box.transform.position = new Vector3(2, 0, 0);
+                states.StateWrite(Blueprint_TEE_Global.TEE_PATH, 1, 2, "B", true);
+
+                // Each case replays its own poses
+                states.StateSet(Blueprint_TEE_Global.TEE_PATH, 1, 3, "B");
+                Assert.Equal(2f, box.transform.position.x);
+                states.StateSet(Blueprint_TEE_Global.TEE_PATH, 1, 2, "A");
+                Assert.Equal(1f, box.transform.position.x);
+                Assert.Empty(Engine.Errors());
             }
         }
     }

@@ -2,8 +2,9 @@
  * Records and replays object poses for one case file at a time, keeping the data in a position
  * center built with the same start table and row. PositionWrite captures the current transforms
  * for a step and can save them; PositionSet loads the saved file and moves objects to a step's
- * pose. Both reload from disk only when the directory changes from the last call, so consecutive
- * calls share in-memory data. The other methods forward step edits, and Clear forces a reload.
+ * pose. Both reload from disk only when the directory or case changes from the last call, so
+ * consecutive calls share in-memory data. The other methods forward step edits, and Clear forces a
+ * reload.
  */
 namespace Blueprint.TEE 
 {
@@ -78,9 +79,9 @@ namespace Blueprint.TEE
 			// The file path is file_dir + case name + / + the fixed file name, so file_dir must
 			// end with a separator; for example, dir D/ and case A give D/A/位置信息.txt.
 			string file_path = file_dir + case_name + "/" + _posFileName;
-			// The case name plays no part in the reload check. If no file exists yet, recording
+			// The case name is part of the reload check. If no file exists yet, recording
 			// starts from an empty center.
-			if (file_dir != _formerDir)
+			if (file_dir + case_name != _formerDir)
 			{
 				_positionCenter.Clear();
 				if (System.IO.File.Exists(file_path))
@@ -115,9 +116,9 @@ namespace Blueprint.TEE
 					}
 				}
 			}
-			_formerDir = file_dir;
+			_formerDir = file_dir + case_name;
 			// When is_write is false, the capture stays in memory until a later call with is_write
-			// true, provided file_dir does not change in between.
+			// true, provided file_dir and case_name do not change in between.
 			if (is_write)
 			{
 				_positionCenter.Wirte(file_path);
@@ -133,7 +134,7 @@ namespace Blueprint.TEE
 		/// <param name="row_index">行序号</param>
 		public void PositionSet(List<string> name_list, Dictionary<string, Transform> trans_dic, string file_dir, int table_index, int row_index, string case_name)
 		{
-			if (file_dir != _formerDir)
+			if (file_dir + case_name != _formerDir)
 			{
 				_positionCenter.Clear();
 				string file_path = file_dir + case_name + "/" + _posFileName;
@@ -187,7 +188,7 @@ namespace Blueprint.TEE
 					}
 				}
 			}
-			_formerDir = file_dir;
+			_formerDir = file_dir + case_name;
 		}
 
 		/// <summary>
