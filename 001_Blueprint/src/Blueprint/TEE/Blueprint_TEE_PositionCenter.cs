@@ -8,6 +8,7 @@
 namespace Blueprint.TEE
 {
     using System.Collections.Generic;
+    using System.Globalization;
     using System.IO;
     using System.Text;
 
@@ -156,8 +157,8 @@ namespace Blueprint.TEE
 							// the object at (0,1.5,0), turned 90 degrees about y, for table 1 row
 							// 2.
 							Vector3[] v3_arr = new Vector3[2];
-							v3_arr[0] = new Vector3(float.Parse(pos_arr[0]), float.Parse(pos_arr[1]), float.Parse(pos_arr[2]));
-							v3_arr[1] = new Vector3(float.Parse(pos_arr[3]), float.Parse(pos_arr[4]), float.Parse(pos_arr[5]));
+							v3_arr[0] = new Vector3(float.Parse(pos_arr[0], CultureInfo.InvariantCulture), float.Parse(pos_arr[1], CultureInfo.InvariantCulture), float.Parse(pos_arr[2], CultureInfo.InvariantCulture));
+							v3_arr[1] = new Vector3(float.Parse(pos_arr[3], CultureInfo.InvariantCulture), float.Parse(pos_arr[4], CultureInfo.InvariantCulture), float.Parse(pos_arr[5], CultureInfo.InvariantCulture));
 
 							if (!_posDic.ContainsKey(name))
 							{

@@ -9,6 +9,7 @@
 namespace Blueprint.TEE
 {
     using System.Collections.Generic;
+    using System.Globalization;
     using System.Text;
 
     using UnityEngine;
@@ -431,17 +432,17 @@ namespace Blueprint.TEE
 					_infoBuilder.Append(row_index.ToString());
 					_infoBuilder.Append(":");
 
-					_infoBuilder.Append(_posDic[table_index][row_index][0].x);
+					_infoBuilder.Append(_posDic[table_index][row_index][0].x.ToString(CultureInfo.InvariantCulture));
 					_infoBuilder.Append(",");
-					_infoBuilder.Append(_posDic[table_index][row_index][0].y);
+					_infoBuilder.Append(_posDic[table_index][row_index][0].y.ToString(CultureInfo.InvariantCulture));
 					_infoBuilder.Append(",");
-					_infoBuilder.Append(_posDic[table_index][row_index][0].z);
+					_infoBuilder.Append(_posDic[table_index][row_index][0].z.ToString(CultureInfo.InvariantCulture));
 					_infoBuilder.Append(",");
-					_infoBuilder.Append(_posDic[table_index][row_index][1].x);
+					_infoBuilder.Append(_posDic[table_index][row_index][1].x.ToString(CultureInfo.InvariantCulture));
 					_infoBuilder.Append(",");
-					_infoBuilder.Append(_posDic[table_index][row_index][1].y);
+					_infoBuilder.Append(_posDic[table_index][row_index][1].y.ToString(CultureInfo.InvariantCulture));
 					_infoBuilder.Append(",");
-					_infoBuilder.Append(_posDic[table_index][row_index][1].z);
+					_infoBuilder.Append(_posDic[table_index][row_index][1].z.ToString(CultureInfo.InvariantCulture));
 					_infoBuilder.Append("\r\n");
 				}
 			}
