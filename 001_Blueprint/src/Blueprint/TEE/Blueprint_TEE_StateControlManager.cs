@@ -397,6 +397,7 @@ namespace Blueprint.TEE
         {
             // Resets the case name and the tracked objects, then clears both managers.
             _caseName = "";
+            _taskName = "";
             _nameList.Clear();
             _transDic.Clear();
             _posState.Clear();
