@@ -221,13 +221,13 @@ namespace Blueprint.TEE
             }
             else if (_type == 2 || _type == 3)
             {
-                bool same = value.Equals(Blueprint.framework.impl.FrameworkFormula.GetStateVariable(Blueprint_TEE_Global.PROJECT_NAME, name).GetValue());
+                bool same = object.Equals(value, Blueprint.framework.impl.FrameworkFormula.GetStateVariable(Blueprint_TEE_Global.PROJECT_NAME, name).GetValue());
                 Blueprint.framework.impl.FrameworkFormula.ChangeStateVariableValue(Blueprint_TEE_Global.PROJECT_NAME, name, value);
                 
                 //触发动作响应
                 if (_type == 3 && !same)
                 {
-                    TEEDebug.Log("改变的响应：" + name + "，当前值：" + value.ToString());
+                    TEEDebug.Log("改变的响应：" + name + "，当前值：" + value);
                     Blueprint.framework.impl.ActionTableManager.SetActionState(Blueprint_TEE_Global.PROJECT_NAME, name);
                 }                
             }
