@@ -31,9 +31,9 @@ namespace Blueprint.TEE
         /// </summary>
         private bool _hasStartRecord = false;           // 是否记录开始案例的状态信息
         /// <summary>
-        /// Cache key for the file last loaded. VariableWrite stores the base folder, while
-        /// VariableSet stores the base folder plus the case name. So switching between the two
-        /// calls always empties the recorders and reloads the file.
+        /// Cache key for the file last loaded. VariableWrite and VariableSet both store the base
+        /// folder plus the case name. So a change of folder or case empties the recorders and
+        /// reloads the file.
         /// </summary>
         private string _formerDir = "";                 // 案例记录文件加目录名
         private string _variableFileName = "状态信息.txt";  // 类字段记录文件名
@@ -92,7 +92,7 @@ namespace Blueprint.TEE
 
             // On a folder change, all four recorders are emptied before loading, so values from
             // another folder do not mix in.
-            if (file_dir != _formerDir)
+            if (file_dir + case_name != _formerDir)
             {
                 Blueprint_TEE_VariableRecorder varRecorder = _variableCenter[VarType.Variable];        // 获取变量记录器
                 varRecorder.ClearData();    // 清空变量记录器记录的数据
@@ -125,7 +125,7 @@ namespace Blueprint.TEE
             {
                 _hasStartRecord = true;
             }
-            _formerDir = file_dir;
+            _formerDir = file_dir + case_name;
             
             // Overwrites the whole file. The case folder must already exist, because nothing here
             // creates it and File.WriteAllText does not.
@@ -242,8 +242,9 @@ namespace Blueprint.TEE
             // Any other line is read as "table,row:value" for the selected variable.
             if (File.Exists(file_path))             // 判断该文件是否存在
             {
-                FileStream fs = new FileStream(file_path, FileMode.Open, FileAccess.Read);
-                StreamReader sr = new StreamReader(fs);
+                using (FileStream fs = new FileStream(file_path, FileMode.Open, FileAccess.Read))
+                using (StreamReader sr = new StreamReader(fs))
+                {
 
                 string line = sr.ReadLine();
 
@@ -353,6 +354,7 @@ namespace Blueprint.TEE
                 }
                 sr.Close();
                 fs.Close();
+                }
             }
         }
 
