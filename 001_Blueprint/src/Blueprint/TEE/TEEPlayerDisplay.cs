@@ -271,10 +271,11 @@ namespace Blueprint.TEE
         /// <param name="table_index">删除的表格索引</param>
         public void DeleteTable(int table_index)
         {
-            // The entries for the index are removed from the three maps; the GameObjects are not
-            // destroyed here.
+            // The entries for the index are removed from the three maps, and the tracked row
+            // object is destroyed.
             _titleInfoDic.Remove(table_index);
             _titleTextDic.Remove(table_index);
+            if (_rowTransDic.ContainsKey(table_index)) { GameObject.Destroy(_rowTransDic[table_index][0].gameObject); }
             _rowTransDic.Remove(table_index);
             //更新表格区域标题
             List<int> player_table_list = new List<int>(_titleInfoDic.Keys);
@@ -308,7 +309,9 @@ namespace Blueprint.TEE
                 }
             }
             //重新设定表格大小
-            float content_height = (player_table_list.Count > 0) ? System.Math.Abs(_rowStartHeight - _rowHeight * player_table_list[player_table_list.Count - 1]) : 0f;
+            int last_index = (player_table_list.Count > 0) ? player_table_list[player_table_list.Count - 1] : 0;
+            if (last_index > table_index) { last_index = last_index - 1; }
+            float content_height = (player_table_list.Count > 0) ? System.Math.Abs(_rowStartHeight - _rowHeight * last_index) : 0f;
             Vector2 content_size = _rowContent.GetComponent<RectTransform>().sizeDelta;
             if (content_height > _contentHeight)
             {
