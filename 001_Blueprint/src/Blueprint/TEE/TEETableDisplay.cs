@@ -142,7 +142,7 @@ namespace Blueprint.TEE {
 
         /// <summary>
         /// _currentTable is the only sheet left visible. _maxTableIndex is reset to the sheet count
-        /// on each CreateNewSheet and bounds the wrap-around in ButtonEvent.
+        /// on each CreateNewSheet and DeleteTable and bounds the wrap-around in ButtonEvent.
         /// </summary>
         private int _currentTable = 1;
         private int _maxTableIndex = 1;
@@ -514,14 +514,7 @@ namespace Blueprint.TEE {
 
             // A table's first row creates all five parallel lists together, which keeps their
             // counts equal.
-            if (!_inputDic.ContainsKey(table_index))
-            {
-                _inputDic.Add(table_index, new List<List<Transform>>());
-                _rowTransDic.Add(table_index, new List<Transform>());
-                _rowTransTypeDic.Add(table_index, new List<ColorType>());
-                _editTransDic.Add(table_index, new List<Transform>());
-                _indexTransDic.Add(table_index, new List<Transform>());
-            }
+            AddEmptyRowLists(table_index);
 
             // Inserting at the row's position pushes later rows back one place. List.Insert throws
             // if the position is past the current count, so a table's rows must arrive in
@@ -545,7 +538,7 @@ namespace Blueprint.TEE {
                 }
                 else
                 {
-                    tempIns = GameObject.Instantiate(input1);
+                    tempIns = GameObject.Instantiate(_rowContent.Find("Input1"));
                 }
 
                 tempIns.SetParent(rowIns);
@@ -706,7 +699,7 @@ namespace Blueprint.TEE {
                 _editTransDic[table_index].RemoveAt(row_index - START_ROW_INDEX);
                 _indexTransDic[table_index].RemoveAt(row_index - START_ROW_INDEX);
                 _inputDic[table_index].RemoveAt(row_index - START_ROW_INDEX);
-                UpdateSheet(table_index, row_index - 1);
+                UpdateSheet(table_index, row_index);
                 return true;
             }
 
@@ -758,13 +751,24 @@ namespace Blueprint.TEE {
                         List<ColorType> tempRowType = _rowTransTypeDic[index];
                         _rowTransTypeDic.Add(index + 1, tempRowType);
                         _rowTransTypeDic.Remove(index);
+
+                        _sheetDic[index + 1].name = "Sheet" + _connector + (index + 1);
+                        for (int j = 0; j < _rowTransDic[index + 1].Count; j++)
+                        {
+                            _editTransDic[index + 1][j].name = StrConnect(new string[] { "Edit", _connector, (index + 1).ToString(), _connector, (j + START_ROW_INDEX).ToString() });
+                            for (int k = 0; k < _inputDic[index + 1][j].Count; k++)
+                            {
+                                _inputDic[index + 1][j][k].name = StrConnect(new string[] { _inputFieldPrefix, _connector, (index + 1).ToString(), _connector, (j + START_ROW_INDEX).ToString(), _connector, k.ToString() });
+                            }
+                        }
                     }
                 }
 
                 //创建新的Sheet和更新元素
                 CreateNewSheet(table_index + 1);
-                // CreateNewSheet only registers the sheet, so each row-level dictionary gets the
-                // new key from the first moved row. Rows are appended in their original order, and
+                AddEmptyRowLists(table_index + 1);
+                // CreateNewSheet only registers the sheet, so each row-level dictionary gets an
+                // empty list for the new key first. Rows are appended in their original order, and
                 // each object is reparented under the new sheet.
                 for (int i = row_index - START_ROW_INDEX + 1; i < _rowTransDic[table_index].Count; i++)
                 {
@@ -871,9 +875,9 @@ namespace Blueprint.TEE {
 
         /// <summary>
         /// Moves the rows after row_index to the front of table table_index + 1, creating that
-        /// table when it is missing, then renumbers all of its rows from START_ROW_INDEX. Keys
-        /// above table_index + 1 are first shifted up by one, highest first. Returns true even when
-        /// the source table is unknown.
+        /// table when it is missing, then renumbers all of its rows from START_ROW_INDEX. When it
+        /// is missing, keys above table_index are first shifted up by one, highest first. Returns
+        /// true even when the source table is unknown.
         /// </summary>
         public bool DivideToNextTable(int table_index, int row_index)
         {
@@ -886,7 +890,7 @@ namespace Blueprint.TEE {
                 for (int i = tempSheetKeyList.Count - 1; i >= 0; i--)
                 {
                     int index = tempSheetKeyList[i];
-                    if (index > table_index + 1)
+                    if (index > table_index && !_sheetDic.ContainsKey(table_index + 1))
                     {
                         Transform tempSheet = _sheetDic[index];
                         _sheetDic.Add(index + 1, tempSheet);
@@ -920,6 +924,7 @@ namespace Blueprint.TEE {
                 if (!_sheetDic.ContainsKey(table_index + 1))
                 {
                     CreateNewSheet(table_index + 1);
+                    AddEmptyRowLists(table_index + 1);
                 }
 
                 // Rows are walked from the last one back to the split point, and each is inserted
@@ -1326,8 +1331,8 @@ namespace Blueprint.TEE {
         /// <summary>
         /// Hides the previous sheet and shows the target one, then updates the number field and
         /// name label. The content height is then fitted to the target's rows with the same rule
-        /// CreateNewRow uses. DisplayContent is not called here, so the target's rows keep their
-        /// current active state until the scrollbar changes.
+        /// CreateNewRow uses. DisplayContent then activates the target's rows near the current
+        /// scrollbar value.
         /// </summary>
         public void TableLoad(int ori_table_index, int load_table_index)
         {
@@ -1349,17 +1354,25 @@ namespace Blueprint.TEE {
             {
                 _content.GetComponent<RectTransform>().sizeDelta = new Vector2(contentNewSizeDelta.x, _contentHeight);
             }
+            _contentSliderArea = _rowTransDic[load_table_index].Count * _rowHeight + 2 + _contentSave - _contentHeight;
+            DisplayContent(_contentSliderArea, _verticalBar.GetComponent<Scrollbar>().value, load_table_index, _rowHeight);
         }
 
         /// <summary>
         /// Drops the table from all six dictionaries, then moves each higher table down one key,
         /// walking in ascending order so every target key has just been vacated. Example with
-        /// tables 1 to 4: deleting 2 moves 3 to 2, then 4 to 3. The moved sheets and edit buttons
-        /// are renamed to their new number.
+        /// tables 1 to 4: deleting 2 moves 3 to 2, then 4 to 3. The deleted sheet is destroyed, and
+        /// the moved sheets, edit buttons and input fields are renamed to their new number.
         /// </summary>
         public void DeleteTable(int table_index)
         {
+            Transform deletedSheet;
+            if (_sheetDic.TryGetValue(table_index, out deletedSheet))
+            {
+                GameObject.Destroy(deletedSheet.gameObject);
+            }
             _sheetDic.Remove(table_index);
+            _maxTableIndex = _sheetDic.Count;
             _inputDic.Remove(table_index);
             _rowTransDic.Remove(table_index);
             _rowTransTypeDic.Remove(table_index);
@@ -1401,11 +1414,15 @@ namespace Blueprint.TEE {
                     _indexTransDic.Add(tempNewIndex, tempIndex);
 
                     _sheetDic[tempNewIndex].name = "Sheet" + _connector + tempNewIndex;
-                    // Only the edit buttons are renamed for the new table number. EditButtonEvent
-                    // therefore reports the shifted table.
+                    // The edit buttons and input fields are renamed for the new table number.
+                    // EditButtonEvent and InputFieldChanged therefore report the shifted table.
                     for (int j = 0; j < _rowTransDic[tempNewIndex].Count; j++)
                     {
                         _editTransDic[tempNewIndex][j].name = StrConnect(new string[] { "Edit", _connector, tempNewIndex.ToString(), _connector, (j + START_ROW_INDEX).ToString() });
+                        for (int k = 0; k < _inputDic[tempNewIndex][j].Count; k++)
+                        {
+                            _inputDic[tempNewIndex][j][k].name = StrConnect(new string[] { _inputFieldPrefix, _connector, tempNewIndex.ToString(), _connector, (j + START_ROW_INDEX).ToString(), _connector, k.ToString() });
+                        }
                     }
 
 
@@ -1427,6 +1444,18 @@ namespace Blueprint.TEE {
         #endregion
 
         #region 工具类
+        private void AddEmptyRowLists(int table_index)
+        {
+            if (!_inputDic.ContainsKey(table_index))
+            {
+                _inputDic.Add(table_index, new List<List<Transform>>());
+                _rowTransDic.Add(table_index, new List<Transform>());
+                _rowTransTypeDic.Add(table_index, new List<ColorType>());
+                _editTransDic.Add(table_index, new List<Transform>());
+                _indexTransDic.Add(table_index, new List<Transform>());
+            }
+        }
+
         //字符串连接
         public string StrConnect(params string[] string_array)
         {
