@@ -156,6 +156,10 @@ namespace Blueprint.framework.api
             FrameworkFormula.ChangeValue(ProjectName, "激活触发", _id);
             FrameworkFormula.ChangeValue(ProjectName, "ActiveTrigger", _id);
             StateGlobalVar.IsTriggerIDSet = true;
+            if (_activeState != null)
+            {
+                _activeState(trigger_id);
+            }
             for (int i = 0; i < _associatedObj.Count; ++i)
             {
                 // This is reset before each target, so every state machine starts with no state id
