@@ -44,9 +44,9 @@ namespace Blueprint.framework.api
 
         public override string ToString()
         {
-            // Both ExpType and the value are dereferenced here, so both must be non-null when this
+            // ExpType is dereferenced here, so it must be non-null when this
             // is called.
-            return "Type: " + ExpType.ToString() + "---" + _name + ": " + _value.ToString();
+            return "Type: " + ExpType.ToString() + "---" + _name + ": " + (_value == null ? "null" : _value.ToString());
         }
 
         public string GetName()
