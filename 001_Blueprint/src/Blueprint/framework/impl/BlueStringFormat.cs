@@ -166,7 +166,7 @@ namespace Blueprint.framework.impl {
                         break;
                     }
                 }//断点
-                else if (para_str[i] == '(' || para_str[i] == '（' || para_str[i] == '"' || para_str[i] == '“') {
+                else if (para_str[i] == '(' || para_str[i] == '（' || (para_str[i] == '"' && !hasBreak) || para_str[i] == '“') {
                     // An opening bracket (ASCII or full-width) or an opening quote character
                     // starts a group; the delimiter itself is not stored.
                     hasBreak = true;
