@@ -153,8 +153,10 @@ namespace Blueprint.framework.impl {
 
         public static IBlueVar ChangeBlueVar(string name_id, IBlueVar new_var) {
             string project_name = StateGlobalVar.ActiveProjectName;
-            if (_blueVarSet.ContainsKey(project_name))
-                return _blueVarSet[project_name].ContainsKey(name_id) ? _blueVarSet[project_name][name_id] : null;
+            if (_blueVarSet.ContainsKey(project_name) && _blueVarSet[project_name].ContainsKey(name_id)) {
+                _blueVarSet[project_name][name_id] = new_var;
+                return new_var;
+            }
             return null;
         }
 
