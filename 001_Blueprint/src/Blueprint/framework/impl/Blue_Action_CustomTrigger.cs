@@ -39,6 +39,7 @@ namespace Blueprint.framework.impl
             string[] trigger_id_array = para_array[0].Split(new char[] { ',', '，' });
             for (int i = 0; i < trigger_id_array.Length; ++i)
             {
+                trigger_id_array[i] = trigger_id_array[i].Trim();
                 Action a = BlueCustomTriggerManager.GetTriggerEvent(ProjectName, trigger_id_array[i]);
                 if (a != null)
                 {
