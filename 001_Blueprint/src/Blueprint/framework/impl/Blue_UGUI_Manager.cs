@@ -520,11 +520,11 @@ namespace Blueprint.framework.impl
                 else
                 {
                     Debug.LogWarning("项目名：" + _projectName + "，按钮全名：" + canvas_hierarchy_name + "，该按钮已创建！");
+                    return;
                 }
                 string btnID = canvas_hierarchy_name.Clone().ToString();
                 string proName = _projectName.Clone().ToString();
-                // The listener is attached whichever of the three branches above ran, including
-                // when the name was already taken.
+                // The listener is attached only when the name was newly registered above.
                 btn.onClick.AddListener(() =>
                 {
                     ButtonEvent.ButtonSentEvent(proName,btnID);
