@@ -129,8 +129,8 @@ namespace Blueprint.framework.impl
             bool result = true;
 
             // object_id, state_id and state_fullName carry across rows, so rows without B or C
-            // belong to the last object and state seen. None of them is cleared by #start, #end, a
-            // new object row or the end of a table.
+            // belong to the last object and state seen. None of them is cleared by #start, #end or
+            // the end of a table; a new object row clears state_id and state_fullName.
             string object_id = "";
             string state_id = "";
             string state_fullName = "";
@@ -164,7 +164,7 @@ namespace Blueprint.framework.impl
                             string[] array = rowData[0].Split( new char[] { ':', '：' } );
                             if ( array.Length != 2 )
                             {
-                                FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[i][j].Pos( k, "A" ), "参数：" + rowData[0] + "，该 #start 包格式错误，应为 #start:包名 结构！", _state_DataDic[i][j].FilePath ) );
+                                FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[i][j].Pos( k, "B" ), "参数：" + rowData[0] + "，该 #start 包格式错误，应为 #start:包名 结构！", _state_DataDic[i][j].FilePath ) );
                                 result = false;
                                 continue;
                             }
@@ -198,6 +198,8 @@ namespace Blueprint.framework.impl
                         if ( rowData[ 0 ] != "" )
                         {
                             object_id = rowData[ 0 ];
+                            state_id = "";
+                            state_fullName = "";
                             if ( packageName != "" )
                             {
                                 object_id = packageName + ":" + object_id;
@@ -408,8 +410,8 @@ namespace Blueprint.framework.impl
                             else
                             {
                                 // Column C empty: the row continues the latest state. It is
-                                // rejected only when no state row has been seen yet in the whole
-                                // pass, because state_fullName is never reset.
+                                // rejected when no state row has been seen yet for the current
+                                // object, because a new object row resets state_fullName.
                                 if ( state_fullName == "" )
                                 {
                                     FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ i ][ j ].Pos( k, "C" ), "该行状态信息归属未知，请检查表格填写是否正确！", _state_DataDic[ i ][ j ].FilePath ) );
@@ -1392,15 +1394,16 @@ namespace Blueprint.framework.impl
         }
 
         /// <summary>
-        /// Appends the action to the object's list on every call and keeps only the first row
-        /// position per object+action key.
+        /// Lists the action once per object and keeps only the first row position per
+        /// object+action key.
         /// </summary>
         void AddActionIndex( string object_id, string action_id, int[] row_index )
         {
             if ( _objActionList.ContainsKey( object_id ) == false )
                 _objActionList.Add( object_id, new List<string>() );
 
-            _objActionList[ object_id ].Add( action_id );
+            if ( !_objActionList[ object_id ].Contains( action_id ) )
+                _objActionList[ object_id ].Add( action_id );
 
             if ( _objectActionIndex.ContainsKey( object_id + action_id ) == false )
                 _objectActionIndex.Add( object_id + action_id, row_index );
