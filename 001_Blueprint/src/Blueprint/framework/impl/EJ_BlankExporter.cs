@@ -6,6 +6,7 @@
  * mesh then add, per triangle, one averaged normal line and three vertex lines. With the binary
  * flag set, no mesh data is written; a warning is logged per triangle instead.
  */
+using System.Globalization;
 using System.IO;
 using System.Text;
 using UnityEngine;
@@ -82,7 +83,7 @@ namespace Blueprint.framework.impl
                 is_mesh_container = false;
             }
             //- t(gameobject name), is_mesh_container(Mesh组件存在），parent name(父物体的名字，无则null), position i(x,y,z), rotation(x,y,z)
-            _sb.AppendLine(string.Format("t,{0},{1},{2},{3},{4},{5},{6},{7},{8}",
+            _sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "t,{0},{1},{2},{3},{4},{5},{6},{7},{8}",
                  trans.name, is_mesh_container, parent_name, trans.position.x,
                 trans.position.y, trans.position.z, trans.eulerAngles.x,
                 trans.eulerAngles.y, trans.eulerAngles.z));
@@ -107,11 +108,11 @@ namespace Blueprint.framework.impl
                     if (!is_binary)
                     {
                         // - n(nomals) x,y,z
-                        _sb.AppendLine(string.Format("n,{0},{1},{2}", normal.x, normal.y, normal.z));
+                        _sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "n,{0},{1},{2}", normal.x, normal.y, normal.z));
                         // - v(vertices) a,b,c
-                        _sb.AppendLine(string.Format("v,{0},{1},{2}", vertices[c_a].x, vertices[c_a].y, vertices[c_a].z));
-                        _sb.AppendLine(string.Format("v,{0},{1},{2}", vertices[c_b].x, vertices[c_b].y, vertices[c_b].z));
-                        _sb.AppendLine(string.Format("v,{0},{1},{2}", vertices[c_c].x, vertices[c_c].y, vertices[c_c].z));
+                        _sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "v,{0},{1},{2}", vertices[c_a].x, vertices[c_a].y, vertices[c_a].z));
+                        _sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "v,{0},{1},{2}", vertices[c_b].x, vertices[c_b].y, vertices[c_b].z));
+                        _sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "v,{0},{1},{2}", vertices[c_c].x, vertices[c_c].y, vertices[c_c].z));
                     }
                     else
                     {
