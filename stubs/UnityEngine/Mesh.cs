@@ -19,6 +19,8 @@ namespace UnityEngine
 
 		public Mesh() { name = string.Empty; }
 
+		public Rendering.IndexFormat indexFormat { get; set; }
+
 		public int vertexCount { get { return _vertices.Length; } }
 
 		public Vector3[] vertices

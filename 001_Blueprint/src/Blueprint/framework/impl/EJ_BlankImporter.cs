@@ -7,6 +7,7 @@
  * first object created is returned as the root.
  */
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 
@@ -53,7 +54,7 @@ namespace Blueprint.framework.impl
                 {
                     string str = stream_reader.ReadLine();
                     //以__Transform__开头，则是明码文本文件，否则是二进制文件
-                    if (str.StartsWith("__Transform__", System.StringComparison.CurrentCultureIgnoreCase))
+                    if (str != null && str.StartsWith("__Transform__", System.StringComparison.CurrentCultureIgnoreCase))
                     {
                         stream_reader.Close();
                         file_stream.Close();
@@ -110,12 +111,13 @@ namespace Blueprint.framework.impl
                                 // Vertices are assigned before triangles because Unity checks
                                 // triangle indices against the current vertex count.
                                 Mesh current_mesh = new Mesh();
+                                current_mesh.indexFormat = UnityEngine.Rendering.IndexFormat.UInt32;
                                 current_mesh.vertices = vertices.ToArray();
                                 current_mesh.normals = normals.ToArray();
                                 current_mesh.triangles = tris.ToArray();
-                                _blankTransSet[obj.name].gameObject.AddComponent<MeshFilter>();
-                                _blankTransSet[obj.name].gameObject.AddComponent<MeshRenderer>();
-                                _blankTransSet[obj.name].gameObject.GetComponent<MeshFilter>().mesh = current_mesh;
+                                obj.AddComponent<MeshFilter>();
+                                obj.AddComponent<MeshRenderer>();
+                                obj.GetComponent<MeshFilter>().mesh = current_mesh;
                                 // The lists and the counter start over for the next object;
                                 // objects without a mesh add nothing to them, so they stay empty
                                 // until the next mesh.
@@ -147,12 +149,12 @@ namespace Blueprint.framework.impl
                         // values, so the object lands where it was exported whatever its parent's
                         // transform is.
                         obj.transform.parent = parent_trans;
-                        obj.transform.position = new Vector3(float.Parse(splits[4]),
-                            float.Parse(splits[5]),
-                            float.Parse(splits[6]));
-                        obj.transform.eulerAngles = new Vector3(float.Parse(splits[7]),
-                            float.Parse(splits[8]),
-                            float.Parse(splits[9]));
+                        obj.transform.position = new Vector3(float.Parse(splits[4], CultureInfo.InvariantCulture),
+                            float.Parse(splits[5], CultureInfo.InvariantCulture),
+                            float.Parse(splits[6], CultureInfo.InvariantCulture));
+                        obj.transform.eulerAngles = new Vector3(float.Parse(splits[7], CultureInfo.InvariantCulture),
+                            float.Parse(splits[8], CultureInfo.InvariantCulture),
+                            float.Parse(splits[9], CultureInfo.InvariantCulture));
 
                         //指定根挂节点
                         if (root == null)
@@ -178,7 +180,7 @@ namespace Blueprint.framework.impl
                         // the triangle's three vertices gets a copy, which keeps the normal and
                         // vertex lists the same length, as the Mesh setters need.
                         string[] ns = line.Split(',');
-                        Vector3 current_n = new Vector3(float.Parse(ns[1]), float.Parse(ns[2]), float.Parse(ns[3]));
+                        Vector3 current_n = new Vector3(float.Parse(ns[1], CultureInfo.InvariantCulture), float.Parse(ns[2], CultureInfo.InvariantCulture), float.Parse(ns[3], CultureInfo.InvariantCulture));
                         normals.Add(current_n);
                         normals.Add(current_n);
                         normals.Add(current_n);
@@ -188,7 +190,7 @@ namespace Blueprint.framework.impl
                         // Each vertex line adds one vertex and the next triangle index, so every
                         // three vertex lines form one triangle.
                         string[] vs = line.Split(',');
-                        Vector3 current_v = new Vector3(float.Parse(vs[1]), float.Parse(vs[2]), float.Parse(vs[3]));
+                        Vector3 current_v = new Vector3(float.Parse(vs[1], CultureInfo.InvariantCulture), float.Parse(vs[2], CultureInfo.InvariantCulture), float.Parse(vs[3], CultureInfo.InvariantCulture));
                         vertices.Add(current_v);
                         tri_point_idx++;
                         tris.Add(tri_point_idx);
@@ -206,12 +208,13 @@ namespace Blueprint.framework.impl
                     if (is_mesh_containr)
                     {
                         Mesh current_mesh = new Mesh();
+                        current_mesh.indexFormat = UnityEngine.Rendering.IndexFormat.UInt32;
                         current_mesh.vertices = vertices.ToArray();
                         current_mesh.normals = normals.ToArray();
                         current_mesh.triangles = tris.ToArray();
-                        _blankTransSet[obj.name].gameObject.AddComponent<MeshFilter>();
-                        _blankTransSet[obj.name].gameObject.AddComponent<MeshRenderer>();
-                        _blankTransSet[obj.name].gameObject.GetComponent<MeshFilter>().mesh = current_mesh;
+                        obj.AddComponent<MeshFilter>();
+                        obj.AddComponent<MeshRenderer>();
+                        obj.GetComponent<MeshFilter>().mesh = current_mesh;
                         vertices.Clear();
                         normals.Clear();
                         tris.Clear();
