@@ -195,7 +195,7 @@ namespace Blueprint.framework.impl
                             b1 = current_points[c_b] + trans_pos[i] - trans_pos[0];
                             c1 = current_points[c_c] + trans_pos[i] - trans_pos[0];
                         }
-                        sb.AppendLine(string.Format("face normal {0} {1} {2}", normal.x, normal.y, normal.z));
+                        sb.AppendLine(string.Format("facet normal {0} {1} {2}", normal.x, normal.y, normal.z));
                         sb.AppendLine("outer loop");
                         sb.AppendLine(string.Format("\t vertex {0} {1} {2}", a1.x, a1.y, a1.z));
                         sb.AppendLine(string.Format("\t vertex {0} {1} {2}", b1.x, b1.y, b1.z));
