@@ -44,9 +44,10 @@ namespace Blueprint.framework.impl {
             using (FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read)) {
                 using (StreamReader sr = new StreamReader(fs)) {
                     string line = sr.ReadLine();
-                    // Only the first character is tested, ignoring case; the chosen reader then
-                    // reopens the file, so this stream serves only the check.
-                    if (line.StartsWith("s", StringComparison.OrdinalIgnoreCase)) {
+                    // The first character is tested, ignoring case, and a file whose length matches
+                    // the binary layout is read as binary; the chosen reader then reopens the file,
+                    // so this stream serves only the check.
+                    if (line.StartsWith("s", StringComparison.OrdinalIgnoreCase) && !HasBinaryLength(fs)) {
                         return ImportAscii(path);
                     }
                     else {
@@ -54,6 +55,16 @@ namespace Blueprint.framework.impl {
                     }
                 }
             }
+        }
+
+        private static bool HasBinaryLength(FileStream fs) {
+            // 80-byte header, 4-byte facet count, then 50 bytes per facet.
+            if (fs.Length < 84) {
+                return false;
+            }
+            fs.Position = 80;
+            uint count = new BinaryReader(fs).ReadUInt32();
+            return 84 + 50L * count == fs.Length;
         }
 
         private Mesh[] ImportBinary(string path) {
@@ -202,9 +213,10 @@ namespace Blueprint.framework.impl {
         }
 
         private static Vector3 StringToVec3(string str) {
-            // Split(null) splits on whitespace, and TryParse leaves a component at 0 when its text
-            // does not parse, so a bad number yields 0 instead of an exception.
-            var xyz = str.Trim().Split(null);
+            // Splitting with null separators splits on whitespace, dropping empty entries, and
+            // TryParse leaves a component at 0 when its text does not parse, so a bad number
+            // yields 0 instead of an exception.
+            var xyz = str.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
             var vec3 = new Vector3();
             float.TryParse(xyz[0], out vec3.x);
             float.TryParse(xyz[1], out vec3.y);
