@@ -785,14 +785,26 @@ namespace Blueprint.framework.impl
             // 如果公式名已创建
             if (IsCreatedExpression(project_name, name_id))
             {
+                // 去掉公式中的$符号
+                expression_str = expression_str.Replace("$", "");
+                List<string> old_vars = new List<string>();
+                if (_expToVar.ContainsKey(project_name) && _expToVar[project_name].ContainsKey(name_id))
+                {
+                    old_vars.AddRange(_expToVar[project_name][name_id]);
+                }
                 // 删除原有的公式和变量的关系
                 DeleteVarExpRelation(project_name, name_id);
                 // 解析后获得公式
                 Expression.api.ExpressionTree tree = ExpressionParsing.Parsing(name_id, expression_str, _scopeSet[project_name], project_name);
-                // On a parse error the tree already stored stays in _expSet, and the parser's
-                // messages are copied into Errors.
+                // On a parse error the tree already stored stays in _expSet together with its
+                // earlier links, and the parser's messages are copied into Errors.
                 if (ExpressionParsing.Errors.Count > 0)
                 {
+                    DeleteVarExpRelation(project_name, name_id);
+                    foreach (string var_name in old_vars)
+                    {
+                        VarExpRelation(project_name, name_id, var_name);
+                    }
                     Errors.AddRange(ExpressionParsing.Errors);
                     return false;
                 }
@@ -942,7 +954,7 @@ namespace Blueprint.framework.impl
             // empty.
             if (IsCreatedExpression(project_name, name_id))
             {
-                if (_expToVar[project_name].ContainsKey(name_id))
+                if (_expToVar.ContainsKey(project_name) && _expToVar[project_name].ContainsKey(name_id))
                 {
                     List<string> associated_sub_var = new List<string>();
                     AssociatedSubVarRecursion(associated_sub_var, name_id, project_name);
