@@ -69,7 +69,7 @@ namespace Blueprint.framework.impl
 
             if (names.Length > 1)
             {
-                for (int i = 1; i < names.Length; i++)
+                for (int i = 0; i < names.Length; i++)
                 {
                     names[i] = names[i].Trim();
                     if (names[i] != ""){
