@@ -84,6 +84,7 @@ namespace Blueprint.framework.impl
                             if (_labels.Length != 2)
                             {
                                 FrameworkErrorManager.Add(FrameworkError.Error(_formulaDataDic[i][j].Pos(v, "B"), "变量名：" + _myLine[0] + "，该 #start 包格式错误，应为 #start:包名 结构！", _formulaDataDic[i][j].FilePath));
+                                formulaStatus = false;
                             }
                             else
                             {

@@ -52,6 +52,7 @@ namespace Blueprint.framework.impl
                             if (_labels.Length != 2)
                             {
                                 FrameworkErrorManager.Add(FrameworkError.Error(_respondDataDic[i][j].Pos(v, "A"), "参数：" + _myLine[0] + "，该 #start 包格式错误，应为 #start:包名 结构！", _respondDataDic[i][j].FilePath));
+                                successed = false;
                             }
                             else
                             {

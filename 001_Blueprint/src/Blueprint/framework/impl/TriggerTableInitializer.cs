@@ -29,8 +29,8 @@ namespace Blueprint.framework.impl {
 
         //导入数据初始化
         public bool Init( string project_name ){
-            // Stays true unless a duplicate ID or an unknown type is found; such errors skip the
-            // row but never end the scan.
+            // Stays true unless a malformed #start, a duplicate ID or an unknown type is found;
+            // such errors skip the row but never end the scan.
             bool result = true;
             
             for( int i = 0; i < _triggerDataDic.Count; i++ ){
@@ -57,6 +57,7 @@ namespace Blueprint.framework.impl {
                                 FrameworkErrorManager.Add( FrameworkError.Error( _triggerDataDic[i][j].Pos(k, "A"),
                                                                                  "参数：" + arr [ 0 ] + "，" + "该 #start 包格式错误，应为 #start:包名 结构！",
                                                                                  _triggerDataDic[i][j].FilePath ) );
+                                result = false;
                                 continue;
                             }else{
                                 _packageName = sp [ 1 ];
