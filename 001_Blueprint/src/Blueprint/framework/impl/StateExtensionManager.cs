@@ -31,7 +31,11 @@ namespace Blueprint.framework.impl {
             
 
             //实例化
-            ICustomFunction state_scripts = ( ICustomFunction )Activator.CreateInstance( type );
+            ICustomFunction state_scripts = null;
+            try{
+                state_scripts = Activator.CreateInstance( type ) as ICustomFunction;
+            } catch( MemberAccessException ){
+            }
             if( state_scripts == null ){
                 FrameworkErrorManager.Add( FrameworkError.Error( "", "StateClass：" + type + "，" + "该状态表达式类实例化失败，请确认系统中是否包含该类的扩展！", "状态表达式扩展" ) );
                 return false;
