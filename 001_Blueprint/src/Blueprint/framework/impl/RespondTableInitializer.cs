@@ -51,7 +51,7 @@ namespace Blueprint.framework.impl
                             string[] _labels = _myLine[0].Split(new[] { ':', '：' });
                             if (_labels.Length != 2)
                             {
-                                FrameworkErrorManager.Add(FrameworkError.Error(_respondDataDic[i][j].Pos(v, "A"), "参数：" + _myLine[0] + "，该 #start 包格式错误，应为 #start:包名 结构！", _respondDataDic[i][j].FilePath));
+                                FrameworkErrorManager.Add(FrameworkError.Error(_respondDataDic[i][j].Pos(v, "B"), "参数：" + _myLine[0] + "，该 #start 包格式错误，应为 #start:包名 结构！", _respondDataDic[i][j].FilePath));
                                 successed = false;
                             }
                             else

@@ -54,7 +54,7 @@ namespace Blueprint.framework.impl {
                             // reported.
                             string[] sp = arr [ 0 ].Split( new char []{ ':', '：' } );
                             if( sp.Length != 2 ){
-                                FrameworkErrorManager.Add( FrameworkError.Error( _triggerDataDic[i][j].Pos(k, "A"),
+                                FrameworkErrorManager.Add( FrameworkError.Error( _triggerDataDic[i][j].Pos(k, "B"),
                                                                                  "参数：" + arr [ 0 ] + "，" + "该 #start 包格式错误，应为 #start:包名 结构！",
                                                                                  _triggerDataDic[i][j].FilePath ) );
                                 result = false;
