@@ -63,7 +63,9 @@ namespace Expression.impl
                 var value = 0;
                 try
                 {
-                    value = int.Parse(args[0].Evaluate().ToString());
+                    // Math.Abs(int.MinValue) throws OverflowException because its positive
+                    // counterpart does not fit in an int, so it runs inside the try as well.
+                    value = Math.Abs(int.Parse(args[0].Evaluate().ToString()));
                 }
                 catch
                 {
@@ -71,9 +73,7 @@ namespace Expression.impl
                     return null;
                 }
                 _expType = typeof(int);
-                // Math.Abs(int.MinValue) throws OverflowException because its positive counterpart
-                // does not fit in an int.
-                return Math.Abs(value);
+                return value;
             }
         }
 
