@@ -174,6 +174,10 @@ namespace Expression.impl
                 {
                     return null;
                 }
+                else if (left.ExpType == typeof(Vector3) || right.ExpType == typeof(Vector3) || left.ExpType == typeof(Vector2) || right.ExpType == typeof(Vector2))
+                {
+                    return left.ExpType == right.ExpType ? left.ExpType : null;
+                }
                 else if (left.ExpType == typeof(double) || right.ExpType == typeof(double))
                 {
                     return typeof(double);
@@ -283,8 +287,9 @@ namespace Expression.impl
                      op == BinaryOperator.GT_EQ ||
                      op == BinaryOperator.GT)
             {
-                // Ordering compares numbers only, so any string or bool side is rejected.
-                if (left.ExpType == typeof(string) || right.ExpType == typeof(string) || left.ExpType == typeof(bool) || right.ExpType == typeof(bool))
+                // Ordering compares numbers only, so any string, bool or vector side is rejected.
+                if (left.ExpType == typeof(string) || right.ExpType == typeof(string) || left.ExpType == typeof(bool) || right.ExpType == typeof(bool) ||
+                    left.ExpType == typeof(Vector2) || left.ExpType == typeof(Vector3) || right.ExpType == typeof(Vector2) || right.ExpType == typeof(Vector3))
                 {
                     return null;
                 }
@@ -350,6 +355,10 @@ namespace Expression.impl
             // Inferred again from the current children, so a child swapped in through SetLeftExp
             // or SetRightExp is typed here.
             ExpType = ResultAutoType(_left, _right, _op);
+            if (ExpType == null)
+            {
+                return null;
+            }
             object l_value = _left.Evaluate();
             object r_value = _right.Evaluate();
             // Both values must be non-null, even for Not, which uses only the right value.

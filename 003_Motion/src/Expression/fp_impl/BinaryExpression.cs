@@ -280,6 +280,10 @@ namespace Expression.fp_impl
             // Children's ExpType is read after those calls, so the result type follows the
             // children's current state rather than the one at construction.
             ExpType = ResultAutoType(_left, _right, _op);
+            if (ExpType == null)
+            {
+                return null;
+            }
             var left_value = _left.Evaluate();
             var right_value = _right.Evaluate();
             // A null from either side, such as an empty constant, makes the whole node null.
