@@ -42,6 +42,8 @@ namespace Tests
                 Assert.Equal(0.25, System.Convert.ToDouble(ExpressionManager.GetValue("share")), 5);   // a formula over a formula, kept whole
                 Assert.Equal(new List<string> { "total", "share" }, ExpressionManager.AssociatedExpression("count"));   // what a change of count reaches
                 Assert.Equal(new List<string> { "flow", "total", "count" }, ExpressionManager.AssociatedSubVariable("share"));
+                Assert.False(ExpressionManager.ChangeExpression("total", "flow *"));
+                Assert.Equal(new List<string> { "total", "share" }, ExpressionManager.AssociatedExpression("count"));   // a failed change keeps total's links
                 Assert.Equal(new List<string> { "flow", "count" }, VariableManager._varList);
                 Assert.Equal(2, VariableManager._varDecimalPlaces["flow"]);
                 Assert.Equal(-1, VariableManager._varDecimalPlaces["count"]);

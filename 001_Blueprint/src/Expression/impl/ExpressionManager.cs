@@ -332,6 +332,7 @@ namespace Expression.impl
             // Only an existing formula can be changed; new names must go through CreateExpression.
             if (IsCreatedExpression(name_id))
             {
+                List<string> old_vars = _expToVar.ContainsKey(name_id) ? new List<string>(_expToVar[name_id]) : new List<string>();
                 //首先将指向关系删除
                 DeleteVarExpRelation(name_id);
                 // The new text is parsed against the same scope and project name used at creation.
@@ -339,6 +340,11 @@ namespace Expression.impl
                 if (ExpressionParsing.Errors.Count > 0)
                 {
                     Errors.AddRange(ExpressionParsing.Errors);
+                    DeleteVarExpRelation(name_id);
+                    foreach (string var_name in old_vars)
+                    {
+                        VarExpRelation(name_id, var_name);
+                    }
                     return false;
                 }
                 // The tree is replaced under the same key, so the name keeps its place in the map.

@@ -309,12 +309,18 @@ namespace Expression.fp_impl
                 Errors.Add(ParseError.Error(new NameLocation(name_id), "公式名：" + name_id + "，该公式未定义，不能改变公式！"));
                 return false;
             }
+            List<string> old_vars = _expToVar.ContainsKey(name_id) ? new List<string>(_expToVar[name_id]) : new List<string>();
             // Removes this formula's index entries before the new text is parsed.
             _DeleteVarExpRelation(name_id);
             ExpressionTree expression = ExpressionParsing.Parsing(name_id, expression_str , _scope);
             if (ExpressionParsing.Errors.Count > 0)
             {
                 Errors.AddRange(ExpressionParsing.Errors);
+                _DeleteVarExpRelation(name_id);
+                foreach (string var_name in old_vars)
+                {
+                    VarExpRelation(name_id, var_name);
+                }
                 return false;
             }
             _expressionVariable[name_id] = expression;
