@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 using Blueprint.framework.impl;
@@ -639,11 +640,11 @@ namespace Expression.impl
                 }
                 else if (_tokenizer.current().IsDouble())
                 {
-                    value = double.Parse(_tokenizer.current().GetContents());
+                    value = double.Parse(_tokenizer.current().GetContents(), CultureInfo.InvariantCulture);
                 }
                 else if (_tokenizer.current().IsFloat())
                 {
-                    value = float.Parse(_tokenizer.current().GetContents());
+                    value = float.Parse(_tokenizer.current().GetContents(), CultureInfo.InvariantCulture);
                 }
                 else if (_tokenizer.current().IsInteger())
                 {

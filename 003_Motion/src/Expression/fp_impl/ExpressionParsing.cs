@@ -9,6 +9,7 @@
  * published in Errors.
  */
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 namespace Expression.fp_impl
@@ -522,13 +523,13 @@ public class ExpressionParsing
 					{
 						if (_tokenizer.current().IsDouble())
 						{
-							value = double.Parse(_tokenizer.current().GetContents());
+							value = double.Parse(_tokenizer.current().GetContents(), CultureInfo.InvariantCulture);
 						}
 						else
 						{
 							if (_tokenizer.current().IsFloat())
 							{
-								value = float.Parse(_tokenizer.current().GetContents());
+								value = float.Parse(_tokenizer.current().GetContents(), CultureInfo.InvariantCulture);
 							}
 							else
 							{
