@@ -42,7 +42,9 @@ namespace Tests.Core001
                     R("", "check", "", "count > 2 && !(speed >= 2) || false"),
                     R("", "funcs", "", "sqrt(16) + abs(-2) + pow(2,3)"),
                     R("", "far", "", "pos * 2"),
-                    R("", "twice", "", "sum + sum"));
+                    R("", "twice", "", "sum + sum"),
+                    R("", "half", "", ".5 + speed"),
+                    R("", "quoted", "", "\"say \\\"hi\\\"\""));
                 BlueprintStart.Load("Calc");
                 Assert.Empty(Engine.Errors());
 
@@ -51,6 +53,8 @@ namespace Tests.Core001
                 Assert.Equal(true, FrameworkFormula.GetValue("Calc", "check"));
                 Assert.Equal(14.0, System.Convert.ToDouble(FrameworkFormula.GetValue("Calc", "funcs")), 6);
                 Assert.Equal(new Vector3(2, 4, 6), FrameworkFormula.GetValue("Calc", "far"));
+                Assert.Equal(1.75f, FrameworkFormula.GetValue("Calc", "half"));
+                Assert.Equal("say \"hi\"", FrameworkFormula.GetValue("Calc", "quoted"));
 
                 FrameworkFormula.ChangeValue("Calc", "count", 10);
                 Assert.Equal(21, FrameworkFormula.GetValue("Calc", "sum"));

@@ -193,12 +193,12 @@ namespace Expression.impl
         }
 
         /// <summary>
-        /// The token starts as INTEGER at the first character's position. A decimal separator turns
-        /// it into FLOAT; a second separator turns it into STRING and records an error, as in
-        /// "1.2.3".
+        /// The token starts as INTEGER at the first character's position, or as FLOAT when that
+        /// character is the decimal separator, as in ".5". A decimal separator turns it into FLOAT;
+        /// a second separator turns it into STRING and records an error, as in "1.2.3".
         /// </summary>
         private Token FetchNumber () {
-            Token token = Token.Create (Token.TokenType.INTEGER, _inputExp.current ());
+            Token token = Token.Create (_inputExp.current ().Is (_decimalSeparator) ? Token.TokenType.FLOAT : Token.TokenType.INTEGER, _inputExp.current ());
             token.AddToContent (_inputExp.consume ()); //add the first digit or decimal sep
             while (_inputExp.current ().IsDigit () || _inputExp.current ().Is (_decimalSeparator)) {
                 if (_inputExp.current ().Is (_decimalSeparator)) {
@@ -345,14 +345,19 @@ namespace Expression.impl
         /// <summary>
         /// The opening delimiter becomes the trigger and starts the source. Characters up to the
         /// same delimiter go to contents, and the closing delimiter is added to source only, so
-        /// 'ab' gives contents ab and source 'ab'. A newline or end of input stops the string and
-        /// records an error, but the token is still returned.
+        /// 'ab' gives contents ab and source 'ab'. The delimiter's escape character before it, as
+        /// in "a\"b", puts the delimiter into contents instead of ending the string. A newline or
+        /// end of input stops the string and records an error, but the token is still returned.
         /// </summary>
         private Token FetchString () {
             char delim = _inputExp.current ().GetValue ();
             Token token = Token.Create (Token.TokenType.STRING, _inputExp.current ());
             token.AddToTrigger (_inputExp.consume ());
+            char escape = _stringDelimiters [delim];
             while (!_inputExp.current ().IsNewLine () && !_inputExp.current ().Is (delim) && !_inputExp.current ().IsEndOfInput ()) {
+                if (escape != (char)0 && _inputExp.current ().Is (escape) && _inputExp.next ().Is (delim)) {
+                    _inputExp.consume ();
+                }
                 token.AddToContent (_inputExp.consume ());
             }
             if (_inputExp.current ().Is (delim)) {
