@@ -55,7 +55,7 @@ namespace Expression.impl
         
         public override string ToString()
         {
-            return $"Type: {ExpType.ToString()}---{_name}: {_value.ToString()}";
+            return $"Type: {ExpType.ToString()}---{_name}: {_value?.ToString()}";
         }
 
         public string GetName ()
