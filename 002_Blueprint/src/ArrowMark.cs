@@ -85,6 +85,7 @@ public class ArrowMark : MonoBehaviour
     //注册箭头
     public void Add(GameObject obj, string picName, float angle, float scale, string programID)
     {
+        int countBefore = objs.Count;
         //先判断下是否已经记录了箭头，如果记录了就取出来
         if (File.Exists(MotionPlatformData.taskRootPath + MotionPlatformData.taskName + "/Arrow.json"))
         {
@@ -130,7 +131,7 @@ public class ArrowMark : MonoBehaviour
         show = true;
         isEditor = false;
         //如果不是记录下的箭头，添加初始数值
-        if (recordData == null)
+        if (objs.Count == countBefore)
         {
             angles.Add(angle);
             objs.Add(obj);
@@ -270,7 +271,7 @@ public class ArrowMark : MonoBehaviour
                                                         0);
                     // Uses the distance from the camera to the object as depth, so the new world
                     // point stays about as far away as the object.
-                    screenPos.z = (CameraObserver.MainCamera_Follow.transform.position - objs[selected].transform.position).magnitude;
+                    screenPos.z = (CameraObserver.MainCamera_Follow.transform.position - (objs[selected] != null ? objs[selected].transform.position : objPos[selected])).magnitude;
                     Vector3 worldPos = CameraObserver.MainCamera_Follow.GetComponent<Camera>().ScreenToWorldPoint(screenPos);
                     objPos[selected] = worldPos;
                     oldPos = mousePos;
@@ -325,6 +326,19 @@ public class ArrowMark : MonoBehaviour
         return Vector3.Dot(temp1, temp2) >= 0;
     }
 
+    private string recordedName(string id, string picName)
+    {
+        if (recordData != null)
+        {
+            for (int r = 0; r < recordData.RowCount; r++)
+            {
+                if (recordData[r][0].ToString() == id && recordData[r][2].ToString() == picName)
+                    return recordData[r][1].ToString();
+            }
+        }
+        return "";
+    }
+
     public void recordArrow(string file_Path, GameObject currentCamera)
     {
         JsonOperator jsonOperator = new JsonOperator();//文件编辑对象
@@ -334,7 +348,7 @@ public class ArrowMark : MonoBehaviour
         for (int i = 0; i < objs.Count; i++)
         {
             writeData[0, i] = objAngles[i];
-            writeData[1, i] = objs[i].name;
+            writeData[1, i] = objs[i] != null ? objs[i].name : recordedName(objAngles[i], picNames[i]);
             writeData[2, i] = picNames[i];
             writeData[3, i] = angles[i].ToString();
             writeData[4, i] = scales[i].ToString();
@@ -343,7 +357,7 @@ public class ArrowMark : MonoBehaviour
             Vector3 screenPos = new Vector3(vecTexure[i].x - (vecTexure[i].height * Mathf.Sin(angles[i] / 180 * Mathf.PI) - vecTexure[i].width / 2 * Mathf.Cos(angles[i] / 180 * Mathf.PI)),
                                                        Screen.height - vecTexure[i].y - vecTexure[i].height * Mathf.Cos(angles[i] / 180 * Mathf.PI) - vecTexure[i].width / 2 * Mathf.Sin(angles[i] / 180 * Mathf.PI),
                                                        0);
-            screenPos.z = (currentCamera.transform.position - objs[i].transform.position).magnitude;
+            screenPos.z = (currentCamera.transform.position - (objs[i] != null ? objs[i].transform.position : objPos[i])).magnitude;
 
             Vector3 worldPos = currentCamera.GetComponent<Camera>().ScreenToWorldPoint(screenPos);
             writeData[5, i] = worldPos.x + "," + worldPos.y + "," + worldPos.z;
