@@ -86,6 +86,7 @@ namespace Blueprint.extension.Action
             else
             {
                 UnityEngine.Debug.LogError("ACTIVE_CAMERA|激活相机 响应中，" + para_array[0] + "，该物体在场景中无法找到，请查看填写是否正确！");
+                return false;
             }
 
 
