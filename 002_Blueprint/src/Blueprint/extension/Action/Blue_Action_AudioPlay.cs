@@ -39,6 +39,10 @@ namespace Blueprint.extension.Action
         /// </summary>
         private AudioSource _audioSource;
         /// <summary>
+        /// Set once Play has been called while switched on; cleared by each Active and when switched off.
+        /// </summary>
+        private bool _played;
+        /// <summary>
         /// ParaParser either fills each of these from a literal or replaces it with a named
         /// variable.
         /// </summary>
@@ -61,8 +65,9 @@ namespace Blueprint.extension.Action
 	   
 		public override void Active()
 		{
-			// Only updates _switch; playback changes on the next OnUpdate.
+			// Only updates _switch and lets the clip play once more; playback changes on the next OnUpdate.
 			_switch = (bool)StateVar.GetValue();
+			_played = false;
 		}
 
 		public override void OnUpdate()
@@ -70,7 +75,8 @@ namespace Blueprint.extension.Action
 			if (_switch)
 			{
 				// Loop, volume and clip are applied again on every update. Play is called only
-				// when nothing is playing, so repeated updates do not restart the sound.
+				// when nothing is playing and the clip loops or has not been played since the
+				// node was last activated, so repeated updates do not restart the sound.
 				if(_audioSource == null)
                 {
 					_audioSource = gameObject.AddComponent<AudioSource>();
@@ -78,9 +84,10 @@ namespace Blueprint.extension.Action
 				_audioSource.loop = _musicLoop.Value;
 				_audioSource.volume = _musicVolume.Value;
 				_audioSource.clip = _audioClip;
-				if (!_audioSource.isPlaying)
+				if (!_audioSource.isPlaying && (_musicLoop.Value || !_played))
                 {
 					_audioSource.Play();
+					_played = true;
 				}				
 			}
 			else
@@ -94,6 +101,7 @@ namespace Blueprint.extension.Action
 				_audioSource.loop = _musicLoop.Value;
 				_audioSource.volume = _musicVolume.Value;
 				_audioSource.clip = null;
+				_played = false;
 			}
 		}
 
