@@ -57,17 +57,19 @@ namespace Tests.Nodes002
             {
                 new GameObject("Host");
                 AllOn(new[] { R("BlueVar"), R("flag", "bool", "false"), R("other", "bool", "true"), R("s", "string", ""),
-                              R("list", "list", "int,1,2"), R("count", "int", "0") },
+                              R("list", "list", "int,1,2"), R("count", "int", "0"), R("nor", "bool", "false") },
                     R("Set", "SET_BOOL", "*flag,true"),
                     R("Flip", "BOOL_FLIP", "*other"),
                     R("Str", "SET_STRING_VALUE", "hello,*s"),
                     R("Push", "List_Add", "*list,5,-1"),
-                    R("Count", "List_Count", "*list,*count")).Load(data);
+                    R("Count", "List_Count", "*list,*count"),
+                    R("Nor", "BOOL_OPERATOR", "false,false,或非,*nor")).Load(data);
                 Assert.Empty(Engine.Errors());
                 Assert.True((bool)Var("flag"));
                 Assert.False((bool)Var("other"));
                 Assert.Equal("hello", (string)Var("s"));
                 Assert.Equal(3, (int)Var("count"));
+                Assert.True((bool)Var("nor"));
             }
         }
 

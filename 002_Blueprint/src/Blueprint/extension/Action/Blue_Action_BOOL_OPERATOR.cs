@@ -187,7 +187,7 @@ namespace Blueprint.extension.Action
             {
                 _mode = OperatorType.Xor;
             }
-            else if (para_array[2].ToLower() == "nor" || para_array[2] == "与或")
+            else if (para_array[2].ToLower() == "nor" || para_array[2] == "或非" || para_array[2] == "与或")
             {
                 _mode = OperatorType.Nor;
             }
