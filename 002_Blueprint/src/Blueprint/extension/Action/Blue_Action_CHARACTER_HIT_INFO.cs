@@ -2,9 +2,9 @@
  * Records details of a CharacterController's most recent contact into up to six shared variables:
  * the touched object, contact point, surface normal, movement direction, movement length and the
  * collider's material name. ParaParser resolves the controller from the first of seven parameters.
- * It then attaches a Blue_Action_HitControl component to the controller's object, hands
- * HitInfoListener to it through AddListener, and binds each remaining parameter to a named shared
- * variable or to nothing. Data arrives through HitInfoListener rather than a per-frame poll, while
+ * It then binds each remaining parameter to a named shared variable or to nothing, and only then
+ * attaches a Blue_Action_HitControl component to the controller's object (replacing one from an
+ * earlier parse) and hands HitInfoListener to it through AddListener. Data arrives through HitInfoListener rather than a per-frame poll, while
  * Init and Active only set the _switch flag from the action's state value.
  */
 using UnityEngine;
@@ -114,7 +114,7 @@ namespace Blueprint.extension.Action
                     {
                         // The controller is taken from the variable's Value, and GetComponent
                         // searches only that object, not its children.
-                        _characterController = ((BlueGameObject)blue_var).Value.GetComponent<CharacterController>();
+                        _characterController = ((BlueGameObject)blue_var).Value ? ((BlueGameObject)blue_var).Value.GetComponent<CharacterController>() : null;
                         // Unity's bool conversion on components is false when the component is
                         // missing or destroyed.
                         if (!_characterController)
@@ -159,11 +159,6 @@ namespace Blueprint.extension.Action
             }
 
 
-            // The component is added and the listener registered before the output parameters are
-            // checked. A parsing failure in any later slot therefore still leaves both in place on
-            // the character.
-            _hitScript = _characterController.gameObject.AddComponent<Blue_Action_HitControl>();
-            _hitScript.AddListener(HitInfoListener);
             // From here on, each output follows the same pattern. '*name' binds a shared variable
             // of the listed type and marks its _isRestore entry, 'none' or 'null' in any letter
             // case leaves it unbound, and anything else fails parsing.
@@ -388,6 +383,14 @@ namespace Blueprint.extension.Action
 
 
 
+            // The component is added and the listener registered only after every output parameter
+            // has been checked; a component left by an earlier parse is removed first.
+            if (_hitScript)
+            {
+                UnityEngine.Object.Destroy(_hitScript);
+            }
+            _hitScript = _characterController.gameObject.AddComponent<Blue_Action_HitControl>();
+            _hitScript.AddListener(HitInfoListener);
             return true;
         }
 
@@ -434,7 +437,7 @@ namespace Blueprint.extension.Action
             _colliderLength.Value = hit.moveLength;
             // The chain goes through hit.collider to its material, so the stored text is the name
             // of the collider's physic material rather than a rendering material.
-            _colliderMaterialStr.Value = hit.collider.material.name;
+            _colliderMaterialStr.Value = hit.collider.sharedMaterial ? hit.collider.sharedMaterial.name : hit.collider.material.name;
 
         }
     }
