@@ -6,6 +6,7 @@
  * switch is on. OnUpdate runs apart from the switch: it handles the space-key jump and adds a
  * small constant downward push.
  */
+using System.Globalization;
 using UnityEngine;
 using Blueprint.framework.api;
 using Blueprint.framework.impl;
@@ -213,9 +214,9 @@ namespace Blueprint.extension.Action
                         {
                             try
                             {
-                                // float.Parse follows the current culture's decimal separator. Any
+                                // float.Parse uses the invariant culture, so the decimal separator is a point. Any
                                 // parse failure is caught and reported as a format error.
-                                _vecUnit.SetFloat(i, float.Parse(thisVec3[i]));
+                                _vecUnit.SetFloat(i, float.Parse(thisVec3[i], CultureInfo.InvariantCulture));
                             }
                             catch
                             {
