@@ -24,6 +24,10 @@ namespace Blueprint.extension.Action
         private GameObject _scriptObj;
         private List<string> numberID = new List<string>(); 
         /// <summary>
+        /// Level "0" IDs that were added automatically and not yet declared explicitly.
+        /// </summary>
+        private HashSet<string> _autoZeroID = new HashSet<string>();
+        /// <summary>
         /// Maps a group ID to its child actions in declaration order; a child's position in this
         /// list is the key used by the two state maps.
         /// </summary>
@@ -131,9 +135,11 @@ namespace Blueprint.extension.Action
                         return false;
                     }
                 }
-                if (!_respondModule.ContainsKey(start_array[0]))
+                if (!_respondModule.ContainsKey(start_array[0]) || _autoZeroID.Remove(start_array[0]))
                 {
-                    _respondModule.Add(start_array[0],new List<BlueActionBehaviour>());
+                    _respondModule[start_array[0]] = new List<BlueActionBehaviour>();
+                    _respondActiveState[start_array[0]] = new Dictionary<int, object>();
+                    _respondInvalidState[start_array[0]] = new Dictionary<int, object>();
                     numberID.Add(start_array[0]);
                     // The first ID fixes _length, e.g. after "A1" an ID such as "AB2" is rejected.
                     if (_length==-1)
@@ -156,6 +162,7 @@ namespace Blueprint.extension.Action
                         _respondActiveState.Add(level_id + "0",new Dictionary<int, object>());
                         _respondInvalidState.Add(level_id + "0",new Dictionary<int, object>());
                         numberID.Add(level_id + "0");
+                        _autoZeroID.Add(level_id + "0");
                     }
                     if (!(_max.ContainsKey(level_id)))
                     {
@@ -221,8 +228,8 @@ namespace Blueprint.extension.Action
                     // becomes the key for its active and invalid values.
                     int temp_int = _respondModule[start_array[0]].Count;
                     _respondModule[start_array[0]].Add(temp_action);
-                    // A declared ID's state maps are created here with its first child; the
-                    // automatically added 0 groups already have theirs.
+                    // Every group's state maps already exist here, created when its ID was
+                    // first recorded.
                     if (!_respondActiveState.ContainsKey(start_array[0]))
                     {
                         _respondActiveState.Add(start_array[0],new Dictionary<int, object>());
@@ -333,19 +340,25 @@ namespace Blueprint.extension.Action
                 }
                 else if (flag=='+')
                 {
-                    // '+' and '-' step the current ID within its own level, and the result is
-                    // stored under the command's prefix.
-                    SetActive(_respondModule[_currentTotalID], _respondInvalidState[_currentTotalID]);
-                    _currentTotalID = PlusLoop(_currentTotalID);
-                    _currentLevelID[key] = _currentTotalID;
-                    SetActive(_respondModule[_currentTotalID], _respondActiveState[_currentTotalID]);
+                    // '+' and '-' step the selection of the level named by the command's prefix,
+                    // and the result is stored under that prefix. An unknown level does nothing.
+                    if (_currentLevelID.ContainsKey(key))
+                    {
+                        SetActive(_respondModule[_currentTotalID], _respondInvalidState[_currentTotalID]);
+                        _currentTotalID = PlusLoop(_currentLevelID[key]);
+                        _currentLevelID[key] = _currentTotalID;
+                        SetActive(_respondModule[_currentTotalID], _respondActiveState[_currentTotalID]);
+                    }
                 }
                 else if (flag == '-')
                 {
-                    SetActive(_respondModule[_currentTotalID], _respondInvalidState[_currentTotalID]);
-                    _currentTotalID = MinusLoop(_currentTotalID);
-                    _currentLevelID[key] = _currentTotalID;
-                    SetActive(_respondModule[_currentTotalID], _respondActiveState[_currentTotalID]);
+                    if (_currentLevelID.ContainsKey(key))
+                    {
+                        SetActive(_respondModule[_currentTotalID], _respondInvalidState[_currentTotalID]);
+                        _currentTotalID = MinusLoop(_currentLevelID[key]);
+                        _currentLevelID[key] = _currentTotalID;
+                        SetActive(_respondModule[_currentTotalID], _respondActiveState[_currentTotalID]);
+                    }
                 }
                 else if (_respondModule.ContainsKey(temp_vlaue)&&temp_vlaue!=_currentTotalID)
                 {
