@@ -209,6 +209,11 @@ namespace Blueprint.extension.Action
                 Debug.LogError("Component_Tips|部件提示 部件提示部件物体名数量" + keyNames.Length + "和部件名称数量" + tipsNames.Length + "不匹配。");
                 return false;
             }
+            if (new HashSet<string>(keyNames).Count != keyNames.Length)
+            {
+                Debug.LogError("Component_Tips|部件提示 部件提示部件物体名重复：" + para_array[0]);
+                return false;
+            }
             // The map is cleared only after both lists pass validation, so a parse that fails
             // earlier keeps the previous map.
             _componentTipsDic.Clear();
