@@ -2,7 +2,7 @@
  * Writes the text form of a state variable to the console at a chosen level. ParaParser sets the
  * level and finds the target state: the node's own state for "self", or a state looked up by name.
  * When a third argument is given, it is tried as a prefix in several spots of a three-part name.
- * OnUpdate then logs that state's ToString on each call, provided a target was found.
+ * OnUpdate then logs that state's ToString on each call, provided a target was found and the switch is on.
  */
 using Blueprint.framework.api;
 using Blueprint.framework.impl;
@@ -118,7 +118,7 @@ namespace Blueprint.extension.Action {
         public override void OnUpdate() {
             // _debugMode picks the console function, and each call logs the state as it is at that
             // moment.
-            if (_state != null) {
+            if (_switch && _state != null) {
                 if (_debugMode == 0) {
                     Debug.Log(_state.ToString());
                 } else if (_debugMode == 1) {
