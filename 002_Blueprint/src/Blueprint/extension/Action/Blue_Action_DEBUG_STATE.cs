@@ -2,7 +2,7 @@
  * Logs the text form of a chosen state variable as a log, warning or error entry. ParaParser reads
  * the level, then resolves a two-part name of the form object.state and keeps the resulting state;
  * a third argument, if given, is tried as a prefix on either part. Init and Active track _switch
- * from the node's state. OnUpdate writes the kept state to the console whenever one was found.
+ * from the node's state. OnUpdate writes the kept state to the console when one was found and _switch is on.
  */
 using Blueprint.framework.api;
 using Blueprint.framework.impl;
@@ -110,7 +110,7 @@ namespace Blueprint.extension.Action {
 
         public override void OnUpdate() {
             // A null _state from a failed lookup makes every call a no-op.
-            if (_state != null) {
+            if (_switch && _state != null) {
                 if (_debugMode == 0) {
                     Debug.Log(_state.ToString());
                 } else if (_debugMode == 1) {
