@@ -74,6 +74,9 @@ namespace Tests.Nodes002
                 leaf.transform.SetParent(child.transform);
                 GameObject lamp = new GameObject("Lamp");
                 GameObject old = new GameObject("Old");
+                GameObject box = new GameObject("Box");
+                GameObject[] kept = { new GameObject("Keep1"), new GameObject("Keep2"), new GameObject("Keep3") };
+                foreach (GameObject k in kept) k.transform.SetParent(box.transform);
                 System.IO.File.WriteAllText(data.File("Resources/Crate.prefab"), "");
                 NodesProject p = new NodesProject
                 {
@@ -88,6 +91,7 @@ namespace Tests.Nodes002
                         R("Off", "SET_ACTIVE", "Light1"),
                         R("Add", "ADD_COMPONENT", "Root,RepeatPressEventTrigger"),
                         R("Kill", "DESTROY_OBJECT", "Old,0,false"),
+                        R("Empty", "DESTROY_OBJECT", "Box,0,true"),
                         R("Make", "CREATE_OBJECT", "Crate,Crate1,(1,2,3),none,*made"),
                     },
                     States = new[] {
@@ -100,6 +104,7 @@ namespace Tests.Nodes002
                         R("", "#响应", "Off", "bool", "false"),
                         R("", "#响应", "Add", "bool", "true"),
                         R("", "#响应", "Kill", "bool", "true"),
+                        R("", "#响应", "Empty", "bool", "true"),
                         R("", "#响应", "Make", "bool", "true"),
                     },
                 };
@@ -114,6 +119,8 @@ namespace Tests.Nodes002
                 Assert.False(lamp.activeSelf);
                 Assert.NotNull(root.GetComponent<RepeatPressEventTrigger>());
                 Assert.True(old == null);
+                Assert.True(box == null);
+                Assert.All(kept, k => Assert.True(k != null && k.transform.parent == null));   // every child was detached first
                 Assert.Same(GameObject.Find("Crate1"), ((BlueGameObject)BlueVarManager.GetBlueVar("made")).Value);
             }
         }

@@ -212,9 +212,9 @@ namespace Blueprint.extension.Action
         {
             // Only direct children are unparented. Each one moves to the scene root and keeps its
             // own descendants under it.
-            foreach (UnityEngine.Transform child in _blueDeleObj.Value.transform)
+            for (int i = _blueDeleObj.Value.transform.childCount - 1; i >= 0; i--)
             {
-                child.parent = null;
+                _blueDeleObj.Value.transform.GetChild(i).parent = null;
             }
         }
 
