@@ -30,14 +30,16 @@ namespace Tests.Nodes002
             {
                 new GameObject("Host");
                 AllOn(new[] { R("BlueVar"), R("sum", "float", "0"), R("prod", "int", "0"), R("root", "float", "0"),
-                              R("dice", "int", "0"), R("parsed", "float", "0"), R("v", "vector3", "0,0,0"), R("red", "float", "0") },
+                              R("dice", "int", "0"), R("parsed", "float", "0"), R("v", "vector3", "0,0,0"), R("red", "float", "0"),
+                              R("big", "int", "100000"), R("fprod", "float", "0") },
                     R("Add", "FlOAT_ADD", "1.5,2,*sum"),
                     R("Mul", "INT_MULTIPLY", "3,4,*prod"),
                     R("Sqrt", "MATH_SQRT", "16,*root"),
                     R("Dice", "RANDOM_INT", "1,7,*dice"),
                     R("Parse", "STRING_TO_FLOAT", "12.5,*parsed"),
                     R("VAdd", "VECTOR3_ADD", "(1,2,3),(1,1,1),*v"),
-                    R("Red", "GET_COLOR_RGBA", "(255,0,0,255),*red,none,none,none")).Load(data);
+                    R("Red", "GET_COLOR_RGBA", "(255,0,0,255),*red,none,none,none"),
+                    R("FMul", "FLOAT_MULTIPLY", "*big,*big,*fprod")).Load(data);
                 Assert.Empty(Engine.Errors());
                 Assert.Equal(3.5f, (float)Var("sum"));
                 Assert.Equal(12, (int)Var("prod"));
@@ -46,6 +48,7 @@ namespace Tests.Nodes002
                 Assert.Equal(12.5f, (float)Var("parsed"));
                 Assert.Equal(new Vector3(2, 3, 4), (Vector3)Var("v"));
                 Assert.Equal(1f, (float)Var("red"));
+                Assert.Equal(1e10f, (float)Var("fprod"));   // two ints whose product passes int's range
             }
         }
 

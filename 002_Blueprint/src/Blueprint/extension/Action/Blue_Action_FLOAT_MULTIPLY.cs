@@ -195,7 +195,7 @@ namespace Blueprint.extension.Action
                     } else {
                         // Both operands come from BlueInt variables here. Their Value properties
                         // are multiplied, and the product is stored in the float result.
-                        _resultFloat.Value = _blueInt1.Value * _blueInt2.Value;
+                        _resultFloat.Value = (long)_blueInt1.Value * _blueInt2.Value;
                     }
                 }
             }
