@@ -90,11 +90,11 @@ namespace Blueprint.extension.Action
             }
             else
             {
-                // Convert.ToSingle parses using the current culture and throws on text that is not
+                // Convert.ToSingle parses using the invariant culture and throws on text that is not
                 // a number. Any exception becomes a logged error and a false return.
                 try
                 {
-                    _blueFloat.Value = System.Convert.ToSingle(para_array[0]);
+                    _blueFloat.Value = System.Convert.ToSingle(para_array[0], System.Globalization.CultureInfo.InvariantCulture);
                 }
                 catch
                 {
