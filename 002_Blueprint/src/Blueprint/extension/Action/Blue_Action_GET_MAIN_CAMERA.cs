@@ -55,7 +55,14 @@ namespace Blueprint.extension.Action //必须使用Blueprint.extension.Action �
             }
             if (_switch)
             {
-                _blueGameObject.Value = Camera.main.gameObject;
+                if (_isString)
+                {
+                    _blueName.Value = Camera.main.gameObject.name;
+                }
+                else
+                {
+                    _blueGameObject.Value = Camera.main.gameObject;
+                }
             }
         }
 
