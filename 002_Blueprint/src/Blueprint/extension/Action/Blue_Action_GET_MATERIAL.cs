@@ -167,7 +167,7 @@ namespace Blueprint.extension.Action
 
 			// Valid indices run from 0 to Length - 1. With three materials, 0, 1 and 2 pass, while
 			// 3 and -1 are rejected.
-			if ((_materialNum.Value < 0 || _materialNum.Value > _renderer.materials.Length - 1))
+			if ((_materialNum.Value < 0 || _materialNum.Value > _renderer.sharedMaterials.Length - 1))
 			{
 				Debug.LogError("GET_MATERIAL|获取材质球 响应传入参数格式错误，index超出materials数组长度范围，： " + para_array[1] +
 							  "，请重新填写参数！");
