@@ -29,13 +29,14 @@ namespace Tests.Nodes002
                 GameObject glass = new GameObject("Glass");
                 Renderer g = glass.AddComponent<MeshRenderer>();
                 g.material = new Material(Shader.Find("Standard"));
-                NodesProject p = NodesValueTests.AllOn(new string[0][],
+                NodesProject p = NodesValueTests.AllOn(new[] { R("BlueVar"), R("mat", "material", "") },
                     R("Cam", "ACTIVE_CAMERA", "Cam1,Cam2"),
                     R("Light", "SET_LIGHT_INTENSITY", "Sun,2.5"),
                     R("Paint", "SET_MATERIAL_COLOR", "Cube,0,none,_Color,(255,0,0,255)"),
                     R("Glow", "OBJ_HighLighting", "Cam1,Cube,(255,0,0),(255,255,0),false"),
                     R("Fade", "OBJ_Transparent", "Glass,0.5"),
-                    R("Line", "DRAW_LINE", "(0,255,0),(0,0,0),(1,1,1)"));
+                    R("Line", "DRAW_LINE", "(0,255,0),(0,0,0),(1,1,1)"),
+                    R("GetMat", "GET_MATERIAL", "Cube,0,true,*mat"));
                 // highlight and transparency are switched on by a state change (Active): a trigger that always holds
                 p.Triggers = new[] { R("Go", "FLOAT_COMPARE", "1,0,0,>") };
                 p.States = p.States.Concat(new[] {
@@ -51,6 +52,7 @@ namespace Tests.Nodes002
                 Assert.NotNull(cam1.GetComponent<HighlightingEffect>());
                 Assert.NotNull(cube.GetComponent<CompoundObjectController>());
                 Assert.Equal(0.5f, g.material.color.a, 3);
+                Assert.Same(r.sharedMaterial, BlueVarManager.GetBlueVar("mat").GetValue());   // a literal index
             }
         }
 

@@ -153,6 +153,7 @@ namespace Blueprint.extension.Action
 			{
 				try
 				{
+					_materialNum = new BlueInt();
 					_materialNum.Value = int.Parse(para_array[1]);
 				}
 				catch

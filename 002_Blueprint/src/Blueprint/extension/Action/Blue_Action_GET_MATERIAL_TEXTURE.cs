@@ -170,6 +170,7 @@ namespace Blueprint.extension.Action
 			{
 				try
 				{
+					_materialNum = new BlueInt();
 					_materialNum.Value = int.Parse(para_array[1]);
 				}
 				catch
@@ -183,7 +184,7 @@ namespace Blueprint.extension.Action
 
 			// Valid indices run from 0 to Length - 1. With two materials, 0 and 1 pass, while 2
 			// and -1 are rejected.
-			if ((_materialNum.Value < 0 || _materialNum.Value > _renderer.materials.Length - 1))
+			if ((_materialNum.Value < 0 || _materialNum.Value > _renderer.sharedMaterials.Length - 1))
 			{
 				Debug.LogError("GET_MATERIAL_TEXTURE|获取材质球纹理 响应传入参数格式错误，index超出materials数组长度范围，： " + para_array[1] +
 							  "，请重新填写参数！");
@@ -191,6 +192,7 @@ namespace Blueprint.extension.Action
 			}
 			//字符串处理
 			_textureString = para_array[2];
+			_isSharedMaterial = para_array[3].ToLower() == "true";
 			//判断字符串是否存在
 			if (!HasProperty())
 			{
