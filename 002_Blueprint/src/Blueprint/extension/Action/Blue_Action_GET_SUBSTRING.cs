@@ -68,7 +68,14 @@ namespace Blueprint.extension.Action
                 // With "abcdef", start 2 and length -1, the result is "cdef".
                 if (_length.Value == -1)
                 {
-                    _acceptStr.Value = _blueString.Value.Substring(_startPosIndex.Value);
+                    try
+                    {
+                        _acceptStr.Value = _blueString.Value.Substring(_startPosIndex.Value);
+                    }
+                    catch
+                    {
+                        Debug.LogError("GET_SUBSTRING|截取字符串 响应传入参数格式错误： 参数2和参数3，可能是起始位置错误，可能是截取长度超出字符串长度，请检查！");
+                    }
                 }
                 else
                 {
