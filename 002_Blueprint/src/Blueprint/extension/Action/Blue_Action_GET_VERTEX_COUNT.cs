@@ -175,9 +175,9 @@ namespace Blueprint.extension.Action
         {
             if (_switch)
             {
-                // Reading MeshFilter.mesh gives this filter its own mesh instance on first access,
-                // and that instance's count matches the mesh it was copied from.
-                _blueInt.Value = _meshFilter.mesh.vertexCount;
+                // Reading MeshFilter.sharedMesh makes no copy of the mesh for this filter,
+                // and it returns whichever mesh the filter currently uses.
+                _blueInt.Value = _meshFilter.sharedMesh.vertexCount;
             }
         }
     }
