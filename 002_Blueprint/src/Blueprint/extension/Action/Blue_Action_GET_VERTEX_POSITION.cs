@@ -86,7 +86,7 @@ namespace Blueprint.extension.Action
                     var blue_var = BlueVarManager.GetBlueVar(para_array[0].Substring(1));
                     if (blue_var.GetType() == typeof(BlueGameObject))
                     {
-                        _meshFilter = ((BlueGameObject)blue_var).Value.GetComponent<MeshFilter>();
+                        _meshFilter = ((BlueGameObject)blue_var).Value ? ((BlueGameObject)blue_var).Value.GetComponent<MeshFilter>() : null;
                         // Unity's implicit bool test on objects is false for null, so an object
                         // without a MeshFilter is rejected here.
                         if (!_meshFilter)
@@ -244,6 +244,10 @@ namespace Blueprint.extension.Action
         {
             if (_switch)
             {
+                if (_blueInt.Value < 0 || _blueInt.Value > _meshFilter.mesh.vertexCount - 1)
+                {
+                    return;
+                }
                 if (_isWorldAxis)
                 {
                     // World mode adds only the object's world position to the mesh-space vertex;
