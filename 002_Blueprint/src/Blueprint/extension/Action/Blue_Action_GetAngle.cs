@@ -112,25 +112,20 @@ namespace Blueprint.extension.Action
                     else
                         _angleVec.Value = VectorAngleLimit(_tran.Value.transform.eulerAngles);
                 }
-                else
+                else if(_ref.Value != null)
                 {
-                    // Temporarily parents the target under the reference object. Unity keeps the
-                    // world pose when parent is assigned this way, so the local Euler angles read
-                    // below are the rotation relative to the reference. The original parent is
-                    // restored afterwards, leaving the hierarchy as it was.
-                    var parent = _tran.Value.transform.parent;
-                    _tran.Value.transform.parent = _ref.Value.transform;
+                    // The target's world rotation is expressed in the reference object's space,
+                    // giving the rotation relative to the reference without touching the hierarchy.
+                    var localAngles = (Quaternion.Inverse(_ref.Value.transform.rotation) * _tran.Value.transform.rotation).eulerAngles;
 
                     if(_axis == 0)
-                        _angleValue.Value = AngleLimit(_tran.Value.transform.localEulerAngles.x);
+                        _angleValue.Value = AngleLimit(localAngles.x);
                     else if(_axis == 1)
-                        _angleValue.Value = AngleLimit(_tran.Value.transform.localEulerAngles.y);
+                        _angleValue.Value = AngleLimit(localAngles.y);
                     else if(_axis == 2)
-                        _angleValue.Value = AngleLimit(_tran.Value.transform.localEulerAngles.z);
+                        _angleValue.Value = AngleLimit(localAngles.z);
                     else
-                        _angleVec.Value = VectorAngleLimit(_tran.Value.transform.localEulerAngles);
-
-                    _tran.Value.transform.parent = parent;
+                        _angleVec.Value = VectorAngleLimit(localAngles);
                 }
             }
         }

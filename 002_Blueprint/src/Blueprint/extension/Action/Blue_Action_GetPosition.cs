@@ -85,23 +85,17 @@ namespace Blueprint.extension.Action
                     else if (_axis == 2) _posValue.Value = _tran.Value.transform.position.z;
                     else _posVec.Value = _tran.Value.transform.position;
                 }
-                else
+                else if (_ref.Value != null)
                 {
-                    // Saves the current parent so it can be put back. For a root object it is
-                    // null.
-                    var parent = _tran.Value.transform.parent;
-                    // Setting Transform.parent keeps the world position by default, so
-                    // localPosition becomes the offset in _ref's space. Example: the target is at
+                    // The target's world position is converted into _ref's local space, giving
+                    // the offset in _ref's space. Example: the target is at
                     // world (5,0,0) and an unrotated, unscaled _ref is at (2,0,0), so the x axis
                     // gives 3.
-                    _tran.Value.transform.parent = _ref.Value.transform;
-                    if (_axis == 0) _posValue.Value = _tran.Value.transform.localPosition.x;
-                    else if (_axis == 1) _posValue.Value = _tran.Value.transform.localPosition.y;
-                    else if (_axis == 2) _posValue.Value = _tran.Value.transform.localPosition.z;
-                    else _posVec.Value = _tran.Value.transform.localPosition;
-                    // Restores the original hierarchy after the read. Each update with Ref space
-                    // does this reparent-and-restore pair.
-                    _tran.Value.transform.parent = parent;
+                    var localPos = _ref.Value.transform.InverseTransformPoint(_tran.Value.transform.position);
+                    if (_axis == 0) _posValue.Value = localPos.x;
+                    else if (_axis == 1) _posValue.Value = localPos.y;
+                    else if (_axis == 2) _posValue.Value = localPos.z;
+                    else _posVec.Value = localPos;
                 }
             }
         }
