@@ -27,6 +27,11 @@ namespace Blueprint.extension.Action
             _switch = (bool)this.StateVar.GetValue();
             if (_switch)
             {
+                if (_blueObj.Value == null)
+                {
+                    Debug.LogError("GET_PARENT|获取父物体 响应中，源物体在场景中不存在！");
+                    return;
+                }
                 // An object at the top of its hierarchy has no parent. The result is then set to
                 // null instead of keeping an older value.
                 if (_blueObj.Value.transform.parent == null)
@@ -49,6 +54,11 @@ namespace Blueprint.extension.Action
             _switch = (bool)this.StateVar.GetValue();
             if (_switch)
             {
+                if (_blueObj.Value == null)
+                {
+                    Debug.LogError("GET_PARENT|获取父物体 响应中，源物体在场景中不存在！");
+                    return;
+                }
                 if (_blueObj.Value.transform.parent == null)
                 {
                     _parentObj.Value = null;
