@@ -137,7 +137,7 @@ namespace Blueprint.@extension.Action
             }
 
             //判断该UGUIMENU下子物体是否符合要求
-            if (_dropDownObj.Value.transform.childCount == 0 || _dropDownObj.Value.transform.childCount > 2)
+            if (_dropDownObj.Value.transform.childCount != 2)
             {
                 Debug.LogError("HIERARCHY_MENU|层级菜单 响应参数值错误：" + para_array[0] +
                                ",该物体下的子物体数量不正确，应该为2个UGUI元素，其中第1个Button，表示层级菜单按钮，第2个为Image，表示箭头！");
