@@ -1,7 +1,7 @@
 /*
  * Computes the arc cosine of a float and stores it in a named float variable while a state switch
  * is on. ParaParser accepts either a float literal or a '*'-prefixed BlueFloat name as input,
- * requires its value to be within 0 to 1 at parse time, and binds the result to a named BlueFloat.
+ * requires its value to be within -1 to 1 at parse time, and binds the result to a named BlueFloat.
  * Init and Active set _switch from the state variable, and OnUpdate recomputes the angle on every
  * call while it is on.
  */
@@ -87,9 +87,9 @@ namespace Blueprint.extension.Action
                         _blueFloat = (BlueFloat)blueVar;
                         // The range test uses the value the variable holds during parsing; values
                         // it takes later are not checked again.
-                        if (_blueFloat.Value > 1.0f || _blueFloat.Value < 0.0f)
+                        if (_blueFloat.Value > 1.0f || _blueFloat.Value < -1.0f)
                         {
-                            Debug.LogError("MATH_ACOS|反余弦  响应传入参数格式错误： " + para_array[0] + "，该BlueVar变量的值不在0~1之间！");
+                            Debug.LogError("MATH_ACOS|反余弦  响应传入参数格式错误： " + para_array[0] + "，该BlueVar变量的值不在-1~1之间！");
                             return false;
                         }
                     }
@@ -110,11 +110,11 @@ namespace Blueprint.extension.Action
                 try
                 {
                     _blueFloat.Value = float.Parse(para_array[0]);
-                    // A literal outside 0 to 1, e.g. '1.5' or '-0.2', is rejected even though it
+                    // A literal outside -1 to 1, e.g. '1.5' or '-1.2', is rejected even though it
                     // parses as a float.
-                    if (_blueFloat.Value > 1.0f || _blueFloat.Value < 0.0f)
+                    if (_blueFloat.Value > 1.0f || _blueFloat.Value < -1.0f)
                     {
-                        Debug.LogError("MATH_ACOS|反余弦  响应传入参数格式错误： " + para_array[0] + "，该变量的值不在0~1之间！");
+                        Debug.LogError("MATH_ACOS|反余弦  响应传入参数格式错误： " + para_array[0] + "，该变量的值不在-1~1之间！");
                         return false;
                     }
                 }
