@@ -1,7 +1,7 @@
 /*
  * Computes the arc sine of a float and writes it to a named float variable while a state switch is
  * on. ParaParser takes the input as a float literal or a '*'-prefixed BlueFloat name, rejects
- * values outside 0 to 1 at parse time, and requires a BlueFloat name for the result. Init and
+ * values outside -1 to 1 at parse time, and requires a BlueFloat name for the result. Init and
  * Active derive _switch from the state variable, and OnUpdate writes the angle each time it runs
  * while the switch is true.
  */
@@ -85,11 +85,11 @@ namespace Blueprint.extension.Action
                     if (blueVar.GetType() == typeof(BlueFloat))
                     {
                         _blueFloat = (BlueFloat)blueVar;
-                        // The input variable must hold a value within 0 to 1 at parse time; it is
+                        // The input variable must hold a value within -1 to 1 at parse time; it is
                         // not checked again on later updates.
-                        if (_blueFloat.Value > 1.0f || _blueFloat.Value < 0.0f)
+                        if (_blueFloat.Value > 1.0f || _blueFloat.Value < -1.0f)
                         {
-                            Debug.LogError("MATH_ASIN|反正弦  响应传入参数格式错误： " + para_array[0] + "，该BlueVar变量的值不在0~1之间！");
+                            Debug.LogError("MATH_ASIN|反正弦  响应传入参数格式错误： " + para_array[0] + "，该BlueVar变量的值不在-1~1之间！");
                             return false;
                         }
                     }
@@ -111,9 +111,9 @@ namespace Blueprint.extension.Action
                 {
                     _blueFloat.Value = float.Parse(para_array[0]);
                     // Parsed literals face the same range test: '0.3' passes and '2' fails.
-                    if (_blueFloat.Value > 1.0f || _blueFloat.Value < 0.0f)
+                    if (_blueFloat.Value > 1.0f || _blueFloat.Value < -1.0f)
                     {
-                        Debug.LogError("MATH_ASIN|反正弦  响应传入参数格式错误： " + para_array[0] + "，该变量的值不在0~1之间！");
+                        Debug.LogError("MATH_ASIN|反正弦  响应传入参数格式错误： " + para_array[0] + "，该变量的值不在-1~1之间！");
                         return false;
                     }
                 }
