@@ -633,7 +633,7 @@ namespace Blueprint.extension.Action
                         float temp = 1.0f;
                         // The ray direction is put into the reference's local axes, so the
                         // parallel check and the intersection are done against the local plane.
-                        Vector3 direction = _moveRef.InverseTransformDirection(ray.direction);
+                        Vector3 direction = _moveRef.InverseTransformVector(ray.direction);
                         if (_move == MoveMode.XY)
                         {
                             if (Mathf.Abs(direction.z) > EPSILON) //射线与直线不平行
@@ -726,7 +726,7 @@ namespace Blueprint.extension.Action
                         // passes through the object's current position, parallel to the
                         // reference's local plane, and the reference's scale enters the local
                         // coordinates.
-                        Vector3 direction = _moveRef.InverseTransformDirection(ray.direction);
+                        Vector3 direction = _moveRef.InverseTransformVector(ray.direction);
                         if (_move == MoveMode.XY)
                         {
                             if (Mathf.Abs(direction.z) > EPSILON)
