@@ -240,6 +240,7 @@ namespace Blueprint.@extension.Action
                             if (!temp.Init(_isRecursion, _newColor))
                             {
                                 Debug.LogError("MOUSE_HIGHLIGHT|鼠标移入高亮 响应传入参数格式错误，当前BlueString对应的GameObject没有Collider碰撞体或者没有Material，物体名为：" + target_obj.name + "，请检查！");
+                                UnityEngine.Object.Destroy(temp);
                                 return false;
                             }
                             Add(ProjectName, temp);
@@ -257,6 +258,7 @@ namespace Blueprint.@extension.Action
                             if (!temp.Init(_isRecursion, _newColor))
                             {
                                 Debug.LogError("MOUSE_HIGHLIGHT|鼠标移入高亮 响应传入参数格式错误，当前BlueGameObject对应的GameObject没有Collider碰撞体或者没有Material，物体名为：" + target_obj.name + "，请检查！");
+                                UnityEngine.Object.Destroy(temp);
                                 return false;
                             }
                             Add(ProjectName, temp);
@@ -291,6 +293,7 @@ namespace Blueprint.@extension.Action
                     if (!temp.Init(_isRecursion, _newColor))
                     {
                         Debug.LogError("MOUSE_HIGHLIGHT|鼠标移入高亮 响应传入参数格式错误，当前物体没有Collider碰撞体或者没有Material，物体名为：" + temp_obj.name + "，请检查！");
+                        UnityEngine.Object.Destroy(temp);
                         return false;
                     }
                     Add(ProjectName, temp);
