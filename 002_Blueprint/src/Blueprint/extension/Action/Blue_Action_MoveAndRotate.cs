@@ -153,14 +153,15 @@ namespace Blueprint.extension.Action
 
                     if (_isVec2)
                     {
-                        // Rotate takes the product as Euler angles in degrees in local space. With
-                        // axis (0,1,0) and angle 90, the pivot turns 90° about its Y axis; a
-                        // longer axis scales the turn by its length.
-                        newGo.transform.Rotate(_rotateAngle.Value * _vecAxis.Value,Space.Self);
+                        // Rotate turns the pivot about the axis by the angle in degrees in local
+                        // space. With axis (0,1,0) and angle 90, the pivot turns 90° about its Y
+                        // axis; a longer axis scales the turn by its length.
+                        newGo.transform.Rotate(_vecAxis.Value, _rotateAngle.Value * _vecAxis.Value.magnitude, Space.Self);
                     }
                     else
                     {
-                        newGo.transform.Rotate(_rotateAngle.Value * new Vector3(_blueFloat2[0].Value, _blueFloat2[1].Value, _blueFloat2[2].Value), Space.Self);
+                        Vector3 vec3_axis = new Vector3(_blueFloat2[0].Value, _blueFloat2[1].Value, _blueFloat2[2].Value);
+                        newGo.transform.Rotate(vec3_axis, _rotateAngle.Value * vec3_axis.magnitude, Space.Self);
                     }
                    
                     // Rotate leaves the position alone, so EndPos taken before it still holds.
@@ -169,7 +170,7 @@ namespace Blueprint.extension.Action
                    // Example: offset (0,0,4) at speed 2 gives 2 s, and an angle of 90 at speed 30
                    // gives 3 s. Both speeds are divisors.
                    moveTime = (vec3_moveDir.magnitude)/(_moveSpeed.Value);
-                   rotateTime = (_rotateAngle.Value)/(_rotateSpeed.Value);
+                   rotateTime = Mathf.Abs(_rotateAngle.Value)/(_rotateSpeed.Value);
 
                    // The longer time wins, so the slower motion keeps its given speed and the
                    // faster one is slowed down. In the example, _stantardTime is 3, the step is
@@ -292,6 +293,7 @@ namespace Blueprint.extension.Action
             else
             {
                 //非表达式，则进行条件场景物体名称的提取
+                _blueObj = new BlueGameObject();
                 _blueObj.Value = GameObjectTools.FindGameObject(para_array[0]);
             }
 
@@ -415,7 +417,9 @@ namespace Blueprint.extension.Action
                 //非表达式，则进行条件值的提取
                 try
                 {
-                    // A literal sets Value on whatever object _moveSpeed holds at that moment.
+                    // A literal sets Value on a fresh object, so a variable bound by an earlier
+                    // parse isn't written into.
+                    this._moveSpeed = new BlueFloat();
                     this._moveSpeed.Value = float.Parse(para_array[2]);
                 }
                 catch
@@ -530,6 +534,7 @@ namespace Blueprint.extension.Action
                 //非表达式，则进行条件值的提取
                 try
                 {
+                    this._rotateSpeed = new BlueFloat();
                     this._rotateSpeed.Value = float.Parse(para_array[4]);
                 }
                 catch
@@ -566,6 +571,7 @@ namespace Blueprint.extension.Action
                 //非表达式，则进行条件值的提取
                 try
                 {
+                    this._rotateAngle = new BlueFloat();
                     this._rotateAngle.Value = float.Parse(para_array[5]);
                 }
                 catch
