@@ -134,6 +134,12 @@ namespace Blueprint.extension.Action
                 return false;
             }
 
+            if (_targetObj.Value.GetComponent<Renderer>() == null)
+            {
+                Debug.LogError("OBJ_Transparent|物体透明  响应中，物体" + para_array[0] + "没有Renderer组件！");
+                return false;
+            }
+
             // The shaders are recorded only after the target is known to exist, and they are
             // whatever the materials use at the moment of parsing.
             _tmpShaderList = new List<Shader>();
