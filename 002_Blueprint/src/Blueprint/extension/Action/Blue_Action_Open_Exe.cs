@@ -103,9 +103,11 @@ namespace Blueprint.extension.Action
                         // Uses a default StartInfo with no arguments. The started Process is not
                         // kept, so this action does not track or stop it.
                         ProcessStartInfo star_info = new ProcessStartInfo(file_path, string.Empty);
-                        Process myProcess = new Process();
-                        myProcess.StartInfo = star_info;
-                        myProcess.Start();
+                        using (Process myProcess = new Process())
+                        {
+                            myProcess.StartInfo = star_info;
+                            myProcess.Start();
+                        }
                     }
                 }
                 else
@@ -249,9 +251,11 @@ namespace Blueprint.extension.Action
             try
             {
                 Microsoft.Win32.RegistryKey dmachine = Microsoft.Win32.Registry.CurrentUser;
-                Microsoft.Win32.RegistryKey software_value = dmachine.OpenSubKey(@"Software\" + software_id, true);
-                if (software_value != null)
-                    return true;
+                using (Microsoft.Win32.RegistryKey software_value = dmachine.OpenSubKey(@"Software\" + software_id, true))
+                {
+                    if (software_value != null)
+                        return true;
+                }
             }
             catch
             {
@@ -278,12 +282,14 @@ namespace Blueprint.extension.Action
             try
             {
                 Microsoft.Win32.RegistryKey machine_key = Microsoft.Win32.Registry.CurrentUser;
-                Microsoft.Win32.RegistryKey software_value = machine_key.OpenSubKey(@"Software\" + software_id, true);
-                string name_path = software_value.GetValue("name").ToString().Trim();
-                string temp_name = software_value.GetValue("exename").ToString().Trim();
-                exe_name = temp_name.Substring(0, temp_name.Length - 4);
-                file_path = name_path + "\\" + temp_name;
-                return true;
+                using (Microsoft.Win32.RegistryKey software_value = machine_key.OpenSubKey(@"Software\" + software_id, true))
+                {
+                    string name_path = software_value.GetValue("name").ToString().Trim();
+                    string temp_name = software_value.GetValue("exename").ToString().Trim();
+                    exe_name = temp_name.Substring(0, temp_name.Length - 4);
+                    file_path = name_path + "\\" + temp_name;
+                    return true;
+                }
             }
             catch
             {
@@ -302,14 +308,14 @@ namespace Blueprint.extension.Action
 
         private bool IsCreatedProcess(string process_name)
         {
-            // Treats the program as running when process_name begins with a running process's
-            // name; processes whose name access throws are skipped.
+            // Treats the program as running when process_name equals a running process's name,
+            // ignoring case; processes whose name access throws are skipped.
             Process[] Processes = Process.GetProcesses();
             foreach (Process item in Processes)
             {
                 try
                 {
-                    if (process_name.StartsWith(item.ProcessName))
+                    if (string.Equals(item.ProcessName, process_name, StringComparison.OrdinalIgnoreCase))
                     {
                         return true;
                     }
