@@ -117,6 +117,10 @@ namespace Blueprint.@extension.Action
         /// </summary>
         private Vector3 _lastDirection = Vector3.zero;              //最近一次的方向移动向量
         private Vector3 _lastCollisionObject = Vector3.zero;        //最近一次的静止物体的位置
+        /// <summary>
+        /// Whether the previous test reported a hit; the repeat check applies only after a success.
+        /// </summary>
+        private bool _lastSucceeded;
 
         public Blue_Action_PreciseCollision()
         {
@@ -156,6 +160,7 @@ namespace Blueprint.@extension.Action
         {
             // Cleared first, so a state change handled by the triggers can start a new test.
             _isUsed = false;
+            _lastSucceeded = is_succeded;
             if (is_succeded)
             {
                 _resultPosition.Value = collision_point;
@@ -163,8 +168,8 @@ namespace Blueprint.@extension.Action
             }
             else
             {
-                // A failed test writes zero, so the repeat check can only match a later test if
-                // the moving object really sits at the origin.
+                // A failed test writes zero; the repeat check ignores it because it applies only
+                // after a success.
                 _resultPosition.Value = Vector3.zero;
                 StartCoroutine(CustomTrigger(false));
             }
@@ -235,7 +240,7 @@ namespace Blueprint.@extension.Action
             // Repeat check: same direction, collision object still within tolerance of its last
             // position, and moving object already at the last stored hit point. The stored success
             // is then reported again without building clones.
-            if (_lastDirection.Equals(direction) && Vector3Equal(_collisionObj.Value.transform.position, _lastCollisionObject) && Vector3Equal(_moveObj.Value.transform.position, _resultPosition.Value))
+            if (_lastSucceeded && _lastDirection.Equals(direction) && Vector3Equal(_collisionObj.Value.transform.position, _lastCollisionObject) && Vector3Equal(_moveObj.Value.transform.position, _resultPosition.Value))
             {
                 ResultSet(true, _resultPosition.Value);
                 return;
@@ -1075,9 +1080,9 @@ namespace Blueprint.@extension.Action
                     {
                         try
                         {
-                            // float.Parse follows the current culture's number format; the parsed
+                            // float.Parse uses the invariant number format; the parsed
                             // value is written into the field's own BlueFloat.
-                            vec = float.Parse(vec3[i]);
+                            vec = float.Parse(vec3[i], System.Globalization.CultureInfo.InvariantCulture);
                         }
                         catch
                         {
