@@ -25,6 +25,7 @@ namespace Tests.Nodes002
                 GameObject box = new GameObject("Box");
                 GameObject ball = new GameObject("Ball");
                 GameObject eye = new GameObject("Eye");
+                GameObject turner = new GameObject("Turner");
                 new GameObject("Target").transform.position = new Vector3(10, 0, 0);
                 NodesProject p = new NodesProject
                 {
@@ -36,6 +37,8 @@ namespace Tests.Nodes002
                         R("Scale", "SET_RANDOM_SCALE", "Ball,Self,(2,3),old,(4,4)"),
                         R("Look", "LOOK_AT", "Eye,true,Target,(0,1,0)"),
                         R("Read", "GET_POSITION", "Box,World,vector3,*pos"),
+                        // turn only, from zero rotation: 90 degrees at 45 a second
+                        R("Turn", "RANDOM_MOVE", "Turner,1,45,Turner,(0,0,0),(0,90,0)", "true"),
                     },
                     States = new[] {
                         R("Obj", "Cube"),
@@ -45,6 +48,7 @@ namespace Tests.Nodes002
                         R("", "#响应", "Scale", "bool", "true"),
                         R("", "#响应", "Look", "bool", "true"),
                         R("", "#响应", "Read", "bool", "true"),
+                        R("", "#响应", "Turn", "bool", "true"),
                     },
                 };
                 p.Load(data);
@@ -59,6 +63,11 @@ namespace Tests.Nodes002
                 Assert.Equal(4f, ball.transform.localScale.z);
                 Assert.Equal(90f, eye.transform.eulerAngles.y, 1);
                 Near(new Vector3(5, 6, 7), ((BlueVector3)BlueVarManager.GetBlueVar("pos")).Value);
+                Engine.Frames(58);                                                // about 1 s: half way round
+                Assert.InRange(turner.transform.eulerAngles.y, 40f, 50f);
+                Engine.Frames(70);
+                Assert.Equal(90f, turner.transform.eulerAngles.y, 1);
+                Assert.False((bool)FrameworkFormula.GetStateVariable("P", "#响应.Obj.Turn").GetValue());
             }
         }
 

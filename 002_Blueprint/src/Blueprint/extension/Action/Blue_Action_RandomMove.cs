@@ -53,12 +53,14 @@ namespace Blueprint.extension.Action
         private BlueFloat _rotateSpeed = new BlueFloat();
         private BlueGameObject _referenceOBJ = new BlueGameObject();
         /// <summary>
-        /// Hold the target pose. When bound to shared vector variables they start in the reference
-        /// object's space, but the first update overwrites their Value with the pose expressed in
-        /// the moved object's parent space.
+        /// Hold the target pose in the reference object's space. The first update of each run
+        /// stores the pose expressed in the moved object's parent space in _endPosLocal and
+        /// _endEurlerLocal.
         /// </summary>
         public BlueVector3 EndPos = new BlueVector3();
         public BlueVector3 EndEurler = new BlueVector3();
+        private UnityEngine.Vector3 _endPosLocal = new Vector3(0, 0, 0);
+        private UnityEngine.Vector3 _endEurlerLocal = new Vector3(0, 0, 0);
         /// <summary>
         /// Per-axis target components, used when a target is given as three comma-separated parts
         /// instead of one vector variable; _isVec and _isVec2 choose which source is read.
@@ -130,14 +132,14 @@ namespace Blueprint.extension.Action
                         instance.transform.localEulerAngles = new Vector3(_blueFloat2[0].Value, _blueFloat2[1].Value, _blueFloat2[2].Value);
                     }
                     instance.transform.parent = _blueObj.Value.transform.parent;
-                    // The converted pose is stored back into EndPos and EndEurler, and PostProcess
-                    // later applies it.
-                    EndPos.Value = instance.transform.localPosition;
-                    EndEurler.Value = instance.transform.localEulerAngles;
+                    // The converted pose is stored in _endPosLocal and _endEurlerLocal, and
+                    // PostProcess later applies it.
+                    _endPosLocal = instance.transform.localPosition;
+                    _endEurlerLocal = instance.transform.localEulerAngles;
                     // Destroyed immediately, so no helper object stays in the scene.
                     UnityEngine.Object.DestroyImmediate(instance);
-                    Vector3 diffPos = (this.EndPos.Value - this.StartPos);
-                    Vector3 _endEurler = this.EndEurler.Value;
+                    Vector3 diffPos = (this._endPosLocal - this.StartPos);
+                    Vector3 _endEurler = this._endEurlerLocal;
 
                     // GetAngleDiff rewrites _endEurler on each axis so that the difference takes
                     // the short way round; for example, start 350 and end 10 gives 370, a
@@ -149,14 +151,12 @@ namespace Blueprint.extension.Action
                     // leaves it at 0, so that part does not set the run length. Example: diffPos
                     // (3,0,4) has magnitude 5, and a move speed of 2 gives 2.5 s.
                     if (diffPos.magnitude != 0f && this._moveSpeed.Value != 0f) positionTime = diffPos.magnitude / this._moveSpeed.Value;
-                    // Turning time uses Vector3.Angle between the start and adjusted end Euler
-                    // triples treated as vectors, divided by the rotate speed; for example, 90 at
-                    // 45 gives 2 s.
-                    if (diffAngle.magnitude != 0f && this._rotateSpeed.Value != 0f) angleTime = UnityEngine.Vector3.Angle(this.StartEurler, _endEurler) / this._rotateSpeed.Value;
+                    // Turning time uses the magnitude of the per-axis Euler difference, divided by
+                    // the rotate speed; for example, 90 on one axis at 45 gives 2 s.
+                    if (diffAngle.magnitude != 0f && this._rotateSpeed.Value != 0f) angleTime = diffAngle.magnitude / this._rotateSpeed.Value;
 
-                    // With nothing to do, setup returns before _isInitialed is set, so _switch
-                    // stays true and the setup runs again on the next update.
-                    if (positionTime == 0f && angleTime == 0f) return;
+                    // With nothing to do over time, the run ends at once by snapping to the target.
+                    if (positionTime == 0f && angleTime == 0f) { this.PostProcess(); return; }
                     // The longer duration becomes the run length and the faster part is slowed to
                     // match; with 2.5 s and 2 s the run lasts 2.5 s.
                     if (positionTime > angleTime)
@@ -201,10 +201,10 @@ namespace Blueprint.extension.Action
             _switch = false;
             _isInitialed = false;
             _currentTime = 0f;
-            _blueObj.Value.transform.localPosition = EndPos.Value;
+            _blueObj.Value.transform.localPosition = _endPosLocal;
             // Uses the unadjusted target angles; they differ from the interpolated end only by
             // whole turns of 360 on each axis, so the orientation matches.
-            _blueObj.Value.transform.localEulerAngles = EndEurler.Value;
+            _blueObj.Value.transform.localEulerAngles = _endEurlerLocal;
             this.StateVar.SetValue(false);
         }
         /// <summary>
