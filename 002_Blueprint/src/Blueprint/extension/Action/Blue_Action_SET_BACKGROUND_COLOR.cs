@@ -124,6 +124,7 @@ namespace Blueprint.@extension.Action
                 if (!status)
                 {
                     Debug.LogError("SET_BACKGROUND_COLOR|设置背景颜色 响应中，" + para_array[1] + "，该颜色参数转化错误，请查看填写格式是否正确！");
+                    return false;
                 }
             }
 
