@@ -331,7 +331,7 @@ namespace Blueprint.extension.Action
             }
             else
             {
-                if (_blueMaterial.Value.HasProperty(_propertiesName))
+                if (_blueMaterial.Value != null && _blueMaterial.Value.HasProperty(_propertiesName))
                 {
                     return true;
                 }
@@ -378,7 +378,11 @@ namespace Blueprint.extension.Action
             {
                 if (_isgameObjMaterial)
                 {
-                    _renderer.materials[_materialNum.Value].SetTexture(_propertiesName, _texture.Value);
+                    var materials = _renderer.materials;
+                    if (_materialNum.Value >= 0 && _materialNum.Value < materials.Length)
+                    {
+                        materials[_materialNum.Value].SetTexture(_propertiesName, _texture.Value);
+                    }
                 }
                 else
                 {
