@@ -32,6 +32,7 @@ namespace Tests.Nodes002
                 NodesProject p = NodesValueTests.AllOn(new[] { R("BlueVar"), R("mat", "material", "") },
                     R("Cam", "ACTIVE_CAMERA", "Cam1,Cam2"),
                     R("Light", "SET_LIGHT_INTENSITY", "Sun,2.5"),
+                    R("Shadow", "SET_SHADOW_STRENGTH", "Sun,0.5"),
                     R("Paint", "SET_MATERIAL_COLOR", "Cube,0,none,_Color,(255,0,0,255)"),
                     R("Glow", "OBJ_HighLighting", "Cam1,Cube,(255,0,0),(255,255,0),false"),
                     R("Fade", "OBJ_Transparent", "Glass,0.5"),
@@ -48,6 +49,7 @@ namespace Tests.Nodes002
                 Assert.True(cam1.enabled);
                 Assert.False(cam2.enabled);
                 Assert.Equal(2.5f, sun.intensity);
+                Assert.Equal(0.5f, sun.shadowStrength);
                 Assert.Equal(Color.red, r.material.color);
                 Assert.NotNull(cam1.GetComponent<HighlightingEffect>());
                 Assert.NotNull(cube.GetComponent<CompoundObjectController>());

@@ -151,6 +151,7 @@ namespace Blueprint.extension.Action
 			{
 				try
 				{
+					_strength = new BlueFloat();
 					_strength.Value = float.Parse(para_array[1]);
 				}
 				catch
