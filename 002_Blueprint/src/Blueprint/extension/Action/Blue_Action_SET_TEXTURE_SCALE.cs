@@ -247,7 +247,7 @@ namespace Blueprint.extension.Action
             {
                 try
                 {
-                    _xFloat.Value = float.Parse(para_array[4]);
+                    _xFloat.Value = float.Parse(para_array[4], System.Globalization.CultureInfo.InvariantCulture);
                 }
                 catch
                 {
@@ -281,7 +281,7 @@ namespace Blueprint.extension.Action
             {
                 try
                 {
-                    _yFloat.Value = float.Parse(para_array[5]);
+                    _yFloat.Value = float.Parse(para_array[5], System.Globalization.CultureInfo.InvariantCulture);
                 }
                 catch
                 {
