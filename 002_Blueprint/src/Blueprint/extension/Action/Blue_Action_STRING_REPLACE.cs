@@ -55,7 +55,11 @@ namespace Blueprint.extension.Action
                 if (value == 0) _switch = false;
                 else _switch = true;
             }
-            if (_switch)
+            if (_switch && string.IsNullOrEmpty(_Str1.Value))
+            {
+                Debug.LogError("STRING_REPLACE|字符串替换  响应传入参数格式错误：查找字符串不能为空！");
+            }
+            else if (_switch)
             {
                 // Replaces every occurrence. For example, source "a-b-c" with search "-" and
                 // replacement "+" puts "a+b+c" into the output.
@@ -192,7 +196,11 @@ namespace Blueprint.extension.Action
                 if (value == 0) _switch = false;
                 else _switch = true;
             }
-            if (_switch)
+            if (_switch && string.IsNullOrEmpty(_Str1.Value))
+            {
+                Debug.LogError("STRING_REPLACE|字符串替换  响应传入参数格式错误：查找字符串不能为空！");
+            }
+            else if (_switch)
             {
                 _acceptStr.Value = _blueString.Value.Replace(_Str1.Value, _Str2.Value);
             }
