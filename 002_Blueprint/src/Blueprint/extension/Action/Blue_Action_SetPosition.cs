@@ -6,6 +6,7 @@
  * switch is true, every OnUpdate call applies DoSetPosition again with whatever the holders
  * contain at that moment.
  */
+using System.Globalization;
 using UnityEngine;
 using Blueprint.framework.api;
 using DG.Tweening;
@@ -229,7 +230,8 @@ namespace Blueprint.extension.Action
             }
             else
             {
-                // A plain name is looked up in the scene and written into the existing holder.
+                // A plain name is looked up in the scene and written into a fresh holder.
+                _tran = new BlueGameObject();
                 _tran.Value = GameObjectTools.FindGameObject(para_array[0]);
             }
             // Checks the result of both branches: an unset variable value and a failed scene
@@ -255,6 +257,8 @@ namespace Blueprint.extension.Action
                 // Any other text is treated as the reference object, given directly or through a
                 // "*" variable.
                 _space = PosSpace.Ref;
+                // A fresh holder, so a bound variable kept from an earlier parse is not written.
+                _ref = new BlueGameObject();
                 if (para_array[1].StartsWith("*"))
                 {
                     if (BlueVarManager.IsCreated(para_array[1].Substring(1)))
@@ -375,9 +379,10 @@ namespace Blueprint.extension.Action
                 {
                     try
                     {
-                        // float.Parse uses the current culture and throws on malformed or
+                        // float.Parse uses the invariant culture and throws on malformed or
                         // out-of-range text; the catch logs that and fails.
-                        _posValue.Value = float.Parse(para_array[3]);
+                        _posValue = new BlueFloat(0);
+                        _posValue.Value = float.Parse(para_array[3], CultureInfo.InvariantCulture);
                     }
                     catch
                     {
@@ -428,7 +433,7 @@ namespace Blueprint.extension.Action
                         {
                             try
                             {
-                                _axisValue[i].Value = float.Parse(valueArr[i]);
+                                _axisValue[i].Value = float.Parse(valueArr[i], CultureInfo.InvariantCulture);
                             }
                             catch
                             {
