@@ -290,6 +290,7 @@ namespace Blueprint.extension.Action
             try
             {
                 var type = obj.GetType();
+                var flags = BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static | BindingFlags.IgnoreCase;
 
                 if (is_property)
                 {
@@ -297,24 +298,24 @@ namespace Blueprint.extension.Action
                     {
                         // A shared variable's value is passed as it is, so its runtime type must
                         // already be assignable to the property. This path does no conversion.
-                        type.GetProperty(var_name).SetValue(obj, blue_var.GetValue(), null);
+                        type.GetProperty(var_name, flags).SetValue(obj, blue_var.GetValue(), null);
                     }
                     else
                     {
-                        var result = Convert.ChangeType(var_string, type.GetProperty(var_name).PropertyType);
-                        type.GetProperty(var_name).SetValue(obj, result, null);
+                        var result = Convert.ChangeType(var_string, type.GetProperty(var_name, flags).PropertyType);
+                        type.GetProperty(var_name, flags).SetValue(obj, result, null);
                     }
                 }
                 else
                 {
                     if (is_var)
                     {
-                        type.GetField(var_name).SetValue(obj, blue_var.GetValue());
+                        type.GetField(var_name, flags).SetValue(obj, blue_var.GetValue());
                     }
                     else
                     {
-                        var result = Convert.ChangeType(var_string, type.GetField(var_name).FieldType);
-                        type.GetField(var_name).SetValue(obj, result);
+                        var result = Convert.ChangeType(var_string, type.GetField(var_name, flags).FieldType);
+                        type.GetField(var_name, flags).SetValue(obj, result);
                     }
                 }
             }
