@@ -214,6 +214,11 @@ namespace Blueprint.extension.Action
                     return false;
                 }
             }
+            else
+            {
+                UnityEngine.Debug.LogError("UGUI_ANIMATION|UGUI动画 响应传入参数格式错误： " + para_array[1] + "，该动画类型不存在！");
+                return false;
+            }
 
             // The duration is either a BlueFloat variable or a literal float, checked the same way
             // as the end value.
