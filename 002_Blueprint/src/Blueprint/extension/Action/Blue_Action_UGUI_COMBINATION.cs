@@ -130,9 +130,9 @@ namespace Blueprint.extension.Action
 
                 // A repeated ID is logged and skipped by the else branch below, and parsing
                 // continues.
-                if (!_panelModule.ContainsKey(temp_array[0]))
+                if (!_panelModule.ContainsKey(temp_array[0]) || (temp_array[0].EndsWith("0") && _panelModule[temp_array[0]].Count == 0))
                 {
-                    _panelModule.Add(temp_array[0], new List<UnityEngine.GameObject>());
+                    _panelModule[temp_array[0]] = new List<UnityEngine.GameObject>();
                     //字符长度不相等返回错误
                     if (_length == -1)
                     {
@@ -295,7 +295,7 @@ namespace Blueprint.extension.Action
                     SetActive(_panelModule[_currentTotalID], false);
                     _currentTotalID = PlusLoop(_currentTotalID,temp_num);
                     RecordNavigationInf(_currentTotalID);
-                    _currentLevelID[common_id] = _currentTotalID;
+                    _currentLevelID[_currentTotalID.Substring(0, _length - 1)] = _currentTotalID;
                     SetActive(_panelModule[_currentTotalID], true);
                 }
                 else if(temp_c == '-')
@@ -303,7 +303,7 @@ namespace Blueprint.extension.Action
                     SetActive(_panelModule[_currentTotalID], false);
                     _currentTotalID = MinusLoop(_currentTotalID,temp_num);
                     RecordNavigationInf(_currentTotalID);
-                    _currentLevelID[common_id] = _currentTotalID;
+                    _currentLevelID[_currentTotalID.Substring(0, _length - 1)] = _currentTotalID;
                     SetActive(_panelModule[_currentTotalID], true);
                 }
                 else if(temp_c == ')')
@@ -321,7 +321,7 @@ namespace Blueprint.extension.Action
                         // level, that sibling is remembered so that '<' can return to it.
                         if(_currentTotalID[_length-1] == '0' && tem_history_id.StartsWith(_currentTotalID.Substring(0,_length - 1)))
                         {
-                            _zeroNotesID[_currentTotalID.Substring(0, _length - 1)] = _currentTotalID;
+                            _zeroNotesID[_currentTotalID.Substring(0, _length - 1)] = tem_history_id;
                         }
                         SetActive(_panelModule[_currentTotalID], true);
                     }
@@ -339,7 +339,7 @@ namespace Blueprint.extension.Action
                         _currentLevelID[_currentTotalID.Substring(0, _length - 1)] = _currentTotalID;
                         if (_currentTotalID[_length - 1] == '0' && tem_history_id.StartsWith(_currentTotalID.Substring(0, _length - 1)))
                         {
-                            _zeroNotesID[_currentTotalID.Substring(0, _length - 1)] = _currentTotalID;
+                            _zeroNotesID[_currentTotalID.Substring(0, _length - 1)] = tem_history_id;
                         }
                         SetActive(_panelModule[_currentTotalID], true);
                     }
@@ -363,9 +363,9 @@ namespace Blueprint.extension.Action
                     {
                         SetActive(_panelModule[_currentTotalID], false);
                         _currentLevelID[tem_common_id] = _switch;
-                        // The panel being left, not the target, is the one appended to the
+                        // The target, not the panel being left, is the one appended to the
                         // history.
-                        RecordNavigationInf(_currentTotalID);
+                        RecordNavigationInf(_switch);
                         // Entering slot 0 from a sibling remembers that sibling for '<', for
                         // example "12" then "10" stores "12".
                         if(_switch[_length - 1] == '0' && _currentTotalID.StartsWith(tem_common_id))
@@ -394,7 +394,7 @@ namespace Blueprint.extension.Action
 
         /// <summary>
         /// Example with slots 1 to 3 and a step of 1: "13" wraps to "11". With a step of 2, "13"
-        /// goes to 5, and 1+5-3-1 gives "12".
+        /// goes to 5, and 1+(5-1)%3 gives "12".
         /// </summary>
         private string PlusLoop(string current_id, int plus_number = 1)
         {
@@ -411,7 +411,7 @@ namespace Blueprint.extension.Action
                 if (temp_num > _max[current_id])
                 {
                     // The overshoot past _max is carried onto _min, so the cycle skips slot 0.
-                    temp_num = _min[current_id] + temp_num - _max[current_id] - 1;
+                    temp_num = _min[current_id] + (temp_num - _min[current_id]) % (_max[current_id] - _min[current_id] + 1);
                 }
                 temp_total_id = ConversionIndexToStr(temp_num);
                 // Slot numbers without a panel, such as gaps between 1 and _max, are stepped over
@@ -425,7 +425,7 @@ namespace Blueprint.extension.Action
         }
 
         /// <summary>
-        /// Mirror of PlusLoop. With slots 1 to 3 and a step of 1, "11" gives 0, and 3-(1-0-1) gives
+        /// Mirror of PlusLoop. With slots 1 to 3 and a step of 1, "11" gives 0, and 3-(1-0-1)%3 gives
         /// "13".
         /// </summary>
         private string MinusLoop(string current_id, int minus_number = 1)
@@ -442,7 +442,7 @@ namespace Blueprint.extension.Action
                 temp_num -= minus_number;
                 if (temp_num < _min[current_id])
                 {
-                    temp_num = _max[current_id] - (_min[current_id] - temp_num - 1);
+                    temp_num = _max[current_id] - (_min[current_id] - temp_num - 1) % (_max[current_id] - _min[current_id] + 1);
                 }
                 temp_total_id = ConversionIndexToStr(temp_num);
                 if (PanelContainsKey(current_id + temp_total_id))
