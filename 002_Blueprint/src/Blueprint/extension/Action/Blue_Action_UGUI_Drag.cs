@@ -86,6 +86,11 @@ namespace Blueprint.extension.Action
                     IBlueVar blueObj = BlueVarManager.GetBlueVar(para_array[0].Substring(1));
                     if (blueObj.GetType() == typeof(BlueGameObject))
                     {
+                        if (!((BlueGameObject)blueObj).Value)
+                        {
+                            Debug.LogError("UGUI_DRAG|UGUI拖动 响应传入参数格式错误： " + para_array[0] + "，该UGUI物体在场景中不存在，请检查！");
+                            return false;
+                        }
                         _trans = (RectTransform)((BlueGameObject)blueObj).Value.GetComponent<RectTransform>();
                         if (!_trans)
                         {
@@ -147,12 +152,6 @@ namespace Blueprint.extension.Action
                 return false;
             }
 
-            // The helper is attached before the limit argument is read, so it exists even when
-            // that argument is then rejected.
-            _instance = _trans.gameObject.AddComponent<UGUIDragHelper>();
-            _instance.Trans = _trans;
-            _instance.ParentTrans = _parentTrans;
-
             if (para_array.Length > 1)
             {
                 if (para_array[1].StartsWith("*"))
@@ -196,6 +195,10 @@ namespace Blueprint.extension.Action
                 // With no second argument, the drag is limited by default.
                 _isLimited.Value = true;
             }
+            // The helper is attached only after the limit argument is accepted.
+            _instance = _trans.gameObject.AddComponent<UGUIDragHelper>();
+            _instance.Trans = _trans;
+            _instance.ParentTrans = _parentTrans;
             _instance.IsLimited = _isLimited;
             return true;
         }
