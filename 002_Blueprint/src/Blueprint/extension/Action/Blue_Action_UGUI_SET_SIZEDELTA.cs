@@ -107,7 +107,8 @@ namespace Blueprint.extension.Action
 					// rejected.
 					if (temp.GetType() == typeof(BlueGameObject))
 					{
-						_rectTransform = ((BlueGameObject)temp).Value.GetComponent<RectTransform>();
+						GameObject targetObj = ((BlueGameObject)temp).Value;
+						_rectTransform = targetObj ? targetObj.GetComponent<RectTransform>() : null;
 						if(!_rectTransform)
                         {
 							Debug.LogError("UGUI_SET_SIZEDELTA|设置UGUI大小 响应传入参数格式错误： " + para_array[0] + "，该物体不具有RectTransform组件！");
@@ -171,7 +172,7 @@ namespace Blueprint.extension.Action
 
 			//对vector2中的逗号进行处理
 			string[] strVec2 = para_array[2].Split(new char[] { ',', '，' });
-			if(strVec2.Length == 2 && _axis == 3)
+			if(strVec2.Length == 2 && _axis == 2)
             {
 				float[] temp = new float[2];
 				for (int i = 0; i < strVec2.Length; i++)
@@ -214,6 +215,7 @@ namespace Blueprint.extension.Action
 					}					
 					_posVec = new Vector2(temp[0], temp[1]);
 				}
+				return true;
 			}
 			
 
