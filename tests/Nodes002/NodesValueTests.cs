@@ -31,7 +31,8 @@ namespace Tests.Nodes002
                 new GameObject("Host");
                 AllOn(new[] { R("BlueVar"), R("sum", "float", "0"), R("prod", "int", "0"), R("root", "float", "0"),
                               R("dice", "int", "0"), R("parsed", "float", "0"), R("v", "vector3", "0,0,0"), R("red", "float", "0"),
-                              R("big", "int", "100000"), R("fprod", "float", "0") },
+                              R("big", "int", "100000"), R("fprod", "float", "0"),
+                              R("lerp", "vector3", "0,0,0") },
                     R("Add", "FlOAT_ADD", "1.5,2,*sum"),
                     R("Mul", "INT_MULTIPLY", "3,4,*prod"),
                     R("Sqrt", "MATH_SQRT", "16,*root"),
@@ -39,7 +40,8 @@ namespace Tests.Nodes002
                     R("Parse", "STRING_TO_FLOAT", "12.5,*parsed"),
                     R("VAdd", "VECTOR3_ADD", "(1,2,3),(1,1,1),*v"),
                     R("Red", "GET_COLOR_RGBA", "(255,0,0,255),*red,none,none,none"),
-                    R("FMul", "FLOAT_MULTIPLY", "*big,*big,*fprod")).Load(data);
+                    R("FMul", "FLOAT_MULTIPLY", "*big,*big,*fprod"),
+                    R("Lerp", "VECTOR3_INTERPOLATE", "linear,(0,0,0),(1,0,0),0.11,*lerp", "true")).Load(data);
                 Assert.Empty(Engine.Errors());
                 Assert.Equal(3.5f, (float)Var("sum"));
                 Assert.Equal(12, (int)Var("prod"));
@@ -49,6 +51,8 @@ namespace Tests.Nodes002
                 Assert.Equal(new Vector3(2, 3, 4), (Vector3)Var("v"));
                 Assert.Equal(1f, (float)Var("red"));
                 Assert.Equal(1e10f, (float)Var("fprod"));   // two ints whose product passes int's range
+                Engine.Frames(10);                                                // 0.11 s is no whole number of frames
+                Assert.Equal(new Vector3(1, 0, 0), (Vector3)Var("lerp"));
             }
         }
 

@@ -345,8 +345,12 @@ namespace Blueprint.@extension.Action
                     _acceptVec.Value = Vector3.Slerp(_vecUnit1.Value, _vecUnit2.Value, _time / _blueFloat.Value);
             }
             // Time.deltaTime is the previous frame's duration in seconds, so the blend follows
-            // real time when OnUpdate runs once per frame.
-            _time += Time.deltaTime;
+            // real time when OnUpdate runs once per frame. A step that would pass the duration
+            // stops at it, so the next call writes the end vector.
+            if (_time < _blueFloat.Value && _time + Time.deltaTime > _blueFloat.Value)
+                _time = _blueFloat.Value;
+            else
+                _time += Time.deltaTime;
         }
     }
 }
