@@ -20,6 +20,7 @@ namespace Blueprint.@extension.Action
         /// Last value read from the node's boolean state: true means play, false means close.
         /// </summary>
         private bool _switch;
+        private bool _played;
         /// <summary>
         /// Created on the first OnUpdate and reused afterwards, so this node adds at most one
         /// VedioPlay to its object.
@@ -53,12 +54,14 @@ namespace Blueprint.@extension.Action
         public override void Active()
         {
             _switch = (bool)StateVar.GetValue();
+            _played = false;
         }
 
         public override void OnUpdate()
         {
 
-            // StartPlayMovie is called again on every update while the switch stays on.
+            // StartPlayMovie is called once for each activation that turns the switch on, so a clip
+            // that has ended without looping is not started again.
             if (_switch)
             {
                 if (_vedioPlay == null)
@@ -68,7 +71,9 @@ namespace Blueprint.@extension.Action
                 // The Rect is built as (x, y, width, height) from position and size; for example
                 // position (10, 20) and size (320, 240) gives a 320 by 240 rectangle placed at 10,
                 // 20.
-                _vedioPlay.StartPlayMovie(_vedioString.Value, new Rect(_vedioPos.Value.x, _vedioPos.Value.y, _vedioSize.Value.x, _vedioSize.Value.y), _vedioLoop.Value);
+                if (!_played)
+                    _vedioPlay.StartPlayMovie(_vedioString.Value, new Rect(_vedioPos.Value.x, _vedioPos.Value.y, _vedioSize.Value.x, _vedioSize.Value.y), _vedioLoop.Value);
+                _played = true;
             }
             else
             {
@@ -79,6 +84,7 @@ namespace Blueprint.@extension.Action
                     _vedioPlay = gameObject.AddComponent<VedioPlay>();
                 }
                 _vedioPlay.CloseMovie();
+                _played = false;
             }
 
         }
@@ -123,13 +129,14 @@ namespace Blueprint.@extension.Action
 
             // The clip is loaded from Resources under _Blueprint/Vedio/ once per name and kept in
             // the shared static dictionary, so later nodes using the same name reuse it. A name
-            // that fails to load is only logged, and the remaining parameters are still parsed.
+            // that fails to load is logged and fails the parse.
             if (!VedioPlay._movieTexDic.ContainsKey(_vedioString.Value))
             {
                 MovieTexture media_tex = (MovieTexture)Resources.Load("_Blueprint/Vedio/" + _vedioString.Value);
                 if(media_tex == null)
                 {
                     Debug.LogError("Blue_Action_Vedio|视频播放 响应传入参数格式错误： " + para_array[0] + "，该视频文件不存在！");
+                    return false;
                 }
                 else
                 {

@@ -21,6 +21,7 @@ namespace Blueprint.@extension.Action
         /// True plays the clip on the object; false stops it and clears the texture.
         /// </summary>
         private bool _switch;
+        private bool _played;
         private BlueString _vedioString = new BlueString();
         private BlueGameObject _vedioOBJ = new BlueGameObject();
         private BlueBool _vedioLoop = new BlueBool();
@@ -40,6 +41,7 @@ namespace Blueprint.@extension.Action
         public override void Active()
         {
             _switch = (bool)StateVar.GetValue();
+            _played = false;
         }
 
         public override void OnUpdate()
@@ -60,14 +62,16 @@ namespace Blueprint.@extension.Action
                     _vedioOBJ.Value.AddComponent<AudioSource>();
                 }
                 _vedioOBJ.Value.GetComponent<AudioSource>().clip = VedioPlay._movieTexDic[_vedioString.Value].audioClip;
+                _vedioOBJ.Value.GetComponent<AudioSource>().loop = _vedioLoop.Value;
                 // Play starts only when the texture is not already playing, so repeated updates
                 // while the switch is on do not restart the movie; the audio source is started at
                 // the same moment so sound begins with the picture.
-                if (!VedioPlay._movieTexDic[_vedioString.Value].isPlaying)
+                if (!VedioPlay._movieTexDic[_vedioString.Value].isPlaying && !_played)
                 {
                     VedioPlay._movieTexDic[_vedioString.Value].Play();
                     _vedioOBJ.Value.GetComponent<AudioSource>().Play();
                 }
+                _played = true;
             }
             else
             {
@@ -75,6 +79,12 @@ namespace Blueprint.@extension.Action
                 // showing the same name; the material texture is set to null so no frame stays
                 // visible.
                 VedioPlay._movieTexDic[_vedioString.Value].Stop();
+                AudioSource audio_src = _vedioOBJ.Value.GetComponent<AudioSource>();
+                if (audio_src != null)
+                {
+                    audio_src.Stop();
+                }
+                _played = false;
                 _vedioOBJ.Value.GetComponent<Renderer>().materials[0].mainTexture = null;
             }
 
@@ -124,6 +134,7 @@ namespace Blueprint.@extension.Action
                 if (media_tex == null)
                 {
                     Debug.LogError("Blue_Action_VedioOnOBJ|物体上视频播放 响应传入参数格式错误： " + para_array[0] + "，该视频文件不存在！");
+                    return false;
                 }
                 else
                 {
