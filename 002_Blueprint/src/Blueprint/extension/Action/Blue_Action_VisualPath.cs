@@ -118,6 +118,12 @@ namespace Blueprint.extension.Action
                     // is_back false: the path runs forward, with rows taken relative to the
                     // target's own current transform.
                     JsonLoad(_bluePathName, _crSpline, ref isF, _blueObj.Value.transform, false);
+                    if (_crSpline.controlPoints.Count == 0)
+                    {
+                        _switch = false;
+                        StateVar.SetValue(false);
+                        return;
+                    }
                     StartPos = _crSpline.controlPoints[0];
                     StartEurler = _crSpline.rotationList[0];
                     EndPos = _crSpline.controlPoints[_crSpline.controlPoints.Count - 1];
@@ -165,7 +171,7 @@ namespace Blueprint.extension.Action
             _blueObj.Value.transform.position = _crSpline.controlPoints[_crSpline.controlPoints.Count - 1];
             _blueObj.Value.transform.eulerAngles = _crSpline.rotationList[_crSpline.rotationList.Count - 1];
             if (_blueObj.Value.GetComponent<Camera>() != null)
-                _blueObj.Value.GetComponent<Camera>().fieldOfView = _crSpline.cameraViewList[_crSpline.cameraViewList.Count - 1];
+                CameraView = _crSpline.cameraViewList[_crSpline.cameraViewList.Count - 1];
             StateVar.SetValue(false);
         }
 
@@ -326,17 +332,23 @@ namespace Blueprint.extension.Action
                     // With the target as parent, each row is taken relative to where the target
                     // stands when the run starts.
                     empty.transform.parent = parent_trans;
-                    for (int i = 0; i < blueTable.RowCount; i++)
+                    try
                     {
-                        empty.transform.localPosition = ConvertToVector3(blueTable[i][0].ToString());
-                        empty.transform.localEulerAngles = ConvertToVector3(blueTable[i][1].ToString());
-                        CrSpline.controlPoints.Add(empty.transform.position);
-                        CrSpline.rotationList.Add(empty.transform.eulerAngles);
+                        for (int i = 0; i < blueTable.RowCount; i++)
+                        {
+                            empty.transform.localPosition = ConvertToVector3(blueTable[i][0].ToString());
+                            empty.transform.localEulerAngles = ConvertToVector3(blueTable[i][1].ToString());
+                            CrSpline.controlPoints.Add(empty.transform.position);
+                            CrSpline.rotationList.Add(empty.transform.eulerAngles);
 
-                        CrSpline.cameraViewList.Add(float.Parse(blueTable[i][2].ToString()));
+                            CrSpline.cameraViewList.Add(float.Parse(blueTable[i][2].ToString()));
+                        }
                     }
-                    // Destroyed within this frame, so the target keeps no extra child.
-                    Object.DestroyImmediate(empty);
+                    finally
+                    {
+                        // Destroyed within this frame, so the target keeps no extra child.
+                        Object.DestroyImmediate(empty);
+                    }
                 }
             }
             else
@@ -377,8 +389,8 @@ namespace Blueprint.extension.Action
         }
 
         /// <summary>
-        /// With value 1, it returns end shifted by one full turn whenever the raw difference goes
-        /// past 180 degrees. Example: start 350, end 10 gives difference -340, offset 360-350+10 =
+        /// With value 1, it returns end shifted by whole turns so it lies within 180 degrees of
+        /// start. Example: start 350, end 10 gives difference -340, offset 360-350+10 =
         /// 20, result 370. Start 10, end 350 gives offset -20, result -10. A value between 0 and 1
         /// would move only part of the way along that shorter direction.
         /// </summary>
@@ -389,6 +401,7 @@ namespace Blueprint.extension.Action
             float half_angle = Mathf.Abs((max_angle - min_angle) / 2.0f);
             float offset = 0;
             float ret = 0;
+            end = start + Mathf.DeltaAngle(start, end);
             if ((end - start) < -half_angle)
             {
                 offset = (max_angle - start + end) * value;
