@@ -211,12 +211,12 @@ namespace Blueprint.extension.Action
 		{
 			if (_switch)
 			{
-				// The float widens to double, and Math.Round accepts only 0 to 15 digits, throwing
-				// ArgumentOutOfRangeException outside that range. AwayFromZero sends halves
+				// The float widens to double, and Math.Round accepts only 0 to 15 digits, so the
+				// count is clamped to that range. AwayFromZero sends halves
 				// outward: 2.5 with 0 digits gives 3 and -2.5 gives -3, where the default rounding
 				// would give 2 and -2. Floats are stored in binary, so an input like 2.345 is not
 				// an exact midpoint.
-				_resultFloat.Value = (float)Math.Round(_blueFloat.Value,_blueInt.Value,MidpointRounding.AwayFromZero);
+				_resultFloat.Value = (float)Math.Round(_blueFloat.Value,Mathf.Clamp(_blueInt.Value,0,15),MidpointRounding.AwayFromZero);
 			}
 		}
 	}
