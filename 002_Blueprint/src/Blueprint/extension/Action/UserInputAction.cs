@@ -542,8 +542,8 @@ namespace Blueprint.extension.Action
 
         /// <summary>
         /// Builds a ray from the camera through the cursor and tests it against colliders with
-        /// Physics.Raycast's default infinite range and default layer mask. If nothing is hit, no
-        /// output is written and each keeps its previous value.
+        /// Physics.Raycast's default infinite range and default layer mask. If nothing is hit, only
+        /// the hit flag is written (false); the other outputs keep their previous values.
         /// </summary>
         private void RayCast()
         {
@@ -596,6 +596,10 @@ namespace Blueprint.extension.Action
                     }
                 }
 
+            }
+            else if (_isBool)
+            {
+                _blueBool.Value = false;
             }
         }
 
