@@ -102,7 +102,7 @@ namespace Blueprint.extension.Action
                         if (Application.isEditor)
                         {
                             string line = streamReader.ReadLine();
-                            if (line.StartsWith("EditorPath:", System.StringComparison.CurrentCultureIgnoreCase))
+                            if (line != null && line.StartsWith("EditorPath:", System.StringComparison.CurrentCultureIgnoreCase))
                             {
                                 // Skips the 11 characters of the prefix "EditorPath:" and takes
                                 // the trimmed rest as a full path, e.g. "EditorPath:
@@ -123,7 +123,7 @@ namespace Blueprint.extension.Action
                             string line = streamReader.ReadLine();
                             // 跳过编辑器路径配置
                             line = streamReader.ReadLine();
-                            if (line.StartsWith("ReleasePath:", System.StringComparison.CurrentCultureIgnoreCase))
+                            if (line != null && line.StartsWith("ReleasePath:", System.StringComparison.CurrentCultureIgnoreCase))
                             {
                                 // The 12-character prefix "ReleasePath:" is removed and the rest
                                 // is appended directly to Application.dataPath. It must therefore
