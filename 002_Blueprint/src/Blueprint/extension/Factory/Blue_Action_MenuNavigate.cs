@@ -8,6 +8,7 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Blueprint.framework.api;
 using UnityEngine;
 using Blueprint.framework.impl;
@@ -20,7 +21,7 @@ namespace Blueprint.extension.Factory
     {
         /// <summary>
         /// Shared by every instance; ParaParser either replaces it with a bound BlueGameObject
-        /// variable or sets its Value to a scene object.
+        /// variable or with a new BlueGameObject holding a scene object.
         /// </summary>
         private static BlueGameObject _cameraGameObject = new BlueGameObject();
         private bool _switch;
@@ -173,8 +174,8 @@ namespace Blueprint.extension.Factory
                 GameObject turretGO = GameObjectTools.FindGameObject(para_array[2]);
                 if (turretGO)
                 {
-                    // Sets Value on the shared object instead of replacing it.
-                    _cameraGameObject.Value = turretGO;
+                    // Replaces the shared field with a new holder, leaving any bound variable untouched.
+                    _cameraGameObject = new BlueGameObject { Value = turretGO };
                 }
                 else
                 {
@@ -228,7 +229,7 @@ namespace Blueprint.extension.Factory
             // Splits on an ASCII or full-width comma, so "1,2.5，3" gives (1, 2.5, 3); fewer than
             // three parts throws an index exception, and float.Parse throws on text that is not a
             // number.
-            return new Vector3(float.Parse(sArray[0]), float.Parse(sArray[1]), float.Parse(sArray[2]));
+            return new Vector3(float.Parse(sArray[0], CultureInfo.InvariantCulture), float.Parse(sArray[1], CultureInfo.InvariantCulture), float.Parse(sArray[2], CultureInfo.InvariantCulture));
         }
     }
 }
