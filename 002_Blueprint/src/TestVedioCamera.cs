@@ -182,6 +182,7 @@ public class TestVedioCamera : MonoBehaviour
         public void CloseMovie()
         {
             _movieTexture.Stop();
+            gameObject.GetComponent<AudioSource>().Stop();
             _showMovie = false;
         }
         void DrawWindow(int id)
@@ -195,6 +196,7 @@ public class TestVedioCamera : MonoBehaviour
             if (GUI.Button(new Rect(_movieWindowRect.width - 30 + 10f, 10f + 2f, 10f, 10f), string.Empty, _guistyleClose))
             {
                 _movieTexture.Stop();
+                gameObject.GetComponent<AudioSource>().Stop();
                 _showMovie = false;
                 if (CaseIntro.GetCaseIntroShow_Only())
 				{
@@ -210,6 +212,7 @@ public class TestVedioCamera : MonoBehaviour
                 if (GUI.Button(new Rect(12f, _movieWindowRect.height - 53, 40f, 40f), string.Empty, _guistylePlay))
                 {
                     _movieTexture.Play();
+                    gameObject.GetComponent<AudioSource>().Play();
                 }
             }
             else
@@ -217,6 +220,7 @@ public class TestVedioCamera : MonoBehaviour
                 if (GUI.Button(new Rect(12f, _movieWindowRect.height - 53, 40f, 40f), string.Empty, _guistylePause))
                 {
                     _movieTexture.Pause();
+                    gameObject.GetComponent<AudioSource>().Pause();
                 }
             }
             // Called last so the buttons get their clicks first and the rest of the window works

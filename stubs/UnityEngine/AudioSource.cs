@@ -56,6 +56,13 @@ namespace UnityEngine
 
 		public void Play(ulong delay) { Play(); }
 
+		public void Pause()
+		{
+			if (!_playing || _paused) return;
+			_pausedPosition = Position;
+			_paused = true;
+		}
+
 		public void Stop()
 		{
 			_playing = false;

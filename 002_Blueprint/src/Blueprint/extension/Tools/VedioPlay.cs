@@ -76,12 +76,18 @@ namespace Blueprint.extension.Tools
                 // With a 240-pixel window the bottom bar spans 175 to 240, and this 40-pixel
                 // button sits from 187 to 227.
                 if (GUI.Button(new Rect(12, _movieWindowRect.height - 53, 40, 40), string.Empty, _guistylePlay))
+                {
                     _movieTexture.Play();
+                    this.gameObject.GetComponent<AudioSource>().Play();
+                }
             }
             else
             {
                 if (GUI.Button(new Rect(12, _movieWindowRect.height - 53, 40, 40), string.Empty, _guistylePause))
+                {
                     _movieTexture.Pause();
+                    this.gameObject.GetComponent<AudioSource>().Pause();
+                }
             }
             #endregion            
             // Called last so the buttons above take their clicks first, while a press anywhere
@@ -105,6 +111,7 @@ namespace Blueprint.extension.Tools
             if (this.gameObject.GetComponent<AudioSource>() == null)
                 this.gameObject.AddComponent<AudioSource>();            
             this.gameObject.GetComponent<AudioSource>().clip = _movieTexture.audioClip;
+            this.gameObject.GetComponent<AudioSource>().loop = tmpLoop;
             // A clip that is already playing is left running rather than restarted.
             if (!_movieTexture.isPlaying)
             { 
@@ -119,6 +126,9 @@ namespace Blueprint.extension.Tools
             // Guards calls made before any movie has been started.
             if (_movieTexture != null)
                 _movieTexture.Stop();
+            AudioSource tmpAudio = this.gameObject.GetComponent<AudioSource>();
+            if (tmpAudio != null)
+                tmpAudio.Stop();
             _showMovie = false;
         }
     }
