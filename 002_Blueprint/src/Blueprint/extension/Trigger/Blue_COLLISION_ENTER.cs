@@ -140,7 +140,7 @@ namespace Blueprint.extension.Trigger
                                 {
                                     // Each listed object must carry a 3D Collider, or the whole
                                     // parameter set is rejected.
-                                    if (((BlueGameObject) varObj).Value.GetComponent<Collider>() != null)
+                                    if (((BlueGameObject) varObj).Value != null && ((BlueGameObject) varObj).Value.GetComponent<Collider>() != null)
                                     {
                                         _colliderGameObjectList.Add((BlueGameObject) varObj);
                                     }

@@ -138,7 +138,7 @@ namespace Blueprint.extension.Trigger
                                 {
                                     // A listed object without a Collider2D rejects the whole
                                     // parameter set; a 3D Collider does not count here.
-                                    if (((BlueGameObject) varObj).Value.GetComponent<Collider2D>() != null)
+                                    if (((BlueGameObject) varObj).Value != null && ((BlueGameObject) varObj).Value.GetComponent<Collider2D>() != null)
                                     {
                                         _colliderGameObjectList.Add((BlueGameObject) varObj);
                                     }

@@ -134,7 +134,7 @@ namespace Blueprint.extension.Trigger
 								IBlueVar tmp_var = BlueVarManager.GetBlueVar(tmp_string[i].Substring(1));
 								if (tmp_var.GetType() == typeof(BlueGameObject))
 								{
-									if (((BlueGameObject)tmp_var).Value.GetComponent<Collider>() != null)
+									if (((BlueGameObject)tmp_var).Value != null && ((BlueGameObject)tmp_var).Value.GetComponent<Collider>() != null)
 									{
 										_colliderGameObjectList.Add(tmp_var as BlueGameObject);
 									}

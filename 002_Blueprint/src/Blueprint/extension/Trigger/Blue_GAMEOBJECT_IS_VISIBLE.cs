@@ -56,7 +56,7 @@ namespace Blueprint.extension.Trigger
 
                         // Checked once at parse time against the object the variable holds now.
                         // The trigger is rejected if that object has no Renderer of its own.
-                        if (_inGameObject.Value.GetComponent<Renderer>() == null)
+                        if (_inGameObject.Value == null || _inGameObject.Value.GetComponent<Renderer>() == null)
                         {
                             Debug.LogError("GAMEOBJECT_IS_VISIBLE|物体是否可见 触发传入参数格式错误： + " + para_array[0] + "，该物体不存在Renderer组件，请检查！");
                             return false;

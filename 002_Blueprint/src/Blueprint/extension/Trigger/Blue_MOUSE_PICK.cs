@@ -159,7 +159,7 @@ namespace Blueprint.extension.Trigger
 					if (BlueVarManager.IsCreated (t_nameArray [i].Substring (1))) {
 						IBlueVar t_iBlueVar = BlueVarManager.GetBlueVar (t_nameArray [i].Substring (1));
 						if (t_iBlueVar.GetType () == typeof(BlueGameObject)) {
-							if (((BlueGameObject)t_iBlueVar).Value.GetComponent <Collider>() != null) {
+							if (((BlueGameObject)t_iBlueVar).Value != null && ((BlueGameObject)t_iBlueVar).Value.GetComponent <Collider>() != null) {
 								_nameList.Add (((BlueGameObject)t_iBlueVar).Value.name);
 							} else {
 								Debug.LogError ("MOUSE_PICK|鼠标点选 触发传入参数格式错误： + " + t_nameArray [i] + "，该物体不存在Collider组件，请检查！");

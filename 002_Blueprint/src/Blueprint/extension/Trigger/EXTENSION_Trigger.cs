@@ -1716,7 +1716,7 @@ namespace Blueprint.extension.Trigger
                                 IBlueVar blueVar = BlueVarManager.GetBlueVar(strArray[i].Substring(1));
                                 if(blueVar.GetType().Equals(typeof(BlueGameObject)))
                                 {
-                                    if(((BlueGameObject)blueVar).Value.GetComponent<Collider>() != null)
+                                    if(((BlueGameObject)blueVar).Value != null && ((BlueGameObject)blueVar).Value.GetComponent<Collider>() != null)
                                     {
                                         // The variable object itself is stored, so the filter
                                         // follows later changes to its Value.
