@@ -136,7 +136,7 @@ namespace Blueprint.extension.Trigger
                                 {
                                     // Every listed object needs a 3D Collider, or ParaParser
                                     // returns false for the whole set.
-                                    if (((BlueGameObject) varObj).Value.GetComponent<Collider>() != null)
+                                    if (((BlueGameObject) varObj).Value != null && ((BlueGameObject) varObj).Value.GetComponent<Collider>() != null)
                                     {
                                         _colliderGameObjectList.Add((BlueGameObject) varObj);
                                     }
