@@ -135,7 +135,7 @@ namespace Blueprint.extension.Trigger
                                 {
                                     // A listed object must have a Collider2D; one lacking it fails
                                     // the whole parse.
-                                    if (((BlueGameObject) varObj).Value.GetComponent<Collider2D>() != null)
+                                    if (((BlueGameObject) varObj).Value != null && ((BlueGameObject) varObj).Value.GetComponent<Collider2D>() != null)
                                     {
                                         _colliderGameObjectList.Add((BlueGameObject) varObj);
                                     }
