@@ -35,6 +35,13 @@ namespace Tests.Nodes002
                 ball.AddComponent<BoxCollider>();
                 ball.AddComponent<Rigidbody>();
                 GameObject lamp = new GameObject("Lamp");
+                GameObject pad = new GameObject("Pad");
+                pad.transform.position = new Vector3(0, -20, 0);
+                pad.AddComponent<BoxCollider2D>();
+                GameObject puck = new GameObject("Puck");
+                puck.transform.position = new Vector3(5, -20, 0);
+                puck.AddComponent<BoxCollider2D>();
+                puck.AddComponent<Rigidbody2D>();
                 new NodesProject
                 {
                     Formulas = new[] { R("BlueVar"), R("hit", "gameobject", ""), R("speed", "float", "1"),
@@ -45,6 +52,7 @@ namespace Tests.Nodes002
                         R("Fast", "FLOAT_COMPARE", "*speed,5,0,>"),
                         R("Lit", "GAMEOBJECT_IS_ACTIVE", "*lamp,*lampOn"),
                         R("Same", "OBJECT_COMPARE", "*hit,Ball,None,true"),
+                        R("Touch", "COLLISION_STAY_2D", "None,Puck,Pad"),
                     },
                     States = new[] {
                         R("Obj", "Wall"),
@@ -53,8 +61,9 @@ namespace Tests.Nodes002
                         R("", "#触发", "Fast", "", "Obj.SFast"),
                         R("", "#触发", "Lit", "", "Obj.SLit"),
                         R("", "#触发", "Same", "", "Obj.SSame"),
+                        R("", "#触发", "Touch", "", "Obj.STouch"),
                         On("SHit", "Hit"), On("SPress", "Press"), On("SFast", "Fast"), On("SLit", "Lit"),
-                        On("SSame", "Same"),
+                        On("SSame", "Same"), On("STouch", "Touch"),
                     },
                 }.Load(data);
                 // recorded triggers (the mouse ones) update in the Empty play state, which the TEE sets
@@ -62,9 +71,10 @@ namespace Tests.Nodes002
                 lamp.SetActive(false);
                 Engine.Frames(2);
                 Assert.False(State("Obj.SHit") || State("Obj.SPress") || State("Obj.SFast") || State("Obj.SLit")
-                             || State("Obj.SSame"));
+                             || State("Obj.SSame") || State("Obj.STouch"));
 
                 ball.transform.position = Vector3.zero;
+                puck.transform.position = pad.transform.position;
                 Input.mousePosition = cam.WorldToScreenPoint(wall.transform.position);
                 Input.SetMouseButton(0, true);
                 ((BlueFloat)BlueVarManager.GetBlueVar("speed")).Value = 7;
@@ -77,6 +87,7 @@ namespace Tests.Nodes002
                 Assert.True(State("Obj.SFast"));
                 Assert.True(State("Obj.SLit"));
                 Assert.True(State("Obj.SSame"));        // the variable now holds the object named
+                Assert.True(State("Obj.STouch"));       // the listed 2D object stays on the pad
                 Assert.True((bool)BlueVarManager.GetBlueVar("lampOn").GetValue());
             }
         }

@@ -145,7 +145,7 @@ namespace Blueprint.extension.Trigger
 								IBlueVar tmp_var = BlueVarManager.GetBlueVar(tmp_string[i].Substring(1));
 								if (tmp_var.GetType() == typeof(BlueGameObject))
 								{
-									if (((BlueGameObject)tmp_var).Value.GetComponent<Collider>() != null)
+									if (((BlueGameObject)tmp_var).Value != null && ((BlueGameObject)tmp_var).Value.GetComponent<Collider2D>() != null)
 									{
 										_colliderGameObjectList.Add(tmp_var as BlueGameObject);
 									}
@@ -178,7 +178,7 @@ namespace Blueprint.extension.Trigger
 							else
 							{
 								// Only objects that pass this component check can join the filter.
-								if (tmp_gameobject.GetComponent<Collider>() != null)
+								if (tmp_gameobject.GetComponent<Collider2D>() != null)
 								{
 									BlueGameObject tmp_blue_object = new BlueGameObject();
 									tmp_blue_object.Value = tmp_gameobject;
