@@ -7,6 +7,7 @@
  */
 using Blueprint.framework.api;
 using Blueprint.framework.impl;
+using System.Globalization;
 using UnityEngine;
 
 namespace Blueprint.extension.Trigger
@@ -75,9 +76,9 @@ namespace Blueprint.extension.Trigger
             {
                 try
                 {
-                    // float.Parse reads the text with the current culture's number format. Text
+                    // float.Parse reads the text with the invariant culture's number format. Text
                     // that fails to parse throws and is reported, and the parse returns false.
-                    _blueFloat1.Value = float.Parse(para_array[0]);
+                    _blueFloat1.Value = float.Parse(para_array[0], CultureInfo.InvariantCulture);
                 }
                 catch
                 {
@@ -117,7 +118,7 @@ namespace Blueprint.extension.Trigger
                 {
                     // The second operand follows the same rules, so both operands may be literals
                     // and the comparison result then never changes.
-                    _blueFloat2.Value = float.Parse(para_array[1]);
+                    _blueFloat2.Value = float.Parse(para_array[1], CultureInfo.InvariantCulture);
                 }
                 catch
                 {

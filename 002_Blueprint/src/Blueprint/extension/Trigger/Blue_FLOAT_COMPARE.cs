@@ -9,6 +9,7 @@
 using UnityEngine;
 using Blueprint.framework.api;
 using Blueprint.framework.impl;
+using System.Globalization;
 
 namespace Blueprint.extension.Trigger
 {
@@ -127,10 +128,10 @@ namespace Blueprint.extension.Trigger
                 //是否可强制转换为float被检测
                 try
                 {
-                    // float.Parse reads the text with the current culture's number format. Any
+                    // float.Parse reads the text with the invariant culture's number format. Any
                     // failure is caught and turned into a false return, while fields set from
                     // earlier parameters keep their new values.
-                    _blueFloat1.Value = float.Parse(para_array[0]);
+                    _blueFloat1.Value = float.Parse(para_array[0], CultureInfo.InvariantCulture);
                 }
                 catch
                 {
@@ -166,7 +167,7 @@ namespace Blueprint.extension.Trigger
                 //是否可强制转换为float被检测
                 try
                 {
-                    this._blueFloat2.Value = float.Parse(para_array[1]);
+                    this._blueFloat2.Value = float.Parse(para_array[1], CultureInfo.InvariantCulture);
                 }
                 catch
                 {
@@ -204,7 +205,7 @@ namespace Blueprint.extension.Trigger
                 //是否可强制转换为float被检测
                 try
                 {
-                    this._accuracy.Value = float.Parse(para_array[2]);
+                    this._accuracy.Value = float.Parse(para_array[2], CultureInfo.InvariantCulture);
                 }
                 catch
                 {

@@ -12,6 +12,7 @@ using System.Collections.Generic;
 using System;
 using Blueprint.framework.api;
 using Blueprint.framework.impl;
+using System.Globalization;
 
 namespace Blueprint.extension.Trigger
 {
@@ -223,7 +224,7 @@ namespace Blueprint.extension.Trigger
                             // A literal gets a new BlueFloat created here, while a "*name" part
                             // uses the object returned by the manager.
                             bf_array[j] = new BlueFloat();
-                            bf_array[j].Value = float.Parse(float_array[j]);
+                            bf_array[j].Value = float.Parse(float_array[j], CultureInfo.InvariantCulture);
                         }
                         catch
                         {
