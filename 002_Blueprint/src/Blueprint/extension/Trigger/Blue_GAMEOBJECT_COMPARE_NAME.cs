@@ -27,6 +27,11 @@ namespace Blueprint.extension.Trigger
 
         public override void OnUpdate()
         {
+            if (_inGameObject.Value == null)
+            {
+                _resultBool.Value = false;
+                return;
+            }
             if (_activeMode)
             {
                 // String == is ordinal and case-sensitive: the name "Door" against the text "door"

@@ -29,6 +29,11 @@ namespace Blueprint.extension.Trigger
 
         public override void OnUpdate()
         {
+            if (_inGameObject.Value == null)
+            {
+                _resultBool.Value = false;
+                return;
+            }
             if (_activeMode)
             {
                 // The tag is compared with ordinal, case-sensitive string ==, so the tag "Player"

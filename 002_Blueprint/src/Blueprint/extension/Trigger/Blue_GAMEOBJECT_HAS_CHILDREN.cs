@@ -23,7 +23,7 @@ namespace Blueprint.extension.Trigger
             // childCount counts only direct children, active or not, so an object whose only
             // descendant is a grandchild reads 0. The event fires on every frame the count stays
             // above zero, not just when it first becomes true.
-            if (_inGameObject.Value.transform.childCount > 0)
+            if (_inGameObject.Value != null && _inGameObject.Value.transform.childCount > 0)
             {
                 _resultBool.Value = true;
                 SendEvent();

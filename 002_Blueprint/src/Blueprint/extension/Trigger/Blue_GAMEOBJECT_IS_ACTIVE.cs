@@ -23,7 +23,7 @@ namespace Blueprint.extension.Trigger
             // activeInHierarchy is false whenever any ancestor is inactive, so an object with
             // activeSelf true under a disabled parent reads as inactive. The event repeats every
             // frame while this is true.
-            if (_inGameObject.Value.activeInHierarchy)
+            if (_inGameObject.Value != null && _inGameObject.Value.activeInHierarchy)
             {
                 _resultBool.Value = true;
                 SendEvent();

@@ -26,7 +26,7 @@ namespace Blueprint.extension.Trigger
             // Transform.IsChildOf matches at any depth and also when both transforms are the same.
             // With A under B under C, A against C is true, and A against A is true as well. The
             // event fires on each frame the condition holds.
-            if (_inGameObject.Value.transform.IsChildOf(_fatherGameObject.Value.transform))
+            if (_inGameObject.Value != null && _fatherGameObject.Value != null && _inGameObject.Value.transform.IsChildOf(_fatherGameObject.Value.transform))
             {
                 _resultBool.Value = true;
                 SendEvent();

@@ -22,7 +22,7 @@ namespace Blueprint.extension.Trigger
             // GetComponent looks only at this object, not its children. Renderer.isVisible is true
             // when any camera renders it, including the editor Scene view, so the event can fire
             // in the editor with no game camera facing it. It repeats every frame while visible.
-            if (_inGameObject.Value.GetComponent<Renderer>().isVisible)
+            if (_inGameObject.Value != null && _inGameObject.Value.GetComponent<Renderer>().isVisible)
             {
                 _resultBool.Value = true;
                 SendEvent();
