@@ -45,13 +45,15 @@ namespace Tests.Nodes002
                 new NodesProject
                 {
                     Formulas = new[] { R("BlueVar"), R("hit", "gameobject", ""), R("speed", "float", "1"),
-                                       R("lamp", "gameobject", "Lamp"), R("lampOn", "bool", "false") },
+                                       R("lamp", "gameobject", "Lamp"), R("lampOn", "bool", "false"),
+                                       R("gone", "gameobject", "") },
                     Triggers = new[] {
                         R("Hit", "COLLISION_ENTER", "*hit,None"),
                         R("Press", "ON_MOUSE_DOWN", ""),
                         R("Fast", "FLOAT_COMPARE", "*speed,5,0,>"),
                         R("Lit", "GAMEOBJECT_IS_ACTIVE", "*lamp,*lampOn"),
                         R("Same", "OBJECT_COMPARE", "*hit,Ball,None,true"),
+                        R("Empty", "GAMEOBJECT_IS_NULL", "*gone,None"),
                         R("Touch", "COLLISION_STAY_2D", "None,Puck,Pad"),
                     },
                     States = new[] {
@@ -61,9 +63,10 @@ namespace Tests.Nodes002
                         R("", "#触发", "Fast", "", "Obj.SFast"),
                         R("", "#触发", "Lit", "", "Obj.SLit"),
                         R("", "#触发", "Same", "", "Obj.SSame"),
+                        R("", "#触发", "Empty", "", "Obj.SEmpty"),
                         R("", "#触发", "Touch", "", "Obj.STouch"),
                         On("SHit", "Hit"), On("SPress", "Press"), On("SFast", "Fast"), On("SLit", "Lit"),
-                        On("SSame", "Same"), On("STouch", "Touch"),
+                        On("SSame", "Same"), On("SEmpty", "Empty"), On("STouch", "Touch"),
                     },
                 }.Load(data);
                 // recorded triggers (the mouse ones) update in the Empty play state, which the TEE sets
@@ -72,6 +75,7 @@ namespace Tests.Nodes002
                 Engine.Frames(2);
                 Assert.False(State("Obj.SHit") || State("Obj.SPress") || State("Obj.SFast") || State("Obj.SLit")
                              || State("Obj.SSame") || State("Obj.STouch"));
+                Assert.True(State("Obj.SEmpty"));       // the variable holds no object
 
                 ball.transform.position = Vector3.zero;
                 puck.transform.position = pad.transform.position;

@@ -21,7 +21,7 @@ namespace Blueprint.extension.Trigger
         {
             // Unity overrides == for objects, so a destroyed GameObject also compares equal to
             // null here, not only a missing reference.
-            if (_inGameObject.Value == null)
+            if (_inGameObject.Value != null)
             {
                 _resultBool.Value = false;
             }
