@@ -226,7 +226,7 @@ namespace Blueprint.extension.Trigger
 					Debug.LogError ("MOUSE_PICK|鼠标点选 触发传入参数格式错误： + " + para_array [1] + "，该BlueString变量未创建，请检查公式表填写！");
 					return false;
 				}
-			} else if (para_array [1].ToLower() == "null" || para_array [1].ToLower() == "null") {
+			} else if (para_array [1].ToLower() == "null" || para_array [1].ToLower() == "none") {
 				_isNullCamera = true;
 			} else {
 				GameObject t_go =  GameObjectTools.FindGameObject (para_array[1]);
