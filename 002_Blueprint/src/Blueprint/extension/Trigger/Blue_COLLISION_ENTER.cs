@@ -58,7 +58,7 @@ namespace Blueprint.extension.Trigger
                     // The match is by name only, so any collider named like a listed object
                     // counts. The break gives one event per collision even when several entries
                     // match.
-                    if (collision.transform.name.Equals(_colliderGameObjectList[i].Value.name))
+                    if (_colliderGameObjectList[i].Value != null && collision.transform.name.Equals(_colliderGameObjectList[i].Value.name))
                     {
                         _storeGameObject.Value = collision.gameObject;
                         this.SendEvent();

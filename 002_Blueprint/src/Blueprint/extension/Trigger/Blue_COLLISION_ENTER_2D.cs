@@ -58,7 +58,7 @@ namespace Blueprint.extension.Trigger
                     // Compares the other object's name with each listed object's name, so matching
                     // is by name, not identity. The break stops at the first hit, giving one event
                     // per collision.
-                    if (collision2D.transform.name.Equals(_colliderGameObjectList[i].Value.name))
+                    if (_colliderGameObjectList[i].Value != null && collision2D.transform.name.Equals(_colliderGameObjectList[i].Value.name))
                     {
                         _storeGameObject.Value = collision2D.transform.gameObject;
                         this.SendEvent();

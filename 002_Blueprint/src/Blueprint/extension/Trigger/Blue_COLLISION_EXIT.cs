@@ -57,7 +57,7 @@ namespace Blueprint.extension.Trigger
                 {
                     // Matches by name, not by instance, so a different object with a listed name
                     // also counts. The break limits each exit to one event.
-                    if (collision.transform.name.Equals(_colliderGameObjectList[i].Value.name))
+                    if (_colliderGameObjectList[i].Value != null && collision.transform.name.Equals(_colliderGameObjectList[i].Value.name))
                     {
                         _storeGameObject.Value = collision.transform.gameObject;
                         this.SendEvent();

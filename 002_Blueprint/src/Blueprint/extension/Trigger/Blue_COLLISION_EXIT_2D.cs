@@ -55,7 +55,7 @@ namespace Blueprint.extension.Trigger
                 {
                     // Compares names only, so matching ignores instance identity. The break
                     // ensures one event per exit even if names repeat in the list.
-                    if (collision2D.transform.name.Equals(_colliderGameObjectList[i].Value.name))
+                    if (_colliderGameObjectList[i].Value != null && collision2D.transform.name.Equals(_colliderGameObjectList[i].Value.name))
                     {
                         _storeGameObject.Value = collision2D.transform.gameObject;
                         this.SendEvent();

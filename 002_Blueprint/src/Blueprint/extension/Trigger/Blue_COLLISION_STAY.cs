@@ -48,7 +48,7 @@ namespace Blueprint.extension.Trigger
 				{
 					// Matching is by name, not by object identity. If the list holds an object
 					// named Box, any other object named Box also matches.
-					if (collision.transform.name.Equals(_colliderGameObjectList[i].Value.name))
+					if (_colliderGameObjectList[i].Value != null && collision.transform.name.Equals(_colliderGameObjectList[i].Value.name))
 					{
 						_storeGameObject.Value = collision.transform.gameObject;
 						SendEvent();

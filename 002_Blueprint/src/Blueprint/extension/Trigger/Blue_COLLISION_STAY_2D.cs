@@ -48,7 +48,7 @@ namespace Blueprint.extension.Trigger
 				{
 					// Only names are compared. An object that was not listed still matches if it
 					// shares a name with a listed one.
-					if (collision2D.transform.name.Equals(_colliderGameObjectList[i].Value.name))
+					if (_colliderGameObjectList[i].Value != null && collision2D.transform.name.Equals(_colliderGameObjectList[i].Value.name))
 					{
 						_storeGameObject.Value = collision2D.transform.gameObject;
 						SendEvent();

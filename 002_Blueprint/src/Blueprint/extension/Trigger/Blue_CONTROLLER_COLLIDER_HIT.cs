@@ -48,7 +48,7 @@ namespace Blueprint.extension.Trigger
 				{
 					// The comparison uses names only. If the list holds "Crate", every object
 					// named "Crate" triggers the event, not just the listed one.
-					if (controller_collider_hit.transform.name.Equals(_colliderGameObjectList[i].Value.name))
+					if (_colliderGameObjectList[i].Value != null && controller_collider_hit.transform.name.Equals(_colliderGameObjectList[i].Value.name))
 					{
 						_storeGameObject.Value = controller_collider_hit.transform.gameObject;
 						SendEvent();

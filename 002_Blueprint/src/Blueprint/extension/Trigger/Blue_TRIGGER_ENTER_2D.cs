@@ -62,7 +62,7 @@ namespace Blueprint.extension.Trigger
             for (int i = 0; i < _colliderGameObjectList.Count; i++)
             {
                 // 如果触发时，名称相同
-                if (collider2D.gameObject.name.Equals(_colliderGameObjectList[i].Value.name))
+                if (_colliderGameObjectList[i].Value != null && collider2D.gameObject.name.Equals(_colliderGameObjectList[i].Value.name))
                 {
                     // Matching is by name, not by reference, so a second object named "Ball" also
                     // matches a listed "Ball". The holder is written before SendEvent so listeners
@@ -179,7 +179,7 @@ namespace Blueprint.extension.Trigger
                                 {
                                     // Each watched object must carry a Collider2D; the check reads
                                     // the variable's current Value.
-                                    if (((BlueGameObject)blue_var).Value.GetComponent<Collider2D>() != null)
+                                    if (((BlueGameObject)blue_var).Value != null && ((BlueGameObject)blue_var).Value.GetComponent<Collider2D>() != null)
                                     {
                                         // The variable itself is stored, not its current object,
                                         // so TriggerEnter2D compares against whatever the variable

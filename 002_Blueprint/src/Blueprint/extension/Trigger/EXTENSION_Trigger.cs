@@ -1633,7 +1633,7 @@ namespace Blueprint.extension.Trigger
                 int index = 0;
                 while(index < this._colliderGameObjectList.Count)
                 {
-                    if(collider.gameObject.name.Equals(this._colliderGameObjectList[index].Value.name))
+                    if(this._colliderGameObjectList[index].Value != null && collider.gameObject.name.Equals(this._colliderGameObjectList[index].Value.name))
                     {
                         this._storeGameObject.Value = collider.gameObject;
                         base.SendEvent();
