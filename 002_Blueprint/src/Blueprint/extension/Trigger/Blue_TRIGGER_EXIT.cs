@@ -74,7 +74,7 @@ namespace Blueprint.extension.Trigger
                 for (int i = 0; i < _colliderGameObjectList.Count; i++)
                 {
                     // 如果触发时，名称相同
-                    if (collider.gameObject.name.Equals(_colliderGameObjectList[i].Value.name))
+                    if (_colliderGameObjectList[i].Value != null && collider.gameObject.name.Equals(_colliderGameObjectList[i].Value.name))
                     {
                         // Comparison is by name, so an object that only shares a listed object's
                         // name also matches.
@@ -185,7 +185,7 @@ namespace Blueprint.extension.Trigger
                                 {
                                     // Watched objects must carry a 3D Collider; a Collider2D alone
                                     // fails this check.
-                                    if (((BlueGameObject)blue_var).Value.GetComponent<Collider>() != null)
+                                    if (((BlueGameObject)blue_var).Value != null && ((BlueGameObject)blue_var).Value.GetComponent<Collider>() != null)
                                     {
                                         // The variable object itself goes in the list, so matching
                                         // later uses whatever object it holds at exit time.
