@@ -74,7 +74,7 @@ namespace Blueprint.extension.Trigger
                 for (int i = 0; i < _colliderGameObjectList.Count; i++)
                 {
                     // 如果触发时，名称相同
-                    if (collider2D.gameObject.name.Equals(_colliderGameObjectList[i].Value.name))
+                    if (_colliderGameObjectList[i].Value && collider2D.gameObject.name.Equals(_colliderGameObjectList[i].Value.name))
                     {
                         // Objects are matched by name only; any object carrying a listed name
                         // fires, whichever instance it is.
@@ -183,7 +183,7 @@ namespace Blueprint.extension.Trigger
                                 {
                                     // A watched object must have a Collider2D, read from the
                                     // variable's current Value.
-                                    if (((BlueGameObject)blue_var).Value.GetComponent<Collider2D>() != null)
+                                    if (((BlueGameObject)blue_var).Value != null && ((BlueGameObject)blue_var).Value.GetComponent<Collider2D>() != null)
                                     {
                                         // Storing the variable itself means later changes to its
                                         // Value change what TriggerExit2D matches against.
