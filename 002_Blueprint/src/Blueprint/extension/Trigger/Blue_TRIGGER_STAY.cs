@@ -73,7 +73,7 @@ namespace Blueprint.extension.Trigger
                 for (int i = 0; i < _colliderGameObjectList.Count; i++)
                 {
                     // 如果触发时，名称相同
-                    if (collider.gameObject.name.Equals(_colliderGameObjectList[i].Value.name))
+                    if (_colliderGameObjectList[i].Value != null && collider.gameObject.name.Equals(_colliderGameObjectList[i].Value.name))
                     {
                         // Names are compared, not references, so same-named objects count as
                         // matches.
@@ -182,7 +182,7 @@ namespace Blueprint.extension.Trigger
                                 {
                                     // Each watched object needs a 3D Collider; an object with only
                                     // a Collider2D is rejected.
-                                    if (((BlueGameObject)blue_var).Value.GetComponent<Collider>() != null)
+                                    if (((BlueGameObject)blue_var).Value != null && ((BlueGameObject)blue_var).Value.GetComponent<Collider>() != null)
                                     {
                                         // The variable is kept by reference, so matching in
                                         // TriggerStay follows its current Value.
