@@ -52,7 +52,7 @@ namespace Blueprint.extension.Trigger
             {
                 for (int i = 0; i < _colliderGameObjectList.Count; i++)
                 {
-                    if (collider2D.gameObject.name.Equals(_colliderGameObjectList[i].Value.name))
+                    if (_colliderGameObjectList[i].Value != null && collider2D.gameObject.name.Equals(_colliderGameObjectList[i].Value.name))
                     {
                         _storeGameObject.Value = collider2D.gameObject;
                         SendEvent();
@@ -130,7 +130,7 @@ namespace Blueprint.extension.Trigger
                             {
                                 // Each filter object must carry a Collider2D at parse time; the
                                 // check is not repeated when triggers arrive.
-                                if (((BlueGameObject)BlueVarManager.GetBlueVar(gameoObj_array[i].Substring(1))).Value.GetComponent<Collider2D>() != null)
+                                if (((BlueGameObject)BlueVarManager.GetBlueVar(gameoObj_array[i].Substring(1))).Value != null && ((BlueGameObject)BlueVarManager.GetBlueVar(gameoObj_array[i].Substring(1))).Value.GetComponent<Collider2D>() != null)
                                 {
                                     _colliderGameObjectList.Add((BlueGameObject)BlueVarManager.GetBlueVar(gameoObj_array[i].Substring(1)));
                                 }
