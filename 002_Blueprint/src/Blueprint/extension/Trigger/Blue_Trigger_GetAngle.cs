@@ -103,6 +103,10 @@ namespace Blueprint.extension.Trigger
                     // Unity's parent setter keeps the world pose, so after reparenting
                     // localEulerAngles express the rotation relative to _ref; this relies on
                     // _ref.Value being non-null at this moment.
+                    if (_ref.Value == null)
+                    {
+                        return;
+                    }
                     Transform t = _tran.Value.transform.parent;
                     _tran.Value.transform.parent = _ref.Value.transform;
                     if (_axis == 0)
