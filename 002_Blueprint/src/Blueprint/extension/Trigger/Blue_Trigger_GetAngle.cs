@@ -108,6 +108,7 @@ namespace Blueprint.extension.Trigger
                         return;
                     }
                     Transform t = _tran.Value.transform.parent;
+                    int siblingIndex = _tran.Value.transform.GetSiblingIndex();
                     _tran.Value.transform.parent = _ref.Value.transform;
                     if (_axis == 0)
                     {
@@ -129,6 +130,7 @@ namespace Blueprint.extension.Trigger
                     // hierarchy is the same after each frame; without this the object would stay
                     // under the reference.
                     _tran.Value.transform.parent = t;
+                    _tran.Value.transform.SetSiblingIndex(siblingIndex);
                 }
             }
         }

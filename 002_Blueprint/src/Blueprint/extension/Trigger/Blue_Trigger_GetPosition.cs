@@ -89,11 +89,12 @@ namespace Blueprint.extension.Trigger
                         _posVec.Value = _tran.Value.transform.position;
                     }
                 }
-                else
+                else if (_ref.Value != null)
                 {
                     // Keeps the current parent, possibly null, so it can be restored after the
                     // read.
                     Transform t = _tran.Value.transform.parent;
+                    int siblingIndex = _tran.Value.transform.GetSiblingIndex();
                     // The parent setter keeps the world position, so localPosition becomes the
                     // offset in the reference's space, including its rotation and scale. Example:
                     // reference unrotated and unscaled at (2,0,0), object at world (5,0,0): x
@@ -118,6 +119,7 @@ namespace Blueprint.extension.Trigger
                     // Puts the object back under its old parent so each frame leaves the hierarchy
                     // unchanged.
                     _tran.Value.transform.parent = t;
+                    _tran.Value.transform.SetSiblingIndex(siblingIndex);
                 }
             }
         }
