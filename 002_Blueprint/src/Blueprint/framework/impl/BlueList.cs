@@ -19,7 +19,7 @@ namespace Blueprint.framework.impl
 
         /// <summary>
         /// IBlueVar type instantiated for each new element; set by SetValue's dictionary branch or
-        /// copied by ReSetValue, and needed by Add and Insert.
+        /// copied by ReSetValue, Add and Insert, and needed by Add and Insert.
         /// </summary>
         private Type _t;//类型
         /// <summary>
@@ -157,6 +157,10 @@ namespace Blueprint.framework.impl
             IBlueVar element = (IBlueVar)Activator.CreateInstance(_t);
             blue_var = ReSetValue(blue_var);
             element.SetValue(blue_var.GetValue());
+            if (element is BlueList && blue_var is BlueList)
+            {
+                ((BlueList)element)._t = ((BlueList)blue_var)._t;
+            }
             _value.Add(element);
         }
 
@@ -178,6 +182,10 @@ namespace Blueprint.framework.impl
                     temp = ReSetValue(temp_list[i]);
                     IBlueVar element = (IBlueVar)Activator.CreateInstance(temp_list.GetChildType);
                     element.SetValue(temp.GetValue());
+                    if (element is BlueList && temp is BlueList)
+                    {
+                        ((BlueList)element)._t = ((BlueList)temp)._t;
+                    }
                     temp_list_1.Add(element);
                 }
                 return temp_list_1;
@@ -196,7 +204,12 @@ namespace Blueprint.framework.impl
                 return;
             }
             IBlueVar element = (IBlueVar)Activator.CreateInstance(_t);
+            blue_var = ReSetValue(blue_var);
             element.SetValue(blue_var.GetValue());
+            if (element is BlueList && blue_var is BlueList)
+            {
+                ((BlueList)element)._t = ((BlueList)blue_var)._t;
+            }
             // An insert at or before the bound slot pushes it one place right; for example _tag 2
             // and an insert at 1 give _tag 3, while with no binding (_tag -1) nothing changes.
             if (i <= _tag)
