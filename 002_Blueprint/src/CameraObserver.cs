@@ -114,6 +114,8 @@ public class CameraObserver {
             {
                 Debug.LogError("平台有更新，请将Assets/_Prefab/FocusCamera拖动到Hierarchy场景中！");
             }
+            else
+            {
             // FocusCamera copies the projection type, position and rotation of MainCamera_Follow
             // so that switching between them shows the same view.
             if (MainCamera_Follow.GetComponent<Camera>().orthographic)
@@ -133,6 +135,7 @@ public class CameraObserver {
             FocusCamera.GetComponent<Camera>().depth = -2;
             FocusCamera.GetComponent<Camera>().cullingMask = ~(1 << 8 | 1 << 9);
             FocusCamera.SetActive(false);
+            }
         }
 
         if (MinmapCamera == null)
@@ -221,9 +224,8 @@ public class CameraObserver {
             isFocusMode = false;
 
         }
-        // Set for every mode, so after mode 3 it replaces the false that Focus_Follow had just
-        // stored.
-        IsCameraFree = true;
+        // Set for every mode; only mode 3 keeps the false that Focus_Follow had just stored.
+        IsCameraFree = mode_type != 3;
     }
 
     /// <summary>
@@ -533,6 +535,8 @@ public class CameraObserver {
     {
         //Load Color
         BGColorList.Clear();
+        BGT2dList.Clear();
+        BGStyleList.Clear();
         // A missing file leaves all three lists unfilled and returns before the saved PlayerPrefs
         // colour is read.
         string filepath = Application.streamingAssetsPath + "/Sketch//背景色/BGColor.json";
