@@ -382,7 +382,13 @@ public partial class CaseIntro : MonoBehaviour
             coll_partList = coll_partList + File.ReadAllText(file_path);
             try
             {
-                caseData = JsonConvert.DeserializeObject<CaseIntroduction>(coll_partList);
+                CaseIntroduction loaded = JsonConvert.DeserializeObject<CaseIntroduction>(coll_partList);
+                if (loaded == null)
+                {
+                    Debug.LogError(file_path + "，案例介绍文件加载失败！");
+                    return false;
+                }
+                caseData = loaded;
             }
             catch (Exception e)
             {
@@ -411,7 +417,7 @@ public partial class CaseIntro : MonoBehaviour
                 leftArrowOn = true;
                 return;
             }
-            else if (!is_next && caseData.GetCurrentIndex() == 0)
+            else if (!is_next && caseData.GetCurrentIndex() == 0 && !CaseIntroQuestion.showCaseIntroQuestion)
             {
                 gameObject.GetComponent<TestVedioCamera>().StartMovie();
                 leftArrowOn = false;
