@@ -228,6 +228,7 @@ public class ChooseGroup : MonoBehaviour
                     st_Slice.SectionObj.Add((GameObject)gb);
                 }
                 st_Slice.SubjointInitialize();
+                my_choose.Clear();
             }
             else if (cmd == "Hide")
             {
