@@ -147,6 +147,33 @@ namespace Tests.Exam006
         }
 
         /// <summary>
+        /// Exercise mode, a step that keeps a part near another (CIRCLEREGION): Cap, turned a quarter about z and 3
+        /// from Box, is moved in the world straight toward Box until it is 1 away, while the step waits for its click.
+        /// </summary>
+        [Fact]
+        public void Exercise_CircleRegion_PullsThePartTowardItsTarget()
+        {
+            using (TempData data = new TempData())
+            {
+                ExamReset();
+                string project = Project(data, "T1");
+                string task = Task(project, "T1", R("C1", "限位"));
+                Table(task, "C1", new[] { R("1", "M1", "", "", "", "", "TRIGGER@1|TRIGGER@2", "") },
+                    Sheet("TRIGGER", TriggerTitle, R("1", "1", "MOUSEDOWN", "", "0", "Box", "", ""), R("2", "2", "CIRCLEREGION", "", "Cap", "Box", "1", "")));
+                GameObject box, other;
+                FunctionManager functions = OpenWithBoxAndOther("Case1", "T1", "任务1", out box, out other);
+                GameObject cap = new GameObject("Cap");
+                cap.transform.position = new Vector3(3, 0, 0);
+                cap.transform.eulerAngles = new Vector3(0, 0, 90);
+                functions.st_Teaching.ExercisingProcess();
+                Until(() => MotionPlatformData.triggerPlay);
+                Engine.Frames(2);
+
+                Tests.Motion003.MotionLesson.Near(new Vector3(1, 0, 0), cap.transform.position);
+            }
+        }
+
+        /// <summary>
         /// Exam mode with level awards: three scored steps of 10 (考核.xls). The first is done at once (full
         /// marks, a watermelon), the second after its 1 s limit ran out (half, an apple), the third with a
         /// wrong choice (nothing, a bomb). The exam ends with the table: 15 of 30 is 50 %, the attempt is

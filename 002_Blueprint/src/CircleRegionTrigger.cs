@@ -79,12 +79,16 @@ public class CircleRegionTrigger : TriggerInfo
 
     public override void SingleTrigger(Event current_event)
     {
+        if (limitObj == null || targetObj == null)
+        {
+            return;
+        }
         Vector3 displayDistance = targetObj.transform.position-limitObj.transform.position;
         // Example: a target 5 units away with a limit of 3 translates the limited object by a
         // vector of length 2 along that offset.
         if (displayDistance.magnitude>limitDistance)
         {
-            limitObj.transform.Translate( displayDistance.normalized*(displayDistance.magnitude-limitDistance));
+            limitObj.transform.Translate( displayDistance.normalized*(displayDistance.magnitude-limitDistance), Space.World);
         }
      }
     public override void AfterMotionInvalid(bool triggerFinish)
