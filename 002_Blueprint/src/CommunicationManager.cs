@@ -31,7 +31,8 @@ public class CommunicationManager : MonoBehaviour
         string _path = Application.streamingAssetsPath + "/通讯配置.txt";
         if (File.Exists(_path))
         {
-            StreamReader sr = new StreamReader(_path, Encoding.Default);
+            using (StreamReader sr = new StreamReader(_path, Encoding.Default))
+            {
             string line;
             while ((line = sr.ReadLine()) != null)
             {
@@ -48,6 +49,7 @@ public class CommunicationManager : MonoBehaviour
                 {
                     listenPort = int.Parse(strArray[1]);
                 }
+            }
             }
         }
         else
