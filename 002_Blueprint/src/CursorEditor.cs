@@ -74,7 +74,7 @@ public class CursorEditor : MonoBehaviour
 				// The GUI y is flipped back to screen space and z is set to the camera's distance
 				// from the named object, so ScreenToWorldPoint yields a point at that depth; on a
 				// 1080-pixel screen a marker at GUI y 100 becomes screen y 980.
-				if (GUI.Button(new Rect(UnityEngine.Screen.width - 200, 100, 180, 30), "记录信息"))
+				if (GUI.Button(new Rect(UnityEngine.Screen.width - 200, 100, 180, 30), "记录信息") && GameObject.Find(obj_start) != null && GameObject.Find(obj_end) != null)
 				{
 					Vector3 vec = this.vec_start;
 					vec.y = Screen.height - vec.y;
@@ -100,7 +100,7 @@ public class CursorEditor : MonoBehaviour
 					GUI.Label(new Rect(UnityEngine.Screen.width - 400, 10, 180, 30), "旋转开始位置对应的物体");
 					obj_start = GUI.TextField(new Rect(UnityEngine.Screen.width - 200, 10, 180, 30), obj_start);
 				}
-				if (GUI.Button(new Rect(UnityEngine.Screen.width - 200, 100, 180, 30), "记录信息"))
+				if (GUI.Button(new Rect(UnityEngine.Screen.width - 200, 100, 180, 30), "记录信息") && GameObject.Find(obj_start) != null && GameObject.Find(obj_center) != null)
 				{
 					Vector3 vec = this.vec_start;
 					vec.y = Screen.height - vec.y;
