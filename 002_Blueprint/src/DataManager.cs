@@ -52,10 +52,10 @@ public class DataManager
 
 
             string desktopPath = Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory);
-            // The template at taskRootPath plus the template name is copied, overwriting any
-            // existing file. It goes to the prefixed name, or to the plain file name when
+            // The template at taskRootPath plus the template name is copied when the output
+            // file is missing. It goes to the prefixed name, or to the plain file name when
             // IsSuccess is true.
-            if (!File.Exists(desktopPath + "/" + title + tmpFileName + ".xls"))
+            if (!File.Exists(desktopPath + "/" + (GarreFenParams.IsSuccess == false ? title : string.Empty) + tmpFileName + ".xls"))
             {
                 if (GarreFenParams.IsSuccess == false)
                     File.Copy(MotionPlatformData.taskRootPath + tmpMobanName + ".xls", desktopPath + "/" + title + tmpFileName + ".xls", true);
