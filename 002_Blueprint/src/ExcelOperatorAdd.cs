@@ -41,6 +41,7 @@ public class ExcelOperatorAdd
         arguments += " " + temp;
         // A new Process per call replaces the previous reference; earlier launches keep running on
         // their own.
+        if (_myProcess != null) _myProcess.Dispose();
         _myProcess = new Process();
         try
         {
@@ -71,6 +72,7 @@ public class ExcelOperatorAdd
         arguments += " " + "\"" + filePath + "\"";
         arguments += " " + "\"" + sheetName + "\"";
         arguments += " " + rowNum;
+        if (_myProcess != null) _myProcess.Dispose();
         _myProcess = new Process();
         //可执行程序路径
         _excelExePath = Application.dataPath + "/Plugins/EXE/ExcelOpration.exe";
@@ -96,6 +98,7 @@ public class ExcelOperatorAdd
         arguments += " " + rowNum;
         arguments += " " + columnNum;
         arguments += " " + tmpContent;
+        if (_myProcess != null) _myProcess.Dispose();
         _myProcess = new Process();
         try
         {
