@@ -52,9 +52,10 @@ public class GUIInitial : MonoBehaviour {
         FuncPara.t2d_tipsWindow= (Texture2D)Resources.Load("_Sketch/Texture/CustomMenu/Tips");
 		
 		// Maps each WindowColor value to its background image, one Add per key. A Dictionary's Add
-		// throws on a key that is already present. Because these tables are static, running this
-		// Awake a second time in one session, for example from a second copy of the component,
-		// fails at the first repeated key and skips everything after it.
+		// throws on a key that is already present. Because these tables are static, each is cleared
+		// before its Adds, so running this Awake a second time in one session, for example from a
+		// second copy of the component, refills them.
+		FuncPara.t2d_colorWindow.Clear();
 		FuncPara.t2d_colorWindow.Add(WindowColor.Blue,   (Texture2D)Resources.Load("_Sketch/Texture/CustomMenu/Blue") );
 		FuncPara.t2d_colorWindow.Add(WindowColor.Black,  (Texture2D)Resources.Load("_Sketch/Texture/CustomMenu/Black") );
 		FuncPara.t2d_colorWindow.Add(WindowColor.BlueViolet, (Texture2D)Resources.Load("_Sketch/Texture/CustomMenu/BlueViolet") );
@@ -262,6 +263,7 @@ public class GUIInitial : MonoBehaviour {
         // from the main folder, so this table returns the main-folder artwork whatever language
         // the key is in. The English-folder artwork comes only from EnglishLeveStringDic. Keys are
         // compared exactly, so "Super" matches but "super" does not.
+        FuncPara.leveStringDic.Clear();
         FuncPara.leveStringDic.Add("学神",(Texture2D)Resources.Load("_Sketch/Texture/PNG1/闯关评定步骤PNG/学神"));
         FuncPara.leveStringDic.Add("学霸",(Texture2D)Resources.Load("_Sketch/Texture/PNG1/闯关评定步骤PNG/学霸"));
         FuncPara.leveStringDic.Add("学民",(Texture2D)Resources.Load("_Sketch/Texture/PNG1/闯关评定步骤PNG/学民"));
@@ -279,6 +281,7 @@ public class GUIInitial : MonoBehaviour {
 
         // Same keys and the same English-to-Chinese pairing as leveStringDic, but every image
         // comes from the English subfolder.
+        FuncPara.EnglishLeveStringDic.Clear();
         FuncPara.EnglishLeveStringDic.Add("学神", (Texture2D)Resources.Load("_Sketch/Texture/PNG1/闯关评定步骤PNG/English/学神"));
         FuncPara.EnglishLeveStringDic.Add("学霸", (Texture2D)Resources.Load("_Sketch/Texture/PNG1/闯关评定步骤PNG/English/学霸"));
         FuncPara.EnglishLeveStringDic.Add("学民", (Texture2D)Resources.Load("_Sketch/Texture/PNG1/闯关评定步骤PNG/English/学民"));
@@ -309,6 +312,7 @@ public class GUIInitial : MonoBehaviour {
 		
         // Follows the leveStringDic pattern on the overall result images: six Chinese keys and
         // five English keys, with the English keys pointing at main-folder images.
+        FuncPara.totalStringDic.Clear();
         FuncPara.totalStringDic.Add("学神",(Texture2D)Resources.Load("_Sketch/Texture/PNG1/闯关评定总结果PNG图/学神"));
         FuncPara.totalStringDic.Add("学霸",(Texture2D)Resources.Load("_Sketch/Texture/PNG1/闯关评定总结果PNG图/学霸"));
         FuncPara.totalStringDic.Add("学民",(Texture2D)Resources.Load("_Sketch/Texture/PNG1/闯关评定总结果PNG图/学民"));
@@ -324,6 +328,7 @@ public class GUIInitial : MonoBehaviour {
 
         // English-folder images for the overall result, with the same keys and pairing as
         // totalStringDic.
+        FuncPara.EnglishtotalStringDic.Clear();
         FuncPara.EnglishtotalStringDic.Add("学神", (Texture2D)Resources.Load("_Sketch/Texture/PNG1/闯关评定总结果PNG图/English/学神"));
         FuncPara.EnglishtotalStringDic.Add("学霸", (Texture2D)Resources.Load("_Sketch/Texture/PNG1/闯关评定总结果PNG图/English/学霸"));
         FuncPara.EnglishtotalStringDic.Add("学民", (Texture2D)Resources.Load("_Sketch/Texture/PNG1/闯关评定总结果PNG图/English/学民"));
@@ -365,6 +370,7 @@ public class GUIInitial : MonoBehaviour {
 		
 		// Keys are the strings "1" to "6", not integers, so a numeric place must be converted
 		// first, for example 3 becomes "3". A place outside 1 to 6 finds no entry.
+		FuncPara.totalTexDic.Clear();
 		FuncPara.totalTexDic.Add("1",(Texture2D)Resources.Load("_Sketch/Texture/PNG1/闯关评定总结果PNG图/0000"));
         FuncPara.totalTexDic.Add("2",(Texture2D)Resources.Load("_Sketch/Texture/PNG1/闯关评定总结果PNG图/002"));
         FuncPara.totalTexDic.Add("3",(Texture2D)Resources.Load("_Sketch/Texture/PNG1/闯关评定总结果PNG图/003"));
@@ -461,6 +467,7 @@ public class GUIInitial : MonoBehaviour {
 		// finds nothing. Its English keys also pair differently: Ordinary shares 称号3 with 学酥, and
 		// Fair shares 称号4 with 学弱. leveStringDic pairs Fair with 学民, so the same English name
 		// returns badges for different Chinese titles across the tables.
+		FuncPara.rankingDic.Clear();
 		FuncPara.rankingDic.Add("学神",(Texture2D)Resources.Load("_Sketch/Texture/PNG1/排名栏PNG/称号1"));
         FuncPara.rankingDic.Add("学霸",(Texture2D)Resources.Load("_Sketch/Texture/PNG1/排名栏PNG/称号2"));
         FuncPara.rankingDic.Add("学酥",(Texture2D)Resources.Load("_Sketch/Texture/PNG1/排名栏PNG/称号3"));
@@ -475,6 +482,7 @@ public class GUIInitial : MonoBehaviour {
 
         // English-folder _Eng badges with exactly the key arrangement of rankingDic, including the
         // Ordinary and Fair pairings and the missing 学民 key.
+        FuncPara.EnglishrankingDic.Clear();
         FuncPara.EnglishrankingDic.Add("学神", (Texture2D)Resources.Load("_Sketch/Texture/PNG1/排名栏PNG/English/学神_Eng"));
         FuncPara.EnglishrankingDic.Add("学霸", (Texture2D)Resources.Load("_Sketch/Texture/PNG1/排名栏PNG/English/学霸_Eng"));
         FuncPara.EnglishrankingDic.Add("学酥", (Texture2D)Resources.Load("_Sketch/Texture/PNG1/排名栏PNG/English/学酥_Eng"));
