@@ -101,17 +101,19 @@ public class BasicOperate : MonoBehaviour {
 	void OnGUI () 
 	{
 		if (operationFinish) {
+			GUIStyle oldWindow = GUI.skin.window;
 			GUI.skin.window = FuncPara.skin_hiMenu.window;
 			// GUI.Window returns the possibly dragged rectangle, so the result is stored back to
 			// keep its position across frames; IDs 41 and 42 keep the two windows apart.
 			finishRect = GUI.Window (41, finishRect, ConfirmWindow, string.Empty);
-			GUI.skin.window = null;
+			GUI.skin.window = oldWindow;
 		}
 
 		if (showTips) {
+			GUIStyle oldWindow = GUI.skin.window;
 			GUI.skin.window =  FuncPara.skin_hiMenu.window;
 			tipsRect = GUI.Window (42, tipsRect, TipsWindow, string.Empty, myGUIStyle);
-			GUI.skin.window = null;
+			GUI.skin.window = oldWindow;
 		}
 
 	}

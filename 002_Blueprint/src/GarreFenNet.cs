@@ -261,12 +261,13 @@ public class GarreFenNet : MonoBehaviour {
     {
         if (Intermediate.Change)
         {
-            // The menu skin's window style is swapped in for this one window and then cleared
+            // The menu skin's window style is swapped in for this one window and then restored
             // again.
+            GUIStyle oldWindow = GUI.skin.window;
             GUI.skin.window = FuncPara.skin_hiMenu.window;
             inputRect = GUI.Window(12, inputRect, Intermediate.QuitWindow, string.Empty);
             GUI.BringWindowToFront(12);
-            GUI.skin.window = null;
+            GUI.skin.window = oldWindow;
         }
     }
     /// <summary>
@@ -297,8 +298,15 @@ public class GarreFenNet : MonoBehaviour {
             {
                 GarreFenParams.STU_TASK = temp[0];
                 Intermediate.AboutExam();
-                GarreFenParams.CUSTOMID = GarreFenParams.TASK_CUSTOMID[GarreFenParams.STU_TASK];
                 hasLoaded = false;
+                try
+                {
+                    GarreFenParams.CUSTOMID = GarreFenParams.TASK_CUSTOMID[GarreFenParams.STU_TASK];
+                }
+                catch
+                {
+                    Debug.LogError("启动代码格式错误");
+                }
             }
         }
     }

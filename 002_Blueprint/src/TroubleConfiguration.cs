@@ -88,9 +88,10 @@ public class TroubleConfiguration : MonoBehaviour {
 		void OnGUI(){
 				
 				if(showTroubleConfiguration){
+						GUIStyle oldWindow=GUI.skin.window;
 						GUI.skin.window=windowGUISin.window;
 						rect_TroubleConfiguration=GUI.Window(1198,rect_TroubleConfiguration,DrawConfirationWindow,string.Empty);
-						GUI.skin.window=null;
+						GUI.skin.window=oldWindow;
 				}
 				
 				if(showError){
