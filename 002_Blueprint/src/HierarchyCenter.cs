@@ -70,7 +70,7 @@ public class HierarchyCenter
 	private Dictionary<string, HierarchyData> _hierarchyFolderDic = new Dictionary<string, HierarchyData> ();	// 当前Excel对应的层级字典，以文件夹名为键
 	/// <summary>
 	/// Index into _hierarchyList of the entry last hovered, so the open and close work runs once
-	/// each time the mouse moves onto a different entry; Clear and SetActive never reset it.
+	/// each time the mouse moves onto a different entry; SetActive resets it when the menu opens.
 	/// </summary>
 	private int _formerIndex = -1;
 	/// <summary>
@@ -211,10 +211,9 @@ public class HierarchyCenter
 					for(int j = 0; j<_hierarchyIDDic["Case"].ChildList[i].ChildList.Count; j++)
 					{
 						TaskNameList.Add(_hierarchyIDDic["Case"].ChildList[i].ChildList[j].FoldStr);
-						// Dictionary.Add throws on a repeated key, so two tasks under "Case" with
-						// the same folder stop Init here, although DataInit only logs such
-						// repeats.
-						IntroTaskNameList.Add(_hierarchyIDDic["Case"].ChildList[i].ChildList[j].FoldStr, _hierarchyIDDic["Case"].ChildList[i].ChildList[j].DisplayStr);
+						// A repeated folder among tasks under "Case" keeps the last entry's
+						// text, while DataInit only logs such repeats.
+						IntroTaskNameList[_hierarchyIDDic["Case"].ChildList[i].ChildList[j].FoldStr] = _hierarchyIDDic["Case"].ChildList[i].ChildList[j].DisplayStr;
 					}
 				}
 				else 
@@ -222,7 +221,7 @@ public class HierarchyCenter
 					if(_hierarchyIDDic["Case"].ChildList[i].FoldStr != string.Empty)
 					{
 						TaskNameList.Add(_hierarchyIDDic["Case"].ChildList[i].FoldStr);
-						IntroTaskNameList.Add(_hierarchyIDDic["Case"].ChildList[i].FoldStr, _hierarchyIDDic["Case"].ChildList[i].DisplayStr);
+						IntroTaskNameList[_hierarchyIDDic["Case"].ChildList[i].FoldStr] = _hierarchyIDDic["Case"].ChildList[i].DisplayStr;
 					}
 				}
 			}
@@ -392,6 +391,7 @@ public class HierarchyCenter
 	{
 		_isHierarchyOn = isEnabled;
 		if (_isHierarchyOn) {
+			_formerIndex = -1;
 			for (int i = 0; i < _hierarchyList.Count; i++) {
 				_hierarchyList [i].SetRect (x, y);
 				_hierarchyList [i].Enabled = false;
