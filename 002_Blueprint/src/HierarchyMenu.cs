@@ -34,6 +34,8 @@ public class HierarchyMenu : MonoBehaviour
     public void LoadHierarchyMenuInfo()
     {
         //创建Unity原始下拉层级菜单
+        if (HierarchyObj != null)
+            Destroy(HierarchyObj);
         HierarchyObj = new GameObject("HierarchyText");
         HierarchyObj.AddComponent<GUIText>();
         // The hidden GUIText is only handed to HierarchyCenter.
