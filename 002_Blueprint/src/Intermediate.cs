@@ -415,7 +415,7 @@ public class Intermediate
 			try
 			{
             	Encoding UTF8 = new UTF8Encoding();
-				string reqData = "param="+score ;
+				string reqData = "param="+Uri.EscapeDataString(score) ;
 				reqData += "&sign=" + sign;
             	UnityEngine.Debug.Log(reqData);
             	byte[] paramBytes = UTF8.GetBytes(reqData);
@@ -429,6 +429,8 @@ public class Intermediate
              	HttpWebResponse response = (HttpWebResponse)req.GetResponse();
              	StreamReader sr = new StreamReader(response.GetResponseStream(), System.Text.Encoding.UTF8);
              	string result = sr.ReadToEnd();
+             	sr.Close();
+             	response.Close();
              	UnityEngine.Debug.Log(result);
 				
              	if (result.Contains("true") == false)
