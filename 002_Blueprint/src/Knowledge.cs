@@ -36,8 +36,9 @@ public class Knowledge : MonoBehaviour
         string path = Application.dataPath + @"/Resources/_Sketch/" + MotionPlatformData.projectName + @"/_知识查看/KnowledgeConfig.ini";
         if (File.Exists(path))
         {
-            FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read);
-            StreamReader sr = new StreamReader(fs);
+            using (FileStream fs = new FileStream(path, FileMode.Open, FileAccess.Read))
+            using (StreamReader sr = new StreamReader(fs))
+            {
             string line = sr.ReadLine();
 
             while (line != null)
@@ -56,6 +57,7 @@ public class Knowledge : MonoBehaviour
                 line = sr.ReadLine();
             }
             sr.Close();
+            }
         }
     }
 
@@ -67,7 +69,7 @@ public class Knowledge : MonoBehaviour
         }
         string path = pathDic[knowledge_name];
         // Encoded as GB2312 bytes, then stored under section "virtools", key "PARTDIR".
-        byte[] newbyte = Encoding.GetEncoding("GB2312").GetBytes(path);
+        byte[] newbyte = Encoding.GetEncoding("GB2312").GetBytes(path + "\0");
         WritePrivateProfileString("virtools", "PARTDIR", newbyte, "C:\\temp1.ini");
         ///////获取程序地址
         RegistryKey currentUser = Registry.LocalMachine;
