@@ -44,7 +44,8 @@ namespace Motion.MotionPlatform
 		    // PanelData.PanelWindowDic; otherwise error_info is filled and false is returned.
 		    if(PanelData.PanelWindowDic.ContainsKey(window_name))
 		    {
-			    // If the id is already in the window's component index nothing is created, yet the
+			    // If the id is already in the window's component index no texture is created; the
+			    // existing one is only registered again in DiagramDic if missing there, and the
 			    // method still returns true, so callers cannot tell a new diagram from an existing
 			    // one.
 			    if(!PanelData.PanelWindowDic[window_name].ExtComponentIndex.Contains(id))
@@ -96,7 +97,19 @@ namespace Motion.MotionPlatform
 					    temp_list.Add(window_name+"_"+id);
 					    DiagramDataRecorder.Add(window_name,temp_list);
 				    }
-			    }							
+			    }
+			    else if(!DiagramDic.ContainsKey(window_name+"_"+id))
+			    {
+				    DiagramDic.Add(window_name+"_"+id,new DiagramComponent(window_name,id,PanelData.PanelWindowDic[window_name].ExtComponentDic[id].Style.normal.background));
+				    if(!DiagramDataRecorder.ContainsKey(window_name))
+				    {
+					    DiagramDataRecorder.Add(window_name,new List<string>());
+				    }
+				    if(!DiagramDataRecorder[window_name].Contains(window_name+"_"+id))
+				    {
+					    DiagramDataRecorder[window_name].Add(window_name+"_"+id);
+				    }
+			    }
 		    }
 		    else
 		    {
@@ -256,7 +269,7 @@ namespace Motion.MotionPlatform
 				    }										
 				    string error_info = string.Empty;
 				    // After creation the rest of the method reads DiagramDic[window_id], which
-				    // CreateDiagram fills only for a newly added id.
+				    // CreateDiagram fills for a new id and refills for an existing one.
 				    if(!CreateDiagram(window,id,tex_rect,ref error_info))
 				    {						
 					    Debug.LogError("Diagram状态转化错误！");
@@ -533,7 +546,7 @@ namespace Motion.MotionPlatform
 						    return;
 					    }						
 				    }
-                    DiagramDic[window + "_" + id].FormulaStr = diagram_state[9];
+                    DiagramDic[window + "_" + id].FormulaStr = diagram_state[6];
 				    // Thickness is read as an integer; DrawSegment treats values above 1 as half
 				    // the stroke width.
 				    if(diagram_state[10] != string.Empty)
@@ -553,7 +566,7 @@ namespace Motion.MotionPlatform
 					    {
 						    if(ExpressionManager.IsCreatedVariable(diagram_state[11].Trim().Substring(1)))
 						    {						
-							    DiagramDic[window+"_"+id].SetVar = diagram_state[11].Substring(1);
+							    DiagramDic[window+"_"+id].SetVar = diagram_state[11].Trim().Substring(1);
 						    }
 						    else
 						    {
@@ -1014,9 +1027,9 @@ namespace Motion.MotionPlatform
         //--------------------------------------------------
         private void SetPixelColor(Texture2D draw_tex,int x, int y,Color line_color)
         {
-            // Coordinates are checked against 0..width and 0..height before SetPixel, so parts of
+            // Coordinates are checked against 0..width-1 and 0..height-1 before SetPixel, so parts of
             // a line that run off the chart are clipped instead of wrapped.
-            if (x >= 0 && x <= draw_tex.width && y >= 0 && y <= draw_tex.height)
+            if (x >= 0 && x < draw_tex.width && y >= 0 && y < draw_tex.height)
             {
                 draw_tex.SetPixel(x, y, line_color);
             }
