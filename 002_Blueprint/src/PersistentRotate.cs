@@ -43,9 +43,9 @@ public class PersistentRotate : MonoBehaviour
                 // Pausing freezes the rotation but keeps every registration.
                 if (!Motion_Data.PauseControl)
                 {
-                    if (PersistentRotateDic[tmpKeyList[i]].rotateType == string.Empty)
+                    if (PersistentRotateDic[tmpKeyList[i]].rotateType == string.Empty || PersistentRotateDic[tmpKeyList[i]].rotateType.ToLower() == "own")
                     {
-                        // With an empty type the axis is in the object's own local frame and the
+                        // With an empty type or "own" (any letter case) the axis is in the object's own local frame and the
                         // pivot is its own position, so it spins in place; an axis of (0,1,0)
                         // turns it about its current up.
                         Vector3 tempDircetion = PersistentRotateDic[tmpKeyList[i]].rotateOBJ.transform.TransformDirection(PersistentRotateDic[tmpKeyList[i]].rotateAxis);

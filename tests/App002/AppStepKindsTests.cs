@@ -40,7 +40,7 @@ namespace Tests.App002
                 File.WriteAllBytes(data.File("anim.gif"), Convert.FromBase64String("R0lGODlhAQABAIAAAP///wAAACwAAAAAAQABAAACAkQBADs="));
                 string[] kinds = { "LightControl", "SetOBJParent", "Particle", "Zoom", "UGUI", "UGUIMove", "Branch", "GetOBJPosInfo",
                     "RobotMotion", "PersistentMove", "PersistentRotate", "Arrow", "HighLightByChangeMats", "MatChangeColor",
-                    "HideShowTerrain", "VedioOnOBJ", "GIFOnOBJ", "UModel", "TroubleInitial" };
+                    "HideShowTerrain", "VedioOnOBJ", "GIFOnOBJ", "UModel", "TroubleInitial", "PersistentRotate" };
                 Func<string[], string[]> cells = c => c.Concat(Enumerable.Repeat("", 26 - c.Length)).ToArray();
                 Write(task + "/_Panel/Panel.xls", "Help", Enumerable.Range(0, 26).Select(i => "列" + i).ToArray(),
                     cells(new[] { "", "", "", "", "100,100,300,200", "帮助|Help" }),
@@ -72,7 +72,8 @@ namespace Tests.App002
                         Program(16, "VedioOnOBJ", "Screen", "clip", "true", "false"),
                         Program(17, "GIFOnOBJ", "Sign", "/anim.gif", "true", "10"),
                         Program(18, "UModel", "dp", "LeftColumn", "RightColumn", "0,1,0", "1", "0,1,0"),
-                        Program(19, "TroubleInitial")),
+                        Program(19, "TroubleInitial"),
+                        Program(20, "PersistentRotate", "Top", "90", "0,1,0", "own", "spin")),
                     Sheet("CURSORMOVE", R("序号", "ID", "起点", "终点", "速度", "中心", "方向", "角速度", "角度", "长按", "消失", "按钮", "等待"),
                         R("1", "1", "100,100", "300,100", "", "", "", "", "", "", "false", "", "")),
                     Sheet("PANEL", cells15(R("序号", "ID", "类型", "面板", "通用", "时间", "消失")),
@@ -87,6 +88,7 @@ namespace Tests.App002
                 VariableManager._varDecimalPlaces.Add("mode", 0);
                 Expression.impl.ExpressionManager.CreateVariable("pos", "string", "");
                 Expression.impl.ExpressionManager.CreateVariable("run", "bool", "true");
+                Expression.impl.ExpressionManager.CreateVariable("spin", "bool", "true");
                 Expression.impl.ExpressionManager.CreateVariable("dp", "float", "0");
                 Expression.impl.ExpressionManager.CreateVariable("diag", "float", "0");
                 DataManager._newDataDic.Clear();
@@ -102,7 +104,7 @@ namespace Tests.App002
                 panel.SetActive(false);
                 GameObject robot = new GameObject("Robot");
                 GameObject[] joints = Enumerable.Range(1, 6).Select(i => new GameObject("Arm_" + i + "1")).ToArray();
-                GameObject cart = new GameObject("Cart"), wheel = new GameObject("Wheel");
+                GameObject cart = new GameObject("Cart"), wheel = new GameObject("Wheel"), top = new GameObject("Top");
                 GameObject cube = new GameObject("Cube", typeof(MeshRenderer)), cube2 = new GameObject("Cube2", typeof(MeshRenderer));
                 cube.GetComponent<Renderer>().material = new Material(Shader.Find("Standard"));
                 cube2.GetComponent<Renderer>().material = new Material(Shader.Find("Standard"));
@@ -142,6 +144,7 @@ namespace Tests.App002
                 Tests.Motion003.MotionLesson.NearEuler(new Vector3(60, 0, 0), joints[5].transform.localEulerAngles);
                 Assert.True(cart.transform.position.x > 0.5f, "Cart keeps moving: " + cart.transform.position);
                 Assert.True(wheel.transform.eulerAngles.y > 10f, "Wheel keeps turning: " + wheel.transform.eulerAngles);
+                Assert.True(top.transform.eulerAngles.y > 10f, "Top keeps turning on its own axis: " + top.transform.eulerAngles);
                 Assert.True(arrowShown, "the arrow shows while its row plays");
                 Assert.Contains("red", Enumerable.Range(0, 30).Select(i => { Engine.Frames(1); return cube.GetComponent<Renderer>().materials[0].name; }));
                 Assert.Equal(Color.blue, cube2.GetComponent<Renderer>().material.color);

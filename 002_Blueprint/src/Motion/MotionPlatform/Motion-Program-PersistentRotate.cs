@@ -66,10 +66,10 @@ namespace Motion.MotionPlatform
 			//是绕自己旋转还是绕某个物体旋转="world" 绕世界坐标系旋转，"own"绕自身坐标系旋转，其他的字符串为某个物体的名字绕物体中心旋转
 			string rotateTypeStr = data_row[6].ToString();
 			motion_item.rotateCenter = null;
-			// An empty column 6, or "world" in any letter case, leaves rotateCenter null. Any
-			// other text, including "own", is looked up as a scene object and rejects the row if
+			// An empty column 6, or "world" or "own" in any letter case, leaves rotateCenter null. Any
+			// other text is looked up as a scene object and rejects the row if
 			// that object is absent. The raw text is stored in rotateType either way.
-			if (rotateTypeStr != string.Empty && rotateTypeStr.ToLower() != "world" )
+			if (rotateTypeStr != string.Empty && rotateTypeStr.ToLower() != "world" && rotateTypeStr.ToLower() != "own" )
 			{
 				GameObject referenceOBJOBj = GameObject.Find(rotateTypeStr);
 				if (referenceOBJOBj == null)
