@@ -115,6 +115,8 @@ namespace Motion.MotionPlatform
         /// </summary>
         public void Init()
         {
+            postTime = StartTime;
+            restTime = EndTime - StartTime;
             string vv = VariableManager.GetValue(branchVariable).ToString();
             // An empty value, or a value missing from the list, leaves the current branch
             // unchanged.
