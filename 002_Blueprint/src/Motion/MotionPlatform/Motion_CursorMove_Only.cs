@@ -84,6 +84,12 @@ namespace Motion.MotionPlatform
                             cursor_move_task.RotateCenter = new Vector2(v31.x, v31.y);
 
                         }
+                        if (!flag_data)
+                        {
+                            if (Motion_Data.isEditor)
+                                Debug.LogError(data_row.Pos(5) + "，鼠标贴图旋转的旋转中心出错！");
+                            return false;
+                        }
                     }
                     catch
                     {
@@ -392,7 +398,9 @@ namespace Motion.MotionPlatform
                     cursor_move_task.Clockwise = false;
                 else
                 {
+                    flag_data = false;
                     Debug.LogError(data_row.Pos(6) + "，鼠标贴图旋转运动的方向出错！");
+                    return false;
                    
                 }
             }
