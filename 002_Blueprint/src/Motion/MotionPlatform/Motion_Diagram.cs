@@ -730,7 +730,7 @@ namespace Motion.MotionPlatform
                 {
                     if (ExpressionManager.IsCreatedVariable(data_row[14].ToString().Trim().Substring(1)))
                     {
-                        DiagramData.DiagramDic[WindowName + "_" + ID].SetVar = data_row[14].ToString().Substring(1);
+                        DiagramData.DiagramDic[WindowName + "_" + ID].SetVar = data_row[14].ToString().Trim().Substring(1);
                         // In editor CreateState mode, every VariableManager variable and its current
                         // value are recorded together as one State_Variables snapshot.
                         if (Motion_Data.isEditor && MotionPlatformData.currentMotion == MotionPlatformState.CreateState)
