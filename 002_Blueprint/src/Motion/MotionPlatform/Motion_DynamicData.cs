@@ -450,11 +450,15 @@ namespace Motion.MotionPlatform
                 return false;
             }
             // GameObject.Find returns only an active object with exactly this name. A missing
-            // object is logged in editor mode only, and the motion is still added.
+            // object is logged in editor mode only, and the row is dropped without adding a motion.
             _dynamicMotion._uguiOBJ = GameObject.Find(data_row[7].ToString());
-            if (_dynamicMotion._uguiOBJ == null && Motion_Data.isEditor)
+            if (_dynamicMotion._uguiOBJ == null)
             {
-                Debug.LogError(data_row.Pos(7) + "，ugui物体名填写错误。");
+                if (Motion_Data.isEditor)
+                {
+                    Debug.LogError(data_row.Pos(7) + "，ugui物体名填写错误。");
+                }
+                return false;
             }
             motion_list.Add(_dynamicMotion);
             return true;
