@@ -8,6 +8,7 @@
 using Blueprint.Data;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 namespace Motion.MotionPlatform
@@ -108,11 +109,11 @@ namespace Motion.MotionPlatform
             {
                 // Components are joined with commas, so an object at (1.5, 0, 2) is written as the
                 // text 1.5,0,2.
-                pos = myOBJ.transform.position.x + "," + myOBJ.transform.position.y + "," + myOBJ.transform.position.z;
+                pos = myOBJ.transform.position.x.ToString(CultureInfo.InvariantCulture) + "," + myOBJ.transform.position.y.ToString(CultureInfo.InvariantCulture) + "," + myOBJ.transform.position.z.ToString(CultureInfo.InvariantCulture);
             }
             else
             {
-                pos = myOBJ.transform.localPosition.x + "," + myOBJ.transform.localPosition.y + "," + myOBJ.transform.localPosition.z;
+                pos = myOBJ.transform.localPosition.x.ToString(CultureInfo.InvariantCulture) + "," + myOBJ.transform.localPosition.y.ToString(CultureInfo.InvariantCulture) + "," + myOBJ.transform.localPosition.z.ToString(CultureInfo.InvariantCulture);
             }
             VariableManager.SetValue(variableString, pos, false);
             
