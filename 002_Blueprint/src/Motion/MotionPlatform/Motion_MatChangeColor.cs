@@ -121,8 +121,8 @@ namespace Motion.MotionPlatform
             // Example: EndTime 6 with three keys gives 3-second segments; at time 4.5, tmpInd is 1
             // and the fraction is 0.5, so the colour is halfway from the middle key to the end
             // key.
-            int tmpInd = (int)(current_time / tmpTotalTime);
-            float tmpRestTime = (current_time % tmpTotalTime);
+            int tmpInd = Mathf.Min((int)(current_time / tmpTotalTime), middleColor.Count - 2);
+            float tmpRestTime = current_time - tmpInd * tmpTotalTime;
             Color tmpTargetColor = new Color(middleColor[tmpInd].r + ((middleColor[tmpInd + 1].r - middleColor[tmpInd].r) * ((tmpRestTime) / tmpTotalTime)), middleColor[tmpInd].g + ((middleColor[tmpInd + 1].g - middleColor[tmpInd].g) * (tmpRestTime / tmpTotalTime)), middleColor[tmpInd].b + ((middleColor[tmpInd + 1].b - middleColor[tmpInd].b) * (tmpRestTime / tmpTotalTime)), middleColor[tmpInd].a + ((middleColor[tmpInd + 1].a - middleColor[tmpInd].a) * (tmpRestTime / tmpTotalTime)));
             for (int i = 0; i < currentOBJ.GetComponent<Renderer>().materials.Length; i++)
             {
