@@ -254,7 +254,7 @@ namespace Motion.MotionPlatform
 			}
 			else
 			{
-				PanelManager.ScrollData.ScrollState.Add(windowStr, new Dictionary<string, List<ScrollViewComponent>>() { { rightGroup, new List<ScrollViewComponent>() { PanelManager.ScrollData.ScrollCompnentDic[windowStr+rightGroup]} } } );
+				PanelManager.ScrollData.ScrollState.Add(windowStr, new Dictionary<string, List<ScrollViewComponent>>() { { rightGroup, new List<ScrollViewComponent>() { PanelManager.ScrollData.ScrollCompnentDic[windowStr+rightGroup].Clone()} } } );
 			}
 
 			//将State信息保存在dictionary里面

@@ -245,7 +245,7 @@ namespace Motion.MotionPlatform
                             this.ScrollState.Add(strArray2[0], new Dictionary<string, List<ScrollViewComponent>> {
                                 { 
                                     strArray2[2],
-                                    new List<ScrollViewComponent> { this.ScrollCompnentDic[strArray2[0] + strArray2[2]] }
+                                    new List<ScrollViewComponent> { this.ScrollCompnentDic[strArray2[0] + strArray2[2]].Clone() }
                                 }
                             });
                         }
