@@ -76,6 +76,8 @@ namespace Motion.MotionPlatform
                 obj.AddComponent<ParticleControl>();
             }
             obj.GetComponent<ParticleControl>().StartParticle(isEmit, particleSize, particleRate, gravityMultiplier, dicRelatedVars);
+            postTime = StartTime;
+            restTime = EndTime - StartTime;
         }
         
 
