@@ -37,6 +37,10 @@ namespace Motion.MotionPlatform
             try
             {
                 GameObject objCenter = GameObject.Find(objName);
+                if (objCenter == null)
+                {
+                    throw new System.ArgumentException(objName);
+                }
                 arrowMotion.obj = objCenter;
             }
             catch
@@ -87,6 +91,10 @@ namespace Motion.MotionPlatform
                 {
                     // Outside the editor the texture is loaded without the file check.
                     Texture2D newTexture2D = (Texture2D)Resources.Load("_Sketch/Texture/Arrows/" + picNameString);
+                    if (newTexture2D == null)
+                    {
+                        return false;
+                    }
                     ArrowMark.arrowTextures.Add(picNameString, newTexture2D);
                     ArrowMark.arrowTexturesSize.Add(picNameString, new Vector2(newTexture2D.width, newTexture2D.height));
                     arrowMotion.picName = picNameString;
