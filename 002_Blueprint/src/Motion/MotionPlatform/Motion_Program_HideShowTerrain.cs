@@ -103,8 +103,7 @@ namespace Motion.MotionPlatform
             }
 
             // Present is true at this point because the check above returns otherwise. A bad value
-            // here is only logged, and the motion is still built with whatever BoolConversion
-            // returned.
+            // here is logged and the row is rejected.
             motionHideShowTerrain.isHide = Motion_Compute.BoolConversion(data_row[4].ToString(), ref Present);
             if (!Present)
             {
@@ -112,6 +111,7 @@ namespace Motion.MotionPlatform
                 {
                     Debug.LogError(data_row.Pos(4) + "，物体是否隐藏填写错误！");
                 }
+                return false;
             }
             valueList.Add("IsHide", motionHideShowTerrain.isHide);
             // StandardTime is still 0 on this new object, so for any nonzero SpeedRate EndTime is
