@@ -113,7 +113,14 @@ namespace Motion.MotionPlatform
                     }
                     return false;
                 }
-                _motionVedioOnOBJ._fadeVolume = Motion_Compute.FloatConversion(data_row[8].ToString(), ref Result);
+                if (data_row.Count > 8)
+                {
+                    _motionVedioOnOBJ._fadeVolume = Motion_Compute.FloatConversion(data_row[8].ToString(), ref Result);
+                }
+                else
+                {
+                    Result = false;
+                }
                 if (!Result)
                 {
                     if (Motion_Data.isEditor)
