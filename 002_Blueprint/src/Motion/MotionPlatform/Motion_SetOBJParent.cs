@@ -131,6 +131,10 @@ namespace Motion.MotionPlatform
 		#endregion
 		public void Init()
 		{
+			if (this.setOBJ == null)
+			{
+				return;
+			}
 			// Assigning Transform.parent keeps the child's world position, rotation and scale;
 			// only its local values change.
 			if (parentOBJ != null)
