@@ -134,11 +134,24 @@ namespace DG.Tweening
             isPlaying = true;
         }
 
-        void Kill()
+        public bool IsActive() { return active; }
+
+        /// <summary>With complete, first sets the target to its end value (not for infinite loops).</summary>
+        public void Kill(bool complete = false)
         {
             if (!active)
             {
                 return;
+            }
+            if (complete && loops >= 0)
+            {
+                if (!startupDone)
+                {
+                    Startup();
+                    startupDone = true;
+                }
+                position = FullDuration;
+                Goto(position);
             }
             active = false;
             isPlaying = false;

@@ -1,8 +1,8 @@
 /*
  * Moves, rotates or resizes interface objects through DOTween and answers the platform's timing
  * queries. Init starts one tween per object from the stored type, target and duration; after that
- * the tweens run on their own, and Move and TimesUp only compare the platform's clock against
- * EndTime.
+ * the tweens run on their own until PostProcess completes and kills them, and Move and TimesUp
+ * only compare the platform's clock against EndTime.
  */
 using System.Collections.Generic;
 using DG.Tweening;
@@ -34,6 +34,7 @@ namespace Motion.MotionPlatform
         public float _durationTime = 0.0f; //动作时间
 
         DG.Tweening.Tweener _tween = null; //UGUI动作
+        private List<Tweener> _tweens = new List<Tweener>();
         float currentTimeRate = 0.0f;   //当前参数占总参数的比重，总参数：主键
 
         public float startTimeRate;     //零件开始移动时刻参数在主键对应单元格时间当中的占比
@@ -68,6 +69,7 @@ namespace Motion.MotionPlatform
                     _tween = go.GetComponent<RectTransform>().DOSizeDelta(_endVec2, (_durationTime)).SetAutoKill(false);
                 }
                 _tween.Restart(true);
+                _tweens.Add(_tween);
             }
 
         }
@@ -122,6 +124,11 @@ namespace Motion.MotionPlatform
         }
         public void PostProcess()
         {
+            for (int k = 0; k < _tweens.Count; k++)
+            {
+                if (_tweens[k].IsActive()) _tweens[k].Kill(true);
+            }
+            _tweens.Clear();
         }
         private void TimeCorrection(float delta_time, float speed_rate)
         {
