@@ -2,7 +2,8 @@
  * Drives the liquid columns of a U-tube by passing settings from one table row to a UModelControl
  * component on the left column object. The builder reads a linked expression variable ID, the left
  * and right column object names, a movement direction, a change speed and a scale direction from
- * columns 3 to 8. In the editor it logs each bad value, but it never rejects the row. When the
+ * columns 3 to 8. In the editor it logs each bad value; it rejects a row only when the left column
+ * object is not found. When the
  * action starts, Init attaches UModelControl if it is missing and hands it all six settings. The
  * timing members do no scene work, and EndTime stays 0, so the action finishes at once. In editing
  * create mode, the raw cell texts are recorded as a restorable state.
@@ -36,8 +37,8 @@ namespace Motion.MotionPlatform
         private float lastFrameTime = 0f;
 
         /// <summary>
-        /// leftObj both supplies a column and hosts the UModelControl; if its lookup failed it is
-        /// null, and Init's GetComponent call on it throws.
+        /// leftObj both supplies a column and hosts the UModelControl; the builder rejects a row
+        /// whose lookup for it failed, so Init receives a found object.
         /// </summary>
         public GameObject leftObj;
         public GameObject rightObj;
@@ -259,6 +260,10 @@ namespace Motion.MotionPlatform
             {
                 Debug.LogError(data_row.Pos(4) + "，U形管左边液体柱物体名填写错误！");
             }
+            if (leftobj == null)
+            {
+                return false;
+            }
             tmpMotion.leftObj = leftobj;
             stateParaList.Add("LeftObj", leftobjName);
 
@@ -301,7 +306,7 @@ namespace Motion.MotionPlatform
             }
             tmpMotion.scaleDirection = ChangeDir;
             stateParaList.Add("ScaleDirection", ChangeDir_str);
-            // Added on every path; the method always returns true.
+            // Added on every path that reaches here; the method then returns true.
             motion_list.Add(tmpMotion);
 
 
