@@ -509,13 +509,13 @@ namespace Motion.MotionPlatform
 					// Column C must be an integer serial; text such as 3a fails the row.
 					serial = int.Parse (data_row [2].ToString ());
 				} catch {
-					error_info = "WindowID: " + window_name + "，错误位置：（" + excel_index + 2 + "，C），组件序号格式错误；";
+					error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，C），组件序号格式错误；";
 					return false;
 				}
 				// Unknown type text fails the row, while none or null are accepted as type None.
 				GUIType type = GetGUIType (data_row [3].ToString (), ref isRight);
 				if (!isRight) {
-					error_info = "WindowID: " + window_name + "，错误位置：（" + excel_index + 2 + "，D），组件类型参数格式错误；";
+					error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，D），组件类型参数格式错误；";
 					return false;
 				}
 				if (!PanelWindowDic [window_name].ADDGroupDic [groupID].ContainsKey (serial)) {
@@ -542,7 +542,7 @@ namespace Motion.MotionPlatform
 			Rect r = GetRect (data_row [4].ToString (), ref isRight);
 			// A rect with fewer than four parts or a non-numeric part fails here.
 			if (!isRight) {
-				error_info = "WindowID: " + window_name + "，错误位置：（" + excel_index + 2 + "，E），Rect参数格式错误；";
+				error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，E），Rect参数格式错误；";
 				return false;
 			}
 			// The raw rect text is kept next to the parsed value. The parsed value depends on the
@@ -603,7 +603,7 @@ namespace Motion.MotionPlatform
 							}
 						}
 					} else {
-						error_info = "WindowID: " + window_name + "，错误位置：（" + excel_index + 2 + "，F），该变量在公示表中未定义；";
+						error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，F），该变量在公示表中未定义；";
 						return false;
 					}
 
@@ -671,7 +671,7 @@ namespace Motion.MotionPlatform
 					// and active text colour. A slot is empty when its cell is empty.
 					PanelWindowDic [window_name].ADDGroupDic [groupID] [serial].BackgroundStr [0] = data_row [6].ToString ().Trim ();
 				} catch {
-					error_info = "WindowID: " + window_name + "，错误位置：（" + excel_index + 2 + "，G），该背景图片路径错误；";
+					error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，G），该背景图片路径错误；";
 					return false;
 				}
 			} else {
@@ -684,7 +684,7 @@ namespace Motion.MotionPlatform
 				// 255, or as a colour name.
 				cl = GetColor (data_row [7].ToString (), ref isRight);
 				if (!isRight) {
-					error_info = "WindowID: " + window_name + "，错误位置：（" + excel_index + 2 + "，H），该颜色填写格式错误；";
+					error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，H），该颜色填写格式错误；";
 					return false;
 				}
 				//存在则赋值
@@ -707,7 +707,7 @@ namespace Motion.MotionPlatform
 					PanelWindowDic [window_name].ADDGroupDic [groupID] [serial].Style.hover.background = txtBack;
 					PanelWindowDic [window_name].ADDGroupDic [groupID] [serial].BackgroundStr [2] = data_row [8].ToString ().Trim ();
 				} catch {
-					error_info = "WindowID: " + window_name + "，错误位置：（" + excel_index + 2 + "，I），该背景图片路径错误；";
+					error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，I），该背景图片路径错误；";
 					return false;
 				}
 			} else {
@@ -718,7 +718,7 @@ namespace Motion.MotionPlatform
 				Color cl = Color.white;
 				cl = GetColor (data_row [9].ToString (), ref isRight);
 				if (!isRight) {
-					error_info = "WindowID: " + window_name + "，错误位置：（" + excel_index + 2 + "，J），该颜色填写格式错误；";
+					error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，J），该颜色填写格式错误；";
 					return false;
 				}
 				//存在则赋值
@@ -741,7 +741,7 @@ namespace Motion.MotionPlatform
 					PanelWindowDic [window_name].ADDGroupDic [groupID] [serial].Style.active.background = txtBack;
 					PanelWindowDic [window_name].ADDGroupDic [groupID] [serial].BackgroundStr [4] = data_row [10].ToString ().Trim ();
 				} catch {
-					error_info = "WindowID: " + window_name + "，错误位置：（" + excel_index + 2 + "，K），该背景图片路径错误；";
+					error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，K），该背景图片路径错误；";
 					return false;
 				}
 			} else {
@@ -752,7 +752,7 @@ namespace Motion.MotionPlatform
 				Color cl = Color.white;
 				cl = GetColor (data_row [11].ToString (), ref isRight);
 				if (!isRight) {
-					error_info = "WindowID: " + window_name + "，错误位置：（" + excel_index + 2 + "，L），该颜色填写格式错误；";
+					error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，L），该颜色填写格式错误；";
 					return false;
 				}
 				//存在则赋值
@@ -775,7 +775,7 @@ namespace Motion.MotionPlatform
 					PanelWindowDic [window_name].ADDGroupDic [groupID] [serial].Style.font = fontTemp;
 					PanelWindowDic [window_name].ADDGroupDic [groupID] [serial].FontStr = data_row [12].ToString ().Trim ();
 				} catch {
-					error_info = "WindowID: " + window_name + "，错误位置：（" + excel_index + 2 + "，M），字体加载路径错误；";
+					error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，M），字体加载路径错误；";
 					return false;
 				}
 
@@ -789,7 +789,7 @@ namespace Motion.MotionPlatform
 					PanelWindowDic [window_name].ADDGroupDic [groupID] [serial].Style.fontSize = int.Parse (data_row [13].ToString ().Trim ());
 					PanelWindowDic [window_name].ADDGroupDic [groupID] [serial].FontSizeStr = data_row [13].ToString ().Trim ();
 				} catch {
-					error_info = "WindowID: " + window_name + "，错误位置：（" + excel_index + 2 + "，N），字体大小填写格式错误；";
+					error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，N），字体大小填写格式错误；";
 					return false;
 				}
 			} else {
@@ -807,7 +807,7 @@ namespace Motion.MotionPlatform
 				} else if (data_row [14].ToString ().Trim ().ToLower () == "boldanditalic" || data_row [14].ToString ().Trim ().ToLower () == "加粗并倾斜") {
 					PanelWindowDic [window_name].ADDGroupDic [groupID] [serial].Style.fontStyle = FontStyle.BoldAndItalic;
 				} else {
-					error_info = "WindowID: " + window_name + "，错误位置：（" + excel_index + 2 + "，O），字体风格类型填写错误；";
+					error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，O），字体风格类型填写错误；";
 					return false;
 				}
 				PanelWindowDic [window_name].ADDGroupDic [groupID] [serial].FontStyle = data_row [14].ToString ().Trim ();
@@ -837,7 +837,7 @@ namespace Motion.MotionPlatform
 				} else if (data_row [15].ToString ().Trim ().ToLower () == "lowerright" || data_row [15].ToString ().Trim ().ToLower () == "下右") {
 					PanelWindowDic [window_name].ADDGroupDic [groupID] [serial].Style.alignment = TextAnchor.LowerRight;
 				} else {
-					error_info = "WindowID: " + window_name + "，错误位置：（" + excel_index + 2 + "，P），字体对齐方式填写错误；";
+					error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，P），字体对齐方式填写错误；";
 					return false;
 				}
 				PanelWindowDic [window_name].ADDGroupDic [groupID] [serial].FontAalignment = data_row [15].ToString ().Trim ();
@@ -857,7 +857,7 @@ namespace Motion.MotionPlatform
 						PanelWindow.ToggleValue.Add (window_name + "_" + serial, isSet);
 					}
 				} catch {
-					error_info = "WindowID: " + window_name + "，错误位置：（" + excel_index + 2 + "，Q），Toggle参数填写错误；";
+					error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，Q），Toggle参数填写错误；";
 					return false;
 				}
 				PanelWindowDic [window_name].ADDGroupDic [groupID] [serial].ToggleBool = data_row [16].ToString ().Trim ();
@@ -867,7 +867,7 @@ namespace Motion.MotionPlatform
 			if (data_row [17].ToString ().Trim () != string.Empty) {
 				//拖动条相关
 				if (data_row [18].ToString ().Trim () == string.Empty || data_row [19].ToString ().Trim () == string.Empty) {
-					error_info = "WindowID: " + window_name + "，错误位置：（" + excel_index + 2 + "，R），拖动条参数填写不完整；";
+					error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，R），拖动条参数填写不完整；";
 					return false;
 				}
 				try {
@@ -881,21 +881,21 @@ namespace Motion.MotionPlatform
 					}
 					PanelWindowDic [window_name].ADDGroupDic [groupID] [serial].SliderValue = data_row [17].ToString ().Trim ();
 				} catch {
-					error_info = "WindowID: " + window_name + "，错误位置：（" + excel_index + 2 + "，R），拖动条参数填写错误；";
+					error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，R），拖动条参数填写错误；";
 					return false;
 				}
 				try {
 					PanelWindowDic [window_name].ADDGroupDic [groupID] [serial].SliderMinValue = float.Parse (data_row [18].ToString ().Trim ());
 					PanelWindowDic [window_name].ADDGroupDic [groupID] [serial].SliderMin = data_row [18].ToString ().Trim ();
 				} catch {
-					error_info = "WindowID: " + window_name + "，错误位置：（" + excel_index + 2 + "，S），拖动条参数填写错误；";
+					error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，S），拖动条参数填写错误；";
 					return false;
 				}
 				try {
 					PanelWindowDic [window_name].ADDGroupDic [groupID] [serial].SliderMaxValue = float.Parse (data_row [19].ToString ().Trim ());
 					PanelWindowDic [window_name].ADDGroupDic [groupID] [serial].SliderMax = data_row [19].ToString ().Trim ();
 				} catch {
-					error_info = "WindowID: " + window_name + "，错误位置：（" + excel_index + 2 + "，T），拖动条参数填写错误；";
+					error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，T），拖动条参数填写错误；";
 					return false;
 				}
 					
@@ -914,7 +914,7 @@ namespace Motion.MotionPlatform
 					}
 					PanelWindowDic [window_name].ADDGroupDic [groupID] [serial].ToolbarString = data_row [20].ToString ().Trim ();
 				} catch {
-					error_info = "WindowID: " + window_name + "，错误位置：（" + excel_index + 2 + "，U），Toolbar参数填写错误；";
+					error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，U），Toolbar参数填写错误；";
 					return false;
 				}
 			}
@@ -924,13 +924,13 @@ namespace Motion.MotionPlatform
 					PanelWindowDic [window_name].ADDGroupDic [groupID] [serial].MaxLengthValue = int.Parse (data_row [21].ToString ().Trim ());
 					PanelWindowDic [window_name].ADDGroupDic [groupID] [serial].MaxLengthStr = data_row [21].ToString ().Trim ();
 				} catch {
-					error_info = "WindowID: " + window_name + "，错误位置：（" + excel_index + 2 + "，V），MaxLength参数填写错误；";
+					error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，V），MaxLength参数填写错误；";
 					return false;
 				}
 			}
 			// A BeginScrollView row must supply the scroll-view cell in column W.
 			if (PanelWindowDic [window_name].ADDGroupDic [groupID] [serial].ComponentType == GUIType.BeginScrollView && data_row [22].ToString ().Trim () == string.Empty) {
-				error_info = "WindowID: " + window_name + "，错误位置：（" + excel_index + 2 + "，W），ScrollView缺少ScrollView参数；";
+				error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，W），ScrollView缺少ScrollView参数；";
 				return false;
 			}
 					
@@ -943,7 +943,7 @@ namespace Motion.MotionPlatform
 					try {
 						PanelWindowDic [window_name].ADDGroupDic [groupID] [serial].ShowHorizontal = bool.Parse (scrollView [1]);
 					} catch {
-						error_info = "WindowID: " + window_name + "，错误位置：（" + excel_index + 2 + "，E），ScrollView参数格式错误，要指定ScrollView水平滚动条是否显示，请使用　_　＋　true或者false；";
+						error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，E），ScrollView参数格式错误，要指定ScrollView水平滚动条是否显示，请使用　_　＋　true或者false；";
 						return false;
 					}
 				}
@@ -951,7 +951,7 @@ namespace Motion.MotionPlatform
 					try {
 						PanelWindowDic [window_name].ADDGroupDic [groupID] [serial].ShowVertical = bool.Parse (scrollView [2]);
 					} catch {
-						error_info = "WindowID: " + window_name + "，错误位置：（" + excel_index + 2 + "，E），ScrollView参数格式错误，要指定ScrollView垂直滚动条是否显示，请使用　_　＋　true或者false；";
+						error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，E），ScrollView参数格式错误，要指定ScrollView垂直滚动条是否显示，请使用　_　＋　true或者false；";
 						return false;
 					}
 				}
@@ -959,7 +959,7 @@ namespace Motion.MotionPlatform
 						
 				Rect sr = GetRect (scrollView [0], ref isRight);
 				if (!isRight) {
-					error_info = "WindowID: " + window_name + "，错误位置：（" + excel_index + 2 + "，E），ScrollView参数格式错误，应为一个Rect；";
+					error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，E），ScrollView参数格式错误，应为一个Rect；";
 					return false;
 				}
 				PanelWindowDic [window_name].ADDGroupDic [groupID] [serial].ScrollViewRect = sr;
@@ -1082,13 +1082,13 @@ namespace Motion.MotionPlatform
 					// C-column error.
 					serial = int.Parse (data_row [2].ToString ());
 				} catch {
-					error_info = "WindowID: " + window_name + "，错误位置：（" + excel_index + 2 + "，C），组件序号格式错误；";
+					error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，C），组件序号格式错误；";
 					return false;
 				}
 				//类型
 				GUIType type = GetGUIType (data_row [3].ToString (), ref isRight);
 				if (!isRight) {
-					error_info = "WindowID: " + window_name + "，错误位置：（" + excel_index + 2 + "，D），组件类型参数格式错误；";
+					error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，D），组件类型参数格式错误；";
 					return false;
 				}
 				//如果将当前组件类型修改为None默认是将该组件释放
@@ -1112,7 +1112,7 @@ namespace Motion.MotionPlatform
 			// A rect with fewer than four parts, or a part that is neither a number nor a keyword,
 			// fails here.
 			if (!isRight) {
-				error_info = "WindowID: " + window_name + "，错误位置：（" + excel_index + 2 + "，E），Rect参数格式错误；";
+				error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，E），Rect参数格式错误；";
 				return false;
 			}
 			// AddRect runs here with the unshifted rect and again below; the rect stored last is
@@ -1176,7 +1176,7 @@ namespace Motion.MotionPlatform
 							}
 						}
 					} else {
-						error_info = "WindowID: " + window_name + "，错误位置：（" + excel_index + 2 + "，F），该变量在公示表中未定义；";
+						error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，F），该变量在公示表中未定义；";
 						return false;
 					}
 
@@ -1237,7 +1237,7 @@ namespace Motion.MotionPlatform
 					PanelWindowDic [window_name].ComponentDic [serial].Style.normal.background = txtBack;
 					PanelWindowDic [window_name].ComponentDic [serial].BackgroundStr [0] = data_row [6].ToString ().Trim ();
 				} catch {
-					error_info = "WindowID: " + window_name + "，错误位置：（" + excel_index + 2 + "，G），该背景图片路径错误；";
+					error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，G），该背景图片路径错误；";
 					return false;
 				}
 			} else {
@@ -1250,7 +1250,7 @@ namespace Motion.MotionPlatform
 				// the row with the H-column error.
 				cl = GetColor (data_row [7].ToString (), ref isRight);
 				if (!isRight) {
-					error_info = "WindowID: " + window_name + "，错误位置：（" + excel_index + 2 + "，H），该颜色填写格式错误；";
+					error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，H），该颜色填写格式错误；";
 					return false;
 				}
 				//存在则赋值
@@ -1273,7 +1273,7 @@ namespace Motion.MotionPlatform
 					PanelWindowDic [window_name].ComponentDic [serial].Style.hover.background = txtBack;
 					PanelWindowDic [window_name].ComponentDic [serial].BackgroundStr [2] = data_row [8].ToString ().Trim ();
 				} catch {
-					error_info = "WindowID: " + window_name + "，错误位置：（" + excel_index + 2 + "，I），该背景图片路径错误；";
+					error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，I），该背景图片路径错误；";
 					return false;
 				}
 			} else {
@@ -1284,7 +1284,7 @@ namespace Motion.MotionPlatform
 				Color cl = Color.white;
 				cl = GetColor (data_row [9].ToString (), ref isRight);
 				if (!isRight) {
-					error_info = "WindowID: " + window_name + "，错误位置：（" + excel_index + 2 + "，J），该颜色填写格式错误；";
+					error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，J），该颜色填写格式错误；";
 					return false;
 				}
 				//存在则赋值
@@ -1307,7 +1307,7 @@ namespace Motion.MotionPlatform
 					PanelWindowDic [window_name].ComponentDic [serial].Style.active.background = txtBack;
 					PanelWindowDic [window_name].ComponentDic [serial].BackgroundStr [4] = data_row [10].ToString ().Trim ();
 				} catch {
-					error_info = "WindowID: " + window_name + "，错误位置：（" + excel_index + 2 + "，K），该背景图片路径错误；";
+					error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，K），该背景图片路径错误；";
 					return false;
 				}
 			} else {
@@ -1318,7 +1318,7 @@ namespace Motion.MotionPlatform
 				Color cl = Color.white;
 				cl = GetColor (data_row [11].ToString (), ref isRight);
 				if (!isRight) {
-					error_info = "WindowID: " + window_name + "，错误位置：（" + excel_index + 2 + "，L），该颜色填写格式错误；";
+					error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，L），该颜色填写格式错误；";
 					return false;
 				}
 				//存在则赋值
@@ -1342,7 +1342,7 @@ namespace Motion.MotionPlatform
 					PanelWindowDic [window_name].ComponentDic [serial].Style.font = fontTemp;
 					PanelWindowDic [window_name].ComponentDic [serial].FontStr = data_row [12].ToString ().Trim ();
 				} catch {
-					error_info = "WindowID: " + window_name + "，错误位置：（" + excel_index + 2 + "，M），字体加载路径错误；";
+					error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，M），字体加载路径错误；";
 					return false;
 				}
 			
@@ -1355,7 +1355,7 @@ namespace Motion.MotionPlatform
 					PanelWindowDic [window_name].ComponentDic [serial].Style.fontSize = int.Parse (data_row [13].ToString ().Trim ());
 					PanelWindowDic [window_name].ComponentDic [serial].FontSizeStr = data_row [13].ToString ().Trim ();
 				} catch {
-					error_info = "WindowID: " + window_name + "，错误位置：（" + excel_index + 2 + "，N），字体大小填写格式错误；";
+					error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，N），字体大小填写格式错误；";
 					return false;
 				}
 			} else {
@@ -1373,7 +1373,7 @@ namespace Motion.MotionPlatform
 				} else if (data_row [14].ToString ().Trim ().ToLower () == "boldanditalic" || data_row [14].ToString ().Trim ().ToLower () == "加粗并倾斜") {
 					PanelWindowDic [window_name].ComponentDic [serial].Style.fontStyle = FontStyle.BoldAndItalic;
 				} else {
-					error_info = "WindowID: " + window_name + "，错误位置：（" + excel_index + 2 + "，O），字体风格类型填写错误；";
+					error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，O），字体风格类型填写错误；";
 					return false;
 				}
 				PanelWindowDic [window_name].ComponentDic [serial].FontStyle = data_row [14].ToString ().Trim ();
@@ -1403,7 +1403,7 @@ namespace Motion.MotionPlatform
 				} else if (data_row [15].ToString ().Trim ().ToLower () == "lowerright" || data_row [15].ToString ().Trim ().ToLower () == "下右") {
 					PanelWindowDic [window_name].ComponentDic [serial].Style.alignment = TextAnchor.LowerRight;
 				} else {
-					error_info = "WindowID: " + window_name + "，错误位置：（" + excel_index + 2 + "，P），字体对齐方式填写错误；";
+					error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，P），字体对齐方式填写错误；";
 					return false;
 				}
 				PanelWindowDic [window_name].ComponentDic [serial].FontAalignment = data_row [15].ToString ().Trim ();
@@ -1422,7 +1422,7 @@ namespace Motion.MotionPlatform
 						PanelWindow.ToggleValue.Add (window_name + "_" + serial, isSet);
 					}
 				} catch {
-					error_info = "WindowID: " + window_name + "，错误位置：（" + excel_index + 2 + "，Q），Toggle参数填写错误；";
+					error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，Q），Toggle参数填写错误；";
 					return false;
 				}
 				PanelWindowDic [window_name].ComponentDic [serial].ToggleBool = data_row [16].ToString ().Trim ();
@@ -1432,7 +1432,7 @@ namespace Motion.MotionPlatform
 			if (data_row [17].ToString ().Trim () != string.Empty) {
 				//拖动条相关
 				if (data_row [18].ToString ().Trim () == string.Empty || data_row [19].ToString ().Trim () == string.Empty) {
-					error_info = "WindowID: " + window_name + "，错误位置：（" + excel_index + 2 + "，R），拖动条参数填写不完整；";
+					error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，R），拖动条参数填写不完整；";
 					return false;
 				}
 				try {
@@ -1444,21 +1444,21 @@ namespace Motion.MotionPlatform
 					}
 					PanelWindowDic [window_name].ComponentDic [serial].SliderValue = data_row [17].ToString ().Trim ();
 				} catch {
-					error_info = "WindowID: " + window_name + "，错误位置：（" + excel_index + 2 + "，R），拖动条参数填写错误；";
+					error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，R），拖动条参数填写错误；";
 					return false;
 				}
 				try {
 					PanelWindowDic [window_name].ComponentDic [serial].SliderMinValue = float.Parse (data_row [18].ToString ().Trim ());
 					PanelWindowDic [window_name].ComponentDic [serial].SliderMin = data_row [18].ToString ().Trim ();
 				} catch {
-					error_info = "WindowID: " + window_name + "，错误位置：（" + excel_index + 2 + "，S），拖动条参数填写错误；";
+					error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，S），拖动条参数填写错误；";
 					return false;
 				}
 				try {
 					PanelWindowDic [window_name].ComponentDic [serial].SliderMaxValue = float.Parse (data_row [19].ToString ().Trim ());
 					PanelWindowDic [window_name].ComponentDic [serial].SliderMax = data_row [19].ToString ().Trim ();
 				} catch {
-					error_info = "WindowID: " + window_name + "，错误位置：（" + excel_index + 2 + "，T），拖动条参数填写错误；";
+					error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，T），拖动条参数填写错误；";
 					return false;
 				}
 					
@@ -1477,7 +1477,7 @@ namespace Motion.MotionPlatform
 					}
 					PanelWindowDic [window_name].ComponentDic [serial].ToolbarString = data_row [20].ToString ().Trim ();
 				} catch {
-					error_info = "WindowID: " + window_name + "，错误位置：（" + excel_index + 2 + "，U），Toolbar参数填写错误；";
+					error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，U），Toolbar参数填写错误；";
 					return false;
 				}
 			}
@@ -1488,13 +1488,13 @@ namespace Motion.MotionPlatform
 					PanelWindowDic [window_name].ComponentDic [serial].MaxLengthValue = int.Parse (data_row [21].ToString ().Trim ());
 					PanelWindowDic [window_name].ComponentDic [serial].MaxLengthStr = data_row [21].ToString ().Trim ();
 				} catch {
-					error_info = "WindowID: " + window_name + "，错误位置：（" + excel_index + 2 + "，V），MaxLength参数填写错误；";
+					error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，V），MaxLength参数填写错误；";
 					return false;
 				}
 			}
 			// A BeginScrollView row without the column W cell is rejected.
 			if (PanelWindowDic [window_name].ComponentDic [serial].ComponentType == GUIType.BeginScrollView && data_row [22].ToString ().Trim () == string.Empty) {
-				error_info = "WindowID: " + window_name + "，错误位置：（" + excel_index + 2 + "，W），ScrollView缺少ScrollView参数；";
+				error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，W），ScrollView缺少ScrollView参数；";
 				return false;
 			}
 			
@@ -1506,7 +1506,7 @@ namespace Motion.MotionPlatform
 					try {
 						PanelWindowDic [window_name].ComponentDic [serial].ShowHorizontal = bool.Parse (scrollView [1]);
 					} catch {
-						error_info = "WindowID: " + window_name + "，错误位置：（" + excel_index + 2 + "，E），ScrollView参数格式错误，要指定ScrollView水平滚动条是否显示，请使用　_　＋　true或者false；";
+						error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，E），ScrollView参数格式错误，要指定ScrollView水平滚动条是否显示，请使用　_　＋　true或者false；";
 						return false;
 					}
 				}
@@ -1514,7 +1514,7 @@ namespace Motion.MotionPlatform
 					try {
 						PanelWindowDic [window_name].ComponentDic [serial].ShowVertical = bool.Parse (scrollView [2]);
 					} catch {
-						error_info = "WindowID: " + window_name + "，错误位置：（" + excel_index + 2 + "，E），ScrollView参数格式错误，要指定ScrollView垂直滚动条是否显示，请使用　_　＋　true或者false；";
+						error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，E），ScrollView参数格式错误，要指定ScrollView垂直滚动条是否显示，请使用　_　＋　true或者false；";
 						return false;
 					}
 				}
@@ -1522,7 +1522,7 @@ namespace Motion.MotionPlatform
 				
 				Rect sr = GetRect (scrollView [0], ref isRight);
 				if (!isRight) {
-					error_info = "WindowID: " + window_name + "，错误位置：（" + excel_index + 2 + "，E），ScrollView参数格式错误，应为一个Rect；";
+					error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，E），ScrollView参数格式错误，应为一个Rect；";
 					return false;
 				}
 				PanelWindowDic [window_name].ComponentDic [serial].ScrollViewRect = sr;
