@@ -161,7 +161,8 @@ namespace Motion.MotionPlatform
         private int oldComponentTempleteCount = 0;
         /// <summary>
         /// Key of the last Init call, in the form window_name_row_id_id; a repeat call with the
-        /// same three values returns without rebuilding anything.
+        /// same three values returns without rebuilding anything. A failed Init clears it, so the
+        /// next call rebuilds.
         /// </summary>
         public string ScrollSymbol = string.Empty;
 
@@ -178,10 +179,15 @@ namespace Motion.MotionPlatform
 
         /// <summary>
         /// Appends one row with one label per template. DisplayStrType and VariableList are read by
-        /// position, so Init must already have filled them for every template index.
+        /// position, so Init must already have filled them for every template index; after a
+        /// failed Init no row is added.
         /// </summary>
         public void AddData(float current_time)
         {
+            if (DisplayStrType.Count < ComponentTemplete.Count)
+            {
+                return;
+            }
             // Advances every chart time variable first, so the expressions read below see the
             // current time: an initial value of 2 at current_time 0.5 sets the variable to 2.5.
             foreach (string exp in DiagramTimeDic.Keys)
@@ -217,7 +223,6 @@ namespace Motion.MotionPlatform
                         ScrollPos.x = data.RectValue.x;
                     }
                 }
-                ScrollPos.y = data.RectValue.y;
                 data.Style = ComponentTemplete[i].Style;
                 data.IsDefaultStyle = ComponentTemplete[i].IsDefaultStyle;
                 if (DisplayStrType[i] == DisplayType.Const)
@@ -274,13 +279,27 @@ namespace Motion.MotionPlatform
                     {
                         List<string> new_data_list = new List<string>();
                         new_data_list.Add(data.Txt);
-                        RecordData.Add(ComponentTemplete.Count.ToString(), new_data_list);
+                        if (RecordData.ContainsKey(ComponentTemplete.Count.ToString()))
+                        {
+                            RecordData[ComponentTemplete.Count.ToString()].Add(data.Txt);
+                        }
+                        else
+                        {
+                            RecordData.Add(ComponentTemplete.Count.ToString(), new_data_list);
+                        }
                     }
                     else if (oldComponentTempleteCount > ComponentTemplete.Count)
                     {
                         List<string> new_data_list = new List<string>();
                         new_data_list.Add(data.Txt);
-                        RecordData.Add(ComponentTemplete.Count.ToString(), new_data_list);
+                        if (RecordData.ContainsKey(ComponentTemplete.Count.ToString()))
+                        {
+                            RecordData[ComponentTemplete.Count.ToString()].Add(data.Txt);
+                        }
+                        else
+                        {
+                            RecordData.Add(ComponentTemplete.Count.ToString(), new_data_list);
+                        }
                     }
                 }
                 ShowComponent.Add(data);
@@ -342,15 +361,16 @@ namespace Motion.MotionPlatform
                     }
                     else
                     {
-                        DisplayStrType.Add(DisplayType.Variable);
                         // An unknown variable name stops Init at this template after logging it.
                         if (ExpressionManager.IsCreated(ComponentTemplete[i].TxtStr.Substring(1)))
                         {
+                            DisplayStrType.Add(DisplayType.Variable);
                             VariableList.Add(ComponentTemplete[i].TxtStr.Substring(1));
                         }
                         else
                         {
                             Debug.Log(ComponentTemplete[i].TxtStr + "，该变量未被创建，请检查变量名称是否填写错误！");
+                            ScrollSymbol = string.Empty;
                             return;
                         }
                     }
@@ -364,7 +384,6 @@ namespace Motion.MotionPlatform
                 }
                 else
                 {
-                    DisplayStrType.Add(DisplayType.Expression);
                     // Expressions are named window_name_id_index, without the row id, so each
                     // template slot creates its expression once and later calls only change its
                     // text. A failed create or change ends Init.
@@ -377,6 +396,8 @@ namespace Motion.MotionPlatform
                             {
                                 error += "(" + j + ") " + ExpressionManager.Errors[j].GetMessage() + ";";
                             }
+                            Debug.Log(error);
+                            ScrollSymbol = string.Empty;
                             return;
                         }
                     }
@@ -389,9 +410,12 @@ namespace Motion.MotionPlatform
                             {
                                 error += "(" + j + ") " + ExpressionManager.Errors[j].GetMessage() + ";";
                             }
+                            Debug.Log(error);
+                            ScrollSymbol = string.Empty;
                             return;
                         }
                     }
+                    DisplayStrType.Add(DisplayType.Expression);
                     VariableList.Add(window_name + "_" + id + "_" + i);
                 }
                 if(DisplayStrType[i] == DisplayType.Expression || DisplayStrType[i] == DisplayType.Variable)
