@@ -752,15 +752,7 @@ namespace Blueprint.TEE {
                         _rowTransTypeDic.Add(index + 1, tempRowType);
                         _rowTransTypeDic.Remove(index);
 
-                        _sheetDic[index + 1].name = "Sheet" + _connector + (index + 1);
-                        for (int j = 0; j < _rowTransDic[index + 1].Count; j++)
-                        {
-                            _editTransDic[index + 1][j].name = StrConnect(new string[] { "Edit", _connector, (index + 1).ToString(), _connector, (j + START_ROW_INDEX).ToString() });
-                            for (int k = 0; k < _inputDic[index + 1][j].Count; k++)
-                            {
-                                _inputDic[index + 1][j][k].name = StrConnect(new string[] { _inputFieldPrefix, _connector, (index + 1).ToString(), _connector, (j + START_ROW_INDEX).ToString(), _connector, k.ToString() });
-                            }
-                        }
+                        RenameTableObjects(index + 1);
                     }
                 }
 
@@ -1413,17 +1405,9 @@ namespace Blueprint.TEE {
                     _indexTransDic.Remove(index);
                     _indexTransDic.Add(tempNewIndex, tempIndex);
 
-                    _sheetDic[tempNewIndex].name = "Sheet" + _connector + tempNewIndex;
-                    // The edit buttons and input fields are renamed for the new table number.
+                    // The sheet, edit buttons and input fields are renamed for the new table number.
                     // EditButtonEvent and InputFieldChanged therefore report the shifted table.
-                    for (int j = 0; j < _rowTransDic[tempNewIndex].Count; j++)
-                    {
-                        _editTransDic[tempNewIndex][j].name = StrConnect(new string[] { "Edit", _connector, tempNewIndex.ToString(), _connector, (j + START_ROW_INDEX).ToString() });
-                        for (int k = 0; k < _inputDic[tempNewIndex][j].Count; k++)
-                        {
-                            _inputDic[tempNewIndex][j][k].name = StrConnect(new string[] { _inputFieldPrefix, _connector, tempNewIndex.ToString(), _connector, (j + START_ROW_INDEX).ToString(), _connector, k.ToString() });
-                        }
-                    }
+                    RenameTableObjects(tempNewIndex);
 
 
                 }
@@ -1444,6 +1428,20 @@ namespace Blueprint.TEE {
         #endregion
 
         #region 工具类
+        // Names a table's sheet, edit buttons and input fields after its table number.
+        private void RenameTableObjects(int table_index)
+        {
+            _sheetDic[table_index].name = "Sheet" + _connector + table_index;
+            for (int j = 0; j < _rowTransDic[table_index].Count; j++)
+            {
+                _editTransDic[table_index][j].name = StrConnect(new string[] { "Edit", _connector, table_index.ToString(), _connector, (j + START_ROW_INDEX).ToString() });
+                for (int k = 0; k < _inputDic[table_index][j].Count; k++)
+                {
+                    _inputDic[table_index][j][k].name = StrConnect(new string[] { _inputFieldPrefix, _connector, table_index.ToString(), _connector, (j + START_ROW_INDEX).ToString(), _connector, k.ToString() });
+                }
+            }
+        }
+
         private void AddEmptyRowLists(int table_index)
         {
             if (!_inputDic.ContainsKey(table_index))
