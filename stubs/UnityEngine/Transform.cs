@@ -184,7 +184,6 @@ namespace UnityEngine
 		}
 
 		List<Transform> Siblings { get { return m_Parent != null ? m_Parent.m_Children : s_Roots; } }
-		public int GetSiblingIndex() { return Siblings.IndexOf(this); }
 		public void SetSiblingIndex(int index)
 		{
 			List<Transform> s = Siblings;

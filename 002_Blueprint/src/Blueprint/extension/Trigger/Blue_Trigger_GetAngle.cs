@@ -4,8 +4,7 @@
  * and fixes the target object, the space, the axis and the output variable. The space is the
  * object's own axes, world axes or another object's axes. OnUpdate then calls DoGetAngle, which
  * reads the chosen angles and passes them through AngleLimit or VectorAngleLimit before writing.
- * For a reference space the object is briefly reparented under the reference so that its local
- * angles become relative to it, then put back.
+ * For a reference space the object's rotation is taken relative to the reference's.
  */
 using UnityEngine;
 using Blueprint.framework.api;
@@ -100,37 +99,29 @@ namespace Blueprint.extension.Trigger
                 }
                 else
                 {
-                    // Unity's parent setter keeps the world pose, so after reparenting
-                    // localEulerAngles express the rotation relative to _ref; this relies on
-                    // _ref.Value being non-null at this moment.
+                    // The target's world rotation is expressed in _ref's space, giving the
+                    // rotation relative to _ref without touching the hierarchy.
                     if (_ref.Value == null)
                     {
                         return;
                     }
-                    Transform t = _tran.Value.transform.parent;
-                    int siblingIndex = _tran.Value.transform.GetSiblingIndex();
-                    _tran.Value.transform.parent = _ref.Value.transform;
+                    Vector3 localAngles = (Quaternion.Inverse(_ref.Value.transform.rotation) * _tran.Value.transform.rotation).eulerAngles;
                     if (_axis == 0)
                     {
-                        _angleValue.Value = AngleLimit(_tran.Value.transform.localEulerAngles.x);
+                        _angleValue.Value = AngleLimit(localAngles.x);
                     }
                     else if (_axis == 1)
                     {
-                        _angleValue.Value = AngleLimit(_tran.Value.transform.localEulerAngles.y);
+                        _angleValue.Value = AngleLimit(localAngles.y);
                     }
                     else if (_axis == 2)
                     {
-                        _angleValue.Value = AngleLimit(_tran.Value.transform.localEulerAngles.z);
+                        _angleValue.Value = AngleLimit(localAngles.z);
                     }
                     else
                     {
-                        _angleVec.Value = VectorAngleLimit(_tran.Value.transform.localEulerAngles);
+                        _angleVec.Value = VectorAngleLimit(localAngles);
                     }
-                    // Restores the original parent, which may be null for a root object, so the
-                    // hierarchy is the same after each frame; without this the object would stay
-                    // under the reference.
-                    _tran.Value.transform.parent = t;
-                    _tran.Value.transform.SetSiblingIndex(siblingIndex);
                 }
             }
         }

@@ -2,8 +2,8 @@
  * Reads an object's position every frame, either one coordinate or the whole vector, and writes it
  * into a named script variable. ParaParser binds the target, the space, the axis and the output
  * once. OnUpdate then calls DoGetPosition. It reads localPosition for self and position for world.
- * For a reference object it reparents the target under it, reads localPosition and restores the
- * old parent. Values are written as read, with no range adjustment.
+ * For a reference object it reads the position in the reference's space. Values are written as
+ * read, with no range adjustment.
  */
 using UnityEngine;
 using Blueprint.framework.api;
@@ -91,35 +91,26 @@ namespace Blueprint.extension.Trigger
                 }
                 else if (_ref.Value != null)
                 {
-                    // Keeps the current parent, possibly null, so it can be restored after the
-                    // read.
-                    Transform t = _tran.Value.transform.parent;
-                    int siblingIndex = _tran.Value.transform.GetSiblingIndex();
-                    // The parent setter keeps the world position, so localPosition becomes the
-                    // offset in the reference's space, including its rotation and scale. Example:
-                    // reference unrotated and unscaled at (2,0,0), object at world (5,0,0): x
-                    // reads 3.
-                    _tran.Value.transform.parent = _ref.Value.transform;
+                    // The world position is expressed in the reference's space, including its
+                    // rotation and scale, without touching the hierarchy. Example: reference
+                    // unrotated and unscaled at (2,0,0), object at world (5,0,0): x reads 3.
+                    Vector3 localPos = _ref.Value.transform.InverseTransformPoint(_tran.Value.transform.position);
                     if (_axis == 0)
                     {
-                        _posValue.Value = _tran.Value.transform.localPosition.x;
+                        _posValue.Value = localPos.x;
                     }
                     else if (_axis == 1)
                     {
-                        _posValue.Value = _tran.Value.transform.localPosition.y;
+                        _posValue.Value = localPos.y;
                     }
                     else if (_axis == 2)
                     {
-                        _posValue.Value = _tran.Value.transform.localPosition.z;
+                        _posValue.Value = localPos.z;
                     }
                     else
                     {
-                        _posVec.Value = _tran.Value.transform.localPosition;
+                        _posVec.Value = localPos;
                     }
-                    // Puts the object back under its old parent so each frame leaves the hierarchy
-                    // unchanged.
-                    _tran.Value.transform.parent = t;
-                    _tran.Value.transform.SetSiblingIndex(siblingIndex);
                 }
             }
         }
