@@ -292,12 +292,11 @@ namespace Blueprint.extension.Action
                     _resultFloat.Value = Mathf.SmoothStep(_startFloat.Value, _endFloat.Value, _time / _timeFloat.Value);
                 }
                 // Time advances after the write, so the first write of each run always uses t = 0.
-                float _prev = _time / _timeFloat.Value;
-                _time += Time.deltaTime;
-                if (_prev < 1f && _time / _timeFloat.Value > 1f)
-                {
+                // A step that would pass the duration stops at it, so the next call writes the end value.
+                if (_time < _timeFloat.Value && _time + Time.deltaTime > _timeFloat.Value)
                     _time = _timeFloat.Value;
-                }
+                else
+                    _time += Time.deltaTime;
             }
         }
 

@@ -390,33 +390,13 @@ namespace Blueprint.extension.Action
 
         /// <summary>
         /// With value 1, it returns end shifted by whole turns so it lies within 180 degrees of
-        /// start. Example: start 350, end 10 gives difference -340, offset 360-350+10 =
-        /// 20, result 370. Start 10, end 350 gives offset -20, result -10. A value between 0 and 1
-        /// would move only part of the way along that shorter direction.
+        /// start. Example: start 350, end 10 gives the shortest difference 20, result 370. Start
+        /// 10, end 350 gives -20, result -10. A value between 0 and 1 would move only part of the
+        /// way along that shorter direction.
         /// </summary>
         private float AngleClerp(float start, float end, float value)
         {
-            float max_angle = 360;
-            float min_angle = 0;
-            float half_angle = Mathf.Abs((max_angle - min_angle) / 2.0f);
-            float offset = 0;
-            float ret = 0;
-            end = start + Mathf.DeltaAngle(start, end);
-            if ((end - start) < -half_angle)
-            {
-                offset = (max_angle - start + end) * value;
-                ret = (start + offset);
-            }
-            else if ((end - start) > half_angle)
-            {
-                offset = -(max_angle - end + start) * value;
-                ret = (start + offset);
-            }
-            else
-            {
-                ret = (start + (end - start) * value);
-            }
-            return ret;
+            return start + Mathf.DeltaAngle(start, end) * value;
         }
     }
 }
