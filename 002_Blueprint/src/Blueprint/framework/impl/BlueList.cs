@@ -154,14 +154,22 @@ namespace Blueprint.framework.impl
             // The stored element is a new instance of _t holding a copy of the value, never the
             // caller's variable; nested lists are first rebuilt by ReSetValue so the new element
             // gets its own elements.
-            IBlueVar element = (IBlueVar)Activator.CreateInstance(_t);
-            blue_var = ReSetValue(blue_var);
+            _value.Add(NewElement(_t, ReSetValue(blue_var)));
+        }
+
+        /// <summary>
+        /// A new instance of the type holding the variable's value; a nested list keeps its element
+        /// type.
+        /// </summary>
+        private static IBlueVar NewElement(Type type, IBlueVar blue_var)
+        {
+            IBlueVar element = (IBlueVar)Activator.CreateInstance(type);
             element.SetValue(blue_var.GetValue());
             if (element is BlueList && blue_var is BlueList)
             {
                 ((BlueList)element)._t = ((BlueList)blue_var)._t;
             }
-            _value.Add(element);
+            return element;
         }
 
         /// <summary>
@@ -173,20 +181,12 @@ namespace Blueprint.framework.impl
         {
             if (blue_var.VarType == typeof(List<IBlueVar>))
             {
-                IBlueVar temp;
                 BlueList temp_list = (BlueList)blue_var;
                 BlueList temp_list_1 = new BlueList();
                 temp_list_1._t = temp_list._t;
                 for (int i = 0; i < temp_list.Value.Count; i++)
                 {
-                    temp = ReSetValue(temp_list[i]);
-                    IBlueVar element = (IBlueVar)Activator.CreateInstance(temp_list.GetChildType);
-                    element.SetValue(temp.GetValue());
-                    if (element is BlueList && temp is BlueList)
-                    {
-                        ((BlueList)element)._t = ((BlueList)temp)._t;
-                    }
-                    temp_list_1.Add(element);
+                    temp_list_1.Add(NewElement(temp_list.GetChildType, ReSetValue(temp_list[i])));
                 }
                 return temp_list_1;
             }
@@ -203,13 +203,7 @@ namespace Blueprint.framework.impl
                 UnityEngine.Debug.LogError("在数组中插入元素的下标:" + i + ",超出范围!");
                 return;
             }
-            IBlueVar element = (IBlueVar)Activator.CreateInstance(_t);
-            blue_var = ReSetValue(blue_var);
-            element.SetValue(blue_var.GetValue());
-            if (element is BlueList && blue_var is BlueList)
-            {
-                ((BlueList)element)._t = ((BlueList)blue_var)._t;
-            }
+            IBlueVar element = NewElement(_t, ReSetValue(blue_var));
             // An insert at or before the bound slot pushes it one place right; for example _tag 2
             // and an insert at 1 give _tag 3, while with no binding (_tag -1) nothing changes.
             if (i <= _tag)
