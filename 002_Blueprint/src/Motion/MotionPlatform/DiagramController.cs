@@ -84,31 +84,11 @@ namespace Motion.MotionPlatform
 				
 				    // DiagramDic.Add throws if window_id is already a key, so a diagram must not
 				    // be in DiagramDic while its id is missing from the window's component index.
-				    DiagramDic.Add(window_name+"_"+id,new DiagramComponent(window_name,id,tex));				
-				    // DiagramDataRecorder lists every composite key created per window, so
-				    // RemoveDiagram(window) can find all of them later.
-				    if(DiagramDataRecorder.ContainsKey(window_name))
-				    {
-					    DiagramDataRecorder[window_name].Add(window_name+"_"+id);
-				    }
-				    else
-				    {
-					    List<string> temp_list = new List<string>();
-					    temp_list.Add(window_name+"_"+id);
-					    DiagramDataRecorder.Add(window_name,temp_list);
-				    }
+				    AddDiagram(window_name,id,tex);
 			    }
 			    else if(!DiagramDic.ContainsKey(window_name+"_"+id))
 			    {
-				    DiagramDic.Add(window_name+"_"+id,new DiagramComponent(window_name,id,PanelData.PanelWindowDic[window_name].ExtComponentDic[id].Style.normal.background));
-				    if(!DiagramDataRecorder.ContainsKey(window_name))
-				    {
-					    DiagramDataRecorder.Add(window_name,new List<string>());
-				    }
-				    if(!DiagramDataRecorder[window_name].Contains(window_name+"_"+id))
-				    {
-					    DiagramDataRecorder[window_name].Add(window_name+"_"+id);
-				    }
+				    AddDiagram(window_name,id,PanelData.PanelWindowDic[window_name].ExtComponentDic[id].Style.normal.background);
 			    }
 		    }
 		    else
@@ -188,6 +168,21 @@ namespace Motion.MotionPlatform
 		    }
 	    }
 	
+	    // Registers the diagram under window_id. DiagramDataRecorder lists every composite key
+	    // created per window, once, so RemoveDiagram(window) can find all of them later.
+	    private void AddDiagram(string window_name, string id, Texture2D tex)
+	    {
+		    DiagramDic.Add(window_name+"_"+id,new DiagramComponent(window_name,id,tex));
+		    if(!DiagramDataRecorder.ContainsKey(window_name))
+		    {
+			    DiagramDataRecorder.Add(window_name,new List<string>());
+		    }
+		    if(!DiagramDataRecorder[window_name].Contains(window_name+"_"+id))
+		    {
+			    DiagramDataRecorder[window_name].Add(window_name+"_"+id);
+		    }
+	    }
+
 	    //------------------------删除窗口中所有图表绘制组件--------------------------		
 	    public void RemoveDiagram(string window_name)
 	    {
