@@ -166,8 +166,8 @@ namespace Blueprint.TEE
                     newRow = 0;
                 }
                 yield return null;
+                // The manager's stop (Player.Stop) puts the play state back to Empty.
                 Blueprint_TEE_Global.TEERunning = false;
-                StateGlobalVar.CurrentPlayState = PlayState.Empty;
                 _callBack("停止", _args);
             }
             
