@@ -298,6 +298,12 @@ namespace Tests.Motion003
                 Assert.True(box.GetComponent<Renderer>().enabled);
                 Assert.True(lamp.enabled);
                 Assert.Empty(Engine.Errors());
+
+                // A state whose object is not in the scene is recorded, then restored with a logged error.
+                states.AddState("C1", 3, "State_Animator", "Gone", new Hashtable { { "IsSequence", false } });
+                CaseStateManager.CaseInit(false);
+                CaseStateManager.CaseInit(true);
+                Assert.Contains(Engine.Errors(), e => e.Contains("Gone"));
             }
         }
 

@@ -1,7 +1,7 @@
 /*
  * Restores and records animator-driven states for scene objects named by a state value, in both
  * demo (table row) mode and case mode. Each method first resolves the object by name through
- * CameraDic, so GameObject.Find runs at most once per name. It then either records a parameter set
+ * CameraDic, so GameObject.Find runs once per name found. It then either records a parameter set
  * holding a single IsSequence flag or reads that flag back and replays it. Replaying adds an
  * AnimatorManager if the object has none, enables the object's Animator, and calls
  * StartAnimatorMotion and then FinishAnimationMotion with the same flag. InitState or AddState
@@ -21,8 +21,7 @@ namespace Motion.StateControl
     {
         /// <summary>
         /// Cache from state value (an object name) to the object found for it. An entry is added
-        /// even when Find returned null, so each name is searched in the scene at most once per
-        /// instance.
+        /// even when Find returned null, and replay searches the scene again for such a name.
         /// </summary>
         private Dictionary<string, GameObject> CameraDic = new Dictionary<string, GameObject>();        // 用于储存场景中物体，以便后续查找
 
@@ -58,9 +57,9 @@ namespace Motion.StateControl
                 if (is_true)//如果状态控制集合记录该状态属性控制的值，执行该状态控制
                 {
                     GameObject gameObject = null;            //声明物体
-                    // A cached object is reused directly; otherwise the else branch finds it by
-                    // name, caches it, and applies the same steps.
-                    if (CameraDic.TryGetValue(state_value, out gameObject))
+                    // A cached object that is not null is reused directly; otherwise the else
+                    // branch finds it by name, caches it, and applies the same steps.
+                    if (CameraDic.TryGetValue(state_value, out gameObject) && gameObject != null)
                     {
                         // AddComponent runs only when the component is missing, so repeated calls
                         // reuse one AnimatorManager per object.
@@ -87,7 +86,7 @@ namespace Motion.StateControl
                             // name. An exception from the steps that follow, such as using that
                             // null object, lands in the catch, which logs it and returns normally.
                             gameObject = GameObject.Find(state_value);       //如果物体队列中没有该状态控制的值，在该状态队列中添加
-                            CameraDic.Add(state_value, gameObject);
+                            CameraDic[state_value] = gameObject;
                             if (gameObject.GetComponent<AnimatorManager>() == null)
                             {
                                 gameObject.AddComponent<AnimatorManager>();
@@ -232,7 +231,7 @@ namespace Motion.StateControl
                 GameObject gameObject = null;            //声明物体
                 // Same replay steps as CaseInit, but the parameters come from StateStorage instead
                 // of case_data.
-                if (CameraDic.TryGetValue(state_value, out gameObject))
+                if (CameraDic.TryGetValue(state_value, out gameObject) && gameObject != null)
                 {
                     if (gameObject.GetComponent<AnimatorManager>() == null)
                     {
@@ -250,7 +249,7 @@ namespace Motion.StateControl
                     try
                     {//查找场景中的物体，结合状态参数恢复该状态
                         gameObject = GameObject.Find(state_value);        //如果物体队列中没有该状态控制的值，在该状态队列中添加
-                        CameraDic.Add(state_value, gameObject);
+                        CameraDic[state_value] = gameObject;
                         if (gameObject.GetComponent<AnimatorManager>() == null)
                         {
                             gameObject.AddComponent<AnimatorManager>();
