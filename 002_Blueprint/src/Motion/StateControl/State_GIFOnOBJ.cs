@@ -1,7 +1,7 @@
 /*
  * Records and restores GIF-on-object states so that a demo or case scene can be rebuilt at any
  * row. Objects are resolved by the state value (their name) through GameObjectDic, so
- * GameObject.Find runs at most once per name. Recording writes a Hashtable with GIFName, IsPlay
+ * GameObject.Find runs once per name found. Recording writes a Hashtable with GIFName, IsPlay
  * and Speed: defaults come from InitState and case record mode, and row parameters come from
  * AddState, which Motion_Program_GIFOnOBJ feeds through reflection. Restoring reads that table
  * back, adds a GIFOnOBJ component if needed and calls StartGIFOnOBJ, which either plays the named
@@ -54,7 +54,7 @@ namespace Motion.StateControl
                 {
                     GameObject gameObject = null;//物体声明
                     GIFOnOBJ gif;//赋值
-                    if (GameObjectDic.TryGetValue(state_value, out gameObject))      //获取对象串
+                    if (GameObjectDic.TryGetValue(state_value, out gameObject) && gameObject != null)      //获取对象串
                     {
                         if (gameObject.GetComponent<GIFOnOBJ>() == null)
                         {
@@ -75,7 +75,7 @@ namespace Motion.StateControl
                             // Find returns null for an absent name, so the failure surfaces as an
                             // exception on GetComponent, which the catch logs with its message.
                             gameObject = GameObject.Find(state_value);
-                            GameObjectDic.Add(state_value, gameObject);
+                            GameObjectDic[state_value] = gameObject;
                             if (gameObject.GetComponent<GIFOnOBJ>() == null)
                             {
                                 gameObject.AddComponent<GIFOnOBJ>();
@@ -207,7 +207,7 @@ namespace Motion.StateControl
             {
                 GameObject gameObject = null;           //物体声明
                 GIFOnOBJ gif;//赋值
-                if (GameObjectDic.TryGetValue(state_value, out gameObject))      //获取对象串
+                if (GameObjectDic.TryGetValue(state_value, out gameObject) && gameObject != null)      //获取对象串
                 {
                     if (gameObject.GetComponent<GIFOnOBJ>() == null)
                     {
@@ -226,7 +226,7 @@ namespace Motion.StateControl
                     try                                                    //当队列中没有记录该值
                     {
                         gameObject = GameObject.Find(state_value);     //则在场景中查找该物体
-                        GameObjectDic.Add(state_value, gameObject);                //将该物体推入到缓存队列中
+                        GameObjectDic[state_value] = gameObject;                //将该物体推入到缓存队列中
                         if (gameObject.GetComponent<GIFOnOBJ>() == null)
                         {
                             gameObject.AddComponent<GIFOnOBJ>();
