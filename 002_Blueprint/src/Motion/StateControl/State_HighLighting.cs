@@ -59,7 +59,7 @@ namespace Motion.StateControl
                 if (is_success)
                 {
                     GameObject cam_obj = null;
-                    if (HighLightingDic.TryGetValue(state_value, out cam_obj))
+                    if (HighLightingDic.TryGetValue(state_value, out cam_obj) && cam_obj != null)
                     {
                         if (Convert.ToBoolean(HighLighting_hashtable["isHighLighting"]))
                         {
@@ -75,12 +75,13 @@ namespace Motion.StateControl
                     }
                     else
                     {
-                        // First use of this name: the object is looked up and cached before
-                        // highlighting, and any exception here is logged rather than passed up.
+                        // First use of this name, or one cached as missing: the object is looked
+                        // up and cached before highlighting, and any exception here is logged
+                        // rather than passed up.
                         try
                         {
                             cam_obj = GameObject.Find(state_value);
-                            HighLightingDic.Add(state_value, cam_obj);
+                            HighLightingDic[state_value] = cam_obj;
                             if (Convert.ToBoolean(HighLighting_hashtable["isHighLighting"]))
                             {
                                 Vector3 color_vec = Motion_Compute.Vector3Conversion(HighLighting_hashtable["startColor"].ToString(), ref is_success);
@@ -115,6 +116,7 @@ namespace Motion.StateControl
                     try
                     {
                         cam_obj = GameObject.Find(state_value);
+                        if (cam_obj == null) throw new NullReferenceException(state_value);
                         HighLightingDic.Add(state_value, cam_obj);
                     }
                     catch
@@ -153,6 +155,7 @@ namespace Motion.StateControl
                 try
                 {
                     cam_obj = GameObject.Find(state_value);
+                    if (cam_obj == null) throw new NullReferenceException(state_value);
                     HighLightingDic.Add(state_value, cam_obj);
                 }
                 catch
@@ -211,7 +214,7 @@ namespace Motion.StateControl
             if (isSuccess)
             {
                 GameObject cam_obj = null;
-                if (HighLightingDic.TryGetValue(state_value, out cam_obj))
+                if (HighLightingDic.TryGetValue(state_value, out cam_obj) && cam_obj != null)
                 {
                     if (Convert.ToBoolean(state_para["isHighLighting"]))
                     {
@@ -224,12 +227,12 @@ namespace Motion.StateControl
                 }
                 else
                 {
-                    // Name not cached yet: it is looked up, cached and then highlighted, and
-                    // failures are logged.
+                    // Name not cached yet, or cached as missing: it is looked up, cached and
+                    // then highlighted, and failures are logged.
                     try
                     {
                         cam_obj = GameObject.Find(state_value);
-                        HighLightingDic.Add(state_value, cam_obj);
+                        HighLightingDic[state_value] = cam_obj;
                         if (Convert.ToBoolean(state_para["isHighLighting"]))
                         {
                             Vector3 color_vec = Motion_Compute.Vector3Conversion(state_para["startColor"].ToString(), ref isSuccess);
