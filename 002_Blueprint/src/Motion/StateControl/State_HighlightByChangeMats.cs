@@ -246,6 +246,7 @@ namespace Motion.StateControl
                     try
                     {
                         obj = GameObject.Find(state_value);
+                        if (obj == null) throw new NullReferenceException(state_value);
                         matsDic.Add(state_value, obj);
                     }
                     catch
@@ -300,6 +301,7 @@ namespace Motion.StateControl
                 try
                 {
                     go = GameObject.Find(state_value);
+                    if (go == null) throw new NullReferenceException(state_value);
                     matsDic.Add(state_value, go);
                 }
                 catch
@@ -344,6 +346,7 @@ namespace Motion.StateControl
                 try
                 {
                     go = GameObject.Find(state_value);
+                    if (go == null) throw new NullReferenceException(state_value);
                     matsDic.Add(state_value, go);
                 }
                 catch
