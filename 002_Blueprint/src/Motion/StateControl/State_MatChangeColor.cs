@@ -10,6 +10,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 namespace Motion.StateControl
@@ -63,6 +64,7 @@ namespace Motion.StateControl
                     if (gameObject == null)
                     {
                         Debug.LogError("State_MatChangeColor类结构中， " + state_value + "，该物体在场景中不存在！");
+                        return;
                     }
 
                     // The cache is filled only on the first visit per name, so later visits never
@@ -81,6 +83,10 @@ namespace Motion.StateControl
                     // Example: "255,128,0,128" parses to (1, 0.502, 0, 0.502), which takes the
                     // transparent branch below.
                     Color currentColor = StringToColor(cDataHash["EndColor"].ToString(), ref parseIsRight);
+                    if (!parseIsRight)
+                    {
+                        return;
+                    }
                     for (int j = 0; j < gameObject.GetComponent<Renderer>().materials.Length; j++)
                     {
                         // The 0.99 cut-off on a 0–255 scale means 252 (0.988) counts as
@@ -112,13 +118,14 @@ namespace Motion.StateControl
                 if (gameObject == null)
                 {
                     Debug.LogError("State_MatChangeColor类结构中， " + state_value + "，该物体在场景中不存在！");
+                    return;
                 }
 
                 cDataHash.Add("OBJ", state_value);
                 // Uses only the first material's colour, scaled to 0–255; for example (1, 0.5, 0,
                 // 1) becomes "255,127.5,0,255". Start and end colours start out identical.
-                cDataHash.Add("StartColor", gameObject.GetComponent<Renderer>().material.color.r * 255 + "," + gameObject.GetComponent<Renderer>().material.color.g * 255 + "," + gameObject.GetComponent<Renderer>().material.color.b * 255 + "," + gameObject.GetComponent<Renderer>().material.color.a * 255);
-                cDataHash.Add("EndColor", gameObject.GetComponent<Renderer>().material.color.r * 255 + "," + gameObject.GetComponent<Renderer>().material.color.g * 255 + "," + gameObject.GetComponent<Renderer>().material.color.b * 255 + "," + gameObject.GetComponent<Renderer>().material.color.a * 255);
+                cDataHash.Add("StartColor", (gameObject.GetComponent<Renderer>().material.color.r * 255).ToString(CultureInfo.InvariantCulture) + "," + (gameObject.GetComponent<Renderer>().material.color.g * 255).ToString(CultureInfo.InvariantCulture) + "," + (gameObject.GetComponent<Renderer>().material.color.b * 255).ToString(CultureInfo.InvariantCulture) + "," + (gameObject.GetComponent<Renderer>().material.color.a * 255).ToString(CultureInfo.InvariantCulture));
+                cDataHash.Add("EndColor", (gameObject.GetComponent<Renderer>().material.color.r * 255).ToString(CultureInfo.InvariantCulture) + "," + (gameObject.GetComponent<Renderer>().material.color.g * 255).ToString(CultureInfo.InvariantCulture) + "," + (gameObject.GetComponent<Renderer>().material.color.b * 255).ToString(CultureInfo.InvariantCulture) + "," + (gameObject.GetComponent<Renderer>().material.color.a * 255).ToString(CultureInfo.InvariantCulture));
 
                 if (!_mtasShaderDic.ContainsKey(gameObject.name))
                 {
@@ -155,11 +162,12 @@ namespace Motion.StateControl
                 if (gameObject == null)
                 {
                     Debug.LogError("State_MatChangeColor类结构中， " + state_value + "，该物体在场景中不存在！");
+                    return;
                 }
 
                 stateData.Add("OBJ", state_value);
-                stateData.Add("StartColor", gameObject.GetComponent<Renderer>().material.color.r * 255 + "," + gameObject.GetComponent<Renderer>().material.color.g * 255 + "," + gameObject.GetComponent<Renderer>().material.color.b * 255 + "," + gameObject.GetComponent<Renderer>().material.color.a * 255);
-                stateData.Add("EndColor", gameObject.GetComponent<Renderer>().material.color.r * 255 + "," + gameObject.GetComponent<Renderer>().material.color.g * 255 + "," + gameObject.GetComponent<Renderer>().material.color.b * 255 + "," + gameObject.GetComponent<Renderer>().material.color.a * 255);
+                stateData.Add("StartColor", (gameObject.GetComponent<Renderer>().material.color.r * 255).ToString(CultureInfo.InvariantCulture) + "," + (gameObject.GetComponent<Renderer>().material.color.g * 255).ToString(CultureInfo.InvariantCulture) + "," + (gameObject.GetComponent<Renderer>().material.color.b * 255).ToString(CultureInfo.InvariantCulture) + "," + (gameObject.GetComponent<Renderer>().material.color.a * 255).ToString(CultureInfo.InvariantCulture));
+                stateData.Add("EndColor", (gameObject.GetComponent<Renderer>().material.color.r * 255).ToString(CultureInfo.InvariantCulture) + "," + (gameObject.GetComponent<Renderer>().material.color.g * 255).ToString(CultureInfo.InvariantCulture) + "," + (gameObject.GetComponent<Renderer>().material.color.b * 255).ToString(CultureInfo.InvariantCulture) + "," + (gameObject.GetComponent<Renderer>().material.color.a * 255).ToString(CultureInfo.InvariantCulture));
 
                 if (!_mtasShaderDic.ContainsKey(gameObject.name))
                 {
@@ -206,9 +214,14 @@ namespace Motion.StateControl
                 if (gameObject == null)
                 {
                     Debug.LogError("State_MatChangeColor类结构中， " + state_value + "，该物体在场景中不存在！");
+                    return;
                 }
 
                 Color currentColor = StringToColor(data_hash_table["EndColor"].ToString(), ref parseIsRight);
+                if (!parseIsRight)
+                {
+                    return;
+                }
                 for (int j = 0; j < gameObject.GetComponent<Renderer>().materials.Length; j++)
                 {
                     if (currentColor.a < 0.99)
@@ -243,11 +256,11 @@ namespace Motion.StateControl
 
             if (colorStrings.Length == 3)
             {
-                currentColor = new Color(float.Parse(colorStrings[0]) / 255f, float.Parse(colorStrings[1]) / 255f, float.Parse(colorStrings[2]) / 255f, 1);
+                currentColor = new Color(float.Parse(colorStrings[0], CultureInfo.InvariantCulture) / 255f, float.Parse(colorStrings[1], CultureInfo.InvariantCulture) / 255f, float.Parse(colorStrings[2], CultureInfo.InvariantCulture) / 255f, 1);
             }
             else if (colorStrings.Length == 4)
             {
-                currentColor = new Color(float.Parse(colorStrings[0]) / 255f, float.Parse(colorStrings[1]) / 255f, float.Parse(colorStrings[2]) / 255f, float.Parse(colorStrings[3]) / 255f);
+                currentColor = new Color(float.Parse(colorStrings[0], CultureInfo.InvariantCulture) / 255f, float.Parse(colorStrings[1], CultureInfo.InvariantCulture) / 255f, float.Parse(colorStrings[2], CultureInfo.InvariantCulture) / 255f, float.Parse(colorStrings[3], CultureInfo.InvariantCulture) / 255f);
             }
 
             return currentColor;
