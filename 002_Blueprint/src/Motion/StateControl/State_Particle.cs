@@ -72,7 +72,7 @@ namespace Motion.StateControl
                     GameObject curGo = null;
                     // Cached path: this runs without a try, so any exception below, such as an
                     // empty Size string, reaches the caller.
-                    if (CameraDic.TryGetValue(state_value, out curGo))
+                    if (CameraDic.TryGetValue(state_value, out curGo) && curGo != null)
                     {
                         #region 添加故障模块功能支持
                         // Adds ParticleControl on demand, so scene objects need no setup in
@@ -125,11 +125,12 @@ namespace Motion.StateControl
                         {
                             // First-use path: a null from Find is cached and then throws at
                             // GetComponent. Caching comes before applying, so the next call goes
-                            // straight to the cached entry. Every exception in this block ends in
-                            // the same not-found log.
+                            // straight to a non-null cached entry, while a cached null is looked
+                            // up again. An exception after the object is found is logged with its
+                            // message; otherwise it is logged as the object being missing.
                             curGo = GameObject.Find(state_value);
 
-                            CameraDic.Add(state_value, curGo);
+                            CameraDic[state_value] = curGo;
 
                             #region 添加故障模块功能支持
                             if (curGo.GetComponent<ParticleControl>() == null)
@@ -162,8 +163,13 @@ namespace Motion.StateControl
                             curGo.GetComponent<ParticleControl>().StartParticle(Motion_Compute.BoolConversion(hash_in_data["IsEmit"].ToString(), ref type), VarStartSize, VarRate, VarGravityMultiplier, VarDictionary);
                             #endregion
                         }
-                        catch
+                        catch (System.Exception e)
                         {
+                            if (curGo != null)
+                            {
+                                Debug.LogError("State_Particle类结构中，粒子特效状态数据错误，名称为：" + state_value + "，" + e.Message);
+                                return;
+                            }
                             Debug.Log("出现此类情况可能由于StateControl.json数据与当前模型不匹配，建议手动删除该文件及StateIndex.json，并且重新生成时间位置信息");
                             Debug.LogError("State_Particle类结构中，物体在场景中找不到，名称为：" + state_value);
                         }
@@ -296,7 +302,7 @@ namespace Motion.StateControl
                 GameObject curGo = null;
                 // Cached path: no try wraps this, so a failure while reading or applying the
                 // values reaches the caller.
-                if (CameraDic.TryGetValue(state_value, out curGo))
+                if (CameraDic.TryGetValue(state_value, out curGo) && curGo != null)
                 {
                     #region 添加故障模块功能支持
                     if (curGo.GetComponent<ParticleControl>() == null)
@@ -336,11 +342,11 @@ namespace Motion.StateControl
                     {
 
                         // First-use path: the object is cached before the values are applied.
-                        // Every exception in the block, including one from the data, is logged as
-                        // the object being missing.
+                        // An exception after the object is found is logged with its message;
+                        // otherwise it is logged as the object being missing.
                         curGo = GameObject.Find(state_value);
 
-                        CameraDic.Add(state_value, curGo);
+                        CameraDic[state_value] = curGo;
 
                         #region 添加故障模块功能支持
                         if (curGo.GetComponent<ParticleControl>() == null)
@@ -373,8 +379,13 @@ namespace Motion.StateControl
                         curGo.GetComponent<ParticleControl>().StartParticle(Motion_Compute.BoolConversion(hash_in_data["IsEmit"].ToString(), ref type), VarStartSize, VarRate, VarGravityMultiplier, VarDictionary);
                         #endregion
                     }
-                    catch
+                    catch (System.Exception e)
                     {
+                        if (curGo != null)
+                        {
+                            Debug.LogError("State_Particle类结构中，粒子特效状态数据错误，名称为：" + state_value + "，" + e.Message);
+                            return;
+                        }
                         Debug.Log("出现此类情况可能由于StateControl.json数据与当前模型不匹配，建议手动删除该文件及StateIndex.json，并且重新生成时间位置信息");
                         Debug.LogError("State_Particle类结构中，物体在场景中找不到，名称为：" + state_value);
                     }
