@@ -261,6 +261,13 @@ namespace Tests.Motion003
                 Assert.Null(part.transform.parent);
                 Assert.Equal(Vector3.one, gear.transform.localScale);
                 Assert.Empty(Engine.Errors());
+
+                // A state whose object is not in the scene is logged at each jump, not thrown.
+                MotionPlatformData.Main_GameObject.AddComponent<Transparent>();
+                play.AddState("C1", 5, "State_Transparent", "Gone", new Hashtable { { "Transparent_Percent", 0.5f }, { "isTransparent", true } });
+                play.SetState("C1", 6);
+                play.SetState("C1", 6);
+                Assert.Contains(Engine.Errors(), e => e.Contains("State_Transparent"));
             }
         }
 

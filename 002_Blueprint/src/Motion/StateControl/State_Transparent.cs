@@ -4,7 +4,7 @@
  * first material and stores Transparent_Percent with isTransparent. Replay puts the object alone
  * in a new ArrayList and drives the Transparent component on FuncPara.Main_GameObject through
  * setGroup, setTran and tran, in that order. TransparentDic caches the GameObject found by name so
- * GameObject.Find runs once per name, and st_transparent is fetched on the first replay and
+ * GameObject.Find runs once per name found, and st_transparent is fetched on the first replay and
  * reused. Unlike the picture flag, a false isTransparent actively sets full opacity (1).
  */
 using UnityEngine;
@@ -66,7 +66,7 @@ namespace Motion.StateControl
                 if (flag == true)
                 {
                     GameObject tempGameObject = null;
-                    if (TransparentDic.TryGetValue(state_value, out tempGameObject))
+                    if (TransparentDic.TryGetValue(state_value, out tempGameObject) && tempGameObject != null)
                     {
                         // isTransparent true applies the stored percent; for example,
                         // Transparent_Percent 0.4 gives setTran(0.4f). False sets 1, restoring
@@ -90,13 +90,13 @@ namespace Motion.StateControl
                     }
                     else
                     {
-                        // First sight of this name: look it up in the scene, cache it, then apply
-                        // exactly as the cached branch does; any exception is logged with its
-                        // message and the step is skipped.
+                        // First sight of this name, or one cached as missing: look it up in the
+                        // scene, cache it, then apply exactly as the cached branch does; any
+                        // exception is logged with its message and the step is skipped.
                         try
                         {
                             tempGameObject = GameObject.Find(state_value);
-                            TransparentDic.Add(state_value, tempGameObject);
+                            TransparentDic[state_value] = tempGameObject;
                             if (Convert.ToBoolean(state_para["isTransparent"]) == true)
                             {
                                 Tran_Gr.Add(tempGameObject);
@@ -137,6 +137,7 @@ namespace Motion.StateControl
                     try
                     {
                         tempGameObject = GameObject.Find(state_value);
+                        if (tempGameObject == null) throw new NullReferenceException(state_value);
                         TransparentDic.Add(state_value, tempGameObject);
                     }
                     catch
@@ -188,6 +189,7 @@ namespace Motion.StateControl
                 try
                 {
                     tempGameObject = GameObject.Find(state_value);
+                    if (tempGameObject == null) throw new NullReferenceException(state_value);
                     TransparentDic.Add(state_value, tempGameObject);
                 }
                 catch
@@ -258,7 +260,7 @@ namespace Motion.StateControl
             if (flag == true)
             {
                 GameObject tempGameObject = null;
-                if (TransparentDic.TryGetValue(state_value, out tempGameObject))
+                if (TransparentDic.TryGetValue(state_value, out tempGameObject) && tempGameObject != null)
                 {
                     if (Convert.ToBoolean(state_para["isTransparent"]) == true)
                     {
@@ -277,12 +279,12 @@ namespace Motion.StateControl
                 }
                 else
                 {
-                    // Not cached yet: find, cache and apply; any exception is logged with its
-                    // message and the step is skipped.
+                    // Not cached yet, or cached as missing: find, cache and apply; any exception
+                    // is logged with its message and the step is skipped.
                     try
                     {
                         tempGameObject = GameObject.Find(state_value);
-                        TransparentDic.Add(state_value, tempGameObject);
+                        TransparentDic[state_value] = tempGameObject;
                         if (Convert.ToBoolean(state_para["isTransparent"]) == true)
                         {
                             Tran_Gr.Add(tempGameObject);
