@@ -48,7 +48,7 @@ namespace Motion.StateControl
                 if (bResult)
                 {
                     GameObject go = null;
-                    if (CameraDic.TryGetValue(state_value, out go))
+                    if (CameraDic.TryGetValue(state_value, out go) && go != null)
                     {
                         // A cache hit skips the scene search; the stored UGUIShow value is turned
                         // to text and parsed by Motion_Compute.BoolConversion before SetActive.
@@ -61,7 +61,7 @@ namespace Motion.StateControl
                         try
                         {
                             go = UGUITools.Find(state_value);
-                            CameraDic.Add(state_value, go);
+                            CameraDic[state_value] = go;
                             go.SetActive(Motion_Compute.BoolConversion(HashDictionary["UGUIShow"].ToString(), ref bResult));
                         }
                         catch
@@ -172,10 +172,10 @@ namespace Motion.StateControl
                 }
 
                 // Only the UGUIShow key is copied from state_para into a new table, so other keys
-                // the caller passes are not stored; an absent key stores null, since the Hashtable
-                // indexer returns null for it.
+                // the caller passes are not stored; an absent key stores false, the hidden default
+                // that InitState also uses.
                 Hashtable dic = new Hashtable();
-                dic.Add("UGUIShow", state_para["UGUIShow"]);
+                dic.Add("UGUIShow", state_para["UGUIShow"] ?? false);
 
                 //把此表相应的状态添加到状态设置容器
                 this.StateStorage.AddData(excel_name, table_row, state_value, dic);
@@ -193,7 +193,7 @@ namespace Motion.StateControl
             if (bResult)
             {
                 GameObject go = null;
-                if (CameraDic.TryGetValue(state_value, out go))
+                if (CameraDic.TryGetValue(state_value, out go) && go != null)
                 {
                     go.SetActive(Motion_Compute.BoolConversion(HashDictionary["UGUIShow"].ToString(), ref bResult));
                 }
@@ -202,7 +202,7 @@ namespace Motion.StateControl
                     try
                     {
                         go = UGUITools.Find(state_value);
-                        CameraDic.Add(state_value, go);
+                        CameraDic[state_value] = go;
                         go.SetActive(Motion_Compute.BoolConversion(HashDictionary["UGUIShow"].ToString(), ref bResult));
                     }
                     catch
