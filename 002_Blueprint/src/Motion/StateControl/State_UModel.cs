@@ -4,8 +4,8 @@
  * '~'-joined state_value into those fields (CaseInit with is_set_state false, and InitState) or
  * copies them from a caller's table (AddState). Replay finds the left object, adds a UModelControl
  * to it if it has none, converts the text fields with Motion_Compute and passes everything to
- * UModelControl.Initial. CameraDic caches objects by name so the left object is searched for only
- * once, while the right object is looked up afresh on each replay.
+ * UModelControl.Initial. CameraDic caches objects by name so the left object, once found, is not
+ * searched for again, while the right object is looked up afresh on each replay.
  */
 using UnityEngine;
 using System.Collections;
@@ -58,7 +58,7 @@ namespace Motion.StateControl
                     Vector3 scaleAxis;
 
                     // The record's LeftObj name is the cache key, not state_value.
-                    if (CameraDic.TryGetValue(state_para["LeftObj"].ToString(), out leftGameObject))
+                    if (CameraDic.TryGetValue(state_para["LeftObj"].ToString(), out leftGameObject) && leftGameObject != null)
                     {
                         // Attach UModelControl on first use, so later replays find the existing
                         // component and only re-run Initial on it.
@@ -87,7 +87,7 @@ namespace Motion.StateControl
                         try
                         {
                             leftGameObject = GameObject.Find(state_para["LeftObj"].ToString());
-                            CameraDic.Add(state_para["LeftObj"].ToString(), leftGameObject);
+                            CameraDic[state_para["LeftObj"].ToString()] = leftGameObject;
                             if (leftGameObject.GetComponent<UModelControl>() == null)
                             {
                                 leftGameObject.AddComponent<UModelControl>();
@@ -227,7 +227,7 @@ namespace Motion.StateControl
                 string relatedVar;
                 Vector3 scaleAxis;
 
-                if (CameraDic.TryGetValue(state_para["LeftObj"].ToString(), out leftGameObject))
+                if (CameraDic.TryGetValue(state_para["LeftObj"].ToString(), out leftGameObject) && leftGameObject != null)
                 {
                     if (leftGameObject.GetComponent<UModelControl>() == null)
                     {
@@ -248,7 +248,7 @@ namespace Motion.StateControl
                     try
                     {
                         leftGameObject = GameObject.Find(state_para["LeftObj"].ToString());
-                        CameraDic.Add(state_para["LeftObj"].ToString(), leftGameObject);
+                        CameraDic[state_para["LeftObj"].ToString()] = leftGameObject;
                         if (leftGameObject.GetComponent<UModelControl>() == null)
                         {
                             leftGameObject.AddComponent<UModelControl>();
