@@ -47,9 +47,9 @@ namespace Motion.StateControl
                 {
                     GameObject tempObj = null;
                     VedioOnOBJ vedioOnObj; //视频播放脚本
-                    // A cached object is used directly. An uncached one is found by name, cached,
+                    // A cached non-null object is used directly. Any other is found by name, cached,
                     // and then handled the same way.
-                    if (GameObjectDic.TryGetValue(state_value, out tempObj))
+                    if (GameObjectDic.TryGetValue(state_value, out tempObj) && tempObj != null)
                     {
                         //获取或者添加视频播放脚本
                         if (tempObj.GetComponent<VedioOnOBJ>() == null)
@@ -71,9 +71,9 @@ namespace Motion.StateControl
                         try
                         {
                             tempObj = GameObject.Find(state_value);
-                            // Dictionary.Add runs only on the uncached path, so the same name is
-                            // never added twice here.
-                            GameObjectDic.Add(state_value, tempObj);
+                            // The entry is set by key, so a name cached while missing is replaced
+                            // here instead of being added twice.
+                            GameObjectDic[state_value] = tempObj;
                             //获取或者添加视频播放脚本
                             if (tempObj.GetComponent<VedioOnOBJ>() == null)
                             {
@@ -202,7 +202,7 @@ namespace Motion.StateControl
             {
                 GameObject tempObj = null;
                 VedioOnOBJ vedioOnObj; //视频播放脚本
-                if (GameObjectDic.TryGetValue(state_value, out tempObj))
+                if (GameObjectDic.TryGetValue(state_value, out tempObj) && tempObj != null)
                 {
                     //获取或者添加视频播放脚本
                     if (tempObj.GetComponent<VedioOnOBJ>() == null)
@@ -219,7 +219,7 @@ namespace Motion.StateControl
                     try
                     {
                         tempObj = GameObject.Find(state_value);
-                        GameObjectDic.Add(state_value, tempObj);
+                        GameObjectDic[state_value] = tempObj;
                         //获取或者添加视频播放脚本
                         if (tempObj.GetComponent<VedioOnOBJ>() == null)
                         {
