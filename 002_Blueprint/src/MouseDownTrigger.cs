@@ -42,6 +42,7 @@ public class MouseDownTrigger : TriggerInfo
 	/// Stops a second delay thread from starting for the same step; only InfoGet resets it.
 	/// </summary>
 	bool StartMouseDownIEnumerator = false;
+	float _keyHoldStart = -1;
 	TriggerUnit tempUnit = new TriggerUnit();
     public override void InfoGet(string triggerKeyStr, Blueprint.Data.BlueTableRow triggerRowData)
     {
@@ -147,7 +148,7 @@ public class MouseDownTrigger : TriggerInfo
         // MotionPlatformData.shouldStop.
         if (tempUnit.TriggerType[0] == TriggerType.MouseDrag)
         {
-            if (triggerRowData.Table.ColumnCount > 6)
+            if (triggerRowData.Table.ColumnCount > 7)
             {
                 tempUnit.DragDirection = Motion_Compute.Vector3Conversion(triggerRowData[6 + index].ToString(), ref isDirectionValid);
             }
@@ -226,7 +227,7 @@ public class MouseDownTrigger : TriggerInfo
     /// </summary>
     void MouseDownThread(object tmpTime)
     {
-        System.Threading.Thread.Sleep(1000*int.Parse(tmpTime.ToString()));
+        System.Threading.Thread.Sleep((int)(1000*float.Parse(tmpTime.ToString())));
         MouseEvent(tempUnit);
         TriggerManager._triggerLimitTime = 0;
     }
@@ -319,17 +320,22 @@ public class MouseDownTrigger : TriggerInfo
                 {
                     if (current_event.keyCode.ToString().ToLower() == tempUnit.TriggerKey[0])
                     {
-                        // A held key keeps sending KeyDown events, and each one adds
-                        // Time.deltaTime. For example, with a limit of 1 s and 0.02 s per event,
-                        // the step completes on the 50th event.
+                        // A held key keeps sending KeyDown events, and each one measures the
+                        // time since the first. For example, with a limit of 1 s, the step
+                        // completes on the first event at least 1 s after the press.
                         if (TriggerManager._triggerLimitTime > 0)
                         {
-                            TriggerManager._triggerTime += Time.deltaTime;
+                            if (_keyHoldStart < 0)
+                            {
+                                _keyHoldStart = Time.time;
+                            }
+                            TriggerManager._triggerTime = Time.time - _keyHoldStart;
                             if (TriggerManager._triggerTime >= TriggerManager._triggerLimitTime)
                             {
                                 KeyboardEvent(tempUnit);
                                 Debug.Log("_triggerTime : " + TriggerManager._triggerTime + "," + TriggerManager._triggerLimitTime);
                                 TriggerManager._triggerTime = 0;
+                                _keyHoldStart = -1;
                             }
                         }
                         else
@@ -342,6 +348,7 @@ public class MouseDownTrigger : TriggerInfo
                 {
                     // Releasing any key resets the hold time, so the press must be continuous.
                     TriggerManager._triggerTime = 0;
+                    _keyHoldStart = -1;
                 }
             }
             else if (tempUnit.TriggerType[0] == TriggerType.KeyUp)
