@@ -223,7 +223,7 @@ public class Move : MonoBehaviour
                                                 // '$' plus the variable name is replaced by this
                                                 // frame's step. With variable x, step 0.5 and
                                                 // expression '$x*2', the text becomes '0.5*2'.
-                                                string tmpRelatedTmpFuncPara = splitRelatedMotionUnits[k].Replace("$" + _returnValue, tmpTargetDis.ToString());
+                                                string tmpRelatedTmpFuncPara = splitRelatedMotionUnits[k].Replace("$" + _returnValue, tmpTargetDis.ToString(System.Globalization.CultureInfo.InvariantCulture));
                                                 float tmpValue = 0;
                                                 // A single shared expression slot named TmpTmp is
                                                 // created on first use and then rewritten, so each

@@ -182,7 +182,7 @@ public class Rotate : MonoBehaviour
                                         if (splitOpps[k] != string.Empty)
                                         {
                                             //旋转过程中关联的单元
-                                            string tmpRelatedTmpFuncPara = splitRelatedMotionUnits[k].Replace("$" + _returnValue, tmpTargetAngle.ToString());
+                                            string tmpRelatedTmpFuncPara = splitRelatedMotionUnits[k].Replace("$" + _returnValue, tmpTargetAngle.ToString(System.Globalization.CultureInfo.InvariantCulture));
                                             float tmpValue = 0f;
                                             // Reuses the shared TmpTmp slot, so each result is
                                             // read before the next expression overwrites it.
