@@ -143,6 +143,13 @@ namespace Tests.Exam006
                 Engine.Frames(5);
                 Assert.False(MotionPlatformData.triggerPlay);
                 Assert.Null(ok.GetComponent<UGUIClick>());
+
+                // a MOVE row naming no scene object is reported, and neither it nor the step's end throws
+                Blueprint.Data.BlueTable missing = new Blueprint.Data.BlueTable("TRIGGER");
+                missing.AddRow("6", "6", "FUNCTION", "", "MOVE", "", "Nowhere", "0,1,0", "1", "true", "0", "5", "");
+                TriggerFunctionManager.TriggerFunction("6", missing[0]);
+                TriggerFunctionManager.AfterMotionInvalid(false);
+                Assert.Contains("Nowhere物体在场景中不存在", Errors());
             }
         }
 

@@ -30,7 +30,10 @@ public class MoveTrigger : TriggerInfo {
         if (!TriggerFunctionManager._triggerObjs.ContainsKey(triggerOBJName))
         {
             triggerOBJ = GameObject.Find(triggerOBJName);
-            TriggerFunctionManager._triggerObjs.Add(triggerOBJName, triggerOBJ);
+            if (triggerOBJ != null)
+            {
+                TriggerFunctionManager._triggerObjs.Add(triggerOBJName, triggerOBJ);
+            }
         }
         else
         {
@@ -39,6 +42,7 @@ public class MoveTrigger : TriggerInfo {
         if (triggerOBJ == null)
         {
             Debug.LogError(triggerOBJName + "物体在场景中不存在");
+            return;
         }
         MyObj = triggerOBJ;
         // Splits the object's name on '&' into TriggerOjb, giving one entry when there is no '&'.
@@ -107,7 +111,7 @@ public class MoveTrigger : TriggerInfo {
     }
 
     public override void AfterMotionInvalid(bool triggerFinish) {
-        if (MyObj.GetComponent<Move>() != null) {
+        if (MyObj != null && MyObj.GetComponent<Move>() != null) {
             float tempDis = MyObj.GetComponent<Move>().getMoveDistance();
             string tmpString = string.Empty;
             // The key is "Trigger_", the table name and the main row number plus two, e.g. table
