@@ -96,11 +96,11 @@ public class MultiSceenSet
 					// Example: a primary monitor at Left 0 and width 1920, a second one at Left
 					// 1920 and width 1280, and a span of Left 0 and width 3200 give the main rect
 					// x 0 and width 0.6 and the vice rect x 0.6 and width 0.4; y is always 0.
-					MultiScreenManager._mainScreenRect = new Rect((tmpScreenArea.Left - allScreenArea.Left) * 1f / allScreenArea.Width, 0, tmpScreenArea.Width * 1f / allScreenArea.Width, (float)(tmpScreenArea.Height / allScreenArea.Height));
+					MultiScreenManager._mainScreenRect = new Rect((tmpScreenArea.Left - allScreenArea.Left) * 1f / allScreenArea.Width, 0, tmpScreenArea.Width * 1f / allScreenArea.Width, tmpScreenArea.Height * 1f / allScreenArea.Height);
 				}
 				else
 				{
-					MultiScreenManager._viceScreenRect = new Rect((tmpScreenArea.Left - allScreenArea.Left) * 1f / allScreenArea.Width, 0, tmpScreenArea.Width * 1f / allScreenArea.Width, (float)(tmpScreenArea.Height / allScreenArea.Height));
+					MultiScreenManager._viceScreenRect = new Rect((tmpScreenArea.Left - allScreenArea.Left) * 1f / allScreenArea.Width, 0, tmpScreenArea.Width * 1f / allScreenArea.Width, tmpScreenArea.Height * 1f / allScreenArea.Height);
 				}
 
 			}
@@ -174,7 +174,7 @@ public class MultiSceenSet
 				right = area.Right;
 			}
 		}
-		_screenRectangle = new Rectangle(left, top, right - left, bottom);
+		_screenRectangle = new Rectangle(left, top, right - left, bottom - top);
 		return _screenRectangle;
 	}
 	/// <summary>
