@@ -966,6 +966,10 @@ public class MyAward : MonoBehaviour
         {
             GUI.DrawTexture(new Rect(575, 165 + vSliderValue, 15, 85), FuncPara.tex_RankingTuoDong2);
         }
+        else
+        {
+            vSliderValue = 0;
+        }
 
 
         // The selected case must be present in IntroTaskNameList, since it is indexed directly.
@@ -1019,9 +1023,9 @@ public class MyAward : MonoBehaviour
                 FuncPara.currentPage++;
             }
         }
-        else
+        else if (MyExamInfoManager.dicExamInfo.ContainsKey(FuncPara.selectTask))
         {
-            // The selected task must be a key of dicExamInfo here, since the indexer is used
+            // Runs only when the selected task is a key of dicExamInfo, since the indexer is used
             // directly.
             int page = MyExamInfoManager.dicExamInfo[FuncPara.selectTask].Count / 8 + 1;
             if (MyExamInfoManager.dicExamInfo[FuncPara.selectTask].Count % 8 == 0)
