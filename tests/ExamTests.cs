@@ -229,6 +229,8 @@ namespace Tests.Exam006
                 Assert.False(FuncPara.examStart);
                 Assert.True(MyAward.ShowLevelEvaluation);
                 Assert.Equal("学渣", FuncPara.totalString);
+                Assert.Equal("学神", MyExamInfoManager.GetEvaluationString(90, 100));   // exactly 90 and 70 percent open their bands
+                Assert.Equal("学酥", MyExamInfoManager.GetEvaluationString(70, 100));
                 Assert.Equal(1, FuncPara.currentRankingInt);
                 Assert.Equal("外壳是铝的", ExamClass.StepHintContent2[2]);
                 Assert.Contains("张三~001~", System.IO.File.ReadAllText(data.StreamingAssets + "/ExamInfo.json"));

@@ -517,19 +517,19 @@ public class MyExamInfoManager : MonoBehaviour {
 
         // Grades by ratio band: at least 0.9, 0.8, 0.7 or 0.6, otherwise the lowest; for example,
         // 42 of 50 is 0.84 and lands in the second band.
-        if (currentPhaseCount / tmpCasePhaseScore >= 0.90)
+        if (currentPhaseCount / tmpCasePhaseScore >= 0.90f)
         {
             return PlatformLanguage.IsEnglish ? "Super" : "学神";
         }
-        if (currentPhaseCount / tmpCasePhaseScore >= 0.80 && currentPhaseCount / tmpCasePhaseScore < 0.90)
+        if (currentPhaseCount / tmpCasePhaseScore >= 0.80f && currentPhaseCount / tmpCasePhaseScore < 0.90f)
         {
             return PlatformLanguage.IsEnglish ? "Great" : "学霸";
         }
-        if (currentPhaseCount / tmpCasePhaseScore < 0.80 && currentPhaseCount / tmpCasePhaseScore >= 0.70)
+        if (currentPhaseCount / tmpCasePhaseScore < 0.80f && currentPhaseCount / tmpCasePhaseScore >= 0.70f)
         {
             return PlatformLanguage.IsEnglish ? "Ordinary" : "学酥";
         }
-        if (currentPhaseCount / tmpCasePhaseScore < 0.70 && currentPhaseCount / tmpCasePhaseScore >= 0.60)
+        if (currentPhaseCount / tmpCasePhaseScore < 0.70f && currentPhaseCount / tmpCasePhaseScore >= 0.60f)
         {
             return PlatformLanguage.IsEnglish ? "Fair" : "学弱";
         }
