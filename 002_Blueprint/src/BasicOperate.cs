@@ -249,6 +249,7 @@ public class BasicOperate : MonoBehaviour {
 	}
 
 	void TipsWindow (int WindowID) {
+		GUIStyle savedLabelStyle = new GUIStyle(GUI.skin.label);
 		GUI.skin.label.fontSize = MyFontSize;
 		GUI.skin.label.normal.textColor = Color.white;
 
@@ -260,7 +261,7 @@ public class BasicOperate : MonoBehaviour {
 			GUI.Label(new Rect(tipsRectSecondX, tipsStringRect.y + 30, tipsStringRect.width, tipsStringRect.height), secondLineString);
 		}
 
-		GUI.skin.label = null;
+		GUI.skin.label = savedLabelStyle;
 	}
 
 	/// <summary>
@@ -269,6 +270,7 @@ public class BasicOperate : MonoBehaviour {
 	/// </summary>
 	void ConfirmWindow (int WindowID) {
 	
+		GUIStyle savedLabelStyle = new GUIStyle(GUI.skin.label);
 		GUI.skin.label = FuncPara.defaultSkin.label;
 		GUI.skin.label.font = FuncPara.defaultFont;
 		GUI.skin.label.fontSize = 19;
@@ -311,7 +313,7 @@ public class BasicOperate : MonoBehaviour {
 			}
 		}
 
-		GUI.skin.label = null;
+		GUI.skin.label = savedLabelStyle;
 		
 	}
 

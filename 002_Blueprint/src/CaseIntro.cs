@@ -503,6 +503,7 @@ public partial class CaseIntro : MonoBehaviour
     {
         float pianyiY = 20;
         float pianyiX = -35;
+        GUIStyle savedLabelStyle = new GUIStyle(GUI.skin.label);
         // GUIStyle is a reference type, so setting the font, size and colour here changes
         // FuncPara.defaultSkin.label itself.
         GUI.skin.label = FuncPara.defaultSkin.label;
@@ -539,7 +540,7 @@ public partial class CaseIntro : MonoBehaviour
             }
         }
 
-        GUI.skin.label = null;
+        GUI.skin.label = savedLabelStyle;
 
         // Called last, so the close button takes its clicks before the whole window becomes a drag
         // handle.

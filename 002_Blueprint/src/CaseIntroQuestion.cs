@@ -91,6 +91,7 @@ public class CaseIntroQuestion : MonoBehaviour {
     void IntroWindow(int WindowID)
     {
         float pianyiX = 18;
+        GUIStyle savedLabelStyle = new GUIStyle(GUI.skin.label);
         GUI.skin.label = FuncPara.defaultSkin.label;
         GUI.skin.label.font = FuncPara.defaultFont;
         GUI.skin.label.fontSize = titleFontSize;
@@ -135,7 +136,7 @@ public class CaseIntroQuestion : MonoBehaviour {
             ConfirmCaseIntroQuestion();
         }
 
-        GUI.skin.label = null;
+        GUI.skin.label = savedLabelStyle;
 
         GUI.DragWindow();
     }

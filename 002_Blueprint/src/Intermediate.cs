@@ -287,6 +287,7 @@ public class Intermediate
 
     public static void QuitWindow(int WindowID)
 	{		
+		GUIStyle savedLabelStyle = new GUIStyle(GUI.skin.label);
 		GUI.skin.label = FuncPara.defaultSkin.label;	
         GUI.skin.label.font = FuncPara.defaultFont;
 		GUI.skin.label.fontSize = 19;
@@ -354,7 +355,7 @@ public class Intermediate
 			}
 		
 
-		GUI.skin.label = null;		
+		GUI.skin.label = savedLabelStyle;
 		GUI.DragWindow();
 	}
 

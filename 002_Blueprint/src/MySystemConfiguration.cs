@@ -201,8 +201,9 @@ public class MySystemConfiguration : MonoBehaviour
     /// <param name="id">Int 框体的id</param>
     void DrawWindow(int id)
     {
-        // Changes the label colour of the shared skin, so it affects every label drawn afterwards
-        // with that skin.
+        // Changes the label colour of the shared skin while this window is drawn; the saved style
+        // is put back at the end, so labels drawn elsewhere keep their look.
+        GUIStyle savedLabelStyle = new GUIStyle(GUI.skin.label);
         GUI.skin.label.normal.textColor = Color.white;
         // Closing hides the window without calling Confirm, as Cancel does, so edits stay pending
         // in dicSystemConfiguration and reappear when the window is reopened.
@@ -372,7 +373,7 @@ public class MySystemConfiguration : MonoBehaviour
 				SetActive (false);
 			}	
 		}
-        GUI.skin.label = null;
+        GUI.skin.label = savedLabelStyle;
         // Called after all controls so the buttons take their clicks first; the rest of the window
         // then acts as a drag handle.
         GUI.DragWindow();

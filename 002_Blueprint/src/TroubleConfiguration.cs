@@ -111,6 +111,7 @@ public class TroubleConfiguration : MonoBehaviour {
 		}
 		
 		void DrawErrorWindow(int id){
+				GUIStyle savedLabelStyle=new GUIStyle(GUI.skin.label);
 				GUI.skin.label=FuncPara.defaultSkin.label;
 				GUI.skin.label.font=FuncPara.defaultFont;
 				GUI.skin.label.fontSize=19;
@@ -118,10 +119,11 @@ public class TroubleConfiguration : MonoBehaviour {
 				GUI.Label(new Rect(70,50,200,60),errorString);
 				
 				GUI.DragWindow();
-				GUI.skin.label=null;
+				GUI.skin.label=savedLabelStyle;
 		}
 		
 		void DrawConfirationWindow(int id){
+				GUIStyle savedLabelStyle=new GUIStyle(GUI.skin.label);
 				GUI.skin.label=FuncPara.defaultSkin.label;
 				GUI.skin.label.font=FuncPara.defaultFont;
 				GUI.skin.label.fontSize=28;
@@ -372,7 +374,7 @@ public class TroubleConfiguration : MonoBehaviour {
 						
 				}
 				
-				GUI.skin.label=null;
+				GUI.skin.label=savedLabelStyle;
 		}
 		
 		void Update(){
