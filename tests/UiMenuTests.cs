@@ -238,7 +238,7 @@ namespace Tests.Ui007
                 string path = data.Root + "/表.xls";
                 Directory.CreateDirectory(path);
                 NewExcelOperator excel = new NewExcelOperator();
-                excel.ExcelWriter(path, "S", new List<string> { "A" }, new List<List<string>> { new List<string> { "2" } }, true);
+                Assert.False(excel.ExcelWriter(path, "S", new List<string> { "A" }, new List<List<string>> { new List<string> { "2" } }, true));
                 Engine.Frames(1);
                 Assert.False(File.Exists(path));
                 Directory.Delete(path);

@@ -78,20 +78,17 @@ public class NewExcelOperator
 			string[] inserted_content = insert_content[i].ToArray();
 			tb.AddRow(inserted_content);
 		}
-		WriteFile(file_path, tb, cover_flag);
-		return true;
+		return WriteFile(file_path, tb, cover_flag);
     }
 	
 	public bool ExcelWriter(string tmpFilePath, BlueTable tmpBlueTable, bool tmpOverFlag)
     {
-		WriteFile(tmpFilePath, tmpBlueTable, tmpOverFlag);
-		return true;
+		return WriteFile(tmpFilePath, tmpBlueTable, tmpOverFlag);
     }
 	
 	public bool ExcelWriter(string tmpFilePath, BlueTableSet tmpBlueSet, bool tmpOverFlag)
     {
-		WriteFile(tmpFilePath, tmpBlueSet, tmpOverFlag);
-		return true;
+		return WriteFile(tmpFilePath, tmpBlueSet, tmpOverFlag);
     }
 	
 	/// <summary>
