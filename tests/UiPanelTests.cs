@@ -164,6 +164,18 @@ namespace Tests.Ui007
                 Input.SetKeyDown(KeyCode.F3);
                 Engine.Frames(2);
                 Assert.Equal(new Rect(before.x + 50, before.y + 30, before.width, before.height), PanelEditor.PanelData.PanelWindowDic["Quiz"].ComponentDic[button].RectValue);
+
+                // a window made and left unsaved is gone when the editor opens again, and saving then works
+                Gui("1.创建新窗口");
+                GUIInput.Type("#0", "Draft");
+                Engine.Frames(1);
+                Gui("确定");
+                Gui("5.退出但不保存");
+                Input.SetKeyDown(KeyCode.F3);
+                Engine.Frames(2);
+                Gui("4.退出并保存");
+                Assert.False(PanelEditor.show);
+                Assert.DoesNotContain("Draft", File.ReadAllText(dir + "WindowList.json"));
             }
         }
     }

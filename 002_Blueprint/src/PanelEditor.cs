@@ -614,6 +614,12 @@ public class PanelEditor : MonoBehaviour
         // the next save.
         ModifiedWindowDic.Clear();
         ModifedWindowList.Clear();
+        for (int i = 0; i < NewWindowList.Count; i++)
+        {
+            PanelData.PanelWindowDic.Remove(NewWindowList[i]);
+            PanelData.WindowNameList.Remove(NewWindowList[i]);
+            PanelData.ShowCurrentWindow.Remove(NewWindowList[i]);
+        }
         NewWindowList.Clear();
         string filepath = Application.dataPath + "/Resources/_Sketch/" + MotionPlatformData.projectName + "/" + MotionPlatformData.taskName + "/_Panel/" + _windowListFile;
 
@@ -631,6 +637,7 @@ public class PanelEditor : MonoBehaviour
             {
                 Debug.LogError("路径：" + filepath + "，窗口列表json文件格式错误，请检查该文件！");
                 _currentWindowList.Clear();
+                _blueTableSet = null;
                 return;
             }
             string editorFile = Application.dataPath + "/Resources/_Sketch/" + MotionPlatformData.projectName + "/" + MotionPlatformData.taskName + "/_Panel/" + _eidtorPanelFile;
@@ -675,6 +682,7 @@ public class PanelEditor : MonoBehaviour
             else
             {
                 Debug.LogError("路径：" + editorFile + "文件不存在！");
+                _blueTableSet = null;
                 return;
             }
         }
@@ -865,6 +873,13 @@ public class PanelEditor : MonoBehaviour
     /// </summary>
     void SaveAndExit()
     {
+        // Nothing is written when InitWindow could not read the files, so they are not
+        // overwritten with a partial set.
+        if (_blueTableSet == null)
+        {
+            Debug.LogError("窗口列表或表格文件读取失败，无法保存！");
+            return;
+        }
         
         for (int i = 0; i < ModifedWindowList.Count; i++)
         {
@@ -1181,6 +1196,52 @@ public class PanelEditor : MonoBehaviour
                     list[21] = PanelData.PanelWindowDic[windowName].ComponentDic[index].MaxLengthStr;
                     list[22] = PanelData.PanelWindowDic[windowName].ComponentDic[index].ScrollViewRectString;
                     ComponentList.Add(list);
+                }
+                // Group rows follow the controls, in the same layout as for loaded windows.
+                List<string> newGroupList = new List<string>(PanelData.PanelWindowDic[windowName].ADDGroupDic.Keys);
+                for (int j = 0; j < newGroupList.Count; j++)
+                {
+                    string groupName = newGroupList[j];
+                    for (int k = 0; k < PanelData.PanelWindowDic[windowName].GroupIDDic[groupName].Count; k++)
+                    {
+                        int index = PanelData.PanelWindowDic[windowName].GroupIDDic[groupName][k];
+                        string[] list = new string[_componentArrayValue.Length + 2];
+                        for (int m = 0; m < list.Length; m++)
+                        {
+                            list[m] = string.Empty;
+                        }
+                        if (k == 0)
+                        {
+                            list[1] = groupName;
+                        }
+                        list[2] = index.ToString();
+                        list[3] = "None";
+                        if (PanelData.PanelWindowDic[windowName].ADDGroupIDIndex[groupName].Contains(index))
+                        {
+                            PanelComponent pc = PanelData.PanelWindowDic[windowName].ADDGroupDic[groupName][index];
+                            list[3] = pc.ComponentType.ToString();
+                            list[4] = pc.RectStr;
+                            list[5] = pc.TxtStr;
+                            list[6] = pc.BackgroundStr[0];
+                            list[7] = pc.BackgroundStr[1];
+                            list[8] = pc.BackgroundStr[2];
+                            list[9] = pc.BackgroundStr[3];
+                            list[10] = pc.BackgroundStr[4];
+                            list[11] = pc.BackgroundStr[5];
+                            list[12] = pc.FontStr;
+                            list[13] = pc.FontSizeStr;
+                            list[14] = pc.FontStyle;
+                            list[15] = pc.FontAalignment;
+                            list[16] = pc.ToggleBool;
+                            list[17] = pc.SliderValue;
+                            list[18] = pc.SliderMin;
+                            list[19] = pc.SliderMax;
+                            list[20] = pc.ToolbarString;
+                            list[21] = pc.MaxLengthStr;
+                            list[22] = pc.ScrollViewRectString;
+                        }
+                        ComponentList.Add(list);
+                    }
                 }
                 BlueTable table = new BlueTable(windowName);
                 table.AddTitleRow(firstValue.ToArray());
@@ -1622,7 +1683,7 @@ public class PanelEditor : MonoBehaviour
                 ComponentUpdate();
                 _showIndex = 4;
                 _guiScrollPos = Vector2.zero;
-                ModifiedWindowDic[_windowName].CurrentIndex++;
+                ModifiedWindowDic[_windowName].CurrentIndex = int.Parse(_componentArrayValue[0]);
             }
             else
             {
@@ -2031,13 +2092,22 @@ public class PanelEditor : MonoBehaviour
         }
     }
     /// <summary>
-    /// Prepares the form for a new base control with index CurrentIndex + 1 (for example, 5 after
-    /// components 0..4). The caption becomes both type and text, the rect gets its default, and the
+    /// Prepares the form for a new base control with index CurrentIndex + 1, or one past the highest
+    /// group control index when that is larger (for example, 5 after components 0..4). The caption
+    /// becomes both type and text, the rect gets its default, and the
     /// other fields are emptied. CurrentIndex itself only advances when the form is confirmed.
     /// </summary>
     void AddComponent(string type)
     {
-        _componentArrayValue[0] = (ModifiedWindowDic[_windowName].CurrentIndex + 1).ToString();
+        int newIndex = ModifiedWindowDic[_windowName].CurrentIndex + 1;
+        foreach (var groupIndex in PanelData.PanelWindowDic[_windowName].ADDGroupIDIndex.Values)
+        {
+            if (groupIndex.Count > 0 && groupIndex[groupIndex.Count - 1] + 1 > newIndex)
+            {
+                newIndex = groupIndex[groupIndex.Count - 1] + 1;
+            }
+        }
+        _componentArrayValue[0] = newIndex.ToString();
         _componentArrayValue[1] = type;
         _componentArrayValue[2] = "10,10,100,30";
         _componentArrayValue[3] = type;
@@ -2047,7 +2117,7 @@ public class PanelEditor : MonoBehaviour
         }
         _showIndex = 5;
         _guiScrollPos = Vector2.zero;
-        _componentIndex = ModifiedWindowDic[_windowName].CurrentIndex + 1;
+        _componentIndex = newIndex;
     }
     /// <summary>
     /// Copies a control into the form. The rect text is rebuilt from RectValue rather than RectStr,
@@ -2056,6 +2126,8 @@ public class PanelEditor : MonoBehaviour
     /// </summary>
     void ComponentFill(PanelComponent component, int index)
     {
+        // The form now holds an existing control rather than a new one.
+        _isShowingAdd = false;
         _componentArrayValue[0] = index.ToString();
         _componentArrayValue[1] = component.ComponentType.ToString();
         _componentArrayValue[2] = component.RectValue.x + "," + component.RectValue.y + "," + component.RectValue.width + "," + component.RectValue.height;
