@@ -71,6 +71,12 @@ namespace Tests.Ui007
                 Rect window = PanelManager.PanelData.PanelWindowDic["Score"].ComponentDic[0].RectValue;
                 Assert.Equal(boxOnScreen.x + 20, window.x, 2);
                 Assert.Equal(Screen.height - boxOnScreen.y + 10, window.y, 2);
+                string error = string.Empty;
+                Assert.True(PanelManager.PanelData.Load(task + "/_Panel/Panel.xls", "Score_S1", ref error, string.Empty), error);
+                bool found = false;
+                Assert.Equal(new Vector2(window.x + 162, window.y + 125), PanelManager.GetButtonPos("Score_4", ref found));   // not in group S1
+                Assert.True(found);
+                PanelManager.PanelData.PanelWindowDic["Score"]._windowGroupID = string.Empty;
 
                 GUIInput.Type("5", "9");
                 Engine.Frames(1);

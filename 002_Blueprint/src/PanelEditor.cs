@@ -711,9 +711,9 @@ public class PanelEditor : MonoBehaviour
     }
     /// <summary>
     /// Draws the editor only in editor mode. The order matters: the editor skin is used for the
-    /// menu and sub-window, then each panel is drawn with its own skin, which is cleared afterwards
-    /// so it does not carry into the next panel. The measure box is drawn last and brought to the
-    /// front.
+    /// menu and sub-window, then each panel is drawn with its own skin, which is put back to the
+    /// default skin afterwards so it does not carry into the next panel. The measure box is drawn
+    /// last and brought to the front.
     /// </summary>
     void OnGUI()
     {
@@ -753,7 +753,7 @@ public class PanelEditor : MonoBehaviour
                             PanelData.PanelWindowDic[PanelData.WindowNameList[i]].ComponentDic[0].RectValue = GUI.Window(_startID + i, PanelData.PanelWindowDic[PanelData.WindowNameList[i]].ComponentDic[0].RectValue, ShowPanelWindow, PanelData.PanelWindowDic[PanelData.WindowNameList[i]].ComponentDic[0].Txt, PanelData.PanelWindowDic[PanelData.WindowNameList[i]].ComponentDic[0].Style);
 
                         }
-                        GUI.skin = null;
+                        GUI.skin = FuncPara.defaultSkin;
                     }
                 }
                 if (_showMeasureBox)

@@ -39,7 +39,7 @@ public partial class PanelManager:MonoBehaviour
 		public static List<string> DisappearAfterMotionList=new List<string>();//需要在动作执行完成后消失的面板名称
 		/// <summary>
 		/// Object name to scene GameObject, filled from the offset file. It is keyed by object
-		/// name, so two lines naming the same object make Dictionary.Add throw.
+		/// name, so two lines naming the same object share one entry.
 		/// </summary>
 		static Dictionary<string,GameObject> OBJDic=new Dictionary<string, GameObject>();
 		/// <summary>
@@ -82,8 +82,8 @@ public partial class PanelManager:MonoBehaviour
 			// set before this call.
 			string path = Application.dataPath+"/Resources/_Sketch/" + MotionPlatformData.projectName + "/"+ MotionPlatformData.taskName +"/_Panel/Panel位置修正.txt";
 			if(File.Exists(path)) {
-				StreamReader sr=new StreamReader(path);
 				string str = null;
+				using (StreamReader sr=new StreamReader(path))
 				// ReadLine returns null at end of file, which ends the loop; an empty file simply
 				// leaves the tables empty.
 				while ((str = sr.ReadLine()) != null)
@@ -119,9 +119,9 @@ public partial class PanelManager:MonoBehaviour
 							return;
 						}
 						// The three Adds happen only after both fields parsed. Add throws on a
-						// duplicate key, so a panel listed twice, or two panels sharing one
-						// object, stops loading with an exception.
-						OBJDic.Add(readStr[1], obj);//添加物体
+						// duplicate key, so a panel listed twice stops loading with an
+						// exception; an object shared by two panels is stored once.
+						OBJDic[readStr[1]] = obj;//添加物体
 						panelOBJ.Add(readStr[0], readStr[1]);//添加面板对应的物体
 						panelPos.Add(readStr[0], offset);//添加面板偏差
 					}
@@ -241,7 +241,7 @@ public partial class PanelManager:MonoBehaviour
 					}
 					// Resets the skin after each window so one panel's custom skin does not carry
 					// into the drawing of the next.
-					GUI.skin = null;
+					GUI.skin = FuncPara.defaultSkin;
 				}
 			}
 		}
@@ -847,9 +847,9 @@ public partial class PanelManager:MonoBehaviour
 					}
 					string current_name= PanelData.WindowNameList [i];
 					// When a group is active, the component with this number in the group's
-					// ADDGroupDic replaces that position, so the group takes precedence. The
-					// number must exist in that group for the indexer to succeed.
-					if(PanelData.PanelWindowDic [current_name]._windowGroupID!=string.Empty){
+					// ADDGroupDic replaces that position, so the group takes precedence. A
+					// number absent from that group leaves the main position in place.
+					if(PanelData.PanelWindowDic [current_name]._windowGroupID!=string.Empty && PanelData.PanelWindowDic [current_name].ADDGroupDic[PanelData.PanelWindowDic [current_name]._windowGroupID].ContainsKey(number)){
 						string current_scroll_view=PanelData.PanelWindowDic [current_name]._windowGroupID;
 						pos.x = PanelData.PanelWindowDic [current_name].ADDGroupDic[current_scroll_view] [number].RectValue.x+PanelData.PanelWindowDic [current_name].ADDGroupDic[current_scroll_view] [number].RectValue.width / 2f-8f;
 						pos.y = PanelData.PanelWindowDic [current_name].ADDGroupDic[current_scroll_view] [number].RectValue.y+PanelData.PanelWindowDic [current_name].ADDGroupDic[current_scroll_view] [number].RectValue.height / 2f;
