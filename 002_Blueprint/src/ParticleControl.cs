@@ -36,7 +36,7 @@ public class ParticleControl : MonoBehaviour {
             var emission = _particleSystem.emission;
             emission.rateOverTime = tmpRate;
             main.gravityModifier = tmpGravityMultiplier;
-            dicRelatedVars.Clear();
+            dicRelatedVars = new Dictionary<string, string>();
             // The caller's dictionary is kept by reference. Its keys are 'StartSize',
             // 'GravityMultiplier' or 'Rate' and its values are variable names; any other key is
             // ignored.
