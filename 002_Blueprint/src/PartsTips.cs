@@ -38,8 +38,9 @@ public class PartsTips : MonoBehaviour
 			
 				FuncPara.componentDisplay = false;
 				// The originals are restored only when the material count is unchanged and the
-				// first material has that instanced name.
-				if (oldMaterials != null && gameObject.GetComponent<Renderer> ().materials.Length == oldMaterials.Length && gameObject.GetComponent<Renderer>().materials[0].name=="red (Instance)") {
+				// first material is the red material or has its instanced name.
+				Material[] currentMaterials = gameObject.GetComponent<Renderer> ().sharedMaterials;
+				if (oldMaterials != null && currentMaterials.Length == oldMaterials.Length && (currentMaterials[0] == FuncPara.mat_red || currentMaterials[0].name=="red (Instance)")) {
 						gameObject.GetComponent<Renderer> ().materials = oldMaterials;
 				}
 		}
