@@ -127,6 +127,7 @@ public class DirectionTrigger : TriggerInfo
 
     public override void SingleTrigger(Event current_event)
     {
+        if (CameraObj == null || TargetObj == null) return;
         Vector3 Diretion = CameraObj.transform.forward;
         if (diretcionString == "x")
         {

@@ -116,6 +116,7 @@ public class PositionTrigger : TriggerInfo
 
     public override void SingleTrigger(Event current_event)
     {
+        if (_firstObj == null || _secondObj == null) return;
         Vector3 tmpV = _firstObj.transform.position - _secondObj.transform.position;
         Debug.Log("PositionTrigger SingleTrigger:" + Mathf.Abs(tmpV.magnitude - _targetDistance));
         // The tolerance test is strict. With target 1, tolerance 0.05 and distance 1.03, the gap
