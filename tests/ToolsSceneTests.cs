@@ -71,6 +71,13 @@ namespace Tests
                 Assert.Equal("Blue", pump.GetComponent<Renderer>().sharedMaterials[0].name);
                 colors.ChangeRealColor();
                 Assert.StartsWith("Steel", pump.GetComponent<Renderer>().sharedMaterials[0].name);
+                // started again (a scene load) after colour was on, with colour configured
+                RealColorMats.isReal = false;
+                ConfigrationControl.IsRealMat = false;
+                main.AddComponent<RealColorMats>();
+                Engine.Frames(1);
+                ConfigrationControl.IsRealMat = true;
+                Assert.Equal("Blue", pump.GetComponent<Renderer>().sharedMaterials[0].name);
                 Assert.Empty(Engine.Errors());
             }
         }

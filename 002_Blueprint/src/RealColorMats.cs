@@ -132,8 +132,9 @@ public class RealColorMats : MonoBehaviour
                 colorMats.Add(go, colormats);
             }
         }
-        // isReal is still true at this point, so the call flips it to false and applies the colour
-        // materials.
+        // isReal is set to true here to match the stored materials, so the call flips it to false
+        // and applies the colour materials.
+        isReal = true;
         if (!ConfigrationControl.IsRealMat)
         {
             ChangeRealColor();
