@@ -51,6 +51,7 @@ namespace Tests
                     "P002=-5,0,10,0,-20,0,0,0;",
                     "MAIN;",
                     "MOVJ P001 ,V2000 ,Z0;",
+                    "DELAY T0.5;",
                     "R1 = 2;",
                     "LAB1:",
                     "DEC R1;",
@@ -67,9 +68,20 @@ namespace Tests
                 int frames = 0;
                 while (!At(10, 20, -30, 15, 25, 40) && frames++ < 1000) Engine.Frames(1);
                 Assert.True(frames < 1000);
+                Engine.Frames(20);
+                Assert.True(At(10, 20, -30, 15, 25, 40));   // DELAY T0.5 holds the arm for half a second of frames
                 Engine.Frames(400);
                 Assert.True(At(-5, 0, 10, 0, -20, 0));
                 Assert.False(Robot.SystemWrong);
+
+                // an arc lying in the arm's own plane (joint 1 at 0) is not drawn: the program goes on past it
+                File.WriteAllLines(data.File("StreamingAssets/Programs/GSK/arc.prl"), new[] {
+                    "P001=0,10,0,0,0,0,0,0;", "P002=0,20,-10,0,0,0,0,0;", "P003=0,30,0,0,0,0,0,0;", "P004=0,0,0,0,0,0,0,0;",
+                    "MAIN;", "MOVJ P001 V2000 Z0;", "MOVC P002 P003 V20 Z0;", "MOVJ P004 V2000 Z0;", "END;" });
+                GUIInput.Type("#0", "arc");
+                GUIInput.PendingClick = "编译程序";
+                Engine.Frames(600);
+                Assert.True(At(0, 0, 0, 0, 0, 0));
                 Assert.Empty(Engine.Errors());
             }
         }

@@ -367,9 +367,9 @@ public class Robot
                     run_speed = 0.3f * ipdata[0] * 1.0f / 100;
                     axis_running = true;
                     break;
-                // ipdata[2] is a time in milliseconds: wait() sleeps for it and clears
-                // axis_running before Run returns. With ipdata[2] equal to zero no sleep happens
-                // here.
+                // ipdata[2] is a time in milliseconds: wait() starts a timer for it, and
+                // axis_running is cleared once it runs out. With ipdata[2] equal to zero no wait
+                // happens here.
                 case 202:
                     axis_running = true;
                     if (ipdata[2] != 0)
@@ -377,8 +377,8 @@ public class Robot
                         wait(ipdata[2]);
                     }
                     break;
-                // Sleeps ipdata[0] milliseconds through wait(), which clears axis_running again,
-                // so the next call fetches a new statement.
+                // Waits ipdata[0] milliseconds through wait(); axis_running is cleared when the
+                // time is up, so a later call fetches a new statement.
                 case 203:
                     axis_running = true;
                     wait(ipdata[0]);
@@ -408,7 +408,7 @@ public class Robot
             Debug.Log(result);
         }
         // Runs on every call, including calls made while a motion is already underway; it does
-        // nothing unless axis_running is set and result is 1, 2 or 3.
+        // nothing unless axis_running is set and result is 1, 2, 3, 202 or 203.
         motion_execute();
         return message;
     }
@@ -567,13 +567,17 @@ public class Robot
     private void motion_execute()
     {
         // Each call adds one delt_time to the clock of the active move type before stepping it;
-        // any other result advances nothing here.
+        // 202 and 203 check the wait timer, and any other result advances nothing here.
         if (axis_running)
             switch (result)
             {
                 case 1: movj_t += delt_time; movj(); break;
                 case 2: movl_t += delt_time; movl(); break;
                 case 3: movc_t += delt_time; movc(); break;
+                case 202:
+                case 203:
+                    if (waiting && Time.realtimeSinceStartup >= wait_end) { waiting = false; axis_running = false; }
+                    break;
             }
     }
 
@@ -752,6 +756,8 @@ public class Robot
         detD = A1.x * A2.y * A3.z + A1.y * A2.z * A3.x + A2.x * A3.y * A1.z - A1.z * A2.y * A3.x - A1.y * A2.x * A3.z - A1.x * A2.z * A3.y;
         if (detD == 0)
         {
+            axis_running = false;
+            movc_t = 0;
             return false;
         }
         float Ca, Cb, Cc, D;
@@ -830,7 +836,7 @@ public class Robot
         }
         else
         {
-            tr1 = Mathf.Atan2(n4.y, n4.x) + 360.0f;
+            tr1 = Mathf.Atan2(n4.y, n4.x) + 2 * Mathf.PI;
         }
         // The end angle is taken in [0, 2π): negative Atan2 results get 2π added, so travel always
         // runs from +x toward +y; e.g. an end at local (0, −r) gives 3π/2.
@@ -848,7 +854,7 @@ public class Robot
         // tc is arc length over speed, e.g. r = 0.2, tr = π/2 and run_speed 0.15 give about 2.09
         // s; tt is the time at which orientation switches from the start-middle blend to the
         // middle-end blend.
-        float tt = tr1 * 2 * Mathf.PI * r / 360 / run_speed;
+        float tt = tr1 * r / run_speed;
         //运动插值器
         float tt1 = movc_t;
         // tt1 is the fraction of tc used so far; reaching 1 clamps it and ends the move on this
@@ -1232,7 +1238,7 @@ public class Robot
             {
                 typeResult = 21;
             }
-            else if (Regex.IsMatch(str, @"^SET"))
+            else if (Regex.IsMatch(str, @"^SET(?!E)"))
             {
                 typeResult = 22;
             }
@@ -1455,7 +1461,7 @@ public class Robot
                             v_temp.Add(12);
                             // Times are stored in thousandths; e.g. T2 becomes 2000.
                             float temp = Convert.ToSingle(Regex.Replace(str, "T", string.Empty, RegexOptions.IgnoreCase));
-                            v_temp.Add((int)temp * 1000);
+                            v_temp.Add(Mathf.RoundToInt(temp * 1000));
                         }
                         else if (Regex.IsMatch(str, @"^OFF$"))
                         {
@@ -1490,7 +1496,7 @@ public class Robot
                             v_temp.Add(2);
                             v_temp.Add(12);
                             float temp = Convert.ToSingle(Regex.Replace(str, "T", string.Empty, RegexOptions.IgnoreCase));
-                            v_temp.Add((int)temp * 1000);
+                            v_temp.Add(Mathf.RoundToInt(temp * 1000));
                         }
                         else
                         {
@@ -1543,7 +1549,7 @@ public class Robot
                             v_temp.Add(2);
                             v_temp.Add(12);
                             float temp = Convert.ToSingle(Regex.Replace(str, "T", string.Empty, RegexOptions.IgnoreCase));
-                            v_temp.Add((int)temp * 1000);
+                            v_temp.Add(Mathf.RoundToInt(temp * 1000));
                         }
                         else
                         {
@@ -2284,13 +2290,14 @@ public class Robot
     }
 
     //延时 time为毫秒数
+    private float wait_end;
+    private bool waiting = false;
     private void wait(int time)
     {
-        // Thread.Sleep blocks the thread that called Run for the whole delay, so if that is
-        // Unity's main thread no frames are drawn meanwhile; axis_running is cleared only after
-        // the sleep ends.
-        Thread.Sleep(time);
-        axis_running = false;
+        // Starts a timer that motion_execute checks on each Run call; axis_running is cleared
+        // once the time is up, so the calling thread keeps running meanwhile.
+        wait_end = Time.realtimeSinceStartup + time / 1000f;
+        waiting = true;
     }
 
     #endregion
