@@ -120,6 +120,18 @@ namespace Tests
                 Assert.False(RobotMotion.isMotion);
                 Assert.True(Vector3.Distance(new Vector3(0, 20, 0), GameObject.Find("Arm_11").transform.localEulerAngles) < 1e-3f);
                 Assert.True(Vector3.Distance(new Vector3(0, 0, 45), GameObject.Find("Arm_51").transform.localEulerAngles) < 1e-3f);
+
+                // joint 4 (about x) turned past 90 degrees keeps turning on to its angle
+                motion.StartMotion(20, 30, 0, 150, 45, 0, 0.5f);
+                Engine.Frames(41);
+                Assert.True(Quaternion.Angle(Quaternion.AngleAxis(120, Vector3.right), GameObject.Find("Arm_41").transform.localRotation) < 1f);
+                // a new motion asked for on the way replaces the one underway
+                motion.StartMotion(20, 30, 0, 0, 45, 0, 0.5f);
+                Engine.Frames(30);
+                Assert.True(RobotMotion.isMotion);
+                Engine.Frames(30);
+                Assert.False(RobotMotion.isMotion);
+                Assert.True(Quaternion.Angle(Quaternion.identity, GameObject.Find("Arm_41").transform.localRotation) < 1e-2f);
                 Assert.Empty(Engine.Errors());
             }
         }

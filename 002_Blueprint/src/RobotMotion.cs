@@ -131,6 +131,7 @@ public class RobotMotion:MonoBehaviour
             _times = (int)(Speed / 0.01f);
 
             Switch = false;
+            StopAllCoroutines();
             StartCoroutine(this.Move());
         }
     }
@@ -159,13 +160,13 @@ public class RobotMotion:MonoBehaviour
             _startPos[2] = Third.transform.localEulerAngles;
 
             Fourth.transform.localEulerAngles = _startPos[3] + _vecSpeed[3] * 0.01f;
-            _startPos[3] = Fourth.transform.localEulerAngles;
+            _startPos[3] += _vecSpeed[3] * 0.01f;
 
             Fifth.transform.localEulerAngles = _startPos[4] + _vecSpeed[4] * 0.01f;
             _startPos[4] = Fifth.transform.localEulerAngles;
 
             Sixth.transform.localEulerAngles = _startPos[5] + _vecSpeed[5] * 0.01f;
-            _startPos[5] = Sixth.transform.localEulerAngles;
+            _startPos[5] += _vecSpeed[5] * 0.01f;
         }
         // The final snap removes any rounding or overshoot left by the ticks so the joints end
         // exactly on the targets, and only then is isMotion cleared.
