@@ -30,7 +30,10 @@ public class RotateTrigger : TriggerInfo
         if (!TriggerFunctionManager._triggerObjs.ContainsKey(triggerOBJName))
         {
             triggerOBJ = GameObject.Find(triggerOBJName);
-            TriggerFunctionManager._triggerObjs.Add(triggerOBJName, triggerOBJ);
+            if (triggerOBJ != null)
+            {
+                TriggerFunctionManager._triggerObjs.Add(triggerOBJName, triggerOBJ);
+            }
         }
         else
         {
@@ -39,6 +42,7 @@ public class RotateTrigger : TriggerInfo
         if (triggerOBJ == null)
         {
             Debug.LogError(triggerOBJName + "物体在场景中不存在");
+            return;
         }
         MyObj = triggerOBJ;
         // The object's name is split on '&' into TriggerOjb; a name without '&' gives one entry.
@@ -104,7 +108,7 @@ public class RotateTrigger : TriggerInfo
 
     public override void AfterMotionInvalid(bool triggerFinish)
     {
-        if (MyObj.GetComponent<Rotate>() != null)
+        if (MyObj != null && MyObj.GetComponent<Rotate>() != null)
         {
             float tempAngle = MyObj.GetComponent<Rotate>().getRotateAngle();
             string tmpString = string.Empty;
