@@ -87,6 +87,12 @@ public class Skecth_Robot : MonoBehaviour
 
         //获取文件路径
         DirectoryInfo dir = new DirectoryInfo(Application.dataPath + "/Resources/" + tmpPath);
+        if (!dir.Exists)
+        {
+            // Outside the editor the folder is not on disk, so load the sprites from Resources.
+            tmpList.AddRange(Resources.LoadAll<Sprite>(tmpPath));
+            return;
+        }
         // Frame order is whatever order GetFiles returns for the folder.
         FileInfo[] fileInfo = dir.GetFiles();
 
