@@ -374,11 +374,11 @@ public class SketchUIManager : MonoBehaviour
             if (tmpOBJ.name == "Button_NextPhase")
             {
                 _phase_pageIndex += 1;
-                // The last page is phaseName.Length / 5 in integer division. With 12 phases the
-                // cap is page 2, which shows phases 10 and 11.
-                if (_phase_pageIndex > _myFunctionManager.st_Teaching.phaseName.Length / 5)
+                // The last page is (phaseName.Length - 1) / 5 in integer division. With 12 phases
+                // the cap is page 2, which shows phases 10 and 11.
+                if (_phase_pageIndex > (_myFunctionManager.st_Teaching.phaseName.Length - 1) / 5)
                 {
-                    _phase_pageIndex = _myFunctionManager.st_Teaching.phaseName.Length / 5;
+                    _phase_pageIndex = (_myFunctionManager.st_Teaching.phaseName.Length - 1) / 5;
                 }
                 SetPhaseUIBasedOnPhaseIndex(_phase_index, _phase_pageIndex);
             }
@@ -403,9 +403,9 @@ public class SketchUIManager : MonoBehaviour
             _exam_pageIndex += 1;
             // The same clamp for the nine-row score sheet. With 20 rows the cap is page 2, which
             // shows rows 18 and 19.
-            if (_exam_pageIndex > _examUIOBJDic.Count / 9)
+            if (_exam_pageIndex > (_examUIOBJDic.Count - 1) / 9)
             {
-                _exam_pageIndex = _examUIOBJDic.Count / 9;
+                _exam_pageIndex = (_examUIOBJDic.Count - 1) / 9;
             }
             ShowExamInfoByIndex();
         }
