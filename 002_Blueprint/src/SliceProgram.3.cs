@@ -1049,6 +1049,10 @@ public partial class SliceProgram : MonoBehaviour
             // spike where the outline goes out to one point and straight back.
             for(int j = 0;j<PointsCollection[i].Count;j++)
             {
+                if(PointsCollection[i].Count < 3)
+                {
+                    break;
+                }
                 // The same wraparound as the first pass is used. For 6 points, j=4 compares with 0
                 // and j=5 compares with 1.
                 if(j == PointsCollection[i].Count-2)
