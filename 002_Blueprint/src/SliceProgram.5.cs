@@ -1217,13 +1217,13 @@ public partial class SliceProgram : MonoBehaviour
             {
                 int ContourAfterIndex = 0;
                 List<ContourData> TemporaryContourData = new List<ContourData>();
-                // Finds the point two places ahead in the current loop. The test compares the
-                // index with the loop's count, so index Count - 2 goes to the loop's first entry
-                // and Count - 1 to its second; otherwise the index advances by two.
+                // Finds the point two places ahead in the current loop. The loop's second-to-last
+                // point goes to the loop's first entry and its last point to its second; otherwise
+                // the index advances by two.
                 TemporaryContourData = (from ContourData c in MiddleSectioningValue where c.in_outFlag == CurrentData.in_outFlag select c).ToList();
-                if (CurrentData.index == TemporaryContourData.Count - 2)
+                if (CurrentData.index == TemporaryContourData[TemporaryContourData.Count - 2].index)
                     ContourAfterIndex = TemporaryContourData[0].index;
-                else if (CurrentData.index == TemporaryContourData.Count - 1)
+                else if (CurrentData.index == TemporaryContourData[TemporaryContourData.Count - 1].index)
                     ContourAfterIndex = TemporaryContourData[1].index;
                 else
                     ContourAfterIndex = CurrentData.index + 2;    
