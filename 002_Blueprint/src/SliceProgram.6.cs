@@ -1413,7 +1413,7 @@ public partial class SliceProgram : MonoBehaviour
 						{
 							newVertices.Add(_operateMiddle2[0].position);
 							newNormals.Add(ContourNormal);
-							newUV.Add(new Vector2(((_operateMiddle2[0].rValue - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_operateMiddle2[1].uValue - BorderUpMin) / (BorderUpMax - BorderUpMin))));
+							newUV.Add(new Vector2(((_operateMiddle2[0].rValue - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_operateMiddle2[0].uValue - BorderUpMin) / (BorderUpMax - BorderUpMin))));
 							newVertices.Add(_operateMiddle2[1].position);
 							newNormals.Add(ContourNormal);
 							newUV.Add(new Vector2(((_operateMiddle2[1].rValue - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_operateMiddle2[1].uValue - BorderUpMin) / (BorderUpMax - BorderUpMin))));
@@ -1436,7 +1436,7 @@ public partial class SliceProgram : MonoBehaviour
 						{
 							newVertices.Add(_operateMiddle2[0].position);
 							newNormals.Add(ContourNormal);
-							newUV.Add(new Vector2(((_operateMiddle2[0].rValue - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_operateMiddle2[1].uValue - BorderUpMin) / (BorderUpMax - BorderUpMin))));
+							newUV.Add(new Vector2(((_operateMiddle2[0].rValue - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_operateMiddle2[0].uValue - BorderUpMin) / (BorderUpMax - BorderUpMin))));
 							newVertices.Add(_operateMiddle2[1].position);
 							newNormals.Add(ContourNormal);
 							newUV.Add(new Vector2(((_operateMiddle2[1].rValue - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_operateMiddle2[1].uValue - BorderUpMin) / (BorderUpMax - BorderUpMin))));
@@ -1472,7 +1472,7 @@ public partial class SliceProgram : MonoBehaviour
 						{
 							newVertices.Add(_operateMiddle2[0].position);
 							newNormals.Add(ContourNormal);
-							newUV.Add(new Vector2(((_operateMiddle2[0].rValue - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_operateMiddle2[1].uValue - BorderUpMin) / (BorderUpMax - BorderUpMin))));
+							newUV.Add(new Vector2(((_operateMiddle2[0].rValue - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_operateMiddle2[0].uValue - BorderUpMin) / (BorderUpMax - BorderUpMin))));
 							newVertices.Add(_operateMiddle2[1].position);
 							newNormals.Add(ContourNormal);
 							newUV.Add(new Vector2(((_operateMiddle2[1].rValue - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_operateMiddle2[1].uValue - BorderUpMin) / (BorderUpMax - BorderUpMin))));
@@ -1498,7 +1498,7 @@ public partial class SliceProgram : MonoBehaviour
 						{
 							newVertices.Add(_operateMiddle2[0].position);
 							newNormals.Add(ContourNormal);
-							newUV.Add(new Vector2(((_operateMiddle2[0].rValue - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_operateMiddle2[1].uValue - BorderUpMin) / (BorderUpMax - BorderUpMin))));
+							newUV.Add(new Vector2(((_operateMiddle2[0].rValue - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_operateMiddle2[0].uValue - BorderUpMin) / (BorderUpMax - BorderUpMin))));
 
 							newVertices.Add(_operateMiddle2[1].position);
 							newNormals.Add(ContourNormal);
@@ -1550,7 +1550,7 @@ public partial class SliceProgram : MonoBehaviour
 					{
 						newVertices.Add(_operateMiddle2[0].position);
 						newNormals.Add(ContourNormal);
-						newUV.Add(new Vector2(((_operateMiddle2[0].rValue - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_operateMiddle2[1].uValue - BorderUpMin) / (BorderUpMax - BorderUpMin))));
+						newUV.Add(new Vector2(((_operateMiddle2[0].rValue - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_operateMiddle2[0].uValue - BorderUpMin) / (BorderUpMax - BorderUpMin))));
 						newVertices.Add(_operateMiddle2[1].position);
 						newNormals.Add(ContourNormal);
 						newUV.Add(new Vector2(((_operateMiddle2[1].rValue - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_operateMiddle2[1].uValue - BorderUpMin) / (BorderUpMax - BorderUpMin))));
@@ -1609,7 +1609,7 @@ public partial class SliceProgram : MonoBehaviour
 					{
 						newVertices.Add(_operateMiddle2[0].position);
 						newNormals.Add(ContourNormal);
-						newUV.Add(new Vector2(((_operateMiddle2[0].rValue - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_operateMiddle2[1].uValue - BorderUpMin) / (BorderUpMax - BorderUpMin))));
+						newUV.Add(new Vector2(((_operateMiddle2[0].rValue - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_operateMiddle2[0].uValue - BorderUpMin) / (BorderUpMax - BorderUpMin))));
 						newVertices.Add(_operateMiddle2[1].position);
 						newNormals.Add(ContourNormal);
 						newUV.Add(new Vector2(((_operateMiddle2[1].rValue - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_operateMiddle2[1].uValue - BorderUpMin) / (BorderUpMax - BorderUpMin))));
