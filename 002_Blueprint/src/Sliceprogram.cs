@@ -310,10 +310,9 @@ public partial class SliceProgram : MonoBehaviour
     {
         MeshName = "New" + MeshName;//剖面内侧模型名称
         List<List<ContourData>> ContourAlready = new List<List<ContourData>>();
-        Mesh SectionNewMeshTemp = new Mesh();
-        Mesh Mesh1 = new Mesh();
+        Mesh SectionNewMeshTemp = null;
+        Mesh Mesh1 = null;
         Material[] slicemat = new Material[2];
-        Mesh1.name = MeshName;
         float FirstPlane = 0, SecondPlane = 0;  //平面范围
                                                 //获取平面范围
         switch (OrientationFlag)
@@ -360,6 +359,7 @@ public partial class SliceProgram : MonoBehaviour
             if (SectionFlag[Num] == 1)
             {
                 SectionNewMeshTemp = (TotalObj[Num].GetComponent(typeof(MeshFilter)) as MeshFilter).mesh;
+                Destroy(SectionNewMeshTemp);
                 SectionNewMeshTemp.Clear();
                 SectionFlag[Num] = 0;
                 (TotalObj[Num].GetComponent(typeof(MeshFilter)) as MeshFilter).mesh = SectionOriMesh[Num];
@@ -394,6 +394,7 @@ public partial class SliceProgram : MonoBehaviour
                     if (SectionFlag[Num] == 1)
                     {
                         SectionNewMeshTemp = (TotalObj[Num].GetComponent(typeof(MeshFilter)) as MeshFilter).mesh;
+                        Destroy(SectionNewMeshTemp);
                         SectionNewMeshTemp.Clear();
                         SectionFlag[Num] = 0;
                         (TotalObj[Num].GetComponent(typeof(MeshFilter)) as MeshFilter).mesh = SectionOriMesh[Num];
@@ -412,6 +413,7 @@ public partial class SliceProgram : MonoBehaviour
                 if (SectionFlag[Num] == 1)
                 {
                     SectionNewMeshTemp = (TotalObj[Num].GetComponent(typeof(MeshFilter)) as MeshFilter).mesh;
+                    Destroy(SectionNewMeshTemp);
                     SectionNewMeshTemp.Clear();
                 }
                 SectionFlag[Num] = 2;
@@ -478,6 +480,8 @@ public partial class SliceProgram : MonoBehaviour
                 }
                 else
                 {
+                    Mesh1 = new Mesh();
+                    Mesh1.name = MeshName;
                     (TotalObj[Num].GetComponent(typeof(MeshFilter)) as MeshFilter).mesh = Mesh1;
                     Mesh1.subMeshCount = 2;
                     Mesh1.vertices = newVertices.ToArray();
