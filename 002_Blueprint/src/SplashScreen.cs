@@ -77,7 +77,7 @@ public class SplashScreen : MonoBehaviour
             DontDestroyOnLoad(oldCam);
         }
 
-        if (SceneManager.sceneCount <= 1 || levelToLoad == string.Empty)
+        if (SceneManager.sceneCountInBuildSettings <= 1 || levelToLoad == string.Empty)
         {
             Debug.LogError("I need to have a level to load or the value of level To load is wrong!");
             return;
@@ -98,7 +98,7 @@ public class SplashScreen : MonoBehaviour
             Debug.LogError("路径：" + MotionPlatformData.taskRootPath + "_项目配置/EquipmentConfigration.json，设备配置文件格式错误，请检查该文件！");
             return;
         }
-        if (ec.ConfigrationCenter.ContainsKey("程序启动界面"))
+        if (ec != null && ec.ConfigrationCenter.ContainsKey("程序启动界面"))
         {
             if (ec.ConfigrationCenter["程序启动界面"].ContainsKey("图片16比10"))
             {

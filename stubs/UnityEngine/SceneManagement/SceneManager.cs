@@ -20,6 +20,8 @@ namespace UnityEngine.SceneManagement
 		public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
 
 		public static int sceneCount { get { return s_Loaded.Count; } }
+		// no build settings are written and any scene name loads, so the build holds every scene
+		public static int sceneCountInBuildSettings { get { return int.MaxValue; } }
 
 		public static Scene GetActiveScene() { return s_Active; }
 		public static Scene GetSceneByName(string name)
