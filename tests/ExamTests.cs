@@ -337,8 +337,9 @@ namespace Tests.Exam006
                 ExamReset();
                 ExcelOpration(data);
                 string project = Project(data, "T1");
-                Write(project + "/标准件.xls", "Sheets", R("表", "组列", "类型"), R("螺栓", "1", "紧固件"));
+                Write(project + "/标准件.xls", "Sheets", R("表", "组列", "类型"), R("螺栓", "1", "紧固件"), R("垫圈", "1", "紧固件"));
                 Write(project + "/标准件.xls", "螺栓", R("规格", "组", "长度", "螺母"), R("M8", "0", "40", "Group:Nut"));
+                Write(project + "/标准件.xls", "垫圈", R("规格", "组", "厚度"), R("W8", "0", "2"));
                 Write(project + "/标准件.xls", "Group", R("组", "G0"), R("", "Bolt1"));
                 string lesson = project + "/T1/C/C1.xls";
                 Write(lesson, "Group", R("组", "G0"), R("", "Bolt1"));
@@ -351,6 +352,11 @@ namespace Tests.Exam006
                 Assert.Equal(new[] { "M8", "0", "40", "1" }, form);
                 Assert.Equal("Nut", WaitForCell(lesson, "Group", 1, 2, "Nut"));
                 Assert.Equal("Group1", WaitForCell(lesson, "Group", 0, 2, "Group1"));
+
+                // a washer whose group is given by its names instead of its number
+                string[] named = { "", "Bolt1", "" };
+                StandardComponent.SetValue("垫圈", 1, ref named, lesson, "紧固件");
+                Assert.Equal(new[] { "W8", "Bolt1", "2" }, named);
             }
         }
 

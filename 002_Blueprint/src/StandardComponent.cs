@@ -131,6 +131,7 @@ public class StandardComponent
         if (table == null)
         {
             UnityEngine.Debug.LogError(filaPath + "文件中不存在工作表Group");
+            return groupNumber;
         }
         int count = table.ColumnCount;
         for (int i = 1; i < table.ColumnCount; i++)
@@ -165,14 +166,15 @@ public class StandardComponent
     public static string GetGroupNames(int GroupNumber, string filaPath)
     {
         // Uses the path as given and reads column GroupNumber+1, joining its cells with '#' from
-        // the top down to the first empty cell. Example: A, B, empty, C gives "A#B". The error
-        // logs do not stop the lookup.
+        // the top down to the first empty cell. Example: A, B, empty, C gives "A#B". A missing
+        // Group sheet gives an empty string; the other error logs do not stop the lookup.
         string groupNames = string.Empty;
         NewExcelOperator excelOp = new NewExcelOperator();
         BlueTable table = excelOp.ExcelReader(filaPath, "Group");
         if (table == null)
         {
             UnityEngine.Debug.LogError(filaPath + "文件中不存在工作表Group");
+            return groupNames;
         }
         if (GroupNumber >= table.ColumnCount)
         {
@@ -245,7 +247,6 @@ public class StandardComponent
                 if (item.Key == tmp_TextFields[StandardComponent.dicComponentKey[sheetName][tmpStr]])
                 {
                     hasAllobjs = true;
-                    break;
                 }
                 else if (item.Key.Contains("#") && item.Key.Contains(tmp_TextFields[StandardComponent.dicComponentKey[sheetName][tmpStr]]))
                 {
