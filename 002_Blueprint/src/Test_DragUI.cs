@@ -33,6 +33,9 @@ public class Test_DragUI : MonoBehaviour, IDragHandler, IEndDragHandler {
     }
 
     public void OnEndDrag(PointerEventData eventData) {
+        if (!_canDrag) {
+            return;
+        }
         // Distance is in world units between the two transform positions, so with a range of 50 a
         // drop 40 units away passes.
         float tempDis = (_targetUI.transform.position - gameObject.transform.position).magnitude;
