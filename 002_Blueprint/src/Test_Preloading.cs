@@ -33,7 +33,6 @@ public class Test_Preloading : MonoBehaviour
             if (_currentPro < _progress) //如果值小于目标值，则不断增加
             {
                 _currentPro += Time.deltaTime * _loadSpeed;
-                _currentPro = (int)_currentPro; //因为通过增加速度方式没法取到整数，会有少数延后几率，所以需要这个判断
                 if (_currentPro > _progress) //简单的属性设置，判断进度条实际显示进度是否大于实际异步加载进度，找出延迟的原理
                 {
                     _currentPro = _progress;
@@ -44,7 +43,7 @@ public class Test_Preloading : MonoBehaviour
             //因此使用到的图片需要将图片设置为sliced，并且border信息为True
             //单个图片边角不变形，整个图片变形设置
             //这是我的一种实现方式
-            _objDic["Text"].GetComponent<Text>().text = _currentPro.ToString() + "%";
+            _objDic["Text"].GetComponent<Text>().text = ((int)_currentPro).ToString() + "%"; //因为通过增加速度方式没法取到整数，会有少数延后几率，所以需要这个判断
             _objDic["Image"].GetComponent<RectTransform>().sizeDelta = new Vector2(776 * (_currentPro / 100), _objDic["Image"].GetComponent<RectTransform>().sizeDelta.y);
 
             _objDic["Image"].GetComponent<RectTransform>().anchoredPosition = new Vector2(-432 + 776 * (_currentPro / 100) / 2, _objDic["Image"].GetComponent<RectTransform>().anchoredPosition.y); //设置为一边增加动画
