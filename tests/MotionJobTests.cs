@@ -167,6 +167,7 @@ namespace Tests.Motion003
                 Assert.Equal(3f, (float)VariableManager.GetValue("speed"));
                 Assert.False(MotionPlatformData.Main_GameObject.GetComponent<AudioSource>().isPlaying);
                 Assert.Null(lamp.GetComponent("HighlightableObject"));   // highlighting ends with its time
+                Assert.Equal(1f, lamp.GetComponent<Renderer>().materials[0].color.a);   // and so does the fade
                 Assert.False(PictureControler.Picture.PicSwitch["pic1"]);
                 Assert.False(MotionPlatformData.PipCameraObj.GetComponent<Camera>().enabled);
                 Assert.Equal(new Rect(0.7f, 0.8f, 0.3f, 0.2f), MotionPlatformData.PipCameraObj.GetComponent<Camera>().rect);

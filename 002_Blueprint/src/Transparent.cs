@@ -116,8 +116,8 @@ public class Transparent : MonoBehaviour
     }
 
     /// <summary>
-    /// Sets alpha to 1 before calling tran, so the queued skinned meshes go back to opaque with
-    /// their cached shaders. Then the queue is emptied.
+    /// Sets alpha to 1 before calling tran, so the queued objects go back to opaque with their
+    /// cached shaders. Then the queue is emptied.
     /// </summary>
     public void InvaliAfterMotion()
     {
@@ -233,6 +233,16 @@ public class Transparent : MonoBehaviour
                             ((GameObject)target[i]).GetComponent<Renderer>().materials[m].shader = Shader.Find("Transparent/Diffuse");
                             ((GameObject)target[i]).GetComponent<Renderer>().materials[m].SetColor("_Color", tmp_Color);
                         }
+                        else
+                        {
+                            tmp_Color.a = 1.0f;
+                            ((GameObject)target[i]).GetComponent<Renderer>().materials[m].SetColor("_Color", tmp_Color);
+                            int index = my_total_G.IndexOf((GameObject)target[i]);
+                            if (index >= 0)
+                            {
+                                ((GameObject)target[i]).GetComponent<Renderer>().materials[m].shader = my_total_sha[index][m];
+                            }
+                        }
                     }
                 }
 			}
@@ -260,12 +270,19 @@ public class Transparent : MonoBehaviour
 				}
 			}
 			my_total_G.Clear();
+			my_total_sha.Clear();
             
 			for (int j = 0; j < my_tran_G.Count; j++)
 			{
 				if(!my_total_G.Contains((GameObject)my_tran_G[j]))
 				{
 					my_total_G.Add((GameObject)my_tran_G[j]);
+					System.Collections.Generic.IList<Shader> ttttt = new System.Collections.Generic.List<Shader>();
+					for (int m = 0; m < ((GameObject)my_tran_G[j]).GetComponent<Renderer>().materials.Length; m++)
+					{
+						ttttt.Add(((GameObject)my_tran_G[j]).GetComponent<Renderer>().materials[m].shader);
+					}
+					my_total_sha.Add(ttttt);
 				}
 			}
 
