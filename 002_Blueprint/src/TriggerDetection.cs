@@ -30,7 +30,7 @@ public class TriggerDetection : MonoBehaviour {
     {
         // Gives the angle in degrees from 0 to 180; a zero-length vector makes the ratio NaN, and
         // every NaN comparison below is false.
-        float tmpAngle = Mathf.Acos(Vector3.Dot(vecA, vecB) / (vecA.magnitude * vecB.magnitude)) * 180f / Mathf.PI;
+        float tmpAngle = Mathf.Acos(Mathf.Clamp(Vector3.Dot(vecA, vecB) / (vecA.magnitude * vecB.magnitude), -1f, 1f)) * 180f / Mathf.PI;
         if(MotionManager.isDebug)
         {
             Debug.Log("tmpAngle : " + tmpAngle);
