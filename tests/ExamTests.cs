@@ -321,6 +321,13 @@ namespace Tests.Exam006
                 Assert.Equal("Steel", pump.GetComponent<Renderer>().material.name);
                 Assert.Equal(10f, ExamClass.ItemScore[0]);
                 Assert.Contains("故障类型是否选择正确:正确", ExamClass.StepHintContent[0]);
+
+                // three faults asked of area A's two parts: the draw ends with an error instead of redrawing forever
+                NPOI.HSSF.UserModel.HSSFWorkbook wb;
+                using (System.IO.FileStream fs = System.IO.File.OpenRead(task + "/故障考核.xls")) wb = new NPOI.HSSF.UserModel.HSSFWorkbook(fs);
+                wb.GetSheet("故障考核").GetRow(1).GetCell(2).SetCellValue("3");
+                using (System.IO.FileStream fs = System.IO.File.Create(task + "/故障考核.xls")) wb.Write(fs);
+                Assert.True(System.Threading.Tasks.Task.Run(() => TroubleManager.Initial()).Wait(10000));
             }
         }
 

@@ -299,6 +299,20 @@ public class TroubleManager
 
                         for (int j=0;j<tmpNumber;j++)
                         {
+                            bool tmpHasFree = false;
+                            for (int k = tmpMin; k <= tmpMax; k++)
+                            {
+                                if (idTroubleDic.ContainsKey(k.ToString()) && !currentTroubleDic.ContainsKey(idTroubleDic[k.ToString()].myOBJ.name) && tmpAreaList.Contains(idTroubleDic[k.ToString()].AreaName))
+                                {
+                                    tmpHasFree = true;
+                                    break;
+                                }
+                            }
+                            if (!tmpHasFree)
+                            {
+                                Debug.LogError(filePath + "故障考核里面的考核故障数量超过所选区域可用故障部件数量");
+                                return;
+                            }
                             int tmpOBJInd =UnityEngine.Random.Range(tmpMin,tmpMax+1);
                             // Draws again until the ID is in a listed area and its object holds no
                             // chosen fault yet.
