@@ -328,6 +328,16 @@ namespace Tests.Exam006
                 wb.GetSheet("故障考核").GetRow(1).GetCell(2).SetCellValue("3");
                 using (System.IO.FileStream fs = System.IO.File.Create(task + "/故障考核.xls")) wb.Write(fs);
                 Assert.True(System.Threading.Tasks.Task.Run(() => TroubleManager.Initial()).Wait(10000));
+                // in an exercise with tips, the remedy picked for Valve (the drawn fault) is the one scored
+                ExerciseTips.EnableExerciseTips = true;
+                FuncPara.currentMotion = MotionState.Exercising;
+                GameObject valve = GameObject.Find("Valve");
+                valve.GetComponent<Renderer>().enabled = false;
+                TroubleUI.AddTroubleTriggerObj("Valve", Vector2.zero);
+                Gui("该部件有故障");
+                Gui("卡死");
+                Gui("清洗阀芯");
+                Assert.True(valve.GetComponent<Renderer>().enabled);
             }
         }
 

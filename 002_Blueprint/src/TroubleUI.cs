@@ -188,6 +188,7 @@ public class TroubleUI : MonoBehaviour
 						}
 						else
 						{
+							currentTroubleSolution = triggerSolutionDic[i];
 							if (!TroubleManager.checkedTroubleList.Contains(currentOBJName))
 							{
 								if (!TroubleManager.GetScoreOrNot(currentOBJName, true, currentTroubleName, currentTroubleSolution))
