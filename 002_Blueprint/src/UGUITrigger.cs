@@ -31,9 +31,17 @@ public class UGUITrigger : TriggerInfo
 
         string tempValue1 = tmpDataRow[3 + n].ToString();//获取UI名
 
+        btnObj = null;
         if (tempValue1 != string.Empty)
         {
             btnObj = Blueprint.framework.impl.GameObjectTools.FindGameObject(tempValue1);
+        }
+        if (btnObj == null)
+        {
+            Debug.LogError(tmpDataRow.Pos(3 + n) + "，UGUI触发的UI物体不存在：" + tempValue1);
+            button = null;
+            _uguiClick = null;
+            return;
         }
 
         button = btnObj.GetComponent<Button>();
@@ -53,6 +61,7 @@ public class UGUITrigger : TriggerInfo
     //清除消息
     public override void AfterMotionInvalid(bool triggerFinish)
     {
+        if (button == null || _uguiClick == null) return;
         button.onClick.RemoveListener(_uguiClick.OnClick);
         Destroy(_uguiClick);
     }
