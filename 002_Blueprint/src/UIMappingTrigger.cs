@@ -111,10 +111,13 @@ public class UIMappingTrigger : TriggerInfo {
         }
         // The listener only sets the flag; the panel actually closes on the next SingleTrigger
         // call.
-        _closeUI.GetComponent<Button>().onClick.AddListener(() =>
-        {
-            _close = true;
-        });
+        _close = false;
+        _closeUI.GetComponent<Button>().onClick.RemoveListener(OnClosePressed);
+        _closeUI.GetComponent<Button>().onClick.AddListener(OnClosePressed);
+    }
+
+    private void OnClosePressed() {
+        _close = true;
     }
 
     private void CloseButton() {
@@ -144,6 +147,10 @@ public class UIMappingTrigger : TriggerInfo {
 
     public override void AfterMotionInvalid(bool triggerFinish){
         _panelOBJ.SetActive(false);
+        if (_closeUI != null && _closeUI.GetComponent<Button>() != null) {
+            _closeUI.GetComponent<Button>().onClick.RemoveListener(OnClosePressed);
+        }
+        _close = false;
         for (int i = 0; i < _moveUI.Count; i++) {
             if(_moveUI[i].GetComponent<Test_DragUI>() != null){
                 // Removing the components stops these images from being dragged in later steps.
