@@ -31,8 +31,8 @@ public class UISelectTrigger : TriggerInfo {
             Debug.LogError("UISelect选择题的UI个数只能是2个3个或者4个：" + tempUI);
             return;
         }
-        // Only the uppercase letters A to D are accepted; "a" or "1" rejects the row.
-        if (tempRightUI != "A" && tempRightUI != "B" && tempRightUI != "C" && tempRightUI != "D") {
+        // Only the uppercase letters A to D that name an existing option are accepted; "a" or "1" rejects the row.
+        if ((tempRightUI != "A" && tempRightUI != "B" && tempRightUI != "C" && tempRightUI != "D") || tempRightUI[0] - 'A' >= tempUIList.Length) {
             Debug.LogError("正确答案的序号填写错误：" + tmpDataRow[5 + addInt].ToString());
             return;
         }
