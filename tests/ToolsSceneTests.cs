@@ -139,6 +139,7 @@ namespace Tests
                 Assert.NotNull(pump.GetComponent<AudioSource>());
                 video.StartVedioOnOBJ(pump, "intro", false, true);
                 Assert.False(movie.isPlaying);
+                main.AddComponent<VedioOnOBJ>().StartVedioOnOBJ(pump, "intro", false, true, 1f);   // a fading stop before any play does nothing
 
                 // particles follow their variable; the move runs while its variable is true
                 ExpressionManager.CreateVariable("flow", "float", 12f);

@@ -91,7 +91,7 @@ public class VedioOnOBJ : MonoBehaviour {
 			}
 			else
 			{
-				if(_movieTexture.isPlaying)
+				if(_movieTexture!=null && _movieTexture.isPlaying)
 				{
 					_isFadeing = true;
 					_fadingTime=0f;
