@@ -110,6 +110,6 @@ public class WarningTips : MonoBehaviour
 		GUI.DragWindow();
 		
 		
-		GUI.skin.label = null;
+		GUI.skin = null;
 	}
 }
