@@ -404,7 +404,12 @@ namespace Motion.MotionPlatform
 				bool is_right = true;
 				string _param_fileName = MotionPlatformData.excelName;
 				int _param_line = MotionPlatformData.mainRowNumber + 2;
-				if (motion_symbol == "EXCEL")
+				int _param_groupCheck;
+				if (motion_symbol == "EXCEL" && !int.TryParse(_param_strList[2], out _param_groupCheck))
+				{
+					Debug.LogError(MotionPlatformData.excelName + "文件中Group" + (_param_strList[2]) + "物体组编号无效");
+				}
+				else if (motion_symbol == "EXCEL")
 				{
 					string _param_cueName = "EXCEL@"+_param_strList[1];
 					List<string> _param_objList = new List<string>();
@@ -463,6 +468,10 @@ namespace Motion.MotionPlatform
 							string[] temp_param_paramList = (((data_row[i]).ToString()).Split (','));
 							for (int j = 0; j < temp_param_paramList.Length; j ++)
 							{
+								if (temp_param_paramList[j] == "")
+								{
+									continue;
+								}
 								string temp_str = temp_param_paramList[j].Substring(1);
 								if (temp_str.Contains("$"))
 								{
@@ -524,7 +533,7 @@ namespace Motion.MotionPlatform
 						string[] temp_param_params = ((data_row[i]).ToString()).Split (',');
 						for (int j = 0; j < temp_param_params.Length; j ++)
 						{
-							if (temp_param_params[j][0] == '$')
+							if (temp_param_params[j] != "" && temp_param_params[j][0] == '$')
 							{
                                 string tempvalue = temp_param_params[j];
 								temp_param_params[j] = VariableManager.GetExcelVarValue(temp_param_params[j], _param_strList, motion_symbol, group_table);
@@ -542,9 +551,10 @@ namespace Motion.MotionPlatform
 						}
 					}
 				}
-				catch
+				catch (Exception e)
 				{
-					break;
+					Debug.LogError(MotionPlatformData.excelName + "文件中第" + i + "列变量转换失败：" + e.Message);
+					continue;
 				}
 			}
 		}
