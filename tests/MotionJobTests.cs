@@ -393,6 +393,14 @@ namespace Tests.Motion003
                 BlueTable c1 = excel.ExcelReader(task + "/C/C1.xls", "EXCEL");
                 Assert.True(new Motion_Excel_SimpleMove().InfoGet(c1[0], "1", excel.ExcelReader(task + "/C/C1.xls", "Group"), new List<IMotion>(), new List<IList<IMotion>>()));
                 Assert.Equal("-4,0,0", excel.ExcelReader(task + "/Z/Z2.xls", "EXCEL")[0][6]);   // the move back
+
+                Expression.impl.ExpressionManager.CreateVariable("len", "float", "0");   // a move bound to a variable
+                VariableManager._varDecimalPlaces.Add("len", 0);
+                Motion_Data.CurrentExcelIndex = 1;
+                BlueTable c2 = excel.ExcelReader(task + "/C/C2.xls", "EXCEL");
+                c2[0][6] = "0,0,4$len";
+                Assert.True(new Motion_Excel_SimpleMove().InfoGet(c2[0], "1", excel.ExcelReader(task + "/C/C2.xls", "Group"), new List<IMotion>(), new List<IList<IMotion>>()));
+                Assert.Equal("0,0,-4", excel.ExcelReader(task + "/Z/Z1.xls", "EXCEL")[0][6]);
                 Assert.Empty(Engine.Errors());
             }
         }

@@ -197,6 +197,7 @@ namespace Motion.MotionPlatform {
 				mot.SpeedVector = movVec.normalized*mot.MoveSpeed;
 			}
 			else {
+				movVec = mot.EndPos - mot.StartPos;
 				mot.StandardTime = movVec.magnitude/mot.MoveSpeed;
 				mot.SpeedVector = movVec/mot.StandardTime;
 			}
@@ -259,7 +260,7 @@ namespace Motion.MotionPlatform {
 
 				// Negating the vector from column 6 sends the objects back to their start, written
 				// as "x,y,z".
-				movVec = -Motion_Compute.Vector3Conversion(data_row[6].ToString(), ref succ);
+				movVec = -Motion_Compute.Vector3Conversion(movePos, ref succ);
 				dataStrArray[6] = movVec.x + "," + movVec.y + "," + movVec.z;
 				
 				Motion_AutoAssemblyAndTime.AutoUpdate(dataStrArray, "EXCEL", 1);
