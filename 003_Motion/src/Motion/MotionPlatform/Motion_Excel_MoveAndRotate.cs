@@ -46,7 +46,7 @@ namespace Motion.MotionPlatform
 
 			// The helper object is not destroyed: it is kept as EmptyObj and reset to the start
 			// pose at the end.
-			GameObject my_empty_object = new GameObject();
+			GameObject my_empty_object = null;
 
 			my_object_name = group_table[0][my_group_id].ToString();
 			try{
@@ -59,11 +59,6 @@ namespace Motion.MotionPlatform
 			// Unlike the other row types, the moving object is itself the first child.
 			my_motion.ChildList.Add(my_motion.ParentTrans);
 			my_motion.ParentList.Add(my_motion.ParentTrans.parent);
-
-			my_empty_object.name = "move-rotate_empty-"+row_id;
-			my_empty_object.transform.position = my_motion.ParentTrans.position;
-			my_empty_object.transform.eulerAngles = my_motion.ParentTrans.eulerAngles;
-			my_motion.EmptyObj = my_empty_object;
 
 
 			for (int i = 1; i < group_table.RowCount; i++) {
@@ -185,6 +180,13 @@ namespace Motion.MotionPlatform
 				}
 			}
 
+
+			my_empty_object = new GameObject();
+			my_empty_object.name = "move-rotate_empty-"+row_id;
+			my_empty_object.transform.parent = my_motion.ParentTrans.parent;
+			my_empty_object.transform.position = my_motion.ParentTrans.position;
+			my_empty_object.transform.eulerAngles = my_motion.ParentTrans.eulerAngles;
+			my_motion.EmptyObj = my_empty_object;
 
 			if(my_move_exist)
 			{
