@@ -102,6 +102,7 @@ namespace Motion.MotionPlatform
 				}catch{
 					if(Motion_Data.isEditor){
 						Debug.LogError(data_row.Pos(11)+"，参考物体填写错误！");}
+					GameObject.DestroyImmediate(my_empty_object);
 					return false;
 				}
 				// Once parented, the local values are interpreted in the reference's frame, and
