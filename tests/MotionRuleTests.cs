@@ -59,6 +59,11 @@ namespace Tests.Motion003
                 Assert.True(Parse("EXCEL", excel[1], motions));                // a symbol nothing registers is skipped
                 Assert.Empty(motions);
                 Assert.Empty(Engine.Errors());
+                Obj("Box", Vector3.zero);
+                BlueTable rotate = Table("EXCEL", R("序号", "ID", "组", "类型", "", "", "", "轴", "", "角速度", "角度", "参考"),
+                    R("1", "1", "0", "SimpleRotate", "", "", "", "0,1,0", "", "0", "90", ""));
+                Assert.False(Parse("EXCEL", rotate[0], motions));              // a speed of 0 would never end
+                Assert.Empty(motions);
             }
         }
 

@@ -149,7 +149,7 @@ namespace Motion.MotionPlatform
 			else
 			{
 				float my_rotate_angle = Motion_Compute.FloatConversion(data_row[10].ToString(),ref my_result);
-				if(my_result==false)
+				if(my_result==false||my_motion.RotateSpeed==0)
 				{
 					if(Motion_Data.isEditor){
 						Debug.LogError(data_row.Pos(10)+"，旋转速度格式填写错误！");}

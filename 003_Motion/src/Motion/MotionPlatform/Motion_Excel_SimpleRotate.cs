@@ -97,7 +97,7 @@ namespace Motion.MotionPlatform
 			}
 
 			my_motion.RotateSpeed = Motion_Compute.FloatConversion(data_row[9].ToString(),ref my_result);
-			if(my_result==false)
+			if(my_result==false||my_motion.RotateSpeed<=0)
 			{
 				if(Motion_Data.isEditor){
 					Debug.LogError(data_row.Pos(9)+"，旋转速度格式填写错误！");}
