@@ -205,6 +205,7 @@ namespace  Motion.MotionPlatform
                     }
                     catch
                     {
+                        Object.DestroyImmediate(empty);
                         if (Motion_Data.isEditor)
                             Debug.LogError(data_row.Pos(11) + "，参考物体填写错误！");
                         return false;
@@ -272,6 +273,12 @@ namespace  Motion.MotionPlatform
                 // reference object's local space by parenting a temporary object under it.
                 if (ref_obj_name != "" && ref_obj_name != "WORLD")
                 {
+                    if (ref_obj_transform == null)
+                    {
+                        GameObject ref_obj = GameObject.Find(data_row[11].ToString());
+                        if (ref_obj != null)
+                            ref_obj_transform = ref_obj.transform;
+                    }
                     GameObject empty = new GameObject("visual_path_empty-" + row_id);
                     empty.transform.position = currentVisualPathMotion.ParentTrans.position;
                     empty.transform.eulerAngles = currentVisualPathMotion.ParentTrans.eulerAngles;
