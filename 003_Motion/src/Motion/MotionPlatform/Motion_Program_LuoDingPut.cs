@@ -101,6 +101,7 @@ namespace Motion.MotionPlatform
             {
                 if (Motion_Data.isEditor)
                     Debug.LogError(data_row.Pos(4) + "，参考物体填写错误！");
+                GameObject.DestroyImmediate(work_empty);
                 return false;
             }
             //参考位置
@@ -109,6 +110,7 @@ namespace Motion.MotionPlatform
             {
                 if (Motion_Data.isEditor)
                     Debug.LogError(data_row.Pos(5) + "，参考位置填写错误！");
+                GameObject.DestroyImmediate(work_empty);
                 return false;
             }
             //参考角度
@@ -117,6 +119,7 @@ namespace Motion.MotionPlatform
             {
                 if (Motion_Data.isEditor)
                     Debug.LogError(data_row.Pos(6) + "，参考角度填写错误！");
+                GameObject.DestroyImmediate(work_empty);
                 return false;
             }
             //计算出坐标系终止时的位置对可以进行位移测量
@@ -142,6 +145,7 @@ namespace Motion.MotionPlatform
             {
                 if (Motion_Data.isEditor)
                     Debug.LogError(data_row.Pos(8) + "，螺钉间距格式填写错误！");
+                GameObject.DestroyImmediate(work_empty);
                 return false;
             }
             if (isEST)
