@@ -232,10 +232,9 @@ namespace Motion.MotionPlatform
             // The target moves out along the negative rotation axis by the pull distance.
             pos_move = -rotate_axios * pull_value;
             empty.transform.Translate(pos_move, Space.World);//相对于世界坐标系，长度不作要求，作为方向使用
-            // The offset is passed through the target's TransformDirection and rescaled to
-            // pull_value, so the speed vector keeps the pull length whatever axis length was
-            // entered.
-            pos_move = move_rotate.ParentTrans.TransformDirection(pos_move).normalized* pull_value;
+            // The world offset is rescaled to pull_value, so the speed vector keeps the pull
+            // length whatever axis length was entered.
+            pos_move = pos_move.normalized * pull_value;
             move_rotate.SpeedVector = pos_move / move_rotate.StandardTime;
             move_rotate.EndPos = empty.transform.position;
             //转回去
