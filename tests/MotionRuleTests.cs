@@ -64,6 +64,10 @@ namespace Tests.Motion003
                     R("1", "1", "0", "SimpleRotate", "", "", "", "0,1,0", "", "0", "90", ""));
                 Assert.False(Parse("EXCEL", rotate[0], motions));              // a speed of 0 would never end
                 Assert.Empty(motions);
+                BlueTable light = Table("PROGRAM", R("序号", "ID", "类型", "组", "", "", "", "", ""),
+                    R("1", "1", "ToolHighlighting", "0", "true", "false", "1", "true", "255,0,0"));
+                Assert.True(Parse("PROGRAM", light[0], motions));              // no end-colour column: the default stays
+                Assert.Equal(Color.yellow, ((FunctionMotion)motions[0]).endColor);
             }
         }
 

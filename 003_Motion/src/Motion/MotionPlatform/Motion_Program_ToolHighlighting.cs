@@ -196,13 +196,16 @@ namespace Motion.MotionPlatform
                         UnityEngine.Debug.LogError(data_row.Pos(8) + "，部件高亮起始颜色填写错误！");
                     return false;
                 }
-                color = Motion_Compute.Vector3Conversion(data_row[9].ToString(), ref isTransformed);
-                newMotion.endColor = new Color(color.x / 255, color.y / 255, color.z / 255);
-                if (!isTransformed)
+                if (data_row.Count > 9)
                 {
-                    if (Motion_Data.isEditor)
-                        UnityEngine.Debug.LogError(data_row.Pos(9) + "，部件高亮终止颜色填写错误！");
-                    return false;
+                    color = Motion_Compute.Vector3Conversion(data_row[9].ToString(), ref isTransformed);
+                    newMotion.endColor = new Color(color.x / 255, color.y / 255, color.z / 255);
+                    if (!isTransformed)
+                    {
+                        if (Motion_Data.isEditor)
+                            UnityEngine.Debug.LogError(data_row.Pos(9) + "，部件高亮终止颜色填写错误！");
+                        return false;
+                    }
                 }
             }
             
