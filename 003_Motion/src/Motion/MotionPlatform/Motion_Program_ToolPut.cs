@@ -94,8 +94,8 @@ namespace Motion.MotionPlatform
                 List<Transform> true_transform_list = new List<Transform>();
                 string goName1 = "";
                 // This recomputes the same column as group_id and gathers the whole column, first
-                // cell included, up to the first blank. Any missing object ends in the catch, by
-                // which point the motion is already in motion_list.
+                // cell included, up to the first blank. Any missing object ends in the catch,
+                // which takes the motion already added back out of motion_list.
                 int robot_id = Motion_Compute.IntConversion(temp_datarow[3], ref valueGg) + 1;
                 try
                 {
@@ -115,6 +115,7 @@ namespace Motion.MotionPlatform
                 {
                     if (Motion_Data.isEditor)
                         Debug.LogError(data_row.Pos(3) + "，Group号对应的Group表填写有错误！");
+                    motion_list.Remove(motion);
                     return false;
                 }
                 // The name joins the task name, the sheet name, '_Program_' and column 1 of the
