@@ -137,9 +137,7 @@ namespace Motion.MotionPlatform
                     {
                         MotionPlatformData.st_ReflectionManager = (MonoBehaviour)UnityEngine.Object.FindObjectOfType(t_manager);
                     }
-                    // An empty group column leaves object_names empty, and Split then returns a
-                    // single empty name.
-                    string[] name_array = object_names.Split(',');
+                    string[] name_array = object_names.Split(new char[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries);
                     for (int i = 0; i < name_array.Length; i++)
                     {
                         if (MotionPlatformData.st_ReflectionManager && t_manager != null)
@@ -195,7 +193,7 @@ namespace Motion.MotionPlatform
                 {
                     MotionPlatformData.st_ReflectionManager = (MonoBehaviour)UnityEngine.Object.FindObjectOfType(t_manager);
                 }
-                string[] name_array = object_names.Split(',');
+                string[] name_array = object_names.Split(new char[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries);
                 for (int i = 0; i < name_array.Length; i++)
                 {
                     if (MotionPlatformData.st_ReflectionManager && t_manager != null)

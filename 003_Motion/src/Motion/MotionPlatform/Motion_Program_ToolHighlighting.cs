@@ -146,7 +146,7 @@ namespace Motion.MotionPlatform
                     highLightingControl = Motion_TypeGet.MotionTypeGet("ReflectionManager");
                     if (!MotionPlatformData.st_ReflectionManager && highLightingControl != null)
                         MotionPlatformData.st_ReflectionManager = (MonoBehaviour)GameObject.FindObjectOfType(highLightingControl);
-                    string[] tools = toolNames.Split(',');
+                    string[] tools = toolNames.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                     for (int i = 0; i < tools.Length; i++)
                     {
                         if (MotionPlatformData.st_ReflectionManager && highLightingControl != null)
@@ -225,7 +225,7 @@ namespace Motion.MotionPlatform
                 Type changeMat = Motion_TypeGet.MotionTypeGet("ReflectionManager");
                 if (!MotionPlatformData.st_ReflectionManager && changeMat != null)
                     MotionPlatformData.st_ReflectionManager = (MonoBehaviour)GameObject.FindObjectOfType(changeMat);
-                string[] tools = toolNames.Split(',');
+                string[] tools = toolNames.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                 for (int i = 0; i < tools.Length; i++)
                 {
                     if (MotionPlatformData.st_ReflectionManager && changeMat != null)

@@ -149,7 +149,7 @@ namespace Motion.MotionPlatform
                         {
                             MotionPlatformData.st_ReflectionManager = (MonoBehaviour)MonoBehaviour.FindObjectOfType(my_type);
                         }
-                        string[] temp_names = temp_false.Split(',');
+                        string[] temp_names = temp_false.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                         for (int i = 0; i < temp_names.Length; i++)
                         {
                             if (MotionPlatformData.st_ReflectionManager && my_type != null)
@@ -210,7 +210,7 @@ namespace Motion.MotionPlatform
                         MotionPlatformData.st_ReflectionManager = (MonoBehaviour)MonoBehaviour.FindObjectOfType(my_type);
                     }
                     // One ReflectionAddState call is made per joined name, in group order.
-                    string[] temp_names = temp_false.Split(',');
+                    string[] temp_names = temp_false.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                     for (int i = 0; i < temp_names.Length; i++)
                     {
                         if (MotionPlatformData.st_ReflectionManager && my_type != null)
