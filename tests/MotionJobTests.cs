@@ -288,6 +288,7 @@ namespace Tests.Motion003
                 GameObject box = Obj("Box", Vector3.zero, typeof(MeshRenderer));
                 Light lamp = Obj("Lamp", Vector3.zero, typeof(Light)).GetComponent<Light>();
                 MotionPlatformData.IsStateContinuous = true;
+                File.WriteAllText(root + "CaseStateIndex.json", "");   // an empty index file reads as an empty index
                 CaseStateManager.EquipInit(root, xls);
                 StateManager states = new StateManager();
                 states.ParaInitialize(root, "C/", xls);

@@ -65,6 +65,7 @@ namespace Motion.StateControl
             _stateIndex.InitCheckData();
 
             _stateContent.Clear();
+            _classIndex.Clear();
             _contentPath = equip_root_name + "CaseStateControl.json";
             if (File.Exists(_contentPath))
                 ReadStateContent(_contentPath);
@@ -129,7 +130,7 @@ namespace Motion.StateControl
                 string json_content = "";
                 json_content += File.ReadAllText(file_path);
                 // On failure the catch clears the current index object, leaving it empty.
-                _stateIndex = JsonConvert.DeserializeObject<StateIndexClass>(json_content);
+                _stateIndex = JsonConvert.DeserializeObject<StateIndexClass>(json_content) ?? new StateIndexClass();
             }
             catch
             {
@@ -156,7 +157,7 @@ namespace Motion.StateControl
             {
                 string json_content = "";
                 json_content += File.ReadAllText(file_path);
-                _stateContent = JsonConvert.DeserializeObject<StateCaseContentClass>(json_content);
+                _stateContent = JsonConvert.DeserializeObject<StateCaseContentClass>(json_content) ?? new StateCaseContentClass();
             }
             catch
             {
@@ -189,6 +190,7 @@ namespace Motion.StateControl
                 if (t == null)
                 {
                     Debug.LogError("Type: Motion.StateControl." + key + "，该类型在所有程序集中都不存在！");
+                    continue;
                 }
                 IStateInsterface istate_class = (IStateInsterface)Activator.CreateInstance(t);
                 _classIndex.Add(key, istate_class);
@@ -257,6 +259,7 @@ namespace Motion.StateControl
                         if (t == null)
                         {
                             Debug.LogError("Type: Motion.StateControl." + _className[key] + "，该类型在所有程序集中都不存在！");
+                            continue;
                         }
 
                         IStateInsterface istate_class = (IStateInsterface)Activator.CreateInstance(t);

@@ -227,7 +227,7 @@ namespace Motion.StateControl
                 json_content += File.ReadAllText(file_path);
                 // On failure the catch clears whatever index object is current, leaving an empty
                 // index.
-                _stateIndex = JsonConvert.DeserializeObject<StateIndexClass>(json_content);
+                _stateIndex = JsonConvert.DeserializeObject<StateIndexClass>(json_content) ?? new StateIndexClass();
             }
             catch
             {
@@ -254,7 +254,7 @@ namespace Motion.StateControl
             {
                 string json_content = "";
                 json_content += File.ReadAllText(file_path);
-                _stateContent = JsonConvert.DeserializeObject<StateContentClass>(json_content);
+                _stateContent = JsonConvert.DeserializeObject<StateContentClass>(json_content) ?? new StateContentClass();
             }
             catch
             {
