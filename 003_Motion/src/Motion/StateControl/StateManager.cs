@@ -137,6 +137,7 @@ namespace Motion.StateControl
             _stateIndex.InitCheckData();
 
             _stateContent.Clear();
+            _classIndex.Clear();
             _formerDataPath = case_root_path + sub_path + "StateControl.json";
             // Besides loading the data, this also recreates one class instance per stored id in
             // _classIndex.
@@ -292,6 +293,7 @@ namespace Motion.StateControl
                 if (t == null)
                 {
                     Debug.LogError("Type: Motion.StateControl." + key + "，该类型在所有程序集中都不存在！");
+                    continue;
                 }
                 IStateInsterface istate_class = (IStateInsterface)Activator.CreateInstance(t);
                 // The instance and _stateContent share one StateDataUnit. Whatever the class adds
@@ -399,6 +401,7 @@ namespace Motion.StateControl
                     if (t == null)
                     {
                         Debug.LogError("Type: Motion.StateControl." + _className[state_id] + "，该类型在所有程序集中都不存在！");
+                        return;
                     }
                     IStateInsterface istate_class = (IStateInsterface)Activator.CreateInstance(t);
                     // Storage loaded from the content file is reused, so new data is added to
