@@ -147,6 +147,11 @@ namespace Motion.StateControl
                     else
                     {
                         gameObject = GameObject.Find(state_value);
+                        if (gameObject == null)
+                        {
+                            Debug.LogError("State_ChangeMats类结构中，物体在场景中找不到，名称为：" + state_value);
+                            return;
+                        }
                         matsDic.Add( state_value, gameObject);
 
                         string[] NewMats = state_hash["NewMats"].ToString().Split(',');
@@ -206,6 +211,10 @@ namespace Motion.StateControl
                     try
                     {
                         gameObject = GameObject.Find(state_value);
+                        if (gameObject == null)
+                        {
+                            throw new Exception(state_value);
+                        }
                         matsDic.Add( state_value, gameObject);
                     }
                     catch
@@ -248,6 +257,10 @@ namespace Motion.StateControl
                 try
                 {
                     gameObject = GameObject.Find(state_value);
+                    if (gameObject == null)
+                    {
+                        throw new Exception(state_value);
+                    }
                     matsDic.Add( state_value, gameObject);
                 }
                 catch
@@ -285,6 +298,10 @@ namespace Motion.StateControl
                 try
                 {
                     gameObject = GameObject.Find(state_value);
+                    if (gameObject == null)
+                    {
+                        throw new Exception(state_value);
+                    }
                     matsDic.Add( state_value, gameObject);
                 }
                 catch
@@ -359,6 +376,11 @@ namespace Motion.StateControl
                     // First restore for this name: the object is found and cached before its
                     // materials are resolved.
                     gameObject = GameObject.Find(state_value);
+                    if (gameObject == null)
+                    {
+                        Debug.LogError("State_ChangeMats类结构中，物体在场景中找不到，名称为：" + state_value);
+                        return;
+                    }
                     matsDic.Add( state_value, gameObject);
 
 
