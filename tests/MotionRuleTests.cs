@@ -167,6 +167,7 @@ namespace Tests.Motion003
                 states.ParaInitialize(root, "C/", xls);
                 states.AddState("C1", 1, "State_HideShow", "Box", new Hashtable { { "IsHide", false } });
                 states.AddState("C1", 1, "State_LightControl", "Lamp", new Hashtable { { "IsLightOn", true } });
+                states.AddState("C1", 1, "State_HideShow", "Gone", new Hashtable { { "IsHide", true } });   // not in the scene: its restore is skipped
                 states.AddState("C1", 5, "State_HideShow", "Box", new Hashtable { { "IsHide", true } });
                 states.AddState("C1", 5, "State_LightControl", "Lamp", new Hashtable { { "IsLightOn", false } });
                 states.AddState("C1", 5, "State_Zoom", "Box", new Hashtable { { "Value", "2,2,2" } });

@@ -3,8 +3,8 @@
  * or restores that choice as an "IsHide" flag. A flag is kept in one of two places: per case in a
  * StateCaseDataUnit through CaseInit, or per table row in StateStorage, keyed by table name, row
  * and object name, through InitState, AddState and SetState. All methods share one name-to-object
- * cache, so GameObject.Find runs only the first time a name is used. StateStorage must be assigned
- * before InitState or AddState will store anything.
+ * cache, so GameObject.Find runs again only while a name has not been found. StateStorage must be
+ * assigned before InitState or AddState will store anything.
  */
 using System;
 using System.Collections;
@@ -21,7 +21,7 @@ namespace Motion.StateControl
 
         /// <summary>
         /// Maps each scene name to its GameObject. Every method fills it on first use and nothing
-        /// here removes entries, so a name is searched in the scene at most once per instance.
+        /// here removes entries, so a name is searched in the scene until it is found.
         /// </summary>
         private Dictionary<String, GameObject> CameraDic = new Dictionary<string, GameObject>();
 
@@ -53,7 +53,7 @@ namespace Motion.StateControl
                 {
                     GameObject obj = null;
 
-                    if (CameraDic.TryGetValue(state_value, out obj))
+                    if (CameraDic.TryGetValue(state_value, out obj) && obj != null)
                     {
                         if (obj.GetComponent<Renderer>() != null)
                         {
@@ -78,7 +78,7 @@ namespace Motion.StateControl
                             // result ends in the catch, which only logs, so the rest of the case
                             // goes on with this object unchanged.
                             obj = GameObject.Find(state_value);
-                            CameraDic.Add(state_value, obj);
+                            CameraDic[state_value] = obj;
 
                             if (obj.GetComponent<Renderer>() != null)
                             {
@@ -181,6 +181,12 @@ namespace Motion.StateControl
                 }
             }
 
+            if (obj == null)
+            {
+                Debug.LogError("State_HideShow类结构中，物体在场景中找不到，名称为：" + state_value);
+                return;
+            }
+
             Hashtable state_para = new Hashtable();
 
             if (obj.GetComponent<Renderer>() != null)
@@ -251,9 +257,9 @@ namespace Motion.StateControl
             {
                 GameObject obj = null;
 
-                // A cached name is applied straight away and the method returns. Only names seen
-                // for the first time reach the scene lookup in the else branch.
-                if (CameraDic.TryGetValue(state_value, out obj))
+                // A cached name is applied straight away and the method returns. Only names not yet
+                // found reach the scene lookup in the else branch.
+                if (CameraDic.TryGetValue(state_value, out obj) && obj != null)
                 {
                     if (obj.GetComponent<Renderer>() != null)
                     {
@@ -272,7 +278,7 @@ namespace Motion.StateControl
                     try
                     {
                         obj = GameObject.Find(state_value);
-                        CameraDic.Add(state_value, obj);
+                        CameraDic[state_value] = obj;
 
                         if (obj.GetComponent<Renderer>() != null)
                         {

@@ -2,7 +2,7 @@
  * Shows or hides a named terrain by enabling or disabling its Terrain component, and records or
  * restores that choice as an "IsHide" flag. As with object visibility, a flag is kept per case
  * through CaseInit or per table row in StateStorage through InitState, AddState and SetState. All
- * methods share one name-to-object cache, so each name is searched in the scene only once.
+ * methods share one name-to-object cache, so each name is searched in the scene until it is found.
  * StateStorage must be assigned before InitState or AddState will store anything; otherwise they
  * log an error and return.
  */
@@ -50,7 +50,7 @@ namespace Motion.StateControl
                 {
                     GameObject obj = null;
 
-                    if (CameraDic.TryGetValue(state_value, out obj))
+                    if (CameraDic.TryGetValue(state_value, out obj) && obj != null)
                     {
                         if (obj.GetComponent<Terrain>() != null)
                         {
@@ -68,7 +68,7 @@ namespace Motion.StateControl
                             // exception while looking it up or using it is caught and only logged,
                             // so the case goes on without it.
                             obj = GameObject.Find(state_value);
-                            CameraDic.Add(state_value, obj);
+                            CameraDic[state_value] = obj;
 
                             if (obj.GetComponent<Terrain>() != null)
                             {
@@ -170,6 +170,12 @@ namespace Motion.StateControl
                 }
             }
 
+            if (obj == null)
+            {
+                Debug.LogError("State_HideShow类结构中，物体在场景中找不到，名称为：" + state_value);
+                return;
+            }
+
             Hashtable state_para = new Hashtable();
 
             if (obj.GetComponent<Terrain>() != null)
@@ -237,8 +243,8 @@ namespace Motion.StateControl
                 GameObject obj = null;
 
                 // Cached names are applied and the method returns at once. The lookup below runs
-                // only the first time a name is seen.
-                if (CameraDic.TryGetValue(state_value, out obj))
+                // only while a name has not been found.
+                if (CameraDic.TryGetValue(state_value, out obj) && obj != null)
                 {
                     if (obj.GetComponent<Terrain>() != null)
                     {
@@ -252,7 +258,7 @@ namespace Motion.StateControl
                     try
                     {
                         obj = GameObject.Find(state_value);
-                        CameraDic.Add(state_value, obj);
+                        CameraDic[state_value] = obj;
 
                         if (obj.GetComponent<Terrain>() != null)
                         {
