@@ -60,6 +60,11 @@ namespace Motion.StateControl
                         // A name seen for the first time is looked up in the scene and cached
                         // before the flag is applied.
                         obj = GameObject.Find(state_value);
+                        if (obj == null)
+                        {
+                            Debug.LogError("State_LightControl类结构中，物体在场景中找不到，名称为：" + state_value);
+                            return;
+                        }
                         LightDic.Add(state_value, obj);
                         obj.GetComponent<Light>().enabled = Motion_Compute.BoolConversion(state_para["IsLightOn"].ToString(), ref is_success);
                     }
@@ -80,6 +85,7 @@ namespace Motion.StateControl
                     try
                     {
                         obj = GameObject.Find(state_value);
+                        if (obj == null) throw new NullReferenceException(state_value);
                         LightDic.Add(state_value, obj);
                     }
                     catch
@@ -119,6 +125,7 @@ namespace Motion.StateControl
                 try
                 {
                     obj = GameObject.Find(state_value);
+                    if (obj == null) throw new NullReferenceException(state_value);
                     LightDic.Add(state_value, obj);
                 }
                 catch
@@ -187,6 +194,11 @@ namespace Motion.StateControl
                 else
                 {
                     obj = GameObject.Find(state_value);
+                    if (obj == null)
+                    {
+                        Debug.LogError("State_LightControl类结构中，物体在场景中找不到，名称为：" + state_value);
+                        return;
+                    }
                     LightDic.Add(state_value, obj);
 
                     obj.GetComponent<Light>().enabled = Motion_Compute.BoolConversion(state_para["IsLightOn"].ToString(), ref is_success);
