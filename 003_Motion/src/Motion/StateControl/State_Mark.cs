@@ -78,10 +78,10 @@ namespace Motion.StateControl
                         // loaded.
                         if (StateMat == null)
                         {
-                            // Checks for the folder on disk under Assets/Resources before loading,
-                            // so a project without the material and prefab folder logs and stops
-                            // instead of instantiating.
-                            if (!Directory.Exists(Application.dataPath + "/Resources/_Sketch/" + MotionPlatform.MotionPlatformData.projectName + "/_材质及预制件"))
+                            // Checks that the prefab can be loaded from Resources before
+                            // instantiating, so a project without the material and prefab folder
+                            // logs and stops instead of instantiating.
+                            if (Resources.Load("_Sketch/" + MotionPlatform.MotionPlatformData.projectName + "/_材质及预制件/" + json["Prefab"].ToString()) == null)
                             {
                                 Debug.Log("出现此类情况可能由于CaseStateControl.json数据与当前模型不匹配，建议手动删除该文件及CaseStateIndex.json，并且重新生成时间位置信息");
                                 Debug.LogError(Application.dataPath + "/Resources/_Sketch/" + MotionPlatform.MotionPlatformData.projectName + "目录下不存在_材质及预制件文件夹");
@@ -96,6 +96,7 @@ namespace Motion.StateControl
                         // The parent is set before the local values so that they apply relative to
                         // the recorded parent; for example, Pos "0,0,0" puts the mark at the
                         // parent's origin.
+                        matsDic[state_value] = StateMat;
                         StateMat.transform.parent = FindStateParent.transform;
                         StateMat.transform.localPosition = Motion_Compute.Vector3Conversion(json["Pos"].ToString(), ref is_inin);
                         StateMat.transform.localEulerAngles = Motion_Compute.Vector3Conversion(json["Eul"].ToString(), ref is_inin);
@@ -124,10 +125,11 @@ namespace Motion.StateControl
                             }
                             if (StateMat == null)
                             {
-                                if (!Directory.Exists(Application.dataPath + "/Resources/_Sketch/" + MotionPlatform.MotionPlatformData.projectName + "/_材质及预制件"))
+                                if (Resources.Load("_Sketch/" + MotionPlatform.MotionPlatformData.projectName + "/_材质及预制件/" + json["Prefab"].ToString()) == null)
                                 {
                                     Debug.Log("出现此类情况可能由于CaseStateControl.json数据与当前模型不匹配，建议手动删除该文件及CaseStateIndex.json，并且重新生成时间位置信息");
                                     Debug.LogError(Application.dataPath + "/Resources/_Sketch/" + MotionPlatform.MotionPlatformData.projectName + "目录下不存在_材质及预制件文件夹");
+                                    return;
                                 }
                                 StateMat = Object.Instantiate(Resources.Load("_Sketch/" + MotionPlatform.MotionPlatformData.projectName + "/_材质及预制件/" + json["Prefab"].ToString())) as GameObject;
                                 StateMat.name = state_value;
@@ -333,7 +335,7 @@ namespace Motion.StateControl
                     }
                     if (StateMat == null)
                     {
-                        if (!Directory.Exists(Application.dataPath + "/Resources/_Sketch/" + MotionPlatform.MotionPlatformData.projectName + "/_材质及预制件"))
+                        if (Resources.Load("_Sketch/" + MotionPlatform.MotionPlatformData.projectName + "/_材质及预制件/" + json["Prefab"].ToString()) == null)
                         {
                             Debug.Log("出现此类情况可能由于StateControl.json数据与当前模型不匹配，建议手动删除该文件及StateIndex.json，并且重新生成时间位置信息");
                             Debug.LogError(Application.dataPath + "/Resources/_Sketch/" + MotionPlatform.MotionPlatformData.projectName + "目录下不存在_材质及预制件文件夹");
@@ -342,6 +344,7 @@ namespace Motion.StateControl
                         StateMat = Object.Instantiate(Resources.Load("_Sketch/" + MotionPlatform.MotionPlatformData.projectName + "/_材质及预制件/" + json["Prefab"].ToString())) as GameObject;
                         StateMat.name = state_value;
                     }
+                    matsDic[state_value] = StateMat;
                     StateMat.transform.parent = FindStateParent.transform;
                     StateMat.transform.localPosition = Motion_Compute.Vector3Conversion(json["Pos"].ToString(), ref is_inin);
                     StateMat.transform.localEulerAngles = Motion_Compute.Vector3Conversion(json["Eul"].ToString(), ref is_inin);
@@ -365,7 +368,7 @@ namespace Motion.StateControl
                         }
                         if (StateMat == null)
                         {
-                            if (!Directory.Exists(Application.dataPath + "/Resources/_Sketch/" + MotionPlatform.MotionPlatformData.projectName + "/_材质及预制件"))
+                            if (Resources.Load("_Sketch/" + MotionPlatform.MotionPlatformData.projectName + "/_材质及预制件/" + json["Prefab"].ToString()) == null)
                             {
                                 Debug.Log("出现此类情况可能由于StateControl.json数据与当前模型不匹配，建议手动删除该文件及StateIndex.json，并且重新生成时间位置信息");
                                 Debug.LogError(Application.dataPath + "/Resources/_Sketch/" + MotionPlatform.MotionPlatformData.projectName + "目录下不存在_材质及预制件文件夹");
