@@ -50,7 +50,11 @@ namespace Motion.StateControl
                         // For "Start" the clip plays with speed -1 and is moved to normalizedTime
                         // 0, its first frame; for "End" it uses speed 1 and normalizedTime 1, its
                         // last frame.
-                        if (json["State"].ToString() == "Start")
+                        if (StateCamera == null)
+                        {
+                            Debug.LogError("State_Max类结构中，摄像机在场景中找不到，名称为：" + state_value);
+                        }
+                        else if (json["State"].ToString() == "Start")
                         {
                             // The indexer returns the AnimationState for the recorded clip name; a
                             // name that is not on this Animation gives null, and the property set
@@ -119,6 +123,11 @@ namespace Motion.StateControl
                         return;
                     }
                 }
+                if (StateCamera == null)
+                {
+                    Debug.LogError("State_Max类结构中，摄像机在场景中找不到，名称为：" + state_value);
+                    return;
+                }
                 Hashtable json = new Hashtable();
                 // clip is the Animation's default clip; an object without an Animation or without
                 // a default clip throws here, outside any catch.
@@ -152,6 +161,11 @@ namespace Motion.StateControl
                     Debug.LogError("State_Max类结构中，摄像机在场景中找不到，名称为：" + state_value);
                     return;
                 }
+            }
+            if (StateCamera == null)
+            {
+                Debug.LogError("State_Max类结构中，摄像机在场景中找不到，名称为：" + state_value);
+                return;
             }
             Hashtable json = new Hashtable();
             json.Add("AnimationName", StateCamera.GetComponent<Animation>().clip.name);
@@ -197,7 +211,11 @@ namespace Motion.StateControl
                 // uncached path finds and caches the object first.
                 if(CameraDic.TryGetValue(state_value,out StateCamera))
                 {
-                    if (json["State"].ToString() == "Start")
+                    if (StateCamera == null)
+                    {
+                        Debug.LogError("State_Max类结构中，摄像机在场景中找不到，名称为：" + state_value);
+                    }
+                    else if (json["State"].ToString() == "Start")
                     {
                         StateCamera.GetComponent<Animation>()[json["AnimationName"].ToString()].speed = -1;
                         StateCamera.GetComponent<Animation>().Play(json["AnimationName"].ToString());
