@@ -4,7 +4,8 @@
  * CaseInit handles case data, while InitState, AddState and SetState handle rows in StateStorage.
  * Objects are found with GameObject.Find once per name and kept in OBJDic, which also caches
  * parents looked up during a restore, so later steps reuse the same instances. GameObject.Find
- * only returns active objects, so each named object must be active the first time it is looked up.
+ * only returns active objects, so a name whose object is inactive or absent is not cached and is
+ * looked up again next time.
  */
 using Motion.MotionPlatform;
 using System.Collections;
@@ -18,7 +19,7 @@ namespace Motion.StateControl
         public StateDataUnit StateStorage { get; set; }
         /// <summary>
         /// Name-to-object cache shared by every method. A name enters it the first time any path
-        /// needs it, whether as a child or as a parent, and is never removed.
+        /// finds it, whether as a child or as a parent, and is never removed.
         /// </summary>
         private Dictionary<string, GameObject> OBJDic = new Dictionary<string, GameObject>();
         /// <summary>
@@ -60,7 +61,12 @@ namespace Motion.StateControl
                             if (!OBJDic.TryGetValue(_parent_name, out _parent_obj))
                             {
                                 _parent_obj = GameObject.Find(_parent_name);
-                                OBJDic.Add(_parent_name, _parent_obj);
+                                if (_parent_obj != null) OBJDic.Add(_parent_name, _parent_obj);
+                            }
+                            if (_parent_obj == null)
+                            {
+                                Debug.LogError("State_SetOBJParent类结构中，物体在场景中找不到，名称为：" + _parent_name);
+                                return;
                             }
                             _this_obj.transform.parent = _parent_obj.transform;
                         }
@@ -73,7 +79,7 @@ namespace Motion.StateControl
                         try
                         {
                             _this_obj = GameObject.Find(state_value);
-                            OBJDic.Add(state_value, _this_obj);
+                            if (_this_obj != null) OBJDic.Add(state_value, _this_obj);
                             string _parent_name = _case_hashtable["ParentOBJ"].ToString();
                             //父馈该物体
                             if (_parent_name == "")
@@ -86,7 +92,7 @@ namespace Motion.StateControl
                                 if (!OBJDic.TryGetValue(_parent_name, out _parent_obj))
                                 {
                                     _parent_obj = GameObject.Find(_parent_name);
-                                    OBJDic.Add(_parent_name, _parent_obj);
+                                    if (_parent_obj != null) OBJDic.Add(_parent_name, _parent_obj);
                                 }
                                 _this_obj.transform.parent = _parent_obj.transform;
                             }
@@ -114,6 +120,7 @@ namespace Motion.StateControl
                     try
                     {
                         _this_obj = GameObject.Find(state_value);
+                        if (_this_obj == null) throw new System.NullReferenceException(state_value);
                         OBJDic.Add(state_value, _this_obj);
                     }
                     catch
@@ -162,6 +169,7 @@ namespace Motion.StateControl
                 try
                 {
                     _this_obj = GameObject.Find(state_value);
+                    if (_this_obj == null) throw new System.NullReferenceException(state_value);
                     OBJDic.Add(state_value, _this_obj);
                 }
                 catch
@@ -211,7 +219,7 @@ namespace Motion.StateControl
                 try
                 {
                     _this_obj = GameObject.Find(state_value);
-                    OBJDic.Add(state_value, _this_obj);
+                    if (_this_obj != null) OBJDic.Add(state_value, _this_obj);
                 }
                 catch
                 {
@@ -258,7 +266,12 @@ namespace Motion.StateControl
                         if (!OBJDic.TryGetValue(_parent_name, out _parent_obj))
                         {
                             _parent_obj = GameObject.Find(_parent_name);
-                            OBJDic.Add(_parent_name, _parent_obj);
+                            if (_parent_obj != null) OBJDic.Add(_parent_name, _parent_obj);
+                        }
+                        if (_parent_obj == null)
+                        {
+                            Debug.LogError("State_SetOBJParent类结构中，物体在场景中找不到，名称为：" + _parent_name);
+                            return;
                         }
                         _this_obj.transform.parent = _parent_obj.transform;
                     }
@@ -271,7 +284,7 @@ namespace Motion.StateControl
                     try
                     {
                         _this_obj = GameObject.Find(state_value);
-                        OBJDic.Add(state_value, _this_obj);
+                        if (_this_obj != null) OBJDic.Add(state_value, _this_obj);
                         string _parent_name = _case_hashtable["ParentOBJ"].ToString();
                         //父馈该物体
                         if (_parent_name == "")
@@ -284,7 +297,7 @@ namespace Motion.StateControl
                             if (!OBJDic.TryGetValue(_parent_name, out _parent_obj))
                             {
                                 _parent_obj = GameObject.Find(_parent_name);
-                                OBJDic.Add(_parent_name, _parent_obj);
+                                if (_parent_obj != null) OBJDic.Add(_parent_name, _parent_obj);
                             }
                             _this_obj.transform.parent = _parent_obj.transform;
                         }
