@@ -139,7 +139,7 @@ public class VariableManager {
                         int ttTable = int.Parse(s[0].Substring(1));
                         int ttRow = int.Parse(s[1]);
                         if (Motion_Data.VarProcessTable > ttTable || (Motion_Data.VarProcessTable == ttTable && Motion_Data.VarProcessRow > ttRow)) {
-                            if (ttTable > tmpTable || (ttTable == tmpTable && ttRow > tmpRow)) {
+                            if (ttTable > tmpTable || (ttTable == tmpTable && ttRow >= tmpRow)) {
                                 tmpTable = ttTable;
                                 tmpRow = ttRow;
                                 ob = dic[li[i]];
@@ -213,9 +213,10 @@ public class VariableManager {
                 GameObject aim = GameObject.Find(tmpStr);
                 if (aim == null) {
                     Debug.LogError(MotionPlatformData.excelName + "文件中Group" + data_row[2] + "物体组中" + tmpStr + "物体在场景中不存在");
+                } else {
+                    TransformRecursion(aim.transform, svar.relatedObj);
+                    li.Add(GameObject.Find(tmpStr).transform);
                 }
-                TransformRecursion(aim.transform, svar.relatedObj);
-                li.Add(GameObject.Find(tmpStr).transform);
             }
             for (int i = 1; i < group_table.RowCount; i++) {
                 tmpStr = group_table[i][tmpInt].ToString();
@@ -226,6 +227,7 @@ public class VariableManager {
                 GameObject aim = GameObject.Find(tmpStr);
                 if (aim == null) {
                     Debug.LogError(MotionPlatformData.excelName + "文件中Group" + data_row[2] + "物体组中" + tmpStr + "物体在场景中不存在");
+                    continue;
                 }
                 li.Add(aim.transform);
 
@@ -277,10 +279,11 @@ public class VariableManager {
             GameObject aim = GameObject.Find(tmpStr);
             if (aim == null) {
                 Debug.LogError(MotionPlatformData.excelName + "文件中Group" + data_row[2] + "物体组中" + tmpStr + "物体在场景中不存在");
-            }
-            li.Add(GameObject.Find(tmpStr).transform);
-            if (!CheckVar._SpecialVars[indexInputVar].relatedObj.Contains(tmpStr)) {
-                TransformRecursion(aim.transform, CheckVar._SpecialVars[indexInputVar].relatedObj);
+            } else {
+                li.Add(GameObject.Find(tmpStr).transform);
+                if (!CheckVar._SpecialVars[indexInputVar].relatedObj.Contains(tmpStr)) {
+                    TransformRecursion(aim.transform, CheckVar._SpecialVars[indexInputVar].relatedObj);
+                }
             }
 
             for (int i = 1; i < group_table.RowCount; i++) {
@@ -292,6 +295,7 @@ public class VariableManager {
                 aim = GameObject.Find(tmpStr);
                 if (aim == null) {
                     Debug.LogError(MotionPlatformData.excelName + "文件中Group" + data_row[2] + "物体组中" + tmpStr + "物体在场景中不存在");
+                    continue;
                 }
                 li.Add(aim.transform);
 
