@@ -155,8 +155,9 @@ namespace Blueprint.Data
         string _id = "";
 
         /// <summary>
-        /// Rows keyed by slot number, which is the value of _rowCount when the row was added, not
-        /// its display position. Slot keys never change when other rows are inserted or removed.
+        /// Rows keyed by slot number, which is the value of _rowCount when the row was added (or
+        /// the next unused number), not its display position. Slot keys never change when other
+        /// rows are inserted or removed.
         /// </summary>
         Dictionary<int, BlueTableRow> _tableRowSet = new Dictionary<int, BlueTableRow>();
         /// <summary>
@@ -392,7 +393,7 @@ namespace Blueprint.Data
                     }
                     AddColumnID(newColumns);
 
-                    for (int i = 0; i < _tableRowIndexList.Count - 1; i++)
+                    for (int i = 0; i < _tableRowIndexList.Count; i++)
                     {
                         _tableRowSet[_tableRowIndexList[i]].ChangeCapacity(row_length);
                     }
@@ -451,19 +452,37 @@ namespace Blueprint.Data
         public void AddColumnID(params string[] column_id)
         {
             // Registers IDs only and writes no cells, so the caller must make sure rows hold
-            // matching cells. Each ID takes the current _columnCount as its slot, so slots here
-            // count from zero. Example: with 3 columns, AddColumnID("hp") gives slot 3 and a count
+            // matching cells. Each ID takes the current _columnCount as its slot, or the next
+            // unused number if that one is taken, so slots here count from zero. Example: with 3
+            // columns, AddColumnID("hp") gives slot 3 and a count
             // of 4. A taken ID gets the suffix "_dupli", with a single underscore, unlike the
             // "__dupli" used by AddColumn.
             for (int i = 0; i < column_id.Length; i++)
             {
                 string column_string = column_id[i];
                 if (_tableColumnID2Index.ContainsKey(column_string)) column_string += "_dupli";
-                _tableColumnID2Index.Add(column_string, _columnCount);
-                _tableColumnIndex2ID.Add(_columnCount, column_string);
-                _tableColumnIndexList.Add(_columnCount);
+                int column_slot = FreeColumnSlot(_columnCount);
+                _tableColumnID2Index.Add(column_string, column_slot);
+                _tableColumnIndex2ID.Add(column_slot, column_string);
+                _tableColumnIndexList.Add(column_slot);
                 _columnCount++;
             }
+        }
+        /// <summary>
+        /// Returns the first column slot number from start upward that no column uses yet.
+        /// </summary>
+        int FreeColumnSlot(int start)
+        {
+            while (_tableColumnIndex2ID.ContainsKey(start) || _tableColumnIndexList.Contains(start)) start++;
+            return start;
+        }
+        /// <summary>
+        /// Returns the first row slot number from start upward that no row uses yet.
+        /// </summary>
+        int FreeRowSlot(int start)
+        {
+            while (_tableRowSet.ContainsKey(start)) start++;
+            return start;
         }
         /// <summary>
         /// 取列id array
@@ -536,33 +555,36 @@ namespace Blueprint.Data
         /// <param name="column_id">列的id array</param>
         public void UpdateColumnID(params string[] column_id)
         {
-            // Slots are numbered from 1 here: the ID at array position i-1 goes to slot i. Within
-            // the current count, a slot is renamed; past it, a new slot i is appended and the
-            // count becomes i. Example: with 2 columns and IDs a, b, c, slots 1 and 2 are renamed
-            // and slot 3 is added, so the count is 3. No row cells change.
+            // The ID at array position i-1 goes to the column shown at position i-1. Within
+            // the current count, that column's slot is renamed; past it, a new slot i (or the next
+            // unused number) is appended and the count becomes i. Example: with 2 columns and IDs
+            // a, b, c, both columns are renamed and slot 3 is added, so the count is 3. No row
+            // cells change.
             for (int i = 1; i <= column_id.Length; i++)
             {
                 if (i <= _columnCount)
                 {
+                    int slot = _tableColumnIndexList[i - 1];
                     if (_tableColumnID2Index.ContainsKey(column_id[i - 1]))
                     {
-                        _tableColumnID2Index[column_id[i - 1]] = i;
+                        _tableColumnID2Index[column_id[i - 1]] = slot;
                     }
                     else
                     {
                         // The slot's old ID is removed from the reverse map before the new ID is
                         // added, so the two maps stay inverse.
-                        _tableColumnID2Index.Remove(_tableColumnIndex2ID[i]);
-                        _tableColumnID2Index.Add(column_id[i - 1], i);
+                        _tableColumnID2Index.Remove(_tableColumnIndex2ID[slot]);
+                        _tableColumnID2Index.Add(column_id[i - 1], slot);
                     }
-                    _tableColumnIndex2ID[i] = column_id[i - 1];
+                    _tableColumnIndex2ID[slot] = column_id[i - 1];
                 }
                 else
                 {
                     _columnCount = i;
-                    _tableColumnIndexList.Add(_columnCount);
-                    _tableColumnID2Index.Add(column_id[i - 1], _columnCount);
-                    _tableColumnIndex2ID.Add(_columnCount, column_id[i - 1]);
+                    int column_slot = FreeColumnSlot(_columnCount);
+                    _tableColumnIndexList.Add(column_slot);
+                    _tableColumnID2Index.Add(column_id[i - 1], column_slot);
+                    _tableColumnIndex2ID.Add(column_slot, column_id[i - 1]);
                 }
             }
         }
@@ -585,7 +607,7 @@ namespace Blueprint.Data
                 if (_tableColumnID2Index.ContainsKey(column_id))
                 {
                     _tableColumnID2Index[column_id] = index;
-                    _tableColumnID2Index.Remove(old_string);
+                    if (old_string != column_id) _tableColumnID2Index.Remove(old_string);
                 }
                 else
                 {
@@ -616,9 +638,10 @@ namespace Blueprint.Data
             _table_column.Table = this;
             _table_column.Limited = true;
 
-            // Raised before the ID is registered, so the new slot number equals the new column
-            // count, starting from 1.
+            // Raised before the ID is registered, so the new slot number is the new column
+            // count, starting from 1, or the next unused number after it.
             _columnCount++;
+            int column_slot = FreeColumnSlot(_columnCount);
             // Each row gets the new cell at its end. Its Limited flag is lowered only around the
             // Insert and raised again, so every row ends up limited.
             for (int i = 0; i < _tableRowIndexList.Count; i++)
@@ -630,9 +653,9 @@ namespace Blueprint.Data
 
             // The column is registered last, at the end of the display order, to match the cell
             // just appended to each row.
-            _tableColumnID2Index.Add(column_string, _columnCount);
-            _tableColumnIndex2ID.Add(_columnCount, column_string);
-            _tableColumnIndexList.Add(_columnCount);
+            _tableColumnID2Index.Add(column_string, column_slot);
+            _tableColumnIndex2ID.Add(column_slot, column_string);
+            _tableColumnIndexList.Add(column_slot);
 
             return true;
         }
@@ -664,9 +687,10 @@ namespace Blueprint.Data
                 _tableRowSet[_tableRowIndexList[i]].Limited = true;
             }
 
-            _tableColumnID2Index.Add(column_string, _columnCount);
-            _tableColumnIndex2ID.Add(_columnCount, column_string);
-            _tableColumnIndexList.Add(_columnCount);
+            int column_slot = FreeColumnSlot(_columnCount);
+            _tableColumnID2Index.Add(column_string, column_slot);
+            _tableColumnIndex2ID.Add(column_slot, column_string);
+            _tableColumnIndexList.Add(column_slot);
             return true;
         }
         /// <summary>
@@ -695,10 +719,12 @@ namespace Blueprint.Data
                 _tableRowSet[_tableRowIndexList[i]].Limited = true;
             }
 
-            // The caller's ID takes the new one-based slot equal to the raised count.
-            _tableColumnID2Index.Add(column_id, _columnCount);
-            _tableColumnIndex2ID.Add(_columnCount, column_id);
-            _tableColumnIndexList.Add(_columnCount);
+            // The caller's ID takes the new one-based slot equal to the raised count, or the next
+            // unused number.
+            int column_slot = FreeColumnSlot(_columnCount);
+            _tableColumnID2Index.Add(column_id, column_slot);
+            _tableColumnIndex2ID.Add(column_slot, column_id);
+            _tableColumnIndexList.Add(column_slot);
             return true;
         }
         /// <summary>
@@ -727,9 +753,10 @@ namespace Blueprint.Data
                 _tableRowSet[_tableRowIndexList[i]].Limited = true;
             }
 
-            _tableColumnID2Index.Add(column_id, _columnCount);
-            _tableColumnIndex2ID.Add(_columnCount, column_id);
-            _tableColumnIndexList.Add(_columnCount);
+            int column_slot = FreeColumnSlot(_columnCount);
+            _tableColumnID2Index.Add(column_id, column_slot);
+            _tableColumnIndex2ID.Add(column_slot, column_id);
+            _tableColumnIndexList.Add(column_slot);
             return true;
         }
         /// <summary>
@@ -767,11 +794,12 @@ namespace Blueprint.Data
                 _tableRowSet[_tableRowIndexList[i]].Insert(column_index, _table_column[i]);
                 _tableRowSet[_tableRowIndexList[i]].Limited = true;
             }
-            _tableColumnID2Index.Add(column_string, _columnCount);
-            _tableColumnIndex2ID.Add(_columnCount, column_string);
+            int column_slot = FreeColumnSlot(_columnCount);
+            _tableColumnID2Index.Add(column_string, column_slot);
+            _tableColumnIndex2ID.Add(column_slot, column_string);
             // The slot is inserted at the same display position as the cells. Example: with 3
             // columns and column_index 1, slot 4 with ID "4" shows up second.
-            _tableColumnIndexList.Insert(column_index, _columnCount);
+            _tableColumnIndexList.Insert(column_index, column_slot);
 
             return true;
         }
@@ -805,9 +833,10 @@ namespace Blueprint.Data
                 _tableRowSet[_tableRowIndexList[i]].Insert(column_index, _table_column[i]);
                 _tableRowSet[_tableRowIndexList[i]].Limited = true;
             }
-            _tableColumnID2Index.Add(column_string, _columnCount);
-            _tableColumnIndex2ID.Add(_columnCount, column_string);
-            _tableColumnIndexList.Insert(column_index, _columnCount);
+            int column_slot = FreeColumnSlot(_columnCount);
+            _tableColumnID2Index.Add(column_string, column_slot);
+            _tableColumnIndex2ID.Add(column_slot, column_string);
+            _tableColumnIndexList.Insert(column_index, column_slot);
             return true;
         }
         /// <summary>
@@ -841,9 +870,10 @@ namespace Blueprint.Data
                 _tableRowSet[_tableRowIndexList[i]].Insert(column_index, _table_column[i]);
                 _tableRowSet[_tableRowIndexList[i]].Limited = true;
             }
-            _tableColumnID2Index.Add(column_id, _columnCount);
-            _tableColumnIndex2ID.Add(_columnCount, column_id);
-            _tableColumnIndexList.Insert(column_index, _columnCount);
+            int column_slot = FreeColumnSlot(_columnCount);
+            _tableColumnID2Index.Add(column_id, column_slot);
+            _tableColumnIndex2ID.Add(column_slot, column_id);
+            _tableColumnIndexList.Insert(column_index, column_slot);
             return true;
         }
         /// <summary>
@@ -876,9 +906,10 @@ namespace Blueprint.Data
                 _tableRowSet[_tableRowIndexList[i]].Insert(column_index, _table_column[i]);
                 _tableRowSet[_tableRowIndexList[i]].Limited = true;
             }
-            _tableColumnID2Index.Add(column_id, _columnCount);
-            _tableColumnIndex2ID.Add(_columnCount, column_id);
-            _tableColumnIndexList.Insert(column_index, _columnCount);
+            int column_slot = FreeColumnSlot(_columnCount);
+            _tableColumnID2Index.Add(column_id, column_slot);
+            _tableColumnIndex2ID.Add(column_slot, column_id);
+            _tableColumnIndexList.Insert(column_index, column_slot);
             return true;
         }
         /// <summary>
@@ -902,13 +933,14 @@ namespace Blueprint.Data
 
             _table_row.Table = this;
             _table_row.Limited = true;
-            // The slot key is the current row count, which also becomes the row's display position
-            // at the end of the order list.
-            _tableRowSet.Add(_rowCount, _table_row);
+            // The slot key is the current row count, or the next unused number after it, and the
+            // row takes the display position at the end of the order list.
+            int row_slot = FreeRowSlot(_rowCount);
+            _tableRowSet.Add(row_slot, _table_row);
 
-            _tableRowID2Index.Add(row_string, _rowCount);
-            _tableRowIndex2ID.Add(_rowCount, row_string);
-            _tableRowIndexList.Add(_rowCount);
+            _tableRowID2Index.Add(row_string, row_slot);
+            _tableRowIndex2ID.Add(row_slot, row_string);
+            _tableRowIndexList.Add(row_slot);
 
             _rowCount++;
 
@@ -932,11 +964,12 @@ namespace Blueprint.Data
 
             table_row.Table = this;
             table_row.Limited = true;
-            _tableRowSet.Add(_rowCount, table_row);
+            int row_slot = FreeRowSlot(_rowCount);
+            _tableRowSet.Add(row_slot, table_row);
 
-            _tableRowID2Index.Add(row_string, _rowCount);
-            _tableRowIndex2ID.Add(_rowCount, row_string);
-            _tableRowIndexList.Add(_rowCount);
+            _tableRowID2Index.Add(row_string, row_slot);
+            _tableRowIndex2ID.Add(row_slot, row_string);
+            _tableRowIndexList.Add(row_slot);
 
             _rowCount++;
 
@@ -959,11 +992,12 @@ namespace Blueprint.Data
 
             _table_row.Table = this;
             _table_row.Limited = true;
-            _tableRowSet.Add(_rowCount, _table_row);
+            int row_slot = FreeRowSlot(_rowCount);
+            _tableRowSet.Add(row_slot, _table_row);
 
-            _tableRowID2Index.Add(row_id, _rowCount);
-            _tableRowIndex2ID.Add(_rowCount, row_id);
-            _tableRowIndexList.Add(_rowCount);
+            _tableRowID2Index.Add(row_id, row_slot);
+            _tableRowIndex2ID.Add(row_slot, row_id);
+            _tableRowIndexList.Add(row_slot);
 
             _rowCount++;
 
@@ -988,11 +1022,12 @@ namespace Blueprint.Data
 
             table_row.Table = this;
             table_row.Limited = true;
-            _tableRowSet.Add(_rowCount, table_row);
+            int row_slot = FreeRowSlot(_rowCount);
+            _tableRowSet.Add(row_slot, table_row);
 
-            _tableRowID2Index.Add(row_id, _rowCount);
-            _tableRowIndex2ID.Add(_rowCount, row_id);
-            _tableRowIndexList.Add(_rowCount);
+            _tableRowID2Index.Add(row_id, row_slot);
+            _tableRowIndex2ID.Add(row_slot, row_id);
+            _tableRowIndexList.Add(row_slot);
 
             _rowCount++;
 
@@ -1023,11 +1058,12 @@ namespace Blueprint.Data
 
             _table_row.Table = this;
             _table_row.Limited = true;
-            _tableRowSet.Add(_rowCount, _table_row);
+            int row_slot = FreeRowSlot(_rowCount);
+            _tableRowSet.Add(row_slot, _table_row);
 
-            _tableRowID2Index.Add(row_string, _rowCount);
-            _tableRowIndex2ID.Add(_rowCount, row_string);
-            _tableRowIndexList.Insert(row_index, _rowCount);
+            _tableRowID2Index.Add(row_string, row_slot);
+            _tableRowIndex2ID.Add(row_slot, row_string);
+            _tableRowIndexList.Insert(row_index, row_slot);
 
             _rowCount++;
 
@@ -1057,11 +1093,12 @@ namespace Blueprint.Data
 
             table_row.Table = this;
             table_row.Limited = true;
-            _tableRowSet.Add(_rowCount, table_row);
+            int row_slot = FreeRowSlot(_rowCount);
+            _tableRowSet.Add(row_slot, table_row);
 
-            _tableRowID2Index.Add(row_string, _rowCount);
-            _tableRowIndex2ID.Add(_rowCount, row_string);
-            _tableRowIndexList.Insert(row_index, _rowCount);
+            _tableRowID2Index.Add(row_string, row_slot);
+            _tableRowIndex2ID.Add(row_slot, row_string);
+            _tableRowIndexList.Insert(row_index, row_slot);
 
             _rowCount++;
 
@@ -1085,11 +1122,12 @@ namespace Blueprint.Data
 
             _table_row.Table = this;
             _table_row.Limited = true;
-            _tableRowSet.Add(_rowCount, _table_row);
+            int row_slot = FreeRowSlot(_rowCount);
+            _tableRowSet.Add(row_slot, _table_row);
 
-            _tableRowID2Index.Add(row_id, _rowCount);
-            _tableRowIndex2ID.Add(_rowCount, row_id);
-            _tableRowIndexList.Insert(row_index, _rowCount);
+            _tableRowID2Index.Add(row_id, row_slot);
+            _tableRowIndex2ID.Add(row_slot, row_id);
+            _tableRowIndexList.Insert(row_index, row_slot);
 
             _rowCount++;
 
@@ -1114,11 +1152,12 @@ namespace Blueprint.Data
 
             table_row.Table = this;
             table_row.Limited = true;
-            _tableRowSet.Add(_rowCount, table_row);
+            int row_slot = FreeRowSlot(_rowCount);
+            _tableRowSet.Add(row_slot, table_row);
 
-            _tableRowID2Index.Add(row_id, _rowCount);
-            _tableRowIndex2ID.Add(_rowCount, row_id);
-            _tableRowIndexList.Insert(row_index, _rowCount);
+            _tableRowID2Index.Add(row_id, row_slot);
+            _tableRowIndex2ID.Add(row_slot, row_id);
+            _tableRowIndexList.Insert(row_index, row_slot);
 
             _rowCount++;
 
@@ -1548,9 +1587,9 @@ namespace Blueprint.Data
         /// </summary>
         public string Pos(string row_id, int column_index)
         {
-            // RowIDToIndex returns the stored slot number or -1, and that value is passed on as
-            // the position; -1 shows as the text "-1".
-            int row_index = RowIDToIndex(row_id);
+            // RowIDToIndex returns the stored slot number or -1, and the slot's place in the order
+            // list is passed on as the position; -1 shows as the text "-1".
+            int row_index = _tableRowIndexList.IndexOf(RowIDToIndex(row_id));
             return Pos(row_index, column_index);
         }
         /// <summary>
@@ -1559,7 +1598,7 @@ namespace Blueprint.Data
         public string Pos(int row_index, string column_id)
         {
             // An unknown column ID becomes -1 and is shown as "-1".
-            int column_index = ColumnIDToIndex(column_id);
+            int column_index = _tableColumnIndexList.IndexOf(ColumnIDToIndex(column_id));
             return Pos(row_index, column_index);
         }
         /// <summary>
@@ -1567,9 +1606,9 @@ namespace Blueprint.Data
         /// </summary>
         public string Pos(string row_id, string column_id)
         {
-            // Both IDs are resolved with the same slot lookups before formatting.
-            int row_index = RowIDToIndex(row_id);
-            int column_index = ColumnIDToIndex(column_id);
+            // Both IDs are resolved to display positions in the same way before formatting.
+            int row_index = _tableRowIndexList.IndexOf(RowIDToIndex(row_id));
+            int column_index = _tableColumnIndexList.IndexOf(ColumnIDToIndex(column_id));
             return Pos(row_index, column_index);
         }
         /// <summary>
@@ -1721,8 +1760,8 @@ namespace Blueprint.Data
             }
             else if (_tableColumnID2Index.ContainsKey(key_id))
             {
-                // Falls back to the column ID's slot number as the key column.
-                _primaryIndex = _tableColumnID2Index[key_id];
+                // Falls back to the display position of the column ID's slot as the key column.
+                _primaryIndex = _tableColumnIndexList.IndexOf(_tableColumnID2Index[key_id]);
                 bool refesh = CheckPrimaryColumn(_primaryIndex, ref error_info);
                 if (refesh)
                 {
@@ -1746,9 +1785,9 @@ namespace Blueprint.Data
         /// <returns>代表设置主键的成功与否</returns>
         public bool SetPrimaryKey(int column_Index, ref string error_info)
         {
-            // The argument is tested against the slot numbers held in the order list, and on
+            // The argument is tested as a display position within the order list, and on
             // success it is passed on as the column index to check.
-            if (_tableColumnIndexList.Contains(column_Index))
+            if (column_Index >= 0 && column_Index < _tableColumnIndexList.Count)
             {
                 bool refesh = CheckPrimaryColumn(column_Index, ref error_info);
                 if (refesh)

@@ -60,6 +60,10 @@ namespace Tests.Core001
                 Assert.Equal(2, removed.RowCount);
                 Assert.Equal("c", removed[0][0]);
                 Assert.Equal("8", removed[0][1]);
+
+                removed.RemoveRow(0);                                  // rows added after a removal take free slots
+                Assert.True(removed.AddRow("d", "13") && removed.InsertRow(0, "e", "14"));
+                Assert.Equal(new[] { "e", "b", "d" }, new[] { removed[0][0], removed[1][0], removed[2][0] });
             }
         }
     }
