@@ -168,6 +168,7 @@ namespace Blueprint.Data
         /// <param name="count">要移除的字符串数量</param>
         /// <returns></returns>
         public bool RemoveRange(int start_row_index,int count) {
+            if (this._limited) return false;
             // A count of -1, or a count that runs past the end, is cut down to the cells that
             // remain. With 5 cells, start 3 and count 10 removes cells 3 and 4. A start outside
             // 0..Count-1 returns false, so this call always returns false on an empty column.

@@ -239,6 +239,7 @@ namespace Blueprint.Data
         /// <param name="count">要移除的字符串数量</param>
         /// <returns></returns>
         public bool RemoveRange(int start_column_index,int count) {
+            if (this._limited) return false;
             // A count of -1, or a count that runs past the end, removes everything from the start
             // position onward. With 6 cells, start 4 and count -1 removes cells 4 and 5. A start
             // outside the current cells returns false.
