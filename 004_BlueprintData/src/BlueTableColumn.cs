@@ -265,6 +265,7 @@ namespace Blueprint.Data
             // Zero clears the list, and both later checks are then false.
             if (new_capacity <= 0) {
                 _columnData.Clear();
+                return;
             }
             if (new_capacity > _columnData.Count) {
                 for(int i = _columnData.Count; i < new_capacity; ++i) {

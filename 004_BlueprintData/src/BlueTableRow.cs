@@ -279,6 +279,7 @@ namespace Blueprint.Data
             // a later read of Count pads the row back out to the table's ColumnCount.
             if (new_capacity <= 0) {
                 _rowData.Clear();
+                return;
             }
             if (new_capacity > _rowData.Count) {
                 for (int i = _rowData.Count; i < new_capacity; ++i) {
