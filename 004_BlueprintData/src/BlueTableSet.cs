@@ -104,7 +104,7 @@ namespace Blueprint.Data
                 _tableNameList.Remove(table_id);
                 return true;
             }
-            return true;
+            return false;
         }
         /// <summary>
         /// 根据下标删除到指定位置
