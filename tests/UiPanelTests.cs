@@ -99,6 +99,13 @@ namespace Tests.Ui007
                 Assert.DoesNotContain("Score", PanelManager.PanelData.WindowNameList);
                 Assert.False(PanelManager.DiagramData.DiagramDic.ContainsKey("Score_1"));
                 Assert.False(PanelManager.ScrollData.ScrollCompnentDic.ContainsKey("Score1"));
+
+                // A saved scroll state with two variables and one expression; a rect placed by keywords.
+                PanelManager.ScrollData.LoadFromState("1", new System.Collections.Hashtable { { "Show", "true" }, { "S", "a1,0|a2,0&e1,a1*2&Score_S1_1&true&false&1&1&false" } });
+                Assert.True(Expression.impl.ExpressionManager.IsCreatedExpression("e1"));
+                bool right = true;
+                Assert.Equal(Screen.width - 200, PanelManager.ScrollData.GetRect("right,lower,200,60", ref right).x);
+                Assert.Equal(Screen.height - 60, PanelManager.PanelData.GetRect("right,lower,200,60", ref right).y);
             }
         }
 

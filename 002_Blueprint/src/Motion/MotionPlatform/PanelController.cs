@@ -1670,19 +1670,32 @@ namespace Motion.MotionPlatform
 		/// <returns></returns>
 		public Rect GetRect (string str, ref bool is_right)
 		{
-			// x and y are resolved before width and height are read, so position keywords use the
-			// starting 100 by 100 size. On a 1920 by 1080 screen, center,middle,400,300 gives x
-			// 910, y 490, width 400 and height 300.
+			// Width and height are read before x and y, so position keywords use the parsed size. On a
+			// 1920 by 1080 screen, center,middle,400,300 gives x 760, y 390, width 400 and height 300.
 			Rect rect = new Rect (0.0f, 0.0f, 100, 100);
 			// Both ASCII and full-width commas separate the four parts.
 			string[] rect_array = str.Split (new char[]{',', '，'});
 			try {
+				// The width keyword stretches the rect to the full screen width; height does the
+				// same vertically.
+				if (rect_array [2].Trim ().ToLower () == "width" || rect_array [2].Trim ().ToLower () == "宽") {
+					rect.width = Screen.width;
+				} else {
+					rect.width = (float)Convert.ToDouble (rect_array [2]);
+				}
+				
+				if (rect_array [3].Trim ().ToLower () == "height" || rect_array [3].Trim ().ToLower () == "高") {
+					rect.height = Screen.height;
+				} else {
+					rect.height = (float)Convert.ToDouble (rect_array [3]);
+				}
+				
 				if (rect_array [0].Trim ().ToLower () == "left" || rect_array [0].Trim ().ToLower () == "左") {
 					rect.x = 0;
 				} else if (rect_array [0].Trim ().ToLower () == "center" || rect_array [0].Trim ().ToLower () == "中") {
 					rect.x = (Screen.width - rect.width) / 2;
 				} else if (rect_array [0].Trim ().ToLower () == "right" || rect_array [0].Trim ().ToLower () == "右") {
-					// right on a 1920-wide screen gives x = 1920 − 100 = 1820.
+					// right on a 1920-wide screen gives x = 1920 − 100 = 1820 for width 100.
 					rect.x = Screen.width - rect.width;
 				} else {
 					rect.x = (float)Convert.ToDouble (rect_array [0]);
@@ -1696,20 +1709,6 @@ namespace Motion.MotionPlatform
 					rect.y = Screen.height - rect.height;
 				} else {
 					rect.y = (float)Convert.ToDouble (rect_array [1]);
-				}
-				
-				// The width keyword stretches the rect to the full screen width; height does the
-				// same vertically.
-				if (rect_array [2].Trim ().ToLower () == "width" || rect_array [2].Trim ().ToLower () == "宽") {
-					rect.width = Screen.width;
-				} else {
-					rect.width = (float)Convert.ToDouble (rect_array [2]);
-				}
-				
-				if (rect_array [3].Trim ().ToLower () == "height" || rect_array [3].Trim ().ToLower () == "高") {
-					rect.height = Screen.height;
-				} else {
-					rect.height = (float)Convert.ToDouble (rect_array [3]);
 				}
 				
 				

@@ -167,7 +167,7 @@ namespace Motion.MotionPlatform
                         this.ScrollCompnentDic[strArray2[0] + strArray2[2]].DiagramTimeDic.Add(strArray4[0], float.Parse(strArray4[1]));
                     }
                     string[] strArray5 = strArray[1].Split(new char[] { '|' });
-                    for (int j = 0; j < strArray3.Length; j++)
+                    for (int j = 0; j < strArray5.Length; j++)
                     {
                         string[] strArray6 = strArray5[j].Split(new char[] { ',' });
                         // Expressions are created the first time and otherwise replaced, so the
@@ -934,6 +934,24 @@ namespace Motion.MotionPlatform
             string[] strArray = str.Split(new char[] { ',', '，' });
             try
             {
+                if ((strArray[2].Trim().ToLower() == "width") || (strArray[2].Trim().ToLower() == "宽"))
+                {
+                    // The keywords width and height take the screen size at parse time, so the
+                    // stored rect does not follow a later resolution change.
+                    rect.width = Screen.width;
+                }
+                else
+                {
+                    rect.width = (float) Convert.ToDouble(strArray[2]);
+                }
+                if ((strArray[3].Trim().ToLower() == "height") || (strArray[3].Trim().ToLower() == "高"))
+                {
+                    rect.height = Screen.height;
+                }
+                else
+                {
+                    rect.height = (float) Convert.ToDouble(strArray[3]);
+                }
                 if ((strArray[0].Trim().ToLower() == "left") || (strArray[0].Trim().ToLower() == "左"))
                 {
                     rect.x = 0f;
@@ -965,24 +983,6 @@ namespace Motion.MotionPlatform
                 else
                 {
                     rect.y = (float) Convert.ToDouble(strArray[1]);
-                }
-                if ((strArray[2].Trim().ToLower() == "width") || (strArray[2].Trim().ToLower() == "宽"))
-                {
-                    // The keywords width and height take the screen size at parse time, so the
-                    // stored rect does not follow a later resolution change.
-                    rect.width = Screen.width;
-                }
-                else
-                {
-                    rect.width = (float) Convert.ToDouble(strArray[2]);
-                }
-                if ((strArray[3].Trim().ToLower() == "height") || (strArray[3].Trim().ToLower() == "高"))
-                {
-                    rect.height = Screen.height;
-                }
-                else
-                {
-                    rect.height = (float) Convert.ToDouble(strArray[3]);
                 }
                 return rect;
             }
