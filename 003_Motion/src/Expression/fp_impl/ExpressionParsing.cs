@@ -402,6 +402,7 @@ public class ExpressionParsing
 			"！"
 		}))
 		{
+			_tokenizer.consume();
 			left = new BinaryExpression(left, left, BinaryExpression.BinaryOperator.Not);
 		}
 		return left;
