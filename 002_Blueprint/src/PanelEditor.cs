@@ -1056,68 +1056,9 @@ public class PanelEditor : MonoBehaviour
             }
 
             //分组
-            List<string> GroupList = new List<string>(PanelData.PanelWindowDic[_windowName].ADDGroupDic.Keys);
-            // Group rows are rebuilt from memory, one row per index in each group's GroupIDDic,
-            // with the group name only in column 1 of that group's first row. An index with no
-            // group copy gets a placeholder of type "None". An index with a copy gets the copy's
-            // full row. For example, group "A" holding 3 (hidden) and 5 (moved) gives ("", "A",
-            // "3", "None", …) and then ("", "", "5", type, rect, …).
-            for (int j = 0; j < GroupList.Count; j++)
+            foreach (string[] list in GroupRows(_windowName))
             {
-                string groupName = GroupList[j];
-                for (int k = 0; k < PanelData.PanelWindowDic[_windowName].GroupIDDic[groupName].Count; k++)
-                {
-                    int index = PanelData.PanelWindowDic[_windowName].GroupIDDic[groupName][k];
-                    if (!PanelData.PanelWindowDic[_windowName].ADDGroupIDIndex[groupName].Contains(index))
-                    {
-                        // Placeholder row: all 23 cells start empty, and only the group name, the
-                        // index and the "None" type are filled.
-                        string[] list = new string[_componentArrayValue.Length + 2];
-                        for (int m = 0; m < list.Length; m++)
-                        {
-                            list[m] = string.Empty;
-                        }
-                        if (k==0)
-                        {
-                            list[1] = groupName;
-                        }
-                        list[2] = index.ToString();
-                        list[3] = "None";
-                        _blueTableSet[ModifedWindowList[i]].AddRow(list);
-                    }
-                    else
-                    {
-                        string[] list = new string[_componentArrayValue.Length + 2];
-                        list[0] = string.Empty;
-                        list[1] = string.Empty;
-                        if (k==0)
-                        {
-                            list[1] = groupName;
-                        }
-                        list[2] = index.ToString();
-                        list[3] = PanelData.PanelWindowDic[_windowName].ADDGroupDic[groupName][index].ComponentType.ToString();
-                        list[4] = PanelData.PanelWindowDic[_windowName].ADDGroupDic[groupName][index].RectStr;
-                        list[5] = PanelData.PanelWindowDic[_windowName].ADDGroupDic[groupName][index].TxtStr;
-                        list[6] = PanelData.PanelWindowDic[_windowName].ADDGroupDic[groupName][index].BackgroundStr[0];
-                        list[7] = PanelData.PanelWindowDic[_windowName].ADDGroupDic[groupName][index].BackgroundStr[1];
-                        list[8] = PanelData.PanelWindowDic[_windowName].ADDGroupDic[groupName][index].BackgroundStr[2];
-                        list[9] = PanelData.PanelWindowDic[_windowName].ADDGroupDic[groupName][index].BackgroundStr[3];
-                        list[10] = PanelData.PanelWindowDic[_windowName].ADDGroupDic[groupName][index].BackgroundStr[4];
-                        list[11] = PanelData.PanelWindowDic[_windowName].ADDGroupDic[groupName][index].BackgroundStr[5];
-                        list[12] = PanelData.PanelWindowDic[_windowName].ADDGroupDic[groupName][index].FontStr;
-                        list[13] = PanelData.PanelWindowDic[_windowName].ADDGroupDic[groupName][index].FontSizeStr;
-                        list[14] = PanelData.PanelWindowDic[_windowName].ADDGroupDic[groupName][index].FontStyle;
-                        list[15] = PanelData.PanelWindowDic[_windowName].ADDGroupDic[groupName][index].FontAalignment;
-                        list[16] = PanelData.PanelWindowDic[_windowName].ADDGroupDic[groupName][index].ToggleBool;
-                        list[17] = PanelData.PanelWindowDic[_windowName].ADDGroupDic[groupName][index].SliderValue;
-                        list[18] = PanelData.PanelWindowDic[_windowName].ADDGroupDic[groupName][index].SliderMin;
-                        list[19] = PanelData.PanelWindowDic[_windowName].ADDGroupDic[groupName][index].SliderMax;
-                        list[20] = PanelData.PanelWindowDic[_windowName].ADDGroupDic[groupName][index].ToolbarString;
-                        list[21] = PanelData.PanelWindowDic[_windowName].ADDGroupDic[groupName][index].MaxLengthStr;
-                        list[22] = PanelData.PanelWindowDic[_windowName].ADDGroupDic[groupName][index].ScrollViewRectString;
-                        _blueTableSet[ModifedWindowList[i]].AddRow(list);
-                    }
-                }
+                _blueTableSet[ModifedWindowList[i]].AddRow(list);
             }
 
         }
@@ -1198,51 +1139,7 @@ public class PanelEditor : MonoBehaviour
                     ComponentList.Add(list);
                 }
                 // Group rows follow the controls, in the same layout as for loaded windows.
-                List<string> newGroupList = new List<string>(PanelData.PanelWindowDic[windowName].ADDGroupDic.Keys);
-                for (int j = 0; j < newGroupList.Count; j++)
-                {
-                    string groupName = newGroupList[j];
-                    for (int k = 0; k < PanelData.PanelWindowDic[windowName].GroupIDDic[groupName].Count; k++)
-                    {
-                        int index = PanelData.PanelWindowDic[windowName].GroupIDDic[groupName][k];
-                        string[] list = new string[_componentArrayValue.Length + 2];
-                        for (int m = 0; m < list.Length; m++)
-                        {
-                            list[m] = string.Empty;
-                        }
-                        if (k == 0)
-                        {
-                            list[1] = groupName;
-                        }
-                        list[2] = index.ToString();
-                        list[3] = "None";
-                        if (PanelData.PanelWindowDic[windowName].ADDGroupIDIndex[groupName].Contains(index))
-                        {
-                            PanelComponent pc = PanelData.PanelWindowDic[windowName].ADDGroupDic[groupName][index];
-                            list[3] = pc.ComponentType.ToString();
-                            list[4] = pc.RectStr;
-                            list[5] = pc.TxtStr;
-                            list[6] = pc.BackgroundStr[0];
-                            list[7] = pc.BackgroundStr[1];
-                            list[8] = pc.BackgroundStr[2];
-                            list[9] = pc.BackgroundStr[3];
-                            list[10] = pc.BackgroundStr[4];
-                            list[11] = pc.BackgroundStr[5];
-                            list[12] = pc.FontStr;
-                            list[13] = pc.FontSizeStr;
-                            list[14] = pc.FontStyle;
-                            list[15] = pc.FontAalignment;
-                            list[16] = pc.ToggleBool;
-                            list[17] = pc.SliderValue;
-                            list[18] = pc.SliderMin;
-                            list[19] = pc.SliderMax;
-                            list[20] = pc.ToolbarString;
-                            list[21] = pc.MaxLengthStr;
-                            list[22] = pc.ScrollViewRectString;
-                        }
-                        ComponentList.Add(list);
-                    }
-                }
+                ComponentList.AddRange(GroupRows(windowName));
                 BlueTable table = new BlueTable(windowName);
                 table.AddTitleRow(firstValue.ToArray());
                 for (int j = 0; j < ComponentList.Count; j++)
@@ -1264,6 +1161,77 @@ public class PanelEditor : MonoBehaviour
         excel.ExcelWriter(Application.dataPath + "/Resources/_Sketch/" + MotionPlatformData.projectName + "/" + MotionPlatformData.taskName + "/_Panel/" + _eidtorPanelFile, _blueTableSet, true);
     }
     
+    /// <summary>
+    /// The group rows of a window's sheet, in the layout the sheet loader reads back.
+    /// </summary>
+    List<string[]> GroupRows(string windowName)
+    {
+        List<string[]> rows = new List<string[]>();
+        List<string> GroupList = new List<string>(PanelData.PanelWindowDic[windowName].ADDGroupDic.Keys);
+        // Group rows are rebuilt from memory, one row per index in each group's GroupIDDic,
+        // with the group name only in column 1 of that group's first row. An index with no
+        // group copy gets a placeholder of type "None". An index with a copy gets the copy's
+        // full row. For example, group "A" holding 3 (hidden) and 5 (moved) gives ("", "A",
+        // "3", "None", …) and then ("", "", "5", type, rect, …).
+        for (int j = 0; j < GroupList.Count; j++)
+        {
+            string groupName = GroupList[j];
+            for (int k = 0; k < PanelData.PanelWindowDic[windowName].GroupIDDic[groupName].Count; k++)
+            {
+                int index = PanelData.PanelWindowDic[windowName].GroupIDDic[groupName][k];
+                if (!PanelData.PanelWindowDic[windowName].ADDGroupIDIndex[groupName].Contains(index))
+                {
+                    // Placeholder row: all 23 cells start empty, and only the group name, the
+                    // index and the "None" type are filled.
+                    string[] list = new string[_componentArrayValue.Length + 2];
+                    for (int m = 0; m < list.Length; m++)
+                    {
+                        list[m] = string.Empty;
+                    }
+                    if (k==0)
+                    {
+                        list[1] = groupName;
+                    }
+                    list[2] = index.ToString();
+                    list[3] = "None";
+                    rows.Add(list);
+                }
+                else
+                {
+                    string[] list = new string[_componentArrayValue.Length + 2];
+                    list[0] = string.Empty;
+                    list[1] = string.Empty;
+                    if (k==0)
+                    {
+                        list[1] = groupName;
+                    }
+                    list[2] = index.ToString();
+                    list[3] = PanelData.PanelWindowDic[windowName].ADDGroupDic[groupName][index].ComponentType.ToString();
+                    list[4] = PanelData.PanelWindowDic[windowName].ADDGroupDic[groupName][index].RectStr;
+                    list[5] = PanelData.PanelWindowDic[windowName].ADDGroupDic[groupName][index].TxtStr;
+                    list[6] = PanelData.PanelWindowDic[windowName].ADDGroupDic[groupName][index].BackgroundStr[0];
+                    list[7] = PanelData.PanelWindowDic[windowName].ADDGroupDic[groupName][index].BackgroundStr[1];
+                    list[8] = PanelData.PanelWindowDic[windowName].ADDGroupDic[groupName][index].BackgroundStr[2];
+                    list[9] = PanelData.PanelWindowDic[windowName].ADDGroupDic[groupName][index].BackgroundStr[3];
+                    list[10] = PanelData.PanelWindowDic[windowName].ADDGroupDic[groupName][index].BackgroundStr[4];
+                    list[11] = PanelData.PanelWindowDic[windowName].ADDGroupDic[groupName][index].BackgroundStr[5];
+                    list[12] = PanelData.PanelWindowDic[windowName].ADDGroupDic[groupName][index].FontStr;
+                    list[13] = PanelData.PanelWindowDic[windowName].ADDGroupDic[groupName][index].FontSizeStr;
+                    list[14] = PanelData.PanelWindowDic[windowName].ADDGroupDic[groupName][index].FontStyle;
+                    list[15] = PanelData.PanelWindowDic[windowName].ADDGroupDic[groupName][index].FontAalignment;
+                    list[16] = PanelData.PanelWindowDic[windowName].ADDGroupDic[groupName][index].ToggleBool;
+                    list[17] = PanelData.PanelWindowDic[windowName].ADDGroupDic[groupName][index].SliderValue;
+                    list[18] = PanelData.PanelWindowDic[windowName].ADDGroupDic[groupName][index].SliderMin;
+                    list[19] = PanelData.PanelWindowDic[windowName].ADDGroupDic[groupName][index].SliderMax;
+                    list[20] = PanelData.PanelWindowDic[windowName].ADDGroupDic[groupName][index].ToolbarString;
+                    list[21] = PanelData.PanelWindowDic[windowName].ADDGroupDic[groupName][index].MaxLengthStr;
+                    list[22] = PanelData.PanelWindowDic[windowName].ADDGroupDic[groupName][index].ScrollViewRectString;
+                    rows.Add(list);
+                }
+            }
+        }
+        return rows;
+    }
     /// <summary>
     /// Draws the one sub-window chosen by _showIndex. All of them share window ID 1117, so only one
     /// exists at a time and switching reuses the same slot. Mode 4 is drawn only while _windowName
