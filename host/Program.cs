@@ -1,4 +1,4 @@
-// The start: a console program that does the engine's part for a player run (see README and DESIGN.md).
+// The start: a console program that does the engine's part for a player run (see README).
 // host [dataFolder=Assets] [BlueprintProject ...]
 // It points Application.dataPath at the data folder, creates the scene's roots, runs a first frame, then reads
 // commands from standard input, one a line, and runs one frame after each (frames N runs N; click runs two: press,

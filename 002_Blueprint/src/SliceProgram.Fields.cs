@@ -1,6 +1,6 @@
 /*
- * The fields of the cross-section tool SliceProgram (its methods are in Sliceprogram.cs,
- * SliceProgram.2-7.cs and SliceProgram_2.cs) and its start: Awake runs myAwake for the models named
+ * The fields of the cross-section tool SliceProgram (its methods are in SliceProgram.cs and the
+ * other SliceProgram.*.cs files) and its start: Awake runs myAwake for the models named
  * in NameList ('#' between names) and builds their section parameters. A model's section
  * parameters are its original mesh (SectionOriMesh), one FaceData per triangle (RelatedFaceList:
  * vertex indices in winding order, the triangle across each edge point[k]-point[k+1] or -1, and the
