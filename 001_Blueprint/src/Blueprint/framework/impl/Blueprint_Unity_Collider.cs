@@ -27,13 +27,13 @@ namespace Blueprint.framework.impl
 			} else {
                 // is_right is only ever set to false in this method, so the caller must start it
                 // as true.
-                GameObject grid = FindGameObject(value_str);
+                GameObject found = FindGameObject(value_str);
 
-                if (grid != null)
+                if (found != null)
                 {
-                    if (grid.GetComponent<Collider>() != null)
+                    if (found.GetComponent<Collider>() != null)
                     {
-                        o = (Collider)(grid.GetComponent<Collider>());
+                        o = (Collider)(found.GetComponent<Collider>());
                     }
                     else
                     {

@@ -23,15 +23,15 @@ namespace Blueprint.framework.impl {
 			if(value_str.ToLower() == "null" || value_str.ToLower() == "none" || value_str == ""){
 				o = null;
 			} else {
-				GameObject grid = FindGameObject(value_str);
+				GameObject found = FindGameObject(value_str);
     			
-				if(grid != null)
+				if(found != null)
 				{
                     // A 3D Collider on the object does not count; only a Collider2D component
                     // matches.
-                    if (grid.GetComponent<Collider2D>() != null)
+                    if (found.GetComponent<Collider2D>() != null)
     				{
-                        o = (Collider2D)(grid.GetComponent<Collider2D>());
+                        o = (Collider2D)(found.GetComponent<Collider2D>());
     				}
     				else
     				{

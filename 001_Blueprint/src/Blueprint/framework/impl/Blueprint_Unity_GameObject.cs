@@ -23,11 +23,11 @@ namespace Blueprint.framework.impl {
 			if(value_str.ToLower() == "null" || value_str.ToLower() == "none" || value_str == ""){
 				o = null;
 			} else {
-				GameObject grid = FindGameObject(value_str);
+				GameObject found = FindGameObject(value_str);
 				
-				if(grid != null)
+				if(found != null)
 				{
-					o = grid;
+					o = found;
 				}
 				else
 				{

@@ -25,11 +25,11 @@ namespace Blueprint.framework.impl {
 				// The path is relative to a Resources folder and has no extension; a missing
 				// asset, or one of another type, becomes null through the as cast and triggers the
 				// error.
-				Material grid = Resources.Load(value_str) as Material;
+				Material material = Resources.Load(value_str) as Material;
 				
-				if(grid != null)
+				if(material != null)
 				{
-					o = grid;
+					o = material;
 				}
 				else
 				{

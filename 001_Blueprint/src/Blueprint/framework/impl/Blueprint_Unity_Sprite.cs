@@ -24,11 +24,11 @@ namespace Blueprint.framework.impl {
 			} else {
 				// Passing typeof(Sprite) makes Resources.Load return an asset of that type at the
 				// path, or null if there is none, which triggers the error.
-				Sprite grid = Resources.Load(value_str, typeof(Sprite)) as Sprite;
+				Sprite sprite = Resources.Load(value_str, typeof(Sprite)) as Sprite;
 				
-				if(grid != null)
+				if(sprite != null)
 				{
-					o = grid;
+					o = sprite;
 				}
 				else
 				{

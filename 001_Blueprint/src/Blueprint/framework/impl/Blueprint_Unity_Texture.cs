@@ -24,11 +24,11 @@ namespace Blueprint.framework.impl {
 			} else {
 				// The path is relative to a Resources folder with no extension; a missing asset,
 				// or a non-texture at that path, becomes null and triggers the error.
-				Texture grid = Resources.Load(value_str) as Texture;
+				Texture texture = Resources.Load(value_str) as Texture;
 				
-				if(grid != null)
+				if(texture != null)
 				{
-					o = grid;
+					o = texture;
 				}
 				else
 				{

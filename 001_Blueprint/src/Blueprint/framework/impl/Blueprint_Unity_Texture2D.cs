@@ -24,11 +24,11 @@ namespace Blueprint.framework.impl {
 			} else {
 				// The path is relative to a Resources folder with no extension; a missing asset,
 				// or one that is not a Texture2D, becomes null and triggers the error.
-				Texture2D grid = Resources.Load(value_str) as Texture2D;
+				Texture2D texture = Resources.Load(value_str) as Texture2D;
 				
-				if(grid != null)
+				if(texture != null)
 				{
-					o = grid;
+					o = texture;
 				}
 				else
 				{

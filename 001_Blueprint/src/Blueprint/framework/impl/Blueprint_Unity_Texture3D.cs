@@ -24,11 +24,11 @@ namespace Blueprint.framework.impl {
 			} else {
 				// The path is relative to a Resources folder with no extension; a missing asset,
 				// or one that is not a Texture3D, becomes null and triggers the error.
-				Texture3D grid = Resources.Load(value_str) as Texture3D;
+				Texture3D texture = Resources.Load(value_str) as Texture3D;
 				
-				if(grid != null)
+				if(texture != null)
 				{
-					o = grid;
+					o = texture;
 				}
 				else
 				{

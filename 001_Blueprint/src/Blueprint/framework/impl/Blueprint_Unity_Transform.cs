@@ -23,13 +23,13 @@ namespace Blueprint.framework.impl {
 			if (value_str.ToLower() == "null" || value_str.ToLower() == "none" || value_str == "") {
 				o = null;
 			} else {
-                GameObject grid = FindGameObject(value_str);
+                GameObject found = FindGameObject(value_str);
 
-                if (grid != null)
+                if (found != null)
 				{
                     // Every GameObject has a Transform, so, unlike the collider converters,
                     // finding the object is the only way this can fail.
-                    o = (Transform)(grid.transform);
+                    o = (Transform)(found.transform);
 				}
 				else
 				{
