@@ -33,7 +33,7 @@ namespace Blueprint.framework.impl
                 {
                     if (found.GetComponent<Collider>() != null)
                     {
-                        o = (Collider)(found.GetComponent<Collider>());
+                        o = found.GetComponent<Collider>();
                     }
                     else
                     {

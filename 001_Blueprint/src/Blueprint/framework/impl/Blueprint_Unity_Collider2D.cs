@@ -31,7 +31,7 @@ namespace Blueprint.framework.impl {
                     // matches.
                     if (found.GetComponent<Collider2D>() != null)
     				{
-                        o = (Collider2D)(found.GetComponent<Collider2D>());
+                        o = found.GetComponent<Collider2D>();
     				}
     				else
     				{

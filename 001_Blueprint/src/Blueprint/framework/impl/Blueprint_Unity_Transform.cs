@@ -29,7 +29,7 @@ namespace Blueprint.framework.impl {
 				{
                     // Every GameObject has a Transform, so, unlike the collider converters,
                     // finding the object is the only way this can fail.
-                    o = (Transform)(found.transform);
+                    o = found.transform;
 				}
 				else
 				{
