@@ -11,8 +11,8 @@ namespace Blueprint.framework.impl
     public class Blue_UGUI_Slider_Update
     {
         private BlueFloat _blueVar;
-        private Slider _instance;
-        private Scrollbar _instance2;
+        private Slider _slider;
+        private Scrollbar _scrollbar;
 
         public Blue_UGUI_Slider_Update(BlueFloat blue_var)
         {
@@ -21,12 +21,12 @@ namespace Blueprint.framework.impl
 
         public void Add(Slider slider)
         {
-            _instance = slider;
+            _slider = slider;
         }
 
-        public void Add(Scrollbar slider)
+        public void Add(Scrollbar scrollbar)
         {
-            _instance2 = slider;
+            _scrollbar = scrollbar;
         }
 
         public void OnValueChange(float value)
@@ -36,16 +36,16 @@ namespace Blueprint.framework.impl
 
         public void Clear()
         {
-            if (_instance != null)
+            if (_slider != null)
             {
-                _instance.onValueChanged.RemoveAllListeners();
-                _instance = null;
+                _slider.onValueChanged.RemoveAllListeners();
+                _slider = null;
             }
 
-            if (_instance2 != null)
+            if (_scrollbar != null)
             {
-                _instance2.onValueChanged.RemoveAllListeners();
-                _instance2 = null;
+                _scrollbar.onValueChanged.RemoveAllListeners();
+                _scrollbar = null;
             }
         }
     }
