@@ -35,9 +35,9 @@ namespace Blueprint.framework.api
 
         public ExpressionTree Clone()
         {
-            StateVariableExpression p1 = new StateVariableExpression(this._value);
-            p1.ExpType = this.ExpType;
-            return p1;
+            StateVariableExpression copy = new StateVariableExpression(this._value);
+            copy.ExpType = this.ExpType;
+            return copy;
         }
     }
 }
