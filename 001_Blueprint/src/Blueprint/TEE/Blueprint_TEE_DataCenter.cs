@@ -538,8 +538,7 @@ namespace Blueprint.TEE
         {
             if (table_data[3].ToUpper() == "TIME")
             {
-                TEETimeUnit timeU = new TEETimeUnit(float.Parse(table_data[4]));
-                return timeU;
+                return new TEETimeUnit(float.Parse(table_data[4]));
             }
             else if (table_data[3].ToUpper() == "AUTO")
             {

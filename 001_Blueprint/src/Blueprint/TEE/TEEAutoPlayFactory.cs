@@ -31,8 +31,7 @@ namespace Blueprint.TEE
 			// other than TIME or AUTO yields null, which callers must handle.
 			if (data[3].ToUpper() == "TIME")
 			{
-				TEETimeUnit tee_time_unit = new TEETimeUnit(float.Parse(data[4]));
-				return tee_time_unit;
+				return new TEETimeUnit(float.Parse(data[4]));
 			}
 			else if (data[3].ToUpper() == "AUTO")
 			{

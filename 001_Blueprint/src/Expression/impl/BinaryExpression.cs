@@ -740,8 +740,7 @@ namespace Expression.impl
         /// </summary>
         public ExpressionTree Clone()
         {
-            ExpressionTree res = new BinaryExpression(_left.Clone(), _right.Clone(), _op);
-            return res;
+            return new BinaryExpression(_left.Clone(), _right.Clone(), _op);
         }
     }
 }

@@ -86,8 +86,7 @@ namespace Expression.impl
         /// </summary>
         public ExpressionTree Clone()
         {
-            ExpressionTree res = new ConstantExpression(_value, ExpType);
-            return res;
+            return new ConstantExpression(_value, ExpType);
         }
     }
 }

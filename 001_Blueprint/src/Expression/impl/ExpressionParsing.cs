@@ -444,8 +444,7 @@ namespace Expression.impl
                         // Not is stored with the operand as both children. The check reads the
                         // operand's ExpType, so '!(a > b)' passes only if the bracketed node
                         // reports bool.
-                        ExpressionTree exp = new BinaryExpression(right , right , BinaryExpression.BinaryOperator.Not);
-                        return exp;
+                        return new BinaryExpression(right , right , BinaryExpression.BinaryOperator.Not);
                     }
                     else
                     {
@@ -484,14 +483,12 @@ namespace Expression.impl
                     if (BlueVarManager.IsCreated(FrameworkFormula.PackageName + ":" + _tokenizer.current().GetContents()))
                     {
                         bluevar = BlueVarManager.GetBlueVar(FrameworkFormula.PackageName + ":" + _tokenizer.consume().GetContents());
-                        BlueVarExpression var = new BlueVarExpression(bluevar);
-                        return var;
+                        return new BlueVarExpression(bluevar);
                     }
                     else if (BlueVarManager.IsCreated(_tokenizer.current().GetContents()))
                     {
                         bluevar = BlueVarManager.GetBlueVar(_tokenizer.consume().GetContents());
-                        BlueVarExpression var = new BlueVarExpression(bluevar);
-                        return var;
+                        return new BlueVarExpression(bluevar);
                     }
                     else
                     {
@@ -505,8 +502,7 @@ namespace Expression.impl
                     if (BlueVarManager.IsCreated(_tokenizer.current().GetContents()))
                     {
                         bluevar = BlueVarManager.GetBlueVar(_tokenizer.consume().GetContents());
-                        BlueVarExpression var = new BlueVarExpression(bluevar);
-                        return var;
+                        return new BlueVarExpression(bluevar);
                     }
                     else
                     {
@@ -656,8 +652,7 @@ namespace Expression.impl
                 }
                 // The recorded type is the type field of the token that consume() returns, which
                 // is the literal just read.
-                ExpressionTree exp = new ConstantExpression(value, _tokenizer.consume().type);
-                return exp;
+                return new ConstantExpression(value, _tokenizer.consume().type);
             }
             //解析标识符 可能是变量或是函数的标识符（声明的函数有例行条件要求，若条件不满足就没办法转换为函数表达式树）
             else if (_tokenizer.current().IsIdentifier())

@@ -55,8 +55,7 @@ namespace Blueprint.framework.api
 			// parent.
 			if (this._context.ContainsKey(name))
 			{
-				StateVariable result = (StateVariable)this._context[name];
-				return result;
+				return (StateVariable)this._context[name];
 			}
 			if (this._parent != null)
 			{
