@@ -55,7 +55,7 @@ namespace Blueprint.framework.api
 			// parent.
 			if (this._context.ContainsKey(name))
 			{
-				return (StateVariable)this._context[name];
+				return this._context[name];
 			}
 			if (this._parent != null)
 			{
