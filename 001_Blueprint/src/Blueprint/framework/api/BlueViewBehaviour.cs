@@ -171,16 +171,16 @@ namespace Blueprint.framework.api
                 // is cast to a single BlueprintFSM.
                 if (_associatedObj[i].GetType() == typeof(BlueprintObject))
                 {
-                    BlueprintObject bfsm = (BlueprintObject)_associatedObj[i];
-                    for (int j = 0; j < bfsm.StateFSM.Count; ++j)
+                    BlueprintObject blueprintObj = (BlueprintObject)_associatedObj[i];
+                    for (int j = 0; j < blueprintObj.StateFSM.Count; ++j)
                     {
-                        bfsm.StateFSM[j].ReceiveEvent(_id);
+                        blueprintObj.StateFSM[j].ReceiveEvent(_id);
                     }
                 }
                 else
                 {
-                    BlueprintFSM s = (BlueprintFSM)(_associatedObj[i]);
-                    (s).ReceiveEvent(_id);
+                    BlueprintFSM fsm = (BlueprintFSM)(_associatedObj[i]);
+                    (fsm).ReceiveEvent(_id);
                 }
             }
         }
