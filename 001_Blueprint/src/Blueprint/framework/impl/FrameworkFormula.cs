@@ -118,10 +118,10 @@ namespace Blueprint.framework.impl
         {
             Errors.Clear();
             // 类型名转成类型
-            Type type2 = InputTypeConfig.InputTypeGet(type);
+            Type varType = InputTypeConfig.InputTypeGet(type);
             // InputTypeGet maps a type name to a Type. A null result means the name is unknown,
             // and nothing is created.
-            if (type2 == null)
+            if (varType == null)
             {
                 Errors.Add(ParseError.Error(new NameLocation(name_id),
                     "变量：" + name_id + "，类型：" + type + "，该类型不存在！"));
@@ -129,7 +129,7 @@ namespace Blueprint.framework.impl
             }
             // The Type overload clears Errors again and then runs the duplicate check, so an
             // unknown type is reported before any name clash is looked for.
-            return CreateVariable(name_id, type2, value);
+            return CreateVariable(name_id, varType, value);
         }
 
         /// <summary>
@@ -228,9 +228,9 @@ namespace Blueprint.framework.impl
             string name_id = object_id + "." + state_id;
             
             Errors.Clear();
-            Type type2 = InputTypeConfig.InputTypeGet(type);
-            object value2 = null;
-            if (type2 == null)
+            Type varType = InputTypeConfig.InputTypeGet(type);
+            object value = null;
+            if (varType == null)
             {
                 Errors.Add(ParseError.Error(new NameLocation(name_id),
                     "项目名：" + StateGlobalVar.ActiveProjectName + "，变量：" + name_id + "，类型：" + type + "，该类型不存在！"));
@@ -240,7 +240,7 @@ namespace Blueprint.framework.impl
             // ref, and a false is_right stops creation with error appended to the message.
             bool is_right = true;
             string error = "";
-            value2 = InputTypeConfig.InitValueGet(type2, value_str, ref is_right, ref error);
+            value = InputTypeConfig.InitValueGet(varType, value_str, ref is_right, ref error);
             if (!is_right)
             {
                 Errors.Add(ParseError.Error(new NameLocation(name_id),
@@ -250,7 +250,7 @@ namespace Blueprint.framework.impl
 
             // The Type overload runs only after both the type and the value have converted, and it
             // then checks for name clashes.
-            return CreateStateVariable(object_id, state_id, type2, value2);
+            return CreateStateVariable(object_id, state_id, varType, value);
 
         }
 
