@@ -288,13 +288,13 @@ namespace Expression.impl
                 _specialIdTerminators.Contains (_inputExp.current ().GetValue ())) {
                 // The terminator becomes the SPECIAL_ID's trigger and is appended to its source,
                 // while contents stay as the bare identifier.
-                Token token2 = Token.Create (Token.TokenType.SPECIAL_ID, token);
-                token2.SetTrigger (_inputExp.current ().GetStringValue ());
-                token2.SetContent (token.GetContents ());
-                token2.SetSource (token.GetContents ());
-                token2.AddToSource (_inputExp.current ());
+                Token specialIdToken = Token.Create (Token.TokenType.SPECIAL_ID, token);
+                specialIdToken.SetTrigger (_inputExp.current ().GetStringValue ());
+                specialIdToken.SetContent (token.GetContents ());
+                specialIdToken.SetSource (token.GetContents ());
+                specialIdToken.AddToSource (_inputExp.current ());
                 _inputExp.consume ();
-                return HandleKeywords (token2);
+                return HandleKeywords (specialIdToken);
             }
             return HandleKeywords (token);
         }
