@@ -313,22 +313,22 @@ namespace Blueprint.framework.impl
                     _inputFieldRecord[_projectName].Add(parent.GetComponent<InputField>().textComponent);
                 }
                 // Input text is trimmed before the marker check. Only values longer than one
-                // character are examined, so a lone "*" is left as it is. val2 is the name after
+                // character are examined, so a lone "*" is left as it is. boundName is the name after
                 // the marker, so "*score" gives "score".
                 string val = parent.GetComponent<InputField>().text.Trim();
                 if (val.Length>1)
                 {
-                    string val2 = val.Substring(1);
+                    string boundName = val.Substring(1);
                     // A "*" marker binds the field to a BlueVar. The field shows the variable's
                     // value, and edits are forwarded to OnBlueVarChange.
                     if (val.StartsWith("*"))
                     {
-                        if (BlueVarManager.IsCreated(val2))
+                        if (BlueVarManager.IsCreated(boundName))
                         {
                             // The original text is recorded before val is overwritten with the
                             // variable's value.
                             _oriTextRecorder.AddInputField(_projectName, sb.ToString(), val, parent.GetComponent<InputField>());
-                            IBlueVar ibv = BlueVarManager.GetBlueVar(val2);
+                            IBlueVar ibv = BlueVarManager.GetBlueVar(boundName);
                             val = ibv.GetValue().ToString();
                             Blue_UGUI_InputField_Update input = new Blue_UGUI_InputField_Update(_projectName, ibv);
                             parent.GetComponent<InputField>().onValueChanged.AddListener((value) => 
@@ -363,13 +363,13 @@ namespace Blueprint.framework.impl
                     {
                         // Formula lookups are scoped to _projectName, while BlueVar lookups take
                         // only the name.
-                        if (FrameworkFormula.IsCreated(_projectName, val2))
+                        if (FrameworkFormula.IsCreated(_projectName, boundName))
                         {
                             _oriTextRecorder.AddInputField(_projectName, sb.ToString(), val, parent.GetComponent<InputField>());
-                            // The updater receives the formula name val2, and edits go to
+                            // The updater receives the formula name boundName, and edits go to
                             // OnFormulaChange instead of OnBlueVarChange.
-                            Blue_UGUI_InputField_Update input = new Blue_UGUI_InputField_Update(_projectName, val2);
-                            val = FrameworkFormula.GetValueToString(_projectName, val2);
+                            Blue_UGUI_InputField_Update input = new Blue_UGUI_InputField_Update(_projectName, boundName);
+                            val = FrameworkFormula.GetValueToString(_projectName, boundName);
                             parent.GetComponent<InputField>().onValueChanged.AddListener((value) =>
                             {
                                 input.OnFormulaChange(value);
@@ -387,7 +387,7 @@ namespace Blueprint.framework.impl
                                 _updateInput.Add(_projectName, new Dictionary<string, Blue_UGUI_InputField_Update>());
                                 _updateInput[_projectName].Add(sb.ToString(), input);
                             }
-                            Blue_UGUI_Update.AddInputField(_projectName, sb.ToString(), parent.GetComponent<InputField>(), val2, val);
+                            Blue_UGUI_Update.AddInputField(_projectName, sb.ToString(), parent.GetComponent<InputField>(), boundName, val);
                         }
                         else
                         {
@@ -399,10 +399,10 @@ namespace Blueprint.framework.impl
                         // A "%" marker is a one-time substitution. The value is copied once, and
                         // no listener or update registration is made, so later variable changes do
                         // not appear.
-                        if (BlueVarManager.IsCreated(val2))
+                        if (BlueVarManager.IsCreated(boundName))
                         {
                             _oriTextRecorder.AddInputField(_projectName, sb.ToString(), val, parent.GetComponent<InputField>());
-                            val = BlueVarManager.GetBlueVar(val2).GetValue().ToString();
+                            val = BlueVarManager.GetBlueVar(boundName).GetValue().ToString();
                         }
                         else
                         {
@@ -431,13 +431,13 @@ namespace Blueprint.framework.impl
                     string val = parent.GetComponent<Text>().text;
                     if (val.Length>1)
                     {
-                        string val2 = val.Substring(1);
+                        string boundName = val.Substring(1);
                         if (val.StartsWith("*"))
                         {
-                            if (BlueVarManager.IsCreated(val2))
+                            if (BlueVarManager.IsCreated(boundName))
                             {
                                 _oriTextRecorder.AddText(_projectName, sb.ToString(), val, parent.GetComponent<Text>());
-                                IBlueVar ibv = BlueVarManager.GetBlueVar(val2);
+                                IBlueVar ibv = BlueVarManager.GetBlueVar(boundName);
                                 val = ibv.GetValue().ToString();
                                 // Registers the label with Blue_UGUI_Update together with the
                                 // variable and the value now shown. No UI listener is attached,
@@ -451,13 +451,13 @@ namespace Blueprint.framework.impl
                         }
                         else if (val.StartsWith("$"))
                         {
-                            if (FrameworkFormula.IsCreated(_projectName, val2))
+                            if (FrameworkFormula.IsCreated(_projectName, boundName))
                             {
                                 _oriTextRecorder.AddText(_projectName, sb.ToString(), val, parent.GetComponent<Text>());
-                                val = FrameworkFormula.GetValueToString(_projectName, val2);
-                                // Registers the label with the formula name val2 instead of a
+                                val = FrameworkFormula.GetValueToString(_projectName, boundName);
+                                // Registers the label with the formula name boundName instead of a
                                 // variable.
-                                Blue_UGUI_Update.Add(_projectName, sb.ToString(), parent.GetComponent<Text>(), val2, val);
+                                Blue_UGUI_Update.Add(_projectName, sb.ToString(), parent.GetComponent<Text>(), boundName, val);
                             }
                             else
                             {
@@ -466,12 +466,12 @@ namespace Blueprint.framework.impl
                         }
                         else if (val.StartsWith("%"))
                         {
-                            if (BlueVarManager.IsCreated(val2))
+                            if (BlueVarManager.IsCreated(boundName))
                             {
                                 // The "%" marker copies the value once and does not register it
                                 // anywhere.
                                 _oriTextRecorder.AddText(_projectName, sb.ToString(), val, parent.GetComponent<Text>());
-                                val = BlueVarManager.GetBlueVar(val2).GetValue().ToString();
+                                val = BlueVarManager.GetBlueVar(boundName).GetValue().ToString();
                             }
                             else
                             {
