@@ -217,11 +217,11 @@ namespace Blueprint.framework.impl {
             // TryParse leaves a component at 0 when its text does not parse, so a bad number
             // yields 0 instead of an exception.
             var xyz = str.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-            var vec3 = new Vector3();
-            float.TryParse(xyz[0], out vec3.x);
-            float.TryParse(xyz[1], out vec3.y);
-            float.TryParse(xyz[2], out vec3.z);
-            return vec3;
+            var result = new Vector3();
+            float.TryParse(xyz[0], out result.x);
+            float.TryParse(xyz[1], out result.y);
+            float.TryParse(xyz[2], out result.z);
+            return result;
         }
 
         /// <summary>
