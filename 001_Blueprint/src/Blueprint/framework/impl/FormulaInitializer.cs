@@ -336,28 +336,28 @@ namespace Blueprint.framework.impl
                                                 IBlueVar blueValue = BlueVarManager.GetBlueVar(key);
                                                 if (blueValue.GetType() == typeof(BlueFloat))
                                                 {
-                                                    BlueFloat my = (BlueFloat)blueValue;
-                                                    my.SetExpression(expressionTree);
+                                                    BlueFloat blueFloat = (BlueFloat)blueValue;
+                                                    blueFloat.SetExpression(expressionTree);
                                                 }
                                                 else if (blueValue.GetType() == typeof(BlueInt))
                                                 {
-                                                    BlueInt my = (BlueInt)blueValue;
-                                                    my.SetExpression(expressionTree);
+                                                    BlueInt blueInt = (BlueInt)blueValue;
+                                                    blueInt.SetExpression(expressionTree);
                                                 }
                                                 else if (blueValue.GetType() == typeof(BlueVector3))
                                                 {
-                                                    BlueVector3 my = (BlueVector3)blueValue;
-                                                    my.SetExpression(expressionTree);
+                                                    BlueVector3 blueVector3 = (BlueVector3)blueValue;
+                                                    blueVector3.SetExpression(expressionTree);
                                                 }
                                                 else if (blueValue.GetType() == typeof(BlueVector2))
                                                 {
-                                                    BlueVector2 my = (BlueVector2)blueValue;
-                                                    my.SetExpression(expressionTree);
+                                                    BlueVector2 blueVector2 = (BlueVector2)blueValue;
+                                                    blueVector2.SetExpression(expressionTree);
                                                 }
                                                 else if (blueValue.GetType() == typeof(BlueString))
                                                 {
-                                                    BlueString my = (BlueString)blueValue;
-                                                    my.SetExpression(expressionTree);
+                                                    BlueString blueString = (BlueString)blueValue;
+                                                    blueString.SetExpression(expressionTree);
                                                 }
                                             }
                                             else
