@@ -80,8 +80,8 @@ namespace Blueprint.framework.impl
             // Unity's FindObjectsOfType returns only active objects, so inactive canvases are
             // skipped here. Each canvas is then passed on by name and found again by name inside
             // CreateUGUI.
-            Canvas[] c = Object.FindObjectsOfType<Canvas>();
-            foreach (Canvas item in c)
+            Canvas[] canvases = Object.FindObjectsOfType<Canvas>();
+            foreach (Canvas item in canvases)
             {
                 CreateUGUI(item.name);
             }
@@ -109,30 +109,30 @@ namespace Blueprint.framework.impl
                 // below, an empty entry is left behind.
                 _uGUIDic.Add(_projectName, new Dictionary<string, UGUIComponent>());
             }
-            GameObject c = GameObjectTools.FindGameObject(canvas);
-            if (c == null)
+            GameObject canvasObj = GameObjectTools.FindGameObject(canvas);
+            if (canvasObj == null)
             {
                 Debug.LogError("Canvas画布物体：" + canvas + "，该物体在场景中不存在，请检查！");
                 return false;
             }
-            Canvas cs = c.GetComponent<Canvas>();
-            if (cs == null)
+            Canvas canvasComponent = canvasObj.GetComponent<Canvas>();
+            if (canvasComponent == null)
             {
                 Debug.LogError("Canvas画布物体：" + canvas + "，该物体没有加载Canvas组件，请检查！");
                 return false;
             }
-            if (!cs.enabled)
+            if (!canvasComponent.enabled)
             {
                 // Enables the Canvas component, because a canvas whose component was disabled
                 // would otherwise stay invisible after registration.
-                cs.enabled = true;
+                canvasComponent.enabled = true;
             }
-            if (c != null)
+            if (canvasObj != null)
             {
                 // The canvas node itself is not indexed, only its descendants. Each child gets the
                 // prefix "canvas.", so child "Panel" of "MainCanvas" becomes "MainCanvas.Panel".
-                _uGUIDic[_projectName].Add(canvas, new UGUIComponent(canvas, c));
-                foreach (Transform item in c.transform)
+                _uGUIDic[_projectName].Add(canvas, new UGUIComponent(canvas, canvasObj));
+                foreach (Transform item in canvasObj.transform)
                 {
                     TransRecursion(item, canvas + ".", _uGUIDic[_projectName][canvas]);
                 }
@@ -155,8 +155,8 @@ namespace Blueprint.framework.impl
             _projectName = StateGlobalVar.ActiveProjectName;
             // Scans the canvas if needed, then checks the element. IsCreated accepts ui with or
             // without the canvas prefix.
-            bool b = CreateUGUI(canvas);
-            if (b)
+            bool canvasCreated = CreateUGUI(canvas);
+            if (canvasCreated)
             {
                 return _uGUIDic[_projectName][canvas].IsCreated(canvas, ui);
             }
