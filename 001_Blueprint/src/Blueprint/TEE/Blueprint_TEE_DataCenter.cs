@@ -542,9 +542,9 @@ namespace Blueprint.TEE
             }
             else if (table_data[3].ToUpper() == "AUTO")
             {
-                TEETriggerUnit triggerU = new TEETriggerUnit();
-                triggerU.TriggerParse(table_data[4], table_data[5]);
-                return triggerU;
+                TEETriggerUnit triggerUnit = new TEETriggerUnit();
+                triggerUnit.TriggerParse(table_data[4], table_data[5]);
+                return triggerUnit;
             }
             return null;      
         }
@@ -661,16 +661,16 @@ namespace Blueprint.TEE
                             _indexDic.Add(target_index + 1, row);
                             _indexDic.Remove(target_index);
 
-                            List<IAutoPlay> mot = _caseMotionData2[target_index];
-                            _caseMotionData2.Add(target_index + 1, mot);
+                            List<IAutoPlay> motions = _caseMotionData2[target_index];
+                            _caseMotionData2.Add(target_index + 1, motions);
                             _caseMotionData2.Remove(target_index);
 
-                            List<bool> mod = _isModifiedData2[target_index];
-                            _isModifiedData2.Add(target_index + 1, mod);
+                            List<bool> modifiedFlags = _isModifiedData2[target_index];
+                            _isModifiedData2.Add(target_index + 1, modifiedFlags);
                             _isModifiedData2.Remove(target_index);
 
-                            List<BlueTableRow> rt = _caseTableData2[target_index];
-                            _caseTableData2.Add(target_index + 1, rt);
+                            List<BlueTableRow> tableRows = _caseTableData2[target_index];
+                            _caseTableData2.Add(target_index + 1, tableRows);
                             _caseTableData2.Remove(target_index);
                         }
                     }
@@ -738,21 +738,21 @@ namespace Blueprint.TEE
                     int table_index = _tableIndexList[i];
                     if (table_index > e.TableIndex)
                     {
-                        List<IAutoPlay> mot = _caseMotionData2[table_index];
+                        List<IAutoPlay> motions = _caseMotionData2[table_index];
 
-                        List<BlueTableRow> n = _caseTableData2[table_index];                        
-                        List<bool> mod = _isModifiedData2[table_index];
-                        List<int> rt = _indexDic[table_index];
+                        List<BlueTableRow> tableRows = _caseTableData2[table_index];                        
+                        List<bool> modifiedFlags = _isModifiedData2[table_index];
+                        List<int> rowIndices = _indexDic[table_index];
 
                         _caseMotionData2.Remove(table_index);
                         _caseTableData2.Remove(table_index);
                         _isModifiedData2.Remove(table_index);
                         _indexDic.Remove(table_index);
 
-                        _caseMotionData2.Add(table_index - 1, mot);
-                        _caseTableData2.Add(table_index - 1, n);
-                        _isModifiedData2.Add(table_index - 1, mod);
-                        _indexDic.Add(table_index - 1, rt);
+                        _caseMotionData2.Add(table_index - 1, motions);
+                        _caseTableData2.Add(table_index - 1, tableRows);
+                        _isModifiedData2.Add(table_index - 1, modifiedFlags);
+                        _indexDic.Add(table_index - 1, rowIndices);
                         continue;
                     }
                     else if (table_index == e.TableIndex)
