@@ -531,13 +531,13 @@ namespace Blueprint.framework.impl
                     StateVariable state_var = FrameworkFormula.GetStateVariable( _projectName, "#响应." + object_id + "." + action_id );
                     // Entries are {table, row, set}: element 2 is the set, element 0 the table and
                     // element 1 the row, which matches _state_DataDic[set][table].Pos(row, ...).
-                    int k_index = _objectActionIndex[ object_id + action_id ][ 2 ];
-                    int j_index = _objectActionIndex[ object_id + action_id ][ 0 ];
-                    int k_number = _objectActionIndex[ object_id + action_id ][ 1 ];
+                    int set_index = _objectActionIndex[ object_id + action_id ][ 2 ];
+                    int table_index = _objectActionIndex[ object_id + action_id ][ 0 ];
+                    int row_index = _objectActionIndex[ object_id + action_id ][ 1 ];
 
                     if ( state_var == null )
                     {
-                        FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ k_index ][ j_index ].Pos( k_number, "D" ), "该响应变量未创建，请检查表格填写是否正确！", _state_DataDic[ k_index ][ j_index ].FilePath ) );
+                        FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ set_index ][ table_index ].Pos( row_index, "D" ), "该响应变量未创建，请检查表格填写是否正确！", _state_DataDic[ set_index ][ table_index ].FilePath ) );
                         return false;
                     }
 
@@ -573,7 +573,7 @@ namespace Blueprint.framework.impl
 
                     if ( actionBehaviour.ParaParser(para) == false )
                     {
-                        FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ k_index ][ j_index ].Pos( k_number, "D" ), "响应ID：" + action_id + "，该响应创建失败，响应参数格式错误！", _state_DataDic[ k_index ][ j_index ].FilePath ) );
+                        FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ set_index ][ table_index ].Pos( row_index, "D" ), "响应ID：" + action_id + "，该响应创建失败，响应参数格式错误！", _state_DataDic[ set_index ][ table_index ].FilePath ) );
                         return false;
                     }
                     // Parameter column 1 equal to "true" in any case makes the action run every
@@ -587,7 +587,7 @@ namespace Blueprint.framework.impl
                     // parsed action accepts.
                     if ( actionBehaviour.TypeCheck() == false )
                     {
-                        FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ k_index ][ j_index ].Pos( k_number, "D" ), "响应ID：" + action_id + "，该响应创建失败，响应变量类型与响应接收类型不匹配！", _state_DataDic[ k_index ][ j_index ].FilePath ) );
+                        FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ set_index ][ table_index ].Pos( row_index, "D" ), "响应ID：" + action_id + "，该响应创建失败，响应变量类型与响应接收类型不匹配！", _state_DataDic[ set_index ][ table_index ].FilePath ) );
                         return false;
                     }
 
@@ -639,9 +639,9 @@ namespace Blueprint.framework.impl
 
                     // The first entry is the declaring row, used for error positions until the row
                     // loop below reassigns these indices.
-                    int k_index = _objectStateIndex[ object_id + state_id ][ 0 ][ 2 ];
-                    int j_index = _objectStateIndex[ object_id + state_id ][ 0 ][ 0 ];
-                    int k_number = _objectStateIndex[ object_id + state_id ][ 0 ][ 1 ];
+                    int set_index = _objectStateIndex[ object_id + state_id ][ 0 ][ 2 ];
+                    int table_index = _objectStateIndex[ object_id + state_id ][ 0 ][ 0 ];
+                    int row_index = _objectStateIndex[ object_id + state_id ][ 0 ][ 1 ];
 
                     StateVariable state_var = FrameworkFormula.GetStateVariable( _projectName, state_fullName );
 
@@ -651,7 +651,7 @@ namespace Blueprint.framework.impl
 
                     if ( state_var == null )
                     {
-                        FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ k_index ][ j_index ].Pos( k_number, "C" ), "状态ID：" + state_fullName + "，该状态变量创建失败，参数格式错误，请检查！", _state_DataDic[ k_index ][ j_index ].FilePath ) );
+                        FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ set_index ][ table_index ].Pos( row_index, "C" ), "状态ID：" + state_fullName + "，该状态变量创建失败，参数格式错误，请检查！", _state_DataDic[ set_index ][ table_index ].FilePath ) );
                         return false;
                     }
 
@@ -669,16 +669,16 @@ namespace Blueprint.framework.impl
                     // "__LogicalExp__ui:Door.Open__1". This keeps names unique per state and row.
                     for ( int k = 0; k < _objectStateIndex[ object_id + state_id ].Count; k++ )
                     {
-                        k_index = _objectStateIndex[ object_id + state_id ][ k ][ 2 ];
-                        j_index = _objectStateIndex[ object_id + state_id ][ k ][ 0 ];
-                        k_number = _objectStateIndex[ object_id + state_id ][ k ][ 1 ];
+                        set_index = _objectStateIndex[ object_id + state_id ][ k ][ 2 ];
+                        table_index = _objectStateIndex[ object_id + state_id ][ k ][ 0 ];
+                        row_index = _objectStateIndex[ object_id + state_id ][ k ][ 1 ];
 
                         // rowData here starts at column C, so index 3 is F, 4 is G and 5 is H.
                         string[] rowData = new string[]
                         {
-                            _state_DataDic[ k_index ][ j_index ][ k_number ][ "C" ], _state_DataDic[ k_index ][ j_index ][ k_number ][ "D" ], _state_DataDic[ k_index ][ j_index ][ k_number ][ "E" ],
-                            _state_DataDic[ k_index ][ j_index ][ k_number ][ "F" ], _state_DataDic[ k_index ][ j_index ][ k_number ][ "G" ], _state_DataDic[ k_index ][ j_index ][ k_number ][ "H" ],
-                            _state_DataDic[ k_index ][ j_index ][ k_number ][ "I" ]
+                            _state_DataDic[ set_index ][ table_index ][ row_index ][ "C" ], _state_DataDic[ set_index ][ table_index ][ row_index ][ "D" ], _state_DataDic[ set_index ][ table_index ][ row_index ][ "E" ],
+                            _state_DataDic[ set_index ][ table_index ][ row_index ][ "F" ], _state_DataDic[ set_index ][ table_index ][ row_index ][ "G" ], _state_DataDic[ set_index ][ table_index ][ row_index ][ "H" ],
+                            _state_DataDic[ set_index ][ table_index ][ row_index ][ "I" ]
                         };
 
                         #region 含有关联状态，响应赋值的状态行
@@ -693,14 +693,14 @@ namespace Blueprint.framework.impl
                                 if ( FrameworkFormula.Errors.Count > 0 )
                                     error = FrameworkFormula.Errors[ 0 ].GetMessage();
 
-                                FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ k_index ][ j_index ].Pos( k_number, "F" ), "状态ID：" + state_fullName + "，该行逻辑表达式创建错误，错误信息：" + error, _state_DataDic[ k_index ][ j_index ].FilePath ) );
+                                FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ set_index ][ table_index ].Pos( row_index, "F" ), "状态ID：" + state_fullName + "，该行逻辑表达式创建错误，错误信息：" + error, _state_DataDic[ set_index ][ table_index ].FilePath ) );
                                 return false;
                             }
 
                             ExpressionTree exp_tree = FrameworkFormula.GetExpression( _projectName, "__LogicalExp__" + state_fullName + "__" + k.ToString() ) ;
                             if ( exp_tree.ExpType != typeof( bool ) )
                             {
-                                FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ k_index ][ j_index ].Pos( k_number, "F" ), "状态ID：" + state_fullName + "，该逻辑表达式返回值不是布尔值bool", _state_DataDic[ k_index ][ j_index ].FilePath ) );
+                                FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ set_index ][ table_index ].Pos( row_index, "F" ), "状态ID：" + state_fullName + "，该逻辑表达式返回值不是布尔值bool", _state_DataDic[ set_index ][ table_index ].FilePath ) );
                                 return false;
                             }
                             blueprint_logical_exp_set.AddLogical( exp_tree );
@@ -722,7 +722,7 @@ namespace Blueprint.framework.impl
                                 string[] state_arr = rowData[4].Split(new char[] { '>', '》' });
                                 if(state_arr.Length < 2)
                                 {
-                                    FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ k_index ][ j_index ].Pos( k_number, "G" ), "状态ID：" + state_fullName + "，该状态表达式创建错误，应为 state>设置值 格式！", _state_DataDic[ k_index ][ j_index ].FilePath ) );
+                                    FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ set_index ][ table_index ].Pos( row_index, "G" ), "状态ID：" + state_fullName + "，该状态表达式创建错误，应为 state>设置值 格式！", _state_DataDic[ set_index ][ table_index ].FilePath ) );
                                     return false;
                                 }
                                 // More than two parts means the value itself contained an arrow,
@@ -746,7 +746,7 @@ namespace Blueprint.framework.impl
                                     if ( FrameworkFormula.Errors.Count > 0 )
                                         error = FrameworkFormula.Errors[ 0 ].GetMessage();
 
-                                    FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ k_index ][ j_index ].Pos( k_number, "G" ), "状态ID：" + state_fullName + "，该状态表达式创建错误，错误信息：" + error, _state_DataDic[ k_index ][ j_index ].FilePath ) );
+                                    FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ set_index ][ table_index ].Pos( row_index, "G" ), "状态ID：" + state_fullName + "，该状态表达式创建错误，错误信息：" + error, _state_DataDic[ set_index ][ table_index ].FilePath ) );
                                     return false;
                                 }
 
@@ -757,12 +757,12 @@ namespace Blueprint.framework.impl
                                 string exp_val_str = FrameworkFormula.GetValueToString( _projectName, "__StateExp__" + state_fullName + "__" + k.ToString() ) ;
                                 if(exp_val_str == "null")
                                 {
-                                    FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ k_index ][ j_index ].Pos( k_number, "G" ), "状态ID：" + state_fullName + "，该状态表达式计算值为null，错误信息请查看当前State:状态值 设置函数报错！", _state_DataDic[ k_index ][ j_index ].FilePath ) );
+                                    FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ set_index ][ table_index ].Pos( row_index, "G" ), "状态ID：" + state_fullName + "，该状态表达式计算值为null，错误信息请查看当前State:状态值 设置函数报错！", _state_DataDic[ set_index ][ table_index ].FilePath ) );
                                     return false;
                                 }
                                 else if ( BlueDataConvert.ConvertValue( state_var.ExpType, exp_val_str, out value, ref error ) == false )
                                 {
-                                    FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ k_index ][ j_index ].Pos( k_number, "G" ), "状态ID：" + state_fullName + "，该状态值设置错误，值类型为：" + type_n + "当前值为：" + val + "，错误信息：" + error, _state_DataDic[ k_index ][ j_index ].FilePath ) );
+                                    FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ set_index ][ table_index ].Pos( row_index, "G" ), "状态ID：" + state_fullName + "，该状态值设置错误，值类型为：" + type_n + "当前值为：" + val + "，错误信息：" + error, _state_DataDic[ set_index ][ table_index ].FilePath ) );
                                     return false;
                                 }
                             }
@@ -776,7 +776,7 @@ namespace Blueprint.framework.impl
                                     if ( FrameworkFormula.Errors.Count > 0 )
                                         error = FrameworkFormula.Errors[ 0 ].GetMessage();
 
-                                    FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ k_index ][ j_index ].Pos( k_number, "G" ), "状态ID：" + state_fullName + "，该状态表达式创建错误，错误信息：" + error, _state_DataDic[ k_index ][ j_index ].FilePath ) );
+                                    FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ set_index ][ table_index ].Pos( row_index, "G" ), "状态ID：" + state_fullName + "，该状态表达式创建错误，错误信息：" + error, _state_DataDic[ set_index ][ table_index ].FilePath ) );
                                     return false;
                                 }
                             }
@@ -835,7 +835,7 @@ namespace Blueprint.framework.impl
 
                                     if ( actionBehaviour.ParaParser( para_str ) == false )
                                     {
-                                        FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ k_index ][ j_index ].Pos( k_number, "D" ), "状态ID：" + state_fullName + "，该Log响应创建失败，响应参数格式错误！", _state_DataDic[ k_index ][ j_index ].FilePath ) );
+                                        FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ set_index ][ table_index ].Pos( row_index, "D" ), "状态ID：" + state_fullName + "，该Log响应创建失败，响应参数格式错误！", _state_DataDic[ set_index ][ table_index ].FilePath ) );
                                         return false;
                                     }
 
@@ -877,7 +877,7 @@ namespace Blueprint.framework.impl
 
                                     if ( actionBehaviour.ParaParser( para_str ) == false )
                                     {
-                                        FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ k_index ][ j_index ].Pos( k_number, "D" ), "状态ID：" + state_fullName + "，该Error响应创建失败，响应参数格式错误！", _state_DataDic[ k_index ][ j_index ].FilePath ) );
+                                        FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ set_index ][ table_index ].Pos( row_index, "D" ), "状态ID：" + state_fullName + "，该Error响应创建失败，响应参数格式错误！", _state_DataDic[ set_index ][ table_index ].FilePath ) );
                                         return false;
                                     }
 
@@ -915,7 +915,7 @@ namespace Blueprint.framework.impl
 
                                     if ( actionBehaviour.ParaParser( para_str ) == false )
                                     {
-                                        FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ k_index ][ j_index ].Pos( k_number, "D" ), "状态ID：" + state_fullName + "，该Warn响应创建失败，响应参数格式错误！", _state_DataDic[ k_index ][ j_index ].FilePath ) );
+                                        FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ set_index ][ table_index ].Pos( row_index, "D" ), "状态ID：" + state_fullName + "，该Warn响应创建失败，响应参数格式错误！", _state_DataDic[ set_index ][ table_index ].FilePath ) );
                                         return false;
                                     }
 
@@ -931,7 +931,7 @@ namespace Blueprint.framework.impl
                                 string[] respondstr = respond_exp[ r ].Trim().Split(new char[] {'>','》'});
                                 if ( respondstr.Length < 2 )
                                 {
-                                    FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ k_index ][ j_index ].Pos( k_number, "H" ), "响应设置公式：" + respond_exp[ r ] + "，该响应表达式格式错误，应为 对象名.状态名>设置值 形式，请修改！", _state_DataDic[ k_index ][ j_index ].FilePath ) );
+                                    FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ set_index ][ table_index ].Pos( row_index, "H" ), "响应设置公式：" + respond_exp[ r ] + "，该响应表达式格式错误，应为 对象名.状态名>设置值 形式，请修改！", _state_DataDic[ set_index ][ table_index ].FilePath ) );
                                     return false;
                                 }
                                 if (respondstr.Length > 2)
@@ -949,7 +949,7 @@ namespace Blueprint.framework.impl
                                 string[] action_arr = respondstr[0].Trim().Split( new char[] { '.' } );
                                 if ( action_arr.Length != 2 )
                                 {
-                                    FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ k_index ][ j_index ].Pos( k_number, "H" ), "响应ID：" + respondstr[0] + "，该响应ID错误，应为 对象名.状态名 形式，请修改！", _state_DataDic[ k_index ][ j_index ].FilePath ) );
+                                    FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ set_index ][ table_index ].Pos( row_index, "H" ), "响应ID：" + respondstr[0] + "，该响应ID错误，应为 对象名.状态名 形式，请修改！", _state_DataDic[ set_index ][ table_index ].FilePath ) );
                                     return false;
                                 }
 
@@ -958,7 +958,7 @@ namespace Blueprint.framework.impl
 
                                 if(actionDriver == null)
                                 {
-                                    FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ k_index ][ j_index ].Pos( k_number, "H" ), "响应ID：" + respondstr[0] + "，系统中查询不到该响应，请确定响应填写是否正确，是否添加了合适的包名！", _state_DataDic[ k_index ][ j_index ].FilePath ) );
+                                    FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ set_index ][ table_index ].Pos( row_index, "H" ), "响应ID：" + respondstr[0] + "，系统中查询不到该响应，请确定响应填写是否正确，是否添加了合适的包名！", _state_DataDic[ set_index ][ table_index ].FilePath ) );
                                     return false;
                                 }
                                 // The action's own type drives the conversion check below.
@@ -978,19 +978,19 @@ namespace Blueprint.framework.impl
                                     if ( FrameworkFormula.Errors.Count > 0 )
                                         error_r = FrameworkFormula.Errors[ 0 ].GetMessage();
 
-                                    FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ k_index ][ j_index ].Pos( k_number, "H" ), "状态ID：" + state_fullName + "，响应信息：" + respond_exp[ r ] + "，该响应值转化错误，错误信息：" + error_r, _state_DataDic[ k_index ][ j_index ].FilePath ) );
+                                    FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ set_index ][ table_index ].Pos( row_index, "H" ), "状态ID：" + state_fullName + "，响应信息：" + respond_exp[ r ] + "，该响应值转化错误，错误信息：" + error_r, _state_DataDic[ set_index ][ table_index ].FilePath ) );
                                     return false;
                                 }
 
                                 state_form_r = FrameworkFormula.GetValueToString( _projectName, "__ActionExp__" + state_fullName + "__" + k.ToString() + "__" + r.ToString() ) ;
                                 if(state_form_r == "null")
                                 {
-                                    FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ k_index ][ j_index ].Pos( k_number, "H" ), "状态ID：" + state_fullName + "，响应信息：" + respond_exp[ r ] + "，该响应值转化错误！", _state_DataDic[ k_index ][ j_index ].FilePath ) );
+                                    FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ set_index ][ table_index ].Pos( row_index, "H" ), "状态ID：" + state_fullName + "，响应信息：" + respond_exp[ r ] + "，该响应值转化错误！", _state_DataDic[ set_index ][ table_index ].FilePath ) );
                                     return false;
                                 }
                                 else if ( BlueDataConvert.ConvertValue( a_type, state_form_r, out define_value, ref error_r ) == false )
                                 {
-                                    FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ k_index ][ j_index ].Pos( k_number, "H" ), "状态ID：" + state_fullName + "，响应信息：" + respond_exp[ r ] + "，该响应值转化错误，类型不匹配，错误信息：" + error_r, _state_DataDic[ k_index ][ j_index ].FilePath ) );
+                                    FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ set_index ][ table_index ].Pos( row_index, "H" ), "状态ID：" + state_fullName + "，响应信息：" + respond_exp[ r ] + "，该响应值转化错误，类型不匹配，错误信息：" + error_r, _state_DataDic[ set_index ][ table_index ].FilePath ) );
                                     return false;
                                 }
 
@@ -1052,9 +1052,9 @@ namespace Blueprint.framework.impl
                 {
                     string trigger = _objTriggerList[ object_id ][ j ];
                     // A trigger has a single index entry {table, row, set}.
-                    int k_index = _objectTriggerIndex[ object_id + trigger ][ 2 ];
-                    int j_index = _objectTriggerIndex[ object_id + trigger ][ 0 ];
-                    int k_number = _objectTriggerIndex[ object_id + trigger ][ 1 ];
+                    int set_index = _objectTriggerIndex[ object_id + trigger ][ 2 ];
+                    int table_index = _objectTriggerIndex[ object_id + trigger ][ 0 ];
+                    int row_index = _objectTriggerIndex[ object_id + trigger ][ 1 ];
                     // Here state_fullName is object id + "." + trigger name, e.g.
                     // "ui:Door.ui:Click"; it names the record entry and the trigger's condition
                     // expression.
@@ -1088,7 +1088,7 @@ namespace Blueprint.framework.impl
 
                     if ( viewBehaviour.ParaParser( para ) == false )
                     {
-                        FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ k_index ][ j_index ].Pos( k_number, "D" ), "触发ID：" + trigger + "，该触发创建失败，触发参数格式错误！", _state_DataDic[ k_index ][ j_index ].FilePath ) );
+                        FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ set_index ][ table_index ].Pos( row_index, "D" ), "触发ID：" + trigger + "，该触发创建失败，触发参数格式错误！", _state_DataDic[ set_index ][ table_index ].FilePath ) );
                         return false;
                     }
 
@@ -1102,22 +1102,22 @@ namespace Blueprint.framework.impl
                     // Column E of the trigger row holds an optional condition that must compile in
                     // the package and produce bool. Its name has no row suffix; the duplicate
                     // check in the first pass allows a trigger only once per object.
-                    if ( _state_DataDic[k_index][j_index][k_number]["E"] != "" )
+                    if ( _state_DataDic[set_index][table_index][row_index]["E"] != "" )
                     {
-                        if ( FrameworkFormula.CreateExpression( "__TriggerLogicalExp__" + state_fullName, _state_DataDic[k_index][j_index][k_number]["E"] ,packageName) == false )
+                        if ( FrameworkFormula.CreateExpression( "__TriggerLogicalExp__" + state_fullName, _state_DataDic[set_index][table_index][row_index]["E"] ,packageName) == false )
                         {
                             string error = "";
                             if ( FrameworkFormula.Errors.Count > 0 )
                                 error = FrameworkFormula.Errors[ 0 ].GetMessage();
 
-                            FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ k_index ][ j_index ].Pos( k_number, "E" ), "触发逻辑表达式：" + state_fullName + "，该行逻辑表达式创建错误，错误信息：" + error, _state_DataDic[ k_index ][ j_index ].FilePath ) );
+                            FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ set_index ][ table_index ].Pos( row_index, "E" ), "触发逻辑表达式：" + state_fullName + "，该行逻辑表达式创建错误，错误信息：" + error, _state_DataDic[ set_index ][ table_index ].FilePath ) );
                             return false;
                         }
 
                         ExpressionTree exp_tree = FrameworkFormula.GetExpression(_projectName, "__TriggerLogicalExp__" + state_fullName) ;
                         if ( exp_tree.ExpType != typeof( bool ) )
                         {
-                            FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[k_index][j_index].Pos( k_number, "E" ), "触发逻辑表达式：" + state_fullName + "，该逻辑表达式返回值不是布尔值bool", _state_DataDic[k_index][j_index].FilePath ) );
+                            FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[set_index][table_index].Pos( row_index, "E" ), "触发逻辑表达式：" + state_fullName + "，该逻辑表达式返回值不是布尔值bool", _state_DataDic[set_index][table_index].FilePath ) );
                             return false;
                         }
 
@@ -1129,13 +1129,13 @@ namespace Blueprint.framework.impl
                         viewBehaviour.SetLogical( null );
                     }
 
-                    if ( _state_DataDic[ k_index ][ j_index ][ k_number ][ "F" ] != "" )
+                    if ( _state_DataDic[ set_index ][ table_index ][ row_index ][ "F" ] != "" )
                     {
                         // Column F lists associations separated by ',' or '，'. An entry with a
                         // dot, e.g. "Lamp.On", names a state machine that must already exist. An
                         // entry without one, e.g. "Switch", names an object, tried first as
                         // "pkg:Switch" inside a package and then as plain "Switch".
-                        string[] AssociatedObject = _state_DataDic[ k_index ][ j_index ][ k_number ][ "F" ].Split( new char[] { ',', '，' } );
+                        string[] AssociatedObject = _state_DataDic[ set_index ][ table_index ][ row_index ][ "F" ].Split( new char[] { ',', '，' } );
                         for ( int k = 0; k < AssociatedObject.Length; k++ )
                         {      
                             if(AssociatedObject[k].Contains( "." ))
@@ -1145,7 +1145,7 @@ namespace Blueprint.framework.impl
                                 string[] arr = AssociatedObject[k].Trim().Split(new char[]{"."[0]});
                                 if(arr.Length != 2)
                                 {
-                                    FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ k_index ][ j_index ].Pos( k_number, "F" ), "关联状态：" + AssociatedObject[k]  + "，该状态填写格式错误！", _state_DataDic[ k_index ][ j_index ].FilePath ) );
+                                    FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ set_index ][ table_index ].Pos( row_index, "F" ), "关联状态：" + AssociatedObject[k]  + "，该状态填写格式错误！", _state_DataDic[ set_index ][ table_index ].FilePath ) );
                                     return false;
                                 }
 
@@ -1156,7 +1156,7 @@ namespace Blueprint.framework.impl
                                 
                                 if ( associatedstate == null )
                                 {
-                                    FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ k_index ][ j_index ].Pos( k_number, "F" ), "关联状态：" + AssociatedObject[k] + "，该状态不存在，请检查！", _state_DataDic[ k_index ][ j_index ].FilePath) );
+                                    FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ set_index ][ table_index ].Pos( row_index, "F" ), "关联状态：" + AssociatedObject[k] + "，该状态不存在，请检查！", _state_DataDic[ set_index ][ table_index ].FilePath) );
                                     return false;
                                 }
 
@@ -1184,7 +1184,7 @@ namespace Blueprint.framework.impl
                                     }
                                     else
                                     {
-                                        FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ k_index ][ j_index ].Pos( k_number, "F" ), "关联对象：" + associated_Object + "，该对象在无法在系统中查找到！", _state_DataDic[ k_index ][ j_index ].FilePath ) );
+                                        FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ set_index ][ table_index ].Pos( row_index, "F" ), "关联对象：" + associated_Object + "，该对象在无法在系统中查找到！", _state_DataDic[ set_index ][ table_index ].FilePath ) );
                                         return false;
                                     }
                                 }
@@ -1240,16 +1240,16 @@ namespace Blueprint.framework.impl
                     // name.
                     string fullID = object_id + state_id;
 
-                    int k_index = _objectStateIndex[ fullID ][ 0 ][ 2 ];
-                    int j_index = _objectStateIndex[ fullID ][ 0 ][ 0 ];
-                    int k_number = _objectStateIndex[ fullID ][ 0 ][ 1 ];
+                    int set_index = _objectStateIndex[ fullID ][ 0 ][ 2 ];
+                    int table_index = _objectStateIndex[ fullID ][ 0 ][ 0 ];
+                    int row_index = _objectStateIndex[ fullID ][ 0 ][ 1 ];
 
                     // The machine InitState built for this state, looked up with the object's
                     // package.
                     BlueprintFSM blueprintfsm = BlueprintObjectManager.GetStateFSM( _projectName, object_id, state_id ,packageName);
                     if ( blueprintfsm == null )
                     {
-                        FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ k_index ][ j_index ].Pos( k_number, "C" ), "对象ID：" + object_id + "，状态ID：" + state_id + "，该状态无法在系统中查找到！", _state_DataDic[ k_index ][ j_index ].FilePath ) );
+                        FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ set_index ][ table_index ].Pos( row_index, "C" ), "对象ID：" + object_id + "，状态ID：" + state_id + "，该状态无法在系统中查找到！", _state_DataDic[ set_index ][ table_index ].FilePath ) );
                         return false;
                     }
 
@@ -1259,17 +1259,17 @@ namespace Blueprint.framework.impl
 
                     for ( int k = 0; k < _objectStateIndex[ fullID ].Count; k++ )
                     {
-                        k_index = _objectStateIndex[ fullID ][ k ][ 2 ];
-                        j_index = _objectStateIndex[ fullID ][ k ][ 0 ];
-                        k_number = _objectStateIndex[ fullID ][ k ][ 1 ];
+                        set_index = _objectStateIndex[ fullID ][ k ][ 2 ];
+                        table_index = _objectStateIndex[ fullID ][ k ][ 0 ];
+                        row_index = _objectStateIndex[ fullID ][ k ][ 1 ];
 
 
-                        if ( _state_DataDic[ k_index ][ j_index ][ k_number ][ "I" ] != "" )
+                        if ( _state_DataDic[ set_index ][ table_index ][ row_index ][ "I" ] != "" )
                         {
                             // Same format as trigger column F: ',' or '，' separators,
                             // "object.state" for a state machine and a bare name for an object,
                             // with the package-qualified object name tried first.
-                            string [] AssociatedStates = _state_DataDic[ k_index ][ j_index ][ k_number ][ "I" ].Split(new char[]{',','，'});
+                            string [] AssociatedStates = _state_DataDic[ set_index ][ table_index ][ row_index ][ "I" ].Split(new char[]{',','，'});
                             for ( int m = 0; m < AssociatedStates.Length; m++ )
                             {
                                 if(AssociatedStates[m].Contains( "." ))
@@ -1277,7 +1277,7 @@ namespace Blueprint.framework.impl
                                     string[] arr = AssociatedStates[ m ].Trim().Split( new char[] { "."[ 0 ] } );
                                     if ( arr.Length != 2 )
                                     {
-                                        FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ k_index ][ j_index ].Pos( k_number, "I" ), "关联状态：" + AssociatedStates[ m ] + "，该状态填写格式错误！", _state_DataDic[ k_index ][ j_index ].FilePath ) );
+                                        FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ set_index ][ table_index ].Pos( row_index, "I" ), "关联状态：" + AssociatedStates[ m ] + "，该状态填写格式错误！", _state_DataDic[ set_index ][ table_index ].FilePath ) );
                                         return false;
                                     }
 
@@ -1288,7 +1288,7 @@ namespace Blueprint.framework.impl
                                     
                                     if ( associatedstate == null )
                                     {
-                                        FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ k_index ][ j_index ].Pos( k_number, "I" ), "关联状态：" + AssociatedStates[m] + "，该状态不存在，请检查！", _state_DataDic[ k_index ][ j_index ].FilePath ) );
+                                        FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ set_index ][ table_index ].Pos( row_index, "I" ), "关联状态：" + AssociatedStates[m] + "，该状态不存在，请检查！", _state_DataDic[ set_index ][ table_index ].FilePath ) );
                                         return false;
                                     }
 
@@ -1317,7 +1317,7 @@ namespace Blueprint.framework.impl
                                         }
                                         else
                                         {
-                                            FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ k_index ][ j_index ].Pos( k_number, "I" ), "关联对象：" + associated_Object + "，该对象在无法在系统中查找到！", _state_DataDic[ k_index ][ j_index ].FilePath ) );
+                                            FrameworkErrorManager.Add( FrameworkError.Error( _state_DataDic[ set_index ][ table_index ].Pos( row_index, "I" ), "关联对象：" + associated_Object + "，该对象在无法在系统中查找到！", _state_DataDic[ set_index ][ table_index ].FilePath ) );
                                             return false;
                                         }
                                     }
