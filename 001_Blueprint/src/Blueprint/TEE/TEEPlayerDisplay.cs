@@ -286,26 +286,26 @@ namespace Blueprint.TEE
             {
                 if (player_table_list[i] > table_index)
                 {
-                    // old_index holds the new, lower index the entry moves to.
-                    int old_index = player_table_list[i] - 1;
-                    string s_value = _titleInfoDic[player_table_list[i]];
+                    // new_index holds the new, lower index the entry moves to.
+                    int new_index = player_table_list[i] - 1;
+                    string moved_title = _titleInfoDic[player_table_list[i]];
                     _titleInfoDic.Remove(player_table_list[i]);
-                    _titleInfoDic.Add(old_index, s_value);
-                    Text t_value = _titleTextDic[player_table_list[i]];
+                    _titleInfoDic.Add(new_index, moved_title);
+                    Text moved_label = _titleTextDic[player_table_list[i]];
                     _titleTextDic.Remove(player_table_list[i]);
-                    _titleTextDic.Add(old_index, t_value);
+                    _titleTextDic.Add(new_index, moved_label);
                     Transform[] row_ins = _rowTransDic[player_table_list[i]];
                     _rowTransDic.Remove(player_table_list[i]);
-                    _rowTransDic.Add(old_index, row_ins);
+                    _rowTransDic.Add(new_index, row_ins);
 
                     // Renaming the objects keeps the click listeners reporting the row's new
                     // index.
-                    _rowTransDic[old_index][0].name = "Row" + old_index;
-                    _rowTransDic[old_index][1].name = "Title" + old_index;
-                    _rowTransDic[old_index][2].name = "Rename" + old_index;
-                    _rowTransDic[old_index][3].name = "Delete" + old_index;
-                    _rowTransDic[old_index][0].GetComponent<RectTransform>().anchoredPosition =
-                        new Vector2(-6.2f, _rowStartHeight - _rowHeight * (old_index - START_TABLE_INDEX));
+                    _rowTransDic[new_index][0].name = "Row" + new_index;
+                    _rowTransDic[new_index][1].name = "Title" + new_index;
+                    _rowTransDic[new_index][2].name = "Rename" + new_index;
+                    _rowTransDic[new_index][3].name = "Delete" + new_index;
+                    _rowTransDic[new_index][0].GetComponent<RectTransform>().anchoredPosition =
+                        new Vector2(-6.2f, _rowStartHeight - _rowHeight * (new_index - START_TABLE_INDEX));
                 }
             }
             //重新设定表格大小
@@ -336,24 +336,24 @@ namespace Blueprint.TEE
             {
                 if (player_table_list[i] >= table_index)
                 {
-                    // old_index holds the new, higher index the entry moves to.
-                    int old_index = player_table_list[i] + 1;
-                    string s_value = _titleInfoDic[player_table_list[i]];
+                    // new_index holds the new, higher index the entry moves to.
+                    int new_index = player_table_list[i] + 1;
+                    string moved_title = _titleInfoDic[player_table_list[i]];
                     _titleInfoDic.Remove(player_table_list[i]);
-                    _titleInfoDic.Add(old_index, s_value);
-                    Text t_value = _titleTextDic[player_table_list[i]];
+                    _titleInfoDic.Add(new_index, moved_title);
+                    Text moved_label = _titleTextDic[player_table_list[i]];
                     _titleTextDic.Remove(player_table_list[i]);
-                    _titleTextDic.Add(old_index, t_value);
+                    _titleTextDic.Add(new_index, moved_label);
                     Transform[] row_ins = _rowTransDic[player_table_list[i]];
                     _rowTransDic.Remove(player_table_list[i]);
-                    _rowTransDic.Add(old_index, row_ins);
+                    _rowTransDic.Add(new_index, row_ins);
 
-                    _rowTransDic[old_index][0].name = "Row" + old_index;
-                    _rowTransDic[old_index][1].name = "Title" + old_index;
-                    _rowTransDic[old_index][2].name = "Rename" + old_index;
-                    _rowTransDic[old_index][3].name = "Delete" + old_index;
-                    _rowTransDic[old_index][0].GetComponent<RectTransform>().anchoredPosition =
-                        new Vector2(-6.2f, _rowStartHeight - _rowHeight * (old_index - START_TABLE_INDEX));
+                    _rowTransDic[new_index][0].name = "Row" + new_index;
+                    _rowTransDic[new_index][1].name = "Title" + new_index;
+                    _rowTransDic[new_index][2].name = "Rename" + new_index;
+                    _rowTransDic[new_index][3].name = "Delete" + new_index;
+                    _rowTransDic[new_index][0].GetComponent<RectTransform>().anchoredPosition =
+                        new Vector2(-6.2f, _rowStartHeight - _rowHeight * (new_index - START_TABLE_INDEX));
                 }
             }
             //插入
