@@ -232,31 +232,31 @@ namespace Expression.impl
                     // threshold is 9, so the change happens at "0.1234567".
                     if (token.IsFloat() && token.GetContents().Length >= 7)
                     {
-                        var tempS = token.GetContents();
-                        if (tempS.StartsWith("-"))
+                        var contents = token.GetContents();
+                        if (contents.StartsWith("-"))
                         {
-                            if (tempS[1] == '0')
+                            if (contents[1] == '0')
                             {
-                                if(tempS.Length >= 10)
+                                if(contents.Length >= 10)
                                     token.SetTokenType (Token.TokenType.DOUBLE);
                             }
-                            else if(tempS[1] == '.')
+                            else if(contents[1] == '.')
                             {
-                                if(tempS.Length >= 9)
+                                if(contents.Length >= 9)
                                     token.SetTokenType (Token.TokenType.DOUBLE);
                             }
                             else
                             {
-                                if(tempS.Length >= 8)
+                                if(contents.Length >= 8)
                                     token.SetTokenType (Token.TokenType.DOUBLE);
                             }
                         }
-                        else if (tempS.StartsWith("0"))
+                        else if (contents.StartsWith("0"))
                         {
-                            if(tempS.Length >= 9)
+                            if(contents.Length >= 9)
                                 token.SetTokenType (Token.TokenType.DOUBLE);
                         }
-                        else if(tempS.Length >= 8)
+                        else if(contents.Length >= 8)
                             token.SetTokenType (Token.TokenType.DOUBLE);
                     }
                     token.AddToContent (_inputExp.consume ());

@@ -40,10 +40,10 @@ namespace Blueprint.framework.impl
             for (int i = 0; i < trigger_id_array.Length; ++i)
             {
                 trigger_id_array[i] = trigger_id_array[i].Trim();
-                Action a = BlueCustomTriggerManager.GetTriggerEvent(ProjectName, trigger_id_array[i]);
-                if (a != null)
+                Action triggerEvent = BlueCustomTriggerManager.GetTriggerEvent(ProjectName, trigger_id_array[i]);
+                if (triggerEvent != null)
                 {
-                    _customAction += a;
+                    _customAction += triggerEvent;
                 }
                 else
                 {

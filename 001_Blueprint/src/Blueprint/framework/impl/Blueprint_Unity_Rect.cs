@@ -31,8 +31,8 @@ namespace Blueprint.framework.impl {
 				try{
 					// float.Parse follows the current culture; a bracketed value such as
 					// "(1,2,3,4)" fails on the brackets and lands in the catch.
-					Rect rerr = new Rect(float.Parse(strarr[0]),float.Parse(strarr[1]),float.Parse(strarr[2]),float.Parse(strarr[3]));
-					o = rerr;
+					Rect rect = new Rect(float.Parse(strarr[0]),float.Parse(strarr[1]),float.Parse(strarr[2]),float.Parse(strarr[3]));
+					o = rect;
 				}catch{
 					is_right = false;
 					error_info = "Type: " + VarType.ToString() + ", 值: " + value_str + "，Rect类型值格式错误，转化错误，不需要括号（）！";

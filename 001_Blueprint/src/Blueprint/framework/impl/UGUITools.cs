@@ -26,8 +26,8 @@ namespace Blueprint.framework.impl
             }
             else
             {
-                Transform t = child.parent;
-                return GetWholeName(t, t.name + "." + childName);
+                Transform parent = child.parent;
+                return GetWholeName(parent, parent.name + "." + childName);
             }
         }
 
