@@ -56,8 +56,7 @@ namespace Expression.impl
             if (ItemBuffer.Count == 0) {
                 return $"{_line}:{_pos}: Buffer empty";
             } else if (ItemBuffer.Count < 2) {
-                var test = current();
-                return $"{_line}:{_pos}: {test}";
+                return $"{_line}:{_pos}: {current()}";
             }
             return $"{_line}:{_pos}: {current()}, {next()}";
         }
