@@ -124,7 +124,7 @@ namespace Blueprint.framework.impl {
             using (StreamReader sr = new StreamReader(path)) {
                 string line;
                 // Holds the code ReadState returns for the current line.
-                int state = 0;
+                int state = EMPTY;
                 int vertexCount = 0;
 
                 uint faceCount = 0;
