@@ -170,14 +170,14 @@ public class MyExamInfoManager : MonoBehaviour {
             float averageScore = 0;
 
             //对每一个案例进行综合
-            foreach (KeyValuePair<string, ExamInfo> data2 in dicUserExamInfo[data.Key])
+            foreach (KeyValuePair<string, ExamInfo> caseExam in dicUserExamInfo[data.Key])
             {
-                totalScore += data2.Value.totalScore;
-                totalTime += data2.Value.totalTime;
+                totalScore += caseExam.Value.totalScore;
+                totalTime += caseExam.Value.totalTime;
 
                 // Each case adds its percentage of the case maximum, and the sum is divided by the
                 // number of cases; cases at 80 and 60 give 70.
-                averageScore += GetCaseScore(data2.Value.totalScore, data2.Key);
+                averageScore += GetCaseScore(caseExam.Value.totalScore, caseExam.Key);
             }
            
             dicTotalScoreRanking.Add(data.Key, (int)totalScore);
@@ -187,7 +187,7 @@ public class MyExamInfoManager : MonoBehaviour {
 
 
         //字典构造
-        string[] userName1 = new string[dicTotalScoreRanking.Count];
+        string[] scoreRankNames = new string[dicTotalScoreRanking.Count];
         // Insertion sort: each student is placed before the first earlier entry that has a lower
         // score, or an equal score and a longer total time, and the entries from there up to i
         // shift down one place.
@@ -196,27 +196,27 @@ public class MyExamInfoManager : MonoBehaviour {
         for (int i = 0; i < dicTotalScoreRanking.Count; i++)
         {
 
-            userName1[i] = tmpKey[i];
+            scoreRankNames[i] = tmpKey[i];
             score[i] = dicTotalScoreRanking[tmpKey[i]];
 
             for (int j = 0; j < i; j++)
             {
-                if (score[i] > score[j] || (score[i] == score[j] && dictotalTimeRanking[userName1[i]] < dictotalTimeRanking[userName1[j]]))
+                if (score[i] > score[j] || (score[i] == score[j] && dictotalTimeRanking[scoreRankNames[i]] < dictotalTimeRanking[scoreRankNames[j]]))
                 {
                         // The snapshot lets the shift read the old positions; for example, scores
                         // [90,70] plus a new 80 at i=2 end as [90,80,70].
-                        string[] tmouserName1 = new string[userName1.Length];
+                        string[] tmpUserNames = new string[scoreRankNames.Length];
                         int[] tmpscore = new int[score.Length];
-                        for (int k = 0; k < userName1.Length; k++)
+                        for (int k = 0; k < scoreRankNames.Length; k++)
                         {
-                            tmouserName1[k] = userName1[k];
+                            tmpUserNames[k] = scoreRankNames[k];
                             tmpscore[k] = score[k];
                         }
-                        userName1[j] = userName1[i];
+                        scoreRankNames[j] = scoreRankNames[i];
                         score[j] = score[i];
                         for (int k = j + 1; k <= i; k++)
                         {
-                            userName1[k] = tmouserName1[k - 1];
+                            scoreRankNames[k] = tmpUserNames[k - 1];
                             score[k] = tmpscore[k - 1];
                         }
 
@@ -227,40 +227,40 @@ public class MyExamInfoManager : MonoBehaviour {
         // Rebuilt in ranked order, because later code reads the keys in insertion order to get
         // rank positions.
         dicTotalScoreRanking = new Dictionary<string, int>();
-        for (int i = 0; i < userName1.Length; i++)
+        for (int i = 0; i < scoreRankNames.Length; i++)
         {
-            dicTotalScoreRanking.Add(userName1[i], score[i]);
+            dicTotalScoreRanking.Add(scoreRankNames[i], score[i]);
         }
 
 
         // tmpKey still lists students in the order the averages were added, so this sort starts
         // from the same order as the score sort.
-        string[] userName2 = new string[dicAverageScoreRanking.Count];
-        float[] averageScore1 = new float[dicAverageScoreRanking.Count];
+        string[] averageRankNames = new string[dicAverageScoreRanking.Count];
+        float[] averageScores = new float[dicAverageScoreRanking.Count];
         for (int i = 0; i < dicAverageScoreRanking.Count; i++)
         {
-            userName2[i] = tmpKey[i];
-            averageScore1[i] = dicAverageScoreRanking[tmpKey[i]];
+            averageRankNames[i] = tmpKey[i];
+            averageScores[i] = dicAverageScoreRanking[tmpKey[i]];
 
             for (int j = 0; j < i; j++)
             {
                 // Same rule as the score sort: a higher average wins, and an equal average is
                 // decided by the shorter total time.
-                if (averageScore1[i] > averageScore1[j] || (averageScore1[i] == averageScore1[j] && dictotalTimeRanking[userName2[i]] < dictotalTimeRanking[userName2[j]]))
+                if (averageScores[i] > averageScores[j] || (averageScores[i] == averageScores[j] && dictotalTimeRanking[averageRankNames[i]] < dictotalTimeRanking[averageRankNames[j]]))
                 {
-                    string[] tmouserName1 = new string[userName2.Length];
-                    float[] tmpscore = new float[averageScore1.Length];
-                    for (int k = 0; k < userName2.Length; k++)
+                    string[] tmpUserNames = new string[averageRankNames.Length];
+                    float[] tmpscore = new float[averageScores.Length];
+                    for (int k = 0; k < averageRankNames.Length; k++)
                     {
-                        tmouserName1[k] = userName2[k];
-                        tmpscore[k] = averageScore1[k];
+                        tmpUserNames[k] = averageRankNames[k];
+                        tmpscore[k] = averageScores[k];
                     }
-                    userName2[j] = userName2[i];
-                    averageScore1[j] = averageScore1[i];
+                    averageRankNames[j] = averageRankNames[i];
+                    averageScores[j] = averageScores[i];
                     for (int k = j + 1; k <= i; k++)
                     {
-                        userName2[k] = tmouserName1[k - 1];
-                        averageScore1[k] = tmpscore[k - 1];
+                        averageRankNames[k] = tmpUserNames[k - 1];
+                        averageScores[k] = tmpscore[k - 1];
                     }
                     break;
                 }
@@ -270,9 +270,9 @@ public class MyExamInfoManager : MonoBehaviour {
         // Rebuilt in ranked order, so GetUserTotalScoreInfo can take a student's rank from the key
         // position.
         dicAverageScoreRanking = new Dictionary<string, float>();
-        for (int i = 0; i < userName2.Length; i++)
+        for (int i = 0; i < averageRankNames.Length; i++)
         {
-            dicAverageScoreRanking.Add(userName2[i], averageScore1[i]);
+            dicAverageScoreRanking.Add(averageRankNames[i], averageScores[i]);
         }
         #endregion
         
@@ -280,17 +280,17 @@ public class MyExamInfoManager : MonoBehaviour {
         rankingStrawberryCount = 0;
         rankingAppleCount = 0;
         rankingWatermelonCount = 0;
-        // userName1[0] is the top student by total score, so at least one attempt must exist at
+        // scoreRankNames[0] is the top student by total score, so at least one attempt must exist at
         // this point.
-        foreach (KeyValuePair<string, ExamInfo> data in dicUserExamInfo[userName1[0]])
+        foreach (KeyValuePair<string, ExamInfo> data in dicUserExamInfo[scoreRankNames[0]])
         {
             rankingStrawberryCount += data.Value.strawberryCount;
         }
-        foreach (KeyValuePair<string, ExamInfo> data in dicUserExamInfo[userName1[0]])
+        foreach (KeyValuePair<string, ExamInfo> data in dicUserExamInfo[scoreRankNames[0]])
         {
             rankingAppleCount += data.Value.appleCount;
         }
-        foreach (KeyValuePair<string, ExamInfo> data in dicUserExamInfo[userName1[0]])
+        foreach (KeyValuePair<string, ExamInfo> data in dicUserExamInfo[scoreRankNames[0]])
         {
             rankingWatermelonCount += data.Value.watermelonCount;
         }
@@ -399,11 +399,11 @@ public class MyExamInfoManager : MonoBehaviour {
         FuncPara.rankingAppleCount = 0;
         FuncPara.rankingWatermelonCount = 0;
         // The fruit totals are summed over the student's best attempt in every case.
-        foreach (KeyValuePair<string, ExamInfo> data2 in dicUserExamInfo[FuncPara.studentName])
+        foreach (KeyValuePair<string, ExamInfo> caseExam in dicUserExamInfo[FuncPara.studentName])
         {
-            FuncPara.rankingStrawberryCount += data2.Value.strawberryCount;
-            FuncPara.rankingAppleCount += data2.Value.appleCount;
-            FuncPara.rankingWatermelonCount += data2.Value.watermelonCount;
+            FuncPara.rankingStrawberryCount += caseExam.Value.strawberryCount;
+            FuncPara.rankingAppleCount += caseExam.Value.appleCount;
+            FuncPara.rankingWatermelonCount += caseExam.Value.watermelonCount;
         }
         // The average score rate is already a percentage, so it is rated against 100.
         FuncPara.rankingString = GetEvaluationString(dicAverageScoreRanking[FuncPara.studentName], 100f);
@@ -429,17 +429,17 @@ public class MyExamInfoManager : MonoBehaviour {
         FuncPara.rankingStrawberryCount = 0;
         FuncPara.rankingAppleCount = 0;
         FuncPara.rankingWatermelonCount = 0;
-        foreach (KeyValuePair<string, ExamInfo> data2 in dicUserExamInfo[FuncPara.studentName])
+        foreach (KeyValuePair<string, ExamInfo> caseExam in dicUserExamInfo[FuncPara.studentName])
         {
             // Fruit totals are taken only from the case named in FuncPara.selectTask, using the
             // student's best attempt there.
-            if (data2.Key != FuncPara.selectTask)
+            if (caseExam.Key != FuncPara.selectTask)
             {
                 continue;
             }
-            FuncPara.rankingStrawberryCount += data2.Value.strawberryCount;
-            FuncPara.rankingAppleCount += data2.Value.appleCount;
-            FuncPara.rankingWatermelonCount += data2.Value.watermelonCount;
+            FuncPara.rankingStrawberryCount += caseExam.Value.strawberryCount;
+            FuncPara.rankingAppleCount += caseExam.Value.appleCount;
+            FuncPara.rankingWatermelonCount += caseExam.Value.watermelonCount;
         }
         if (FuncPara.rankingStuNumber >= 1)
         {
