@@ -166,10 +166,10 @@ public class Move : MonoBehaviour
                             // dotted with the unit direction. For a direction equal to camera
                             // right, moving 20 pixels right at speed 0.1 gives 2 before the
                             // frame-time factor.
-                            float flag1 = Vector3.Dot(X.normalized * (x - _oldX) * _moveSpeed, _moveDirections[i].normalized);
+                            float horizontalAmount = Vector3.Dot(X.normalized * (x - _oldX) * _moveSpeed, _moveDirections[i].normalized);
                             Vector3 Y = mainCamera.transform.up;
-                            float flag2 = Vector3.Dot(Y.normalized * (y - _oldY) * _moveSpeed, _moveDirections[i].normalized);
-                            float tmpTargetDis = (flag1 + flag2) * Time.deltaTime;
+                            float verticalAmount = Vector3.Dot(Y.normalized * (y - _oldY) * _moveSpeed, _moveDirections[i].normalized);
+                            float tmpTargetDis = (horizontalAmount + verticalAmount) * Time.deltaTime;
                             // Clamps the step so the total stays in range. With a distance of 4, a
                             // range of 0 to 5 and a step of 2, the step becomes 1 and the total
                             // lands on 5.
