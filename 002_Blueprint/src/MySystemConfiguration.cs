@@ -467,8 +467,8 @@ public class MySystemConfiguration : MonoBehaviour
                     Rect rect = new Rect(systemConfigurationRect.x + 200, systemConfigurationRect.y + 50 + 46 + i * 30, 154, 30);
                     // Input.mousePosition counts y from the bottom while GUI counts from the top,
                     // so y is flipped; e.g. on a 1080-high screen, a mouse y of 800 becomes 280.
-                    Vector2 vector2 = new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y);
-                    if (rect.Contains(vector2))
+                    Vector2 mousePoint = new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y);
+                    if (rect.Contains(mousePoint))
                     {
                         // Stops at the first matching row; if no row matches, the last hovered
                         // index stays.
@@ -483,8 +483,8 @@ public class MySystemConfiguration : MonoBehaviour
                     for (int i = 0; i < dicBGColor.Count; i++)
                     {
                         Rect rect = new Rect(systemConfigurationRect.x + 200, systemConfigurationRect.y + 50 + 46 + i * 30, 154, 30);
-                        Vector2 vector2 = new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y);
-                        if (rect.Contains(vector2))
+                        Vector2 mousePoint = new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y);
+                        if (rect.Contains(mousePoint))
                         {
                             currentBGTex2DIndex = i;
                             bgChange = false;
