@@ -321,9 +321,9 @@ public class ArrowMark : MonoBehaviour
         Vector3 AB = B - A;
         Vector3 AC = C - A;
         Vector3 AP = P - A;
-        Vector3 temp1 = Vector3.Cross(AB, AC);
-        Vector3 temp2 = Vector3.Cross(AB, AP);
-        return Vector3.Dot(temp1, temp2) >= 0;
+        Vector3 normalC = Vector3.Cross(AB, AC);
+        Vector3 normalP = Vector3.Cross(AB, AP);
+        return Vector3.Dot(normalC, normalP) >= 0;
     }
 
     private string recordedName(string id, string picName)
