@@ -15,7 +15,7 @@ public class CheckTroubleTrigger : TriggerInfo
     Camera rayCamera;
 
     TriggerUnit tempUnit = new TriggerUnit();
-    TriggerUnit tempUnit2 = new TriggerUnit();
+    TriggerUnit registeredUnit = new TriggerUnit();
 
     public override void InfoGet(string triggerKeyStr, BlueTableRow tmpDataRow)
     {
@@ -34,9 +34,9 @@ public class CheckTroubleTrigger : TriggerInfo
         {
             TroubleManager.currentConrrectOBJ = objNameStr;
         }
-        tempUnit2 = tempUnit;
+        registeredUnit = tempUnit;
 
-        tempUnit2.TriggerOjb = new string[] { objNameStr };
+        registeredUnit.TriggerOjb = new string[] { objNameStr };
 
         // The fault list is read from troubleDic when InfoGet runs, so faults added later cannot
         // be picked through this unit.
@@ -47,7 +47,7 @@ public class CheckTroubleTrigger : TriggerInfo
             TriggerManager.AddDynamicCollider(tempUnit.TriggerOjb[i]);
         }
 
-        TriggerManager.triggerUnitList.Add(tempUnit2);
+        TriggerManager.triggerUnitList.Add(registeredUnit);
     }
     public override void SingleTrigger(Event current_event)
     {
