@@ -40,10 +40,10 @@ public class MotionCoroutine : MonoBehaviour
     /// </summary>
     bool _shouldStop;
     /// <summary>
-    /// Despite its name, this becomes true as soon as any column of the row has content. A row that
-    /// leaves it false is treated as empty and ends the run.
+    /// Becomes true as soon as any column of the row has content. A row that leaves it false is
+    /// treated as empty and ends the run.
     /// </summary>
-    bool _isRowBlank;
+    bool _rowHasContent;
     /// <summary>
     /// 备份数据
     /// </summary>
@@ -395,10 +395,10 @@ public class MotionCoroutine : MonoBehaviour
                 {
                     for (int i = 0; i < MotionManager.temporaryMotions.Count; i++)
                     {
-                        string _motionData = MotionPlatformData.excelName + "_" + (MotionPlatformData.mainRowNumber + 2) + "_";
-                        string[] de = MotionManager.temporaryMotions[i].Split('_');
-                        main_content = main_content + "|" + de[2];
-                        Debug.Log(_motionData + "添加运动" + de[2] + "," + main_content);
+                        string _rowLabel = MotionPlatformData.excelName + "_" + (MotionPlatformData.mainRowNumber + 2) + "_";
+                        string[] _motionParts = MotionManager.temporaryMotions[i].Split('_');
+                        main_content = main_content + "|" + _motionParts[2];
+                        Debug.Log(_rowLabel + "添加运动" + _motionParts[2] + "," + main_content);
                     }
 
                     MotionManager.temporaryMotions.Clear();
@@ -531,19 +531,19 @@ public class MotionCoroutine : MonoBehaviour
     /// <summary>
     /// 运动MAIN表，解析
     /// </summary>
-    /// <param name="motionStrArray">运动字符串</param>
+    /// <param name="motionPiece">运动字符串</param>
     /// <param name="col_symbol">项名</param>
     /// <param name="data_set">表格数据</param>
     /// <param name="data_row">特殊行</param>
     /// <returns></returns>
-    bool MainCoroutineParse(string motionStrArray, string col_symbol, BlueTableSet motion_data_set, ref BlueTableRow data_row)
+    bool MainCoroutineParse(string motionPiece, string col_symbol, BlueTableSet motion_data_set, ref BlueTableRow data_row)
     {
         string _excelSymbol = string.Empty;
         string _enumString = string.Empty;
 
         // A piece must have exactly one '@' and a known function symbol. For example, "K@ 12 "
         // gives symbol "K" and ID "12"; the ID is trimmed, the symbol is not.
-        string[] _motion_function_array = motionStrArray.Split('@');
+        string[] _motion_function_array = motionPiece.Split('@');
         if (_motion_function_array.Length == 2 && Motion_Data.MotionFunctionClassDic.ContainsKey(_motion_function_array[0]))
         {
             _excelSymbol = _motion_function_array[0];
@@ -552,7 +552,7 @@ public class MotionCoroutine : MonoBehaviour
         else
         {
             Debug.LogError("路径：" + motion_data_set[Motion_Data.TeachTable][MotionPlatformData.mainRowNumber].Pos(5)
-                + "，Sheet：" + Motion_Data.TeachTable + "，内容：" + motionStrArray
+                + "，Sheet：" + Motion_Data.TeachTable + "，内容：" + motionPiece
                 + "，该项填写格式错误，运动时将跳过，请检查！");
             // Returns true when the piece is skipped for bad format or a missing ID, and false
             // otherwise, including when the column forbids the function in this mode or the
@@ -572,7 +572,7 @@ public class MotionCoroutine : MonoBehaviour
                 _shouldStop = true;
                 if (Motion_Data.isEditor)
                 {
-                    Debug.LogError(motion_data_set[Motion_Data.TeachTable][MotionPlatformData.mainRowNumber].Pos(5) + "，" + motionStrArray + "：" + _excelSymbol + "表没有这个ID，注意，此时程序不停止，跳过此项运动后，继续Go On!");
+                    Debug.LogError(motion_data_set[Motion_Data.TeachTable][MotionPlatformData.mainRowNumber].Pos(5) + "，" + motionPiece + "：" + _excelSymbol + "表没有这个ID，注意，此时程序不停止，跳过此项运动后，继续Go On!");
                 }
                 return true;
             }
@@ -586,7 +586,7 @@ public class MotionCoroutine : MonoBehaviour
             {
                 _shouldStop = true;
                 Debug.LogWarning(motion_data_set[Motion_Data.TeachTable][MotionPlatformData.mainRowNumber].Pos(5) +
-                    "，内容：" + motionStrArray + "，该动画解析出错，将跳过运行，生成时间时请注意！");
+                    "，内容：" + motionPiece + "，该动画解析出错，将跳过运行，生成时间时请注意！");
             }
 
         }
@@ -1100,7 +1100,7 @@ public class MotionCoroutine : MonoBehaviour
                     #endregion Set_Location_Info
                     #region Main_Sheet_Line_Item_Process
                     _shouldStop = false;
-                    _isRowBlank = false;
+                    _rowHasContent = false;
                     // Columns run in MainSheetCol order, and each waits for the previous one to
                     // finish. A column name with no index is logged and skipped.
                     for (int i = 0; i < (Motion_Data.MainSheetCol.Count); i++)
@@ -1114,7 +1114,7 @@ public class MotionCoroutine : MonoBehaviour
                                 // Any non-empty cell marks the row as having content, even when
                                 // the column is not allowed in the current mode and so does not
                                 // play.
-                                _isRowBlank = _isRowBlank || true;
+                                _rowHasContent = _rowHasContent || true;
                                 if (Motion_Data.MainCollumnAllow(Motion_Data.MainSheetCol[i], GetStateIndex(FuncPara.currentMotion)))
                                 {
                                     yield return StartCoroutine(MainSheetCoroutine(Motion_Data.MainSheetCol[i], _tmpMainContent, _motion_data_set));
@@ -1122,7 +1122,7 @@ public class MotionCoroutine : MonoBehaviour
                             }
                             else
                             {
-                                _isRowBlank = _isRowBlank || false;
+                                _rowHasContent = _rowHasContent || false;
                             }
                         }
                         else
@@ -1145,19 +1145,19 @@ public class MotionCoroutine : MonoBehaviour
                     // through AutoTimeUpdate.
                     while (Motion_Data.IsAutoTime)
                     {
-                        string[] _fibo = new string[_motion_data_set[Motion_Data.TeachTable].ColumnCount];
+                        string[] _rowCells = new string[_motion_data_set[Motion_Data.TeachTable].ColumnCount];
                         for (int n = 0; n < _motion_data_set[Motion_Data.TeachTable].ColumnCount; n++)
                         {
-                            _fibo[n] = _motion_data_set[Motion_Data.TeachTable][MotionPlatformData.mainRowNumber][n].ToString();
+                            _rowCells[n] = _motion_data_set[Motion_Data.TeachTable][MotionPlatformData.mainRowNumber][n].ToString();
                         }
-                        _fibo[Motion_Data.TimeColIndex] = Motion_AutoAssemblyAndTime.tableTotalTime.ToString();
-                        Motion_AutoAssemblyAndTime.AutoTimeUpdate(_fibo, Motion_Data.TeachTable, Motion_Data.IDColIndex, false);
+                        _rowCells[Motion_Data.TimeColIndex] = Motion_AutoAssemblyAndTime.tableTotalTime.ToString();
+                        Motion_AutoAssemblyAndTime.AutoTimeUpdate(_rowCells, Motion_Data.TeachTable, Motion_Data.IDColIndex, false);
                         break;
                     }
                     
                     // An empty row, or a row that set _shouldStop, ends the whole run here, so the
                     // finishing flags at the end are not reset.
-                    if (!_isRowBlank)
+                    if (!_rowHasContent)
                     {
                         Debug.LogError(MotionPlatformData.dataRootPath + MotionPlatformData.excelName + ".xls表格，[MAIN]Sheet，第" + (MotionPlatformData.mainRowNumber + 2) + "行为空！");
                         yield break;
@@ -1271,12 +1271,12 @@ public class MotionCoroutine : MonoBehaviour
                 {
                     // Writes the table's total time into column 2 of its row in CID.xls's ID
                     // sheet. The row index is assumed to equal the table's position in idList.
-                    NewExcelOperator _excelOperator2 = new NewExcelOperator();
-                    BlueTable _motion_data_set2 = _excelOperator2.ExcelReader(MotionPlatformData.dataRootPath + "CID.xls", "ID");
-                    string[] _fibo = new string[_motion_data_set2.ColumnCount];
-                    for (int n = 0; n < _motion_data_set2.ColumnCount; n++) { _fibo[n] = _motion_data_set2[_idcount][n].ToString(); }
-                    _fibo[2] = Motion_AutoAssemblyAndTime.tableTotalTime.ToString();
-                    Motion_AutoAssemblyAndTime.AutoTimeUpdate(_fibo, "ID", 0, true);
+                    NewExcelOperator _cidExcelOperator = new NewExcelOperator();
+                    BlueTable _cidTable = _cidExcelOperator.ExcelReader(MotionPlatformData.dataRootPath + "CID.xls", "ID");
+                    string[] _rowCells = new string[_cidTable.ColumnCount];
+                    for (int n = 0; n < _cidTable.ColumnCount; n++) { _rowCells[n] = _cidTable[_idcount][n].ToString(); }
+                    _rowCells[2] = Motion_AutoAssemblyAndTime.tableTotalTime.ToString();
+                    Motion_AutoAssemblyAndTime.AutoTimeUpdate(_rowCells, "ID", 0, true);
                 }
                 #endregion Auto_Time_Process
 
@@ -1378,9 +1378,9 @@ public class MotionCoroutine : MonoBehaviour
         int _row_number_start = rowNumber - 2;
         for (; _row_number_start <= (endRowNumber - 2); _row_number_start++)
         {
-            // Shares _isRowBlank and the motion factory with MainCoroutine. Here an empty row or a
+            // Shares _rowHasContent and the motion factory with MainCoroutine. Here an empty row or a
             // _shouldStop does not end anything; every row in the range is attempted.
-            _isRowBlank = false;
+            _rowHasContent = false;
             for (int j = 0; j < (Motion_Data.MainSheetCol.Count); j++)
             {
                 int _tmpColNum = -1;
@@ -1390,7 +1390,7 @@ public class MotionCoroutine : MonoBehaviour
                     if (_tmpMainContent != string.Empty)
                     {
                         Debug.Log(cnName + "," + (_row_number_start + 2) + "," + _tmpMainContent);
-                        _isRowBlank = _isRowBlank || true;
+                        _rowHasContent = _rowHasContent || true;
                         if (Motion_Data.MainCollumnAllow(Motion_Data.MainSheetCol[j], GetStateIndex(FuncPara.currentMotion)))
                         {
                             yield return StartCoroutine(MainSheetCoroutine(Motion_Data.MainSheetCol[j], _tmpMainContent, motion_data_set));
@@ -1398,7 +1398,7 @@ public class MotionCoroutine : MonoBehaviour
                     }
                     else
                     {
-                        _isRowBlank = _isRowBlank || false;
+                        _rowHasContent = _rowHasContent || false;
                     }
                 }
                 else
