@@ -555,7 +555,7 @@ public class CameraObserver {
             string valStr = String.Empty;
             for (int i = 0; i < datas.RowCount; i++)
             {
-                valStr = ((object)datas[i][0]).ToString().Trim();
+                valStr = datas[i][0].ToString().Trim();
                 string[] colStr = valStr.Split(',');
                 // Rows without exactly three comma-separated parts are skipped silently; a part
                 // that float.Parse rejects is caught, logged, and the row is skipped.

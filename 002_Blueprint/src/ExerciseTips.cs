@@ -172,7 +172,7 @@ public class ExerciseTips : MonoBehaviour {
 		GUIStyle savedLabelStyle = new GUIStyle(GUI.skin.label);
 		GUI.skin.label = FuncPara.defaultSkin.label;
 		GUI.skin.label.font = FuncPara.defaultFont;
-		GUI.skin.label.fontSize = (int)(19);
+		GUI.skin.label.fontSize = 19;
 		GUI.skin.label.normal.textColor = Color.black;
 		GUI.Label(new Rect(70, 50, 200, 60), "练习触发失败，请再次尝试。");
 		GUI.DragWindow();

@@ -148,7 +148,6 @@ public class MultiSceenSet
 
 	private Rectangle AllScreenAreaGet()
 	{
-		Rectangle _screenRectangle;
 		// Left and top keep the smallest edge seen, right keeps the largest, and bottom keeps the
 		// smallest bottom edge. Example: 0,0,1920x1040 and 1920,0,1280x984 give left 0, top 0,
 		// right 3200, bottom 984, so the result is (0,0,3200,984).
@@ -174,8 +173,7 @@ public class MultiSceenSet
 				right = area.Right;
 			}
 		}
-		_screenRectangle = new Rectangle(left, top, right - left, bottom - top);
-		return _screenRectangle;
+		return new Rectangle(left, top, right - left, bottom - top);
 	}
 	/// <summary>
 	/// 重构指定显示器权限
