@@ -112,12 +112,13 @@ public class MyAward : MonoBehaviour
     public static int BombCount = 0;//吃到炸弹次数
 
     /// <summary>
-    /// bombTex is the counter icon; Tex1, Tex2 and Tex3 are backgrounds for the exam bar buttons.
+    /// bombTex is the counter icon; endButtonTex, doneButtonTex and nextButtonTex are backgrounds
+    /// for the exam bar buttons.
     /// </summary>
     private Texture2D bombTex;
-    private Texture2D Tex1;
-    private Texture2D Tex2;
-    private Texture2D Tex3;
+    private Texture2D endButtonTex;
+    private Texture2D doneButtonTex;
+    private Texture2D nextButtonTex;
 
 
     void Start()
@@ -173,14 +174,14 @@ public class MyAward : MonoBehaviour
 
         //按钮样式。
         bombTex = Resources.Load("_Sketch/Texture/SketchUI/20190107/1.4/zhadan") as Texture2D;
-        Tex1 = Resources.Load("_Sketch/Texture/SketchUI/20190107/黄色版切图/456789/右下角/jieshu_1") as Texture2D;
-        Tex2 = Resources.Load("_Sketch/Texture/SketchUI/20190107/黄色版切图/456789/右下角/wancheng_1") as Texture2D;
-        Tex3 = Resources.Load("_Sketch/Texture/SketchUI/20190107/黄色版切图/456789/右下角/xiayibu_1") as Texture2D;
+        endButtonTex = Resources.Load("_Sketch/Texture/SketchUI/20190107/黄色版切图/456789/右下角/jieshu_1") as Texture2D;
+        doneButtonTex = Resources.Load("_Sketch/Texture/SketchUI/20190107/黄色版切图/456789/右下角/wancheng_1") as Texture2D;
+        nextButtonTex = Resources.Load("_Sketch/Texture/SketchUI/20190107/黄色版切图/456789/右下角/xiayibu_1") as Texture2D;
 
         // These styles are shared statics in FuncPara; OnGUI swaps button1's background between
-        // Tex1 and Tex2 depending on whether the exam has started.
-        FuncPara.sty_aniButton1.normal.background = Tex1;
-        FuncPara.sty_aniButton2.normal.background = Tex3;
+        // endButtonTex and doneButtonTex depending on whether the exam has started.
+        FuncPara.sty_aniButton1.normal.background = endButtonTex;
+        FuncPara.sty_aniButton2.normal.background = nextButtonTex;
 
     }
 
@@ -496,8 +497,8 @@ public class MyAward : MonoBehaviour
                 GUI.Label(new Rect(AnimationRect.x + 160, AnimationRect.y + 245, 200, 30), FuncPara.aniTimeString, FuncPara.sty_aniTime1);
 
                 // Set every frame because the not-started branch swaps the same shared style to
-                // Tex2.
-                FuncPara.sty_aniButton1.normal.background = Tex1;
+                // doneButtonTex.
+                FuncPara.sty_aniButton1.normal.background = endButtonTex;
 
               
 
@@ -549,8 +550,8 @@ public class MyAward : MonoBehaviour
                 // Before the exam starts, the bar shows the last score and a single start button.
                 GUI.DrawTexture(new Rect(AnimationRect.x - 10, AnimationRect.y + 220, 420, 80), FuncPara.tex_AniTime);
 
-                // Swaps the shared left-button style to the Tex2 background for this state.
-                FuncPara.sty_aniButton1.normal.background = Tex2;
+                // Swaps the shared left-button style to the doneButtonTex background for this state.
+                FuncPara.sty_aniButton1.normal.background = doneButtonTex;
                
 
 
