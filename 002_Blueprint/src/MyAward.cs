@@ -869,7 +869,7 @@ public class MyAward : MonoBehaviour
         {
             // Connectors use i - 1, so phases i - 1 and i share connector slot (i - 1) % 6,
             // repeated every six phases.
-            float yy = 100;
+            float halfRowStep = 100;
             int line = (i - 1) / 6;
             int column = (i - 1) % 6;
 
@@ -882,11 +882,11 @@ public class MyAward : MonoBehaviour
                 {
                     // Every row of six is placed 200 px lower, and the scroll offset maps
                     // vSliderValue 0 to 115 onto 0 to progressHeight - 227 px.
-                    GUI.DrawTexture(new Rect(FuncPara.rect_RankingLine[column].x, FuncPara.rect_RankingLine[column].y - vSliderValue / 115 * (progressHeight - 227) + 2 * yy * line, FuncPara.rect_RankingLine[column].width, FuncPara.rect_RankingLine[column].height), FuncPara.tex_VerLine);
+                    GUI.DrawTexture(new Rect(FuncPara.rect_RankingLine[column].x, FuncPara.rect_RankingLine[column].y - vSliderValue / 115 * (progressHeight - 227) + 2 * halfRowStep * line, FuncPara.rect_RankingLine[column].width, FuncPara.rect_RankingLine[column].height), FuncPara.tex_VerLine);
                 }
                 else
                 {
-                    GUI.DrawTexture(new Rect(FuncPara.rect_RankingLine[column].x, FuncPara.rect_RankingLine[column].y - vSliderValue / 115 * (progressHeight - 227) + 2 * yy * line, FuncPara.rect_RankingLine[column].width, FuncPara.rect_RankingLine[column].height), FuncPara.tex_HorLine);
+                    GUI.DrawTexture(new Rect(FuncPara.rect_RankingLine[column].x, FuncPara.rect_RankingLine[column].y - vSliderValue / 115 * (progressHeight - 227) + 2 * halfRowStep * line, FuncPara.rect_RankingLine[column].width, FuncPara.rect_RankingLine[column].height), FuncPara.tex_HorLine);
                 }
             }
         }
@@ -895,7 +895,7 @@ public class MyAward : MonoBehaviour
         // down 200 px for each further row.
         for (int i = 0; i < FuncPara.rankingCurrentCasePhases; i++)
         {
-            int yy = 100;
+            int halfRowStep = 100;
             int line = (i ) / 6;
             int column = (i ) % 6;
 
@@ -904,40 +904,40 @@ public class MyAward : MonoBehaviour
             {
                 if (i != FuncPara.rankingCurrentCasePhases - 1)
                 {
-                    GUI.DrawTexture(new Rect(FuncPara.rect_Ranking[column].x, FuncPara.rect_Ranking[column].y - vSliderValue / 115 * (progressHeight - 227) + 2 * yy * line, FuncPara.rect_Ranking[column].width, FuncPara.rect_Ranking[column].height), FuncPara.tex_RankingCircleFinish);
+                    GUI.DrawTexture(new Rect(FuncPara.rect_Ranking[column].x, FuncPara.rect_Ranking[column].y - vSliderValue / 115 * (progressHeight - 227) + 2 * halfRowStep * line, FuncPara.rect_Ranking[column].width, FuncPara.rect_Ranking[column].height), FuncPara.tex_RankingCircleFinish);
                 }
                 else
                 {
                     // The last phase is drawn 1.5 times larger and shifted 10 px up and left,
                     // keeping it roughly centred on its slot.
-                    GUI.DrawTexture(new Rect(FuncPara.rect_Ranking[column].x - 10, FuncPara.rect_Ranking[column].y - vSliderValue / 115 * (progressHeight - 227) + 2 * yy * line - 10, FuncPara.rect_Ranking[column].width * 1.5f, FuncPara.rect_Ranking[column].height * 1.5f), FuncPara.tex_RankingCircleFinish);
+                    GUI.DrawTexture(new Rect(FuncPara.rect_Ranking[column].x - 10, FuncPara.rect_Ranking[column].y - vSliderValue / 115 * (progressHeight - 227) + 2 * halfRowStep * line - 10, FuncPara.rect_Ranking[column].width * 1.5f, FuncPara.rect_Ranking[column].height * 1.5f), FuncPara.tex_RankingCircleFinish);
                 }
             }
             else
             {
                 if (i != FuncPara.rankingCurrentCasePhases - 1)
                 {
-                    GUI.DrawTexture(new Rect(FuncPara.rect_Ranking[column].x, FuncPara.rect_Ranking[column].y - vSliderValue / 115 * (progressHeight - 227) + 2 * yy * line, FuncPara.rect_Ranking[column].width, FuncPara.rect_Ranking[column].height), FuncPara.tex_RankingCircle);
+                    GUI.DrawTexture(new Rect(FuncPara.rect_Ranking[column].x, FuncPara.rect_Ranking[column].y - vSliderValue / 115 * (progressHeight - 227) + 2 * halfRowStep * line, FuncPara.rect_Ranking[column].width, FuncPara.rect_Ranking[column].height), FuncPara.tex_RankingCircle);
                 }
                 else
                 {
-                    GUI.DrawTexture(new Rect(FuncPara.rect_Ranking[column].x - 10, FuncPara.rect_Ranking[column].y - vSliderValue / 115 * (progressHeight - 227) + 2 * yy * line - 10, FuncPara.rect_Ranking[column].width * 1.5f, FuncPara.rect_Ranking[column].height * 1.5f), FuncPara.tex_RankingCircle);
+                    GUI.DrawTexture(new Rect(FuncPara.rect_Ranking[column].x - 10, FuncPara.rect_Ranking[column].y - vSliderValue / 115 * (progressHeight - 227) + 2 * halfRowStep * line - 10, FuncPara.rect_Ranking[column].width * 1.5f, FuncPara.rect_Ranking[column].height * 1.5f), FuncPara.tex_RankingCircle);
                 }
             }
 
             // Phase numbers start at 1 and are drawn over every circle.
-            GUI.Label(new Rect(FuncPara.rect_Ranking[column].x, FuncPara.rect_Ranking[column].y - vSliderValue / 115 * (progressHeight - 227) + 2 * yy * line, FuncPara.rect_Ranking[column].width, FuncPara.rect_Ranking[column].height), (i + 1).ToString(), FuncPara.sty_rankingNumber);
+            GUI.Label(new Rect(FuncPara.rect_Ranking[column].x, FuncPara.rect_Ranking[column].y - vSliderValue / 115 * (progressHeight - 227) + 2 * halfRowStep * line, FuncPara.rect_Ranking[column].width, FuncPara.rect_Ranking[column].height), (i + 1).ToString(), FuncPara.sty_rankingNumber);
 
             // Marks the latest reached phase. A progress of 0 marks none.
             if (i == FuncPara.rankingCurrentPhase - 1)
             {
                 if (i != FuncPara.rankingCurrentCasePhases - 1)
                 {
-                    GUI.DrawTexture(new Rect(FuncPara.rect_Ranking[column].x, FuncPara.rect_Ranking[column].y - vSliderValue / 115 * (progressHeight - 227) + 2 * yy * line, FuncPara.rect_Ranking[column].width, FuncPara.rect_Ranking[column].height), FuncPara.tex_RankingCurrentPhase);
+                    GUI.DrawTexture(new Rect(FuncPara.rect_Ranking[column].x, FuncPara.rect_Ranking[column].y - vSliderValue / 115 * (progressHeight - 227) + 2 * halfRowStep * line, FuncPara.rect_Ranking[column].width, FuncPara.rect_Ranking[column].height), FuncPara.tex_RankingCurrentPhase);
                 }
                 else
                 {
-                    GUI.DrawTexture(new Rect(FuncPara.rect_Ranking[column].x - 10, FuncPara.rect_Ranking[column].y - vSliderValue / 115 * (progressHeight - 227) + 2 * yy * line - 10, FuncPara.rect_Ranking[column].width * 1.5f, FuncPara.rect_Ranking[column].height * 1.5f), FuncPara.tex_RankingCurrentPhase);
+                    GUI.DrawTexture(new Rect(FuncPara.rect_Ranking[column].x - 10, FuncPara.rect_Ranking[column].y - vSliderValue / 115 * (progressHeight - 227) + 2 * halfRowStep * line - 10, FuncPara.rect_Ranking[column].width * 1.5f, FuncPara.rect_Ranking[column].height * 1.5f), FuncPara.tex_RankingCurrentPhase);
                 }
             }
         }
