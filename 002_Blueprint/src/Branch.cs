@@ -24,12 +24,12 @@ public class Branch : MonoBehaviour {
     {   
         branchDic.Clear();
         // Numbers and tips are paired by index; a repeated number keeps its first tip.
-        string[] num = branchNumber.Split('|');
+        string[] numbers = branchNumber.Split('|');
         string[] tips = branchTips.Split('|');
-        for (int i = 0; i < num.Length; i++)
+        for (int i = 0; i < numbers.Length; i++)
         {
-            if (!branchDic.ContainsKey(num[i]))
-                branchDic.Add(num[i],tips[i]);
+            if (!branchDic.ContainsKey(numbers[i]))
+                branchDic.Add(numbers[i],tips[i]);
         }
         show = true;
         selectBranch = false;

@@ -23,10 +23,10 @@ public class BranchManager
     {
         // The keys are copied first, because assigning through the indexer while enumerating Keys
         // would invalidate the enumeration.
-        List<string> aaaname = new List<string>(ExcelNameBranchNameDic.Keys);
+        List<string> excelNames = new List<string>(ExcelNameBranchNameDic.Keys);
         for (int i = 0; i < ExcelNameBranchNameDic.Count; i++)
         {
-            ExcelNameBranchNameDic[aaaname[i]] = string.Empty;
+            ExcelNameBranchNameDic[excelNames[i]] = string.Empty;
         }
     }
     /// <summary>
@@ -84,18 +84,18 @@ public class BranchManager
         if (excelNameIndex <= 1)
             return false;
         string branchPosition = string.Empty;
-        List<string> aaaname = new List<string>(ExcelNameBranchNameDic.Keys);
+        List<string> excelNames = new List<string>(ExcelNameBranchNameDic.Keys);
         // Walks the keys in enumeration order and stops at the first one whose number is not below
         // the step's, keeping the last non-empty branch seen. With C2="1", C3="" and C4="2", step
         // "C5" gives "2" and step "C4" gives "1". This relies on keys being added in ascending
         // step order.
         for (int i = 0; i < ExcelNameBranchNameDic.Count; i++)
         {
-            int excelNameMidex = int.Parse(aaaname[i].Substring(1));
-            if (excelNameMidex + 1 > excelNameIndex)
+            int keyExcelIndex = int.Parse(excelNames[i].Substring(1));
+            if (keyExcelIndex + 1 > excelNameIndex)
                 break;
-            if (ExcelNameBranchNameDic[aaaname[i]] != string.Empty)
-                branchPosition = ExcelNameBranchNameDic[aaaname[i]];
+            if (ExcelNameBranchNameDic[excelNames[i]] != string.Empty)
+                branchPosition = ExcelNameBranchNameDic[excelNames[i]];
         }
         if (branchPosition != string.Empty)
         {
@@ -111,14 +111,14 @@ public class BranchManager
         // has a branch.
         int excelNameIndex = int.Parse(excelName.Substring(1));
         string branchPosition = string.Empty;
-        List<string> aaaname = new List<string>(ExcelNameBranchNameDic.Keys);
+        List<string> excelNames = new List<string>(ExcelNameBranchNameDic.Keys);
         for (int i = 0; i < ExcelNameBranchNameDic.Count; i++)
         {
-            int excelNameMidex = int.Parse(aaaname[i].Substring(1));
-            if (excelNameMidex + 1 > excelNameIndex)
+            int keyExcelIndex = int.Parse(excelNames[i].Substring(1));
+            if (keyExcelIndex + 1 > excelNameIndex)
                 break;
-            if (ExcelNameBranchNameDic[aaaname[i]] != string.Empty)
-                branchPosition = ExcelNameBranchNameDic[aaaname[i]];
+            if (ExcelNameBranchNameDic[excelNames[i]] != string.Empty)
+                branchPosition = ExcelNameBranchNameDic[excelNames[i]];
         }
        Debug.Log("GetBranchPosition " + excelName + "的上一个分支是" + branchPosition);
         return branchPosition;
