@@ -102,16 +102,15 @@ public class ChooseGroup : MonoBehaviour
 		if (!my_choose_G.Contains (obj))
         {
             my_choose_G.Add(obj);
-            IList <Material> a = new List<Material>();
-            IList<Shader> b = new List<Shader>();
-            GameObject temp = obj;
-            for (int j = 0; j < temp.GetComponent<Renderer>().materials.Length; j++)
+            IList <Material> savedMaterials = new List<Material>();
+            IList<Shader> savedShaders = new List<Shader>();
+            for (int j = 0; j < obj.GetComponent<Renderer>().materials.Length; j++)
             {
-                a.Add(temp.GetComponent<Renderer>().materials[j]);
-                b.Add(temp.GetComponent<Renderer>().materials[j].shader);
+                savedMaterials.Add(obj.GetComponent<Renderer>().materials[j]);
+                savedShaders.Add(obj.GetComponent<Renderer>().materials[j].shader);
             }
-            my_choose_mat.Add(a);
-            my_choose_sha.Add(b);
+            my_choose_mat.Add(savedMaterials);
+            my_choose_sha.Add(savedShaders);
         }
 		set_red (obj);
 	}
@@ -141,24 +140,24 @@ public class ChooseGroup : MonoBehaviour
 	public void restore(GameObject obj)
     {
         int index = my_choose_G.IndexOf(obj);
-        Material[] temp = new Material[my_choose_mat[index].Count];
-        for (int i = 0; i < temp.Length; i++)
+        Material[] restoredMaterials = new Material[my_choose_mat[index].Count];
+        for (int i = 0; i < restoredMaterials.Length; i++)
         {
-            temp[i] = my_choose_mat[index][i];
-            temp[i].shader = my_choose_sha[index][i];
+            restoredMaterials[i] = my_choose_mat[index][i];
+            restoredMaterials[i].shader = my_choose_sha[index][i];
         }
-        obj.GetComponent<Renderer>().materials = temp;
+        obj.GetComponent<Renderer>().materials = restoredMaterials;
     }
 	public void set_red(GameObject obj)
     {
         int index = my_choose_G.IndexOf(obj);
 		// The array has the same length as the saved material list, so the part keeps one material
 		// slot per submesh.
-		Material[] temp = new Material[my_choose_mat[index].Count];
-		for (int i=0;i<temp.Length;i++) {
-			temp[i]=mat_red;
+		Material[] redMaterials = new Material[my_choose_mat[index].Count];
+		for (int i=0;i<redMaterials.Length;i++) {
+			redMaterials[i]=mat_red;
 		}
-        obj.GetComponent<Renderer>().materials = temp;
+        obj.GetComponent<Renderer>().materials = redMaterials;
 	}
 
 	void drawWindow(int id)
@@ -188,7 +187,7 @@ public class ChooseGroup : MonoBehaviour
 			if (cmd == "Transparent")
             {
                 //透明显示
-                ArrayList temp = new ArrayList();
+                ArrayList translucentParts = new ArrayList();
                 // Parts whose first material already has alpha below 1 are passed to tran after
                 // setTran(1f); only then is the whole selection handed to setGroup and tran.
                 for (int i = 0; i < my_choose.Count; i++)
@@ -196,13 +195,13 @@ public class ChooseGroup : MonoBehaviour
                     GameObject gb = (GameObject)my_choose[i];
                     if (gb.GetComponent<Renderer>().materials[0].color.a < 1f)
                     {
-                        temp.Add(gb);
+                        translucentParts.Add(gb);
                     }
                 }
                 if (st_Transparent == null)
                     st_Transparent = empty.GetComponent<Transparent>();
                 st_Transparent.setTran(1f);
-                st_Transparent.tran(temp);
+                st_Transparent.tran(translucentParts);
                 st_Transparent.setGroup(my_choose);
                 st_Transparent.setTran(1f);
                 st_Transparent.tran(my_choose);
@@ -315,10 +314,10 @@ public class ChooseGroup : MonoBehaviour
 
 		for (int i =0; i<hide_num; i++)
         {	
-			GameObject temp =(GameObject)target[i];
-			temp.gameObject.GetComponent<Renderer>().enabled = false;
-			if (temp.GetComponent<Collider>()!=null) {
-				temp.GetComponent<Collider>().enabled=false;
+			GameObject part =(GameObject)target[i];
+			part.gameObject.GetComponent<Renderer>().enabled = false;
+			if (part.GetComponent<Collider>()!=null) {
+				part.GetComponent<Collider>().enabled=false;
 			}
 		}
 	}
@@ -352,22 +351,22 @@ public class ChooseGroup : MonoBehaviour
 		int hide_show_num=my_hide_G.Count;
 		for (int i =0; i<hide_show_num; i++)
         {	
-			GameObject temp =(GameObject)my_hide_G[i];
-			temp.gameObject.GetComponent<Renderer>().enabled = false;
-			if (temp.GetComponent<Collider>()!=null)
+			GameObject part =(GameObject)my_hide_G[i];
+			part.gameObject.GetComponent<Renderer>().enabled = false;
+			if (part.GetComponent<Collider>()!=null)
             {
-				temp.GetComponent<Collider>().enabled=false;
+				part.GetComponent<Collider>().enabled=false;
 			}
 		}
 
 		int show_num = my_show_G.Count;
 		for (int i =0; i < show_num; i++)
         {
-			GameObject temp =(GameObject)my_show_G[i];
-			temp.gameObject.GetComponent<Renderer>().enabled = true;
-			if (temp.GetComponent<Collider>()!=null)
+			GameObject part =(GameObject)my_show_G[i];
+			part.gameObject.GetComponent<Renderer>().enabled = true;
+			if (part.GetComponent<Collider>()!=null)
             {
-				temp.GetComponent<Collider>().enabled=true;
+				part.GetComponent<Collider>().enabled=true;
 			}
 		}
 	}
@@ -399,21 +398,21 @@ public class ChooseGroup : MonoBehaviour
     {
 		for (int i =0; i<my_show_G.Count; i++)
         {	
-			GameObject temp =(GameObject)my_show_G[i];
-			temp.gameObject.GetComponent<Renderer>().enabled = false;
-			if (temp.GetComponent<Collider>()!=null)
+			GameObject part =(GameObject)my_show_G[i];
+			part.gameObject.GetComponent<Renderer>().enabled = false;
+			if (part.GetComponent<Collider>()!=null)
             {
-				temp.GetComponent<Collider>().enabled = false;
+				part.GetComponent<Collider>().enabled = false;
 			}
 		}
 
 		for (int i =0; i<my_hide_G.Count; i++)
         {	
-			GameObject temp =(GameObject)my_hide_G[i];
-			temp.gameObject.GetComponent<Renderer>().enabled = true;
-			if (temp.GetComponent<Collider>()!=null)
+			GameObject part =(GameObject)my_hide_G[i];
+			part.gameObject.GetComponent<Renderer>().enabled = true;
+			if (part.GetComponent<Collider>()!=null)
             {
-				temp.GetComponent<Collider>().enabled=true;
+				part.GetComponent<Collider>().enabled=true;
 			}
 		}
 	}
