@@ -132,39 +132,39 @@ public class ConfigurationCenter
     public void Init(string file_path,string sheet_name)
     {
         NewExcelOperator reader = new NewExcelOperator();
-        BlueTable ListBet = reader.ExcelReader(file_path, sheet_name, "A", "A");
-        if (ListBet != null)
+        BlueTable tabNames = reader.ExcelReader(file_path, sheet_name, "A", "A");
+        if (tabNames != null)
         {
             // An empty first cell returns with nothing loaded and no log, leaving config_string
             // null.
-            if (ListBet[0][0].ToString() != string.Empty)
+            if (tabNames[0][0].ToString() != string.Empty)
             {
                 // A single error flag for every row of every sheet. It is passed by ref to each
                 // parser and checked by Debug_logError after each field.
                 bool is_right = true;
 
                
-                config_string = new string[ListBet.RowCount];
-                style_button = new GUIStyle[ListBet.RowCount];
+                config_string = new string[tabNames.RowCount];
+                style_button = new GUIStyle[tabNames.RowCount];
 
                 // All tabs start with the unselected style; DrawWindow sets the highlight on its
                 // first draw.
-                for (int i = 0; i < ListBet.RowCount; i++)
+                for (int i = 0; i < tabNames.RowCount; i++)
                 {
                   
                     style_button[i] = hui_style;
                 }
 
 
-                for (int i = 0; i < ListBet.RowCount; i++)
+                for (int i = 0; i < tabNames.RowCount; i++)
                 {
                     List<ConfigData> _CDlist = new List<ConfigData>();
-                    config_string[i] = ListBet[i][0].ToString();
+                    config_string[i] = tabNames[i][0].ToString();
                     // Columns A to P give sixteen cells per row, read below by index 0 to 15:
                     // name, type, rect, text, normal and active background, font, font size, text
                     // colour, alignment, max length, toolbar index, toggle state, slider value,
                     // slider minimum, slider maximum.
-                    BlueTable table = reader.ExcelReader(file_path, ListBet[i][0].ToString(), "A", "P");
+                    BlueTable table = reader.ExcelReader(file_path, tabNames[i][0].ToString(), "A", "P");
                     if (table != null && table.RowCount != 0)
                     {
                         for (int j = 0; j < table.RowCount; j++)
@@ -290,7 +290,7 @@ public class ConfigurationCenter
                     {
                         // Stops at the first empty or missing sheet. Tabs read before it stay in the
                         // dictionary, and the remaining config_string entries stay null.
-                        Debug.LogError("路径：" + file_path + "，Sheet：" + ListBet[i][0].ToString() + "，表格加载为空，请检查！");
+                        Debug.LogError("路径：" + file_path + "，Sheet：" + tabNames[i][0].ToString() + "，表格加载为空，请检查！");
                         return;
                     }
                     _ConfigStrDic.Add(config_string[i], _CDlist);
@@ -415,9 +415,9 @@ public class ConfigurationCenter
                     }
 
                     // Saves and restores the skin's label font size around the draw.
-                    int temp2 = GUI.skin.label.fontSize;
+                    int savedFontSize = GUI.skin.label.fontSize;
                     GUI.Label(list_by_key[i].rect, list_by_key[i].txt, list_by_key[i].guiStyle);
-                    GUI.skin.label.fontSize = temp2;
+                    GUI.skin.label.fontSize = savedFontSize;
                 }
                 else if (list_by_key[i].type == GUIType.Texture2D)
                 {
