@@ -32,14 +32,14 @@ public class GIFOnOBJ : MonoBehaviour
     {
         //防止因为加载图片出现第一次卡顿情况
         Image gif;
-        string mgif = @"/Resources/_Sketch/Texture/2.gif";
-        if (!_gifDic.ContainsKey(mgif))
+        string gifPath = @"/Resources/_Sketch/Texture/2.gif";
+        if (!_gifDic.ContainsKey(gifPath))
         {
             // Image.FromFile reads from disk under Application.dataPath, so the file must exist
             // there at run time.
-            gif = Image.FromFile(Application.dataPath + mgif);
+            gif = Image.FromFile(Application.dataPath + gifPath);
             _mTexture2Ds = GifToTextureByCS(gif);
-            _gifDic.Add(mgif, _mTexture2Ds);
+            _gifDic.Add(gifPath, _mTexture2Ds);
         }
     }
 
@@ -117,14 +117,14 @@ public class GIFOnOBJ : MonoBehaviour
                 System.Drawing.Graphics.FromImage(newBitMap).DrawImage(image, System.Drawing.Point.Empty);
 
                 Texture2D t2d = new Texture2D(newBitMap.Width, newBitMap.Height);
-                for (int subxx = 0; subxx < newBitMap.Width; subxx++)
+                for (int pixelX = 0; pixelX < newBitMap.Width; pixelX++)
                 {
-                    for (int subyy = 0; subyy < newBitMap.Height; subyy++)
+                    for (int pixelY = 0; pixelY < newBitMap.Height; pixelY++)
                     {
-                        System.Drawing.Color c = newBitMap.GetPixel(subxx, subyy);
+                        System.Drawing.Color c = newBitMap.GetPixel(pixelX, pixelY);
                         // Flips rows, because System.Drawing counts y from the top and Texture2D
                         // from the bottom; with height 100, source row 0 goes to row 99.
-                        t2d.SetPixel(subxx, newBitMap.Height - 1 - subyy, new Color32(c.R, c.G, c.B, c.A));
+                        t2d.SetPixel(pixelX, newBitMap.Height - 1 - pixelY, new Color32(c.R, c.G, c.B, c.A));
                     }
                 }
                 // Apply uploads the pixels set above to the texture.
