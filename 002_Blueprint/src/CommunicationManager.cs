@@ -36,18 +36,18 @@ public class CommunicationManager : MonoBehaviour
             string line;
             while ((line = sr.ReadLine()) != null)
             {
-                string[] strArray = line.Split(':');
-                if (strArray[0] == "远程IP")
+                string[] lineParts = line.Split(':');
+                if (lineParts[0] == "远程IP")
                 {
-                    remoteIP = strArray[1];
+                    remoteIP = lineParts[1];
                 }
-                if (strArray[0] == "远程通讯端口")
+                if (lineParts[0] == "远程通讯端口")
                 {
-                    remotePort = int.Parse(strArray[1]);
+                    remotePort = int.Parse(lineParts[1]);
                 }
-                if (strArray[0] == "本地监听端口")
+                if (lineParts[0] == "本地监听端口")
                 {
-                    listenPort = int.Parse(strArray[1]);
+                    listenPort = int.Parse(lineParts[1]);
                 }
             }
             }
@@ -83,9 +83,9 @@ public class CommunicationManager : MonoBehaviour
     public void ProcessMessage(string message)
     {
         Debug.Log("CommunicationManager ProcessMessage:" + message);
-        string flag = message.Substring(0, 1);
+        string messageType = message.Substring(0, 1);
         string content = message.Substring(1, message.Length - 2);
-        if (flag == "A")
+        if (messageType == "A")
         {
             if (content == "1")
             {
@@ -104,7 +104,7 @@ public class CommunicationManager : MonoBehaviour
                 Debug.LogError(message + "传递命令格式错误" + content + "----" + content.Length);
             }
         }
-        else if (flag == "B")
+        else if (messageType == "B")
         {
             string[] contentArray = content.Split('|');
             if (contentArray.Length == 2)
@@ -116,7 +116,7 @@ public class CommunicationManager : MonoBehaviour
                 Debug.LogError(message + "传递参数格式错误" + content + "----" + content.Length);
             }
         }
-        else if (flag == "C")
+        else if (messageType == "C")
         {
             string objName = content;
             GameObject obj;
