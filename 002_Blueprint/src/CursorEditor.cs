@@ -76,14 +76,14 @@ public class CursorEditor : MonoBehaviour
 				// 1080-pixel screen a marker at GUI y 100 becomes screen y 980.
 				if (GUI.Button(new Rect(UnityEngine.Screen.width - 200, 100, 180, 30), "记录信息") && GameObject.Find(obj_start) != null && GameObject.Find(obj_end) != null)
 				{
-					Vector3 vec = this.vec_start;
-					vec.y = Screen.height - vec.y;
-                    vec.z = (FuncPara.MainCameraObj.transform.position - GameObject.Find(obj_start).transform.position).magnitude;
-					Vector3 vec1 = this.vec_end;
-					vec1.y = Screen.height - vec1.y;
-					vec1.z = (FuncPara.MainCameraObj.transform.position - GameObject.Find(obj_end).transform.position).magnitude;
+					Vector3 startPoint = this.vec_start;
+					startPoint.y = Screen.height - startPoint.y;
+                    startPoint.z = (FuncPara.MainCameraObj.transform.position - GameObject.Find(obj_start).transform.position).magnitude;
+					Vector3 endPoint = this.vec_end;
+					endPoint.y = Screen.height - endPoint.y;
+					endPoint.z = (FuncPara.MainCameraObj.transform.position - GameObject.Find(obj_end).transform.position).magnitude;
 
-                    gameObject.GetComponent<MotionEditor>().cursorMoveBack(FuncPara.MainCameraObj.GetComponent<Camera>().ScreenToWorldPoint(vec), FuncPara.MainCameraObj.GetComponent<Camera>().ScreenToWorldPoint(vec1));
+                    gameObject.GetComponent<MotionEditor>().cursorMoveBack(FuncPara.MainCameraObj.GetComponent<Camera>().ScreenToWorldPoint(startPoint), FuncPara.MainCameraObj.GetComponent<Camera>().ScreenToWorldPoint(endPoint));
 				}
 			}
 			else if (type == 2)
@@ -102,14 +102,14 @@ public class CursorEditor : MonoBehaviour
 				}
 				if (GUI.Button(new Rect(UnityEngine.Screen.width - 200, 100, 180, 30), "记录信息") && GameObject.Find(obj_start) != null && GameObject.Find(obj_center) != null)
 				{
-					Vector3 vec = this.vec_start;
-					vec.y = Screen.height - vec.y;
-                    vec.z = (FuncPara.MainCameraObj.transform.position - GameObject.Find(obj_start).transform.position).magnitude;
-                    Vector3 vec1 = this.vec_center;
-					vec1.y = Screen.height - vec1.y;
-                    vec1.z = (FuncPara.MainCameraObj.transform.position - GameObject.Find(obj_center).transform.position).magnitude;
+					Vector3 startPoint = this.vec_start;
+					startPoint.y = Screen.height - startPoint.y;
+                    startPoint.z = (FuncPara.MainCameraObj.transform.position - GameObject.Find(obj_start).transform.position).magnitude;
+                    Vector3 centerPoint = this.vec_center;
+					centerPoint.y = Screen.height - centerPoint.y;
+                    centerPoint.z = (FuncPara.MainCameraObj.transform.position - GameObject.Find(obj_center).transform.position).magnitude;
 
-					gameObject.GetComponent<MotionEditor>().cursorMoveBack_Circle(FuncPara.MainCameraObj.GetComponent<Camera>().ScreenToWorldPoint(vec), FuncPara.MainCameraObj.GetComponent<Camera>().ScreenToWorldPoint(vec1));
+					gameObject.GetComponent<MotionEditor>().cursorMoveBack_Circle(FuncPara.MainCameraObj.GetComponent<Camera>().ScreenToWorldPoint(startPoint), FuncPara.MainCameraObj.GetComponent<Camera>().ScreenToWorldPoint(centerPoint));
 				}
 			}
 		}
