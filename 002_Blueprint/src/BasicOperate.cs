@@ -409,19 +409,19 @@ public class BasicOperate : MonoBehaviour {
 			Debug.LogError ("文件不存在：");
 		}
 		else {
-			string strsession = string.Empty;
+			string keyErrorMsg = string.Empty;
 			//	主键设置
-			if (!tableSet ["MAIN"].SetPrimaryKey ("ID", ref strsession)) {
-				Debug.LogError ("设置主键错误信息：" + strsession);
+			if (!tableSet ["MAIN"].SetPrimaryKey ("ID", ref keyErrorMsg)) {
+				Debug.LogError ("设置主键错误信息：" + keyErrorMsg);
 			}
-			if (!tableSet ["TIPS"].SetPrimaryKey ("ID", ref strsession)) {
-				Debug.LogError ("设置主键错误信息：" + strsession);
+			if (!tableSet ["TIPS"].SetPrimaryKey ("ID", ref keyErrorMsg)) {
+				Debug.LogError ("设置主键错误信息：" + keyErrorMsg);
 			}
-			if (!tableSet ["PROGRAM"].SetPrimaryKey ("ID", ref strsession)) {
-				Debug.LogError ("设置主键错误信息：" + strsession);
+			if (!tableSet ["PROGRAM"].SetPrimaryKey ("ID", ref keyErrorMsg)) {
+				Debug.LogError ("设置主键错误信息：" + keyErrorMsg);
 			}
-			if (!tableSet ["TRIGGER"].SetPrimaryKey ("ID", ref strsession)) {
-				Debug.LogError ("设置主键错误信息：" + strsession);
+			if (!tableSet ["TRIGGER"].SetPrimaryKey ("ID", ref keyErrorMsg)) {
+				Debug.LogError ("设置主键错误信息：" + keyErrorMsg);
 			}
 			
 			for (int i = 0; i < tableSet ["MAIN"].RowCount; i++) {
