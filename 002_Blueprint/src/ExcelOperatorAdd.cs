@@ -33,12 +33,12 @@ public class ExcelOperatorAdd
         arguments += " " + filePath;
         arguments += " " + sheetName;
         arguments += " " + columnNum;
-        string temp = strList[0];
+        string joinedContent = strList[0];
         for (int i = 1; i < strList.Count; i++)
         {
-            temp += "&" + strList[i];
+            joinedContent += "&" + strList[i];
         }
-        arguments += " " + temp;
+        arguments += " " + joinedContent;
         // A new Process per call replaces the previous reference; earlier launches keep running on
         // their own.
         if (_myProcess != null) _myProcess.Dispose();
