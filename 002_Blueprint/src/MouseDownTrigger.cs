@@ -41,7 +41,7 @@ public class MouseDownTrigger : TriggerInfo
 	/// <summary>
 	/// Stops a second delay thread from starting for the same step; only InfoGet resets it.
 	/// </summary>
-	bool StartMouseDownIEnumerator = false;
+	bool mouseDownThreadStarted = false;
 	float _keyHoldStart = -1;
 	TriggerUnit tempUnit = new TriggerUnit();
     public override void InfoGet(string triggerKeyStr, Blueprint.Data.BlueTableRow triggerRowData)
@@ -218,7 +218,7 @@ public class MouseDownTrigger : TriggerInfo
         }
         TriggerManager.triggerUnitList.Add(tempUnit);
 		// Reset for each step so that the next delayed click can start a thread.
-		StartMouseDownIEnumerator = false;
+		mouseDownThreadStarted = false;
     }
 
     /// <summary>
@@ -252,11 +252,11 @@ public class MouseDownTrigger : TriggerInfo
 							// thread instead of testing at once.
 							if (TriggerManager._triggerLimitTime > 0)
 							{
-								if(!StartMouseDownIEnumerator)
+								if(!mouseDownThreadStarted)
 								{
-                                    System.Threading.Thread tmpMouse = new System.Threading.Thread(MouseDownThread);
-                                    tmpMouse.Start(TriggerManager._triggerLimitTime);
-                                    StartMouseDownIEnumerator = true;
+                                    System.Threading.Thread delayThread = new System.Threading.Thread(MouseDownThread);
+                                    delayThread.Start(TriggerManager._triggerLimitTime);
+                                    mouseDownThreadStarted = true;
 								}
 							}
                            else
@@ -301,11 +301,11 @@ public class MouseDownTrigger : TriggerInfo
                 {                    
                     if (TriggerManager._triggerLimitTime > 0)
                     {
-                        if (!StartMouseDownIEnumerator)
+                        if (!mouseDownThreadStarted)
                         {
-                            System.Threading.Thread tmpMouse = new System.Threading.Thread(MouseDownThread);
-                            tmpMouse.Start(TriggerManager._triggerLimitTime);
-                            StartMouseDownIEnumerator = true;
+                            System.Threading.Thread delayThread = new System.Threading.Thread(MouseDownThread);
+                            delayThread.Start(TriggerManager._triggerLimitTime);
+                            mouseDownThreadStarted = true;
                         }
                     }
                     else
@@ -401,11 +401,11 @@ public class MouseDownTrigger : TriggerInfo
                     {
                         if (TriggerManager._triggerLimitTime > 0)
                         {
-                            if (!StartMouseDownIEnumerator)
+                            if (!mouseDownThreadStarted)
                             {
-                                System.Threading.Thread tmpMouse = new System.Threading.Thread(MouseDownThread);
-                                tmpMouse.Start(TriggerManager._triggerLimitTime);
-                                StartMouseDownIEnumerator = true;
+                                System.Threading.Thread delayThread = new System.Threading.Thread(MouseDownThread);
+                                delayThread.Start(TriggerManager._triggerLimitTime);
+                                mouseDownThreadStarted = true;
                             }
                         }
                         else
