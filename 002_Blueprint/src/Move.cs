@@ -214,16 +214,16 @@ public class Move : MonoBehaviour
                                     // step clamped to zero starts nothing.
                                     if (tmpTargetDis != 0)
                                     {
-                                        string[] splitOpps = splitRelatedMotion[1].Split(',');
+                                        string[] targetNames = splitRelatedMotion[1].Split(',');
                                         string[] splitRelatedMotionUnits = splitRelatedMotion[2].Split(',');
-                                        for (int k = 0; k < splitOpps.Length; k++)
+                                        for (int k = 0; k < targetNames.Length; k++)
                                         {
-                                            if (splitOpps[k] != string.Empty)
+                                            if (targetNames[k] != string.Empty)
                                             {
                                                 // '$' plus the variable name is replaced by this
                                                 // frame's step. With variable x, step 0.5 and
                                                 // expression '$x*2', the text becomes '0.5*2'.
-                                                string tmpRelatedTmpFuncPara = splitRelatedMotionUnits[k].Replace("$" + _returnValue, tmpTargetDis.ToString(System.Globalization.CultureInfo.InvariantCulture));
+                                                string expressionText = splitRelatedMotionUnits[k].Replace("$" + _returnValue, tmpTargetDis.ToString(System.Globalization.CultureInfo.InvariantCulture));
                                                 float tmpValue = 0;
                                                 // A single shared expression slot named TmpTmp is
                                                 // created on first use and then rewritten, so each
@@ -231,17 +231,17 @@ public class Move : MonoBehaviour
                                                 // replaces it.
                                                 if (!ExpressionManager.IsCreatedExpression("TmpTmp"))
                                                 {
-                                                    ExpressionManager.CreateExpression("TmpTmp", tmpRelatedTmpFuncPara);
+                                                    ExpressionManager.CreateExpression("TmpTmp", expressionText);
                                                 }
                                                 else
                                                 {
-                                                    ExpressionManager.ChangeExpression("TmpTmp", tmpRelatedTmpFuncPara);
+                                                    ExpressionManager.ChangeExpression("TmpTmp", expressionText);
                                                 }
                                                 tmpValue = float.Parse(ExpressionManager.GetValue("TmpTmp").ToString());
                                                 // The target's first character is dropped to get the
                                                 // name passed to ChangeValue, so '$a' sets a.
-                                                ExpressionManager.ChangeValue(splitOpps[k].Substring(1), tmpValue);
-                                                Debug.Log(splitOpps[k] + " 联动运动参数：" + tmpValue);
+                                                ExpressionManager.ChangeValue(targetNames[k].Substring(1), tmpValue);
+                                                Debug.Log(targetNames[k] + " 联动运动参数：" + tmpValue);
                                             }
                                         }
                                         // The first segment's motion name goes to
