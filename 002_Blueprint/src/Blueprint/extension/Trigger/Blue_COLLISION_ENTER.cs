@@ -189,7 +189,7 @@ namespace Blueprint.extension.Trigger
                 }
             }
             // Watches this trigger's own GameObject unless a third parameter names another.
-            GameObject go2 = this.gameObject;
+            GameObject watchedObject = this.gameObject;
             if (para_array.Length > 2)
             {
 
@@ -201,7 +201,7 @@ namespace Blueprint.extension.Trigger
                         {
                             // A variable of the wrong type makes the cast throw; the catch logs it
                             // and returns false.
-                            go2 = ((BlueGameObject)BlueVarManager.GetBlueVar(para_array[2].Substring(1, para_array[2].Length - 1))).Value;
+                            watchedObject = ((BlueGameObject)BlueVarManager.GetBlueVar(para_array[2].Substring(1, para_array[2].Length - 1))).Value;
                         }
                         catch
                         {
@@ -217,11 +217,11 @@ namespace Blueprint.extension.Trigger
                 }
                 else
                 {
-                    go2 = GameObjectTools.FindGameObject(para_array[2]);
+                    watchedObject = GameObjectTools.FindGameObject(para_array[2]);
                 }
 
                 // Covers both a name that was not found and a variable whose Value is null.
-                if (go2 == null)
+                if (watchedObject == null)
                 {
                     Debug.LogError("COLLISION_ENTER|碰撞进入 触发中，物体" + para_array[2] + "在场景中不存在！");
                     return false;
@@ -230,7 +230,7 @@ namespace Blueprint.extension.Trigger
 
             // The handler is subscribed only after every check passes, so a failed parse never
             // leaves a live handler.
-            _collisionHelper = Blue_System_Conllision_Helper.Add(go2);
+            _collisionHelper = Blue_System_Conllision_Helper.Add(watchedObject);
             _collisionHelper.CollisionEnter += CollisionEnter;
 
             return true;

@@ -189,7 +189,7 @@ namespace Blueprint.extension.Trigger
             }
             // Watched object defaults to this trigger's GameObject when no third parameter is
             // given.
-            GameObject go2 = this.gameObject;
+            GameObject watchedObject = this.gameObject;
             if (para_array.Length > 2)
             {
                 if (para_array[2].StartsWith("*"))
@@ -200,7 +200,7 @@ namespace Blueprint.extension.Trigger
                         {
                             // A non-BlueGameObject variable makes this cast throw, and the catch
                             // reports it and returns false.
-                            go2 = ((BlueGameObject) BlueVarManager.GetBlueVar(para_array[2].Substring(1, para_array[2].Length - 1))).Value;
+                            watchedObject = ((BlueGameObject) BlueVarManager.GetBlueVar(para_array[2].Substring(1, para_array[2].Length - 1))).Value;
                         }
                         catch
                         {
@@ -216,12 +216,12 @@ namespace Blueprint.extension.Trigger
                 }
                 else
                 {
-                    go2 = GameObjectTools.FindGameObject(para_array[2]);
+                    watchedObject = GameObjectTools.FindGameObject(para_array[2]);
                 }
 
                 // Rejects both a lookup by name that found nothing and a variable whose Value is
                 // null.
-                if (go2 == null)
+                if (watchedObject == null)
                 {
                     Debug.LogError("COLLISION_ENTER_2D|碰撞进入2D 触发中，物体" + para_array[2] + "在场景中不存在！");
                     return false;
@@ -229,7 +229,7 @@ namespace Blueprint.extension.Trigger
             }
 
             // Hooking the event is the final step, reached only after all parameters validate.
-            _collisionHelper = Blue_System_Conllision_Helper.Add(go2);
+            _collisionHelper = Blue_System_Conllision_Helper.Add(watchedObject);
             _collisionHelper.CollisionEnter2D += CollisionEnter2D;
 
             return true;

@@ -185,7 +185,7 @@ namespace Blueprint.extension.Trigger
                 }
             }
             // Falls back to this trigger's GameObject when the third parameter is omitted.
-            GameObject go2 = this.gameObject;
+            GameObject watchedObject = this.gameObject;
             if (para_array.Length > 2)
             {
                 if (para_array[2].StartsWith("*"))
@@ -196,7 +196,7 @@ namespace Blueprint.extension.Trigger
                         {
                             // A variable of another type makes the cast throw; the catch logs it
                             // and returns false.
-                            go2 = ((BlueGameObject) BlueVarManager.GetBlueVar(para_array[2].Substring(1, para_array[2].Length - 1))).Value;
+                            watchedObject = ((BlueGameObject) BlueVarManager.GetBlueVar(para_array[2].Substring(1, para_array[2].Length - 1))).Value;
                         }
                         catch
                         {
@@ -212,11 +212,11 @@ namespace Blueprint.extension.Trigger
                 }
                 else
                 {
-                    go2 = GameObjectTools.FindGameObject(para_array[2]);
+                    watchedObject = GameObjectTools.FindGameObject(para_array[2]);
                 }
 
                 // Rejects both a name not found in the scene and a variable whose Value is null.
-                if (go2 == null)
+                if (watchedObject == null)
                 {
                     Debug.LogError("COLLISION_EXIT_2D|碰撞移出2D 触发中，物体" + para_array[2] + "在场景中不存在！");
                     return false;
@@ -224,7 +224,7 @@ namespace Blueprint.extension.Trigger
             }
 
             // The handler is attached only after all validation passes.
-            _collisionHelper = Blue_System_Conllision_Helper.Add(go2);
+            _collisionHelper = Blue_System_Conllision_Helper.Add(watchedObject);
             _collisionHelper.CollisionExit2D += CollisionExit2D;
 
             return true;

@@ -1704,16 +1704,16 @@ namespace Blueprint.extension.Trigger
                 {
                     // Splits on both the ASCII comma and the full-width comma. Entries are not
                     // trimmed, so "a, b" yields " b" with a leading space.
-                    string[] strArray = para_array[1].Split(new char[] { ',', '，' });
-                    for(int i = 0; i < strArray.Length; i++)
+                    string[] filterNames = para_array[1].Split(new char[] { ',', '，' });
+                    for(int i = 0; i < filterNames.Length; i++)
                     {
-                        if(strArray[i].StartsWith("*"))
+                        if(filterNames[i].StartsWith("*"))
                         {
                             // A variable filter entry must exist, must be exactly a BlueGameObject
                             // and must already hold an object with a Collider.
-                            if(BlueVarManager.IsCreated(strArray[i].Substring(1)))
+                            if(BlueVarManager.IsCreated(filterNames[i].Substring(1)))
                             {
-                                IBlueVar blueVar = BlueVarManager.GetBlueVar(strArray[i].Substring(1));
+                                IBlueVar blueVar = BlueVarManager.GetBlueVar(filterNames[i].Substring(1));
                                 if(blueVar.GetType().Equals(typeof(BlueGameObject)))
                                 {
                                     if(((BlueGameObject)blueVar).Value != null && ((BlueGameObject)blueVar).Value.GetComponent<Collider>() != null)
@@ -1724,19 +1724,19 @@ namespace Blueprint.extension.Trigger
                                     }
                                     else
                                     {
-                                        Debug.LogError(("TRIGGER_ENTER|触发器进入 触发传入参数格式错误： + " + strArray[i]) + "，该物体不存在Collider组件，请检查！");
+                                        Debug.LogError(("TRIGGER_ENTER|触发器进入 触发传入参数格式错误： + " + filterNames[i]) + "，该物体不存在Collider组件，请检查！");
                                         return false;
                                     }
                                 }
                                 else
                                 {
-                                    Debug.LogError(("TRIGGER_ENTER|触发器进入 触发传入参数格式错误： + " + strArray[i]) + "，应为以*开头的BlueGameObject变量，请检查！");
+                                    Debug.LogError(("TRIGGER_ENTER|触发器进入 触发传入参数格式错误： + " + filterNames[i]) + "，应为以*开头的BlueGameObject变量，请检查！");
                                     return false;
                                 }
                             }
                             else
                             {
-                                Debug.LogError(("TRIGGER_ENTER|触发器进入 触发传入参数格式错误： + " + strArray[i]) + "，该BlueGameObject变量未创建，请检查公式表填写！");
+                                Debug.LogError(("TRIGGER_ENTER|触发器进入 触发传入参数格式错误： + " + filterNames[i]) + "，该BlueGameObject变量未创建，请检查公式表填写！");
                                 return false;
                             }
                         }
@@ -1744,23 +1744,23 @@ namespace Blueprint.extension.Trigger
                         {
                             // A named entry is resolved once, here, and wrapped in a new
                             // BlueGameObject that the rest of the program does not share.
-                            GameObject gameObject = GameObjectTools.FindGameObject(strArray[i]);
-                            if(gameObject == null)
+                            GameObject filterObject = GameObjectTools.FindGameObject(filterNames[i]);
+                            if(filterObject == null)
                             {
-                                Debug.LogError(("TRIGGER_ENTER|触发器进入 触发传入参数格式错误： + " + strArray[i]) + "，该物体不存在，请检查！");
+                                Debug.LogError(("TRIGGER_ENTER|触发器进入 触发传入参数格式错误： + " + filterNames[i]) + "，该物体不存在，请检查！");
                                 return false;
                             }
                             // Entries without a Collider are rejected, since they could never
                             // enter a trigger.
-                            if(gameObject.GetComponent<Collider>() != null)
+                            if(filterObject.GetComponent<Collider>() != null)
                             {
                                 BlueGameObject item = new BlueGameObject();
-                                item.Value = gameObject;
+                                item.Value = filterObject;
                                 this._colliderGameObjectList.Add(item);
                             }
                             else
                             {
-                                Debug.LogError(("TRIGGER_ENTER|触发器进入 触发传入参数格式错误： + " + strArray[i]) + "，该物体不存在Collider组件，请检查！");
+                                Debug.LogError(("TRIGGER_ENTER|触发器进入 触发传入参数格式错误： + " + filterNames[i]) + "，该物体不存在Collider组件，请检查！");
                                 return false;
                             }
                         }
@@ -1769,7 +1769,7 @@ namespace Blueprint.extension.Trigger
             }
             // The watched trigger object defaults to the trigger's own GameObject when only one or
             // two parameters are given.
-            GameObject gameObject2 = base.gameObject;
+            GameObject watchedObject = base.gameObject;
             if(para_array.Length > 2)
             {
                 if(para_array[2].StartsWith("*"))
@@ -1780,7 +1780,7 @@ namespace Blueprint.extension.Trigger
                         {
                             // The third parameter may name a variable. A wrong type throws and is
                             // reported below.
-                            gameObject2 = ((BlueGameObject)BlueVarManager.GetBlueVar(para_array[2].Substring(1))).Value;
+                            watchedObject = ((BlueGameObject)BlueVarManager.GetBlueVar(para_array[2].Substring(1))).Value;
                         }
                         catch
                         {
@@ -1796,10 +1796,10 @@ namespace Blueprint.extension.Trigger
                 }
                 else
                 {
-                    gameObject2 = GameObjectTools.FindGameObject(para_array[2]);
+                    watchedObject = GameObjectTools.FindGameObject(para_array[2]);
                 }
                 // Rejects an unresolved target before the helper is added.
-                if(gameObject2 == null)
+                if(watchedObject == null)
                 {
                     Debug.LogError(("TRIGGER_ENTER|触发器进入 触发中，物体" + para_array[2]) + "在场景中不存在！");
                     return false;
@@ -1807,7 +1807,7 @@ namespace Blueprint.extension.Trigger
             }
             // Adds a new collision helper to the watched object and hooks only its 3D TriggerEnter
             // delegate, so 2D trigger entries are not observed.
-            this._collisionHelper = Blue_System_Conllision_Helper.Add(gameObject2);
+            this._collisionHelper = Blue_System_Conllision_Helper.Add(watchedObject);
             this._collisionHelper.TriggerEnter += new Blue_System_Conllision_Helper.TriggerDelegate(this.TriggerEnter);
             return true;
         }
