@@ -35,7 +35,7 @@ namespace Blueprint.extension.Factory
         /// </summary>
         private BlueFloat _moveSpeed = new BlueFloat();
         private BlueFloat _fastMoveSpeed = new BlueFloat();
-        private BlueFloat _upDownSpeed = new BlueFloat();
+        private BlueFloat _rotateSpeed = new BlueFloat();
         /// <summary>
         /// Launch speed in units per second set on a jump, and a downward acceleration in units per
         /// second squared. With these values a jump peaks after 15 / 40 = 0.375 seconds of unscaled
@@ -81,8 +81,8 @@ namespace Blueprint.extension.Factory
         /// <summary>
         /// Added by ParaParser to the character and its child, and destroyed in OnDestroy.
         /// </summary>
-        private SceneWanderingRotate _rotateIns1;
-        private SceneWanderingRotate _rotateIns2;
+        private SceneWanderingRotate _yawRotate;
+        private SceneWanderingRotate _pitchRotate;
 
         private enum Key
         {
@@ -105,15 +105,15 @@ namespace Blueprint.extension.Factory
         /// </summary>
         private void OnDestroy()
         {
-            if (_rotateIns1 != null)
+            if (_yawRotate != null)
             {
-                Destroy(_rotateIns1);
-                _rotateIns1 = null;
+                Destroy(_yawRotate);
+                _yawRotate = null;
             }
-            if (_rotateIns2 != null)
+            if (_pitchRotate != null)
             {
-                Destroy(_rotateIns2);
-                _rotateIns2 = null;
+                Destroy(_pitchRotate);
+                _pitchRotate = null;
             }
         }
 
@@ -213,10 +213,10 @@ namespace Blueprint.extension.Factory
             else
             {
                 // Literal form: the text is looked up as an object in the current scene.
-                var g = GameObjectTools.FindGameObject(para_array[0]);
-                if (g != null)
+                var characterObject = GameObjectTools.FindGameObject(para_array[0]);
+                if (characterObject != null)
                 {
-                    _charactor = g.GetComponent<CharacterController>();
+                    _charactor = characterObject.GetComponent<CharacterController>();
                     if (_charactor == null)
                     {
                         Debug.LogError("SCENE_WANDERING|场景漫游 " + " 响应传入参数格式错误： " + para_array[0] + "，该物体不具有CharacterController组件！");
@@ -314,7 +314,7 @@ namespace Blueprint.extension.Factory
                     var blueVar = BlueVarManager.GetBlueVar(para_array[3].Substring(1));
                     if (blueVar.GetType() == typeof(BlueFloat))
                     {
-                        _upDownSpeed = (BlueFloat)blueVar;
+                        _rotateSpeed = (BlueFloat)blueVar;
 
                     }
                     else
@@ -333,7 +333,7 @@ namespace Blueprint.extension.Factory
             {
                 try
                 {
-                    _upDownSpeed.Value = float.Parse(para_array[3]);
+                    _rotateSpeed.Value = float.Parse(para_array[3]);
                 }
                 catch
                 {
@@ -343,21 +343,21 @@ namespace Blueprint.extension.Factory
             }
 
             // Sensitivity is copied into the components as a float at this point. The key turning
-            // in Update instead reads _upDownSpeed.Value every frame.
-            _rotateIns1 = _charactor.gameObject.AddComponent<SceneWanderingRotate>();
+            // in Update instead reads _rotateSpeed.Value every frame.
+            _yawRotate = _charactor.gameObject.AddComponent<SceneWanderingRotate>();
             // MouseX yaws the character body about its own vertical axis.
-            _rotateIns1.axes = SceneWanderingRotate.RotationAxes.MouseX;
-            _rotateIns1.sensitivityX = _upDownSpeed.Value;
-            _rotateIns1.sensitivityY = _upDownSpeed.Value;
+            _yawRotate.axes = SceneWanderingRotate.RotationAxes.MouseX;
+            _yawRotate.sensitivityX = _rotateSpeed.Value;
+            _yawRotate.sensitivityY = _rotateSpeed.Value;
 
             // Pitch goes on child 0 only, so tilting the view does not tilt the controller's body.
             if (_charactor.transform.childCount > 0)
             {
                 _childTrans = _charactor.transform.GetChild(0);
-                _rotateIns2 = _childTrans.gameObject.AddComponent<SceneWanderingRotate>();
-                _rotateIns2.axes = SceneWanderingRotate.RotationAxes.MouseY;
-                _rotateIns2.sensitivityX = _upDownSpeed.Value;
-                _rotateIns2.sensitivityY = _upDownSpeed.Value;
+                _pitchRotate = _childTrans.gameObject.AddComponent<SceneWanderingRotate>();
+                _pitchRotate.axes = SceneWanderingRotate.RotationAxes.MouseY;
+                _pitchRotate.sensitivityX = _rotateSpeed.Value;
+                _pitchRotate.sensitivityY = _rotateSpeed.Value;
             }
 
             return true;
@@ -439,12 +439,12 @@ namespace Blueprint.extension.Factory
                         {
                             // Turns in world space about the vertical, so the yaw stays level even
                             // if the body is tilted.
-                            _charactor.transform.Rotate(Vector3.up * _upDownSpeed.Value * rate,Space.World);
+                            _charactor.transform.Rotate(Vector3.up * _rotateSpeed.Value * rate,Space.World);
                         }
 
                         if (Input.GetKey(KeyCode.Q))
                         {
-                            _charactor.transform.Rotate(-Vector3.up * _upDownSpeed.Value * rate,Space.World);
+                            _charactor.transform.Rotate(-Vector3.up * _rotateSpeed.Value * rate,Space.World);
                         }                       
                       
                         if (_childTrans != null)
@@ -456,7 +456,7 @@ namespace Blueprint.extension.Factory
                                 // and 200 does not.
                                 if ((_childTrans.eulerAngles.x < 90f && _childTrans.eulerAngles.x >= -1.0f) || _childTrans.eulerAngles.x>275.0f)
                                 {
-                                    _childTrans.Rotate(Vector3.left * _upDownSpeed.Value * rate);
+                                    _childTrans.Rotate(Vector3.left * _rotateSpeed.Value * rate);
                                 }
                             }
 
@@ -466,7 +466,7 @@ namespace Blueprint.extension.Factory
                                 // Z still turns but X does not.
                                 if ((_childTrans.eulerAngles.x < 85f && _childTrans.eulerAngles.x >= -1.0f) || _childTrans.eulerAngles.x>270.0f)
                                 {
-                                    _childTrans.Rotate(-Vector3.left * _upDownSpeed.Value * rate);
+                                    _childTrans.Rotate(-Vector3.left * _rotateSpeed.Value * rate);
                                 }
                             }
 
