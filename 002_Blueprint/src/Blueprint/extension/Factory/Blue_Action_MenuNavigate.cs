@@ -171,11 +171,11 @@ namespace Blueprint.extension.Factory
             }
             else
             {
-                GameObject turretGO = GameObjectTools.FindGameObject(para_array[2]);
-                if (turretGO)
+                GameObject cameraObject = GameObjectTools.FindGameObject(para_array[2]);
+                if (cameraObject)
                 {
                     // Replaces the shared field with a new holder, leaving any bound variable untouched.
-                    _cameraGameObject = new BlueGameObject { Value = turretGO };
+                    _cameraGameObject = new BlueGameObject { Value = cameraObject };
                 }
                 else
                 {
@@ -225,11 +225,11 @@ namespace Blueprint.extension.Factory
         private Vector3 StringToVector3(string vec_str)
         {
             // 格式类似于//1,1,1
-            string[] sArray = vec_str.Split(',', '，');
+            string[] components = vec_str.Split(',', '，');
             // Splits on an ASCII or full-width comma, so "1,2.5，3" gives (1, 2.5, 3); fewer than
             // three parts throws an index exception, and float.Parse throws on text that is not a
             // number.
-            return new Vector3(float.Parse(sArray[0], CultureInfo.InvariantCulture), float.Parse(sArray[1], CultureInfo.InvariantCulture), float.Parse(sArray[2], CultureInfo.InvariantCulture));
+            return new Vector3(float.Parse(components[0], CultureInfo.InvariantCulture), float.Parse(components[1], CultureInfo.InvariantCulture), float.Parse(components[2], CultureInfo.InvariantCulture));
         }
     }
 }
