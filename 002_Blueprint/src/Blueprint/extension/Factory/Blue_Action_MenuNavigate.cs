@@ -123,13 +123,13 @@ namespace Blueprint.extension.Factory
                     // Column 0 is the key and columns 1 to 3 hold "x,y,z" text; a repeated key
                     // keeps its first row and logs a warning with the cell position, which also
                     // happens for every row when the same sheet is parsed again.
-                    string navKey = tb[i][0].Trim().ToString();
+                    string navKey = tb[i][0].Trim();
                     if (!_navSet.ContainsKey(navKey))
                     {
                         Vector3[] vecArray = new Vector3[3];
-                        vecArray[0] = StringToVector3(tb[i][1].Trim().ToString());
-                        vecArray[1] = StringToVector3(tb[i][2].Trim().ToString());
-                        vecArray[2] = StringToVector3(tb[i][3].Trim().ToString());
+                        vecArray[0] = StringToVector3(tb[i][1].Trim());
+                        vecArray[1] = StringToVector3(tb[i][2].Trim());
+                        vecArray[2] = StringToVector3(tb[i][3].Trim());
                         _navSet.Add(navKey, vecArray);
                     }
                     else
