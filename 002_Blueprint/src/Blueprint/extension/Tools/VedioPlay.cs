@@ -95,15 +95,15 @@ namespace Blueprint.extension.Tools
             GUI.DragWindow();
         }
 
-        public      void    StartPlayMovie(string movieName,Rect tmpRect,bool tmpLoop)
+        public      void    StartPlayMovie(string movieName,Rect windowRect,bool loop)
         {
             if (!_movieTexDic.ContainsKey(movieName))
                 _movieTexDic.Add(movieName, (MovieTexture)Resources.Load("_Blueprint/Vedio/"+movieName));
 
             _movieTexture       = _movieTexDic[movieName];
-            _movieRect          = tmpRect;
-            _movieWindowRect    = tmpRect;
-            _movieTexture.loop  = tmpLoop;
+            _movieRect          = windowRect;
+            _movieWindowRect    = windowRect;
+            _movieTexture.loop  = loop;
             // The AudioListener and AudioSource are added only if missing, so repeated calls reuse
             // them.
             if (this.gameObject.GetComponent<AudioListener>()==null)
@@ -111,7 +111,7 @@ namespace Blueprint.extension.Tools
             if (this.gameObject.GetComponent<AudioSource>() == null)
                 this.gameObject.AddComponent<AudioSource>();            
             this.gameObject.GetComponent<AudioSource>().clip = _movieTexture.audioClip;
-            this.gameObject.GetComponent<AudioSource>().loop = tmpLoop;
+            this.gameObject.GetComponent<AudioSource>().loop = loop;
             // A clip that is already playing is left running rather than restarted.
             if (!_movieTexture.isPlaying)
             { 
@@ -126,9 +126,9 @@ namespace Blueprint.extension.Tools
             // Guards calls made before any movie has been started.
             if (_movieTexture != null)
                 _movieTexture.Stop();
-            AudioSource tmpAudio = this.gameObject.GetComponent<AudioSource>();
-            if (tmpAudio != null)
-                tmpAudio.Stop();
+            AudioSource audioSource = this.gameObject.GetComponent<AudioSource>();
+            if (audioSource != null)
+                audioSource.Stop();
             _showMovie = false;
         }
     }
