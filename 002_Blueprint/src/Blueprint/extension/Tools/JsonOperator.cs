@@ -29,9 +29,8 @@ namespace Blueprint.extension.Tools
         /// <returns></returns>
         public BlueTable Blue_JsonReader(string file_path, string sheet_name) {
             // Every sheet in the file is read and parsed, even though only one is returned.
-            BlueTableSet temp = Blue_JsonReader(file_path);
-            BlueTable table = temp[sheet_name];
-            return table;
+            BlueTableSet tableSet = Blue_JsonReader(file_path);
+            return tableSet[sheet_name];
         }
 
         /// <summary>
@@ -145,10 +144,9 @@ namespace Blueprint.extension.Tools
                 rows.Add(row);
             }
             data.Add(new JProperty(sheet_name, rows));
-            string file = file_path;
-            if (File.Exists(file))
-                File.Delete(file);
-            using (FileStream fs = File.Create(file)) {
+            if (File.Exists(file_path))
+                File.Delete(file_path);
+            using (FileStream fs = File.Create(file_path)) {
                 // JObject.ToString emits indented JSON, which is what gets stored.
                 byte[] jsonstr = new UTF8Encoding(true).GetBytes(data.ToString());
                 fs.Write(jsonstr, 0, jsonstr.Length);
@@ -184,10 +182,9 @@ namespace Blueprint.extension.Tools
                 // Removing a sheet name that is not present leaves the other sheets unchanged.
                 data.Remove(sheet_name);
             }
-            string file = file_path;
-            if (File.Exists(file))
-                File.Delete(file);
-            using (FileStream fs = File.Create(file)) {
+            if (File.Exists(file_path))
+                File.Delete(file_path);
+            using (FileStream fs = File.Create(file_path)) {
                 byte[] jsonstr = new UTF8Encoding(true).GetBytes(data.ToString());
                 fs.Write(jsonstr, 0, jsonstr.Length);
             }
