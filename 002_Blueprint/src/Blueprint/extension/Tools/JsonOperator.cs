@@ -39,10 +39,10 @@ namespace Blueprint.extension.Tools
         /// <param name="file_path"></param>
         /// <returns></returns>
         public BlueTableSet Blue_JsonReader(string file_path) {
-            string strline = string.Empty;
-            strline += File.ReadAllText(file_path);
+            string jsonText = string.Empty;
+            jsonText += File.ReadAllText(file_path);
             BlueTableSet blue_tableset = new BlueTableSet();
-            JObject data = JObject.Parse(strline);
+            JObject data = JObject.Parse(jsonText);
             foreach (JProperty content in data.Properties()) {
                 BlueTable blue_table = new BlueTable(content.Name, file_path);
                 // Each sheet value must be a JSON array and each element a JSON object; any other
@@ -72,9 +72,9 @@ namespace Blueprint.extension.Tools
         public BlueTableSet Blue_JsonReader(string stingContent, bool isContent) {
             // Parses the same way as the file overload, but the text comes from the argument and
             // each table is built without a file path; isContent only selects this overload.
-            string strline = stingContent;
+            string jsonText = stingContent;
             BlueTableSet blue_tableset = new BlueTableSet();
-            JObject data = JObject.Parse(strline);
+            JObject data = JObject.Parse(jsonText);
             foreach (JProperty content in data.Properties()) {
                 BlueTable blue_table = new BlueTable(content.Name);
                 JArray arrayrows = (JArray)content.Value;
@@ -122,9 +122,9 @@ namespace Blueprint.extension.Tools
                 File.Delete(file_path);
             JObject data = new JObject();
             if (File.Exists(file_path)) {
-                string strline = string.Empty;
-                strline += File.ReadAllText(file_path);
-                data = JObject.Parse(strline);
+                string jsonText = string.Empty;
+                jsonText += File.ReadAllText(file_path);
+                data = JObject.Parse(jsonText);
                 // Dropping the old sheet lets the new one be added without a duplicate-name error;
                 // the replacement ends up last in the object.
                 data.Remove(sheet_name);
@@ -148,8 +148,8 @@ namespace Blueprint.extension.Tools
                 File.Delete(file_path);
             using (FileStream fs = File.Create(file_path)) {
                 // JObject.ToString emits indented JSON, which is what gets stored.
-                byte[] jsonstr = new UTF8Encoding(true).GetBytes(data.ToString());
-                fs.Write(jsonstr, 0, jsonstr.Length);
+                byte[] jsonBytes = new UTF8Encoding(true).GetBytes(data.ToString());
+                fs.Write(jsonBytes, 0, jsonBytes.Length);
             }
             return true;
         }
@@ -176,17 +176,17 @@ namespace Blueprint.extension.Tools
             JObject data = new JObject();
             // Without an existing file, data stays empty, so the file is created holding just {}.
             if (File.Exists(file_path)) {
-                string strline = string.Empty;
-                strline += File.ReadAllText(file_path);
-                data = JObject.Parse(strline);
+                string jsonText = string.Empty;
+                jsonText += File.ReadAllText(file_path);
+                data = JObject.Parse(jsonText);
                 // Removing a sheet name that is not present leaves the other sheets unchanged.
                 data.Remove(sheet_name);
             }
             if (File.Exists(file_path))
                 File.Delete(file_path);
             using (FileStream fs = File.Create(file_path)) {
-                byte[] jsonstr = new UTF8Encoding(true).GetBytes(data.ToString());
-                fs.Write(jsonstr, 0, jsonstr.Length);
+                byte[] jsonBytes = new UTF8Encoding(true).GetBytes(data.ToString());
+                fs.Write(jsonBytes, 0, jsonBytes.Length);
             }
             return true;
         }
