@@ -21,7 +21,7 @@ namespace Blueprint.framework.impl
         /// IBlueVar type instantiated for each new element; set by SetValue's dictionary branch or
         /// copied by ReSetValue, Add and Insert, and needed by Add and Insert.
         /// </summary>
-        private Type _t;//类型
+        private Type _elementType;//类型
         /// <summary>
         /// Original element displaced by GetValue(int, IBlueVar), put back by Restore.
         /// </summary>
@@ -36,7 +36,7 @@ namespace Blueprint.framework.impl
         private int _tag = -1;
 
         /// <summary>
-        /// Input type resolved from the same key as _t; callers use it to parse literal element
+        /// Input type resolved from the same key as _elementType; callers use it to parse literal element
         /// text.
         /// </summary>
         public Type T1
@@ -49,7 +49,7 @@ namespace Blueprint.framework.impl
         {
             get
             {
-                return _t;
+                return _elementType;
             }
         }
 
@@ -100,13 +100,13 @@ namespace Blueprint.framework.impl
             if (list_value.GetType() == typeof(Dictionary<string, List<IBlueVar>>))
             {
                 Dictionary<string, List<IBlueVar>> _value_dic = (Dictionary<string, List<IBlueVar>>)list_value;
-                foreach (string cle in _value_dic.Keys)
+                foreach (string type_name in _value_dic.Keys)
                 {
-                    _t = BlueVarManager.BlueVarTypeGet(cle);
-                    T1 = InputTypeConfig.InputTypeGet(cle);
-                    for (int i = 0; i < _value_dic[cle].Count; i++)
+                    _elementType = BlueVarManager.BlueVarTypeGet(type_name);
+                    T1 = InputTypeConfig.InputTypeGet(type_name);
+                    for (int i = 0; i < _value_dic[type_name].Count; i++)
                     {
-                        _value.Add(_value_dic[cle][i]);
+                        _value.Add(_value_dic[type_name][i]);
                     }
                     break;
                 }
@@ -114,7 +114,7 @@ namespace Blueprint.framework.impl
             }
             else
             {
-                // List form replaces the contents with the given element references but leaves _t
+                // List form replaces the contents with the given element references but leaves _elementType
                 // and T1 unchanged.
                 _value.Clear();
                 List<IBlueVar> _value_list = (List<IBlueVar>)list_value;
@@ -151,10 +151,10 @@ namespace Blueprint.framework.impl
         //将第二个元素添加到第一个元素尾部
         public void Add(IBlueVar blue_var)
         {
-            // The stored element is a new instance of _t holding a copy of the value, never the
+            // The stored element is a new instance of _elementType holding a copy of the value, never the
             // caller's variable; nested lists are first rebuilt by ReSetValue so the new element
             // gets its own elements.
-            _value.Add(NewElement(_t, ReSetValue(blue_var)));
+            _value.Add(NewElement(_elementType, ReSetValue(blue_var)));
         }
 
         /// <summary>
@@ -167,7 +167,7 @@ namespace Blueprint.framework.impl
             element.SetValue(blue_var.GetValue());
             if (element is BlueList && blue_var is BlueList)
             {
-                ((BlueList)element)._t = ((BlueList)blue_var)._t;
+                ((BlueList)element)._elementType = ((BlueList)blue_var)._elementType;
             }
             return element;
         }
@@ -181,14 +181,14 @@ namespace Blueprint.framework.impl
         {
             if (blue_var.VarType == typeof(List<IBlueVar>))
             {
-                BlueList temp_list = (BlueList)blue_var;
-                BlueList temp_list_1 = new BlueList();
-                temp_list_1._t = temp_list._t;
-                for (int i = 0; i < temp_list.Value.Count; i++)
+                BlueList source_list = (BlueList)blue_var;
+                BlueList copy_list = new BlueList();
+                copy_list._elementType = source_list._elementType;
+                for (int i = 0; i < source_list.Value.Count; i++)
                 {
-                    temp_list_1.Add(NewElement(temp_list.GetChildType, ReSetValue(temp_list[i])));
+                    copy_list.Add(NewElement(source_list.GetChildType, ReSetValue(source_list[i])));
                 }
-                return temp_list_1;
+                return copy_list;
             }
 
             return blue_var;
@@ -203,7 +203,7 @@ namespace Blueprint.framework.impl
                 UnityEngine.Debug.LogError("在数组中插入元素的下标:" + i + ",超出范围!");
                 return;
             }
-            IBlueVar element = NewElement(_t, ReSetValue(blue_var));
+            IBlueVar element = NewElement(_elementType, ReSetValue(blue_var));
             // An insert at or before the bound slot pushes it one place right; for example _tag 2
             // and an insert at 1 give _tag 3, while with no binding (_tag -1) nothing changes.
             if (i <= _tag)
