@@ -51,9 +51,9 @@ namespace Blueprint.framework.impl
 
             // The dictionary always holds exactly one entry, keyed by the type name from the first
             // segment.
-            Dictionary<string, List<IBlueVar>> tmpStrListDic = new Dictionary<string, List<IBlueVar>>();
+            Dictionary<string, List<IBlueVar>> tmpVarListDic = new Dictionary<string, List<IBlueVar>>();
 
-            tmpStrListDic[tmpParaList[0]] = new List<IBlueVar>();
+            tmpVarListDic[tmpParaList[0]] = new List<IBlueVar>();
 
             //准备获取该类型的输入数组类型；
             Type tmpInput = InputTypeConfig.InputTypeGet(tmpParaList[0]);
@@ -72,7 +72,7 @@ namespace Blueprint.framework.impl
                         // the whole parse fails.
                         if (tmpVar.VarType == tmpInput)
                         {
-                            tmpStrListDic[tmpParaList[0]].Add(tmpVar);
+                            tmpVarListDic[tmpParaList[0]].Add(tmpVar);
                         }
                         else
                         {
@@ -100,11 +100,11 @@ namespace Blueprint.framework.impl
 
                     tmpVar.SetValue(tmpObj);
 
-                    tmpStrListDic[tmpParaList[0]].Add(tmpVar);
+                    tmpVarListDic[tmpParaList[0]].Add(tmpVar);
                 }
             }
 
-            return tmpStrListDic;
+            return tmpVarListDic;
         }
     }
 }
