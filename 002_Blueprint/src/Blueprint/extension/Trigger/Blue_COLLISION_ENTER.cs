@@ -128,14 +128,14 @@ namespace Blueprint.extension.Trigger
                     // Splits on both the ASCII and the full-width comma, so "*A，Cube" gives the
                     // entries *A and Cube. Entries are not trimmed, so a space after a comma
                     // becomes part of the name.
-                    string[] s = para_array[1].Split(',', '，');
-                    for (int i = 0; i < s.Length; i++)
+                    string[] filterNames = para_array[1].Split(',', '，');
+                    for (int i = 0; i < filterNames.Length; i++)
                     {
-                        if (s[i].StartsWith("*"))
+                        if (filterNames[i].StartsWith("*"))
                         {
-                            if (BlueVarManager.IsCreated(s[i].Substring(1, s[i].Length - 1)))
+                            if (BlueVarManager.IsCreated(filterNames[i].Substring(1, filterNames[i].Length - 1)))
                             {
-                                var varObj = BlueVarManager.GetBlueVar(s[i].Substring(1, s[i].Length - 1));
+                                var varObj = BlueVarManager.GetBlueVar(filterNames[i].Substring(1, filterNames[i].Length - 1));
                                 if (varObj.GetType() == typeof (BlueGameObject))
                                 {
                                     // Each listed object must carry a 3D Collider, or the whole
@@ -146,42 +146,42 @@ namespace Blueprint.extension.Trigger
                                     }
                                     else
                                     {
-                                        Debug.LogError("COLLISION_ENTER|碰撞进入 触发传入参数格式错误： + " + s[i] + "，该物体不存在Collider组件，请检查！");
+                                        Debug.LogError("COLLISION_ENTER|碰撞进入 触发传入参数格式错误： + " + filterNames[i] + "，该物体不存在Collider组件，请检查！");
                                         return false;
                                     }
                                 }
                                 else
                                 {
-                                    Debug.LogError("COLLISION_ENTER|碰撞进入 触发传入参数格式错误： + " + s[i] + "，应为以*开头的BlueGameObject变量，请检查！");
+                                    Debug.LogError("COLLISION_ENTER|碰撞进入 触发传入参数格式错误： + " + filterNames[i] + "，应为以*开头的BlueGameObject变量，请检查！");
                                     return false;
                                 }
                             }
                             else
                             {
-                                Debug.LogError("COLLISION_ENTER|碰撞进入 触发传入参数格式错误： + " + s[i] + "，该BlueGameObject变量未创建，请检查公式表填写！");
+                                Debug.LogError("COLLISION_ENTER|碰撞进入 触发传入参数格式错误： + " + filterNames[i] + "，该BlueGameObject变量未创建，请检查公式表填写！");
                                 return false;
                             }
 
                         }
                         else
                         {
-                            GameObject go = GameObjectTools.FindGameObject(s[i]);
-                            if (!go)
+                            GameObject filterObject = GameObjectTools.FindGameObject(filterNames[i]);
+                            if (!filterObject)
                             {
-                                Debug.LogError("COLLISION_ENTER|碰撞进入 触发传入参数格式错误： + " + s[i] + "，该物体不存在，请检查！");
+                                Debug.LogError("COLLISION_ENTER|碰撞进入 触发传入参数格式错误： + " + filterNames[i] + "，该物体不存在，请检查！");
                                 return false;
                             }
-                            if (go.GetComponent<Collider>() != null)
+                            if (filterObject.GetComponent<Collider>() != null)
                             {
                                 // A scene object found by name is wrapped in a new private
                                 // BlueGameObject, so the list holds a single type.
-                                BlueGameObject g = new BlueGameObject();
-                                g.Value = go;
-                                _colliderGameObjectList.Add(g);
+                                BlueGameObject filterEntry = new BlueGameObject();
+                                filterEntry.Value = filterObject;
+                                _colliderGameObjectList.Add(filterEntry);
                             }
                             else
                             {
-                                Debug.LogError("COLLISION_ENTER|碰撞进入 触发传入参数格式错误： + " + s[i] + "，该物体不存在Collider组件，请检查！");
+                                Debug.LogError("COLLISION_ENTER|碰撞进入 触发传入参数格式错误： + " + filterNames[i] + "，该物体不存在Collider组件，请检查！");
                                 return false;
                             }
                         }

@@ -123,14 +123,14 @@ namespace Blueprint.extension.Trigger
                 {
                     // Splits on both the ASCII and the full-width comma. For example, "*Pad,Floor"
                     // yields *Pad and Floor. Entries keep any surrounding spaces.
-                    string[] s = para_array[1].Split(',', '，');
-                    for (int i = 0; i < s.Length; i++)
+                    string[] filterNames = para_array[1].Split(',', '，');
+                    for (int i = 0; i < filterNames.Length; i++)
                     {
-                        if (s[i].StartsWith("*"))
+                        if (filterNames[i].StartsWith("*"))
                         {
-                            if (BlueVarManager.IsCreated(s[i].Substring(1, s[i].Length - 1)))
+                            if (BlueVarManager.IsCreated(filterNames[i].Substring(1, filterNames[i].Length - 1)))
                             {
-                                var varObj = BlueVarManager.GetBlueVar(s[i].Substring(1, s[i].Length - 1));
+                                var varObj = BlueVarManager.GetBlueVar(filterNames[i].Substring(1, filterNames[i].Length - 1));
                                 if (varObj.GetType() == typeof (BlueGameObject))
                                 {
                                     // A listed object must have a Collider2D; one lacking it fails
@@ -141,43 +141,43 @@ namespace Blueprint.extension.Trigger
                                     }
                                     else
                                     {
-                                        Debug.LogError("COLLISION_EXIT_2D|碰撞移出2D 触发传入参数格式错误： + " + s[i] + "，该物体不存在Collider组件，请检查！");
+                                        Debug.LogError("COLLISION_EXIT_2D|碰撞移出2D 触发传入参数格式错误： + " + filterNames[i] + "，该物体不存在Collider组件，请检查！");
                                         return false;
                                     }
                                 }
                                 else
                                 {
-                                    Debug.LogError("COLLISION_EXIT_2D|碰撞移出2D 触发传入参数格式错误： + " + s[i] +
+                                    Debug.LogError("COLLISION_EXIT_2D|碰撞移出2D 触发传入参数格式错误： + " + filterNames[i] +
                                            "，应为以*开头的BlueGameObject变量，请检查！");
                                     return false;
                                 }
                             }
                             else
                             {
-                                Debug.LogError("COLLISION_EXIT_2D|碰撞移出2D 触发传入参数格式错误： + " + s[i] + "，该BlueGameObject变量未创建，请检查公式表填写！");
+                                Debug.LogError("COLLISION_EXIT_2D|碰撞移出2D 触发传入参数格式错误： + " + filterNames[i] + "，该BlueGameObject变量未创建，请检查公式表填写！");
                                 return false;
                             }
 
                         }
                         else
                         {
-                            GameObject go = GameObjectTools.FindGameObject(s[i]);
-                            if (!go)
+                            GameObject filterObject = GameObjectTools.FindGameObject(filterNames[i]);
+                            if (!filterObject)
                             {
-                                Debug.LogError("COLLISION_EXIT_2D|碰撞移出2D 触发传入参数格式错误： + " + s[i] + "，该物体不存在，请检查！");
+                                Debug.LogError("COLLISION_EXIT_2D|碰撞移出2D 触发传入参数格式错误： + " + filterNames[i] + "，该物体不存在，请检查！");
                                 return false;
                             }
-                            if (go.GetComponent<Collider2D>() != null)
+                            if (filterObject.GetComponent<Collider2D>() != null)
                             {
                                 // Scene objects found by name are wrapped in a new BlueGameObject
                                 // so the list holds one element type.
-                                BlueGameObject g = new BlueGameObject();
-                                g.Value = go;
-                                _colliderGameObjectList.Add(g);
+                                BlueGameObject filterEntry = new BlueGameObject();
+                                filterEntry.Value = filterObject;
+                                _colliderGameObjectList.Add(filterEntry);
                             }
                             else
                             {
-                                Debug.LogError("COLLISION_EXIT_2D|碰撞移出2D 触发传入参数格式错误： + " + s[i] + "，该物体不存在Collider组件，请检查！");
+                                Debug.LogError("COLLISION_EXIT_2D|碰撞移出2D 触发传入参数格式错误： + " + filterNames[i] + "，该物体不存在Collider组件，请检查！");
                                 return false;
                             }
                         }
