@@ -132,17 +132,17 @@ namespace Blueprint.extension.Trigger
 				else
 				{
 					//存在到 碰撞检测列表中
-					string[] tmp_string = para_array[1].Split(new char[] { ',', '，' });
+					string[] tmp_names = para_array[1].Split(new char[] { ',', '，' });
 					// Splitting on ',' and '，' turns "Wall,*Door" into one name lookup and one
 					// variable lookup. A bad entry aborts the parse, but the objects already added
 					// remain in _colliderGameObjectList.
-					for (int i = 0; i < tmp_string.Length; i++)
+					for (int i = 0; i < tmp_names.Length; i++)
 					{
-						if (tmp_string[i].StartsWith("*"))
+						if (tmp_names[i].StartsWith("*"))
 						{
-							if (BlueVarManager.IsCreated(tmp_string[i].Substring(1)))
+							if (BlueVarManager.IsCreated(tmp_names[i].Substring(1)))
 							{
-								IBlueVar tmp_var = BlueVarManager.GetBlueVar(tmp_string[i].Substring(1));
+								IBlueVar tmp_var = BlueVarManager.GetBlueVar(tmp_names[i].Substring(1));
 								if (tmp_var.GetType() == typeof(BlueGameObject))
 								{
 									if (((BlueGameObject)tmp_var).Value != null && ((BlueGameObject)tmp_var).Value.GetComponent<Collider2D>() != null)
@@ -151,28 +151,28 @@ namespace Blueprint.extension.Trigger
 									}
 									else
 									{
-										Debug.LogError("COLLISION_STAY_2D|碰撞持续2D 触发传入参数格式错误： + " + tmp_string[i] + "，该物体不存在Collider组件，请检查！");
+										Debug.LogError("COLLISION_STAY_2D|碰撞持续2D 触发传入参数格式错误： + " + tmp_names[i] + "，该物体不存在Collider组件，请检查！");
 										return false;
 									}
 								}
 								else
 								{
-									Debug.LogError("COLLISION_STAY_2D|碰撞持续2D 触发传入参数格式错误： + " + tmp_string[i] + "，应为以*开头的BlueGameObject变量，请检查！");
+									Debug.LogError("COLLISION_STAY_2D|碰撞持续2D 触发传入参数格式错误： + " + tmp_names[i] + "，应为以*开头的BlueGameObject变量，请检查！");
 									return false;
 								}
 							}
 							else
 							{
-								Debug.LogError("COLLISION_STAY_2D|碰撞持续2D 触发传入参数格式错误： + " + tmp_string[i] + "，该BlueGameObject变量未创建，请检查公式表填写！");
+								Debug.LogError("COLLISION_STAY_2D|碰撞持续2D 触发传入参数格式错误： + " + tmp_names[i] + "，该BlueGameObject变量未创建，请检查公式表填写！");
 								return false;
 							}
 						}
 						else
 						{
-							GameObject tmp_gameobject = GameObjectTools.FindGameObject(tmp_string[i]);
+							GameObject tmp_gameobject = GameObjectTools.FindGameObject(tmp_names[i]);
 							if (!tmp_gameobject)
 							{
-								Debug.LogError("COLLISION_STAY_2D|碰撞持续2D 触发传入参数格式错误： + " + tmp_string[i] + "，该物体不存在，请检查！");
+								Debug.LogError("COLLISION_STAY_2D|碰撞持续2D 触发传入参数格式错误： + " + tmp_names[i] + "，该物体不存在，请检查！");
 								return false;
 							}
 							else
@@ -186,7 +186,7 @@ namespace Blueprint.extension.Trigger
 								}
 								else
 								{
-									Debug.LogError("COLLISION_STAY_2D|碰撞持续2D 触发传入参数格式错误： + " + tmp_string[i] + "，该物体不存在Collider组件，请检查！");
+									Debug.LogError("COLLISION_STAY_2D|碰撞持续2D 触发传入参数格式错误： + " + tmp_names[i] + "，该物体不存在Collider组件，请检查！");
 									return false;
 								}
 							}

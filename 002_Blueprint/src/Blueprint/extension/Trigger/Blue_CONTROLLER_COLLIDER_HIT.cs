@@ -120,18 +120,18 @@ namespace Blueprint.extension.Trigger
 				else
 				{
 					//存在到 碰撞检测列表中
-					string[] tmp_string = para_array[1].Split(new char[] { ',', '，' });
+					string[] tmp_names = para_array[1].Split(new char[] { ',', '，' });
 					// Entries are separated by either ',' or the full-width '，'. Each entry must
 					// be a *BlueGameObject variable or a scene name whose object has a Collider.
 					// The first failing entry returns false, and the objects already accepted stay
 					// in the list.
-					for (int i = 0; i < tmp_string.Length; i++)
+					for (int i = 0; i < tmp_names.Length; i++)
 					{
-						if (tmp_string[i].StartsWith("*"))
+						if (tmp_names[i].StartsWith("*"))
 						{
-							if (BlueVarManager.IsCreated(tmp_string[i].Substring(1)))
+							if (BlueVarManager.IsCreated(tmp_names[i].Substring(1)))
 							{
-								IBlueVar tmp_var = BlueVarManager.GetBlueVar(tmp_string[i].Substring(1));
+								IBlueVar tmp_var = BlueVarManager.GetBlueVar(tmp_names[i].Substring(1));
 								if (tmp_var.GetType() == typeof(BlueGameObject))
 								{
 									if (((BlueGameObject)tmp_var).Value != null && ((BlueGameObject)tmp_var).Value.GetComponent<Collider>() != null)
@@ -140,28 +140,28 @@ namespace Blueprint.extension.Trigger
 									}
 									else
 									{
-										Debug.LogError("CONTROLLER_COLLIDER_HIT|角色碰撞 触发传入参数格式错误： + " + tmp_string[i] + "，该物体不存在Collider组件，请检查！");
+										Debug.LogError("CONTROLLER_COLLIDER_HIT|角色碰撞 触发传入参数格式错误： + " + tmp_names[i] + "，该物体不存在Collider组件，请检查！");
 										return false;
 									}
 								}
 								else
 								{
-									Debug.LogError("CONTROLLER_COLLIDER_HIT|角色碰撞 触发传入参数格式错误： + " + tmp_string[i] + "，应为以*开头的BlueGameObject变量，请检查！");
+									Debug.LogError("CONTROLLER_COLLIDER_HIT|角色碰撞 触发传入参数格式错误： + " + tmp_names[i] + "，应为以*开头的BlueGameObject变量，请检查！");
 									return false;
 								}
 							}
 							else
 							{
-								Debug.LogError("CONTROLLER_COLLIDER_HIT|角色碰撞 触发传入参数格式错误： + " + tmp_string[i] + "，该BlueGameObject变量未创建，请检查公式表填写！");
+								Debug.LogError("CONTROLLER_COLLIDER_HIT|角色碰撞 触发传入参数格式错误： + " + tmp_names[i] + "，该BlueGameObject变量未创建，请检查公式表填写！");
 								return false;
 							}
 						}
 						else
 						{
-							GameObject tmp_gameobject = GameObjectTools.FindGameObject(tmp_string[i]);
+							GameObject tmp_gameobject = GameObjectTools.FindGameObject(tmp_names[i]);
 							if (!tmp_gameobject)
 							{
-								Debug.LogError("CONTROLLER_COLLIDER_HIT|角色碰撞 触发传入参数格式错误： + " + tmp_string[i] + "，该物体不存在，请检查！");
+								Debug.LogError("CONTROLLER_COLLIDER_HIT|角色碰撞 触发传入参数格式错误： + " + tmp_names[i] + "，该物体不存在，请检查！");
 								return false;
 							}
 							else
@@ -174,7 +174,7 @@ namespace Blueprint.extension.Trigger
 								}
 								else
 								{
-									Debug.LogError("CONTROLLER_COLLIDER_HIT|角色碰撞 触发传入参数格式错误： + " + tmp_string[i] + "，该物体不存在Collider组件，请检查！");
+									Debug.LogError("CONTROLLER_COLLIDER_HIT|角色碰撞 触发传入参数格式错误： + " + tmp_names[i] + "，该物体不存在Collider组件，请检查！");
 									return false;
 								}
 							}
