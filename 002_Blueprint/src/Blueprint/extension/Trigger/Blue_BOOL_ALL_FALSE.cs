@@ -67,15 +67,15 @@ namespace Blueprint.extension.Trigger
 
             // Splits on both the ASCII and the full-width comma. Tokens are not trimmed, so a
             // space before * makes the token read as a literal, which then fails to parse.
-            var temp_array = para_array[0].Split(',', '，');
+            var input_tokens = para_array[0].Split(',', '，');
 
-            for (int i = 0; i < temp_array.Length; i++)
+            for (int i = 0; i < input_tokens.Length; i++)
             {
-                if (temp_array[i].StartsWith("*"))
+                if (input_tokens[i].StartsWith("*"))
                 {
-                    if (BlueVarManager.IsCreated(temp_array[i].Substring(1)))
+                    if (BlueVarManager.IsCreated(input_tokens[i].Substring(1)))
                     {
-                        var temp_var = BlueVarManager.GetBlueVar(temp_array[i].Substring(1));
+                        var temp_var = BlueVarManager.GetBlueVar(input_tokens[i].Substring(1));
 
                         // This is an exact type match, so a variable of any other type, even a
                         // derived one, is rejected.
@@ -85,13 +85,13 @@ namespace Blueprint.extension.Trigger
                         }
                         else
                         {
-                            Debug.LogError("BOOL_ALL_FALSE|布尔值全为假 触发传入参数格式错误： + " + temp_array[i] + "，应为以*开头的BlueBool变量，请检查！");
+                            Debug.LogError("BOOL_ALL_FALSE|布尔值全为假 触发传入参数格式错误： + " + input_tokens[i] + "，应为以*开头的BlueBool变量，请检查！");
                             return false;
                         }
                     }
                     else
                     {
-                        Debug.LogError("BOOL_ALL_FALSE|布尔值全为假 触发传入参数格式错误： + " + temp_array[i] + "，该BlueBool变量未创建，请检查公式表填写！");
+                        Debug.LogError("BOOL_ALL_FALSE|布尔值全为假 触发传入参数格式错误： + " + input_tokens[i] + "，该BlueBool变量未创建，请检查公式表填写！");
                         return false;
                     }
                 }
@@ -103,13 +103,13 @@ namespace Blueprint.extension.Trigger
 
                         // bool.Parse accepts true or false in any letter case. An empty token,
                         // such as one left by a trailing comma, throws and is reported.
-                        blueBool.Value = bool.Parse(temp_array[i]);
+                        blueBool.Value = bool.Parse(input_tokens[i]);
 
                         _blueBoolList.Add(blueBool);
                     }
                     catch
                     {
-                        Debug.LogError("BOOL_ALL_FALSE|布尔值全为假 触发传入参数格式错误： + " + temp_array[i] +
+                        Debug.LogError("BOOL_ALL_FALSE|布尔值全为假 触发传入参数格式错误： + " + input_tokens[i] +
                                        "，应为bool类型常量或者普通变量，请检查触发表参数和公式表填写！");
                         return false;
                     }

@@ -64,15 +64,15 @@ namespace Blueprint.extension.Trigger
 
             // Both the ASCII and the full-width comma separate tokens. Whitespace is kept, so "
             // *x" is not taken as a variable reference.
-            var temp_array = para_array[0].Split(',', '，');
+            var input_tokens = para_array[0].Split(',', '，');
 
-            for (int i = 0; i < temp_array.Length; i++)
+            for (int i = 0; i < input_tokens.Length; i++)
             {
-                if (temp_array[i].StartsWith("*"))
+                if (input_tokens[i].StartsWith("*"))
                 {
-                    if (BlueVarManager.IsCreated(temp_array[i].Substring(1)))
+                    if (BlueVarManager.IsCreated(input_tokens[i].Substring(1)))
                     {
-                        var temp_var = BlueVarManager.GetBlueVar(temp_array[i].Substring(1));
+                        var temp_var = BlueVarManager.GetBlueVar(input_tokens[i].Substring(1));
 
                         // Only an exact BlueBool passes. Variables of other types fail the parse
                         // with an error.
@@ -82,14 +82,14 @@ namespace Blueprint.extension.Trigger
                         }
                         else
                         {
-                            Debug.LogError("BOOL_ALL_TRUE|布尔值全为真 触发传入参数格式错误： + " + temp_array[i] +
+                            Debug.LogError("BOOL_ALL_TRUE|布尔值全为真 触发传入参数格式错误： + " + input_tokens[i] +
                                            "，应为以*开头的BlueBool变量，请检查！");
                             return false;
                         }
                     }
                     else
                     {
-                        Debug.LogError("BOOL_ALL_TRUE|布尔值全为真 触发传入参数格式错误： + " + temp_array[i] +
+                        Debug.LogError("BOOL_ALL_TRUE|布尔值全为真 触发传入参数格式错误： + " + input_tokens[i] +
                                        "，该BlueBool变量未创建，请检查公式表填写！");
                         return false;
                     }
@@ -102,13 +102,13 @@ namespace Blueprint.extension.Trigger
 
                         // The literal is fixed at parse time. Its wrapper is private to this list,
                         // so nothing can change it afterwards.
-                        blueBool.Value = bool.Parse(temp_array[i]);
+                        blueBool.Value = bool.Parse(input_tokens[i]);
 
                         _blueBoolList.Add(blueBool);
                     }
                     catch
                     {
-                        Debug.LogError("BOOL_ALL_TRUE|布尔值全为真 触发传入参数格式错误： + " + temp_array[i] +
+                        Debug.LogError("BOOL_ALL_TRUE|布尔值全为真 触发传入参数格式错误： + " + input_tokens[i] +
                                        "，应为Bool类型的普通变量或常量，请检查公式表填写！");
                         return false;
                     }

@@ -64,15 +64,15 @@ namespace Blueprint.extension.Trigger
 
             // Splits on the ASCII and the full-width comma. A token such as "a,,b" gives an empty
             // middle entry, which fails as a literal.
-            var temp_array = para_array[0].Split(',', '，');
+            var input_tokens = para_array[0].Split(',', '，');
 
-            for (int i = 0; i < temp_array.Length; i++)
+            for (int i = 0; i < input_tokens.Length; i++)
             {
-                if (temp_array[i].StartsWith("*"))
+                if (input_tokens[i].StartsWith("*"))
                 {
-                    if (BlueVarManager.IsCreated(temp_array[i].Substring(1)))
+                    if (BlueVarManager.IsCreated(input_tokens[i].Substring(1)))
                     {
-                        var temp_var = BlueVarManager.GetBlueVar(temp_array[i].Substring(1));
+                        var temp_var = BlueVarManager.GetBlueVar(input_tokens[i].Substring(1));
 
                         // The type must match BlueBool exactly. Any other variable type is logged
                         // and the parse returns false.
@@ -82,14 +82,14 @@ namespace Blueprint.extension.Trigger
                         }
                         else
                         {
-                            Debug.LogError("BOOL_ANY_TRUE|布尔值任意为真 触发传入参数格式错误： + " + temp_array[i] +
+                            Debug.LogError("BOOL_ANY_TRUE|布尔值任意为真 触发传入参数格式错误： + " + input_tokens[i] +
                                            "，应为以*开头的BlueBool变量，请检查！");
                             return false;
                         }
                     }
                     else
                     {
-                        Debug.LogError("BOOL_ANY_TRUE|布尔值任意为真 触发传入参数格式错误： + " + temp_array[i] +
+                        Debug.LogError("BOOL_ANY_TRUE|布尔值任意为真 触发传入参数格式错误： + " + input_tokens[i] +
                                        "，该BlueBool变量未创建，请检查公式表填写！");
                         return false;
                     }
@@ -102,13 +102,13 @@ namespace Blueprint.extension.Trigger
 
                         // A literal true or false is parsed once, case-insensitively, and wrapped
                         // so the scan can treat it like a variable.
-                        blueBool.Value = bool.Parse(temp_array[i]);
+                        blueBool.Value = bool.Parse(input_tokens[i]);
 
                         _blueBoolList.Add(blueBool);
                     }
                     catch
                     {
-                        Debug.LogError("BOOL_ANY_TRUE|布尔值任意为真 触发传入参数格式错误： + " + temp_array[i] +
+                        Debug.LogError("BOOL_ANY_TRUE|布尔值任意为真 触发传入参数格式错误： + " + input_tokens[i] +
                                        "，应为bool类型的常量或普通变量，请检查触发表参数和公式表填写！");
                         return false;
                     }

@@ -77,15 +77,15 @@ namespace Blueprint.extension.Trigger
 
             // Input tokens are split on the ASCII or the full-width comma and are not trimmed
             // before the * check.
-            var temp_array = para_array[1].Split(',', '，');
+            var input_tokens = para_array[1].Split(',', '，');
 
-            for (int i = 0; i < temp_array.Length; i++)
+            for (int i = 0; i < input_tokens.Length; i++)
             {
-                if (temp_array[i].StartsWith("*"))
+                if (input_tokens[i].StartsWith("*"))
                 {
-                    if (BlueVarManager.IsCreated(temp_array[i].Substring(1)))
+                    if (BlueVarManager.IsCreated(input_tokens[i].Substring(1)))
                     {
-                        var temp_var = BlueVarManager.GetBlueVar(temp_array[i].Substring(1));
+                        var temp_var = BlueVarManager.GetBlueVar(input_tokens[i].Substring(1));
 
                         // Only an exact BlueBool is accepted into the list. Any other type ends
                         // the parse with an error.
@@ -95,14 +95,14 @@ namespace Blueprint.extension.Trigger
                         }
                         else
                         {
-                            UnityEngine.Debug.LogError("BOOL_TEST|布尔值测试 触发传入参数格式错误： + " + temp_array[i] +
+                            UnityEngine.Debug.LogError("BOOL_TEST|布尔值测试 触发传入参数格式错误： + " + input_tokens[i] +
                                            "，应为以*开头的BlueBool变量，请检查！");
                             return false;
                         }
                     }
                     else
                     {
-                        UnityEngine.Debug.LogError("BOOL_TEST|布尔值测试 触发传入参数格式错误： + " + temp_array[i] +
+                        UnityEngine.Debug.LogError("BOOL_TEST|布尔值测试 触发传入参数格式错误： + " + input_tokens[i] +
                                        "，该BlueBool变量未创建，请检查公式表填写！");
                         return false;
                     }
@@ -115,13 +115,13 @@ namespace Blueprint.extension.Trigger
 
                         // A literal is frozen at parse time in its own wrapper, so it always
                         // compares the same way against the target.
-                        blueBool.Value = bool.Parse(temp_array[i]);
+                        blueBool.Value = bool.Parse(input_tokens[i]);
 
                         _blueBoolList.Add(blueBool);
                     }
                     catch
                     {
-                        UnityEngine.Debug.LogError("BOOL_TEST|布尔值测试 触发传入参数格式错误： + " + temp_array[i] +
+                        UnityEngine.Debug.LogError("BOOL_TEST|布尔值测试 触发传入参数格式错误： + " + input_tokens[i] +
                                        "，应为bool类型常量或者普通变量，请检查触发表参数和公式表填写！");
                         return false;
                     }
