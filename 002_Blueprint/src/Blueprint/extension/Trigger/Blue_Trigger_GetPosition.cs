@@ -34,7 +34,7 @@ namespace Blueprint.extension.Trigger
         /// <summary>
         /// Either a fresh holder filled by a scene lookup or the bound BlueGameObject itself.
         /// </summary>
-        private BlueGameObject _tran = new BlueGameObject();
+        private BlueGameObject _target = new BlueGameObject();
         private BlueGameObject _ref = new BlueGameObject();
 
         public override void OnUpdate()
@@ -49,44 +49,44 @@ namespace Blueprint.extension.Trigger
         /// </summary>
         void DoGetPosition()
         {
-            if (_tran.Value != null)
+            if (_target.Value != null)
             {
                 if (_space == PosSpace.Self)
                 {
                     if (_axis == 0)
                     {
-                        _posValue.Value = _tran.Value.transform.localPosition.x;
+                        _posValue.Value = _target.Value.transform.localPosition.x;
                     }
                     else if (_axis == 1)
                     {
-                        _posValue.Value = _tran.Value.transform.localPosition.y;
+                        _posValue.Value = _target.Value.transform.localPosition.y;
                     }
                     else if (_axis == 2)
                     {
-                        _posValue.Value = _tran.Value.transform.localPosition.z;
+                        _posValue.Value = _target.Value.transform.localPosition.z;
                     }
                     else
                     {
-                        _posVec.Value = _tran.Value.transform.localPosition;
+                        _posVec.Value = _target.Value.transform.localPosition;
                     }
                 }
                 else if (_space == PosSpace.World)
                 {
                     if (_axis == 0)
                     {
-                        _posValue.Value = _tran.Value.transform.position.x;
+                        _posValue.Value = _target.Value.transform.position.x;
                     }
                     else if (_axis == 1)
                     {
-                        _posValue.Value = _tran.Value.transform.position.y;
+                        _posValue.Value = _target.Value.transform.position.y;
                     }
                     else if (_axis == 2)
                     {
-                        _posValue.Value = _tran.Value.transform.position.z;
+                        _posValue.Value = _target.Value.transform.position.z;
                     }
                     else
                     {
-                        _posVec.Value = _tran.Value.transform.position;
+                        _posVec.Value = _target.Value.transform.position;
                     }
                 }
                 else if (_ref.Value != null)
@@ -94,7 +94,7 @@ namespace Blueprint.extension.Trigger
                     // The world position is expressed in the reference's space, including its
                     // rotation and scale, without touching the hierarchy. Example: reference
                     // unrotated and unscaled at (2,0,0), object at world (5,0,0): x reads 3.
-                    Vector3 localPos = _ref.Value.transform.InverseTransformPoint(_tran.Value.transform.position);
+                    Vector3 localPos = _ref.Value.transform.InverseTransformPoint(_target.Value.transform.position);
                     if (_axis == 0)
                     {
                         _posValue.Value = localPos.x;
@@ -135,7 +135,7 @@ namespace Blueprint.extension.Trigger
                     {
                         // A variable that is not a BlueGameObject makes the cast throw; the catch
                         // reports it instead.
-                        _tran = (BlueGameObject)BlueVarManager.GetBlueVar(para_array[0].Substring(1));
+                        _target = (BlueGameObject)BlueVarManager.GetBlueVar(para_array[0].Substring(1));
                     }
                     catch
                     {
@@ -151,11 +151,11 @@ namespace Blueprint.extension.Trigger
             }
             else
             {
-                _tran.Value = GameObjectTools.FindGameObject(para_array[0]);
+                _target.Value = GameObjectTools.FindGameObject(para_array[0]);
             }
 
             // One null check serves both ways of naming the target.
-            if (_tran.Value == null)
+            if (_target.Value == null)
             {
                 Debug.LogError("GET_POSITION|获取位置 触发中，物体" + para_array[0] + "在场景中不存在！");
                 return false;

@@ -24,7 +24,7 @@ namespace Blueprint.extension.Trigger
         /// Defaults to Self, which stays in force when the space parameter is not recognised.
         /// </summary>
         private Space _space = Space.Self;
-        private BlueGameObject _tran = new BlueGameObject();
+        private BlueGameObject _target = new BlueGameObject();
 
         public override void OnUpdate()
         {
@@ -38,44 +38,44 @@ namespace Blueprint.extension.Trigger
         /// </summary>
         private void DoGetScale()
         {
-            if (_tran.Value != null)
+            if (_target.Value != null)
             {
                 if (_space == Space.Self)
                 {
                     if (_axis == 0)
                     {
-                        _scaleValue.Value = _tran.Value.transform.localScale.x;
+                        _scaleValue.Value = _target.Value.transform.localScale.x;
                     }
                     else if (_axis == 1)
                     {
-                        _scaleValue.Value = _tran.Value.transform.localScale.y;
+                        _scaleValue.Value = _target.Value.transform.localScale.y;
                     }
                     else if (_axis == 2)
                     {
-                        _scaleValue.Value = _tran.Value.transform.localScale.z;
+                        _scaleValue.Value = _target.Value.transform.localScale.z;
                     }
                     else
                     {
-                        _scaleVec.Value = _tran.Value.transform.localScale;
+                        _scaleVec.Value = _target.Value.transform.localScale;
                     }
                 }
                 else
                 {
                     if (_axis == 0)
                     {
-                        _scaleValue.Value = _tran.Value.transform.lossyScale.x;
+                        _scaleValue.Value = _target.Value.transform.lossyScale.x;
                     }
                     else if (_axis == 1)
                     {
-                        _scaleValue.Value = _tran.Value.transform.lossyScale.y;
+                        _scaleValue.Value = _target.Value.transform.lossyScale.y;
                     }
                     else if (_axis == 2)
                     {
-                        _scaleValue.Value = _tran.Value.transform.lossyScale.z;
+                        _scaleValue.Value = _target.Value.transform.lossyScale.z;
                     }
                     else
                     {
-                        _scaleVec.Value = _tran.Value.transform.lossyScale;
+                        _scaleVec.Value = _target.Value.transform.lossyScale;
                     }
                 }
             }
@@ -100,7 +100,7 @@ namespace Blueprint.extension.Trigger
                     {
                         // The cast throws for a variable of another type, and the catch reports it
                         // and returns false.
-                        _tran = (BlueGameObject)BlueVarManager.GetBlueVar(para_array[0].Substring(1));
+                        _target = (BlueGameObject)BlueVarManager.GetBlueVar(para_array[0].Substring(1));
                     }
                     catch
                     {
@@ -116,10 +116,10 @@ namespace Blueprint.extension.Trigger
             }
             else
             {
-                _tran.Value = GameObjectTools.FindGameObject(para_array[0]);
+                _target.Value = GameObjectTools.FindGameObject(para_array[0]);
             }
 
-            if (_tran.Value == null)
+            if (_target.Value == null)
             {
                 Debug.LogError("GET_SCALE|获取比例值 触发中，物体" + para_array[0] + "在场景中不存在！");
                 return false;
