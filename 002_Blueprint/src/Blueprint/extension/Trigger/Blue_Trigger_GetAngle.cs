@@ -40,7 +40,7 @@ namespace Blueprint.extension.Trigger
         /// When the target parameter starts with "*" this becomes the bound BlueGameObject itself,
         /// so a later change of its Value changes which object is read.
         /// </summary>
-        private BlueGameObject _tran = new BlueGameObject();
+        private BlueGameObject _target = new BlueGameObject();
         /// <summary>
         /// Reference object, read only when _space is Ref.
         /// </summary>
@@ -52,49 +52,49 @@ namespace Blueprint.extension.Trigger
         }
 
         /// <summary>
-        /// Does nothing while _tran holds no object; the branch is chosen by _space, then by _axis,
+        /// Does nothing while _target holds no object; the branch is chosen by _space, then by _axis,
         /// both fixed by ParaParser.
         /// </summary>
         void DoGetAngle()
         {
-            if (_tran.Value != null)
+            if (_target.Value != null)
             {
                 if (_space == AngleSpace.Self)
                 {
                     if (_axis == 0)
                     {
-                        _angleValue.Value = AngleLimit(_tran.Value.transform.localEulerAngles.x);
+                        _angleValue.Value = AngleLimit(_target.Value.transform.localEulerAngles.x);
                     }
                     else if (_axis == 1)
                     {
-                        _angleValue.Value = AngleLimit(_tran.Value.transform.localEulerAngles.y);
+                        _angleValue.Value = AngleLimit(_target.Value.transform.localEulerAngles.y);
                     }
                     else if (_axis == 2)
                     {
-                        _angleValue.Value = AngleLimit(_tran.Value.transform.localEulerAngles.z);
+                        _angleValue.Value = AngleLimit(_target.Value.transform.localEulerAngles.z);
                     }
                     else
                     {
-                        _angleVec.Value = VectorAngleLimit(_tran.Value.transform.localEulerAngles);
+                        _angleVec.Value = VectorAngleLimit(_target.Value.transform.localEulerAngles);
                     }
                 }
                 else if (_space == AngleSpace.World)
                 {
                     if (_axis == 0)
                     {
-                        _angleValue.Value = AngleLimit(_tran.Value.transform.eulerAngles.x);
+                        _angleValue.Value = AngleLimit(_target.Value.transform.eulerAngles.x);
                     }
                     else if (_axis == 1)
                     {
-                        _angleValue.Value = AngleLimit(_tran.Value.transform.eulerAngles.y);
+                        _angleValue.Value = AngleLimit(_target.Value.transform.eulerAngles.y);
                     }
                     else if (_axis == 2)
                     {
-                        _angleValue.Value = AngleLimit(_tran.Value.transform.eulerAngles.z);
+                        _angleValue.Value = AngleLimit(_target.Value.transform.eulerAngles.z);
                     }
                     else
                     {
-                        _angleVec.Value = VectorAngleLimit(_tran.Value.transform.eulerAngles);
+                        _angleVec.Value = VectorAngleLimit(_target.Value.transform.eulerAngles);
                     }
                 }
                 else
@@ -105,7 +105,7 @@ namespace Blueprint.extension.Trigger
                     {
                         return;
                     }
-                    Vector3 localAngles = (Quaternion.Inverse(_ref.Value.transform.rotation) * _tran.Value.transform.rotation).eulerAngles;
+                    Vector3 localAngles = (Quaternion.Inverse(_ref.Value.transform.rotation) * _target.Value.transform.rotation).eulerAngles;
                     if (_axis == 0)
                     {
                         _angleValue.Value = AngleLimit(localAngles.x);
@@ -128,8 +128,8 @@ namespace Blueprint.extension.Trigger
 
         /// <summary>
         /// Brings an angle into a range starting at 0 by adding or removing whole turns. Positive:
-        /// 370 gives tempI 1 and result 10; 725 gives 5; 200 stays 200. Negative: -30 gives tempI 0
-        /// and result -30 + 360 = 330; -400 gives tempI 1 and result -400 + 720 = 320. Results
+        /// 370 gives wholeTurns 1 and result 10; 725 gives 5; 200 stays 200. Negative: -30 gives wholeTurns 0
+        /// and result -30 + 360 = 330; -400 gives wholeTurns 1 and result -400 + 720 = 320. Results
         /// within float tolerance of 0 are set to exactly 0.
         /// </summary>
         private float AngleLimit(float angle)
@@ -142,10 +142,10 @@ namespace Blueprint.extension.Trigger
             else if (angle > 0)
             {
                 // The int cast truncates toward zero, giving the number of whole turns to remove.
-                int tempI = (int)(angle / 360f);
-                if (tempI > 0)
+                int wholeTurns = (int)(angle / 360f);
+                if (wholeTurns > 0)
                 {
-                    result = angle - 360 * tempI;
+                    result = angle - 360 * wholeTurns;
                 }
                 else
                 {
@@ -154,10 +154,10 @@ namespace Blueprint.extension.Trigger
             }
             else
             {
-                // Dividing by -360 makes tempI non-negative, and the extra turn makes the result
-                // positive; for example -360 gives tempI 1 and result 360.
-                int tempI = (int)(angle / -360f);
-                result = angle + 360 * (tempI + 1);
+                // Dividing by -360 makes wholeTurns non-negative, and the extra turn makes the result
+                // positive; for example -360 gives wholeTurns 1 and result 360.
+                int wholeTurns = (int)(angle / -360f);
+                result = angle + 360 * (wholeTurns + 1);
             }
 
             if (Mathf.Approximately(result, 0f))
@@ -174,21 +174,21 @@ namespace Blueprint.extension.Trigger
         /// </summary>
         private Vector3 VectorAngleLimit(Vector3 vec)
         {
-            Vector3 a = Vector3.zero;
-            a.Set(AngleLimit(vec.x), AngleLimit(vec.y), AngleLimit(vec.z));
-            if (Mathf.Approximately(a.x, 0f))
+            Vector3 limited = Vector3.zero;
+            limited.Set(AngleLimit(vec.x), AngleLimit(vec.y), AngleLimit(vec.z));
+            if (Mathf.Approximately(limited.x, 0f))
             {
-                a.Set(0f, a.y, a.z);
+                limited.Set(0f, limited.y, limited.z);
             }
-            if (Mathf.Approximately(a.y, 0f))
+            if (Mathf.Approximately(limited.y, 0f))
             {
-                a.Set(a.x, 0f, a.z);
+                limited.Set(limited.x, 0f, limited.z);
             }
-            if (Mathf.Approximately(a.z, 0f))
+            if (Mathf.Approximately(limited.z, 0f))
             {
-                a.Set(a.x, a.y, 0f);
+                limited.Set(limited.x, limited.y, 0f);
             }
-            return a;
+            return limited;
         }
 
         /// <summary>
@@ -213,7 +213,7 @@ namespace Blueprint.extension.Trigger
                     {
                         // The cast throws if the variable is not a BlueGameObject, and the catch
                         // turns that into a logged error.
-                        _tran = (BlueGameObject)BlueVarManager.GetBlueVar(para_array[0].Substring(1));
+                        _target = (BlueGameObject)BlueVarManager.GetBlueVar(para_array[0].Substring(1));
                     }
                     catch
                     {
@@ -229,12 +229,12 @@ namespace Blueprint.extension.Trigger
             }
             else
             {
-                _tran.Value = GameObjectTools.FindGameObject(para_array[0]);
+                _target.Value = GameObjectTools.FindGameObject(para_array[0]);
             }
 
             // Catches both a bound variable that holds no object and a name with no match in the
             // scene.
-            if (_tran.Value == null)
+            if (_target.Value == null)
             {
                 Debug.LogError("GET_ANGLE|获取角度 触发中，物体" + para_array[0] + "在场景中不存在！");
                 return false;
@@ -261,7 +261,7 @@ namespace Blueprint.extension.Trigger
                         // These are exact type checks, so a subclass of either type is rejected.
                         if (var.GetType() == typeof(BlueGameObject))
                         {
-                            // Bound by reference like _tran, so the reference object can be
+                            // Bound by reference like _target, so the reference object can be
                             // swapped through the variable; it must hold an object now.
                             _ref = (BlueGameObject)var;
                             if (_ref.Value == null)
