@@ -21,13 +21,13 @@ namespace Blueprint.extension.Trigger
 		/// </summary>
 		private bool _isNullCamera;
 
-		private int _mouse;
+		private int _mouseButton;
 
 		/// <summary>
 		/// When true, every collider along the ray is checked; when false, only the nearest hit
 		/// counts.
 		/// </summary>
-		private bool _bite;
+		private bool _passThrough;
 
 		/// <summary>
 		/// Names of the target objects gathered by ParaParser; each had a Collider when it was
@@ -53,7 +53,7 @@ namespace Blueprint.extension.Trigger
 		public override void OnUpdate()
 		{
 			// Runs only on the press frame of the chosen button, so holding the button picks once.
-			if (Input.GetMouseButtonDown (_mouse)) {
+			if (Input.GetMouseButtonDown (_mouseButton)) {
 				// 检查摄像机是否为null
 				if (_isNullCamera) {
 					_camera = GetCurrentCamera ();
@@ -71,7 +71,7 @@ namespace Blueprint.extension.Trigger
 
 				// 创建射线
 				Ray ray = _camera.ScreenPointToRay (Input.mousePosition);
-				if (_bite) {
+				if (_passThrough) {
 					// 对射线穿透的物体进行检查
 					RaycastHit[] hits = Physics.RaycastAll (ray, Mathf.Infinity);
 					if (hits.Length > 0) {
@@ -246,13 +246,13 @@ namespace Blueprint.extension.Trigger
 			// characters; English words are rejected.
 			if (para_array [2] == "0" || para_array[2] == "左") {
 				// 左键
-				_mouse = 0;
+				_mouseButton = 0;
 			} else if (para_array [2] == "1" || para_array[2] == "右") {
 				// 右键
-				_mouse = 1;
+				_mouseButton = 1;
 			} else if (para_array [2] == "2" || para_array[2] == "中") {
 				// 中键
-				_mouse = 2;
+				_mouseButton = 2;
 			} else {
 				Debug.LogError ("MOUSE_PICK|鼠标点选 触发传入参数格式错误： + " + para_array [2] + "，鼠标参数应为0或左、1或右、2或中，此处填写错误！");
 				return false;
@@ -261,10 +261,10 @@ namespace Blueprint.extension.Trigger
 			// Any value other than true in any case, including a typo, selects nearest-hit mode.
 			if (para_array [3].ToLower() == "true") {
 				// 穿透射线，无视沿途阻滞物，选中最终选中物
-				_bite = true;
+				_passThrough = true;
 			} else {
-				// 射线接触到第一个物体，返回该物。有效实体物体近端判定，如果需要远端判定，请使用bite方式。
-				_bite = false;
+				// 射线接触到第一个物体，返回该物。有效实体物体近端判定，如果需要远端判定，请使用passThrough方式。
+				_passThrough = false;
 			}
 
 			if (para_array [4].ToLower() == "null" || para_array [4].ToLower() == "none") {
