@@ -904,7 +904,7 @@ namespace Blueprint.extension.Trigger
                 Debug.LogError("ON_MOUSE_EXIT|碰撞体鼠标移出 触发传入参数需要为0个或者1个，请检查传入参数！");
                 return false;
             }
-            GameObject gameObject = base.gameObject;
+            GameObject watchedObject = base.gameObject;
             if(para_array.Length > 0)
             {
                 if(para_array[0].StartsWith("*"))
@@ -914,7 +914,7 @@ namespace Blueprint.extension.Trigger
                         try
                         {
                             // A wrong variable type is caught and logged instead of propagating.
-                            gameObject = ((BlueGameObject)BlueVarManager.GetBlueVar(para_array[0].Substring(1))).Value;
+                            watchedObject = ((BlueGameObject)BlueVarManager.GetBlueVar(para_array[0].Substring(1))).Value;
                         }
                         catch
                         {
@@ -930,16 +930,16 @@ namespace Blueprint.extension.Trigger
                 }
                 else
                 {
-                    gameObject = GameObjectTools.FindGameObject(para_array[0]);
+                    watchedObject = GameObjectTools.FindGameObject(para_array[0]);
                 }
                 // Fails the parse when no target object could be resolved.
-                if(gameObject == null)
+                if(watchedObject == null)
                 {
                     Debug.LogError(("ON_MOUSE_EXIT|碰撞体鼠标移出 触发中，物体" + para_array[0]) + "在场景中不存在！");
                     return false;
                 }
             }
-            this._mouseHelper = Blue_System_Mouse_Helper.Add(gameObject);
+            this._mouseHelper = Blue_System_Mouse_Helper.Add(watchedObject);
             // Hooks only the Exit delegate of the new helper.
             this._mouseHelper.Exit += new Blue_System_Mouse_Helper.MouseEvent(this.MouseExit);
             return true;
@@ -991,7 +991,7 @@ namespace Blueprint.extension.Trigger
                 Debug.LogError("ON_MOUSE_OVER|碰撞体鼠标经过 触发传入参数需要为0个或者1个，请检查传入参数！");
                 return false;
             }
-            GameObject gameObject = base.gameObject;
+            GameObject watchedObject = base.gameObject;
             if(para_array.Length > 0)
             {
                 if(para_array[0].StartsWith("*"))
@@ -1002,7 +1002,7 @@ namespace Blueprint.extension.Trigger
                         {
                             // Exceptions while reading or casting the variable become a logged
                             // error and false.
-                            gameObject = ((BlueGameObject)BlueVarManager.GetBlueVar(para_array[0].Substring(1))).Value;
+                            watchedObject = ((BlueGameObject)BlueVarManager.GetBlueVar(para_array[0].Substring(1))).Value;
                         }
                         catch
                         {
@@ -1018,16 +1018,16 @@ namespace Blueprint.extension.Trigger
                 }
                 else
                 {
-                    gameObject = GameObjectTools.FindGameObject(para_array[0]);
+                    watchedObject = GameObjectTools.FindGameObject(para_array[0]);
                 }
                 // Rejects a null target before adding the helper.
-                if(gameObject == null)
+                if(watchedObject == null)
                 {
                     Debug.LogError(("ON_MOUSE_OVER|碰撞体鼠标经过 触发中，物体" + para_array[0]) + "在场景中不存在！");
                     return false;
                 }
             }
-            this._mouseHelper = Blue_System_Mouse_Helper.Add(gameObject);
+            this._mouseHelper = Blue_System_Mouse_Helper.Add(watchedObject);
             // Subscribes to Over, which Unity calls each frame during a hover.
             this._mouseHelper.Over += new Blue_System_Mouse_Helper.MouseEvent(this.MouseOver);
             return true;
@@ -1079,7 +1079,7 @@ namespace Blueprint.extension.Trigger
                 Debug.LogError("ON_MOUSE_UP|碰撞体鼠标抬起 触发传入参数需要为0个或者1个，请检查传入参数！");
                 return false;
             }
-            GameObject gameObject = base.gameObject;
+            GameObject watchedObject = base.gameObject;
             if(para_array.Length > 0)
             {
                 if(para_array[0].StartsWith("*"))
@@ -1089,7 +1089,7 @@ namespace Blueprint.extension.Trigger
                         try
                         {
                             // A variable that is not a BlueGameObject fails here and is reported.
-                            gameObject = ((BlueGameObject)BlueVarManager.GetBlueVar(para_array[0].Substring(1))).Value;
+                            watchedObject = ((BlueGameObject)BlueVarManager.GetBlueVar(para_array[0].Substring(1))).Value;
                         }
                         catch
                         {
@@ -1105,16 +1105,16 @@ namespace Blueprint.extension.Trigger
                 }
                 else
                 {
-                    gameObject = GameObjectTools.FindGameObject(para_array[0]);
+                    watchedObject = GameObjectTools.FindGameObject(para_array[0]);
                 }
                 // A missing target stops the parse before any component is added.
-                if(gameObject == null)
+                if(watchedObject == null)
                 {
                     Debug.LogError(("ON_MOUSE_UP|碰撞体鼠标抬起 触发中，物体" + para_array[0]) + "在场景中不存在！");
                     return false;
                 }
             }
-            this._mouseHelper = Blue_System_Mouse_Helper.Add(gameObject);
+            this._mouseHelper = Blue_System_Mouse_Helper.Add(watchedObject);
             // Hooks the Up delegate of the freshly added helper.
             this._mouseHelper.Up += new Blue_System_Mouse_Helper.MouseEvent(this.MouseUp);
             return true;
@@ -1167,7 +1167,7 @@ namespace Blueprint.extension.Trigger
                 return false;
             }
             // Defaults to the trigger's own GameObject.
-            GameObject gameObject = base.gameObject;
+            GameObject watchedObject = base.gameObject;
             if(para_array.Length > 0)
             {
                 if(para_array[0].StartsWith("*"))
@@ -1178,7 +1178,7 @@ namespace Blueprint.extension.Trigger
                         {
                             // Reads the watched object from a BlueGameObject variable. A wrong
                             // type is caught below.
-                            gameObject = ((BlueGameObject)BlueVarManager.GetBlueVar(para_array[0].Substring(1))).Value;
+                            watchedObject = ((BlueGameObject)BlueVarManager.GetBlueVar(para_array[0].Substring(1))).Value;
                         }
                         catch
                         {
@@ -1194,10 +1194,10 @@ namespace Blueprint.extension.Trigger
                 }
                 else
                 {
-                    gameObject = GameObjectTools.FindGameObject(para_array[0]);
+                    watchedObject = GameObjectTools.FindGameObject(para_array[0]);
                 }
                 // Rejects a null target.
-                if(gameObject == null)
+                if(watchedObject == null)
                 {
                     Debug.LogError(("ON_DISABLE|当脚本失效 触发中，物体" + para_array[0]) + "在场景中不存在！");
                     return false;
@@ -1205,7 +1205,7 @@ namespace Blueprint.extension.Trigger
             }
             // Adds a Blue_System_Event_Helper, which forwards Unity's enable, disable and
             // visibility callbacks through delegate fields.
-            this._eventHelper = Blue_System_Event_Helper.Add(gameObject);
+            this._eventHelper = Blue_System_Event_Helper.Add(watchedObject);
             this._eventHelper.Disable += new Blue_System_Event_Helper.SystemEvent(this.Disable);
             return true;
         }
@@ -1256,7 +1256,7 @@ namespace Blueprint.extension.Trigger
                 Debug.LogError("ON_ENABLE|当脚本激活 触发传入参数需要为0个或者1个，请检查传入参数！");
                 return false;
             }
-            GameObject gameObject = base.gameObject;
+            GameObject watchedObject = base.gameObject;
             if(para_array.Length > 0)
             {
                 if(para_array[0].StartsWith("*"))
@@ -1266,7 +1266,7 @@ namespace Blueprint.extension.Trigger
                         try
                         {
                             // Cast and read failures on the variable are caught and reported.
-                            gameObject = ((BlueGameObject)BlueVarManager.GetBlueVar(para_array[0].Substring(1))).Value;
+                            watchedObject = ((BlueGameObject)BlueVarManager.GetBlueVar(para_array[0].Substring(1))).Value;
                         }
                         catch
                         {
@@ -1282,10 +1282,10 @@ namespace Blueprint.extension.Trigger
                 }
                 else
                 {
-                    gameObject = GameObjectTools.FindGameObject(para_array[0]);
+                    watchedObject = GameObjectTools.FindGameObject(para_array[0]);
                 }
                 // Rejects an unresolved target.
-                if(gameObject == null)
+                if(watchedObject == null)
                 {
                     Debug.LogError(("ON_ENABLE|当脚本激活 触发中，物体" + para_array[0]) + "在场景中不存在！");
                     return false;
@@ -1293,7 +1293,7 @@ namespace Blueprint.extension.Trigger
             }
             // Unity runs OnEnable inside AddComponent when the target is active. At that moment
             // Enable is still null, so only activations after this subscription reach the trigger.
-            this._eventHelper = Blue_System_Event_Helper.Add(gameObject);
+            this._eventHelper = Blue_System_Event_Helper.Add(watchedObject);
             this._eventHelper.Enable += new Blue_System_Event_Helper.SystemEvent(this.Enable);
             return true;
         }
