@@ -162,12 +162,9 @@ namespace Blueprint.extension.Trigger
                         }
                         if (obj.GetComponent<Collider2D>() != null)
                         {
-                            // This local shadows the inherited gameObject property inside this
-                            // block only; the default taken below still reads this component's own
-                            // GameObject.
-                            BlueGameObject gameObject=new BlueGameObject();
-                            gameObject.Value = obj;
-                            _colliderGameObjectList.Add(gameObject);
+                            BlueGameObject filterEntry=new BlueGameObject();
+                            filterEntry.Value = obj;
+                            _colliderGameObjectList.Add(filterEntry);
                         }
                         else
                         {
