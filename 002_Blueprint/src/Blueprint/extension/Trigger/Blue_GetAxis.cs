@@ -35,7 +35,7 @@ namespace Blueprint.extension.Trigger
 		}
 
 
-		private string _axisInfo = string.Empty;
+		private string _axisName = string.Empty;
 		private BlueFloat _blueFloat = new BlueFloat();
 
 		public Blue_GetAxis()
@@ -45,12 +45,12 @@ namespace Blueprint.extension.Trigger
 
 		public override void OnUpdate()
 		{
-			if (_axisInfo != string.Empty) {
+			if (_axisName != string.Empty) {
 				// A nonzero value is written and fires the event, so a held stick fires every
 				// frame; at zero the float is reset to 0 without an event, so readers see 0 rather
 				// than the last reading.
-				if (Input.GetAxis (_axisInfo) != 0) {
-					_blueFloat.SetValue (Input.GetAxis (_axisInfo));
+				if (Input.GetAxis (_axisName) != 0) {
+					_blueFloat.SetValue (Input.GetAxis (_axisName));
 					SendEvent ();
 				} else {
 					_blueFloat.SetValue (0f);
@@ -68,7 +68,7 @@ namespace Blueprint.extension.Trigger
 			// The axis name must match a key exactly, including case and spaces, so "mouse x" is
 			// rejected.
 			if (_axisStringDic.ContainsKey (para_array [0])) {
-				_axisInfo = para_array [0];
+				_axisName = para_array [0];
 			} else {
 				Debug.LogError ("GET_AXIS|获取轴 触发传入参数格式错误： " + para_array [0] + "，应为Mouse X、Mouse Y、Vertical、Horizontal、Mouse ScrollWheel，请检查！");
 				return false;
