@@ -142,8 +142,8 @@ namespace Blueprint.ExcelLoad
                 // reopened for line-by-line parsing. A file holding only spaces or blank lines is
                 // not empty, so it skips the fallback and yields an index with no entries, which
                 // loads no task tables.
-                string text = File.ReadAllText(_dataDiretory + "/Blueprint/数据表格/" + _taskName + "/数据表格索引.txt");
-                if (text != string.Empty)
+                string indexText = File.ReadAllText(_dataDiretory + "/Blueprint/数据表格/" + _taskName + "/数据表格索引.txt");
+                if (indexText != string.Empty)
                 {
                     FileStream dataIndexFileStream = new FileStream(_dataDiretory + "/Blueprint/数据表格/" + _taskName + "/数据表格索引.txt", FileMode.Open);
                     StreamReader dataIndexReader = new StreamReader(dataIndexFileStream);
