@@ -103,12 +103,12 @@ namespace Blueprint.extension.Trigger
             {
                 // The name is resolved only here, so an object created, renamed or destroyed later
                 // is not looked up again.
-                GameObject useFindObject = GameObjectTools.FindGameObject(para_array[1]);
+                GameObject foundParent = GameObjectTools.FindGameObject(para_array[1]);
 
                 // Unity's bool conversion treats a missing or destroyed object as false.
-                if (useFindObject)
+                if (foundParent)
                 {
-                    _fatherGameObject.Value = useFindObject;
+                    _fatherGameObject.Value = foundParent;
                 }
                 else
                 {
