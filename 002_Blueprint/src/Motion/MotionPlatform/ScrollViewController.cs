@@ -132,64 +132,64 @@ namespace Motion.MotionPlatform
             {
                 return;
             }
-            foreach (string str in diagram_hash.Keys)
+            foreach (string key in diagram_hash.Keys)
             {
-                if (str != "Show")
+                if (key != "Show")
                 {
-                    string[] strArray = diagram_hash[str].ToString().Split(new char[] { '&' });
+                    string[] fields = diagram_hash[key].ToString().Split(new char[] { '&' });
                     // The target splits on '_', so window names and ids must not contain
                     // underscores; "Log_2_3" gives window "Log", block index "2", id "3" and
                     // component key "Log3".
-                    string[] strArray2 = strArray[2].Split(new char[] { '_' });
+                    string[] target = fields[2].Split(new char[] { '_' });
                     // An existing component keeps its other settings and only its time table is
                     // reset, so the Add calls below start from an empty table.
-                    if (!this.ScrollCompnentDic.ContainsKey(strArray2[0] + strArray2[2]))
+                    if (!this.ScrollCompnentDic.ContainsKey(target[0] + target[2]))
                     {
-                        this.ScrollCompnentDic.Add(strArray2[0] + strArray2[2], new ScrollViewComponent());
+                        this.ScrollCompnentDic.Add(target[0] + target[2], new ScrollViewComponent());
                     }
                     else
                     {
-                        this.ScrollCompnentDic[strArray2[0] + strArray2[2]].DiagramTimeDic.Clear();
+                        this.ScrollCompnentDic[target[0] + target[2]].DiagramTimeDic.Clear();
                     }
-                    string[] strArray3 = strArray[0].Split(new char[] { '|' });
-                    for (int i = 0; i < strArray3.Length; i++)
+                    string[] variableEntries = fields[0].Split(new char[] { '|' });
+                    for (int i = 0; i < variableEntries.Length; i++)
                     {
-                        string[] strArray4 = strArray3[i].Split(new char[] { ',' });
+                        string[] variable = variableEntries[i].Split(new char[] { ',' });
                         // A variable that already exists keeps its current value in the expression
                         // manager, while the component's time table always takes the parsed value
                         // from the string.
-                        if (!Expression.impl.ExpressionManager.IsCreatedVariable(strArray4[0]))
+                        if (!Expression.impl.ExpressionManager.IsCreatedVariable(variable[0]))
                         {
                             // float.Parse follows the current culture's decimal separator, and a
                             // parse failure throws out of this method rather than being logged.
-                            Expression.impl.ExpressionManager.CreateVariable(strArray4[0], "float", float.Parse(strArray4[1]));
+                            Expression.impl.ExpressionManager.CreateVariable(variable[0], "float", float.Parse(variable[1]));
                         }
-                        this.ScrollCompnentDic[strArray2[0] + strArray2[2]].DiagramTimeDic.Add(strArray4[0], float.Parse(strArray4[1]));
+                        this.ScrollCompnentDic[target[0] + target[2]].DiagramTimeDic.Add(variable[0], float.Parse(variable[1]));
                     }
-                    string[] strArray5 = strArray[1].Split(new char[] { '|' });
-                    for (int j = 0; j < strArray5.Length; j++)
+                    string[] expressionEntries = fields[1].Split(new char[] { '|' });
+                    for (int j = 0; j < expressionEntries.Length; j++)
                     {
-                        string[] strArray6 = strArray5[j].Split(new char[] { ',' });
+                        string[] expression = expressionEntries[j].Split(new char[] { ',' });
                         // Expressions are created the first time and otherwise replaced, so the
                         // saved text always overrides whatever was set before.
-                        if (!Expression.impl.ExpressionManager.IsCreatedExpression(strArray6[0]))
+                        if (!Expression.impl.ExpressionManager.IsCreatedExpression(expression[0]))
                         {
-                            Expression.impl.ExpressionManager.CreateExpression(strArray6[0], strArray6[1]);
+                            Expression.impl.ExpressionManager.CreateExpression(expression[0], expression[1]);
                         }
                         else
                         {
-                            Expression.impl.ExpressionManager.ChangeExpression(strArray6[0], strArray6[1]);
+                            Expression.impl.ExpressionManager.ChangeExpression(expression[0], expression[1]);
                         }
                     }
-                    string text = string.Empty;
+                    string error_info = string.Empty;
                     // CreateScrollView builds or reuses the component from the spreadsheet; if it
                     // fails, the error is logged only in the editor and the remaining entries of
                     // the hash are not processed.
-                    if (!this.CreateScrollView(strArray2[0], strArray2[1], strArray2[2], ref text))
+                    if (!this.CreateScrollView(target[0], target[1], target[2], ref error_info))
                     {
                         if (Motion_Data.isEditor)
                         {
-                            Debug.LogError(strArray[2] + "，滚动区域指定窗口参数格式错误！");
+                            Debug.LogError(fields[2] + "，滚动区域指定窗口参数格式错误！");
                         }
                         return;
                     }
@@ -197,17 +197,17 @@ namespace Motion.MotionPlatform
                     {
                         // Fields 3 to 7 go through bool.Parse and float.Parse, which throw on bad
                         // text instead of reporting through error_info.
-                        this.ScrollCompnentDic[strArray2[0] + strArray2[2]].IsVertical = bool.Parse(strArray[3]);
-                        this.ScrollCompnentDic[strArray2[0] + strArray2[2]].IsJustOnce = bool.Parse(strArray[4]);
-                        this.ScrollCompnentDic[strArray2[0] + strArray2[2]].Frequency = float.Parse(strArray[5]);
+                        this.ScrollCompnentDic[target[0] + target[2]].IsVertical = bool.Parse(fields[3]);
+                        this.ScrollCompnentDic[target[0] + target[2]].IsJustOnce = bool.Parse(fields[4]);
+                        this.ScrollCompnentDic[target[0] + target[2]].Frequency = float.Parse(fields[5]);
                         // A leading "$" names an expression value to read, e.g. "$dur" reads dur
                         // from ExpressionManager; its text must parse as a float, or the method
                         // logs and stops.
-                        if (strArray[6].StartsWith("$"))
+                        if (fields[6].StartsWith("$"))
                         {
                             try
                             {
-                                this.ScrollCompnentDic[strArray2[0] + strArray2[2]].TotalTime = float.Parse(Expression.impl.ExpressionManager.GetValue(strArray[6].Substring(1)).ToString());
+                                this.ScrollCompnentDic[target[0] + target[2]].TotalTime = float.Parse(Expression.impl.ExpressionManager.GetValue(fields[6].Substring(1)).ToString());
                             }
                             catch
                             {
@@ -217,77 +217,77 @@ namespace Motion.MotionPlatform
                         }
                         else
                         {
-                            this.ScrollCompnentDic[strArray2[0] + strArray2[2]].TotalTime = float.Parse(strArray[6]);
+                            this.ScrollCompnentDic[target[0] + target[2]].TotalTime = float.Parse(fields[6]);
                         }
-                        this.ScrollCompnentDic[strArray2[0] + strArray2[2]].RecordStart = bool.Parse(strArray[7]);
+                        this.ScrollCompnentDic[target[0] + target[2]].RecordStart = bool.Parse(fields[7]);
                         // DecimalDigits is only set when a ninth field exists, so eight-field
                         // strings keep the component's current digits.
-                        if (strArray.Length > 8)
+                        if (fields.Length > 8)
                         {
-                            this.ScrollCompnentDic[strArray2[0] + strArray2[2]].DecimalDigits = int.Parse(strArray[8]);
+                            this.ScrollCompnentDic[target[0] + target[2]].DecimalDigits = int.Parse(fields[8]);
                         }
                         // Each restore appends another Clone to the area's history list under
                         // window and then id; a new id or a new window gets its list created on
                         // first use.
-                        if (this.ScrollState.ContainsKey(strArray2[0]))
+                        if (this.ScrollState.ContainsKey(target[0]))
                         {
-                            if (this.ScrollState[strArray2[0]].ContainsKey(strArray2[2]))
+                            if (this.ScrollState[target[0]].ContainsKey(target[2]))
                             {
-                                this.ScrollState[strArray2[0]][strArray2[2]].Add(this.ScrollCompnentDic[strArray2[0] + strArray2[2]].Clone());
+                                this.ScrollState[target[0]][target[2]].Add(this.ScrollCompnentDic[target[0] + target[2]].Clone());
                             }
                             else
                             {
-                                this.ScrollState[strArray2[0]].Add(strArray2[2], new List<ScrollViewComponent> { this.ScrollCompnentDic[strArray2[0] + strArray2[2]].Clone() });
+                                this.ScrollState[target[0]].Add(target[2], new List<ScrollViewComponent> { this.ScrollCompnentDic[target[0] + target[2]].Clone() });
                             }
                         }
                         else
                         {
-                            this.ScrollState.Add(strArray2[0], new Dictionary<string, List<ScrollViewComponent>> {
+                            this.ScrollState.Add(target[0], new Dictionary<string, List<ScrollViewComponent>> {
                                 { 
-                                    strArray2[2],
-                                    new List<ScrollViewComponent> { this.ScrollCompnentDic[strArray2[0] + strArray2[2]].Clone() }
+                                    target[2],
+                                    new List<ScrollViewComponent> { this.ScrollCompnentDic[target[0] + target[2]].Clone() }
                                 }
                             });
                         }
                         // A one-shot area gets a single data point at time 0; otherwise points are
                         // replayed at every multiple of Frequency up to TotalTime, with an extra
                         // point at 0 when RecordStart is set.
-                        if (this.ScrollCompnentDic[strArray2[0] + strArray2[2]].IsJustOnce)
+                        if (this.ScrollCompnentDic[target[0] + target[2]].IsJustOnce)
                         {
-                            this.ScrollCompnentDic[strArray2[0] + strArray2[2]].AddData(0f);
+                            this.ScrollCompnentDic[target[0] + target[2]].AddData(0f);
                         }
                         else
                         {
-                            if (this.ScrollCompnentDic[strArray2[0] + strArray2[2]].RecordStart)
+                            if (this.ScrollCompnentDic[target[0] + target[2]].RecordStart)
                             {
-                                this.ScrollCompnentDic[strArray2[0] + strArray2[2]].AddData(0f);
+                                this.ScrollCompnentDic[target[0] + target[2]].AddData(0f);
                             }
                             // The count truncates: TotalTime 2 with Frequency 0.5 gives 4 points
                             // at 0.5, 1.0, 1.5 and 2.0, and TotalTime 2.2 also gives 4, ending at
                             // 2.0. Frequency must be positive for the count to be meaningful.
-                            int num2 = (int) (this.ScrollCompnentDic[strArray2[0] + strArray2[2]].TotalTime / this.ScrollCompnentDic[strArray2[0] + strArray2[2]].Frequency);
-                            float num3 = 0f;
-                            int num4 = 0;
-                            for (int k = 1; k <= num2; k++)
+                            int pointCount = (int) (this.ScrollCompnentDic[target[0] + target[2]].TotalTime / this.ScrollCompnentDic[target[0] + target[2]].Frequency);
+                            float pointTime = 0f;
+                            int addedCount = 0;
+                            for (int k = 1; k <= pointCount; k++)
                             {
                                 // The time is built by repeated float addition, so after many
                                 // steps it can differ slightly from k times Frequency.
-                                num3 += this.ScrollCompnentDic[strArray2[0] + strArray2[2]].Frequency;
-                                this.ScrollCompnentDic[strArray2[0] + strArray2[2]].AddData(num3);
-                                num4++;
+                                pointTime += this.ScrollCompnentDic[target[0] + target[2]].Frequency;
+                                this.ScrollCompnentDic[target[0] + target[2]].AddData(pointTime);
+                                addedCount++;
                             }
-                            if (num4 < num2)
+                            if (addedCount < pointCount)
                             {
-                                for (int m = 1; m <= num2 - num4; m++)
+                                for (int m = 1; m <= pointCount - addedCount; m++)
                                 {
-                                    num3 += this.ScrollCompnentDic[strArray2[0] + strArray2[2]].Frequency;
+                                    pointTime += this.ScrollCompnentDic[target[0] + target[2]].Frequency;
                                 }
-                                this.ScrollCompnentDic[strArray2[0] + strArray2[2]].AddData(num3);
+                                this.ScrollCompnentDic[target[0] + target[2]].AddData(pointTime);
                             }
                             // TimeAccumulation receives the full TotalTime rather than the last
                             // replayed point, so a truncated remainder such as the 0.2 above is
                             // still passed on.
-                            this.ScrollCompnentDic[strArray2[0] + strArray2[2]].TimeAccumulation(this.ScrollCompnentDic[strArray2[0] + strArray2[2]].TotalTime);
+                            this.ScrollCompnentDic[target[0] + target[2]].TimeAccumulation(this.ScrollCompnentDic[target[0] + target[2]].TotalTime);
                         }
                     }
                 }
@@ -489,20 +489,20 @@ namespace Motion.MotionPlatform
             // GetGUIType resets the flag to true, while GetRect and GetColor only ever set it to
             // false, so after the type check the single flag catches any later failure.
             bool is_right = true;
-            GUIType none = this.GetGUIType(data_row[3].ToString().Trim(), ref is_right);
+            GUIType componentType = this.GetGUIType(data_row[3].ToString().Trim(), ref is_right);
             if (!is_right)
             {
                 error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，D），组件类型参数格式错误；";
                 return false;
             }
-            if (((none != GUIType.BeginScrollView) && (none != GUIType.EndScrollView)) && (none != GUIType.Label))
+            if (((componentType != GUIType.BeginScrollView) && (componentType != GUIType.EndScrollView)) && (componentType != GUIType.Label))
             {
                 error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，D），在滚动区域显示时控件类型只能为BeginScrollView、EndScrollView和Label；";
                 return false;
             }
-            temp.ComponentType = none;
+            temp.ComponentType = componentType;
             // An EndScrollView needs only its type, and the rest of its row is not read.
-            if (none == GUIType.EndScrollView)
+            if (componentType == GUIType.EndScrollView)
             {
                 return true;
             }
@@ -544,16 +544,16 @@ namespace Motion.MotionPlatform
             }
             if (data_row[7].ToString().Trim() != string.Empty)
             {
-                Color white = Color.white;
+                Color normalTextColor = Color.white;
                 // The initial white is always replaced by GetColor's result, and GetColor itself
                 // falls back to white on bad input.
-                white = this.GetColor(data_row[7].ToString(), ref is_right);
+                normalTextColor = this.GetColor(data_row[7].ToString(), ref is_right);
                 if (!is_right)
                 {
                     error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，H），该颜色填写格式错误；";
                     return false;
                 }
-                temp.Style.normal.textColor = white;
+                temp.Style.normal.textColor = normalTextColor;
                 temp.BackgroundStr[1] = data_row[7].ToString().Trim();
             }
             else
@@ -562,11 +562,11 @@ namespace Motion.MotionPlatform
             }
             if (data_row[8].ToString().Trim() != string.Empty)
             {
-                Texture2D textured2 = null;
+                Texture2D hoverBackground = null;
                 try
                 {
-                    textured2 = (Texture2D) Resources.Load(data_row[8].ToString().Trim());
-                    temp.Style.hover.background = textured2;
+                    hoverBackground = (Texture2D) Resources.Load(data_row[8].ToString().Trim());
+                    temp.Style.hover.background = hoverBackground;
                     temp.BackgroundStr[2] = data_row[8].ToString().Trim();
                 }
                 catch
@@ -581,14 +581,14 @@ namespace Motion.MotionPlatform
             }
             if (data_row[9].ToString().Trim() != string.Empty)
             {
-                Color color2 = Color.white;
-                color2 = this.GetColor(data_row[9].ToString(), ref is_right);
+                Color hoverTextColor = Color.white;
+                hoverTextColor = this.GetColor(data_row[9].ToString(), ref is_right);
                 if (!is_right)
                 {
                     error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，J），该颜色填写格式错误；";
                     return false;
                 }
-                temp.Style.hover.textColor = color2;
+                temp.Style.hover.textColor = hoverTextColor;
                 temp.BackgroundStr[3] = data_row[9].ToString().Trim();
             }
             else
@@ -597,11 +597,11 @@ namespace Motion.MotionPlatform
             }
             if (data_row[10].ToString().Trim() != string.Empty)
             {
-                Texture2D textured3 = null;
+                Texture2D activeBackground = null;
                 try
                 {
-                    textured3 = (Texture2D) Resources.Load(data_row[10].ToString().Trim());
-                    temp.Style.active.background = textured3;
+                    activeBackground = (Texture2D) Resources.Load(data_row[10].ToString().Trim());
+                    temp.Style.active.background = activeBackground;
                     temp.BackgroundStr[4] = data_row[10].ToString().Trim();
                 }
                 catch
@@ -616,14 +616,14 @@ namespace Motion.MotionPlatform
             }
             if (data_row[11].ToString().Trim() != string.Empty)
             {
-                Color color3 = Color.white;
-                color3 = this.GetColor(data_row[11].ToString(), ref is_right);
+                Color activeTextColor = Color.white;
+                activeTextColor = this.GetColor(data_row[11].ToString(), ref is_right);
                 if (!is_right)
                 {
                     error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，L），该颜色填写格式错误；";
                     return false;
                 }
-                temp.Style.active.textColor = color3;
+                temp.Style.active.textColor = activeTextColor;
                 temp.BackgroundStr[5] = data_row[11].ToString().Trim();
             }
             else
@@ -762,12 +762,12 @@ namespace Motion.MotionPlatform
             {
                 // Column W has the form rect_horizontal_vertical, e.g. "0,0,300,600_false_true";
                 // missing flags keep the PanelComponent defaults.
-                string[] strArray = data_row[22].ToString().Split(new char[] { '_' });
-                if (strArray.Length > 1)
+                string[] scrollViewParts = data_row[22].ToString().Split(new char[] { '_' });
+                if (scrollViewParts.Length > 1)
                 {
                     try
                     {
-                        temp.ShowHorizontal = bool.Parse(strArray[1]);
+                        temp.ShowHorizontal = bool.Parse(scrollViewParts[1]);
                     }
                     catch
                     {
@@ -775,11 +775,11 @@ namespace Motion.MotionPlatform
                         return false;
                     }
                 }
-                if (strArray.Length > 2)
+                if (scrollViewParts.Length > 2)
                 {
                     try
                     {
-                        temp.ShowVertical = bool.Parse(strArray[2]);
+                        temp.ShowVertical = bool.Parse(scrollViewParts[2]);
                     }
                     catch
                     {
@@ -789,13 +789,13 @@ namespace Motion.MotionPlatform
                 }
                 // The rect part follows GetRect's rules, so "0,0,width,600" spans the full screen
                 // width.
-                Rect rect2 = this.GetRect(strArray[0], ref is_right);
+                Rect scrollViewRect = this.GetRect(scrollViewParts[0], ref is_right);
                 if (!is_right)
                 {
                     error_info = "WindowID: " + window_name + "，错误位置：（" + (excel_index + 2) + "，E），ScrollView参数格式错误，应为一个Rect；";
                     return false;
                 }
-                temp.ScrollViewRect = rect2;
+                temp.ScrollViewRect = scrollViewRect;
                 // A scrollbar thickness of 15 is used when the window has no skin; with a skin,
                 // the horizontal bar's fixedHeight and the vertical bar's fixedWidth are used
                 // instead.
@@ -931,10 +931,10 @@ namespace Motion.MotionPlatform
             Rect rect = new Rect(0f, 0f, 100f, 100f);
             // Both the ASCII comma and the full-width comma separate parts; fewer than four parts
             // throw inside the try and mark the string invalid, while extra parts are ignored.
-            string[] strArray = str.Split(new char[] { ',', '，' });
+            string[] parts = str.Split(new char[] { ',', '，' });
             try
             {
-                if ((strArray[2].Trim().ToLower() == "width") || (strArray[2].Trim().ToLower() == "宽"))
+                if ((parts[2].Trim().ToLower() == "width") || (parts[2].Trim().ToLower() == "宽"))
                 {
                     // The keywords width and height take the screen size at parse time, so the
                     // stored rect does not follow a later resolution change.
@@ -942,47 +942,47 @@ namespace Motion.MotionPlatform
                 }
                 else
                 {
-                    rect.width = (float) Convert.ToDouble(strArray[2]);
+                    rect.width = (float) Convert.ToDouble(parts[2]);
                 }
-                if ((strArray[3].Trim().ToLower() == "height") || (strArray[3].Trim().ToLower() == "高"))
+                if ((parts[3].Trim().ToLower() == "height") || (parts[3].Trim().ToLower() == "高"))
                 {
                     rect.height = Screen.height;
                 }
                 else
                 {
-                    rect.height = (float) Convert.ToDouble(strArray[3]);
+                    rect.height = (float) Convert.ToDouble(parts[3]);
                 }
-                if ((strArray[0].Trim().ToLower() == "left") || (strArray[0].Trim().ToLower() == "左"))
+                if ((parts[0].Trim().ToLower() == "left") || (parts[0].Trim().ToLower() == "左"))
                 {
                     rect.x = 0f;
                 }
-                else if ((strArray[0].Trim().ToLower() == "center") || (strArray[0].Trim().ToLower() == "中"))
+                else if ((parts[0].Trim().ToLower() == "center") || (parts[0].Trim().ToLower() == "中"))
                 {
                     rect.x = (((float) Screen.width) - rect.width) / 2f;
                 }
-                else if ((strArray[0].Trim().ToLower() == "right") || (strArray[0].Trim().ToLower() == "右"))
+                else if ((parts[0].Trim().ToLower() == "right") || (parts[0].Trim().ToLower() == "右"))
                 {
                     rect.x = ((float) Screen.width) - rect.width;
                 }
                 else
                 {
-                    rect.x = (float) Convert.ToDouble(strArray[0]);
+                    rect.x = (float) Convert.ToDouble(parts[0]);
                 }
-                if ((strArray[1].Trim().ToLower() == "upper") || (strArray[1].Trim().ToLower() == "上"))
+                if ((parts[1].Trim().ToLower() == "upper") || (parts[1].Trim().ToLower() == "上"))
                 {
                     rect.y = 0f;
                 }
-                else if ((strArray[1].Trim().ToLower() == "middle") || (strArray[1].Trim().ToLower() == "中"))
+                else if ((parts[1].Trim().ToLower() == "middle") || (parts[1].Trim().ToLower() == "中"))
                 {
                     rect.y = (((float) Screen.height) - rect.height) / 2f;
                 }
-                else if ((strArray[1].Trim().ToLower() == "lower") || (strArray[1].Trim().ToLower() == "下"))
+                else if ((parts[1].Trim().ToLower() == "lower") || (parts[1].Trim().ToLower() == "下"))
                 {
                     rect.y = ((float) Screen.height) - rect.height;
                 }
                 else
                 {
-                    rect.y = (float) Convert.ToDouble(strArray[1]);
+                    rect.y = (float) Convert.ToDouble(parts[1]);
                 }
                 return rect;
             }
@@ -1000,79 +1000,79 @@ namespace Motion.MotionPlatform
         /// </summary>
         public Color GetColor(string str, ref bool is_right)
         {
-            Color white = Color.white;
+            Color color = Color.white;
             if (str.Contains(","))
             {
                 // Only the ASCII comma separates values here, unlike GetRect. "255,128,0" gives
                 // red 1, green about 0.502, blue 0 and alpha 1, and a fourth value sets alpha the
                 // same way.
-                string[] strArray = str.Split(new char[] { ',' });
+                string[] channels = str.Split(new char[] { ',' });
                 try
                 {
-                    if (strArray.Length == 3)
+                    if (channels.Length == 3)
                     {
-                        white = new Color(float.Parse(strArray[0]) / 255f, float.Parse(strArray[1]) / 255f, float.Parse(strArray[2]) / 255f);
+                        color = new Color(float.Parse(channels[0]) / 255f, float.Parse(channels[1]) / 255f, float.Parse(channels[2]) / 255f);
                     }
-                    else if (strArray.Length == 4)
+                    else if (channels.Length == 4)
                     {
-                        white = new Color(float.Parse(strArray[0]) / 255f, float.Parse(strArray[1]) / 255f, float.Parse(strArray[2]) / 255f, float.Parse(strArray[3]) / 255f);
+                        color = new Color(float.Parse(channels[0]) / 255f, float.Parse(channels[1]) / 255f, float.Parse(channels[2]) / 255f, float.Parse(channels[3]) / 255f);
                     }
                     else
                     {
                         is_right = false;
                     }
-                    return white;
+                    return color;
                 }
                 catch
                 {
                     is_right = false;
-                    return white;
+                    return color;
                 }
             }
             // Names match in English regardless of case, or in Chinese; gray and grey resolve to
             // Unity's identical grey value.
             if ((str.Trim().ToLower() == "white") || (str.Trim().ToLower() == "白色"))
             {
-                white = Color.white;
+                color = Color.white;
             }
             else if ((str.Trim().ToLower() == "black") || (str.Trim().ToLower() == "黑色"))
             {
-                white = Color.black;
+                color = Color.black;
             }
             else if ((str.Trim().ToLower() == "red") || (str.Trim().ToLower() == "红色"))
             {
-                white = Color.red;
+                color = Color.red;
             }
             else if ((str.Trim().ToLower() == "yellow") || (str.Trim().ToLower() == "黄色"))
             {
-                white = Color.yellow;
+                color = Color.yellow;
             }
             else if ((str.Trim().ToLower() == "blue") || (str.Trim().ToLower() == "蓝色"))
             {
-                white = Color.blue;
+                color = Color.blue;
             }
             else if ((str.Trim().ToLower() == "green") || (str.Trim().ToLower() == "绿色"))
             {
-                white = Color.green;
+                color = Color.green;
             }
             else if ((str.Trim().ToLower() == "gray") || (str.Trim().ToLower() == "灰白色"))
             {
-                white = Color.gray;
+                color = Color.gray;
             }
             else if ((str.Trim().ToLower() == "grey") || (str.Trim().ToLower() == "灰色"))
             {
-                white = Color.grey;
+                color = Color.grey;
             }
             else
             {
                 if ((str.Trim().ToLower() != "cyan") && (str.Trim().ToLower() != "蓝绿色"))
                 {
                     is_right = false;
-                    return white;
+                    return color;
                 }
-                white = Color.cyan;
+                color = Color.cyan;
             }
-            return white;
+            return color;
         }
 
         /// <summary>
