@@ -682,16 +682,16 @@ namespace Motion.MotionPlatform
 		    int deltaX = end_x-start_x;
 		    int deltaY = end_y-start_y;
 		    bool direction = true;
-		    int num = 0;
+		    int stepCount = 0;
 		    if(Mathf.Abs(deltaX) >= Mathf.Abs(deltaY))
 		    {
 			    direction = true;
-			    num = Mathf.Abs(deltaX);
+			    stepCount = Mathf.Abs(deltaX);
 		    }
 		    else
 		    {
 			    direction = false;
-			    num = Mathf.Abs(deltaY);
+			    stepCount = Mathf.Abs(deltaY);
 		    }
 		
 		    float heightDir = 0f;
@@ -902,18 +902,18 @@ namespace Motion.MotionPlatform
 		    else
 		    {
 			    // Lines of thickness 1 or less are stepped one pixel at a time along the major
-			    // axis, num steps in all.
+			    // axis, stepCount steps in all.
 			    float preX, preY;
 			    // Per-step increments; along the major axis one of them is always ±1.
-			    preX = (float) deltaX/ (float)num;
-			    preY = (float) deltaY/ (float)num;
-			    // Both endpoints are plotted first, so when start equals end num is 0, the loop
+			    preX = (float) deltaX/ (float)stepCount;
+			    preY = (float) deltaY/ (float)stepCount;
+			    // Both endpoints are plotted first, so when start equals end stepCount is 0, the loop
 			    // never runs, and a single pixel is drawn.
 			    SetPixelColor(draw_tex,start_x,start_y,line_color);
 			    SetPixelColor(draw_tex,end_x,end_y,line_color);
 			    float tempx = start_x, tempy = start_y;
 			    int tx = 0, ty = 0;
-			    for(int i = 1;i<=num;i++)
+			    for(int i = 1;i<=stepCount;i++)
 			    {
 				    tempx += preX;tempy +=preY;tx = (int)tempx;ty = (int)tempy;
 				    if(direction)

@@ -1018,11 +1018,11 @@ namespace Motion.MotionPlatform
 					string[] rectStringList = data_row [TABLE_ROW].ToString ().Split ('~');
 					PanelWindowDic [window_name].ADDGroupDic [groupID] [serial].AreaID = int.Parse (rectStringList [0]);
 					PanelWindowDic [window_name].ADDGroupDic [groupID] [serial].AreaRectList = new List<Rect> ();
-					bool b = true;
+					bool areaRectIsRight = true;
 					// Every part after the area ID is converted with
 					// Motion_Compute.RectConversion; the flag that call returns is not checked.
 					for (int i = 0; i < rectStringList.Length - 1; i++) {
-						PanelWindowDic [window_name].ADDGroupDic [groupID] [serial].AreaRectList.Add (Motion_Compute.RectConversion (rectStringList [1 + i], ref b));
+						PanelWindowDic [window_name].ADDGroupDic [groupID] [serial].AreaRectList.Add (Motion_Compute.RectConversion (rectStringList [1 + i], ref areaRectIsRight));
 					}
 					// The rect parsed from column E is saved as OriginRect whenever a region is
 					// given.
@@ -1578,9 +1578,9 @@ namespace Motion.MotionPlatform
 					string[] rectStringList = data_row [TABLE_ROW].ToString ().Split ('~');
 					PanelWindowDic [window_name].ComponentDic [serial].AreaID = int.Parse (rectStringList [0]);
 					PanelWindowDic [window_name].ComponentDic [serial].AreaRectList = new List<Rect> ();
-					bool b = true;
+					bool areaRectIsRight = true;
 					for (int i = 0; i < rectStringList.Length - 1; i++) {
-						PanelWindowDic [window_name].ComponentDic [serial].AreaRectList.Add (Motion_Compute.RectConversion (rectStringList [1 + i], ref b));
+						PanelWindowDic [window_name].ComponentDic [serial].AreaRectList.Add (Motion_Compute.RectConversion (rectStringList [1 + i], ref areaRectIsRight));
 					}
 					PanelWindowDic [window_name].ComponentDic [serial].OriginRect = PanelWindowDic [window_name].ComponentDic [serial].RectValue;
 				}

@@ -99,10 +99,10 @@ namespace Motion.MotionPlatform
             // ComponentIndex.
             if (index != 0)
             {
-                int item = this.ComponentIndex.IndexOf(index);
-                if (item != -1)
+                int position = this.ComponentIndex.IndexOf(index);
+                if (position != -1)
                 {
-                    this.ComponentIndex.RemoveAt(item);
+                    this.ComponentIndex.RemoveAt(position);
                     if (this.ComponentDic.ContainsKey(index))
                     {
                         this.ComponentDic.Remove(index);
