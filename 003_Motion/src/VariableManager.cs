@@ -63,9 +63,9 @@ public class VariableManager {
     public static object GetValue(string ID) {
         if (ExpressionManager.IsCreated(ID)) {
             float result = 0;
-            string str = ExpressionManager.GetValue(ID).ToString();
+            string valueText = ExpressionManager.GetValue(ID).ToString();
             if (ExpressionManager.GetCurrentType(ID) == typeof(float) || ExpressionManager.GetCurrentType(ID) == typeof(double)) {
-                if (float.TryParse(str, out result)) {
+                if (float.TryParse(valueText, out result)) {
                     return float.Parse(getDecimalPlacesStr(result, _varDecimalPlaces[ID]));
                 } else {
                     Debug.LogError("参数表中ID为" + ID + "的变量的值有问题");

@@ -145,10 +145,10 @@ namespace Motion.MotionPlatform
 				int currentSplitValue = 0;//key默认从0开始
 				for (int i = 0; i < keys.Count; i++)
 				{
-					int temp = int.Parse(keys[i]);
-					if (temp > currentSplitValue)
+					int keyValue = int.Parse(keys[i]);
+					if (keyValue > currentSplitValue)
 					{
-						currentSplitValue = temp;
+						currentSplitValue = keyValue;
 					}
 				}
 

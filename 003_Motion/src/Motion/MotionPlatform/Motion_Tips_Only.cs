@@ -52,15 +52,15 @@ namespace Motion.MotionPlatform
             {
                 if (data_row[i].ToString() == "")
                     continue;
-                bool flag = Motion_Compute.BoolConversion(data_row[i].ToString(), ref is_right);
+                bool value = Motion_Compute.BoolConversion(data_row[i].ToString(), ref is_right);
                 if (!is_right)
                     return Bad(data_row, i, "该项只能填写TRUE或FALSE！");
                 if (i == 6)
-                    tips_motion.IsTitle = flag;
+                    tips_motion.IsTitle = value;
                 else if (i == 7)
-                    tips_motion.IsMoveable = flag;
+                    tips_motion.IsMoveable = value;
                 else
-                    tips_motion.show = flag;
+                    tips_motion.show = value;
             }
 
             if (data_row[9].ToString() != "")

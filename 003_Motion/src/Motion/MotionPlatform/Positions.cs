@@ -182,14 +182,14 @@ namespace Motion.MotionPlatform
             for (int i = 0; i < _table.RowCount; i++)
             {
                 BlueTableRow _row = _table[i];
-                bool flag = true;
+                bool shouldApply = true;
                 // With isAll false, only rows whose name appears in list are applied. With isAll
                 // true, list is never read.
                 if (!isAll)
                 {
-                    flag = list.Contains(_row[0].ToString());
+                    shouldApply = list.Contains(_row[0].ToString());
                 }
-                if (flag)
+                if (shouldApply)
                 {
                     Transform gameObject_transform = null;
                     bool isSuccess = true;

@@ -185,16 +185,16 @@ namespace Motion.StateControl
         /// </summary>
         string GetExcelName(string excel_name)
         {
-            int num = int.Parse(excel_name.Substring(1));
+            int sheetNumber = int.Parse(excel_name.Substring(1));
             if (IndexRecorder.ContainsKey(excel_name))
             {
                 return excel_name;
             }
             else
             {
-                if (num > 1)
+                if (sheetNumber > 1)
                 {
-                    return GetExcelName(excel_name.Substring(0, 1) + (num - 1).ToString());
+                    return GetExcelName(excel_name.Substring(0, 1) + (sheetNumber - 1).ToString());
                 }
                 else
                 {
