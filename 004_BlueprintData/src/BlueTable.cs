@@ -1174,9 +1174,9 @@ namespace Blueprint.Data
             if (row_index >= 0 && row_index < _tableRowIndexList.Count)
             {
                 int i = _tableRowIndexList[row_index];
-                string str = _tableRowIndex2ID[i];
+                string rowID = _tableRowIndex2ID[i];
                 _tableRowIndexList.RemoveAt(row_index);
-                _tableRowID2Index.Remove(str);
+                _tableRowID2Index.Remove(rowID);
                 _tableRowIndex2ID.Remove(i);
                 _tableRowSet.Remove(i);
                 _rowCount--;
@@ -1618,15 +1618,15 @@ namespace Blueprint.Data
         {
             // Falls back to the position's text when out of range or when the slot has no ID, so
             // the result is never null.
-            string r = row_index.ToString();
+            string rowID = row_index.ToString();
             int i;
             if (row_index >= 0 && row_index < _tableRowIndexList.Count)
             {
                 i = _tableRowIndexList[row_index];
                 if (_tableRowIndex2ID.ContainsKey(i))
-                    r = _tableRowIndex2ID[i];
+                    rowID = _tableRowIndex2ID[i];
             }
-            return r;
+            return rowID;
         }
         /// <summary>
         /// 依据列索引查找列ID
@@ -1634,15 +1634,15 @@ namespace Blueprint.Data
         public string ColumnID(int column_index)
         {
             // Same fallback as RowID: an unknown position returns its own number as text.
-            string c = column_index.ToString();
+            string columnID = column_index.ToString();
             int i;
             if (column_index >= 0 && column_index < _tableColumnIndexList.Count)
             {
                 i = _tableColumnIndexList[column_index];
                 if (_tableColumnIndex2ID.ContainsKey(i))
-                    c = _tableColumnIndex2ID[i];
+                    columnID = _tableColumnIndex2ID[i];
             }
-            return c;
+            return columnID;
         }
         /// <summary>
         /// 依据列索引查找列标题
