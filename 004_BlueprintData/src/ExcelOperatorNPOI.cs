@@ -81,19 +81,19 @@ namespace Blueprint.Data
                 // The builder is reused on every pass, so it has to be emptied first or each name
                 // would carry the letters of the one before it.
                 column_id.Remove(0, column_id.Length);
-                int index1 = i / 26;
-                int index2 = i % 26;
-                if (index1 == 0)
+                int high_digit = i / 26;
+                int low_digit = i % 26;
+                if (high_digit == 0)
                 {
-                    column_id.Append(position_id_dic[index2]);
+                    column_id.Append(position_id_dic[low_digit]);
                 }
                 else
                 {
-                    // index1 is at least 1 in this branch, so index1 - 1 turns it into a
-                    // zero-based letter: a first letter of A stands for index1 = 1, which covers
+                    // high_digit is at least 1 in this branch, so high_digit - 1 turns it into a
+                    // zero-based letter: a first letter of A stands for high_digit = 1, which covers
                     // the 26 columns right after Z.
-                    column_id.Append(position_id_dic[index1 - 1]);
-                    column_id.Append(position_id_dic[index2]);
+                    column_id.Append(position_id_dic[high_digit - 1]);
+                    column_id.Append(position_id_dic[low_digit]);
                 }
                 _columnIDDic.Add(i, column_id.ToString());
             }
