@@ -78,10 +78,10 @@ namespace Motion.MotionPlatform
                             // pixels with a bottom-left origin, so y is flipped against
                             // Screen.height: on a 1080-pixel screen, a projected y of 300 becomes
                             // 780.
-                            Vector3 v31 = Motion_Compute.Vector3Conversion(data_row[5].ToString(), ref flag_data);
-                            v31 = FuncPara.MainCameraObj.GetComponent<Camera>().WorldToScreenPoint(v31);
-                            v31 = new Vector3(v31.x, Screen.height - v31.y, 0);
-                            cursor_move_task.RotateCenter = new Vector2(v31.x, v31.y);
+                            Vector3 screen_point = Motion_Compute.Vector3Conversion(data_row[5].ToString(), ref flag_data);
+                            screen_point = FuncPara.MainCameraObj.GetComponent<Camera>().WorldToScreenPoint(screen_point);
+                            screen_point = new Vector3(screen_point.x, Screen.height - screen_point.y, 0);
+                            cursor_move_task.RotateCenter = new Vector2(screen_point.x, screen_point.y);
 
                         }
                         if (!flag_data)
@@ -113,8 +113,8 @@ namespace Motion.MotionPlatform
                         // a typed x,y,z point.
                         GameObject gameObj = GameObject.Find(data_row[5].ToString());
 
-                        Vector3 v31 = FuncPara.MainCameraObj.GetComponent<Camera>().WorldToScreenPoint(gameObj.transform.position);
-                        cursor_move_task.RotateCenter = new Vector2(v31.x, Screen.height - v31.y);
+                        Vector3 screen_point = FuncPara.MainCameraObj.GetComponent<Camera>().WorldToScreenPoint(gameObj.transform.position);
+                        cursor_move_task.RotateCenter = new Vector2(screen_point.x, Screen.height - screen_point.y);
                     }
                     catch
                     {
@@ -161,10 +161,10 @@ namespace Motion.MotionPlatform
                     }
                     else if (position_str.Length == 3)
                     {
-                        Vector3 v31 = Motion_Compute.Vector3Conversion(start_pos, ref flag_data);
-                        v31 = FuncPara.MainCameraObj.GetComponent<Camera>().WorldToScreenPoint(v31);
-                        v31 = new Vector3(v31.x, Screen.height - v31.y, 0);
-                        cursor_move_task.StartPos = new Vector2(v31.x, v31.y);
+                        Vector3 screen_point = Motion_Compute.Vector3Conversion(start_pos, ref flag_data);
+                        screen_point = FuncPara.MainCameraObj.GetComponent<Camera>().WorldToScreenPoint(screen_point);
+                        screen_point = new Vector3(screen_point.x, Screen.height - screen_point.y, 0);
+                        cursor_move_task.StartPos = new Vector2(screen_point.x, screen_point.y);
 
                     }
 
@@ -190,15 +190,15 @@ namespace Motion.MotionPlatform
                     {
                         try
                         {
-                            Vector3 v31 = FuncPara.MainCameraObj.GetComponent<Camera>().WorldToScreenPoint(pos_rt_gameobj.transform.position);
-                            v31 = new Vector3(pos_rt_gameobj.transform.position.x, Screen.height - pos_rt_gameobj.transform.position.y, 0);
+                            Vector3 screen_point = FuncPara.MainCameraObj.GetComponent<Camera>().WorldToScreenPoint(pos_rt_gameobj.transform.position);
+                            screen_point = new Vector3(pos_rt_gameobj.transform.position.x, Screen.height - pos_rt_gameobj.transform.position.y, 0);
                             // For a UI object, StartPos is the transform position's x and
                             // Screen.height minus its y, taken without the camera projection.
-                            cursor_move_task.StartPos = new Vector2(v31.x, v31.y);
+                            cursor_move_task.StartPos = new Vector2(screen_point.x, screen_point.y);
                             Vector2 pos_cursor = new Vector2(0, 0);
                             // Only logs the point local to the object's RectTransform; StartPos is
                             // not changed by it.
-                            if (RectTransformUtility.ScreenPointToLocalPointInRectangle(pos_rt_gameobj.GetComponent<RectTransform>(), v31, FuncPara.MainCameraObj.GetComponent<Camera>(), out pos_cursor))
+                            if (RectTransformUtility.ScreenPointToLocalPointInRectangle(pos_rt_gameobj.GetComponent<RectTransform>(), screen_point, FuncPara.MainCameraObj.GetComponent<Camera>(), out pos_cursor))
                             {
                                 Debug.Log(pos_cursor);
                             }
@@ -219,8 +219,8 @@ namespace Motion.MotionPlatform
                         pos_rt_gameobj = GameObject.Find(start_pos);
                         try
                         {
-                            Vector3 v31 = FuncPara.MainCameraObj.GetComponent<Camera>().WorldToScreenPoint(pos_rt_gameobj.transform.position); //必须调整为左上/很重要的原点问题
-                            cursor_move_task.StartPos = new Vector2(v31.x, Screen.height - v31.y);
+                            Vector3 screen_point = FuncPara.MainCameraObj.GetComponent<Camera>().WorldToScreenPoint(pos_rt_gameobj.transform.position); //必须调整为左上/很重要的原点问题
+                            cursor_move_task.StartPos = new Vector2(screen_point.x, Screen.height - screen_point.y);
                         }
                         catch
                         {
@@ -275,10 +275,10 @@ namespace Motion.MotionPlatform
                     // Vector3 牵扯到屏幕坐标和世界坐标系的问题
                     else if (position_str.Length == 3)
                     {
-                        Vector3 v31 = Motion_Compute.Vector3Conversion(end_pos, ref flag_data);
-                        v31 = FuncPara.MainCameraObj.GetComponent<Camera>().WorldToScreenPoint(v31);
-                        v31 = new Vector3(v31.x, Screen.height - v31.y, 0);
-                        cursor_move_task.EndPos = new Vector2(v31.x, v31.y);
+                        Vector3 screen_point = Motion_Compute.Vector3Conversion(end_pos, ref flag_data);
+                        screen_point = FuncPara.MainCameraObj.GetComponent<Camera>().WorldToScreenPoint(screen_point);
+                        screen_point = new Vector3(screen_point.x, Screen.height - screen_point.y, 0);
+                        cursor_move_task.EndPos = new Vector2(screen_point.x, screen_point.y);
                         
                     }//先不做判断，win默认都是坐标系的左上角
 
@@ -301,11 +301,11 @@ namespace Motion.MotionPlatform
                     {
                         try
                         {
-                            Vector3 v31 = FuncPara.MainCameraObj.GetComponent<Camera>().WorldToScreenPoint(end_rt_gameobj.transform.position);
-                            v31 = new Vector3(end_rt_gameobj.transform.position.x, Screen.height - end_rt_gameobj.transform.position.y, 0);
-                            cursor_move_task.EndPos = new Vector2(v31.x, v31.y);
+                            Vector3 screen_point = FuncPara.MainCameraObj.GetComponent<Camera>().WorldToScreenPoint(end_rt_gameobj.transform.position);
+                            screen_point = new Vector3(end_rt_gameobj.transform.position.x, Screen.height - end_rt_gameobj.transform.position.y, 0);
+                            cursor_move_task.EndPos = new Vector2(screen_point.x, screen_point.y);
                             Vector2 pos_cursor = new Vector2(0, 0);
-                            if (RectTransformUtility.ScreenPointToLocalPointInRectangle(end_rt_gameobj.GetComponent<RectTransform>(), v31, FuncPara.MainCameraObj.GetComponent<Camera>(), out pos_cursor))
+                            if (RectTransformUtility.ScreenPointToLocalPointInRectangle(end_rt_gameobj.GetComponent<RectTransform>(), screen_point, FuncPara.MainCameraObj.GetComponent<Camera>(), out pos_cursor))
                             {
                                 Debug.Log(pos_cursor);
                             }
@@ -325,8 +325,8 @@ namespace Motion.MotionPlatform
                         try
                         {
                             // A missing object throws here and ends the load through the catch.
-                            Vector3 v31 = FuncPara.MainCameraObj.GetComponent<Camera>().WorldToScreenPoint(end_rt_gameobj.transform.position); //必须调整为左上/很重要的原点问题
-                            cursor_move_task.EndPos = new Vector2(v31.x, Screen.height - v31.y);
+                            Vector3 screen_point = FuncPara.MainCameraObj.GetComponent<Camera>().WorldToScreenPoint(end_rt_gameobj.transform.position); //必须调整为左上/很重要的原点问题
+                            cursor_move_task.EndPos = new Vector2(screen_point.x, Screen.height - screen_point.y);
                         }
                         catch
                         {
