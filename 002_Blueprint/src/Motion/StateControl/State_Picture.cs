@@ -55,14 +55,14 @@ namespace Motion.StateControl
         {
             if (is_set_state)
             {
-                Boolean flag = true;
-                Hashtable state_para = case_data.GetHashData(state_value, ref flag);
-                // flag false means the case store has no entry for state_value, typically because
+                Boolean is_right = true;
+                Hashtable state_para = case_data.GetHashData(state_value, ref is_right);
+                // is_right false means the case store has no entry for state_value, typically because
                 // the index gained a record the data file lacks; only a log is written.
-                if (flag == true)
+                if (is_right == true)
                 {
-                    string g1 = string.Empty;
-                    if (PictureDic.TryGetValue(state_value, out g1))
+                    string picture_name = string.Empty;
+                    if (PictureDic.TryGetValue(state_value, out picture_name))
                     {
                         // Only Show = true acts; a false Show hides nothing and leaves the picture
                         // as it is. Convert.ToBoolean accepts a bool or a string such as "True".
@@ -81,8 +81,8 @@ namespace Motion.StateControl
                         try
                         {
 
-                            g1 = state_value;
-                            PictureDic.Add(state_value, g1);
+                            picture_name = state_value;
+                            PictureDic.Add(state_value, picture_name);
                             if (Convert.ToBoolean(state_para["Show"]) == true)
                             {
                                 if (Picture.PicSwitch.ContainsKey(state_value) == true)
@@ -106,13 +106,13 @@ namespace Motion.StateControl
             }
             else
             {
-                string g1 = null;
-                if (!PictureDic.TryGetValue(state_value, out g1))
+                string picture_name = null;
+                if (!PictureDic.TryGetValue(state_value, out picture_name))
                 {
                     try
                     {
-                        g1 = state_value;
-                        PictureDic.Add(state_value, g1);
+                        picture_name = state_value;
+                        PictureDic.Add(state_value, picture_name);
                     }
                     catch
                     {
@@ -141,13 +141,13 @@ namespace Motion.StateControl
                 return;
             }
 
-            string g1 = null;
-            if (!PictureDic.TryGetValue(state_value, out g1))
+            string picture_name = null;
+            if (!PictureDic.TryGetValue(state_value, out picture_name))
             {
                 try
                 {
-                    g1 = state_value;
-                    PictureDic.Add(state_value, g1);
+                    picture_name = state_value;
+                    PictureDic.Add(state_value, picture_name);
                 }
                 catch
                 {
@@ -190,12 +190,12 @@ namespace Motion.StateControl
         /// </summary>
         public void SetState(string excel_name, int table_row, string state_value)
         {
-            Boolean flag = true;
-            Hashtable state_para = StateStorage.GetHashData(excel_name, table_row, state_value, ref flag);
-            if (flag == true)
+            Boolean is_right = true;
+            Hashtable state_para = StateStorage.GetHashData(excel_name, table_row, state_value, ref is_right);
+            if (is_right == true)
             {
-                string g1 = string.Empty;
-                if (PictureDic.TryGetValue(state_value, out g1))
+                string picture_name = string.Empty;
+                if (PictureDic.TryGetValue(state_value, out picture_name))
                 {
                     if (Convert.ToBoolean(state_para["Show"]) == true)
                     {
@@ -209,8 +209,8 @@ namespace Motion.StateControl
                 {
                     try
                     {
-                        g1 = state_value;
-                        PictureDic.Add(state_value, g1);
+                        picture_name = state_value;
+                        PictureDic.Add(state_value, picture_name);
                         if (Convert.ToBoolean(state_para["Show"]) == true)
                         {
                             if (Picture.PicSwitch.ContainsKey(state_value) == true)

@@ -53,8 +53,8 @@ namespace Motion.StateControl
         {
             if (is_set_state)
             {
-                Boolean flag = true;
-                Hashtable state_para = case_data.GetHashData(state_value, ref flag);
+                Boolean is_right = true;
+                Hashtable state_para = case_data.GetHashData(state_value, ref is_right);
                 // The component is fetched before the record check, so it is resolved even when
                 // the record turns out to be missing.
                 if (st_transparent == null)
@@ -63,7 +63,7 @@ namespace Motion.StateControl
                 }
                 // A fresh one-element list on each call, so tran receives only this one object.
                 ArrayList Tran_Gr = new ArrayList();
-                if (flag == true)
+                if (is_right == true)
                 {
                     GameObject tempGameObject = null;
                     if (TransparentDic.TryGetValue(state_value, out tempGameObject) && tempGameObject != null)
@@ -122,7 +122,7 @@ namespace Motion.StateControl
                 }
                 else
                 {
-                    // flag false: the case store has no record for this state_value, so only a log
+                    // is_right false: the case store has no record for this state_value, so only a log
                     // is written.
                     Debug.Log("出现此类情况一般由于生成时间信息产生，是由于CaseStateIndex中自动增加了新的状态记录，而新数据在CaseStateControl.json中并未记录，请再生成时间位置信息，State_Transparent类（透明）状态设置错误，状态索引:" + state_value + "！");
                 }
@@ -248,16 +248,16 @@ namespace Motion.StateControl
         /// </summary>
         public void SetState(string excel_name, int table_row, string state_value)
         {
-            Boolean flag = true;
-            Hashtable state_para = StateStorage.GetHashData(excel_name, table_row, state_value, ref flag);
+            Boolean is_right = true;
+            Hashtable state_para = StateStorage.GetHashData(excel_name, table_row, state_value, ref is_right);
             if (st_transparent == null)
             {
                 st_transparent = FuncPara.Main_GameObject.GetComponent<Transparent>();
             }
             ArrayList Tran_Gr = new ArrayList();
-            // flag false means this row has no record for state_value; only a log is written and
+            // is_right false means this row has no record for state_value; only a log is written and
             // the object is left unchanged.
-            if (flag == true)
+            if (is_right == true)
             {
                 GameObject tempGameObject = null;
                 if (TransparentDic.TryGetValue(state_value, out tempGameObject) && tempGameObject != null)

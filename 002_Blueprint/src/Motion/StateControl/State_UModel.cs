@@ -45,9 +45,9 @@ namespace Motion.StateControl
             // record without touching the scene.
             if (is_set_state)
             {
-                Boolean flag = true;
-                Hashtable state_para = case_data.GetHashData(state_value, ref flag);
-                if (flag == true)
+                Boolean is_right = true;
+                Hashtable state_para = case_data.GetHashData(state_value, ref is_right);
+                if (is_right == true)
                 {
                     GameObject leftGameObject = null;
                     GameObject rightGameObject;
@@ -72,9 +72,9 @@ namespace Motion.StateControl
                         rightGameObject = GameObject.Find(state_para["RightObj"].ToString());
                         // Direction and ScaleDirection are parsed to Vector3 and Speed to float
                         // from the stored text by Motion_Compute.
-                        DirectionVector3 = Motion_Compute.Vector3Conversion(state_para["Direction"].ToString(), ref flag);
-                        SpeedFloat = Motion_Compute.FloatConversion(state_para["Speed"].ToString(), ref flag);
-                        scaleAxis = Motion_Compute.Vector3Conversion(state_para["ScaleDirection"].ToString(), ref flag);
+                        DirectionVector3 = Motion_Compute.Vector3Conversion(state_para["Direction"].ToString(), ref is_right);
+                        SpeedFloat = Motion_Compute.FloatConversion(state_para["Speed"].ToString(), ref is_right);
+                        scaleAxis = Motion_Compute.Vector3Conversion(state_para["ScaleDirection"].ToString(), ref is_right);
                         // Initial runs on every replay, so each step re-initialises the model with
                         // its own record.
                         leftGameObject.GetComponent<UModelControl>().Initial(relatedVar, leftGameObject, rightGameObject, DirectionVector3, SpeedFloat,scaleAxis);
@@ -94,9 +94,9 @@ namespace Motion.StateControl
                             }
                             relatedVar = state_para["RelatedVar"].ToString();
                             rightGameObject = GameObject.Find(state_para["RightObj"].ToString());
-                            DirectionVector3 = Motion_Compute.Vector3Conversion(state_para["Direction"].ToString(), ref flag);
-                            SpeedFloat = Motion_Compute.FloatConversion(state_para["Speed"].ToString(), ref flag);
-                            scaleAxis = Motion_Compute.Vector3Conversion(state_para["ScaleDirection"].ToString(), ref flag);
+                            DirectionVector3 = Motion_Compute.Vector3Conversion(state_para["Direction"].ToString(), ref is_right);
+                            SpeedFloat = Motion_Compute.FloatConversion(state_para["Speed"].ToString(), ref is_right);
+                            scaleAxis = Motion_Compute.Vector3Conversion(state_para["ScaleDirection"].ToString(), ref is_right);
                             leftGameObject.GetComponent<UModelControl>().Initial(relatedVar, leftGameObject, rightGameObject, DirectionVector3, SpeedFloat, scaleAxis);
                         }
                         catch
@@ -109,7 +109,7 @@ namespace Motion.StateControl
                 }
                 else
                 {
-                    // flag false: the case store has no record for this state_value, so only a log
+                    // is_right false: the case store has no record for this state_value, so only a log
                     // is written.
                     Debug.Log("不要着急O(∩_∩)O~，出现此类信息是因为该案例生成时间位置信息中自动增加了状态信息，而因为该信息是中间加入的，开始的地方未记录，所以重新运行一下Unity，勾选生成位置信息，点击【开始】，这样就完成了，State_UModel类（U形管）状态设置错误，状态索引:" + state_value + "！");
                 }
@@ -213,11 +213,11 @@ namespace Motion.StateControl
         /// </summary>
         public void SetState(string excel_name, int table_row, string state_value)
         {
-            Boolean flag = true;
-            Hashtable state_para = StateStorage.GetHashData(excel_name, table_row, state_value, ref flag);
-            // flag false means this row has no record for state_value; only a log is written and
+            Boolean is_right = true;
+            Hashtable state_para = StateStorage.GetHashData(excel_name, table_row, state_value, ref is_right);
+            // is_right false means this row has no record for state_value; only a log is written and
             // the model is left as it is.
-            if (flag == true)
+            if (is_right == true)
             {
                 GameObject leftGameObject = null;
                 GameObject rightGameObject;
@@ -235,9 +235,9 @@ namespace Motion.StateControl
                     }
                     relatedVar = state_para["RelatedVar"].ToString();
                     rightGameObject = GameObject.Find(state_para["RightObj"].ToString());
-                    DirectionVector3 = Motion_Compute.Vector3Conversion(state_para["Direction"].ToString(), ref flag);
-                    SpeedFloat = Motion_Compute.FloatConversion(state_para["Speed"].ToString(), ref flag);
-                    scaleAxis = Motion_Compute.Vector3Conversion(state_para["ScaleDirection"].ToString(), ref flag);
+                    DirectionVector3 = Motion_Compute.Vector3Conversion(state_para["Direction"].ToString(), ref is_right);
+                    SpeedFloat = Motion_Compute.FloatConversion(state_para["Speed"].ToString(), ref is_right);
+                    scaleAxis = Motion_Compute.Vector3Conversion(state_para["ScaleDirection"].ToString(), ref is_right);
 
                     leftGameObject.GetComponent<UModelControl>().Initial(relatedVar, leftGameObject, rightGameObject, DirectionVector3, SpeedFloat, scaleAxis);
                 }
@@ -255,9 +255,9 @@ namespace Motion.StateControl
                         }
                         relatedVar = state_para["RelatedVar"].ToString();
                         rightGameObject = GameObject.Find(state_para["RightObj"].ToString());
-                        DirectionVector3 = Motion_Compute.Vector3Conversion(state_para["Direction"].ToString(), ref flag);
-                        SpeedFloat = Motion_Compute.FloatConversion(state_para["Speed"].ToString(), ref flag);
-                        scaleAxis = Motion_Compute.Vector3Conversion(state_para["ScaleDirection"].ToString(), ref flag);
+                        DirectionVector3 = Motion_Compute.Vector3Conversion(state_para["Direction"].ToString(), ref is_right);
+                        SpeedFloat = Motion_Compute.FloatConversion(state_para["Speed"].ToString(), ref is_right);
+                        scaleAxis = Motion_Compute.Vector3Conversion(state_para["ScaleDirection"].ToString(), ref is_right);
 
                         leftGameObject.GetComponent<UModelControl>().Initial(relatedVar, leftGameObject, rightGameObject, DirectionVector3, SpeedFloat, scaleAxis);
                     }
