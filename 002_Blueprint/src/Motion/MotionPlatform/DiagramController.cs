@@ -596,11 +596,11 @@ namespace Motion.MotionPlatform
 				    }
 				    else
 				    {
-					    Dictionary<string,List<DiagramComponent>> d1 = new Dictionary<string,List<DiagramComponent>>();
-					    List<DiagramComponent> l1 = new List<DiagramComponent>();
-					    l1.Add(DiagramDic[window+"_"+id].Clone());
-					    d1.Add(id,l1);
-					    DiagramState.Add(window,d1);
+					    Dictionary<string,List<DiagramComponent>> window_comps = new Dictionary<string,List<DiagramComponent>>();
+					    List<DiagramComponent> diagram_comps = new List<DiagramComponent>();
+					    diagram_comps.Add(DiagramDic[window+"_"+id].Clone());
+					    window_comps.Add(id,diagram_comps);
+					    DiagramState.Add(window,window_comps);
 				    }
 				
 				    //------------------根据公式中的时间变量生成Texture------------------             

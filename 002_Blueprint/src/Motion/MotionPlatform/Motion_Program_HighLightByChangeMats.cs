@@ -40,9 +40,9 @@ namespace Motion.MotionPlatform
                 {
                     Debug.LogError(MotionPlatformData.projectName + "目录下不存在_材质及预制件文件夹");
                 }
-				Material mats = (Material)UnityEngine.Resources.Load("_Sketch/" + MotionPlatformData.projectName + "/_材质及预制件/" + mats_names[0]);
-                Material[] m = {mats};
-                motion_Program.colorMaterials = m;
+				Material material = (Material)UnityEngine.Resources.Load("_Sketch/" + MotionPlatformData.projectName + "/_材质及预制件/" + mats_names[0]);
+                Material[] materials = {material};
+                motion_Program.colorMaterials = materials;
             }
             else if(mats_names.Length == 2)
             {
@@ -50,13 +50,13 @@ namespace Motion.MotionPlatform
                 {
 					Debug.LogError(MotionPlatformData.projectName + "目录下不存在_材质及预制件文件夹");
                 }
-				Material mat2 = (Material)UnityEngine.Resources.Load("_Sketch/" + MotionPlatformData.projectName + "/_材质及预制件/" + mats_names[1]);
+				Material material = (Material)UnityEngine.Resources.Load("_Sketch/" + MotionPlatformData.projectName + "/_材质及预制件/" + mats_names[1]);
 				// Renderer.materials hands back an array that can be edited without touching the
 				// renderer. For 1,Red, slot 1 becomes Red and the other slots keep the object's
 				// current materials. int.Parse throws if the index is not a number.
-				Material[] m2 = motion_Program.highlightOBJ.GetComponent<Renderer>().materials;
-                m2[int.Parse(mats_names[0])] = mat2;
-                motion_Program.colorMaterials = m2;
+				Material[] materials = motion_Program.highlightOBJ.GetComponent<Renderer>().materials;
+                materials[int.Parse(mats_names[0])] = material;
+                motion_Program.colorMaterials = materials;
             }
 			
 			motion_Program.isHighlight = false;

@@ -634,12 +634,12 @@ namespace Motion.MotionPlatform
 				//如果是Button，则将按钮文本和列表进行分离
 				if (data_row [5].ToString ().Contains ("~")) {
 					//按钮文本
-					string[] s1 = PanelWindowDic [window_name].ADDGroupDic [groupID] [serial].ChineseTxt.Split ('~');
-					PanelWindowDic [window_name].ADDGroupDic [groupID] [serial].Txt = s1 [0];
+					string[] buttonTexts = PanelWindowDic [window_name].ADDGroupDic [groupID] [serial].ChineseTxt.Split ('~');
+					PanelWindowDic [window_name].ADDGroupDic [groupID] [serial].Txt = buttonTexts [0];
 					//按钮赋值列表
 					List<string> listString = new List<string> ();
-					for (int i = 1; i < s1.Length; i++) {
-						listString.Add (s1 [i]);
+					for (int i = 1; i < buttonTexts.Length; i++) {
+						listString.Add (buttonTexts [i]);
 					}
 					// The new list replaces any earlier list stored under the same window_serial
 					// key.
@@ -1205,12 +1205,12 @@ namespace Motion.MotionPlatform
 				//如果是Button，则将按钮文本和列表进行分离
 				if (data_row [5].ToString ().Contains ("~")) {
 					//按钮文本
-					string[] s1 = PanelWindowDic [window_name].ComponentDic [serial].ChineseTxt.Split ('~');
-					PanelWindowDic [window_name].ComponentDic [serial].Txt = s1 [0];
+					string[] buttonTexts = PanelWindowDic [window_name].ComponentDic [serial].ChineseTxt.Split ('~');
+					PanelWindowDic [window_name].ComponentDic [serial].Txt = buttonTexts [0];
 					//按钮赋值列表
 					List<string> listString = new List<string> ();
-					for (int i = 1; i < s1.Length; i++) {
-						listString.Add (s1 [i]);
+					for (int i = 1; i < buttonTexts.Length; i++) {
+						listString.Add (buttonTexts [i]);
 					}
 					if (ButtonValueDic.ContainsKey (window_name + "_" + serial)) {
 						ButtonValueDic [window_name + "_" + serial] = listString;

@@ -304,8 +304,8 @@ namespace Motion.MotionPlatform
             // The workbook path is always taskRootPath + taskName + "/_Panel/Panel.xls", and the
             // window name selects the sheet.
             string excelFileName = MotionPlatformData.taskRootPath + MotionPlatformData.taskName + "/_Panel/Panel.xls";
-            NewExcelOperator operator2 = new NewExcelOperator();
-            BlueTable table = operator2.ExcelReader(excelFileName, window_name);
+            NewExcelOperator excelOperator = new NewExcelOperator();
+            BlueTable table = excelOperator.ExcelReader(excelFileName, window_name);
             // A null or empty table is reported together with the file path; a table with rows but
             // no block for index_id returns true and leaves the component unchanged.
             if ((table != null) && (table.RowCount != 0))

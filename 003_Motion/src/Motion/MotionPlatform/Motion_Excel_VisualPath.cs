@@ -336,32 +336,32 @@ namespace  Motion.MotionPlatform
                     // path start in the object's current orientation.
                     GameObject empty = new GameObject();
                     empty.name = "JsonLoad_empty";
-                    GameObject empty2 = new GameObject();
+                    GameObject empty_father = new GameObject();
                     empty.name = "JsonLoad_Father";
-                    GameObject empty3 = new GameObject();
-                    empty3.name = "JsonLoad_Son";
+                    GameObject empty_son = new GameObject();
+                    empty_son.name = "JsonLoad_Son";
 
 
-                    empty2.transform.localScale = parent_trans.localScale;//防止含欧拉角的作用后面再矫正
-                    empty3.transform.parent = empty2.transform;
-                    // The last row's angles are applied under empty2 and then detached. After
-                    // empty2 is parented to empty3 and empty3 is turned to the parent's angles,
-                    // empty2 holds the parent rotation combined with the inverse of that last
+                    empty_father.transform.localScale = parent_trans.localScale;//防止含欧拉角的作用后面再矫正
+                    empty_son.transform.parent = empty_father.transform;
+                    // The last row's angles are applied under empty_father and then detached. After
+                    // empty_father is parented to empty_son and empty_son is turned to the parent's angles,
+                    // empty_father holds the parent rotation combined with the inverse of that last
                     // angle.
                     Vector3 angle = ConvertToVector3(pathTable[pathTable.RowCount - 1][1].ToString());
-                    empty3.transform.localEulerAngles = angle;
-                    empty3.transform.parent = null;
-                    empty2.transform.parent = empty3.transform;
-                    empty3.transform.eulerAngles = parent_trans.eulerAngles;//从原始姿态
-                    empty2.transform.parent = null;
-                    empty2.transform.position = parent_trans.position;//转置到该物体相应位置
+                    empty_son.transform.localEulerAngles = angle;
+                    empty_son.transform.parent = null;
+                    empty_father.transform.parent = empty_son.transform;
+                    empty_son.transform.eulerAngles = parent_trans.eulerAngles;//从原始姿态
+                    empty_father.transform.parent = null;
+                    empty_father.transform.position = parent_trans.position;//转置到该物体相应位置
 
-                    empty.transform.parent = empty2.transform;
+                    empty.transform.parent = empty_father.transform;
                     for (int i = 0; i < pathTable.RowCount; i++)
                     {
                         empty.transform.localPosition = ConvertToVector3(pathTable[i][0].ToString());
 
-                        //从empty3角度变到empty.transform角度
+                        //从empty_son角度变到empty.transform角度
                         empty.transform.localEulerAngles = ConvertToVector3(pathTable[i][1].ToString());
 
                         crSpline.controlPoints.Add(empty.transform.position);
@@ -386,8 +386,8 @@ namespace  Motion.MotionPlatform
                     // The temporary objects are removed at once, so none of them remain in the
                     // scene after parsing.
                     Object.DestroyImmediate(empty);
-                    Object.DestroyImmediate(empty2);
-                    Object.DestroyImmediate(empty3);
+                    Object.DestroyImmediate(empty_father);
+                    Object.DestroyImmediate(empty_son);
                     return;
                 }
 

@@ -92,23 +92,23 @@ namespace Motion.MotionPlatform
                 temp_datarow[5] = "ToolPut";
                 //这个位置是程序自动生成的体素化后位置
                 List<Transform> true_transform_list = new List<Transform>();
-                string goName1 = "";
+                string robotGoName = "";
                 // This recomputes the same column as group_id and gathers the whole column, first
                 // cell included, up to the first blank. Any missing object ends in the catch,
                 // which takes the motion already added back out of motion_list.
                 int robot_id = Motion_Compute.IntConversion(temp_datarow[3], ref valueGg) + 1;
                 try
                 {
-                    goName1 = group_table[0][robot_id].ToString();
-                    true_transform_list.Add(GameObject.Find(goName1).transform);
+                    robotGoName = group_table[0][robot_id].ToString();
+                    true_transform_list.Add(GameObject.Find(robotGoName).transform);
                     for (int j = 1; j < group_table.RowCount; j++)
                     {
-                        goName1 = group_table[j][robot_id].ToString();
-                        if (goName1 == "")
+                        robotGoName = group_table[j][robot_id].ToString();
+                        if (robotGoName == "")
                         {
                             break;
                         }
-                        true_transform_list.Add(GameObject.Find(goName1).transform);
+                        true_transform_list.Add(GameObject.Find(robotGoName).transform);
                     }
                 }
                 catch
