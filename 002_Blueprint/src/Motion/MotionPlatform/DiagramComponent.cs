@@ -106,8 +106,8 @@ namespace Motion.MotionPlatform
         /// </summary>
         public PlaneEdge(int p1x, int p1y, int p2x, int p2y)
         {
-            ymin = (int) System.Math.Min(p1y, p2y);
-            ymax = (int) System.Math.Max(p1y, p2y);
+            ymin = System.Math.Min(p1y, p2y);
+            ymax = System.Math.Max(p1y, p2y);
             if (ymin == p1y)
             {
                 x0 = p1x;
