@@ -77,13 +77,11 @@ namespace Blueprint.Data
         public bool TableWriter(string file_path, BlueTable table, bool is_overwrite = true) {
             // Always passes true for the writer's is_first_row_column_name, so callers of the
             // factory cannot choose that flag when saving a table.
-            bool IsOK = _tableWriter.TableWriter(file_path, table, is_overwrite, true);
-            return IsOK;
+            return _tableWriter.TableWriter(file_path, table, is_overwrite, true);
         }
         public bool TableSetWriter(string file_path, BlueTableSet table_set, bool is_overwrite = true) {
             // The same fixed true flag is used when saving a whole table set.
-            bool IsOK = _tableWriter.TableSetWriter(file_path, table_set, is_overwrite, true);
-            return IsOK;
+            return _tableWriter.TableSetWriter(file_path, table_set, is_overwrite, true);
         }
 
         #region 插入项
@@ -93,8 +91,7 @@ namespace Blueprint.Data
             return _tableWriter.InsertColumn(file_path, table_name, column_data);
         }
         public bool InsertColumnAt(string file_path, string table_name, int column_index, BlueTableColumn column_data) {
-            bool result = _tableWriter.InsertColumnAt(file_path, table_name, column_index, column_data);
-            return result;
+            return _tableWriter.InsertColumnAt(file_path, table_name, column_index, column_data);
         }
         public bool InsertRow(string file_path, string table_name, BlueTableRow row_data) {
             return _tableWriter.InsertRow(file_path, table_name, row_data);
@@ -102,22 +99,19 @@ namespace Blueprint.Data
         public bool InsertRowAt(string file_path, string table_name, int row_index, BlueTableRow row_data, bool is_first_row_column_name = true) {
             // Only the row-based edits take is_first_row_column_name; the column-based edits have
             // no such flag.
-            bool result = _tableWriter.InsertRowAt(file_path, table_name, row_index, row_data, is_first_row_column_name);
-            return result;
+            return _tableWriter.InsertRowAt(file_path, table_name, row_index, row_data, is_first_row_column_name);
         }
         #endregion
 
         #region 删除项
         public bool RemoveColumnAt(string file_path, string table_name, int column_index) {
-            bool result = _tableWriter.RemoveColumnAt(file_path, table_name, column_index);
-            return result;
+            return _tableWriter.RemoveColumnAt(file_path, table_name, column_index);
         }
         public bool RemoveColumnRange(string file_path, string table_name, int start_column_index, int count) {
             return _tableWriter.RemoveColumnRange(file_path, table_name, start_column_index, count);
         }
         public bool RemoveRowAt(string file_path, string table_name, int row_index, bool is_first_row_column_name = true) {
-            bool result = _tableWriter.RemoveRowAt(file_path, table_name, row_index, is_first_row_column_name);
-            return result;
+            return _tableWriter.RemoveRowAt(file_path, table_name, row_index, is_first_row_column_name);
         }
         public bool RemoveRowRange(string file_path, string table_name, int start_row_index, int count, bool is_first_row_column_name = true) {
             return _tableWriter.RemoveRowRange(file_path, table_name, start_row_index, count, is_first_row_column_name);
@@ -136,8 +130,7 @@ namespace Blueprint.Data
         /// <param name="is_first_row_column_name"></param>
         /// <returns></returns>
         public bool UpdateCellAt(string file_path, string table_name, int row_index, int column_index, string data, bool is_first_row_column_name = true) {
-            bool result = _tableWriter.UpdateCellAt(file_path, table_name, row_index, column_index, data, is_first_row_column_name);
-            return result;
+            return _tableWriter.UpdateCellAt(file_path, table_name, row_index, column_index, data, is_first_row_column_name);
         }
         public bool UpdateColumnAt(string file_path, string table_name, int column_index, BlueTableColumn column_data) {
             return _tableWriter.UpdateColumnAt(file_path, table_name, column_index, column_data);
