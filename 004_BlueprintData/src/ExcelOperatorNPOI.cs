@@ -438,8 +438,7 @@ namespace Blueprint.Data
                 return null;
             }
             // The index overload does the actual read, repeating the file and order checks.
-            BlueTable table = ExcelReader(file_path, table_name, start_column_index, end_column_index, is_first_row_column_name);
-            return table;
+            return ExcelReader(file_path, table_name, start_column_index, end_column_index, is_first_row_column_name);
         }
         //将Excel转化为表格
         //file_path： Excel路径；table_name：Excel sheet名；start_column_index：Excel指定列的起始列序号；end_column_index：Excel指定列的结束列序号；is_first_row_column_name：是否以Excel第一行作为列名（默认是true）；
@@ -813,8 +812,7 @@ namespace Blueprint.Data
                 return null;
             }
             // The index overload reads every sheet in workbook order with this same column range.
-            BlueTableSet set = ExcelReader(file_path, start_column_index, end_column_index, is_first_row_column_name);
-            return set;
+            return ExcelReader(file_path, start_column_index, end_column_index, is_first_row_column_name);
         }
         //将Excel转化为表格集（file_path中只有一个表格集）
         //file_path： Excel路径；start_column_index：Excel指定列的起始列序号；end_column_index：Excel指定列的结束列序号；is_first_row_column_name：是否以Excel第一行作为列名（默认是true）；
@@ -1180,8 +1178,7 @@ namespace Blueprint.Data
                 return null;
             }
             // The named-sheet index overload does the read with the resolved range.
-            BlueTableSet set = ExcelReader(file_path, table_name, start_column_index, end_column_index, is_first_row_column_name);
-            return set;
+            return ExcelReader(file_path, table_name, start_column_index, end_column_index, is_first_row_column_name);
         }
         //将Excel转化为表格集（自定义只读取某些特定的sheet表格）
         //file_path： Excel路径；table_name：Excel sheet名组；start_column_index：Excel指定列的起始列序号；end_column_index：Excel指定列的结束列序号；is_first_row_column_name：是否以Excel第一行作为列名（默认是true）；
