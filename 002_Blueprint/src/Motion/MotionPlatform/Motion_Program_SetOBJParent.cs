@@ -76,20 +76,20 @@ namespace Motion.MotionPlatform
                 stateParaList.Add("ParentOBJ", tmpParentOBJName);                
                               
                 // 反射添加状态
-                Type tmp = Motion_TypeGet.MotionTypeGet("ReflectionManager");
+                Type reflectionManagerType = Motion_TypeGet.MotionTypeGet("ReflectionManager");
                 // The manager is looked up with FindObjectOfType only while the shared static
                 // field is still empty, so later rows reuse the cached instance.
-                if (!MotionPlatformData.st_ReflectionManager && tmp != null)
-                    MotionPlatformData.st_ReflectionManager = (MonoBehaviour)UnityEngine.Object.FindObjectOfType(tmp);
-                if (MotionPlatformData.st_ReflectionManager && tmp != null)
+                if (!MotionPlatformData.st_ReflectionManager && reflectionManagerType != null)
+                    MotionPlatformData.st_ReflectionManager = (MonoBehaviour)UnityEngine.Object.FindObjectOfType(reflectionManagerType);
+                if (MotionPlatformData.st_ReflectionManager && reflectionManagerType != null)
                 {
                     // GetMethod matches the public method by name alone, so the argument array
                     // below must follow that method's parameter order and types or Invoke throws.
-                    System.Reflection.MethodInfo method = tmp.GetMethod("ReflectionAddState");
-                    System.Reflection.BindingFlags flag = System.Reflection.BindingFlags.Instance |
+                    System.Reflection.MethodInfo method = reflectionManagerType.GetMethod("ReflectionAddState");
+                    System.Reflection.BindingFlags bindingFlags = System.Reflection.BindingFlags.Instance |
                                                  System.Reflection.BindingFlags.Public;
                     object[] parameters = new object[] { MotionPlatformData.excelName, MotionPlatformData.mainRowNumber + 2, "State_SetOBJParent", tmpSetOBJName, stateParaList };
-                    method.Invoke(MotionPlatformData.st_ReflectionManager, flag, System.Type.DefaultBinder, parameters, null);
+                    method.Invoke(MotionPlatformData.st_ReflectionManager, bindingFlags, System.Type.DefaultBinder, parameters, null);
                 }
 
             }

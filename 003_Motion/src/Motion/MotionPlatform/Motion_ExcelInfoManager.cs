@@ -219,15 +219,15 @@ namespace Motion.MotionPlatform {
 						}
 					}
 
-					Type T = Motion.MotionPlatform.Motion_TypeGet.MotionTypeGet("ReflectionManager");
+					Type reflectionManagerType = Motion.MotionPlatform.Motion_TypeGet.MotionTypeGet("ReflectionManager");
 					// The reflection manager component is found once and cached in a static field.
-					if( MotionPlatformData.st_ReflectionManager == null && T != null ){
+					if( MotionPlatformData.st_ReflectionManager == null && reflectionManagerType != null ){
 						MotionPlatformData.st_ReflectionManager = 
-							(MonoBehaviour)UnityEngine.Object.FindObjectOfType(T);
+							(MonoBehaviour)UnityEngine.Object.FindObjectOfType(reflectionManagerType);
 					}
-					if (MotionPlatformData.st_ReflectionManager != null && T != null) {
+					if (MotionPlatformData.st_ReflectionManager != null && reflectionManagerType != null) {
 						System.Reflection.MethodInfo info = 
-							T.GetMethod("ReflectionAddState");
+							reflectionManagerType.GetMethod("ReflectionAddState");
 						const System.Reflection.BindingFlags ins = 
 								System.Reflection.BindingFlags.Instance |
 								System.Reflection.BindingFlags.Public;

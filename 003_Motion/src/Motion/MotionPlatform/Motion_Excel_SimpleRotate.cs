@@ -199,9 +199,9 @@ namespace Motion.MotionPlatform
 				}		
 				if (MotionPlatformData.st_ReflectionManager&&type != null){
 					System.Reflection.MethodInfo method = type.GetMethod("ReflectionAddState");
-					System.Reflection.BindingFlags flag = System.Reflection.BindingFlags.Public|System.Reflection.BindingFlags.Instance;
+					System.Reflection.BindingFlags bindingFlags = System.Reflection.BindingFlags.Public|System.Reflection.BindingFlags.Instance;
 					object[] arg = new object[]{MotionPlatformData.excelName, MotionPlatformData.mainRowNumber+2,"State_Variables","Variables",temp_hash};
-					method.Invoke(MotionPlatformData.st_ReflectionManager,flag,System.Type.DefaultBinder,arg,null);						
+					method.Invoke(MotionPlatformData.st_ReflectionManager,bindingFlags,System.Type.DefaultBinder,arg,null);						
 				}	
 			}
 

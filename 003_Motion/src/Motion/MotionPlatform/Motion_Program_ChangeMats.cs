@@ -147,12 +147,12 @@ namespace Motion.MotionPlatform
 
             if (Motion_Data.isEditor && MotionPlatformData.currentMotion == MotionPlatformState.CreateState)
             {
-                Type changeMat = Motion_TypeGet.MotionTypeGet("ReflectionManager");
-                if (!MotionPlatformData.st_ReflectionManager && changeMat != null)
-                    MotionPlatformData.st_ReflectionManager = (MonoBehaviour)GameObject.FindObjectOfType(changeMat);
-                if (MotionPlatformData.st_ReflectionManager && changeMat != null)
+                Type reflectionManagerType = Motion_TypeGet.MotionTypeGet("ReflectionManager");
+                if (!MotionPlatformData.st_ReflectionManager && reflectionManagerType != null)
+                    MotionPlatformData.st_ReflectionManager = (MonoBehaviour)GameObject.FindObjectOfType(reflectionManagerType);
+                if (MotionPlatformData.st_ReflectionManager && reflectionManagerType != null)
                 {
-                    MethodInfo method = changeMat.GetMethod("ReflectionAddState");
+                    MethodInfo method = reflectionManagerType.GetMethod("ReflectionAddState");
                     BindingFlags bindingFlags = BindingFlags.Instance | BindingFlags.Public;
                     // The record is keyed by the object name alone, with the before and after
                     // lists in states.

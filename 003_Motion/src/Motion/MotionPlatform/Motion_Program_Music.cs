@@ -139,12 +139,12 @@ namespace Motion.MotionPlatform
             states.Add("isPlaying", !newMotion.time_Disappear);
             if (Motion_Data.isEditor && MotionPlatformData.currentMotion == MotionPlatformState.CreateState)
             {
-                Type changeMat = Motion_TypeGet.MotionTypeGet("ReflectionManager");
-                if (!MotionPlatformData.st_ReflectionManager && changeMat != null)
-                    MotionPlatformData.st_ReflectionManager = (MonoBehaviour)GameObject.FindObjectOfType(changeMat);
-                if (MotionPlatformData.st_ReflectionManager && changeMat != null)
+                Type reflectionManagerType = Motion_TypeGet.MotionTypeGet("ReflectionManager");
+                if (!MotionPlatformData.st_ReflectionManager && reflectionManagerType != null)
+                    MotionPlatformData.st_ReflectionManager = (MonoBehaviour)GameObject.FindObjectOfType(reflectionManagerType);
+                if (MotionPlatformData.st_ReflectionManager && reflectionManagerType != null)
                 {
-                    MethodInfo method = changeMat.GetMethod("ReflectionAddState");
+                    MethodInfo method = reflectionManagerType.GetMethod("ReflectionAddState");
                     BindingFlags bindingFlags = BindingFlags.Instance | BindingFlags.Public;
                     object[] paras = new object[] { MotionPlatformData.excelName, MotionPlatformData.mainRowNumber + 2, "State_Music", "Music", states };
                     method.Invoke(MotionPlatformData.st_ReflectionManager, bindingFlags, Type.DefaultBinder, paras, null);

@@ -222,15 +222,15 @@ namespace Motion.MotionPlatform
             states.Add("endColor", newMotion.endColor.r + "," + newMotion.endColor.g + "," + newMotion.endColor.b);
             if (Motion_Data.isEditor && MotionPlatformData.currentMotion == MotionPlatformState.CreateState)
             {
-                Type changeMat = Motion_TypeGet.MotionTypeGet("ReflectionManager");
-                if (!MotionPlatformData.st_ReflectionManager && changeMat != null)
-                    MotionPlatformData.st_ReflectionManager = (MonoBehaviour)GameObject.FindObjectOfType(changeMat);
+                Type reflectionManagerType = Motion_TypeGet.MotionTypeGet("ReflectionManager");
+                if (!MotionPlatformData.st_ReflectionManager && reflectionManagerType != null)
+                    MotionPlatformData.st_ReflectionManager = (MonoBehaviour)GameObject.FindObjectOfType(reflectionManagerType);
                 string[] tools = toolNames.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                 for (int i = 0; i < tools.Length; i++)
                 {
-                    if (MotionPlatformData.st_ReflectionManager && changeMat != null)
+                    if (MotionPlatformData.st_ReflectionManager && reflectionManagerType != null)
                     {
-                        MethodInfo method = changeMat.GetMethod("ReflectionAddState");
+                        MethodInfo method = reflectionManagerType.GetMethod("ReflectionAddState");
                         BindingFlags bindingFlags = BindingFlags.Instance | BindingFlags.Public;
                         object[] paras = new object[] { MotionPlatformData.excelName, MotionPlatformData.mainRowNumber + 2, "State_HighLighting", tools[i], states };
                         method.Invoke(MotionPlatformData.st_ReflectionManager, bindingFlags, Type.DefaultBinder, paras, null);
