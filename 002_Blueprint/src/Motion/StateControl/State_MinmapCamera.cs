@@ -63,17 +63,17 @@ namespace Motion.StateControl
         {
             if (is_set_state)
             {
-                bool type = true;
+                bool is_right = true;
 
-                // GetHashData reports through type whether a record exists. When it clears type,
+                // GetHashData reports through is_right whether a record exists. When it clears is_right,
                 // only a hint is logged and no camera setting changes.
-                Hashtable hash_in_data = case_data.GetHashData(state_value, ref type);
+                Hashtable hash_in_data = case_data.GetHashData(state_value, ref is_right);
 
 
                 // All view settings go to this shared object, not to the camera named by
                 // state_value. The named camera is used only for the final enabled switch.
                 GameObject curGo = FuncPara.PipCameraObj;
-                if (type)
+                if (is_right)
                 {
                     Camera camera = null;
                     if (CameraDic.TryGetValue(state_value, out camera))
@@ -359,12 +359,12 @@ namespace Motion.StateControl
         /// </summary>
         public void SetState(string excel_name, int table_row, string state_value)
         {
-            bool type = true;
-            // type false means no row exists for this state, so the hint is logged and nothing
+            bool is_right = true;
+            // is_right false means no row exists for this state, so the hint is logged and nothing
             // changes.
-            Hashtable hash_in_data = StateStorage.GetHashData(excel_name, table_row, state_value, ref type);
+            Hashtable hash_in_data = StateStorage.GetHashData(excel_name, table_row, state_value, ref is_right);
             GameObject curGo = FuncPara.PipCameraObj;
-            if (type)
+            if (is_right)
             {
                 Camera camera = null;
                 // There are the same two paths as in CaseInit: the cached path lets exceptions

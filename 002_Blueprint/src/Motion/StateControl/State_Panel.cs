@@ -69,10 +69,10 @@ namespace Motion.StateControl
         /// </summary>
         public void SetState(string excel_name, int table_row, string state_value)
         {
-            bool type = true;
-            Hashtable hash_in_data = StateStorage.GetHashData(excel_name, table_row, state_value, ref type);
-            // A missing row, signalled by type false, is skipped without any log.
-            if (type)
+            bool is_right = true;
+            Hashtable hash_in_data = StateStorage.GetHashData(excel_name, table_row, state_value, ref is_right);
+            // A missing row, signalled by is_right false, is skipped without any log.
+            if (is_right)
             {
                 if (hash_in_data.ContainsKey("Index"))
                 {

@@ -61,13 +61,13 @@ namespace Motion.StateControl
         {
             if (is_set_state)
             {
-                bool type = true;
+                bool is_right = true;
 
-                // type comes back false when the case table has no record, and then only a hint is
+                // is_right comes back false when the case table has no record, and then only a hint is
                 // logged.
-                Hashtable hash_in_data = case_data.GetHashData(state_value, ref type);
+                Hashtable hash_in_data = case_data.GetHashData(state_value, ref is_right);
 
-                if (type)
+                if (is_right)
                 {
                     GameObject curGo = null;
                     // Cached path: this runs without a try, so any exception below, such as an
@@ -114,9 +114,9 @@ namespace Motion.StateControl
                         }
                         else if (!float.TryParse(VarRateStr, out VarRate)) { Debug.LogError(state_value + "粒子特效的速度填写错误！"); }
                         // IsEmit is converted by Motion_Compute.BoolConversion, which also receives
-                        // type by reference. The argument order is emit, size, rate, gravity, then
+                        // is_right by reference. The argument order is emit, size, rate, gravity, then
                         // the variable names.
-                        curGo.GetComponent<ParticleControl>().StartParticle(Motion_Compute.BoolConversion(hash_in_data["IsEmit"].ToString(), ref type), VarStartSize, VarRate, VarGravityMultiplier, VarDictionary);
+                        curGo.GetComponent<ParticleControl>().StartParticle(Motion_Compute.BoolConversion(hash_in_data["IsEmit"].ToString(), ref is_right), VarStartSize, VarRate, VarGravityMultiplier, VarDictionary);
                         #endregion
                     }
                     else
@@ -160,7 +160,7 @@ namespace Motion.StateControl
                                 VarDictionary.Add("Rate", VarRateStr.Substring(1));
                             }
                             else if (!float.TryParse(VarRateStr, out VarRate)) { Debug.LogError(state_value + "粒子特效的速度填写错误！"); }
-                            curGo.GetComponent<ParticleControl>().StartParticle(Motion_Compute.BoolConversion(hash_in_data["IsEmit"].ToString(), ref type), VarStartSize, VarRate, VarGravityMultiplier, VarDictionary);
+                            curGo.GetComponent<ParticleControl>().StartParticle(Motion_Compute.BoolConversion(hash_in_data["IsEmit"].ToString(), ref is_right), VarStartSize, VarRate, VarGravityMultiplier, VarDictionary);
                             #endregion
                         }
                         catch (System.Exception e)
@@ -293,11 +293,11 @@ namespace Motion.StateControl
         /// </summary>
         public void SetState(string excel_name, int table_row, string state_value)
         {
-            bool type = true;
-            Hashtable hash_in_data = StateStorage.GetHashData(excel_name, table_row, state_value, ref type);
+            bool is_right = true;
+            Hashtable hash_in_data = StateStorage.GetHashData(excel_name, table_row, state_value, ref is_right);
 
-            // type false means no row exists for this state, so only the hint is logged.
-            if (type)
+            // is_right false means no row exists for this state, so only the hint is logged.
+            if (is_right)
             {
                 GameObject curGo = null;
                 // Cached path: no try wraps this, so a failure while reading or applying the
@@ -332,7 +332,7 @@ namespace Motion.StateControl
                         VarDictionary.Add("Rate", VarRateStr.Substring(1));
                     }
                     else if (!float.TryParse(VarRateStr, out VarRate)) { Debug.LogError(state_value + "粒子特效的速度填写错误！"); }
-                    curGo.GetComponent<ParticleControl>().StartParticle(Motion_Compute.BoolConversion(hash_in_data["IsEmit"].ToString(), ref type), VarStartSize, VarRate, VarGravityMultiplier, VarDictionary);
+                    curGo.GetComponent<ParticleControl>().StartParticle(Motion_Compute.BoolConversion(hash_in_data["IsEmit"].ToString(), ref is_right), VarStartSize, VarRate, VarGravityMultiplier, VarDictionary);
                     #endregion
                 }
                 else
@@ -376,7 +376,7 @@ namespace Motion.StateControl
                             VarDictionary.Add("Rate", VarRateStr.Substring(1));
                         }
                         else if (!float.TryParse(VarRateStr, out VarRate)) { Debug.LogError(state_value + "粒子特效的速度填写错误！"); }
-                        curGo.GetComponent<ParticleControl>().StartParticle(Motion_Compute.BoolConversion(hash_in_data["IsEmit"].ToString(), ref type), VarStartSize, VarRate, VarGravityMultiplier, VarDictionary);
+                        curGo.GetComponent<ParticleControl>().StartParticle(Motion_Compute.BoolConversion(hash_in_data["IsEmit"].ToString(), ref is_right), VarStartSize, VarRate, VarGravityMultiplier, VarDictionary);
                         #endregion
                     }
                     catch (System.Exception e)

@@ -61,10 +61,10 @@ namespace Motion.StateControl
 
         public void SetState(string excel_name, int table_row, string state_value)
         {
-            Boolean flag = true;
-            Hashtable state_para = StateStorage.GetHashData(excel_name, table_row, state_value, ref flag);
-            // A missing record (flag false) is passed over without any log.
-            if (flag == true)
+            Boolean is_right = true;
+            Hashtable state_para = StateStorage.GetHashData(excel_name, table_row, state_value, ref is_right);
+            // A missing record (is_right false) is passed over without any log.
+            if (is_right == true)
             {
                 if (state_para.ContainsKey("Show") == true)
                 {

@@ -39,11 +39,11 @@ namespace Motion.StateControl
             // for the object is written into case_data.
             if (is_set_state)
             {
-                bool ifNull = true;
-                Hashtable state_para = case_data.GetHashData(state_value, ref ifNull);
-                // Restoring goes ahead only when GetHashData leaves ifNull true; otherwise a hint
+                bool is_right = true;
+                Hashtable state_para = case_data.GetHashData(state_value, ref is_right);
+                // Restoring goes ahead only when GetHashData leaves is_right true; otherwise a hint
                 // to regenerate the timing data is logged.
-                if (ifNull)
+                if (is_right)
                 {
                     GameObject tempObj = null;
                     VedioOnOBJ vedioOnObj; //视频播放脚本
@@ -194,11 +194,11 @@ namespace Motion.StateControl
         /// </summary>
         public void SetState(string excel_name, int table_row, string state_value)
         {
-            bool ifNull = true;
-            Hashtable state_para = StateStorage.GetHashData(excel_name, table_row, state_value, ref ifNull);
-            // As in CaseInit, when ifNull comes back false only a hint is logged and nothing
+            bool is_right = true;
+            Hashtable state_para = StateStorage.GetHashData(excel_name, table_row, state_value, ref is_right);
+            // As in CaseInit, when is_right comes back false only a hint is logged and nothing
             // changes.
-            if (ifNull)
+            if (is_right)
             {
                 GameObject tempObj = null;
                 VedioOnOBJ vedioOnObj; //视频播放脚本
