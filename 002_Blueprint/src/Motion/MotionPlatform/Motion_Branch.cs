@@ -117,18 +117,18 @@ namespace Motion.MotionPlatform
         {
             postTime = StartTime;
             restTime = EndTime - StartTime;
-            string vv = VariableManager.GetValue(branchVariable).ToString();
+            string variableValue = VariableManager.GetValue(branchVariable).ToString();
             // An empty value, or a value missing from the list, leaves the current branch
             // unchanged.
-            if (vv != string.Empty)
+            if (variableValue != string.Empty)
             {
                 string[] branchvalues = branchVariableValues.Split('~');
                 List<string> branchValueList = new List<string>(branchvalues);
                 string[] branchnames = branchNames.Split('~');
                 List<string> branchNameList = new List<string>(branchnames);
-                if (branchValueList.Contains(vv))
+                if (branchValueList.Contains(variableValue))
                 {
-                    BranchManager.SetBranch(MotionPlatformData.excelName, branchNameList[branchValueList.IndexOf(vv)]);
+                    BranchManager.SetBranch(MotionPlatformData.excelName, branchNameList[branchValueList.IndexOf(variableValue)]);
                 }
             }
         }

@@ -67,10 +67,10 @@ namespace Motion.StateControl
                             // red, green and blue; alpha stays at the Color constructor's default
                             // of 1.
                             Vector3 color_vec = Motion_Compute.Vector3Conversion(HighLighting_hashtable["startColor"].ToString(), ref is_success);
-                            Color cs = new Color(color_vec.x, color_vec.y, color_vec.z);
+                            Color start_color = new Color(color_vec.x, color_vec.y, color_vec.z);
                             color_vec = Motion_Compute.Vector3Conversion(HighLighting_hashtable["endColor"].ToString(), ref is_success);
-                            Color ce = new Color(color_vec.x, color_vec.y, color_vec.z);
-                            st_hightLighting.add(cam_obj, cs, ce);
+                            Color end_color = new Color(color_vec.x, color_vec.y, color_vec.z);
+                            st_hightLighting.add(cam_obj, start_color, end_color);
                         }
                     }
                     else
@@ -85,10 +85,10 @@ namespace Motion.StateControl
                             if (Convert.ToBoolean(HighLighting_hashtable["isHighLighting"]))
                             {
                                 Vector3 color_vec = Motion_Compute.Vector3Conversion(HighLighting_hashtable["startColor"].ToString(), ref is_success);
-                                Color cs = new Color(color_vec.x, color_vec.y, color_vec.z);
+                                Color start_color = new Color(color_vec.x, color_vec.y, color_vec.z);
                                 color_vec = Motion_Compute.Vector3Conversion(HighLighting_hashtable["endColor"].ToString(), ref is_success);
-                                Color ce = new Color(color_vec.x, color_vec.y, color_vec.z);
-                                st_hightLighting.add(cam_obj, cs, ce);
+                                Color end_color = new Color(color_vec.x, color_vec.y, color_vec.z);
+                                st_hightLighting.add(cam_obj, start_color, end_color);
                             }
                         }
                         catch (Exception ex)
@@ -219,10 +219,10 @@ namespace Motion.StateControl
                     if (Convert.ToBoolean(state_para["isHighLighting"]))
                     {
                         Vector3 color_vec = Motion_Compute.Vector3Conversion(state_para["startColor"].ToString(), ref isSuccess);
-                        Color cs = new Color(color_vec.x, color_vec.y, color_vec.z);
+                        Color start_color = new Color(color_vec.x, color_vec.y, color_vec.z);
                         color_vec = Motion_Compute.Vector3Conversion(state_para["endColor"].ToString(), ref isSuccess);
-                        Color ce = new Color(color_vec.x, color_vec.y, color_vec.z);
-                        st_hightLighting.add(cam_obj, cs, ce);
+                        Color end_color = new Color(color_vec.x, color_vec.y, color_vec.z);
+                        st_hightLighting.add(cam_obj, start_color, end_color);
                     }
                 }
                 else
@@ -236,10 +236,10 @@ namespace Motion.StateControl
                         if (Convert.ToBoolean(state_para["isHighLighting"]))
                         {
                             Vector3 color_vec = Motion_Compute.Vector3Conversion(state_para["startColor"].ToString(), ref isSuccess);
-                            Color cs = new Color(color_vec.x, color_vec.y, color_vec.z);
+                            Color start_color = new Color(color_vec.x, color_vec.y, color_vec.z);
                             color_vec = Motion_Compute.Vector3Conversion(state_para["endColor"].ToString(), ref isSuccess);
-                            Color ce = new Color(color_vec.x, color_vec.y, color_vec.z);
-                            st_hightLighting.add(cam_obj, cs, ce);
+                            Color end_color = new Color(color_vec.x, color_vec.y, color_vec.z);
+                            st_hightLighting.add(cam_obj, start_color, end_color);
                         }
                     }
                     catch (Exception ex)

@@ -256,23 +256,23 @@ namespace Motion.MotionPlatform
                         // allow part is not exactly three characters after trimming is logged and
                         // dropped, and the other pairs stay. The function name is not trimmed, so
                         // surrounding spaces become part of the key.
-                        string[] sArray = tmpStr.Split('|');
-                        for (int j = 0; j < sArray.Length; j++)
+                        string[] functionEntries = tmpStr.Split('|');
+                        for (int j = 0; j < functionEntries.Length; j++)
                         {
-                            string[] sss = sArray[j].Split('@');
-                            if (sss.Length == 2 && sss[1].Trim().Length == 3)
+                            string[] functionPair = functionEntries[j].Split('@');
+                            if (functionPair.Length == 2 && functionPair[1].Trim().Length == 3)
                             {
-                                MainColItem[keyItem].Add(sss[0], sss[1].Trim());
+                                MainColItem[keyItem].Add(functionPair[0], functionPair[1].Trim());
                                 // FunctionList keeps each function name once, in first-seen order;
                                 // each name is later read as a sheet name.
-                                if (FunctionList.IndexOf(sss[0]) == -1)
+                                if (FunctionList.IndexOf(functionPair[0]) == -1)
                                 {
-                                    FunctionList.Add(sss[0]);
+                                    FunctionList.Add(functionPair[0]);
                                 }
                             }
                             else
                             {
-                                Debug.LogWarning("路径：" + excelpath + "，Sheet：MAIN，位置：（" + (i + 2) + "，C），Content：" + sArray[j] + "，该内容格式不正确，请检查！");
+                                Debug.LogWarning("路径：" + excelpath + "，Sheet：MAIN，位置：（" + (i + 2) + "，C），Content：" + functionEntries[j] + "，该内容格式不正确，请检查！");
                             }
                         }
                     }
