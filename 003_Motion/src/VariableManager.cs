@@ -126,23 +126,23 @@ public class VariableManager {
                 }
             }
 
-            object ob = GetValue(paraname);
+            object value = GetValue(paraname);
             if (CheckVar._ChangedVars.ContainsKey(paraname)) {
                 if (Motion_Data.IsVarProcess) {
                     //每列工序的级别按照宏运动表格$Table1$Row1->1->1
                     Dictionary<string, object> dic = CheckVar._AllChangedVars[paraname];
-                    List<string> li = new List<string>(dic.Keys);
+                    List<string> rowKeys = new List<string>(dic.Keys);
                     int tmpTable = 1;
                     int tmpRow = 2;
-                    for (int i = 0; i < li.Count; i++) {
-                        string[] s = li[i].Split('_');
-                        int ttTable = int.Parse(s[0].Substring(1));
-                        int ttRow = int.Parse(s[1]);
-                        if (Motion_Data.VarProcessTable > ttTable || (Motion_Data.VarProcessTable == ttTable && Motion_Data.VarProcessRow > ttRow)) {
-                            if (ttTable > tmpTable || (ttTable == tmpTable && ttRow >= tmpRow)) {
-                                tmpTable = ttTable;
-                                tmpRow = ttRow;
-                                ob = dic[li[i]];
+                    for (int i = 0; i < rowKeys.Count; i++) {
+                        string[] keyParts = rowKeys[i].Split('_');
+                        int keyTable = int.Parse(keyParts[0].Substring(1));
+                        int keyRow = int.Parse(keyParts[1]);
+                        if (Motion_Data.VarProcessTable > keyTable || (Motion_Data.VarProcessTable == keyTable && Motion_Data.VarProcessRow > keyRow)) {
+                            if (keyTable > tmpTable || (keyTable == tmpTable && keyRow >= tmpRow)) {
+                                tmpTable = keyTable;
+                                tmpRow = keyRow;
+                                value = dic[rowKeys[i]];
                             }
                         }
                     }
@@ -151,7 +151,7 @@ public class VariableManager {
                     // value. Random expressions keep the freshly computed one, which the next
                     // block records.
                     if (ExpressionManager.IsCreatedVariable(paraname) || (ExpressionManager.IsCreatedExpression(paraname) && !ExpressionManager.GetExpression(paraname).ToString().Contains("RANDOM"))) {
-                        ob = CheckVar._ChangedVars[paraname];
+                        value = CheckVar._ChangedVars[paraname];
                     }
                 }
             }
@@ -164,22 +164,22 @@ public class VariableManager {
                 int row = MotionPlatformData.mainRowNumber + 2;
                 if (!CheckVar._AllChangedVars.ContainsKey(paraname)) {
                     Dictionary<string, object> dic = new Dictionary<string, object>();
-                    dic.Add(excelName + "_" + row, ob);
+                    dic.Add(excelName + "_" + row, value);
                     CheckVar._AllChangedVars.Add(paraname, dic);
                 } else {
                     if (!CheckVar._AllChangedVars[paraname].ContainsKey(excelName + "_" + row)) {
-                        CheckVar._AllChangedVars[paraname].Add(excelName + "_" + row, ob);
+                        CheckVar._AllChangedVars[paraname].Add(excelName + "_" + row, value);
                     } else {
-                        CheckVar._AllChangedVars[paraname][excelName + "_" + row] = ob;
+                        CheckVar._AllChangedVars[paraname][excelName + "_" + row] = value;
                     }
                 }
                 if (!CheckVar._ChangedVars.ContainsKey(paraname)) {
-                    CheckVar._ChangedVars.Add(paraname, ob);
+                    CheckVar._ChangedVars.Add(paraname, value);
                 } else {
-                    CheckVar._ChangedVars[paraname] = ob;
+                    CheckVar._ChangedVars[paraname] = value;
                 }
             }
-            return ob.ToString() + tmpReturnValue;       
+            return value.ToString() + tmpReturnValue;       
         } else {
             Debug.LogError("参数表中不存在ID为" + paraname + "的变量或公式");
             return "";
