@@ -154,35 +154,35 @@ public class Transparent : MonoBehaviour
 			if(!my_tran_G.Contains(target[i]))
 			{
 				my_tran_G.Add(target[i]);
-				System.Collections.Generic.IList<Shader> ttttt = new System.Collections.Generic.List<Shader>();
+				System.Collections.Generic.IList<Shader> shaders = new System.Collections.Generic.List<Shader>();
 				GameObject temp = (GameObject)target[i];
 				for (int m = 0; m < temp.GetComponent<Renderer>().materials.Length; m++)
 				{
-					ttttt.Add(temp.GetComponent<Renderer>().materials[m].shader);
+					shaders.Add(temp.GetComponent<Renderer>().materials[m].shader);
 				}
-				my_choose_sha.Add(ttttt);
+				my_choose_sha.Add(shaders);
 			}
 			
 			if(!my_total_G.Contains(target[i]))
 			{
 				my_total_G.Add(target[i]);
-                System.Collections.Generic.IList<Shader> ttttt = new System.Collections.Generic.List<Shader>();
+                System.Collections.Generic.IList<Shader> shaders = new System.Collections.Generic.List<Shader>();
 				GameObject temp = (GameObject)target[i];
                 if (temp.GetComponent<SkinnedMeshRenderer>() != null)
                 {
                     for (int m = 0; m < temp.GetComponent<SkinnedMeshRenderer>().materials.Length; m++)
                     {
-                        ttttt.Add(temp.GetComponent<SkinnedMeshRenderer>().materials[m].shader);
+                        shaders.Add(temp.GetComponent<SkinnedMeshRenderer>().materials[m].shader);
                     }
                 }
                 else
                 {
                     for (int m = 0; m < temp.GetComponent<Renderer>().materials.Length; m++)
                     {
-                        ttttt.Add(temp.GetComponent<Renderer>().materials[m].shader);
+                        shaders.Add(temp.GetComponent<Renderer>().materials[m].shader);
                     }
                 }
-				my_total_sha.Add(ttttt);
+				my_total_sha.Add(shaders);
 			}
 		}
 	}
@@ -277,12 +277,12 @@ public class Transparent : MonoBehaviour
 				if(!my_total_G.Contains((GameObject)my_tran_G[j]))
 				{
 					my_total_G.Add((GameObject)my_tran_G[j]);
-					System.Collections.Generic.IList<Shader> ttttt = new System.Collections.Generic.List<Shader>();
+					System.Collections.Generic.IList<Shader> shaders = new System.Collections.Generic.List<Shader>();
 					for (int m = 0; m < ((GameObject)my_tran_G[j]).GetComponent<Renderer>().materials.Length; m++)
 					{
-						ttttt.Add(((GameObject)my_tran_G[j]).GetComponent<Renderer>().materials[m].shader);
+						shaders.Add(((GameObject)my_tran_G[j]).GetComponent<Renderer>().materials[m].shader);
 					}
-					my_total_sha.Add(ttttt);
+					my_total_sha.Add(shaders);
 				}
 			}
 
