@@ -195,8 +195,7 @@ public class NewExcelOperator
     {
 		// Uses the fields stored by the last WriteFile. A retry from the prompt therefore repeats
 		// whatever write was made most recently by this instance.
-		bool flag = _writer.TableWriter(_filePath, _blueTable, _overFlag);
-        return flag;
+		return _writer.TableWriter(_filePath, _blueTable, _overFlag);
     }
 	
     void CallbackFunction_ERRORINFO(string str1)
@@ -217,8 +216,7 @@ public class NewExcelOperator
 	
     bool CallbackFunction_RETRY_TableSet()
     {
-		bool flag = _writer.TableSetWriter(_filePath, _blueTableSet, _overFlag);
-        return flag;
+		return _writer.TableSetWriter(_filePath, _blueTableSet, _overFlag);
     }
 	
     void CallbackFunction_ERRORINFO_TableSet(string str1)
