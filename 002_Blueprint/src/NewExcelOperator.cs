@@ -198,10 +198,10 @@ public class NewExcelOperator
 		return _writer.TableWriter(_filePath, _blueTable, _overFlag);
     }
 	
-    void CallbackFunction_ERRORINFO(string str1)
+    void CallbackFunction_ERRORINFO(string errorMsg)
     {
         WarningTips.InitCallBack(CallbackFunction_RETRY);
-        WarningTips.SetExcelTips(str1);
+        WarningTips.SetExcelTips(errorMsg);
     }
 	
 	private bool WriteFile(string tmpFilePath, BlueTableSet tmpBlueTableSet, bool tmpOverFlag){
@@ -219,9 +219,9 @@ public class NewExcelOperator
 		return _writer.TableSetWriter(_filePath, _blueTableSet, _overFlag);
     }
 	
-    void CallbackFunction_ERRORINFO_TableSet(string str1)
+    void CallbackFunction_ERRORINFO_TableSet(string errorMsg)
     {
         WarningTips.InitCallBack(CallbackFunction_RETRY_TableSet);
-        WarningTips.SetExcelTips(str1);
+        WarningTips.SetExcelTips(errorMsg);
     }
 }

@@ -14,10 +14,10 @@ public class ShowVariable : MonoBehaviour {
 	void Start () {
 	
 	}
-    public void Initial(string str1, string str2)
+    public void Initial(string words, string variable)
     {
-        _words = str1;
-        _variable = str2;
+        _words = words;
+        _variable = variable;
     }
 	
 	// Update is called once per frame

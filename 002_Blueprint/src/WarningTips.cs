@@ -41,9 +41,9 @@ public class WarningTips : MonoBehaviour
 		return false;
 	}
 
-	public static void SetExcelTips(string str1)
+	public static void SetExcelTips(string errorMsg)
 	{
-		_errorMsg = str1;
+		_errorMsg = errorMsg;
 		// Centres the window using the size set in Start; for example, on a 1920x1080 screen x =
 		// (1920 - 400) / 2 = 760 and y = (1080 - 300) / 2 = 390.
 		inputRect.x = ( Screen.width - inputRect.width) / 2f;
