@@ -47,15 +47,15 @@ public class UModelControl : MonoBehaviour {
     /// 由外部脚本传入相关参数
     /// </summary>
     /// <param name="tmpRelatedVar"></param>
-    /// <param name="obj1"></param>
-    /// <param name="obj2"></param>
+    /// <param name="tmpLeftYeZhu"></param>
+    /// <param name="tmpRightYeZhu"></param>
     /// <param name="tmpDirection"></param>
-    public void Initial(string tmpRelatedVar,GameObject obj1,GameObject obj2,Vector3 tmpDirection,float tmpSpeed,Vector3 tmpScaleDirection)
+    public void Initial(string tmpRelatedVar,GameObject tmpLeftYeZhu,GameObject tmpRightYeZhu,Vector3 tmpDirection,float tmpSpeed,Vector3 tmpScaleDirection)
     {
         relatedVar = tmpRelatedVar;
-        leftYeZhu = obj1;
+        leftYeZhu = tmpLeftYeZhu;
         originLeftScale = leftYeZhu.transform.localScale;
-        rightYeZhu = obj2;
+        rightYeZhu = tmpRightYeZhu;
         originRightScale= rightYeZhu.transform.localScale;
         direction = tmpDirection;
         scaleDirection = tmpScaleDirection;
