@@ -163,9 +163,9 @@ public class SketchTriggerUI : MonoBehaviour
         TriggerFunction(isRight);
     }
 
-    public void StartInput(string title, List<string> list, string answer, string str1, List<float> val, string str2)
+    public void StartInput(string title, List<string> list, string answer, string description, List<float> val, string str2)
     {
-        _SketchUIManager.StartInputUI(title, list, str1, val, str2);
+        _SketchUIManager.StartInputUI(title, list, description, val, str2);
 
         // An empty answer string skips the text check in Button_Comfirm_Input.
         selectAnswer = answer;
@@ -220,28 +220,28 @@ public class SketchTriggerUI : MonoBehaviour
     }
 
     /// <summary>
-    /// list holds icon entries, list2 the Resources paths of the prefabs and list3 the
+    /// spritePaths holds icon entries, prefabPaths the Resources paths of the prefabs and captions the
     /// descriptions. index is the prefab that belongs on obj, dis is the snap distance, and target
     /// names a parent for pos and eul, or is empty for world placement.
     /// </summary>
-    public void StartDrag(List<string> list, List<string> list2, List<string> list3, int index, GameObject obj, float dis, string target, Vector3 pos, Vector3 eul)
+    public void StartDrag(List<string> spritePaths, List<string> prefabPaths, List<string> captions, int index, GameObject obj, float dis, string target, Vector3 pos, Vector3 eul)
     {
-        _SketchUIManager.StartDragUI(list, list3);
+        _SketchUIManager.StartDragUI(spritePaths, captions);
         _selectIndex = -1;
         _PrefabList.Clear();
-        for (int tmpVar = 0; tmpVar < list2.Count; tmpVar++)
+        for (int tmpVar = 0; tmpVar < prefabPaths.Count; tmpVar++)
         {
-            _PrefabList.Add((GameObject)Resources.Load(list2[tmpVar]));
+            _PrefabList.Add((GameObject)Resources.Load(prefabPaths[tmpVar]));
         }
         _spriteList.Clear();
-        for (int tmpVar = 0; tmpVar < list.Count; tmpVar++)
+        for (int tmpVar = 0; tmpVar < spritePaths.Count; tmpVar++)
         {
-            _spriteList.Add(list[tmpVar]);
+            _spriteList.Add(spritePaths[tmpVar]);
         }
         _textList.Clear();
-        for (int tmpVar = 0; tmpVar < list3.Count; tmpVar++)
+        for (int tmpVar = 0; tmpVar < captions.Count; tmpVar++)
         {
-            _textList.Add(list3[tmpVar]);
+            _textList.Add(captions[tmpVar]);
         }
         _dragIndex = index;
         _targetOBJ = obj;
@@ -372,25 +372,25 @@ public class SketchTriggerUI : MonoBehaviour
         return false;
     }
 
-    void HighlightOBJ(GameObject obj1, bool _isHighlight)
+    void HighlightOBJ(GameObject obj, bool _isHighlight)
     {
         if (_isHighlight)
         {
             // The red-to-yellow flashing controller is added only once per object; switching off
             // removes it together with HighlightableObject.
-            if (obj1.GetComponent<CompoundObjectController>() == null)
+            if (obj.GetComponent<CompoundObjectController>() == null)
             {
-                obj1.AddComponent<CompoundObjectController>();
-                obj1.GetComponent<CompoundObjectController>().flashingStartColor = Color.red;
-                obj1.GetComponent<CompoundObjectController>().flashingEndColor = Color.yellow;
+                obj.AddComponent<CompoundObjectController>();
+                obj.GetComponent<CompoundObjectController>().flashingStartColor = Color.red;
+                obj.GetComponent<CompoundObjectController>().flashingEndColor = Color.yellow;
             }
         }
         else
         {
-            if (obj1.GetComponent<CompoundObjectController>() != null)
+            if (obj.GetComponent<CompoundObjectController>() != null)
             {
-                Destroy(obj1.gameObject.GetComponent<CompoundObjectController>());
-                Destroy(obj1.gameObject.GetComponent<HighlightableObject>());
+                Destroy(obj.gameObject.GetComponent<CompoundObjectController>());
+                Destroy(obj.gameObject.GetComponent<HighlightableObject>());
             }
         }
 

@@ -1064,7 +1064,7 @@ public class SketchUIManager : MonoBehaviour
     /// hides the dropdown and an empty val hides the field. The dropdown is reset to option 0 and
     /// the field emptied, so no earlier answer remains.
     /// </summary>
-    public void StartInputUI(string title, List<string> list, string str1, List<float> val, string str2)
+    public void StartInputUI(string title, List<string> list, string description, List<float> val, string str2)
     {
         _specialUIDIc["Trigger_InputUI"].SetActive(true);
 
@@ -1084,7 +1084,7 @@ public class SketchUIManager : MonoBehaviour
         if (val.Count > 0)
         {
             _specialUIDIc["Trigger_InputUI_Input"].SetActive(true);
-            _specialUIDIc["Trigger_InputUI_Input"].transform.GetChild(0).GetComponent<Text>().text = str1;
+            _specialUIDIc["Trigger_InputUI_Input"].transform.GetChild(0).GetComponent<Text>().text = description;
             _specialUIDIc["Trigger_InputUI_Input"].transform.GetChild(2).GetComponent<Text>().text = str2;
             _specialUIDIc["Trigger_InputUI_Input"].transform.GetChild(1).GetComponent<InputField>().text = string.Empty;
         }
@@ -1117,19 +1117,19 @@ public class SketchUIManager : MonoBehaviour
 
     /// <summary>
     /// Fills the three drag items in children 1 to 3 from the first three entries of each list,
-    /// with list1 holding Resources paths and list2 holding captions. Lists shorter than three
+    /// with spritePaths holding Resources paths and captions holding the texts. Lists shorter than three
     /// throw ArgumentOutOfRangeException, and extra entries are ignored.
     /// </summary>
-    public void StartDragUI(List<string> list1, List<string> list2)
+    public void StartDragUI(List<string> spritePaths, List<string> captions)
     {
-        _specialUIDIc["Trigger_DragUI"].transform.GetChild(1).GetComponent<Image>().sprite = Resources.Load(list1[0], typeof(Sprite)) as Sprite;
-        _specialUIDIc["Trigger_DragUI"].transform.GetChild(1).GetChild(1).GetComponent<Text>().text = list2[0];
+        _specialUIDIc["Trigger_DragUI"].transform.GetChild(1).GetComponent<Image>().sprite = Resources.Load(spritePaths[0], typeof(Sprite)) as Sprite;
+        _specialUIDIc["Trigger_DragUI"].transform.GetChild(1).GetChild(1).GetComponent<Text>().text = captions[0];
 
-        _specialUIDIc["Trigger_DragUI"].transform.GetChild(2).GetComponent<Image>().sprite = Resources.Load(list1[1], typeof(Sprite)) as Sprite;
-        _specialUIDIc["Trigger_DragUI"].transform.GetChild(2).GetChild(1).GetComponent<Text>().text = list2[1];
+        _specialUIDIc["Trigger_DragUI"].transform.GetChild(2).GetComponent<Image>().sprite = Resources.Load(spritePaths[1], typeof(Sprite)) as Sprite;
+        _specialUIDIc["Trigger_DragUI"].transform.GetChild(2).GetChild(1).GetComponent<Text>().text = captions[1];
 
-        _specialUIDIc["Trigger_DragUI"].transform.GetChild(3).GetComponent<Image>().sprite = Resources.Load(list1[2], typeof(Sprite)) as Sprite;
-        _specialUIDIc["Trigger_DragUI"].transform.GetChild(3).GetChild(1).GetComponent<Text>().text = list2[2];
+        _specialUIDIc["Trigger_DragUI"].transform.GetChild(3).GetComponent<Image>().sprite = Resources.Load(spritePaths[2], typeof(Sprite)) as Sprite;
+        _specialUIDIc["Trigger_DragUI"].transform.GetChild(3).GetChild(1).GetComponent<Text>().text = captions[2];
 
         _specialUIDIc["Trigger_DragUI"].SetActive(true);
     }
