@@ -249,11 +249,11 @@ public partial class SliceProgram : MonoBehaviour
         // Each model's cut position is the world offset from its pivot to the plane, taking only
         // the chosen axis's component.
         Vector3 PosDiff = new Vector3(0, 0, 0);
-        for (int num = 0; num < SectionObj.Count; num++)//第i个模型的剖面操作
+        for (int sectionObjIndex = 0; sectionObjIndex < SectionObj.Count; sectionObjIndex++)//第i个模型的剖面操作
         {
             //取剖面位置
             int i = 0;
-            PosDiff = PlanePos - SectionObj[num].transform.position;
+            PosDiff = PlanePos - SectionObj[sectionObjIndex].transform.position;
             if (OrientationFlag == 1)
             {
                 LocationOfAxis = PosDiff.x;
@@ -268,7 +268,7 @@ public partial class SliceProgram : MonoBehaviour
             }
 
             //全局变量初始化
-            i = TotalObj.IndexOf(SectionObj[num]);
+            i = TotalObj.IndexOf(SectionObj[sectionObjIndex]);
             PointCollection.Clear();
             TempFaceData.Clear();
             TargetTriangles.Clear();
@@ -298,7 +298,7 @@ public partial class SliceProgram : MonoBehaviour
             newNormals = SectionOriMesh[i].normals.ToList();
             newUV = SectionOriMesh[i].uv.ToList();
 
-            MainFunction(SectionObj[num].name, i);
+            MainFunction(SectionObj[sectionObjIndex].name, i);
         }
     }
 
