@@ -205,7 +205,7 @@ public class StandardComponent
         // The field at this sheet's group column holds the form's current group value. Rows are
         // tried in cache order, and the first match ends the loop.
         Dictionary<string, List<string>> dic = StandardComponent.dicComponents[sheetName][tmpStr];
-        bool flag = false;
+        bool formFilled = false;
         foreach (var item in dic)
         {
             List<string> strs = item.Value;//标准件表格表每行中的数据
@@ -291,17 +291,17 @@ public class StandardComponent
                             }
                         }
                     }
-                    flag = true;
+                    formFilled = true;
                     break;
                 }else{
                     // With Program.isNewGroup set, a match ends the loop without filling the form
                     // or logging the warning.
-                    flag=false;
+                    formFilled=false;
                     break;
                 }
             }
         }
-        if (!flag&&!Program.isNewGroup)
+        if (!formFilled&&!Program.isNewGroup)
         {
             UnityEngine.Debug.LogWarning("该标准件不存在，请在标准件.xls表格中填写相关信息！");
         }
