@@ -350,7 +350,7 @@ public class SketchTriggerUI : MonoBehaviour
                 // The object spawns under the mouse 1 unit in front of the camera and is parented
                 // to it, so it keeps its place in view. Since _newOBJ is now set, this branch does
                 // not run again until release.
-                _newOBJ = Instantiate((GameObject)_PrefabList[_selectIndex]);
+                _newOBJ = Instantiate(_PrefabList[_selectIndex]);
                 _newOBJ.name = "DragUI_OBJ_" + _selectIndex;
 
                 Vector2 tempMouse = Input.mousePosition;
