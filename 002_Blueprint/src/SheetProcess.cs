@@ -67,23 +67,23 @@ public class SheetProcess
                 {
                     string[] typeKey = curRow[2].ToString().Split('&');
                     string[] typeValue = curRow[3].ToString().Split('&');
-                    List<string> strList = new List<string>();
+                    List<string> typeKeyList = new List<string>();
                     for (int j = 0; j < typeKey.Length; j++)
                     {
-                        strList.Add(typeKey[j]);
+                        typeKeyList.Add(typeKey[j]);
                     }
-                    if (strList.Contains(key))
+                    if (typeKeyList.Contains(key))
                     {
-                        int strId = 0;
+                        int keyIndex = 0;
                         for (int j = 0; j < typeKey.Length; j++)
                         {
                             if (typeKey[j] == key)
                             {
-                                strId = j;
+                                keyIndex = j;
                                 break;
                             }
                         }
-                        if (typeValue[strId].ToUpper() == "TRUE")
+                        if (typeValue[keyIndex].ToUpper() == "TRUE")
                         {
                             types[key].Add(1);//类型包含此参数，且参数可更改
                         }
@@ -118,13 +118,13 @@ public class SheetProcess
             return;
         if (!dic.ContainsKey(sheetName))
         {
-            List<string> strs = new List<string>(types.Keys);
-            string[] strings = new string[types.Count];
-            for (int i = 0; i < strs.Count; i++)
+            List<string> typeNameList = new List<string>(types.Keys);
+            string[] typeNames = new string[types.Count];
+            for (int i = 0; i < typeNameList.Count; i++)
             {
-                strings[i] = strs[i];
+                typeNames[i] = typeNameList[i];
             }
-            dic.Add(sheetName, strings);
+            dic.Add(sheetName, typeNames);
         }
 
         // Only the PROGRAM sheet feeds the static cache, and only when the cache is empty.
@@ -162,9 +162,9 @@ public class SheetProcess
     }
 	
     //设置参数显隐与初始值
-    public int SetSheetAttributes(string sheetName,string strType, ref bool[] bo, ref string[] attributess, ref bool[] bo2,int selectCategory, ref Dictionary<int, Dictionary<string, string>> dic, ref string[] addColumnName)
+    public int SetSheetAttributes(string sheetName,string strType, ref bool[] shown, ref string[] attributess, ref bool[] editable,int selectCategory, ref Dictionary<int, Dictionary<string, string>> dic, ref string[] addColumnName)
     {
-        // The caller's bo, bo2, attributess and addColumnName arrays must already be sized.
+        // The caller's shown, editable, attributess and addColumnName arrays must already be sized.
         // Entries the sheet does not set keep the values the caller gave them.
         NewExcelOperator excel = new NewExcelOperator();
         sheetTable = excel.ExcelReader(Application.streamingAssetsPath + "/Sketch/ExcelMotionData/ProgramMotionID.xls", sheetName);
@@ -186,23 +186,23 @@ public class SheetProcess
                 {
                     string[] typeKey = curRow[2].ToString().Split('&');
                     string[] typeValue = curRow[3].ToString().Split('&');
-                    List<string> strList = new List<string>();
+                    List<string> typeKeyList = new List<string>();
                     for (int j = 0; j < typeKey.Length; j++)
                     {
-                        strList.Add(typeKey[j]);
+                        typeKeyList.Add(typeKey[j]);
                     }
-                    if (strList.Contains(key))
+                    if (typeKeyList.Contains(key))
                     {
-                        int strId = 0;
+                        int keyIndex = 0;
                         for (int j = 0; j < typeKey.Length; j++)
                         {
                             if (typeKey[j] == key)
                             {
-                                strId = j;
+                                keyIndex = j;
                                 break;
                             }
                         }
-                        if (typeValue[strId].ToUpper() == "TRUE")
+                        if (typeValue[keyIndex].ToUpper() == "TRUE")
                         {
                             types[key].Add(1);//类型包含此参数，且参数可更改
                         }
@@ -227,26 +227,26 @@ public class SheetProcess
             }
         }
 
-        int j1 = 0;
+        int hiddenCount = 0;
         // strType must be a first-column type name, or the lookup throws KeyNotFoundException.
-        // Code 2 changes neither array. Example: codes 0,1,2,0 set bo[0] and bo[3] false, set
-        // bo2[1] true, and return 2.
+        // Code 2 changes neither array. Example: codes 0,1,2,0 set shown[0] and shown[3] false, set
+        // editable[1] true, and return 2.
         List<int> tmptypes = types[strType];
         for (int i = 0; i < types[strType].Count; i++)
         {
             if (tmptypes[i] == 0)
             {
-                bo[i] = false;
-                j1++;
+                shown[i] = false;
+                hiddenCount++;
             }
             else if (tmptypes[i] == 1)
             {
-                bo2[i] = true;
+                editable[i] = true;
             }
         }
 
-        int j2 = 0;
-        // j2 counts parameter rows, so each default and choice list lands at the same index as the
+        int paramIndex = 0;
+        // paramIndex counts parameter rows, so each default and choice list lands at the same index as the
         // parameter's code.
         for (int i = 0; i < sheetTable.RowCount; i++)
         {
@@ -277,7 +277,7 @@ public class SheetProcess
                 {
                     if (curRow[1].ToString() == "Type")
                     {
-                        attributess[j2] = typesValue[selectCategory];
+                        attributess[paramIndex] = typesValue[selectCategory];
                     }
                     else
                     {
@@ -291,12 +291,12 @@ public class SheetProcess
                             if (strs[selectCategory] != string.Empty)
                             {
                                 tempStr = strs[selectCategory];
-                                attributess[j2] = tempStr;
+                                attributess[paramIndex] = tempStr;
                             }
                         }
                         else
                         {
-                            attributess[j2] = tempStr;
+                            attributess[paramIndex] = tempStr;
                         }
                     }
                 }
@@ -319,12 +319,12 @@ public class SheetProcess
                     {
                         Dictionary<string, string> dics = new Dictionary<string, string>();
                         dics.Add(keyStr, keyStr);
-                        dic.Add(j2, dics);
+                        dic.Add(paramIndex, dics);
                     }
                     else if (keyStr != string.Empty)
                     {
                         // Otherwise the list is made of '&'-separated "key:value" pairs; for
-                        // example, "a:1&b:2" gives {a:1, b:2}. A repeated key, or a j2 already
+                        // example, "a:1&b:2" gives {a:1, b:2}. A repeated key, or a paramIndex already
                         // present in dic, makes Add throw.
                         string[] strs = keyStr.Split('&');
                         Dictionary<string, string> dics = new Dictionary<string, string>();
@@ -333,12 +333,12 @@ public class SheetProcess
                             string[] values = strs[l].Split(':');
                             dics.Add(values[0], values[1]);
                         }
-                        dic.Add(j2, dics);
+                        dic.Add(paramIndex, dics);
                     }
                 }
-                j2++;
+                paramIndex++;
             }
         }
-        return j1;
+        return hiddenCount;
     }
 }
