@@ -735,7 +735,7 @@ public class Robot
     //movc支持函数
     private bool movc()
     {
-        // t keeps the unclamped clock for orientation, while tt1 below is clamped for position.
+        // t keeps the unclamped clock for orientation, while fraction below is clamped for position.
         float t = movc_t;
         // Start, middle and end positions and orientations come from the three double arrays that
         // Run filled.
@@ -828,48 +828,48 @@ public class Robot
         // angle 0.
         Vector3 n5 = TransFromOld(A3, T);
         //求起点相对于x轴的转角
-        float tr1 = 0;
-        float tr = 0;
+        float midAngle = 0;
+        float endAngle = 0;
         if (n4.y >= 0)
         {
-            tr1 = Mathf.Atan2(n4.y, n4.x);
+            midAngle = Mathf.Atan2(n4.y, n4.x);
         }
         else
         {
-            tr1 = Mathf.Atan2(n4.y, n4.x) + 2 * Mathf.PI;
+            midAngle = Mathf.Atan2(n4.y, n4.x) + 2 * Mathf.PI;
         }
         // The end angle is taken in [0, 2π): negative Atan2 results get 2π added, so travel always
         // runs from +x toward +y; e.g. an end at local (0, −r) gives 3π/2.
         if (n5.y >= 0)
         {
-            tr = Mathf.Atan2(n5.y, n5.x);
+            endAngle = Mathf.Atan2(n5.y, n5.x);
         }
         else
         {
-            tr = Mathf.Atan2(n5.y, n5.x) + 2 * Mathf.PI;
+            endAngle = Mathf.Atan2(n5.y, n5.x) + 2 * Mathf.PI;
         }
 
         //计算运行时间
-        float tc = tr * r / run_speed;
-        // tc is arc length over speed, e.g. r = 0.2, tr = π/2 and run_speed 0.15 give about 2.09
+        float tc = endAngle * r / run_speed;
+        // tc is arc length over speed, e.g. r = 0.2, endAngle = π/2 and run_speed 0.15 give about 2.09
         // s; tt is the time at which orientation switches from the start-middle blend to the
         // middle-end blend.
-        float tt = tr1 * r / run_speed;
+        float tt = midAngle * r / run_speed;
         //运动插值器
-        float tt1 = movc_t;
-        // tt1 is the fraction of tc used so far; reaching 1 clamps it and ends the move on this
+        float fraction = movc_t;
+        // fraction is the fraction of tc used so far; reaching 1 clamps it and ends the move on this
         // tick, after the final pose below is applied.
-        tt1 /= tc;
+        fraction /= tc;
         float v = 0;
-        if (tt1 >= 1)//运行完成的统一操作
+        if (fraction >= 1)//运行完成的统一操作
         {
-            tt1 = 1;
+            fraction = 1;
             axis_running = false;
             movc_t = 0;
         }
         // The fraction of the end angle gives the current angle; in the example, at half time v =
         // π/4 and the local point is (0.141, 0.141, 0).
-        v = tt1 * tr;
+        v = fraction * endAngle;
         float xn = r * Mathf.Cos(v);
         float zn = r * Mathf.Sin(v);
         // The local point lies in the frame's xy plane with z = 0, and TransFromNew brings it back
@@ -938,14 +938,14 @@ public class Robot
         // a world point into coordinates of the frame TT describes; movc uses it to find where the
         // middle and end lie on the circle.
         Vector3 a = Vector3.zero;
-        Matrix4x4 arrll1 = new Matrix4x4();
-        Matrix4x4 arrll2 = new Matrix4x4();
-        arrll2.SetColumn(0, new Vector4(Point.x, Point.y, Point.z, 1));
-        arrll2.SetColumn(3, new Vector4(0, 0, 0, 1));
-        arrll1 = TT.inverse * arrll2;
-        a.x = arrll1[0, 0];
-        a.y = arrll1[1, 0];
-        a.z = arrll1[2, 0];
+        Matrix4x4 resultMatrix = new Matrix4x4();
+        Matrix4x4 pointMatrix = new Matrix4x4();
+        pointMatrix.SetColumn(0, new Vector4(Point.x, Point.y, Point.z, 1));
+        pointMatrix.SetColumn(3, new Vector4(0, 0, 0, 1));
+        resultMatrix = TT.inverse * pointMatrix;
+        a.x = resultMatrix[0, 0];
+        a.y = resultMatrix[1, 0];
+        a.z = resultMatrix[2, 0];
         return a;
     }
     //坐标系解耦 旧坐标系到新坐标点
@@ -954,14 +954,14 @@ public class Robot
         // Same as TransFromOld without the inverse, so it maps frame coordinates back to world
         // coordinates.
         Vector3 a = Vector3.zero;
-        Matrix4x4 arrll1 = new Matrix4x4();
-        Matrix4x4 arrll2 = new Matrix4x4();
-        arrll2.SetColumn(0, new Vector4(Point.x, Point.y, Point.z, 1));
-        arrll2.SetColumn(3, new Vector4(0, 0, 0, 1));
-        arrll1 = TT * arrll2;
-        a.x = arrll1[0, 0];
-        a.y = arrll1[1, 0];
-        a.z = arrll1[2, 0];
+        Matrix4x4 resultMatrix = new Matrix4x4();
+        Matrix4x4 pointMatrix = new Matrix4x4();
+        pointMatrix.SetColumn(0, new Vector4(Point.x, Point.y, Point.z, 1));
+        pointMatrix.SetColumn(3, new Vector4(0, 0, 0, 1));
+        resultMatrix = TT * pointMatrix;
+        a.x = resultMatrix[0, 0];
+        a.y = resultMatrix[1, 0];
+        a.z = resultMatrix[2, 0];
         return a;
     }
 
