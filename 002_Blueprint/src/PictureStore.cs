@@ -390,18 +390,18 @@ public class PictureStore
             {
                 // Input.mousePosition has its origin at the bottom-left and GUI rects at the
                 // top-left, so y is flipped.
-                Vector2 v21 = new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y);
+                Vector2 guiMousePos = new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y);
 
                 // The loop doesn't break, so with overlapping pictures the last match wins, which
                 // is also the one drawn on top.
                 for (int i = 0; i < PicNameList.Count; i++)
                 {
-                    if (PicSwitch[PicNameList[i]] && PicPosList[i].Contains(v21))
+                    if (PicSwitch[PicNameList[i]] && PicPosList[i].Contains(guiMousePos))
                     {
                         _isMoving = true;
                         _movingIndex = i;
 
-                        _cornerDiff = v21 - new Vector2(PicPosList[i].x, PicPosList[i].y);
+                        _cornerDiff = guiMousePos - new Vector2(PicPosList[i].x, PicPosList[i].y);
                     }
                 }
             }
