@@ -160,7 +160,7 @@ public partial class SliceProgram : MonoBehaviour
         // All three below is only logged. Execution continues, and because the count is 3 it falls
         // into the final else branch.
         if(T_ComparisonValue > 2){Debug.Log("Error!!!   " + TempFaceData[i]); Debug.Log(TestLayerX); Debug.Log(TestLayerY);Debug.Log(TestLayerZ);}
-        float ratio;Vector3 vec3;Vector2 vec2;
+        float ratio;Vector3 cutPoint;Vector2 cutUV;
         // Two vertices are below, so the third is at or above the plane.
         if(T_ComparisonValue == 2)
         {
@@ -176,31 +176,31 @@ public partial class SliceProgram : MonoBehaviour
                     // coordinate reaches LocationValue. The same fraction interpolates the full 3D
                     // position and, further down, the UV.
                     ratio = (float)(LocationValue - TestLayerX)/(float)(TestLayerY - TestLayerX);
-                    vec3 = newVertices[Value1]+ratio*(newVertices[Value2]-newVertices[Value1]);
+                    cutPoint = newVertices[Value1]+ratio*(newVertices[Value2]-newVertices[Value1]);
                     // Each component of the new point with magnitude below 1e-7 is snapped to 0.
                     // This keeps tiny float residue out of stored vertices and out of the later
                     // equality checks on contour points.
-                    xx = Mathf.Abs(vec3.x);
+                    xx = Mathf.Abs(cutPoint.x);
                     if ( xx < 1e-07f)
                     {
-                        vec3.x=0;
+                        cutPoint.x=0;
                     }
-                    xx = Mathf.Abs(vec3.y);
+                    xx = Mathf.Abs(cutPoint.y);
                     if ( xx < 1e-07f)
                     {
-                        vec3.y=0;
+                        cutPoint.y=0;
                     }
-                    xx = Mathf.Abs(vec3.z);
+                    xx = Mathf.Abs(cutPoint.z);
                     if ( xx < 1e-07f)
                     {
-                        vec3.z=0;
+                        cutPoint.z=0;
                     }
                     // The crossing on edge V1→V2 is reported as Point2. The crossing on V1→V3,
                     // computed next, becomes Point1. This keeps the segment running P13→P12, the
                     // order in which the lower piece's boundary passes the cut.
-                    NewZeroPointX=vec3.x;
-                    NewZeroPointY=vec3.y;
-                    NewZeroPointZ=vec3.z;
+                    NewZeroPointX=cutPoint.x;
+                    NewZeroPointY=cutPoint.y;
+                    NewZeroPointZ=cutPoint.z;
                     tempPoss2.x = NewZeroPointX;
                     tempPoss2.y = NewZeroPointY;
                     tempPoss2.z = NewZeroPointZ;
@@ -215,32 +215,32 @@ public partial class SliceProgram : MonoBehaviour
                         newNormals.Add(newNormals[Value1]);
                         // UV uses the same ratio as the position, so texture coordinates follow
                         // the cut linearly along the edge.
-                        vec2 = newUV[Value1]+ratio*(newUV[Value2]-newUV[Value1]);
-                        newUV.Add(vec2);
+                        cutUV = newUV[Value1]+ratio*(newUV[Value2]-newUV[Value1]);
+                        newUV.Add(cutUV);
                     }
 
                     // This is the second crossing, on edge V1→V3. Its ratio is measured from V1
                     // toward V3 in the same way.
                     ratio = (float)(LocationValue - TestLayerX)/(float)(TestLayerZ - TestLayerX);
-                    vec3 = newVertices[Value1]+ratio*(newVertices[Value3]-newVertices[Value1]);
-                    xx = Mathf.Abs(vec3.x);
+                    cutPoint = newVertices[Value1]+ratio*(newVertices[Value3]-newVertices[Value1]);
+                    xx = Mathf.Abs(cutPoint.x);
                     if ( xx < 1e-07f)
                     {
-                        vec3.x=0;
+                        cutPoint.x=0;
                     }
-                    xx = Mathf.Abs(vec3.y);
+                    xx = Mathf.Abs(cutPoint.y);
                     if ( xx < 1e-07f)
                     {
-                        vec3.y=0;
+                        cutPoint.y=0;
                     }
-                    xx = Mathf.Abs(vec3.z);
+                    xx = Mathf.Abs(cutPoint.z);
                     if ( xx < 1e-07f)
                     {
-                        vec3.z=0;
+                        cutPoint.z=0;
                     }
-                    NewZeroPointX=vec3.x;
-                    NewZeroPointY=vec3.y;
-                    NewZeroPointZ=vec3.z;
+                    NewZeroPointX=cutPoint.x;
+                    NewZeroPointY=cutPoint.y;
+                    NewZeroPointZ=cutPoint.z;
                     tempPoss1.x = NewZeroPointX;
                     tempPoss1.y = NewZeroPointY;
                     tempPoss1.z = NewZeroPointZ;
@@ -249,8 +249,8 @@ public partial class SliceProgram : MonoBehaviour
                     {
                         newVertices.Add(new Vector3(NewZeroPointX,NewZeroPointY,NewZeroPointZ));
                         newNormals.Add(newNormals[Value1]);
-                        vec2 = newUV[Value1]+ratio*(newUV[Value3]-newUV[Value1]);
-                        newUV.Add(vec2);
+                        cutUV = newUV[Value1]+ratio*(newUV[Value3]-newUV[Value1]);
+                        newUV.Add(cutUV);
                         // Count-2 is the crossing on V1→V2 and Count-1 is the crossing on V1→V3,
                         // because both were just appended in that order. The lower quadrilateral
                         // P12,V2,V3,P13 is split into (P12,V2,V3) and (P13,P12,V3). Both keep
@@ -271,25 +271,25 @@ public partial class SliceProgram : MonoBehaviour
                 if(!IntermedianValue2)
                 {
                     ratio = (float)(LocationValue - TestLayerY)/(float)(TestLayerZ - TestLayerY);
-                    vec3 = newVertices[Value2]+ratio*(newVertices[Value3]-newVertices[Value2]);
-                    xx = Mathf.Abs(vec3.x);
+                    cutPoint = newVertices[Value2]+ratio*(newVertices[Value3]-newVertices[Value2]);
+                    xx = Mathf.Abs(cutPoint.x);
                     if ( xx < 1e-07f)
                     {
-                        vec3.x=0;
+                        cutPoint.x=0;
                     }
-                    xx = Mathf.Abs(vec3.y);
+                    xx = Mathf.Abs(cutPoint.y);
                     if ( xx < 1e-07f)
                     {
-                        vec3.y=0;
+                        cutPoint.y=0;
                     }
-                    xx = Mathf.Abs(vec3.z);
+                    xx = Mathf.Abs(cutPoint.z);
                     if ( xx < 1e-07f)
                     {
-                        vec3.z=0;
+                        cutPoint.z=0;
                     }
-                    NewZeroPointX=vec3.x;
-                    NewZeroPointY=vec3.y;
-                    NewZeroPointZ=vec3.z;
+                    NewZeroPointX=cutPoint.x;
+                    NewZeroPointY=cutPoint.y;
+                    NewZeroPointZ=cutPoint.z;
                     tempPoss2.x = NewZeroPointX;
                     tempPoss2.y = NewZeroPointY;
                     tempPoss2.z = NewZeroPointZ;
@@ -298,30 +298,30 @@ public partial class SliceProgram : MonoBehaviour
                     {
                         newVertices.Add(new Vector3(NewZeroPointX,NewZeroPointY,NewZeroPointZ));
                         newNormals.Add(newNormals[Value2]);
-                        vec2 = newUV[Value2]+ratio*(newUV[Value3]-newUV[Value2]);
-                        newUV.Add(vec2);
+                        cutUV = newUV[Value2]+ratio*(newUV[Value3]-newUV[Value2]);
+                        newUV.Add(cutUV);
                     }
 
                     ratio = (float)(LocationValue - TestLayerY)/(float)(TestLayerX - TestLayerY);
-                    vec3 = newVertices[Value2]+ratio*(newVertices[Value1]-newVertices[Value2]);
-                    xx = Mathf.Abs(vec3.x);
+                    cutPoint = newVertices[Value2]+ratio*(newVertices[Value1]-newVertices[Value2]);
+                    xx = Mathf.Abs(cutPoint.x);
                     if ( xx < 1e-07f)
                     {
-                        vec3.x=0;
+                        cutPoint.x=0;
                     }
-                    xx = Mathf.Abs(vec3.y);
+                    xx = Mathf.Abs(cutPoint.y);
                     if ( xx < 1e-07f)
                     {
-                        vec3.y=0;
+                        cutPoint.y=0;
                     }
-                    xx = Mathf.Abs(vec3.z);
+                    xx = Mathf.Abs(cutPoint.z);
                     if ( xx < 1e-07f)
                     {
-                        vec3.z=0;
+                        cutPoint.z=0;
                     }
-                    NewZeroPointX=vec3.x;
-                    NewZeroPointY=vec3.y;
-                    NewZeroPointZ=vec3.z;
+                    NewZeroPointX=cutPoint.x;
+                    NewZeroPointY=cutPoint.y;
+                    NewZeroPointZ=cutPoint.z;
                     tempPoss1.x = NewZeroPointX;
                     tempPoss1.y = NewZeroPointY;
                     tempPoss1.z = NewZeroPointZ;
@@ -330,8 +330,8 @@ public partial class SliceProgram : MonoBehaviour
                     {
                         newVertices.Add(new Vector3(NewZeroPointX,NewZeroPointY,NewZeroPointZ));
                         newNormals.Add(newNormals[Value2]);
-                        vec2 = newUV[Value2]+ratio*(newUV[Value1]-newUV[Value2]);
-                        newUV.Add(vec2);
+                        cutUV = newUV[Value2]+ratio*(newUV[Value1]-newUV[Value2]);
+                        newUV.Add(cutUV);
                         // The lower quadrilateral here is P23,V3,V1,P21, split into (P23,V3,V1)
                         // and (P21,P23,V1) with the winding preserved.
                         TargetTriangles.Add(newVertices.Count-2);
@@ -349,25 +349,25 @@ public partial class SliceProgram : MonoBehaviour
                 if(!IntermedianValue3)
                 {
                     ratio = (float)(LocationValue - TestLayerZ)/(float)(TestLayerX - TestLayerZ);
-                    vec3 = newVertices[Value3]+ratio*(newVertices[Value1]-newVertices[Value3]);
-                    xx = Mathf.Abs(vec3.x);
+                    cutPoint = newVertices[Value3]+ratio*(newVertices[Value1]-newVertices[Value3]);
+                    xx = Mathf.Abs(cutPoint.x);
                     if ( xx < 1e-07f)
                     {
-                        vec3.x=0;
+                        cutPoint.x=0;
                     }
-                    xx = Mathf.Abs(vec3.y);
+                    xx = Mathf.Abs(cutPoint.y);
                     if ( xx < 1e-07f)
                     {
-                        vec3.y=0;
+                        cutPoint.y=0;
                     }
-                    xx = Mathf.Abs(vec3.z);
+                    xx = Mathf.Abs(cutPoint.z);
                     if ( xx < 1e-07f)
                     {
-                        vec3.z=0;
+                        cutPoint.z=0;
                     }
-                    NewZeroPointX=vec3.x;
-                    NewZeroPointY=vec3.y;
-                    NewZeroPointZ=vec3.z;
+                    NewZeroPointX=cutPoint.x;
+                    NewZeroPointY=cutPoint.y;
+                    NewZeroPointZ=cutPoint.z;
                     tempPoss2.x = NewZeroPointX;
                     tempPoss2.y = NewZeroPointY;
                     tempPoss2.z = NewZeroPointZ;
@@ -376,30 +376,30 @@ public partial class SliceProgram : MonoBehaviour
                     {
                         newVertices.Add(new Vector3(NewZeroPointX,NewZeroPointY,NewZeroPointZ));
                         newNormals.Add(newNormals[Value3]);
-                        vec2 = newUV[Value3]+ratio*(newUV[Value1]-newUV[Value3]);
-                        newUV.Add(vec2);
+                        cutUV = newUV[Value3]+ratio*(newUV[Value1]-newUV[Value3]);
+                        newUV.Add(cutUV);
                     }
 
                     ratio = (float)(LocationValue - TestLayerZ)/(float)(TestLayerY - TestLayerZ);
-                    vec3 = newVertices[Value3]+ratio*(newVertices[Value2]-newVertices[Value3]);
-                    xx = Mathf.Abs(vec3.x);
+                    cutPoint = newVertices[Value3]+ratio*(newVertices[Value2]-newVertices[Value3]);
+                    xx = Mathf.Abs(cutPoint.x);
                     if ( xx < 1e-07f)
                     {
-                        vec3.x=0;
+                        cutPoint.x=0;
                     }
-                    xx = Mathf.Abs(vec3.y);
+                    xx = Mathf.Abs(cutPoint.y);
                     if ( xx < 1e-07f)
                     {
-                        vec3.y=0;
+                        cutPoint.y=0;
                     }
-                    xx = Mathf.Abs(vec3.z);
+                    xx = Mathf.Abs(cutPoint.z);
                     if ( xx < 1e-07f)
                     {
-                        vec3.z=0;
+                        cutPoint.z=0;
                     }
-                    NewZeroPointX=vec3.x;
-                    NewZeroPointY=vec3.y;
-                    NewZeroPointZ=vec3.z;
+                    NewZeroPointX=cutPoint.x;
+                    NewZeroPointY=cutPoint.y;
+                    NewZeroPointZ=cutPoint.z;
                     tempPoss1.x = NewZeroPointX;
                     tempPoss1.y = NewZeroPointY;
                     tempPoss1.z = NewZeroPointZ;
@@ -408,8 +408,8 @@ public partial class SliceProgram : MonoBehaviour
                     {
                         newVertices.Add(new Vector3(NewZeroPointX,NewZeroPointY,NewZeroPointZ));
                         newNormals.Add(newNormals[Value3]);
-                        vec2 = newUV[Value3]+ratio*(newUV[Value2]-newUV[Value3]);
-                        newUV.Add(vec2);
+                        cutUV = newUV[Value3]+ratio*(newUV[Value2]-newUV[Value3]);
+                        newUV.Add(cutUV);
                         // The lower quadrilateral here is P31,V1,V2,P32, split into (P31,V1,V2)
                         // and (P32,P31,V2) with the winding preserved.
                         TargetTriangles.Add(newVertices.Count-2);
@@ -470,25 +470,25 @@ public partial class SliceProgram : MonoBehaviour
                         // and Point2 is the new crossing.
                         ratio = (float)(LocationValue - TestLayerZ)/(float)(TestLayerX - TestLayerZ);
                         tempPoss1 = newVertices[Value2];
-                        vec3 = newVertices[Value3]+ratio*(newVertices[Value1]-newVertices[Value3]);
-                        xx = Mathf.Abs(vec3.x);
+                        cutPoint = newVertices[Value3]+ratio*(newVertices[Value1]-newVertices[Value3]);
+                        xx = Mathf.Abs(cutPoint.x);
                         if ( xx < 1e-07f)
                         {
-                            vec3.x=0;
+                            cutPoint.x=0;
                         }
-                        xx = Mathf.Abs(vec3.y);
+                        xx = Mathf.Abs(cutPoint.y);
                         if ( xx < 1e-07f)
                         {
-                            vec3.y=0;
+                            cutPoint.y=0;
                         }
-                        xx = Mathf.Abs(vec3.z);
+                        xx = Mathf.Abs(cutPoint.z);
                         if ( xx < 1e-07f)
                         {
-                            vec3.z=0;
+                            cutPoint.z=0;
                         }
-                        NewZeroPointX=vec3.x;
-                        NewZeroPointY=vec3.y;
-                        NewZeroPointZ=vec3.z;
+                        NewZeroPointX=cutPoint.x;
+                        NewZeroPointY=cutPoint.y;
+                        NewZeroPointZ=cutPoint.z;
                         tempPoss2.x = NewZeroPointX;
                         tempPoss2.y = NewZeroPointY;
                         tempPoss2.z = NewZeroPointZ;
@@ -497,8 +497,8 @@ public partial class SliceProgram : MonoBehaviour
                         {
                             newVertices.Add(new Vector3(NewZeroPointX,NewZeroPointY,NewZeroPointZ));
                             newNormals.Add(newNormals[Value3]);
-                            vec2 = newUV[Value3]+ratio*(newUV[Value1]-newUV[Value3]);
-                            newUV.Add(vec2);
+                            cutUV = newUV[Value3]+ratio*(newUV[Value1]-newUV[Value3]);
+                            newUV.Add(cutUV);
                             // The single kept triangle (P31,V1,V2) has the new point standing in
                             // for V3, so the winding is unchanged.
                             TargetTriangles.Add(newVertices.Count-1);
@@ -512,25 +512,25 @@ public partial class SliceProgram : MonoBehaviour
                         // crossing and Point2 is V3.
                         ratio = (float)(LocationValue - TestLayerY)/(float)(TestLayerX - TestLayerY);
 
-                        vec3 = newVertices[Value2]+ratio*(newVertices[Value1]-newVertices[Value2]);
-                        xx = Mathf.Abs(vec3.x);
+                        cutPoint = newVertices[Value2]+ratio*(newVertices[Value1]-newVertices[Value2]);
+                        xx = Mathf.Abs(cutPoint.x);
                         if ( xx < 1e-07f)
                         {
-                            vec3.x=0;
+                            cutPoint.x=0;
                         }
-                        xx = Mathf.Abs(vec3.y);
+                        xx = Mathf.Abs(cutPoint.y);
                         if ( xx < 1e-07f)
                         {
-                            vec3.y=0;
+                            cutPoint.y=0;
                         }
-                        xx = Mathf.Abs(vec3.z);
+                        xx = Mathf.Abs(cutPoint.z);
                         if ( xx < 1e-07f)
                         {
-                            vec3.z=0;
+                            cutPoint.z=0;
                         }
-                        NewZeroPointX=vec3.x;
-                        NewZeroPointY=vec3.y;
-                        NewZeroPointZ=vec3.z;
+                        NewZeroPointX=cutPoint.x;
+                        NewZeroPointY=cutPoint.y;
+                        NewZeroPointZ=cutPoint.z;
                         tempPoss1.x = NewZeroPointX;
                         tempPoss1.y = NewZeroPointY;
                         tempPoss1.z = NewZeroPointZ;
@@ -540,8 +540,8 @@ public partial class SliceProgram : MonoBehaviour
                         {
                             newVertices.Add(new Vector3(NewZeroPointX,NewZeroPointY,NewZeroPointZ));
                             newNormals.Add(newNormals[Value2]); 
-                            vec2 = newUV[Value2]+ratio*(newUV[Value1]-newUV[Value2]);
-                            newUV.Add(vec2);
+                            cutUV = newUV[Value2]+ratio*(newUV[Value1]-newUV[Value2]);
+                            newUV.Add(cutUV);
                             // The kept triangle (P21,V3,V1) has the new point standing in for V2,
                             // with the same cyclic order as the face.
                             TargetTriangles.Add(newVertices.Count-1);
@@ -555,25 +555,25 @@ public partial class SliceProgram : MonoBehaviour
                         // The crossing on V3→V1 becomes Point2 and the one on V2→V1 becomes
                         // Point1.
                         ratio = (float)(LocationValue - TestLayerZ)/(float)(TestLayerX - TestLayerZ);
-                        vec3 = newVertices[Value3]+ratio*(newVertices[Value1]-newVertices[Value3]);
-                        xx = Mathf.Abs(vec3.x);
+                        cutPoint = newVertices[Value3]+ratio*(newVertices[Value1]-newVertices[Value3]);
+                        xx = Mathf.Abs(cutPoint.x);
                         if ( xx < 1e-07f)
                         {
-                            vec3.x=0;
+                            cutPoint.x=0;
                         }
-                        xx = Mathf.Abs(vec3.y);
+                        xx = Mathf.Abs(cutPoint.y);
                         if ( xx < 1e-07f)
                         {
-                            vec3.y=0;
+                            cutPoint.y=0;
                         }
-                        xx = Mathf.Abs(vec3.z);
+                        xx = Mathf.Abs(cutPoint.z);
                         if ( xx < 1e-07f)
                         {
-                            vec3.z=0;
+                            cutPoint.z=0;
                         }
-                        NewZeroPointX=vec3.x;
-                        NewZeroPointY=vec3.y;
-                        NewZeroPointZ=vec3.z;
+                        NewZeroPointX=cutPoint.x;
+                        NewZeroPointY=cutPoint.y;
+                        NewZeroPointZ=cutPoint.z;
                         tempPoss2.x = NewZeroPointX;
                         tempPoss2.y = NewZeroPointY;
                         tempPoss2.z = NewZeroPointZ;
@@ -582,29 +582,29 @@ public partial class SliceProgram : MonoBehaviour
                         {
                             newVertices.Add(new Vector3(NewZeroPointX,NewZeroPointY,NewZeroPointZ));
                             newNormals.Add(newNormals[Value3]);
-                            vec2 = newUV[Value3]+ratio*(newUV[Value1]-newUV[Value3]);
-                            newUV.Add(vec2);
+                            cutUV = newUV[Value3]+ratio*(newUV[Value1]-newUV[Value3]);
+                            newUV.Add(cutUV);
                         }
                         ratio = (float)(LocationValue - TestLayerY)/(float)(TestLayerX - TestLayerY);
-                        vec3 = newVertices[Value2]+ratio*(newVertices[Value1]-newVertices[Value2]);
-                        xx = Mathf.Abs(vec3.x);
+                        cutPoint = newVertices[Value2]+ratio*(newVertices[Value1]-newVertices[Value2]);
+                        xx = Mathf.Abs(cutPoint.x);
                         if ( xx < 1e-07f)
                         {
-                            vec3.x=0;
+                            cutPoint.x=0;
                         }
-                        xx = Mathf.Abs(vec3.y);
+                        xx = Mathf.Abs(cutPoint.y);
                         if ( xx < 1e-07f)
                         {
-                            vec3.y=0;
+                            cutPoint.y=0;
                         }
-                        xx = Mathf.Abs(vec3.z);
+                        xx = Mathf.Abs(cutPoint.z);
                         if ( xx < 1e-07f)
                         {
-                            vec3.z=0;
+                            cutPoint.z=0;
                         }
-                        NewZeroPointX=vec3.x;
-                        NewZeroPointY=vec3.y;
-                        NewZeroPointZ=vec3.z;
+                        NewZeroPointX=cutPoint.x;
+                        NewZeroPointY=cutPoint.y;
+                        NewZeroPointZ=cutPoint.z;
                         tempPoss1.x = NewZeroPointX;
                         tempPoss1.y = NewZeroPointY;
                         tempPoss1.z = NewZeroPointZ;
@@ -613,8 +613,8 @@ public partial class SliceProgram : MonoBehaviour
                         {
                             newVertices.Add(new Vector3(NewZeroPointX,NewZeroPointY,NewZeroPointZ));
                             newNormals.Add(newNormals[Value2]);
-                            vec2 = newUV[Value2]+ratio*(newUV[Value1]-newUV[Value2]);
-                            newUV.Add(vec2);
+                            cutUV = newUV[Value2]+ratio*(newUV[Value1]-newUV[Value2]);
+                            newUV.Add(cutUV);
                             // Count-1 is P21 and Count-2 is P31, so the kept tip triangle is
                             // (P21,P31,V1). This is V1,V2,V3's order with the crossings standing
                             // in for V2 and V3.
@@ -633,25 +633,25 @@ public partial class SliceProgram : MonoBehaviour
                         // V3 is on the plane, so only V1→V2 is crossed. Point1 is V3 and Point2 is
                         // the crossing. The kept triangle becomes (P12,V2,V3).
                         ratio = (float)(LocationValue - TestLayerX)/(float)(TestLayerY - TestLayerX);
-                        vec3 = newVertices[Value1]+ratio*(newVertices[Value2]-newVertices[Value1]);
-                        xx = Mathf.Abs(vec3.x);
+                        cutPoint = newVertices[Value1]+ratio*(newVertices[Value2]-newVertices[Value1]);
+                        xx = Mathf.Abs(cutPoint.x);
                         if ( xx < 1e-07f)
                         {
-                            vec3.x=0;
+                            cutPoint.x=0;
                         }
-                        xx = Mathf.Abs(vec3.y);
+                        xx = Mathf.Abs(cutPoint.y);
                         if ( xx < 1e-07f)
                         {
-                            vec3.y=0;
+                            cutPoint.y=0;
                         }
-                        xx = Mathf.Abs(vec3.z);
+                        xx = Mathf.Abs(cutPoint.z);
                         if ( xx < 1e-07f)
                         {
-                            vec3.z=0;
+                            cutPoint.z=0;
                         }
-                        NewZeroPointX=vec3.x;
-                        NewZeroPointY=vec3.y;
-                        NewZeroPointZ=vec3.z;
+                        NewZeroPointX=cutPoint.x;
+                        NewZeroPointY=cutPoint.y;
+                        NewZeroPointZ=cutPoint.z;
                         tempPoss2.x = NewZeroPointX;
                         tempPoss2.y = NewZeroPointY;
                         tempPoss2.z = NewZeroPointZ;
@@ -661,8 +661,8 @@ public partial class SliceProgram : MonoBehaviour
                         {
                             newVertices.Add(new Vector3(NewZeroPointX,NewZeroPointY,NewZeroPointZ));
                             newNormals.Add(newNormals[Value1]);
-                            vec2 = newUV[Value1]+ratio*(newUV[Value2]-newUV[Value1]);
-                            newUV.Add(vec2);
+                            cutUV = newUV[Value1]+ratio*(newUV[Value2]-newUV[Value1]);
+                            newUV.Add(cutUV);
                             TargetTriangles.Add(newVertices.Count-1);
                             TargetTriangles.Add(Value2);
                             TargetTriangles.Add(Value3);
@@ -674,25 +674,25 @@ public partial class SliceProgram : MonoBehaviour
                         // Point2 is V1. The kept triangle becomes (P32,V1,V2).
                         ratio = (float)(LocationValue - TestLayerZ)/(float)(TestLayerY - TestLayerZ);
 
-                        vec3 = newVertices[Value3]+ratio*(newVertices[Value2]-newVertices[Value3]);
-                        xx = Mathf.Abs(vec3.x);
+                        cutPoint = newVertices[Value3]+ratio*(newVertices[Value2]-newVertices[Value3]);
+                        xx = Mathf.Abs(cutPoint.x);
                         if ( xx < 1e-07f)
                         {
-                            vec3.x=0;
+                            cutPoint.x=0;
                         }
-                        xx = Mathf.Abs(vec3.y);
+                        xx = Mathf.Abs(cutPoint.y);
                         if ( xx < 1e-07f)
                         {
-                            vec3.y=0;
+                            cutPoint.y=0;
                         }
-                        xx = Mathf.Abs(vec3.z);
+                        xx = Mathf.Abs(cutPoint.z);
                         if ( xx < 1e-07f)
                         {
-                            vec3.z=0;
+                            cutPoint.z=0;
                         }
-                        NewZeroPointX=vec3.x;
-                        NewZeroPointY=vec3.y;
-                        NewZeroPointZ=vec3.z;
+                        NewZeroPointX=cutPoint.x;
+                        NewZeroPointY=cutPoint.y;
+                        NewZeroPointZ=cutPoint.z;
                         tempPoss1.x = NewZeroPointX;
                         tempPoss1.y = NewZeroPointY;
                         tempPoss1.z = NewZeroPointZ;
@@ -702,8 +702,8 @@ public partial class SliceProgram : MonoBehaviour
                         {
                             newVertices.Add(new Vector3(NewZeroPointX,NewZeroPointY,NewZeroPointZ));
                             newNormals.Add(newNormals[Value3]);
-                            vec2 = newUV[Value3]+ratio*(newUV[Value2]-newUV[Value3]);
-                            newUV.Add(vec2);
+                            cutUV = newUV[Value3]+ratio*(newUV[Value2]-newUV[Value3]);
+                            newUV.Add(cutUV);
                             TargetTriangles.Add(newVertices.Count-1);
                             TargetTriangles.Add(Value1);
                             TargetTriangles.Add(Value2);
@@ -715,25 +715,25 @@ public partial class SliceProgram : MonoBehaviour
                         // the V3→V2 crossing becomes Point1, and the kept triangle is
                         // (P32,P12,V2).
                         ratio = (float)(LocationValue - TestLayerX)/(float)(TestLayerY - TestLayerX);
-                        vec3 = newVertices[Value1]+ratio*(newVertices[Value2]-newVertices[Value1]);
-                        xx = Mathf.Abs(vec3.x);
+                        cutPoint = newVertices[Value1]+ratio*(newVertices[Value2]-newVertices[Value1]);
+                        xx = Mathf.Abs(cutPoint.x);
                         if ( xx < 1e-07f)
                         {
-                            vec3.x=0;
+                            cutPoint.x=0;
                         }
-                        xx = Mathf.Abs(vec3.y);
+                        xx = Mathf.Abs(cutPoint.y);
                         if ( xx < 1e-07f)
                         {
-                            vec3.y=0;
+                            cutPoint.y=0;
                         }
-                        xx = Mathf.Abs(vec3.z);
+                        xx = Mathf.Abs(cutPoint.z);
                         if ( xx < 1e-07f)
                         {
-                            vec3.z=0;
+                            cutPoint.z=0;
                         }
-                        NewZeroPointX=vec3.x;
-                        NewZeroPointY=vec3.y;
-                        NewZeroPointZ=vec3.z;
+                        NewZeroPointX=cutPoint.x;
+                        NewZeroPointY=cutPoint.y;
+                        NewZeroPointZ=cutPoint.z;
                         tempPoss2.x = NewZeroPointX;
                         tempPoss2.y = NewZeroPointY;
                         tempPoss2.z = NewZeroPointZ;
@@ -742,29 +742,29 @@ public partial class SliceProgram : MonoBehaviour
                         {
                             newVertices.Add(new Vector3(NewZeroPointX,NewZeroPointY,NewZeroPointZ));
                             newNormals.Add(newNormals[Value1]);
-                            vec2 = newUV[Value1]+ratio*(newUV[Value2]-newUV[Value1]);
-                            newUV.Add(vec2);
+                            cutUV = newUV[Value1]+ratio*(newUV[Value2]-newUV[Value1]);
+                            newUV.Add(cutUV);
                         }
                         ratio = (float)(LocationValue - TestLayerZ)/(float)(TestLayerY - TestLayerZ);
-                        vec3 = newVertices[Value3]+ratio*(newVertices[Value2]-newVertices[Value3]);
-                        xx = Mathf.Abs(vec3.x);
+                        cutPoint = newVertices[Value3]+ratio*(newVertices[Value2]-newVertices[Value3]);
+                        xx = Mathf.Abs(cutPoint.x);
                         if ( xx < 1e-07f)
                         {
-                            vec3.x=0;
+                            cutPoint.x=0;
                         }
-                        xx = Mathf.Abs(vec3.y);
+                        xx = Mathf.Abs(cutPoint.y);
                         if ( xx < 1e-07f)
                         {
-                            vec3.y=0;
+                            cutPoint.y=0;
                         }
-                        xx = Mathf.Abs(vec3.z);
+                        xx = Mathf.Abs(cutPoint.z);
                         if ( xx < 1e-07f)
                         {
-                            vec3.z=0;
+                            cutPoint.z=0;
                         }
-                        NewZeroPointX=vec3.x;
-                        NewZeroPointY=vec3.y;
-                        NewZeroPointZ=vec3.z;
+                        NewZeroPointX=cutPoint.x;
+                        NewZeroPointY=cutPoint.y;
+                        NewZeroPointZ=cutPoint.z;
                         tempPoss1.x = NewZeroPointX;
                         tempPoss1.y = NewZeroPointY;
                         tempPoss1.z = NewZeroPointZ;
@@ -773,8 +773,8 @@ public partial class SliceProgram : MonoBehaviour
                         {
                             newVertices.Add(new Vector3(NewZeroPointX,NewZeroPointY,NewZeroPointZ));
                             newNormals.Add(newNormals[Value3]);
-                            vec2 = newUV[Value3]+ratio*(newUV[Value2]-newUV[Value3]);
-                            newUV.Add(vec2);
+                            cutUV = newUV[Value3]+ratio*(newUV[Value2]-newUV[Value3]);
+                            newUV.Add(cutUV);
                             TargetTriangles.Add(newVertices.Count-1);
                             TargetTriangles.Add(newVertices.Count-2);
                             TargetTriangles.Add(Value2);
@@ -791,25 +791,25 @@ public partial class SliceProgram : MonoBehaviour
                         // the crossing. The kept triangle becomes (P23,V3,V1).
                         ratio = (float)(LocationValue - TestLayerY)/(float)(TestLayerZ - TestLayerY);
 
-                        vec3 = newVertices[Value2]+ratio*(newVertices[Value3]-newVertices[Value2]);
-                        xx = Mathf.Abs(vec3.x);
+                        cutPoint = newVertices[Value2]+ratio*(newVertices[Value3]-newVertices[Value2]);
+                        xx = Mathf.Abs(cutPoint.x);
                         if ( xx < 1e-07f)
                         {
-                            vec3.x=0;
+                            cutPoint.x=0;
                         }
-                        xx = Mathf.Abs(vec3.y);
+                        xx = Mathf.Abs(cutPoint.y);
                         if ( xx < 1e-07f)
                         {
-                            vec3.y=0;
+                            cutPoint.y=0;
                         }
-                        xx = Mathf.Abs(vec3.z);
+                        xx = Mathf.Abs(cutPoint.z);
                         if ( xx < 1e-07f)
                         {
-                            vec3.z=0;
+                            cutPoint.z=0;
                         }
-                        NewZeroPointX=vec3.x;
-                        NewZeroPointY=vec3.y;
-                        NewZeroPointZ=vec3.z;
+                        NewZeroPointX=cutPoint.x;
+                        NewZeroPointY=cutPoint.y;
+                        NewZeroPointZ=cutPoint.z;
                         tempPoss2.x = NewZeroPointX;
                         tempPoss2.y = NewZeroPointY;
                         tempPoss2.z = NewZeroPointZ; 
@@ -819,8 +819,8 @@ public partial class SliceProgram : MonoBehaviour
                         {
                             newVertices.Add(new Vector3(NewZeroPointX,NewZeroPointY,NewZeroPointZ));
                             newNormals.Add(newNormals[Value2]);
-                            vec2 = newUV[Value2]+ratio*(newUV[Value3]-newUV[Value2]);
-                            newUV.Add(vec2);
+                            cutUV = newUV[Value2]+ratio*(newUV[Value3]-newUV[Value2]);
+                            newUV.Add(cutUV);
                             TargetTriangles.Add(newVertices.Count-1);
                             TargetTriangles.Add(Value3);
                             TargetTriangles.Add(Value1);
@@ -831,25 +831,25 @@ public partial class SliceProgram : MonoBehaviour
                         // V2 is on the plane, so only V1→V3 is crossed. Point1 is the crossing and
                         // Point2 is V2. The kept triangle becomes (P13,V2,V3).
                         ratio = (float)(LocationValue - TestLayerX)/(float)(TestLayerZ - TestLayerX);
-                        vec3 = newVertices[Value1]+ratio*(newVertices[Value3]-newVertices[Value1]);
-                        xx = Mathf.Abs(vec3.x);
+                        cutPoint = newVertices[Value1]+ratio*(newVertices[Value3]-newVertices[Value1]);
+                        xx = Mathf.Abs(cutPoint.x);
                         if ( xx < 1e-07f)
                         {
-                            vec3.x=0;
+                            cutPoint.x=0;
                         }
-                        xx = Mathf.Abs(vec3.y);
+                        xx = Mathf.Abs(cutPoint.y);
                         if ( xx < 1e-07f)
                         {
-                            vec3.y=0;
+                            cutPoint.y=0;
                         }
-                        xx = Mathf.Abs(vec3.z);
+                        xx = Mathf.Abs(cutPoint.z);
                         if ( xx < 1e-07f)
                         {
-                            vec3.z=0;
+                            cutPoint.z=0;
                         }
-                        NewZeroPointX=vec3.x;
-                        NewZeroPointY=vec3.y;
-                        NewZeroPointZ=vec3.z;
+                        NewZeroPointX=cutPoint.x;
+                        NewZeroPointY=cutPoint.y;
+                        NewZeroPointZ=cutPoint.z;
                         tempPoss1.x = NewZeroPointX;
                         tempPoss1.y = NewZeroPointY;
                         tempPoss1.z = NewZeroPointZ;
@@ -859,8 +859,8 @@ public partial class SliceProgram : MonoBehaviour
                         {
                             newVertices.Add(new Vector3(NewZeroPointX,NewZeroPointY,NewZeroPointZ));
                             newNormals.Add(newNormals[Value1]);
-                            vec2= newUV[Value1]+ratio*(newUV[Value3]-newUV[Value1]);
-                            newUV.Add(vec2);
+                            cutUV= newUV[Value1]+ratio*(newUV[Value3]-newUV[Value1]);
+                            newUV.Add(cutUV);
                             TargetTriangles.Add(newVertices.Count-1);
                             TargetTriangles.Add(Value2);
                             TargetTriangles.Add(Value3);
@@ -872,25 +872,25 @@ public partial class SliceProgram : MonoBehaviour
                         // the V1→V3 crossing becomes Point1, and the kept triangle is
                         // (P13,P23,V3).
                         ratio = (float)(LocationValue - TestLayerY)/(float)(TestLayerZ - TestLayerY);
-                        vec3 = newVertices[Value2]+ratio*(newVertices[Value3]-newVertices[Value2]);
-                        xx = Mathf.Abs(vec3.x);
+                        cutPoint = newVertices[Value2]+ratio*(newVertices[Value3]-newVertices[Value2]);
+                        xx = Mathf.Abs(cutPoint.x);
                         if ( xx < 1e-07f)
                         {
-                            vec3.x=0;
+                            cutPoint.x=0;
                         }
-                        xx = Mathf.Abs(vec3.y);
+                        xx = Mathf.Abs(cutPoint.y);
                         if ( xx < 1e-07f)
                         {
-                            vec3.y=0;
+                            cutPoint.y=0;
                         }
-                        xx = Mathf.Abs(vec3.z);
+                        xx = Mathf.Abs(cutPoint.z);
                         if ( xx < 1e-07f)
                         {
-                            vec3.z=0;
+                            cutPoint.z=0;
                         }
-                        NewZeroPointX=vec3.x;
-                        NewZeroPointY=vec3.y;
-                        NewZeroPointZ=vec3.z;
+                        NewZeroPointX=cutPoint.x;
+                        NewZeroPointY=cutPoint.y;
+                        NewZeroPointZ=cutPoint.z;
                         tempPoss2.x = NewZeroPointX;
                         tempPoss2.y = NewZeroPointY;
                         tempPoss2.z = NewZeroPointZ;
@@ -899,29 +899,29 @@ public partial class SliceProgram : MonoBehaviour
                         {
                             newVertices.Add(new Vector3(NewZeroPointX,NewZeroPointY,NewZeroPointZ));
                             newNormals.Add(newNormals[Value2]);
-                            vec2 = newUV[Value2]+ratio*(newUV[Value3]-newUV[Value2]);
-                            newUV.Add(vec2);
+                            cutUV = newUV[Value2]+ratio*(newUV[Value3]-newUV[Value2]);
+                            newUV.Add(cutUV);
                         }
                         ratio = (float)(LocationValue - TestLayerX)/(float)(TestLayerZ - TestLayerX);
-                        vec3 = newVertices[Value1]+ratio*(newVertices[Value3]-newVertices[Value1]);
-                        xx = Mathf.Abs(vec3.x);
+                        cutPoint = newVertices[Value1]+ratio*(newVertices[Value3]-newVertices[Value1]);
+                        xx = Mathf.Abs(cutPoint.x);
                         if ( xx < 1e-07f)
                         {
-                            vec3.x=0;
+                            cutPoint.x=0;
                         }
-                        xx = Mathf.Abs(vec3.y);
+                        xx = Mathf.Abs(cutPoint.y);
                         if ( xx < 1e-07f)
                         {
-                            vec3.y=0;
+                            cutPoint.y=0;
                         }
-                        xx = Mathf.Abs(vec3.z);
+                        xx = Mathf.Abs(cutPoint.z);
                         if ( xx < 1e-07f)
                         {
-                            vec3.z=0;
+                            cutPoint.z=0;
                         }
-                        NewZeroPointX=vec3.x;
-                        NewZeroPointY=vec3.y;
-                        NewZeroPointZ=vec3.z;
+                        NewZeroPointX=cutPoint.x;
+                        NewZeroPointY=cutPoint.y;
+                        NewZeroPointZ=cutPoint.z;
                         tempPoss1.x = NewZeroPointX;
                         tempPoss1.y = NewZeroPointY;
                         tempPoss1.z = NewZeroPointZ;
@@ -930,8 +930,8 @@ public partial class SliceProgram : MonoBehaviour
                         {
                             newVertices.Add(new Vector3(NewZeroPointX,NewZeroPointY,NewZeroPointZ));
                             newNormals.Add(newNormals[Value1]);
-                            vec2 = newUV[Value1]+ratio*(newUV[Value3]-newUV[Value1]);
-                            newUV.Add(vec2);
+                            cutUV = newUV[Value1]+ratio*(newUV[Value3]-newUV[Value1]);
+                            newUV.Add(cutUV);
                             TargetTriangles.Add(newVertices.Count-1);
                             TargetTriangles.Add(newVertices.Count-2);
                             TargetTriangles.Add(Value3);
