@@ -993,17 +993,17 @@ public partial class SliceProgram : MonoBehaviour
         // wrapping around the closed outline.
         for(int i = 0;i<PointsCollection.Count;i++)
         {
-            int qVar1 =0;int qVar2 =0;
+            int nextIndex =0;int afterNextIndex =0;
             for(int j=0;j<PointsCollection[i].Count;j++)
             {
-                // The neighbours wrap at the end. For a 5-point outline, j=3 gives qVar1=4 and
-                // qVar2=0, while j=4 gives qVar1=0 and qVar2=1.
+                // The neighbours wrap at the end. For a 5-point outline, j=3 gives nextIndex=4 and
+                // afterNextIndex=0, while j=4 gives nextIndex=0 and afterNextIndex=1.
                 if(j == PointsCollection[i].Count-2)
-                    {qVar1=j+1;qVar2=0;}
+                    {nextIndex=j+1;afterNextIndex=0;}
                 else if(j == PointsCollection[i].Count-1)
-                    {qVar1=0;qVar2=1;}
+                    {nextIndex=0;afterNextIndex=1;}
                 else
-                    {qVar1=j+1;qVar2=j+2;}
+                    {nextIndex=j+1;afterNextIndex=j+2;}
 
                 // An outline with fewer than 3 points cannot enclose an area, so it is removed. i
                 // is stepped back so the outline that slides into slot i is still visited. The
@@ -1015,18 +1015,18 @@ public partial class SliceProgram : MonoBehaviour
                 }
                 else   //对点的数量大于2的闭合轮廓进行
                 {
-                    // Vector3.Angle returns degrees. A turn under 0.4° at qVar1 means j, qVar1 and
-                    // qVar2 are practically collinear, so the middle point is removed. j is
+                    // Vector3.Angle returns degrees. A turn under 0.4° at nextIndex means j, nextIndex and
+                    // afterNextIndex are practically collinear, so the middle point is removed. j is
                     // decremented so the same j is retested against its new neighbours.
-                    if(Vector3.Angle(PointsCollection[i][qVar1]-PointsCollection[i][j],PointsCollection[i][qVar2]-PointsCollection[i][qVar1])<0.4f)
+                    if(Vector3.Angle(PointsCollection[i][nextIndex]-PointsCollection[i][j],PointsCollection[i][afterNextIndex]-PointsCollection[i][nextIndex])<0.4f)
                     {
-                        PointsCollection[i].RemoveAt(qVar1);j--;continue;
+                        PointsCollection[i].RemoveAt(nextIndex);j--;continue;
                     }
-                    // If either segment around qVar1 is shorter than 1e-5, the middle point is
+                    // If either segment around nextIndex is shorter than 1e-5, the middle point is
                     // treated as a duplicate and removed. The same j is retested afterwards.
-                    if((((PointsCollection[i][qVar1]-PointsCollection[i][j]).magnitude)<1e-05f)||(((PointsCollection[i][qVar2]-PointsCollection[i][qVar1]).magnitude)<1e-05f))
+                    if((((PointsCollection[i][nextIndex]-PointsCollection[i][j]).magnitude)<1e-05f)||(((PointsCollection[i][afterNextIndex]-PointsCollection[i][nextIndex]).magnitude)<1e-05f))
                     {
-                        PointsCollection[i].RemoveAt(qVar1);j--;continue;
+                        PointsCollection[i].RemoveAt(nextIndex);j--;continue;
                     }
                 }
             }
@@ -1044,7 +1044,7 @@ public partial class SliceProgram : MonoBehaviour
         }
         for(int i = 0;i<PointsCollection.Count;i++)           // 去掉除头尾点以外的重叠点
         {
-            int qVar2 = 0;
+            int afterNextIndex = 0;
             // Each point j is compared with the point two places ahead, with wraparound, to find a
             // spike where the outline goes out to one point and straight back.
             for(int j = 0;j<PointsCollection[i].Count;j++)
@@ -1057,32 +1057,32 @@ public partial class SliceProgram : MonoBehaviour
                 // and j=5 compares with 1.
                 if(j == PointsCollection[i].Count-2)
                 {
-                    qVar2=0;
+                    afterNextIndex=0;
                 }
                 else if(j == PointsCollection[i].Count-1)
                 {
-                    qVar2=1;
+                    afterNextIndex=1;
                 }
                 else
                 {
-                    qVar2=j+2;
+                    afterNextIndex=j+2;
                 }
 
-                // When j and qVar2 coincide, the middle point and the repeated copy are both
+                // When j and afterNextIndex coincide, the middle point and the repeated copy are both
                 // removed, leaving a single copy of the shared point.
-                if(PointsCollection[i][j] == PointsCollection[i][qVar2])
+                if(PointsCollection[i][j] == PointsCollection[i][afterNextIndex])
                 {
-                    int tempVar1 = 0;int tempVar2 = 0;int tempVar3 = 0;
+                    int prevIndex = 0;int survivorIndex = 0;int nextIndex = 0;
                     // When j is second to last, the repeated copy is index 0 and the middle point
                     // is the last element. Removing index 0 first shifts the list, so the middle
                     // point is still the last element afterwards.
                     if(j == PointsCollection[i].Count-2)
                     {
-                        PointsCollection[i].RemoveAt(qVar2);PointsCollection[i].RemoveAt(PointsCollection[i].Count-1);
+                        PointsCollection[i].RemoveAt(afterNextIndex);PointsCollection[i].RemoveAt(PointsCollection[i].Count-1);
                     }
                     else
                     {
-                        PointsCollection[i].RemoveAt(qVar2);PointsCollection[i].RemoveAt(qVar2-1);
+                        PointsCollection[i].RemoveAt(afterNextIndex);PointsCollection[i].RemoveAt(afterNextIndex-1);
                     }
 
                     // After two removals, j may point past the end. The surviving copy then sits
@@ -1090,41 +1090,41 @@ public partial class SliceProgram : MonoBehaviour
                     // j=4, the list becomes 4 long and j becomes 3.
                     if(j>(PointsCollection[i].Count-1))
                     {
-                        tempVar2 = (PointsCollection[i].Count-1);
-                        j = tempVar2;
+                        survivorIndex = (PointsCollection[i].Count-1);
+                        j = survivorIndex;
                     }
                     else
                     {
-                        tempVar2=j;
+                        survivorIndex=j;
                     }
 
-                    // The neighbours of the surviving point are found with wraparound. tempVar1 is
-                    // the point before it and tempVar3 is the point after it.
-                    if(tempVar2 == 0)
+                    // The neighbours of the surviving point are found with wraparound. prevIndex is
+                    // the point before it and nextIndex is the point after it.
+                    if(survivorIndex == 0)
                     {
-                        tempVar1 = PointsCollection[i].Count-1;tempVar3 = tempVar2+1;
+                        prevIndex = PointsCollection[i].Count-1;nextIndex = survivorIndex+1;
                     }
-                    else if(tempVar2 == PointsCollection[i].Count-1)
+                    else if(survivorIndex == PointsCollection[i].Count-1)
                     {
-                        tempVar1 = tempVar2-1;tempVar3 = 0;
+                        prevIndex = survivorIndex-1;nextIndex = 0;
                     }
                     else
                     {
-                        tempVar1 = tempVar2-1;tempVar3 = tempVar2+1;
+                        prevIndex = survivorIndex-1;nextIndex = survivorIndex+1;
                     }
 
                     // If the surviving point now lies on a nearly straight line, under 0.2°,
                     // between its neighbours, it is removed too.
-                    if(Vector3.Angle(PointsCollection[i] [tempVar2]-PointsCollection[i] [tempVar1],PointsCollection[i] [tempVar3]-PointsCollection[i] [tempVar2])<0.2f)
+                    if(Vector3.Angle(PointsCollection[i] [survivorIndex]-PointsCollection[i] [prevIndex],PointsCollection[i] [nextIndex]-PointsCollection[i] [survivorIndex])<0.2f)
                     {
-                        PointsCollection[i].RemoveAt(tempVar2);
+                        PointsCollection[i].RemoveAt(survivorIndex);
                     }
-                    else if(((PointsCollection[i] [tempVar2]-PointsCollection[i] [tempVar1]).magnitude<1e-05f)
-                        ||((PointsCollection[i] [tempVar3]-PointsCollection[i] [tempVar2]).magnitude<1e-05f))
+                    else if(((PointsCollection[i] [survivorIndex]-PointsCollection[i] [prevIndex]).magnitude<1e-05f)
+                        ||((PointsCollection[i] [nextIndex]-PointsCollection[i] [survivorIndex]).magnitude<1e-05f))
                     {
                         // Otherwise, if a segment next to the survivor is shorter than 1e-5, the
                         // preceding point is removed as a duplicate.
-                        PointsCollection[i].RemoveAt(tempVar1);
+                        PointsCollection[i].RemoveAt(prevIndex);
                     }
 
                     // j is decremented so the changed neighbourhood is scanned again before moving
