@@ -199,47 +199,47 @@ public partial class SliceProgram : MonoBehaviour
 					OperateList.Add(new Operate(OperateIndex, _operateMiddle[0].position, _operateMiddle[0].rValue, _operateMiddle[0].uValue));
 					if (OrientationFlag == 1)
 					{
-						Vector3 _vector1 = new Vector3(0, 0, 0);
-						_vector1.x = LocationOfAxis;
-						_vector1.y = CurrentData.yValue;
+						Vector3 _startCutPoint = new Vector3(0, 0, 0);
+						_startCutPoint.x = LocationOfAxis;
+						_startCutPoint.y = CurrentData.yValue;
 						// Linear interpolation along the edge by u: r = r0 + (r1 - r0) * (u - u0)
 						// / (u1 - u0). Example: op0 at (r 2, u 0), op1 at (r 6, u 4) and a point
 						// at u 1 give r = 2 + 4 * 0.25 = 3. The cut point lies in the cap plane at
 						// LocationOfAxis.
-						_vector1.z = _operateMiddle[0].rValue + (_operateMiddle[1].rValue - _operateMiddle[0].rValue) * ((CurrentData.yValue - _operateMiddle[0].uValue) / (_operateMiddle[1].uValue - _operateMiddle[0].uValue));
-						OperateList.Add(new Operate(OperateIndex, _vector1, _vector1.z, _vector1.y));
-						newVertices.Add(_vector1);
+						_startCutPoint.z = _operateMiddle[0].rValue + (_operateMiddle[1].rValue - _operateMiddle[0].rValue) * ((CurrentData.yValue - _operateMiddle[0].uValue) / (_operateMiddle[1].uValue - _operateMiddle[0].uValue));
+						OperateList.Add(new Operate(OperateIndex, _startCutPoint, _startCutPoint.z, _startCutPoint.y));
+						newVertices.Add(_startCutPoint);
 						newNormals.Add(ContourNormal);
 						// Texture coordinates map r and u linearly onto the Border rectangle. For
 						// example, with BorderRightMin 0, BorderRightMax 4 and r 3, the first
 						// coordinate is 0.75. Every added vertex also gets ContourNormal, which
 						// keeps newVertices, newNormals and newUV the same length.
-						newUV.Add(new Vector2(((_vector1.z - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_vector1.y - BorderUpMin) / (BorderUpMax - BorderUpMin))));
+						newUV.Add(new Vector2(((_startCutPoint.z - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_startCutPoint.y - BorderUpMin) / (BorderUpMax - BorderUpMin))));
 					}
 					else if (OrientationFlag == 2)
 					{
 						// Same cut as the flag 1 branch, with x as r, z as u, and y fixed at
 						// LocationOfAxis.
-						Vector3 _vector1 = new Vector3(0, 0, 0);
-						_vector1.y = LocationOfAxis;
-						_vector1.z = CurrentData.zValue;
-						_vector1.x = _operateMiddle[0].rValue + (_operateMiddle[1].rValue - _operateMiddle[0].rValue) * ((CurrentData.zValue - _operateMiddle[0].uValue) / (_operateMiddle[1].uValue - _operateMiddle[0].uValue));
-						OperateList.Add(new Operate(OperateIndex, _vector1, _vector1.x, _vector1.z));
-						newVertices.Add(_vector1);
+						Vector3 _startCutPoint = new Vector3(0, 0, 0);
+						_startCutPoint.y = LocationOfAxis;
+						_startCutPoint.z = CurrentData.zValue;
+						_startCutPoint.x = _operateMiddle[0].rValue + (_operateMiddle[1].rValue - _operateMiddle[0].rValue) * ((CurrentData.zValue - _operateMiddle[0].uValue) / (_operateMiddle[1].uValue - _operateMiddle[0].uValue));
+						OperateList.Add(new Operate(OperateIndex, _startCutPoint, _startCutPoint.x, _startCutPoint.z));
+						newVertices.Add(_startCutPoint);
 						newNormals.Add(ContourNormal);
-						newUV.Add(new Vector2(((_vector1.x - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_vector1.z - BorderUpMin) / (BorderUpMax - BorderUpMin))));
+						newUV.Add(new Vector2(((_startCutPoint.x - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_startCutPoint.z - BorderUpMin) / (BorderUpMax - BorderUpMin))));
 					}
 					else
 					{
 						// Same cut again, with y as r, x as u, and z fixed at LocationOfAxis.
-						Vector3 _vector1 = new Vector3(0, 0, 0);
-						_vector1.z = LocationOfAxis;
-						_vector1.x = CurrentData.xValue;
-						_vector1.y = _operateMiddle[0].rValue + (_operateMiddle[1].rValue - _operateMiddle[0].rValue) * ((CurrentData.xValue - _operateMiddle[0].uValue) / (_operateMiddle[1].uValue - _operateMiddle[0].uValue));
-						OperateList.Add(new Operate(OperateIndex, _vector1, _vector1.y, _vector1.x));
-						newVertices.Add(_vector1);
+						Vector3 _startCutPoint = new Vector3(0, 0, 0);
+						_startCutPoint.z = LocationOfAxis;
+						_startCutPoint.x = CurrentData.xValue;
+						_startCutPoint.y = _operateMiddle[0].rValue + (_operateMiddle[1].rValue - _operateMiddle[0].rValue) * ((CurrentData.xValue - _operateMiddle[0].uValue) / (_operateMiddle[1].uValue - _operateMiddle[0].uValue));
+						OperateList.Add(new Operate(OperateIndex, _startCutPoint, _startCutPoint.y, _startCutPoint.x));
+						newVertices.Add(_startCutPoint);
 						newNormals.Add(ContourNormal);
-						newUV.Add(new Vector2(((_vector1.y - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_vector1.x - BorderUpMin) / (BorderUpMax - BorderUpMin))));
+						newUV.Add(new Vector2(((_startCutPoint.y - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_startCutPoint.x - BorderUpMin) / (BorderUpMax - BorderUpMin))));
 					}
 					// The cut point and op1 are the first two corners of the strip being emitted.
 					// The branches below append the closing corners and then index back from
@@ -414,22 +414,22 @@ public partial class SliceProgram : MonoBehaviour
 								newNormals.Add(ContourNormal);
 								newUV.Add(new Vector2(((_operateMiddle[2].rValue - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_operateMiddle[2].uValue - BorderUpMin) / (BorderUpMax - BorderUpMin))));
 
-								Vector3 _vector2 = new Vector3(0, 0, 0);
-								_vector2.x = LocationOfAxis;
-								_vector2.y = CurrentData.yValue;
+								Vector3 _endCutPoint = new Vector3(0, 0, 0);
+								_endCutPoint.x = LocationOfAxis;
+								_endCutPoint.y = CurrentData.yValue;
 								// In a four-entry span the end edge runs from op2 (origin) to op3
 								// (target). The same u interpolation used for the start edge gives
 								// the cut point on it.
-								_vector2.z = _operateMiddle[3].rValue + (_operateMiddle[2].rValue - _operateMiddle[3].rValue) * ((CurrentData.yValue - _operateMiddle[3].uValue) / (_operateMiddle[2].uValue - _operateMiddle[3].uValue));
-								OperateList.Add(new Operate(OperateIndex, _vector2, _vector2.z, _vector2.y));
+								_endCutPoint.z = _operateMiddle[3].rValue + (_operateMiddle[2].rValue - _operateMiddle[3].rValue) * ((CurrentData.yValue - _operateMiddle[3].uValue) / (_operateMiddle[2].uValue - _operateMiddle[3].uValue));
+								OperateList.Add(new Operate(OperateIndex, _endCutPoint, _endCutPoint.z, _endCutPoint.y));
 
 								// The end Range records op3's r, because op3 is still the end
 								// edge's far vertex.
 								OperateList.Add(new Operate(OperateIndex, _operateMiddle[3].position, _operateMiddle[3].rValue, _operateMiddle[3].uValue));
 								RangeList.Add(new Range(OperateIndex, _operateMiddle[3].rValue, 2, false));
-								newVertices.Add(_vector2);
+								newVertices.Add(_endCutPoint);
 								newNormals.Add(ContourNormal);
-								newUV.Add(new Vector2(((_vector2.z - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_vector2.y - BorderUpMin) / (BorderUpMax - BorderUpMin))));
+								newUV.Add(new Vector2(((_endCutPoint.z - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_endCutPoint.y - BorderUpMin) / (BorderUpMax - BorderUpMin))));
 								// The corners here are start cut point, op1, op2 and end cut
 								// point, which form a quad across the old span up to the point's
 								// u.
@@ -446,17 +446,17 @@ public partial class SliceProgram : MonoBehaviour
 								// In a three-entry span op1 is the shared origin, so the end edge
 								// is op1 to op2. The strip is then the single triangle start cut,
 								// op1, end cut.
-								Vector3 _vector2 = new Vector3(0, 0, 0);
-								_vector2.x = LocationOfAxis;
-								_vector2.y = CurrentData.yValue;
-								_vector2.z = _operateMiddle[2].rValue + (_operateMiddle[1].rValue - _operateMiddle[2].rValue) * ((CurrentData.yValue - _operateMiddle[2].uValue) / (_operateMiddle[1].uValue - _operateMiddle[2].uValue));
-								OperateList.Add(new Operate(OperateIndex, _vector2, _vector2.z, _vector2.y));
+								Vector3 _endCutPoint = new Vector3(0, 0, 0);
+								_endCutPoint.x = LocationOfAxis;
+								_endCutPoint.y = CurrentData.yValue;
+								_endCutPoint.z = _operateMiddle[2].rValue + (_operateMiddle[1].rValue - _operateMiddle[2].rValue) * ((CurrentData.yValue - _operateMiddle[2].uValue) / (_operateMiddle[1].uValue - _operateMiddle[2].uValue));
+								OperateList.Add(new Operate(OperateIndex, _endCutPoint, _endCutPoint.z, _endCutPoint.y));
 
 								OperateList.Add(new Operate(OperateIndex, _operateMiddle[2].position, _operateMiddle[2].rValue, _operateMiddle[2].uValue));
 								RangeList.Add(new Range(OperateIndex, _operateMiddle[2].rValue, 2, false));
-								newVertices.Add(_vector2);
+								newVertices.Add(_endCutPoint);
 								newNormals.Add(ContourNormal);
-								newUV.Add(new Vector2(((_vector2.z - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_vector2.y - BorderUpMin) / (BorderUpMax - BorderUpMin))));
+								newUV.Add(new Vector2(((_endCutPoint.z - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_endCutPoint.y - BorderUpMin) / (BorderUpMax - BorderUpMin))));
 								TargetTriangles2.Add(newVertices.Count - 3);
 								TargetTriangles2.Add(newVertices.Count - 2);
 								TargetTriangles2.Add(newVertices.Count - 1);
@@ -472,17 +472,17 @@ public partial class SliceProgram : MonoBehaviour
 								newNormals.Add(ContourNormal);
 								newUV.Add(new Vector2(((_operateMiddle[2].rValue - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_operateMiddle[2].uValue - BorderUpMin) / (BorderUpMax - BorderUpMin))));
 
-								Vector3 _vector2 = new Vector3(0, 0, 0);
-								_vector2.y = LocationOfAxis;
-								_vector2.z = CurrentData.zValue;
-								_vector2.x = _operateMiddle[3].rValue + (_operateMiddle[2].rValue - _operateMiddle[3].rValue) * ((CurrentData.zValue - _operateMiddle[3].uValue) / (_operateMiddle[2].uValue - _operateMiddle[3].uValue));
-								OperateList.Add(new Operate(OperateIndex, _vector2, _vector2.x, _vector2.z));
+								Vector3 _endCutPoint = new Vector3(0, 0, 0);
+								_endCutPoint.y = LocationOfAxis;
+								_endCutPoint.z = CurrentData.zValue;
+								_endCutPoint.x = _operateMiddle[3].rValue + (_operateMiddle[2].rValue - _operateMiddle[3].rValue) * ((CurrentData.zValue - _operateMiddle[3].uValue) / (_operateMiddle[2].uValue - _operateMiddle[3].uValue));
+								OperateList.Add(new Operate(OperateIndex, _endCutPoint, _endCutPoint.x, _endCutPoint.z));
 
 								OperateList.Add(new Operate(OperateIndex, _operateMiddle[3].position, _operateMiddle[3].rValue, _operateMiddle[3].uValue));
 								RangeList.Add(new Range(OperateIndex, _operateMiddle[3].rValue, 2, false));
-								newVertices.Add(_vector2);
+								newVertices.Add(_endCutPoint);
 								newNormals.Add(ContourNormal);
-								newUV.Add(new Vector2(((_vector2.x - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_vector2.z - BorderUpMin) / (BorderUpMax - BorderUpMin))));
+								newUV.Add(new Vector2(((_endCutPoint.x - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_endCutPoint.z - BorderUpMin) / (BorderUpMax - BorderUpMin))));
 								TargetTriangles2.Add(newVertices.Count - 4);
 								TargetTriangles2.Add(newVertices.Count - 3);
 								TargetTriangles2.Add(newVertices.Count - 2);
@@ -493,17 +493,17 @@ public partial class SliceProgram : MonoBehaviour
 							}
 							else
 							{
-								Vector3 _vector2 = new Vector3(0, 0, 0);
-								_vector2.y = LocationOfAxis;
-								_vector2.z = CurrentData.zValue;
-								_vector2.x = _operateMiddle[2].rValue + (_operateMiddle[1].rValue - _operateMiddle[2].rValue) * ((CurrentData.zValue - _operateMiddle[2].uValue) / (_operateMiddle[1].uValue - _operateMiddle[2].uValue));
-								OperateList.Add(new Operate(OperateIndex, _vector2, _vector2.x, _vector2.z));
+								Vector3 _endCutPoint = new Vector3(0, 0, 0);
+								_endCutPoint.y = LocationOfAxis;
+								_endCutPoint.z = CurrentData.zValue;
+								_endCutPoint.x = _operateMiddle[2].rValue + (_operateMiddle[1].rValue - _operateMiddle[2].rValue) * ((CurrentData.zValue - _operateMiddle[2].uValue) / (_operateMiddle[1].uValue - _operateMiddle[2].uValue));
+								OperateList.Add(new Operate(OperateIndex, _endCutPoint, _endCutPoint.x, _endCutPoint.z));
 
 								OperateList.Add(new Operate(OperateIndex, _operateMiddle[2].position, _operateMiddle[2].rValue, _operateMiddle[2].uValue));
 								RangeList.Add(new Range(OperateIndex, _operateMiddle[2].rValue, 2, false));
-								newVertices.Add(_vector2);
+								newVertices.Add(_endCutPoint);
 								newNormals.Add(ContourNormal);
-								newUV.Add(new Vector2(((_vector2.x - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_vector2.z - BorderUpMin) / (BorderUpMax - BorderUpMin))));
+								newUV.Add(new Vector2(((_endCutPoint.x - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_endCutPoint.z - BorderUpMin) / (BorderUpMax - BorderUpMin))));
 								TargetTriangles2.Add(newVertices.Count - 3);
 								TargetTriangles2.Add(newVertices.Count - 2);
 								TargetTriangles2.Add(newVertices.Count - 1);
@@ -518,17 +518,17 @@ public partial class SliceProgram : MonoBehaviour
 								newNormals.Add(ContourNormal);
 								newUV.Add(new Vector2(((_operateMiddle[2].rValue - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_operateMiddle[2].uValue - BorderUpMin) / (BorderUpMax - BorderUpMin))));
 
-								Vector3 _vector2 = new Vector3(0, 0, 0);
-								_vector2.z = LocationOfAxis;
-								_vector2.x = CurrentData.xValue;
-								_vector2.y = _operateMiddle[3].rValue + (_operateMiddle[2].rValue - _operateMiddle[3].rValue) * ((CurrentData.xValue - _operateMiddle[3].uValue) / (_operateMiddle[2].uValue - _operateMiddle[3].uValue));
-								OperateList.Add(new Operate(OperateIndex, _vector2, _vector2.y, _vector2.x));
+								Vector3 _endCutPoint = new Vector3(0, 0, 0);
+								_endCutPoint.z = LocationOfAxis;
+								_endCutPoint.x = CurrentData.xValue;
+								_endCutPoint.y = _operateMiddle[3].rValue + (_operateMiddle[2].rValue - _operateMiddle[3].rValue) * ((CurrentData.xValue - _operateMiddle[3].uValue) / (_operateMiddle[2].uValue - _operateMiddle[3].uValue));
+								OperateList.Add(new Operate(OperateIndex, _endCutPoint, _endCutPoint.y, _endCutPoint.x));
 
 								OperateList.Add(new Operate(OperateIndex, _operateMiddle[3].position, _operateMiddle[3].rValue, _operateMiddle[3].uValue));
 								RangeList.Add(new Range(OperateIndex, _operateMiddle[3].rValue, 2, false));
-								newVertices.Add(_vector2);
+								newVertices.Add(_endCutPoint);
 								newNormals.Add(ContourNormal);
-								newUV.Add(new Vector2(((_vector2.y - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_vector2.x - BorderUpMin) / (BorderUpMax - BorderUpMin))));
+								newUV.Add(new Vector2(((_endCutPoint.y - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_endCutPoint.x - BorderUpMin) / (BorderUpMax - BorderUpMin))));
 								TargetTriangles2.Add(newVertices.Count - 4);
 								TargetTriangles2.Add(newVertices.Count - 3);
 								TargetTriangles2.Add(newVertices.Count - 2);
@@ -539,17 +539,17 @@ public partial class SliceProgram : MonoBehaviour
 							}
 							else
 							{
-								Vector3 _vector2 = new Vector3(0, 0, 0);
-								_vector2.z = LocationOfAxis;
-								_vector2.x = CurrentData.xValue;
-								_vector2.y = _operateMiddle[2].rValue + (_operateMiddle[1].rValue - _operateMiddle[2].rValue) * ((CurrentData.xValue - _operateMiddle[2].uValue) / (_operateMiddle[1].uValue - _operateMiddle[2].uValue));
-								OperateList.Add(new Operate(OperateIndex, _vector2, _vector2.y, _vector2.x));
+								Vector3 _endCutPoint = new Vector3(0, 0, 0);
+								_endCutPoint.z = LocationOfAxis;
+								_endCutPoint.x = CurrentData.xValue;
+								_endCutPoint.y = _operateMiddle[2].rValue + (_operateMiddle[1].rValue - _operateMiddle[2].rValue) * ((CurrentData.xValue - _operateMiddle[2].uValue) / (_operateMiddle[1].uValue - _operateMiddle[2].uValue));
+								OperateList.Add(new Operate(OperateIndex, _endCutPoint, _endCutPoint.y, _endCutPoint.x));
 
 								OperateList.Add(new Operate(OperateIndex, _operateMiddle[2].position, _operateMiddle[2].rValue, _operateMiddle[2].uValue));
 								RangeList.Add(new Range(OperateIndex, _operateMiddle[2].rValue, 2, false));
-								newVertices.Add(_vector2);
+								newVertices.Add(_endCutPoint);
 								newNormals.Add(ContourNormal);
-								newUV.Add(new Vector2(((_vector2.y - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_vector2.x - BorderUpMin) / (BorderUpMax - BorderUpMin))));
+								newUV.Add(new Vector2(((_endCutPoint.y - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_endCutPoint.x - BorderUpMin) / (BorderUpMax - BorderUpMin))));
 								TargetTriangles2.Add(newVertices.Count - 3);
 								TargetTriangles2.Add(newVertices.Count - 2);
 								TargetTriangles2.Add(newVertices.Count - 1);
@@ -789,20 +789,20 @@ public partial class SliceProgram : MonoBehaviour
 							newVertices.Add(_operateMiddle[2].position);
 							newNormals.Add(ContourNormal);
 							newUV.Add(new Vector2(((_operateMiddle[2].rValue - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_operateMiddle[2].uValue - BorderUpMin) / (BorderUpMax - BorderUpMin))));
-							Vector3 _vector2 = new Vector3(0, 0, 0);
-							_vector2.x = LocationOfAxis;
-							_vector2.y = CurrentData.yValue;
+							Vector3 _endCutPoint = new Vector3(0, 0, 0);
+							_endCutPoint.x = LocationOfAxis;
+							_endCutPoint.y = CurrentData.yValue;
 							// End cut on op3 to op2 at the point's u. The quad emitted is op0,
 							// op1, op2, cut point, so for this flag three old corners come before
 							// the cut.
-							_vector2.z = _operateMiddle[3].rValue + (_operateMiddle[2].rValue - _operateMiddle[3].rValue) * ((CurrentData.yValue - _operateMiddle[3].uValue) / (_operateMiddle[2].uValue - _operateMiddle[3].uValue));
-							OperateList.Add(new Operate(OperateIndex, _vector2, _vector2.z, _vector2.y));
+							_endCutPoint.z = _operateMiddle[3].rValue + (_operateMiddle[2].rValue - _operateMiddle[3].rValue) * ((CurrentData.yValue - _operateMiddle[3].uValue) / (_operateMiddle[2].uValue - _operateMiddle[3].uValue));
+							OperateList.Add(new Operate(OperateIndex, _endCutPoint, _endCutPoint.z, _endCutPoint.y));
 
 							OperateList.Add(new Operate(OperateIndex, _operateMiddle[3].position, _operateMiddle[3].rValue, _operateMiddle[3].uValue));
 							RangeList.Add(new Range(OperateIndex, _operateMiddle[3].rValue, 2, false));
-							newVertices.Add(_vector2);
+							newVertices.Add(_endCutPoint);
 							newNormals.Add(ContourNormal);
-							newUV.Add(new Vector2(((_vector2.z - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_vector2.y - BorderUpMin) / (BorderUpMax - BorderUpMin))));
+							newUV.Add(new Vector2(((_endCutPoint.z - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_endCutPoint.y - BorderUpMin) / (BorderUpMax - BorderUpMin))));
 							TargetTriangles2.Add(newVertices.Count - 4);
 							TargetTriangles2.Add(newVertices.Count - 3);
 							TargetTriangles2.Add(newVertices.Count - 2);
@@ -820,19 +820,19 @@ public partial class SliceProgram : MonoBehaviour
 							newNormals.Add(ContourNormal);
 							newUV.Add(new Vector2(((_operateMiddle[1].rValue - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_operateMiddle[1].uValue - BorderUpMin) / (BorderUpMax - BorderUpMin))));
 
-							Vector3 _vector2 = new Vector3(0, 0, 0);
-							_vector2.x = LocationOfAxis;
-							_vector2.y = CurrentData.yValue;
+							Vector3 _endCutPoint = new Vector3(0, 0, 0);
+							_endCutPoint.x = LocationOfAxis;
+							_endCutPoint.y = CurrentData.yValue;
 							// In a three-entry span the end edge is op2 to op1, and the triangle
 							// emitted is op0, op1, cut point.
-							_vector2.z = _operateMiddle[2].rValue + (_operateMiddle[1].rValue - _operateMiddle[2].rValue) * ((CurrentData.yValue - _operateMiddle[2].uValue) / (_operateMiddle[1].uValue - _operateMiddle[2].uValue));
-							OperateList.Add(new Operate(OperateIndex, _vector2, _vector2.z, _vector2.y));
+							_endCutPoint.z = _operateMiddle[2].rValue + (_operateMiddle[1].rValue - _operateMiddle[2].rValue) * ((CurrentData.yValue - _operateMiddle[2].uValue) / (_operateMiddle[1].uValue - _operateMiddle[2].uValue));
+							OperateList.Add(new Operate(OperateIndex, _endCutPoint, _endCutPoint.z, _endCutPoint.y));
 
 							OperateList.Add(new Operate(OperateIndex, _operateMiddle[2].position, _operateMiddle[2].rValue, _operateMiddle[2].uValue));
 							RangeList.Add(new Range(OperateIndex, _operateMiddle[2].rValue, 2, false));
-							newVertices.Add(_vector2);
+							newVertices.Add(_endCutPoint);
 							newNormals.Add(ContourNormal);
-							newUV.Add(new Vector2(((_vector2.z - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_vector2.y - BorderUpMin) / (BorderUpMax - BorderUpMin))));
+							newUV.Add(new Vector2(((_endCutPoint.z - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_endCutPoint.y - BorderUpMin) / (BorderUpMax - BorderUpMin))));
 							TargetTriangles2.Add(newVertices.Count - 3);
 							TargetTriangles2.Add(newVertices.Count - 2);
 							TargetTriangles2.Add(newVertices.Count - 1);
@@ -853,17 +853,17 @@ public partial class SliceProgram : MonoBehaviour
 							newVertices.Add(_operateMiddle[2].position);
 							newNormals.Add(ContourNormal);
 							newUV.Add(new Vector2(((_operateMiddle[2].rValue - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_operateMiddle[2].uValue - BorderUpMin) / (BorderUpMax - BorderUpMin))));
-							Vector3 _vector2 = new Vector3(0, 0, 0);
-							_vector2.y = LocationOfAxis;
-							_vector2.z = CurrentData.zValue;
-							_vector2.x = _operateMiddle[3].rValue + (_operateMiddle[2].rValue - _operateMiddle[3].rValue) * ((CurrentData.zValue - _operateMiddle[3].uValue) / (_operateMiddle[2].uValue - _operateMiddle[3].uValue));
-							OperateList.Add(new Operate(OperateIndex, _vector2, _vector2.x, _vector2.z));
+							Vector3 _endCutPoint = new Vector3(0, 0, 0);
+							_endCutPoint.y = LocationOfAxis;
+							_endCutPoint.z = CurrentData.zValue;
+							_endCutPoint.x = _operateMiddle[3].rValue + (_operateMiddle[2].rValue - _operateMiddle[3].rValue) * ((CurrentData.zValue - _operateMiddle[3].uValue) / (_operateMiddle[2].uValue - _operateMiddle[3].uValue));
+							OperateList.Add(new Operate(OperateIndex, _endCutPoint, _endCutPoint.x, _endCutPoint.z));
 
 							OperateList.Add(new Operate(OperateIndex, _operateMiddle[3].position, _operateMiddle[3].rValue, _operateMiddle[3].uValue));
 							RangeList.Add(new Range(OperateIndex, _operateMiddle[3].rValue, 2, false));
-							newVertices.Add(_vector2);
+							newVertices.Add(_endCutPoint);
 							newNormals.Add(ContourNormal);
-							newUV.Add(new Vector2(((_vector2.x - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_vector2.z - BorderUpMin) / (BorderUpMax - BorderUpMin))));
+							newUV.Add(new Vector2(((_endCutPoint.x - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_endCutPoint.z - BorderUpMin) / (BorderUpMax - BorderUpMin))));
 							TargetTriangles2.Add(newVertices.Count - 4);
 							TargetTriangles2.Add(newVertices.Count - 3);
 							TargetTriangles2.Add(newVertices.Count - 2);
@@ -880,17 +880,17 @@ public partial class SliceProgram : MonoBehaviour
 							newVertices.Add(_operateMiddle[1].position);
 							newNormals.Add(ContourNormal);
 							newUV.Add(new Vector2(((_operateMiddle[1].rValue - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_operateMiddle[1].uValue - BorderUpMin) / (BorderUpMax - BorderUpMin))));
-							Vector3 _vector2 = new Vector3(0, 0, 0);
-							_vector2.y = LocationOfAxis;
-							_vector2.z = CurrentData.zValue;
-							_vector2.x = _operateMiddle[2].rValue + (_operateMiddle[1].rValue - _operateMiddle[2].rValue) * ((CurrentData.zValue - _operateMiddle[2].uValue) / (_operateMiddle[1].uValue - _operateMiddle[2].uValue));
-							OperateList.Add(new Operate(OperateIndex, _vector2, _vector2.x, _vector2.z));
+							Vector3 _endCutPoint = new Vector3(0, 0, 0);
+							_endCutPoint.y = LocationOfAxis;
+							_endCutPoint.z = CurrentData.zValue;
+							_endCutPoint.x = _operateMiddle[2].rValue + (_operateMiddle[1].rValue - _operateMiddle[2].rValue) * ((CurrentData.zValue - _operateMiddle[2].uValue) / (_operateMiddle[1].uValue - _operateMiddle[2].uValue));
+							OperateList.Add(new Operate(OperateIndex, _endCutPoint, _endCutPoint.x, _endCutPoint.z));
 
 							OperateList.Add(new Operate(OperateIndex, _operateMiddle[2].position, _operateMiddle[2].rValue, _operateMiddle[2].uValue));
 							RangeList.Add(new Range(OperateIndex, _operateMiddle[2].rValue, 2, false));
-							newVertices.Add(_vector2);
+							newVertices.Add(_endCutPoint);
 							newNormals.Add(ContourNormal);
-							newUV.Add(new Vector2(((_vector2.x - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_vector2.z - BorderUpMin) / (BorderUpMax - BorderUpMin))));
+							newUV.Add(new Vector2(((_endCutPoint.x - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_endCutPoint.z - BorderUpMin) / (BorderUpMax - BorderUpMin))));
 							TargetTriangles2.Add(newVertices.Count - 3);
 							TargetTriangles2.Add(newVertices.Count - 2);
 							TargetTriangles2.Add(newVertices.Count - 1);
@@ -910,17 +910,17 @@ public partial class SliceProgram : MonoBehaviour
 							newVertices.Add(_operateMiddle[2].position);
 							newNormals.Add(ContourNormal);
 							newUV.Add(new Vector2(((_operateMiddle[2].rValue - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_operateMiddle[2].uValue - BorderUpMin) / (BorderUpMax - BorderUpMin))));
-							Vector3 _vector2 = new Vector3(0, 0, 0);
-							_vector2.z = LocationOfAxis;
-							_vector2.x = CurrentData.xValue;
-							_vector2.y = _operateMiddle[3].rValue + (_operateMiddle[2].rValue - _operateMiddle[3].rValue) * ((CurrentData.xValue - _operateMiddle[3].uValue) / (_operateMiddle[2].uValue - _operateMiddle[3].uValue));
-							OperateList.Add(new Operate(OperateIndex, _vector2, _vector2.y, _vector2.x));
+							Vector3 _endCutPoint = new Vector3(0, 0, 0);
+							_endCutPoint.z = LocationOfAxis;
+							_endCutPoint.x = CurrentData.xValue;
+							_endCutPoint.y = _operateMiddle[3].rValue + (_operateMiddle[2].rValue - _operateMiddle[3].rValue) * ((CurrentData.xValue - _operateMiddle[3].uValue) / (_operateMiddle[2].uValue - _operateMiddle[3].uValue));
+							OperateList.Add(new Operate(OperateIndex, _endCutPoint, _endCutPoint.y, _endCutPoint.x));
 
 							OperateList.Add(new Operate(OperateIndex, _operateMiddle[3].position, _operateMiddle[3].rValue, _operateMiddle[3].uValue));
 							RangeList.Add(new Range(OperateIndex, _operateMiddle[3].rValue, 2, false));
-							newVertices.Add(_vector2);
+							newVertices.Add(_endCutPoint);
 							newNormals.Add(ContourNormal);
-							newUV.Add(new Vector2(((_vector2.y - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_vector2.x - BorderUpMin) / (BorderUpMax - BorderUpMin))));
+							newUV.Add(new Vector2(((_endCutPoint.y - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_endCutPoint.x - BorderUpMin) / (BorderUpMax - BorderUpMin))));
 							TargetTriangles2.Add(newVertices.Count - 4);
 							TargetTriangles2.Add(newVertices.Count - 3);
 							TargetTriangles2.Add(newVertices.Count - 2);
@@ -937,17 +937,17 @@ public partial class SliceProgram : MonoBehaviour
 							newVertices.Add(_operateMiddle[1].position);
 							newNormals.Add(ContourNormal);
 							newUV.Add(new Vector2(((_operateMiddle[1].rValue - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_operateMiddle[1].uValue - BorderUpMin) / (BorderUpMax - BorderUpMin))));
-							Vector3 _vector2 = new Vector3(0, 0, 0);
-							_vector2.z = LocationOfAxis;
-							_vector2.x = CurrentData.xValue;
-							_vector2.y = _operateMiddle[2].rValue + (_operateMiddle[1].rValue - _operateMiddle[2].rValue) * ((CurrentData.xValue - _operateMiddle[2].uValue) / (_operateMiddle[1].uValue - _operateMiddle[2].uValue));
-							OperateList.Add(new Operate(OperateIndex, _vector2, _vector2.y, _vector2.x));
+							Vector3 _endCutPoint = new Vector3(0, 0, 0);
+							_endCutPoint.z = LocationOfAxis;
+							_endCutPoint.x = CurrentData.xValue;
+							_endCutPoint.y = _operateMiddle[2].rValue + (_operateMiddle[1].rValue - _operateMiddle[2].rValue) * ((CurrentData.xValue - _operateMiddle[2].uValue) / (_operateMiddle[1].uValue - _operateMiddle[2].uValue));
+							OperateList.Add(new Operate(OperateIndex, _endCutPoint, _endCutPoint.y, _endCutPoint.x));
 
 							OperateList.Add(new Operate(OperateIndex, _operateMiddle[2].position, _operateMiddle[2].rValue, _operateMiddle[2].uValue));
 							RangeList.Add(new Range(OperateIndex, _operateMiddle[2].rValue, 2, false));
-							newVertices.Add(_vector2);
+							newVertices.Add(_endCutPoint);
 							newNormals.Add(ContourNormal);
-							newUV.Add(new Vector2(((_vector2.y - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_vector2.x - BorderUpMin) / (BorderUpMax - BorderUpMin))));
+							newUV.Add(new Vector2(((_endCutPoint.y - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_endCutPoint.x - BorderUpMin) / (BorderUpMax - BorderUpMin))));
 							TargetTriangles2.Add(newVertices.Count - 3);
 							TargetTriangles2.Add(newVertices.Count - 2);
 							TargetTriangles2.Add(newVertices.Count - 1);
@@ -1006,13 +1006,13 @@ public partial class SliceProgram : MonoBehaviour
 					RangeList.Add(new Range(OperateIndex, MiddleSectioningValue[_nexI].zValue, 2, false));
 					OperateList.Add(new Operate(OperateIndex, _operateMiddle[0].position, _operateMiddle[0].rValue, _operateMiddle[0].uValue));
 
-					Vector3 _vector3 = new Vector3(0, 0, 0);
-					_vector3.x = LocationOfAxis;
-					_vector3.y = CurrentData.yValue;
+					Vector3 _startCutPoint = new Vector3(0, 0, 0);
+					_startCutPoint.x = LocationOfAxis;
+					_startCutPoint.y = CurrentData.yValue;
 					// Start-edge cut by u, as in condition1. For example, op0 at (r 1, u 0), op1
 					// at (r 3, u 2) and a point at u 1 give r 2.
-					_vector3.z = _operateMiddle[0].rValue + (_operateMiddle[1].rValue - _operateMiddle[0].rValue) * ((CurrentData.yValue - _operateMiddle[0].uValue) / (_operateMiddle[1].uValue - _operateMiddle[0].uValue));
-					OperateList.Add(new Operate(OperateIndex, _vector3, _vector3.z, _vector3.y));
+					_startCutPoint.z = _operateMiddle[0].rValue + (_operateMiddle[1].rValue - _operateMiddle[0].rValue) * ((CurrentData.yValue - _operateMiddle[0].uValue) / (_operateMiddle[1].uValue - _operateMiddle[0].uValue));
+					OperateList.Add(new Operate(OperateIndex, _startCutPoint, _startCutPoint.z, _startCutPoint.y));
 
 
 					OperateList.Add(new Operate(OperateIndex, _operateMiddle[_operateMiddle.Count - 1].position, _operateMiddle[_operateMiddle.Count - 1].rValue, _operateMiddle[_operateMiddle.Count - 1].uValue));
@@ -1023,9 +1023,9 @@ public partial class SliceProgram : MonoBehaviour
 					// corner is the old end vertex, whose r matched this point.
 					if (_operateMiddle.Count == 3)
 					{
-						newVertices.Add(_vector3);
+						newVertices.Add(_startCutPoint);
 						newNormals.Add(ContourNormal);
-						newUV.Add(new Vector2(((_vector3.z - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_vector3.y - BorderUpMin) / (BorderUpMax - BorderUpMin))));
+						newUV.Add(new Vector2(((_startCutPoint.z - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_startCutPoint.y - BorderUpMin) / (BorderUpMax - BorderUpMin))));
 						newVertices.Add(_operateMiddle[1].position);
 						newNormals.Add(ContourNormal);
 						newUV.Add(new Vector2(((_operateMiddle[1].rValue - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_operateMiddle[1].uValue - BorderUpMin) / (BorderUpMax - BorderUpMin))));
@@ -1039,9 +1039,9 @@ public partial class SliceProgram : MonoBehaviour
 					}
 					else
 					{
-						newVertices.Add(_vector3);
+						newVertices.Add(_startCutPoint);
 						newNormals.Add(ContourNormal);
-						newUV.Add(new Vector2(((_vector3.z - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_vector3.y - BorderUpMin) / (BorderUpMax - BorderUpMin))));
+						newUV.Add(new Vector2(((_startCutPoint.z - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_startCutPoint.y - BorderUpMin) / (BorderUpMax - BorderUpMin))));
 						newVertices.Add(_operateMiddle[1].position);
 						newNormals.Add(ContourNormal);
 						newUV.Add(new Vector2(((_operateMiddle[1].rValue - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_operateMiddle[1].uValue - BorderUpMin) / (BorderUpMax - BorderUpMin))));
@@ -1081,19 +1081,19 @@ public partial class SliceProgram : MonoBehaviour
 					RangeList.Add(new Range(OperateIndex, _operateMiddle[0].rValue, 1, false));
 					RangeList.Add(new Range(OperateIndex, MiddleSectioningValue[_nexI].xValue, 2, false));
 					OperateList.Add(new Operate(OperateIndex, _operateMiddle[0].position, _operateMiddle[0].rValue, _operateMiddle[0].uValue));
-					Vector3 _vector3 = new Vector3(0, 0, 0);
-					_vector3.y = LocationOfAxis;
-					_vector3.z = CurrentData.zValue;
-					_vector3.x = _operateMiddle[0].rValue + (_operateMiddle[1].rValue - _operateMiddle[0].rValue) * ((CurrentData.zValue - _operateMiddle[0].uValue) / (_operateMiddle[1].uValue - _operateMiddle[0].uValue));
-					OperateList.Add(new Operate(OperateIndex, _vector3, _vector3.x, _vector3.z));
+					Vector3 _startCutPoint = new Vector3(0, 0, 0);
+					_startCutPoint.y = LocationOfAxis;
+					_startCutPoint.z = CurrentData.zValue;
+					_startCutPoint.x = _operateMiddle[0].rValue + (_operateMiddle[1].rValue - _operateMiddle[0].rValue) * ((CurrentData.zValue - _operateMiddle[0].uValue) / (_operateMiddle[1].uValue - _operateMiddle[0].uValue));
+					OperateList.Add(new Operate(OperateIndex, _startCutPoint, _startCutPoint.x, _startCutPoint.z));
 
 					OperateList.Add(new Operate(OperateIndex, _operateMiddle[_operateMiddle.Count - 1].position, _operateMiddle[_operateMiddle.Count - 1].rValue, _operateMiddle[_operateMiddle.Count - 1].uValue));
 					OperateList.Add(new Operate(OperateIndex, MiddleSectioningValue[_nexI].position, MiddleSectioningValue[_nexI].xValue, MiddleSectioningValue[_nexI].zValue));
 					if (_operateMiddle.Count == 3)
 					{
-						newVertices.Add(_vector3);
+						newVertices.Add(_startCutPoint);
 						newNormals.Add(ContourNormal);
-						newUV.Add(new Vector2(((_vector3.x - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_vector3.z - BorderUpMin) / (BorderUpMax - BorderUpMin))));
+						newUV.Add(new Vector2(((_startCutPoint.x - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_startCutPoint.z - BorderUpMin) / (BorderUpMax - BorderUpMin))));
 						newVertices.Add(_operateMiddle[1].position);
 						newNormals.Add(ContourNormal);
 						newUV.Add(new Vector2(((_operateMiddle[1].rValue - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_operateMiddle[1].uValue - BorderUpMin) / (BorderUpMax - BorderUpMin))));
@@ -1106,9 +1106,9 @@ public partial class SliceProgram : MonoBehaviour
 					}
 					else
 					{
-						newVertices.Add(_vector3);
+						newVertices.Add(_startCutPoint);
 						newNormals.Add(ContourNormal);
-						newUV.Add(new Vector2(((_vector3.x - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_vector3.z - BorderUpMin) / (BorderUpMax - BorderUpMin))));
+						newUV.Add(new Vector2(((_startCutPoint.x - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_startCutPoint.z - BorderUpMin) / (BorderUpMax - BorderUpMin))));
 						newVertices.Add(_operateMiddle[1].position);
 						newNormals.Add(ContourNormal);
 						newUV.Add(new Vector2(((_operateMiddle[1].rValue - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_operateMiddle[1].uValue - BorderUpMin) / (BorderUpMax - BorderUpMin))));
@@ -1145,20 +1145,20 @@ public partial class SliceProgram : MonoBehaviour
 					RangeList.Add(new Range(OperateIndex, MiddleSectioningValue[_nexI].yValue, 2, false));
 					OperateList.Add(new Operate(OperateIndex, _operateMiddle[0].position, _operateMiddle[0].rValue, _operateMiddle[0].uValue));
 
-					Vector3 _vector3 = new Vector3(0, 0, 0);
-					_vector3.z = LocationOfAxis;
-					_vector3.x = CurrentData.xValue;
-					_vector3.y = _operateMiddle[0].rValue + (_operateMiddle[1].rValue - _operateMiddle[0].rValue) * ((CurrentData.xValue - _operateMiddle[0].uValue) / (_operateMiddle[1].uValue - _operateMiddle[0].uValue));
-					OperateList.Add(new Operate(OperateIndex, _vector3, _vector3.y, _vector3.x));
+					Vector3 _startCutPoint = new Vector3(0, 0, 0);
+					_startCutPoint.z = LocationOfAxis;
+					_startCutPoint.x = CurrentData.xValue;
+					_startCutPoint.y = _operateMiddle[0].rValue + (_operateMiddle[1].rValue - _operateMiddle[0].rValue) * ((CurrentData.xValue - _operateMiddle[0].uValue) / (_operateMiddle[1].uValue - _operateMiddle[0].uValue));
+					OperateList.Add(new Operate(OperateIndex, _startCutPoint, _startCutPoint.y, _startCutPoint.x));
 
 
 					OperateList.Add(new Operate(OperateIndex, _operateMiddle[_operateMiddle.Count - 1].position, _operateMiddle[_operateMiddle.Count - 1].rValue, _operateMiddle[_operateMiddle.Count - 1].uValue));
 					OperateList.Add(new Operate(OperateIndex, MiddleSectioningValue[_nexI].position, MiddleSectioningValue[_nexI].yValue, MiddleSectioningValue[_nexI].xValue));
 					if (_operateMiddle.Count == 3)
 					{
-						newVertices.Add(_vector3);
+						newVertices.Add(_startCutPoint);
 						newNormals.Add(ContourNormal);
-						newUV.Add(new Vector2(((_vector3.y - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_vector3.x - BorderUpMin) / (BorderUpMax - BorderUpMin))));
+						newUV.Add(new Vector2(((_startCutPoint.y - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_startCutPoint.x - BorderUpMin) / (BorderUpMax - BorderUpMin))));
 						newVertices.Add(_operateMiddle[1].position);
 						newNormals.Add(ContourNormal);
 						newUV.Add(new Vector2(((_operateMiddle[1].rValue - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_operateMiddle[1].uValue - BorderUpMin) / (BorderUpMax - BorderUpMin))));
@@ -1171,9 +1171,9 @@ public partial class SliceProgram : MonoBehaviour
 					}
 					else
 					{
-						newVertices.Add(_vector3);
+						newVertices.Add(_startCutPoint);
 						newNormals.Add(ContourNormal);
-						newUV.Add(new Vector2(((_vector3.y - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_vector3.x - BorderUpMin) / (BorderUpMax - BorderUpMin))));
+						newUV.Add(new Vector2(((_startCutPoint.y - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_startCutPoint.x - BorderUpMin) / (BorderUpMax - BorderUpMin))));
 						newVertices.Add(_operateMiddle[1].position);
 						newNormals.Add(ContourNormal);
 						newUV.Add(new Vector2(((_operateMiddle[1].rValue - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_operateMiddle[1].uValue - BorderUpMin) / (BorderUpMax - BorderUpMin))));
@@ -1297,38 +1297,38 @@ public partial class SliceProgram : MonoBehaviour
 				{
 					if (OrientationFlag == 1)
 					{
-						Vector3 _vector1 = new Vector3(0, 0, 0);
-						_vector1.x = LocationOfAxis;
-						_vector1.y = CurrentData.yValue;
+						Vector3 _startCutPoint = new Vector3(0, 0, 0);
+						_startCutPoint.x = LocationOfAxis;
+						_startCutPoint.y = CurrentData.yValue;
 						// The start cut uses the same u interpolation as in condition1 and becomes
 						// the merged span's second entry.
-						_vector1.z = _operateMiddle[0].rValue + (_operateMiddle[1].rValue - _operateMiddle[0].rValue) * ((CurrentData.yValue - _operateMiddle[0].uValue) / (_operateMiddle[1].uValue - _operateMiddle[0].uValue));
-						OperateList.Add(new Operate(OperateIndex, _vector1, _vector1.z, _vector1.y));
-						newVertices.Add(_vector1);
+						_startCutPoint.z = _operateMiddle[0].rValue + (_operateMiddle[1].rValue - _operateMiddle[0].rValue) * ((CurrentData.yValue - _operateMiddle[0].uValue) / (_operateMiddle[1].uValue - _operateMiddle[0].uValue));
+						OperateList.Add(new Operate(OperateIndex, _startCutPoint, _startCutPoint.z, _startCutPoint.y));
+						newVertices.Add(_startCutPoint);
 						newNormals.Add(ContourNormal);
-						newUV.Add(new Vector2(((_vector1.z - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_vector1.y - BorderUpMin) / (BorderUpMax - BorderUpMin))));
+						newUV.Add(new Vector2(((_startCutPoint.z - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_startCutPoint.y - BorderUpMin) / (BorderUpMax - BorderUpMin))));
 					}
 					else if (OrientationFlag == 2)
 					{
-						Vector3 _vector1 = new Vector3(0, 0, 0);
-						_vector1.y = LocationOfAxis;
-						_vector1.z = CurrentData.zValue;
-						_vector1.x = _operateMiddle[0].rValue + (_operateMiddle[1].rValue - _operateMiddle[0].rValue) * ((CurrentData.zValue - _operateMiddle[0].uValue) / (_operateMiddle[1].uValue - _operateMiddle[0].uValue));
-						OperateList.Add(new Operate(OperateIndex, _vector1, _vector1.x, _vector1.z));
-						newVertices.Add(_vector1);
+						Vector3 _startCutPoint = new Vector3(0, 0, 0);
+						_startCutPoint.y = LocationOfAxis;
+						_startCutPoint.z = CurrentData.zValue;
+						_startCutPoint.x = _operateMiddle[0].rValue + (_operateMiddle[1].rValue - _operateMiddle[0].rValue) * ((CurrentData.zValue - _operateMiddle[0].uValue) / (_operateMiddle[1].uValue - _operateMiddle[0].uValue));
+						OperateList.Add(new Operate(OperateIndex, _startCutPoint, _startCutPoint.x, _startCutPoint.z));
+						newVertices.Add(_startCutPoint);
 						newNormals.Add(ContourNormal);
-						newUV.Add(new Vector2(((_vector1.x - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_vector1.z - BorderUpMin) / (BorderUpMax - BorderUpMin))));
+						newUV.Add(new Vector2(((_startCutPoint.x - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_startCutPoint.z - BorderUpMin) / (BorderUpMax - BorderUpMin))));
 					}
 					else
 					{
-						Vector3 _vector1 = new Vector3(0, 0, 0);
-						_vector1.z = LocationOfAxis;
-						_vector1.x = CurrentData.xValue;
-						_vector1.y = _operateMiddle[0].rValue + (_operateMiddle[1].rValue - _operateMiddle[0].rValue) * ((CurrentData.xValue - _operateMiddle[0].uValue) / (_operateMiddle[1].uValue - _operateMiddle[0].uValue));
-						OperateList.Add(new Operate(OperateIndex, _vector1, _vector1.y, _vector1.x));
-						newVertices.Add(_vector1);
+						Vector3 _startCutPoint = new Vector3(0, 0, 0);
+						_startCutPoint.z = LocationOfAxis;
+						_startCutPoint.x = CurrentData.xValue;
+						_startCutPoint.y = _operateMiddle[0].rValue + (_operateMiddle[1].rValue - _operateMiddle[0].rValue) * ((CurrentData.xValue - _operateMiddle[0].uValue) / (_operateMiddle[1].uValue - _operateMiddle[0].uValue));
+						OperateList.Add(new Operate(OperateIndex, _startCutPoint, _startCutPoint.y, _startCutPoint.x));
+						newVertices.Add(_startCutPoint);
 						newNormals.Add(ContourNormal);
-						newUV.Add(new Vector2(((_vector1.y - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_vector1.x - BorderUpMin) / (BorderUpMax - BorderUpMin))));
+						newUV.Add(new Vector2(((_startCutPoint.y - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_startCutPoint.x - BorderUpMin) / (BorderUpMax - BorderUpMin))));
 					}
 					// The left span's piece runs from the cut point through op1, op2 and op3 (a
 					// quad) or through op1 and op2 (a triangle). It ends at the left span's end
@@ -1561,36 +1561,36 @@ public partial class SliceProgram : MonoBehaviour
 						// is op0, op1, op2, cut point.
 						if (OrientationFlag == 1)
 						{
-							Vector3 _vector1 = new Vector3(0, 0, 0);
-							_vector1.x = LocationOfAxis;
-							_vector1.y = CurrentData.yValue;
-							_vector1.z = _operateMiddle2[3].rValue + (_operateMiddle2[2].rValue - _operateMiddle2[3].rValue) * ((CurrentData.yValue - _operateMiddle2[3].uValue) / (_operateMiddle2[2].uValue - _operateMiddle2[3].uValue));
-							newVertices.Add(_vector1);
+							Vector3 _endCutPoint = new Vector3(0, 0, 0);
+							_endCutPoint.x = LocationOfAxis;
+							_endCutPoint.y = CurrentData.yValue;
+							_endCutPoint.z = _operateMiddle2[3].rValue + (_operateMiddle2[2].rValue - _operateMiddle2[3].rValue) * ((CurrentData.yValue - _operateMiddle2[3].uValue) / (_operateMiddle2[2].uValue - _operateMiddle2[3].uValue));
+							newVertices.Add(_endCutPoint);
 							newNormals.Add(ContourNormal);
-							newUV.Add(new Vector2(((_vector1.z - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_vector1.y - BorderUpMin) / (BorderUpMax - BorderUpMin))));
-							OperateList.Add(new Operate(OperateIndex, _vector1, _vector1.z, _vector1.y));
+							newUV.Add(new Vector2(((_endCutPoint.z - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_endCutPoint.y - BorderUpMin) / (BorderUpMax - BorderUpMin))));
+							OperateList.Add(new Operate(OperateIndex, _endCutPoint, _endCutPoint.z, _endCutPoint.y));
 						}
 						else if (OrientationFlag == 2)
 						{
-							Vector3 _vector1 = new Vector3(0, 0, 0);
-							_vector1.y = LocationOfAxis;
-							_vector1.z = CurrentData.zValue;
-							_vector1.x = _operateMiddle2[3].rValue + (_operateMiddle2[2].rValue - _operateMiddle2[3].rValue) * ((CurrentData.zValue - _operateMiddle2[3].uValue) / (_operateMiddle2[2].uValue - _operateMiddle2[3].uValue));
-							newVertices.Add(_vector1);
+							Vector3 _endCutPoint = new Vector3(0, 0, 0);
+							_endCutPoint.y = LocationOfAxis;
+							_endCutPoint.z = CurrentData.zValue;
+							_endCutPoint.x = _operateMiddle2[3].rValue + (_operateMiddle2[2].rValue - _operateMiddle2[3].rValue) * ((CurrentData.zValue - _operateMiddle2[3].uValue) / (_operateMiddle2[2].uValue - _operateMiddle2[3].uValue));
+							newVertices.Add(_endCutPoint);
 							newNormals.Add(ContourNormal);
-							newUV.Add(new Vector2(((_vector1.x - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_vector1.z - BorderUpMin) / (BorderUpMax - BorderUpMin))));
-							OperateList.Add(new Operate(OperateIndex, _vector1, _vector1.x, _vector1.z));
+							newUV.Add(new Vector2(((_endCutPoint.x - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_endCutPoint.z - BorderUpMin) / (BorderUpMax - BorderUpMin))));
+							OperateList.Add(new Operate(OperateIndex, _endCutPoint, _endCutPoint.x, _endCutPoint.z));
 						}
 						else
 						{
-							Vector3 _vector1 = new Vector3(0, 0, 0);
-							_vector1.z = LocationOfAxis;
-							_vector1.x = CurrentData.xValue;
-							_vector1.y = _operateMiddle2[3].rValue + (_operateMiddle2[2].rValue - _operateMiddle2[3].rValue) * ((CurrentData.xValue - _operateMiddle2[3].uValue) / (_operateMiddle2[2].uValue - _operateMiddle2[3].uValue));
-							newVertices.Add(_vector1);
+							Vector3 _endCutPoint = new Vector3(0, 0, 0);
+							_endCutPoint.z = LocationOfAxis;
+							_endCutPoint.x = CurrentData.xValue;
+							_endCutPoint.y = _operateMiddle2[3].rValue + (_operateMiddle2[2].rValue - _operateMiddle2[3].rValue) * ((CurrentData.xValue - _operateMiddle2[3].uValue) / (_operateMiddle2[2].uValue - _operateMiddle2[3].uValue));
+							newVertices.Add(_endCutPoint);
 							newNormals.Add(ContourNormal);
-							newUV.Add(new Vector2(((_vector1.y - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_vector1.x - BorderUpMin) / (BorderUpMax - BorderUpMin))));
-							OperateList.Add(new Operate(OperateIndex, _vector1, _vector1.y, _vector1.x));
+							newUV.Add(new Vector2(((_endCutPoint.y - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_endCutPoint.x - BorderUpMin) / (BorderUpMax - BorderUpMin))));
+							OperateList.Add(new Operate(OperateIndex, _endCutPoint, _endCutPoint.y, _endCutPoint.x));
 						}
 						// The merged span is now left op0, left cut or op1, right cut, right end
 						// vertex. The order matches condition2, so later calls can read [0], [1]
@@ -1617,36 +1617,36 @@ public partial class SliceProgram : MonoBehaviour
 						// emitted is op0, op1, cut point.
 						if (OrientationFlag == 1)
 						{
-							Vector3 _vector1 = new Vector3(0, 0, 0);
-							_vector1.x = LocationOfAxis;
-							_vector1.y = CurrentData.yValue;
-							_vector1.z = _operateMiddle2[2].rValue + (_operateMiddle2[1].rValue - _operateMiddle2[2].rValue) * ((CurrentData.yValue - _operateMiddle2[2].uValue) / (_operateMiddle2[1].uValue - _operateMiddle2[2].uValue));
-							newVertices.Add(_vector1);
+							Vector3 _endCutPoint = new Vector3(0, 0, 0);
+							_endCutPoint.x = LocationOfAxis;
+							_endCutPoint.y = CurrentData.yValue;
+							_endCutPoint.z = _operateMiddle2[2].rValue + (_operateMiddle2[1].rValue - _operateMiddle2[2].rValue) * ((CurrentData.yValue - _operateMiddle2[2].uValue) / (_operateMiddle2[1].uValue - _operateMiddle2[2].uValue));
+							newVertices.Add(_endCutPoint);
 							newNormals.Add(ContourNormal);
-							newUV.Add(new Vector2(((_vector1.z - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_vector1.y - BorderUpMin) / (BorderUpMax - BorderUpMin))));
-							OperateList.Add(new Operate(OperateIndex, _vector1, _vector1.z, _vector1.y));
+							newUV.Add(new Vector2(((_endCutPoint.z - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_endCutPoint.y - BorderUpMin) / (BorderUpMax - BorderUpMin))));
+							OperateList.Add(new Operate(OperateIndex, _endCutPoint, _endCutPoint.z, _endCutPoint.y));
 						}
 						else if (OrientationFlag == 2)
 						{
-							Vector3 _vector1 = new Vector3(0, 0, 0);
-							_vector1.y = LocationOfAxis;
-							_vector1.z = CurrentData.zValue;
-							_vector1.x = _operateMiddle2[2].rValue + (_operateMiddle2[1].rValue - _operateMiddle2[2].rValue) * ((CurrentData.zValue - _operateMiddle2[2].uValue) / (_operateMiddle2[1].uValue - _operateMiddle2[2].uValue));
-							newVertices.Add(_vector1);
+							Vector3 _endCutPoint = new Vector3(0, 0, 0);
+							_endCutPoint.y = LocationOfAxis;
+							_endCutPoint.z = CurrentData.zValue;
+							_endCutPoint.x = _operateMiddle2[2].rValue + (_operateMiddle2[1].rValue - _operateMiddle2[2].rValue) * ((CurrentData.zValue - _operateMiddle2[2].uValue) / (_operateMiddle2[1].uValue - _operateMiddle2[2].uValue));
+							newVertices.Add(_endCutPoint);
 							newNormals.Add(ContourNormal);
-							newUV.Add(new Vector2(((_vector1.x - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_vector1.z - BorderUpMin) / (BorderUpMax - BorderUpMin))));
-							OperateList.Add(new Operate(OperateIndex, _vector1, _vector1.x, _vector1.z));
+							newUV.Add(new Vector2(((_endCutPoint.x - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_endCutPoint.z - BorderUpMin) / (BorderUpMax - BorderUpMin))));
+							OperateList.Add(new Operate(OperateIndex, _endCutPoint, _endCutPoint.x, _endCutPoint.z));
 						}
 						else
 						{
-							Vector3 _vector1 = new Vector3(0, 0, 0);
-							_vector1.z = LocationOfAxis;
-							_vector1.x = CurrentData.xValue;
-							_vector1.y = _operateMiddle2[2].rValue + (_operateMiddle2[1].rValue - _operateMiddle2[2].rValue) * ((CurrentData.xValue - _operateMiddle2[2].uValue) / (_operateMiddle2[1].uValue - _operateMiddle2[2].uValue));
-							newVertices.Add(_vector1);
+							Vector3 _endCutPoint = new Vector3(0, 0, 0);
+							_endCutPoint.z = LocationOfAxis;
+							_endCutPoint.x = CurrentData.xValue;
+							_endCutPoint.y = _operateMiddle2[2].rValue + (_operateMiddle2[1].rValue - _operateMiddle2[2].rValue) * ((CurrentData.xValue - _operateMiddle2[2].uValue) / (_operateMiddle2[1].uValue - _operateMiddle2[2].uValue));
+							newVertices.Add(_endCutPoint);
 							newNormals.Add(ContourNormal);
-							newUV.Add(new Vector2(((_vector1.y - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_vector1.x - BorderUpMin) / (BorderUpMax - BorderUpMin))));
-							OperateList.Add(new Operate(OperateIndex, _vector1, _vector1.y, _vector1.x));
+							newUV.Add(new Vector2(((_endCutPoint.y - BorderRightMin) / (BorderRightMax - BorderRightMin)), ((_endCutPoint.x - BorderUpMin) / (BorderUpMax - BorderUpMin))));
+							OperateList.Add(new Operate(OperateIndex, _endCutPoint, _endCutPoint.y, _endCutPoint.x));
 						}
 						// The right span's end vertex becomes the merged span's last entry, and
 						// the end Range records its r.
