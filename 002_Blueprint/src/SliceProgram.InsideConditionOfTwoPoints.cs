@@ -425,24 +425,24 @@ public partial class SliceProgram : MonoBehaviour
 
 
 
-                                // offoff and offoff2 are the next point's r and u, picked with the
+                                // nextR and nextU are the next point's r and u, picked with the
                                 // same axis mapping as the pair's values.
-                                float offoff = 0;
-                                float offoff2 = 0;
+                                float nextR = 0;
+                                float nextU = 0;
                                 if (OrientationFlag == 1)
                                 {
-                                    offoff = MiddleSectioningValue[tempTurning].zValue;
-                                    offoff2 = MiddleSectioningValue[tempTurning].yValue;
+                                    nextR = MiddleSectioningValue[tempTurning].zValue;
+                                    nextU = MiddleSectioningValue[tempTurning].yValue;
                                 }
                                 else if (OrientationFlag == 2)
                                 {
-                                    offoff = MiddleSectioningValue[tempTurning].xValue;
-                                    offoff2 = MiddleSectioningValue[tempTurning].zValue;
+                                    nextR = MiddleSectioningValue[tempTurning].xValue;
+                                    nextU = MiddleSectioningValue[tempTurning].zValue;
                                 }
                                 else
                                 {
-                                    offoff = MiddleSectioningValue[tempTurning].yValue;
-                                    offoff2 = MiddleSectioningValue[tempTurning].xValue;
+                                    nextR = MiddleSectioningValue[tempTurning].yValue;
+                                    nextU = MiddleSectioningValue[tempTurning].xValue;
                                 }
 
 
@@ -452,14 +452,14 @@ public partial class SliceProgram : MonoBehaviour
                                 // runs second neighbour, LatterData, old last entry, next point.
                                 // Its bounds are Temp3 and the next point's r, set with the
                                 // three-argument Range.
-                                if (TempMinValue > offoff2)//表示下一个点是外点
+                                if (TempMinValue > nextU)//表示下一个点是外点
                                 {
                                     RangeList.Add(new Range(OperateIndex, Temp3, 1));
                                     OperateList.Add(new Operate(OperateIndex, MiddleSectioningValue[Former].position, Temp3, TempMaxValue2));
                                     OperateList.Add(new Operate(OperateIndex, LatterData.position, middleValueRight2, TempMinValue));
                                     OperateList.Add(new Operate(OperateIndex, OperateMiddle[OperateMiddle.Count - 1].position, OperateMiddle[OperateMiddle.Count - 1].rValue, OperateMiddle[OperateMiddle.Count - 1].uValue));
-                                    OperateList.Add(new Operate(OperateIndex, MiddleSectioningValue[tempTurning].position, offoff, offoff2));
-                                    RangeList.Add(new Range(OperateIndex, offoff, 2));
+                                    OperateList.Add(new Operate(OperateIndex, MiddleSectioningValue[tempTurning].position, nextR, nextU));
+                                    RangeList.Add(new Range(OperateIndex, nextR, 2));
 
                                     // The old span's remaining piece is drawn now. With four
                                     // entries, the last four vertices are the left cut point, [1],
@@ -528,7 +528,7 @@ public partial class SliceProgram : MonoBehaviour
                                     OperateList.Add(new Operate(OperateIndex, MiddleSectioningValue[Former].position, Temp3, TempMaxValue2));
                                     OperateList.Add(new Operate(OperateIndex, LatterData.position, middleValueRight2, TempMinValue));
                                     OperateList.Add(new Operate(OperateIndex, OperateMiddle[OperateMiddle.Count - 1].position, OperateMiddle[OperateMiddle.Count - 1].rValue, OperateMiddle[OperateMiddle.Count - 1].uValue));
-                                    OperateList.Add(new Operate(OperateIndex, MiddleSectioningValue[tempTurning].position, offoff, offoff2));
+                                    OperateList.Add(new Operate(OperateIndex, MiddleSectioningValue[tempTurning].position, nextR, nextU));
                                     RangeList.Add(new Range(OperateIndex, OperateMiddle[OperateMiddle.Count - 1].rValue, 2, true));
 
 
@@ -793,36 +793,36 @@ public partial class SliceProgram : MonoBehaviour
 
 
                         // r and u of the next outline point, taken per orientation.
-                        float offoff = 0;
-                        float offoff2 = 0;
+                        float nextR = 0;
+                        float nextU = 0;
                         if (OrientationFlag == 1)
                         {
-                            offoff = MiddleSectioningValue[tempTurning].zValue;
-                            offoff2 = MiddleSectioningValue[tempTurning].yValue;
+                            nextR = MiddleSectioningValue[tempTurning].zValue;
+                            nextU = MiddleSectioningValue[tempTurning].yValue;
                         }
                         else if (OrientationFlag == 2)
                         {
-                            offoff = MiddleSectioningValue[tempTurning].xValue;
-                            offoff2 = MiddleSectioningValue[tempTurning].zValue;
+                            nextR = MiddleSectioningValue[tempTurning].xValue;
+                            nextU = MiddleSectioningValue[tempTurning].zValue;
                         }
                         else
                         {
-                            offoff = MiddleSectioningValue[tempTurning].yValue;
-                            offoff2 = MiddleSectioningValue[tempTurning].xValue;
+                            nextR = MiddleSectioningValue[tempTurning].yValue;
+                            nextU = MiddleSectioningValue[tempTurning].xValue;
                         }
 
 
                         // When the next point is strictly below, the bounds are the first
                         // neighbour's r and the next point's r. The entries are first neighbour,
                         // FormerData, old last entry, next point.
-                        if (TempMinValue > offoff2)//表示下一个点是外点
+                        if (TempMinValue > nextU)//表示下一个点是外点
                         {
                             RangeList.Add(new Range(OperateIndex, TempMinValue_2, 1));
                             OperateList.Add(new Operate(OperateIndex, MiddleSectioningValue[Former].position, TempMinValue_2, TempMaxValue));
                             OperateList.Add(new Operate(OperateIndex, FormerData.position, middleValueRight1, TempMinValue));
                             OperateList.Add(new Operate(OperateIndex, OperateMiddle[OperateMiddle.Count - 1].position, OperateMiddle[OperateMiddle.Count - 1].rValue, OperateMiddle[OperateMiddle.Count - 1].uValue));
-                            OperateList.Add(new Operate(OperateIndex, MiddleSectioningValue[tempTurning].position, offoff, offoff2));
-                            RangeList.Add(new Range(OperateIndex, offoff, 2));
+                            OperateList.Add(new Operate(OperateIndex, MiddleSectioningValue[tempTurning].position, nextR, nextU));
+                            RangeList.Add(new Range(OperateIndex, nextR, 2));
 
                             // Four entries are drawn whole with no cut point: [0], [1], [2], [3]
                             // as triangles (n-4, n-3, n-2) and (n-1, n-4, n-2), split along
@@ -898,7 +898,7 @@ public partial class SliceProgram : MonoBehaviour
                             OperateList.Add(new Operate(OperateIndex, MiddleSectioningValue[Former].position, TempMinValue_2, TempMaxValue));
                             OperateList.Add(new Operate(OperateIndex, FormerData.position, middleValueRight1, TempMinValue));
                             OperateList.Add(new Operate(OperateIndex, OperateMiddle[OperateMiddle.Count - 1].position, OperateMiddle[OperateMiddle.Count - 1].rValue, OperateMiddle[OperateMiddle.Count - 1].uValue));
-                            OperateList.Add(new Operate(OperateIndex, MiddleSectioningValue[tempTurning].position, offoff, offoff2));
+                            OperateList.Add(new Operate(OperateIndex, MiddleSectioningValue[tempTurning].position, nextR, nextU));
                             RangeList.Add(new Range(OperateIndex, OperateMiddle[OperateMiddle.Count - 1].rValue, 2, true));
 
 
@@ -1477,22 +1477,22 @@ public partial class SliceProgram : MonoBehaviour
 
 
 
-                    float offoff = 0;
-                    float offoff2 = 0;
+                    float nextR = 0;
+                    float nextU = 0;
                     if (OrientationFlag == 1)
                     {
-                        offoff = MiddleSectioningValue[tempTurning].zValue;
-                        offoff2 = MiddleSectioningValue[tempTurning].yValue;
+                        nextR = MiddleSectioningValue[tempTurning].zValue;
+                        nextU = MiddleSectioningValue[tempTurning].yValue;
                     }
                     else if (OrientationFlag == 2)
                     {
-                        offoff = MiddleSectioningValue[tempTurning].xValue;
-                        offoff2 = MiddleSectioningValue[tempTurning].zValue;
+                        nextR = MiddleSectioningValue[tempTurning].xValue;
+                        nextU = MiddleSectioningValue[tempTurning].zValue;
                     }
                     else
                     {
-                        offoff = MiddleSectioningValue[tempTurning].yValue;
-                        offoff2 = MiddleSectioningValue[tempTurning].xValue;
+                        nextR = MiddleSectioningValue[tempTurning].yValue;
+                        nextU = MiddleSectioningValue[tempTurning].xValue;
                     }
 
 
@@ -1501,14 +1501,14 @@ public partial class SliceProgram : MonoBehaviour
                     // When the next point is strictly below, the merged span is bounded by the
                     // first span's [0] r and the next point's r. Its last two entries are the
                     // second span's last entry and the next point.
-                    if (TempMinValue > offoff2)
+                    if (TempMinValue > nextU)
                     {
                         RangeList.Add(new Range(OperateIndex, OperateMiddle1[0].rValue, 1));
-                        RangeList.Add(new Range(OperateIndex, offoff, 2));
+                        RangeList.Add(new Range(OperateIndex, nextR, 2));
 
 
                         OperateList.Add(new Operate(OperateIndex, OperateMiddle2[OperateMiddle2.Count - 1].position, OperateMiddle2[OperateMiddle2.Count - 1].rValue, OperateMiddle2[OperateMiddle2.Count - 1].uValue));
-                        OperateList.Add(new Operate(OperateIndex, MiddleSectioningValue[tempTurning].position, offoff, offoff2));
+                        OperateList.Add(new Operate(OperateIndex, MiddleSectioningValue[tempTurning].position, nextR, nextU));
 
                         // The second span is drawn whole: a quad for four entries, a triangle for
                         // three.
@@ -1585,7 +1585,7 @@ public partial class SliceProgram : MonoBehaviour
 
 
                         OperateList.Add(new Operate(OperateIndex, OperateMiddle2[OperateMiddle2.Count - 1].position, OperateMiddle2[OperateMiddle2.Count - 1].rValue, OperateMiddle2[OperateMiddle2.Count - 1].uValue));
-                        OperateList.Add(new Operate(OperateIndex, MiddleSectioningValue[tempTurning].position, offoff, offoff2));
+                        OperateList.Add(new Operate(OperateIndex, MiddleSectioningValue[tempTurning].position, nextR, nextU));
 
 
                         if (OperateMiddle2.Count == 4)
@@ -2033,32 +2033,32 @@ public partial class SliceProgram : MonoBehaviour
 
 
                     // The next point's r and u, per orientation.
-                    float offoff = 0;
-                    float offoff2 = 0;
+                    float nextR = 0;
+                    float nextU = 0;
                     if (OrientationFlag == 1)
                     {
-                        offoff = MiddleSectioningValue[tempTurning].zValue;
-                        offoff2 = MiddleSectioningValue[tempTurning].yValue;
+                        nextR = MiddleSectioningValue[tempTurning].zValue;
+                        nextU = MiddleSectioningValue[tempTurning].yValue;
                     }
                     else if (OrientationFlag == 2)
                     {
-                        offoff = MiddleSectioningValue[tempTurning].xValue;
-                        offoff2 = MiddleSectioningValue[tempTurning].zValue;
+                        nextR = MiddleSectioningValue[tempTurning].xValue;
+                        nextU = MiddleSectioningValue[tempTurning].zValue;
                     }
                     else
                     {
-                        offoff = MiddleSectioningValue[tempTurning].yValue;
-                        offoff2 = MiddleSectioningValue[tempTurning].xValue;
+                        nextR = MiddleSectioningValue[tempTurning].yValue;
+                        nextU = MiddleSectioningValue[tempTurning].xValue;
                     }
 
 
 
                     // When the next point is strictly below, the bounds are Temp3 and the next
                     // point's r.
-                    if (TempMinValue > offoff2)
+                    if (TempMinValue > nextU)
                     {
                         RangeList.Add(new Range(OperateIndex, Temp3, 1));
-                        RangeList.Add(new Range(OperateIndex, offoff, 2));
+                        RangeList.Add(new Range(OperateIndex, nextR, 2));
 
                         OperateList.Add(new Operate(OperateIndex, MiddleSectioningValue[Former].position, Temp3, TempMaxValue2));
                         OperateList.Add(new Operate(OperateIndex, LatterData.position, middleValueRight2, TempMinValue));
@@ -2118,7 +2118,7 @@ public partial class SliceProgram : MonoBehaviour
                         }
 
 
-                        OperateList.Add(new Operate(OperateIndex, MiddleSectioningValue[tempTurning].position, offoff, offoff2));
+                        OperateList.Add(new Operate(OperateIndex, MiddleSectioningValue[tempTurning].position, nextR, nextU));
 
                         // Marks the contour point at the last entry as used, as every
                         // next-point-below path does.
@@ -2194,7 +2194,7 @@ public partial class SliceProgram : MonoBehaviour
                             OperateList.Add(new Operate(OperateIndex, OperateMiddle[2].position, OperateMiddle[2].rValue, OperateMiddle[2].uValue));
                         }
 
-                        OperateList.Add(new Operate(OperateIndex, MiddleSectioningValue[tempTurning].position, offoff, offoff2));
+                        OperateList.Add(new Operate(OperateIndex, MiddleSectioningValue[tempTurning].position, nextR, nextU));
 
 
                         for (int Index = 0; Index < OperateMiddle.Count; Index++)
