@@ -662,32 +662,32 @@ public class Robot
 
         if (tc != 0)
         {
-            // aa is the ramp distance as a fraction of the path, tt the ramp time as a fraction of
-            // tc, and aaa the normalized acceleration that covers aa in tt; in the example aa =
-            // 0.0075, tt ≈ 0.0148 and aaa ≈ 68.7.
-            float aa = s_acc / len;
-            float tt = a / tc;
+            // rampDist is the ramp distance as a fraction of the path, rampTime the ramp time as a
+            // fraction of tc, and normAccel the normalized acceleration that covers rampDist in
+            // rampTime; in the example rampDist = 0.0075, rampTime ≈ 0.0148 and normAccel ≈ 68.7.
+            float rampDist = s_acc / len;
+            float rampTime = a / tc;
 
-            float aaa = 2 * aa / (tt * tt);
+            float normAccel = 2 * rampDist / (rampTime * rampTime);
 
             // From here t is the fraction of the move's time: 0 at the start, 1 at tc.
             t /= tc;
 
             float l = 0;
-            // The three pieces join without jumps, and at t = 1 the last formula gives aaa·tt·(1 −
-            // tt), which equals 1 because 2·s_acc equals run_speed·a; in the example 68.7 × 0.0148
-            // × 0.985 ≈ 1.0.
-            if (t >= 0 && t <= tt)
+            // The three pieces join without jumps, and at t = 1 the last formula gives
+            // normAccel·rampTime·(1 − rampTime), which equals 1 because 2·s_acc equals run_speed·a; in
+            // the example 68.7 × 0.0148 × 0.985 ≈ 1.0.
+            if (t >= 0 && t <= rampTime)
             {
-                l = 0.5f * aaa * t * t;
+                l = 0.5f * normAccel * t * t;
             }
-            else if (t > tt && t <= (1 - tt))
+            else if (t > rampTime && t <= (1 - rampTime))
             {
-                l = 0.5f * aaa * tt * tt + aaa * tt * (t - tt);
+                l = 0.5f * normAccel * rampTime * rampTime + normAccel * rampTime * (t - rampTime);
             }
-            else if (t > (1 - tt) && t <= 1)
+            else if (t > (1 - rampTime) && t <= 1)
             {
-                l = 0.5f * aaa * tt * tt + aaa * tt * (t - tt) - 0.5f * aaa * (t + tt - 1) * (t + tt - 1);
+                l = 0.5f * normAccel * rampTime * rampTime + normAccel * rampTime * (t - rampTime) - 0.5f * normAccel * (t + rampTime - 1) * (t + rampTime - 1);
             }
             else if (t > 1)
             {
