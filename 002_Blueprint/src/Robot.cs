@@ -524,14 +524,14 @@ public class Robot
         List<string> contents = new List<string>();
 
         FileStream fs = new FileStream(path + "//" + name, FileMode.Open, FileAccess.Read);
-        StreamReader ss = new StreamReader(fs);
+        StreamReader reader = new StreamReader(fs);
         string contents_str = null;
-        while ((contents_str = ss.ReadLine()) != null)
+        while ((contents_str = reader.ReadLine()) != null)
         {
             if (contents_str != string.Empty)
                 contents.Add(contents_str);
         }
-        ss.Close();
+        reader.Close();
         fs.Close();
 
         return contents;
@@ -992,14 +992,14 @@ public class Robot
         List<string> contents = new List<string>();
 
         FileStream fs = new FileStream(path + "//" + name, FileMode.Open, FileAccess.Read);
-        StreamReader ss = new StreamReader(fs);
+        StreamReader reader = new StreamReader(fs);
         string contents_str = null;
-        while ((contents_str = ss.ReadLine()) != null)
+        while ((contents_str = reader.ReadLine()) != null)
         {
             if (!Regex.IsMatch(contents_str, @"^P[0-9]{3}") && contents_str != string.Empty)
                 contents.Add(contents_str);
         }
-        ss.Close();
+        reader.Close();
         fs.Close();
         return contents;
     }
@@ -1016,14 +1016,14 @@ public class Robot
         List<string> contents = new List<string>();
 
         FileStream fs = new FileStream(path + "//" + name, FileMode.Open);
-        StreamReader ss = new StreamReader(fs);
+        StreamReader reader = new StreamReader(fs);
         string contents_str = null;
-        while ((contents_str = ss.ReadLine()) != null)
+        while ((contents_str = reader.ReadLine()) != null)
         {
             if (Regex.IsMatch(contents_str, @"^P[0-9]{3}") && contents_str != string.Empty)
                 contents.Add(contents_str);
         }
-        ss.Close();
+        reader.Close();
         fs.Close();
         return contents;
     }
@@ -1038,12 +1038,12 @@ public class Robot
         // FileMode.Create truncates an existing file, so the list fully replaces its contents, one
         // line per entry; name must include the extension.
         FileStream fs = new FileStream(path + "//" + name, FileMode.Create, FileAccess.Write);
-        StreamWriter ss = new StreamWriter(fs);
+        StreamWriter writer = new StreamWriter(fs);
         for (int i = 0; i < fcontents.Count; i++)
         {
-            ss.WriteLine(fcontents[i]);
+            writer.WriteLine(fcontents[i]);
         }
-        ss.Close();
+        writer.Close();
         fs.Close();
     }
 
