@@ -101,24 +101,24 @@ public class SketchTriggerUI : MonoBehaviour
     {
         // The option number is the button name after its first 16 characters, so names must end in
         // 1 to 6 to match the answer list.
-        string tempS = obj.name.Substring(16);
+        string optionNumber = obj.name.Substring(16);
         // Multiple choice toggles the option and single choice replaces the selection; with no
         // right answers loaded, nothing changes.
         if (_rightAnswer.Count > 1)
         {
-            if (_selectAnswer.Contains(tempS))
+            if (_selectAnswer.Contains(optionNumber))
             {
-                _selectAnswer.Remove(tempS);
+                _selectAnswer.Remove(optionNumber);
             }
             else
             {
-                _selectAnswer.Add(tempS);
+                _selectAnswer.Add(optionNumber);
             }
         }
         else if (_rightAnswer.Count == 1)
         {
             _selectAnswer.Clear();
-            _selectAnswer.Add(tempS);
+            _selectAnswer.Add(optionNumber);
         }
         _SketchUIManager.SetQuesTionUI(_titleList.Count, _selectAnswer);
     }
