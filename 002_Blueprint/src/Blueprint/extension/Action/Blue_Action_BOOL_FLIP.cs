@@ -37,8 +37,8 @@ namespace Blueprint.extension.Action
             else if (StateVar.ExpType == typeof(int))
             {
                 // An int trigger maps 0 to off and every other value, negatives included, to on.
-                int flag = (int)StateVar.GetValue();
-                if (flag == 0)
+                int stateValue = (int)StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }
@@ -108,8 +108,8 @@ namespace Blueprint.extension.Action
             else if (StateVar.ExpType == typeof(int))
             {
 
-                int flag = (int)StateVar.GetValue();
-                if (flag == 0)
+                int stateValue = (int)StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }

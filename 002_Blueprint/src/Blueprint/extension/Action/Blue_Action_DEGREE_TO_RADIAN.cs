@@ -45,8 +45,8 @@ namespace Blueprint.extension.Action
             else if (StateVar.ExpType == typeof(int))
             {
                 // Nonzero int states count as on, zero as off.
-                int flag = (int)StateVar.GetValue();
-                if (flag == 0)
+                int stateValue = (int)StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }
@@ -160,8 +160,8 @@ namespace Blueprint.extension.Action
             }
             else if (StateVar.ExpType == typeof(int))
             {
-                int flag = (int)StateVar.GetValue();
-                if (flag == 0)
+                int stateValue = (int)StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }

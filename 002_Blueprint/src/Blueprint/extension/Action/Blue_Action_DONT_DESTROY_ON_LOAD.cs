@@ -40,8 +40,8 @@ namespace Blueprint.extension.Action
             }
             else if (base.StateVar.ExpType == typeof(int))
             {
-                int num = (int)(base.StateVar.GetValue());
-                if (num == 0)
+                int stateValue = (int)(base.StateVar.GetValue());
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }
@@ -165,8 +165,8 @@ namespace Blueprint.extension.Action
             }
             else if (base.StateVar.ExpType == typeof(int))
             {
-                int num = (int)(base.StateVar.GetValue());
-                if (num == 0)
+                int stateValue = (int)(base.StateVar.GetValue());
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }

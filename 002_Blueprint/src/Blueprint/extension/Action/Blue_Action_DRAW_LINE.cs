@@ -60,8 +60,8 @@ namespace Blueprint.extension.Action
             {
                 // An int state counts as on for any non-zero value: 0 gives off, while 1 or -3
                 // give on.
-                int num = (int)(base.StateVar.GetValue());
-                if (num == 0)
+                int stateValue = (int)(base.StateVar.GetValue());
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }
@@ -311,8 +311,8 @@ namespace Blueprint.extension.Action
             }
             else if (base.StateVar.ExpType == typeof(int))
             {
-                int num = (int)(base.StateVar.GetValue());
-                if (num == 0)
+                int stateValue = (int)(base.StateVar.GetValue());
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }

@@ -57,8 +57,8 @@ namespace Blueprint.extension.Action
             else if (StateVar.ExpType == typeof(int))
             {
                 // Any nonzero int state counts as on, zero as off.
-                int flag = (int)StateVar.GetValue();
-                if (flag == 0)
+                int stateValue = (int)StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }
@@ -247,8 +247,8 @@ namespace Blueprint.extension.Action
             }
             else if (StateVar.ExpType == typeof(int))
             {
-                int flag = (int)StateVar.GetValue();
-                if (flag == 0)
+                int stateValue = (int)StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }

@@ -39,8 +39,8 @@ namespace Blueprint.extension.Action
             {
                 // 0 switches the block off and any other int switches it on. Any other state type
                 // leaves the switch unchanged.
-                int a = (int)(base.StateVar.GetValue());
-                if (a == 0)
+                int stateValue = (int)(base.StateVar.GetValue());
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }
@@ -144,8 +144,8 @@ namespace Blueprint.extension.Action
             }
             if (base.StateVar.ExpType == typeof(int))
             {
-                int a = (int)(base.StateVar.GetValue());
-                if (a == 0)
+                int stateValue = (int)(base.StateVar.GetValue());
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }

@@ -54,8 +54,8 @@ namespace Blueprint.extension.Action
             {
                 // 0 switches the block off and any other int switches it on. With another state
                 // type, the switch keeps its current value.
-                int a = (int)(base.StateVar.GetValue());
-                if (a == 0)
+                int stateValue = (int)(base.StateVar.GetValue());
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }
@@ -264,8 +264,8 @@ namespace Blueprint.extension.Action
             }
             if (base.StateVar.ExpType == typeof(int))
             {
-                int a = (int)(base.StateVar.GetValue());
-                if (a == 0)
+                int stateValue = (int)(base.StateVar.GetValue());
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }

@@ -53,9 +53,9 @@ namespace Blueprint.extension.Action
             }
             else if (StateVar.ExpType == typeof (int))
             {
-                int p = (int)StateVar.GetValue();
+                int stateValue = (int)StateVar.GetValue();
                 // Any nonzero int counts as on: 2 or -1 give true, and only 0 gives false.
-                if (p == 0)
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }
@@ -199,8 +199,8 @@ namespace Blueprint.extension.Action
             }
             else if (StateVar.ExpType == typeof (int))
             {
-                int p = (int)StateVar.GetValue();
-                if (p == 0)
+                int stateValue = (int)StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }

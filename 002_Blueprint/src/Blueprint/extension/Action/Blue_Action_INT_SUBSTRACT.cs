@@ -53,10 +53,10 @@ namespace Blueprint.extension.Action
             }
             else if (StateVar.ExpType == typeof(int))
             {
-                int p = (int)StateVar.GetValue();
+                int stateValue = (int)StateVar.GetValue();
                 // For an int state, 0 turns the action off and every other value, e.g. 5, turns it
                 // on.
-                if (p == 0)
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }
@@ -201,8 +201,8 @@ namespace Blueprint.extension.Action
             }
             else if (StateVar.ExpType == typeof(int))
             {
-                int p = (int)StateVar.GetValue();
-                if (p == 0)
+                int stateValue = (int)StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }

@@ -36,8 +36,8 @@ namespace Blueprint.extension.Action
             {
                 // 0 means off and any other int means on. A state type other than int or bool
                 // keeps the current switch.
-                int a = (int)(base.StateVar.GetValue());
-                if (a == 0)
+                int stateValue = (int)(base.StateVar.GetValue());
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }
@@ -141,8 +141,8 @@ namespace Blueprint.extension.Action
             }
             if (base.StateVar.ExpType == typeof(int))
             {
-                int a = (int)(base.StateVar.GetValue());
-                if (a == 0)
+                int stateValue = (int)(base.StateVar.GetValue());
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }

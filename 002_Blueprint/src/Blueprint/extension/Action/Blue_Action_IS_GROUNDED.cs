@@ -47,8 +47,8 @@ namespace Blueprint.extension.Action
             {
                 // Any non-zero int turns the block on: 0 gives false, while 1 or -3 give true. A
                 // state type other than int or bool leaves _switch as it was.
-                int a = (int)(base.StateVar.GetValue());
-                if (a == 0)
+                int stateValue = (int)(base.StateVar.GetValue());
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }
@@ -164,8 +164,8 @@ namespace Blueprint.extension.Action
             }
             if (base.StateVar.ExpType == typeof(int))
             {
-                int a = (int)(base.StateVar.GetValue());
-                if (a == 0)
+                int stateValue = (int)(base.StateVar.GetValue());
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }

@@ -57,9 +57,9 @@ namespace Blueprint.extension.Action
             }
             else if (StateVar.ExpType == typeof(int))
             {
-                int p = (int)StateVar.GetValue();
+                int stateValue = (int)StateVar.GetValue();
                 // An int state of 0 means off; 1 or -3 mean on.
-                if (p == 0)
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }
@@ -200,8 +200,8 @@ namespace Blueprint.extension.Action
             }
             else if (StateVar.ExpType == typeof(int))
             {
-                int p = (int)StateVar.GetValue();
-                if (p == 0)
+                int stateValue = (int)StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }

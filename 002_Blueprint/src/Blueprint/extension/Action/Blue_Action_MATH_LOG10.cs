@@ -41,8 +41,8 @@ public class Blue_Action_MATH_LOG10 :BlueActionBehaviour
 		}//如果是int型的状态变量
 		else if (base.StateVar.ExpType == typeof(int))
 		{
-			int v = (int)base.StateVar.GetValue();
-			if (v == 0)
+			int stateValue = (int)base.StateVar.GetValue();
+			if (stateValue == 0)
 			{
 				_switch = false;
 			}
@@ -146,8 +146,8 @@ public class Blue_Action_MATH_LOG10 :BlueActionBehaviour
 		}//如果拾int型的状态变量
 		else if (base.StateVar.ExpType == typeof(int))
 		{
-			int v = (int)base.StateVar.GetValue();
-			if (v == 0)
+			int stateValue = (int)base.StateVar.GetValue();
+			if (stateValue == 0)
 			{
 				_switch = false;
 			}

@@ -48,8 +48,8 @@ public class Blue_Action_MATH_PINGPONG :BlueActionBehaviour
 		}//如果是int型的状态变量
 		else if (base.StateVar.ExpType == typeof(int))
 		{
-			int v = (int)base.StateVar.GetValue();
-			if (v == 0)
+			int stateValue = (int)base.StateVar.GetValue();
+			if (stateValue == 0)
 			{
 				_switch = false;
 			}
@@ -159,8 +159,8 @@ public class Blue_Action_MATH_PINGPONG :BlueActionBehaviour
 		}//如果拾int型的状态变量
 		else if (base.StateVar.ExpType == typeof(int))
 		{
-			int v = (int)base.StateVar.GetValue();
-			if (v == 0)
+			int stateValue = (int)base.StateVar.GetValue();
+			if (stateValue == 0)
 			{
 				_switch = false;
 			}

@@ -37,8 +37,8 @@ namespace Blueprint.extension.Action
             {
                 // An int switch counts as on for any nonzero value, so 1, 5 and -1 are all on and
                 // only 0 is off.
-                int v = (int)StateVar.GetValue();
-                if (v == 0)
+                int stateValue = (int)StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }
@@ -64,8 +64,8 @@ namespace Blueprint.extension.Action
             }
             else if (base.StateVar.ExpType == typeof(int)) //开关为Int类型时的赋值判断 事件运行状态
             {
-                int v = (int)StateVar.GetValue();
-                if (v == 0)
+                int stateValue = (int)StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }

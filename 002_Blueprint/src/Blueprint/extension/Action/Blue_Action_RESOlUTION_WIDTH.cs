@@ -41,8 +41,8 @@ namespace Blueprint.extension.Action
             }
             else if (base.StateVar.ExpType == typeof(int)) //开关为Int类型时的赋值判断 事件运行状态
             {
-                int v = (int)StateVar.GetValue();
-                if (v == 0)
+                int stateValue = (int)StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }
@@ -126,8 +126,8 @@ namespace Blueprint.extension.Action
             {
                 // Any nonzero int turns the switch on. A state variable of another type leaves the
                 // switch at its previous value.
-                int v = (int)StateVar.GetValue();
-                if (v == 0)
+                int stateValue = (int)StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }

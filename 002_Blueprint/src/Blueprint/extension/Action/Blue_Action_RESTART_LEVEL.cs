@@ -34,8 +34,8 @@ namespace Blueprint.extension.Action
             else if (base.StateVar.ExpType == typeof(int))
             {
                 // Any non-zero int counts as on.
-                int num = (int)(base.StateVar.GetValue());
-                if (num == 0)
+                int stateValue = (int)(base.StateVar.GetValue());
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }
@@ -72,8 +72,8 @@ namespace Blueprint.extension.Action
 			} 
 			else if (base.StateVar.ExpType == typeof(int))
 			{
-				int num = (int)(base.StateVar.GetValue ());
-				if (num == 0) 
+				int stateValue = (int)(base.StateVar.GetValue ());
+				if (stateValue == 0) 
 				{
 					_switch = false;
 				}

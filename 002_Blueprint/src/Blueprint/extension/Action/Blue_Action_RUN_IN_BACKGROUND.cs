@@ -35,8 +35,8 @@ namespace Blueprint.extension.Action
             {
                 // With an int switch, 0 turns background running off and any other value, for
                 // example 2, turns it on.
-                int v = (int)StateVar.GetValue();
-                if (v == 0)
+                int stateValue = (int)StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }
@@ -73,8 +73,8 @@ namespace Blueprint.extension.Action
             }
             else if (base.StateVar.ExpType == typeof(int)) //开关为Int类型时的赋值判断 事件运行状态
             {
-                int v = (int)StateVar.GetValue();
-                if (v == 0)
+                int stateValue = (int)StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }

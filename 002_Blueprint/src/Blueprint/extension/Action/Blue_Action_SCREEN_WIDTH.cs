@@ -40,8 +40,8 @@ namespace Blueprint.extension.Action
             }
             else if (base.StateVar.ExpType == typeof(int)) //开关为Int类型时的赋值判断 事件运行状态
             {
-                int v = (int)StateVar.GetValue();
-                if (v == 0)
+                int stateValue = (int)StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }
@@ -123,8 +123,8 @@ namespace Blueprint.extension.Action
             {
                 // Nonzero, for example 3, means on. With 0, later OnUpdate calls stop writing, and
                 // the last written width stays in the variable.
-                int v = (int)StateVar.GetValue();
-                if (v == 0)
+                int stateValue = (int)StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }

@@ -42,8 +42,8 @@ namespace Blueprint.extension.Action
             if (base.StateVar.ExpType == typeof(int))
             {
                 // Zero means off, and every other int, negatives included, means on.
-                int a = (int)(base.StateVar.GetValue());
-                if (a == 0)
+                int stateValue = (int)(base.StateVar.GetValue());
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }
@@ -148,8 +148,8 @@ namespace Blueprint.extension.Action
             }
             if (base.StateVar.ExpType == typeof(int))
             {
-                int a = (int)(base.StateVar.GetValue());
-                if (a == 0)
+                int stateValue = (int)(base.StateVar.GetValue());
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }

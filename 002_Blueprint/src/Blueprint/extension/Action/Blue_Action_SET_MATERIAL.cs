@@ -55,8 +55,8 @@ namespace Blueprint.extension.Action
             {
                 // An int state maps to on or off by comparison with zero, e.g. 0 is off while 3 or
                 // -1 are on.
-                int i = (int)StateVar.GetValue();
-                if (i == 0)
+                int stateValue = (int)StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }
@@ -245,8 +245,8 @@ namespace Blueprint.extension.Action
             }
             else if (StateVar.ExpType == typeof(int))
             {
-                int i = (int)StateVar.GetValue();
-                if (i == 0)
+                int stateValue = (int)StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }

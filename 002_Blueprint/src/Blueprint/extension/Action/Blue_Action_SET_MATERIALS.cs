@@ -46,8 +46,8 @@ namespace Blueprint.extension.Action
             {
                 // As in the single-material action, 0 means off and any other int, positive or
                 // negative, means on.
-                int i = (int)StateVar.GetValue();
-                if (i == 0)
+                int stateValue = (int)StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }
@@ -172,8 +172,8 @@ namespace Blueprint.extension.Action
             }
             else if (StateVar.ExpType == typeof(int))
             {
-                int i = (int)StateVar.GetValue();
-                if (i == 0)
+                int stateValue = (int)StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }

@@ -53,8 +53,8 @@ namespace Blueprint.extension.Action
 			}
 			else if (StateVar.ExpType == typeof(int))
 			{
-				int inst = (int)StateVar.GetValue();
-				if (inst == 0)
+				int stateValue = (int)StateVar.GetValue();
+				if (stateValue == 0)
 				{
 					_switch = false;
 				}
@@ -177,8 +177,8 @@ namespace Blueprint.extension.Action
 			}
 			else if (StateVar.ExpType == typeof(int))
 			{
-				int inst = (int)StateVar.GetValue();
-				if (inst == 0)
+				int stateValue = (int)StateVar.GetValue();
+				if (stateValue == 0)
 				{
 					_switch = false;
 				}

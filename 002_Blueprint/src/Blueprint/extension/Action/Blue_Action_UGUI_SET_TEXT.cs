@@ -58,8 +58,8 @@ namespace Blueprint.extension.Action
 			}
 			else if (StateVar.ExpType == typeof(int))
 			{
-				int inst = (int)StateVar.GetValue();
-				if (inst == 0)
+				int stateValue = (int)StateVar.GetValue();
+				if (stateValue == 0)
 				{
 					_switch = false;
 				}
@@ -186,8 +186,8 @@ namespace Blueprint.extension.Action
 			}
 			else if (StateVar.ExpType == typeof(int))
 			{
-				int inst = (int)StateVar.GetValue();
-				if (inst == 0)
+				int stateValue = (int)StateVar.GetValue();
+				if (stateValue == 0)
 				{
 					_switch = false;
 				}

@@ -65,8 +65,8 @@ namespace Blueprint.@extension.Action
             }
             else if (StateVar.ExpType == typeof(int))
             {
-                int x = (int)StateVar.GetValue();
-                if (x == 0)
+                int stateValue = (int)StateVar.GetValue();
+                if (stateValue == 0)
                     _switch = false;
                 else
                     _switch = true;
@@ -286,8 +286,8 @@ namespace Blueprint.@extension.Action
             }
             else if (StateVar.ExpType == typeof(int))
             {
-                int x = (int)StateVar.GetValue();
-                if (x == 0)
+                int stateValue = (int)StateVar.GetValue();
+                if (stateValue == 0)
                     _switch = false;
                 else
                     _switch = true;

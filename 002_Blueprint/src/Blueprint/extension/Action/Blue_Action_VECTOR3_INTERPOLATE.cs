@@ -60,8 +60,8 @@ namespace Blueprint.@extension.Action
             }
             else if (StateVar.ExpType == typeof(int))
             {
-                int x = (int)StateVar.GetValue();
-                if (x == 0)
+                int stateValue = (int)StateVar.GetValue();
+                if (stateValue == 0)
                     _switch = false;
                 else
                     _switch = true;
@@ -316,8 +316,8 @@ namespace Blueprint.@extension.Action
             }
             else if (StateVar.ExpType == typeof(int))
             {
-                int x = (int)StateVar.GetValue();
-                if (x == 0)
+                int stateValue = (int)StateVar.GetValue();
+                if (stateValue == 0)
                     _switch = false;
                 else
                     _switch = true;
