@@ -126,9 +126,9 @@ namespace Blueprint.extension.Action
             }
             else
             {
-                bool flag = true;
-                this._directionVec.Value = Motion_Compute.Vector3Conversion(para_array[1], ref flag);
-                if (!flag)
+                bool parsed = true;
+                this._directionVec.Value = Motion_Compute.Vector3Conversion(para_array[1], ref parsed);
+                if (!parsed)
                 {
                     Debug.LogError("TRANSFORM_POINT|相对坐标点转世界坐标点 响应中，传入参数" + para_array[1] + "不是Vector3类型！");
                     return false;

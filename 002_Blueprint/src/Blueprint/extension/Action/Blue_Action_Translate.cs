@@ -351,9 +351,9 @@ namespace Blueprint.extension.Action
                 }
                 else
                 {
-                    bool flag = true;
-                    this._vecVar.Value = Motion_Compute.Vector3Conversion(para_array[1], ref flag);
-                    if (!flag)
+                    bool parsed = true;
+                    this._vecVar.Value = Motion_Compute.Vector3Conversion(para_array[1], ref parsed);
+                    if (!parsed)
                     {
                         Debug.LogError("TRANSLATE|直线运动 响应传入参数格式错误： " + para_array[1] + "，应为Vector3类型，请检查！");
                         return false;

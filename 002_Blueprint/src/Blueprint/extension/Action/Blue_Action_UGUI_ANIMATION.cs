@@ -174,11 +174,11 @@ namespace Blueprint.extension.Action
             }
             else if(para_array[1] == "缩放")
             {
-                bool flag = true;
+                bool parsed = true;
                 // The conversion helpers report a parse failure by clearing the ref flag, which is
                 // why each one is given a flag set to true.
-                _blueV2 = (BlueVector2)Motion_Compute.Vector2Conversion(para_array[2], ref flag);
-                if (!flag)
+                _blueV2 = (BlueVector2)Motion_Compute.Vector2Conversion(para_array[2], ref parsed);
+                if (!parsed)
                 {
                     UnityEngine.Debug.LogError("UGUI_ANIMATION|UGUI动画 响应传入参数格式错误： " + para_array[2] + "，该变量转化Vecror2发生错误！");
                     return false;
@@ -186,9 +186,9 @@ namespace Blueprint.extension.Action
             }
             else if(para_array[1] == "平移" || para_array[1] == "旋转")
             {
-                bool flag = true;
-                _blueV3 = (BlueVector3)Motion_Compute.Vector3Conversion(para_array[2], ref flag);
-                if (!flag)
+                bool parsed = true;
+                _blueV3 = (BlueVector3)Motion_Compute.Vector3Conversion(para_array[2], ref parsed);
+                if (!parsed)
                 {
                     UnityEngine.Debug.LogError("UGUI_ANIMATION|UGUI动画 响应传入参数格式错误： " + para_array[2] + "，该变量转化Vecror3发生错误！");
                     return false;
@@ -196,9 +196,9 @@ namespace Blueprint.extension.Action
             }
             else if(para_array[1] == "透明")
             {
-                bool flag = true;
-                _blueFloat = (BlueFloat)Motion_Compute.FloatConversion(para_array[2], ref flag);
-                if (!flag)
+                bool parsed = true;
+                _blueFloat = (BlueFloat)Motion_Compute.FloatConversion(para_array[2], ref parsed);
+                if (!parsed)
                 {
                     UnityEngine.Debug.LogError("UGUI_ANIMATION|UGUI动画 响应传入参数格式错误： " + para_array[2] + "，该变量转化Float发生错误！");
                     return false;
@@ -206,9 +206,9 @@ namespace Blueprint.extension.Action
             }
             else if(para_array[1] == "颜色")
             {
-                bool flag = true;
-                _blueColor = (BlueColor)Motion_Compute.ColorConversion(para_array[2], ref flag);
-                if (!flag)
+                bool parsed = true;
+                _blueColor = (BlueColor)Motion_Compute.ColorConversion(para_array[2], ref parsed);
+                if (!parsed)
                 {
                     UnityEngine.Debug.LogError("UGUI_ANIMATION|UGUI动画 响应传入参数格式错误： " + para_array[2] + "，该变量转化Color发生错误！");
                     return false;
@@ -245,19 +245,19 @@ namespace Blueprint.extension.Action
             }
             else 
             {
-                bool flag = true;
-                _time = (BlueFloat)Motion_Compute.FloatConversion(para_array[3], ref flag);
-                if (!flag)
+                bool parsed = true;
+                _time = (BlueFloat)Motion_Compute.FloatConversion(para_array[3], ref parsed);
+                if (!parsed)
                 {
                     UnityEngine.Debug.LogError("UGUI_ANIMATION|UGUI动画 响应传入参数格式错误： " + para_array[3] + "，该变量转化Floar发生错误！");
                     return false;
                 }
             }
 
-            bool flag1 = true;
+            bool loopCountParsed = true;
             // The loop count is always a literal; no '*' variable form is accepted here.
-            _loopCount = Motion_Compute.IntConversion(para_array[4], ref flag1);
-            if (!flag1)
+            _loopCount = Motion_Compute.IntConversion(para_array[4], ref loopCountParsed);
+            if (!loopCountParsed)
             {
                 UnityEngine.Debug.LogError("UGUI_ANIMATION|UGUI动画 响应传入参数格式错误： " + para_array[4] + "，该变量转化Int发生错误！");
                 return false;
