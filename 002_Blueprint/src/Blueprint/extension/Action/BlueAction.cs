@@ -806,9 +806,9 @@ namespace Blueprint.extension.Action
 
             if(obj.transform.childCount > 0)
             {
-                foreach(Transform obj1 in obj.transform)
+                foreach(Transform child in obj.transform)
                 {
-                    ActiveRecursion(obj1.gameObject, active);
+                    ActiveRecursion(child.gameObject, active);
                 }
             }
 
