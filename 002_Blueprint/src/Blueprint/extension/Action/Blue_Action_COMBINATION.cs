@@ -314,10 +314,10 @@ namespace Blueprint.extension.Action
                     return;
                 }
                 string key = temp_vlaue.Substring(0, _length - 1);
-                char flag = temp_vlaue[_length - 1];
+                char lastChar = temp_vlaue[_length - 1];
                 // '=' returns to the group last selected in the level, e.g. with _length 2, "B="
                 // switches to _currentLevelID["B"]. An unknown level does nothing.
-                if (flag=='=')
+                if (lastChar=='=')
                 {
                     if (_currentLevelID.ContainsKey(key))
                     {
@@ -326,7 +326,7 @@ namespace Blueprint.extension.Action
                         SetActive(_respondModule[_currentTotalID], _respondActiveState[_currentTotalID]);
                     }
                 }
-                else if(flag=='<')
+                else if(lastChar=='<')
                 {
                     // '<' acts only when the level's selection ends in 0, and then restores the ID
                     // stored in _zeroNotesID for that level.
@@ -338,7 +338,7 @@ namespace Blueprint.extension.Action
                         SetActive(_respondModule[_currentTotalID], _respondActiveState[_currentTotalID]);
                     }
                 }
-                else if (flag=='+')
+                else if (lastChar=='+')
                 {
                     // '+' and '-' step the selection of the level named by the command's prefix,
                     // and the result is stored under that prefix. An unknown level does nothing.
@@ -350,7 +350,7 @@ namespace Blueprint.extension.Action
                         SetActive(_respondModule[_currentTotalID], _respondActiveState[_currentTotalID]);
                     }
                 }
-                else if (flag == '-')
+                else if (lastChar == '-')
                 {
                     if (_currentLevelID.ContainsKey(key))
                     {
@@ -368,7 +368,7 @@ namespace Blueprint.extension.Action
                     _currentLevelID[key] = temp_vlaue;
                     // When moving onto a 0 group, the ID being left is remembered so that '<' can
                     // return to it later.
-                    if (flag=='0')
+                    if (lastChar=='0')
                     {
                         _zeroNotesID[key] = _currentTotalID;
                     }

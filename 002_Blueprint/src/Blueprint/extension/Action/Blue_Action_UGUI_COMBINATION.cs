@@ -208,31 +208,31 @@ namespace Blueprint.extension.Action
                     {
                         continue;
                     }
-                    UnityEngine.GameObject tem_temp = null;
+                    UnityEngine.GameObject uguiObject = null;
                     //注意，这里有一点需要事先交代一下：当只提供一个当前要取的物体物体的名称的时候，可能会搜索到同名同层级的
                     //搜索这个物体的第一个参数就是canvas，当了解清楚BlueWidget自带行为库的猫腻之后，可能会明白为什么我定下这种粗劣的关于物体查询的action
-                    bool flag = ugui_name[j].Split('.').Length == 1;
+                    bool isSingleName = ugui_name[j].Split('.').Length == 1;
                     // A name without '.' is looked up by its single name; otherwise it is treated
                     // as a dotted path. Canvases are tried in listed order, and the first match is
                     // kept.
                     for (int m = 0; m < canvas_list.Length; m++)
                     {
-                        if (flag)
+                        if (isSingleName)
                         {
-                            tem_temp = Blue_UGUI_Manager.GetUGUIGameObejctSingleName(canvas_list[m], ugui_name[j]);
+                            uguiObject = Blue_UGUI_Manager.GetUGUIGameObejctSingleName(canvas_list[m], ugui_name[j]);
                         }
                         else
                         {
-                            tem_temp = Blue_UGUI_Manager.GetUGUIGameObejctFullname(canvas_list[m], ugui_name[j]);
+                            uguiObject = Blue_UGUI_Manager.GetUGUIGameObejctFullname(canvas_list[m], ugui_name[j]);
                         }
-                        if (tem_temp != null)
+                        if (uguiObject != null)
                         {
-                            _panelModule[temp_array[0]].Add(tem_temp);
+                            _panelModule[temp_array[0]].Add(uguiObject);
                             break;
                         }
                     }
                     // One element that cannot be found on any canvas fails the whole parse.
-                    if (tem_temp == null)
+                    if (uguiObject == null)
                     {
                         UnityEngine.Debug.LogError("UGUI_COMBINATION|UGUI组合 响应传入参数格式错误:" + ugui_name[j] + "物体在场景中无法找到，请查看填写是否正确！");
                         return false;
