@@ -207,11 +207,11 @@ namespace Blueprint.extension.Action
             }
             else
             {
-                // tp starts true and is passed by reference. If it is false after the call, the
+                // parsed starts true and is passed by reference. If it is false after the call, the
                 // text did not convert.
-                bool tp = true;
-                _wrapType.Value = Motion_Compute.IntConversion(para_array[2], ref tp);
-                if (!tp)
+                bool parsed = true;
+                _wrapType.Value = Motion_Compute.IntConversion(para_array[2], ref parsed);
+                if (!parsed)
                 {
                     Debug.LogError("Animation_Play|Animation动画播放 响应传入参数格式错误： " + para_array[2] + "，应为Int类型，请检查！");
                     return false;
@@ -241,9 +241,9 @@ namespace Blueprint.extension.Action
             }
             else
             {
-                bool tp = true;
-                _animationSpeed.Value = Motion_Compute.FloatConversion(para_array[3], ref tp);
-                if (!tp)
+                bool parsed = true;
+                _animationSpeed.Value = Motion_Compute.FloatConversion(para_array[3], ref parsed);
+                if (!parsed)
                 {
                     Debug.LogError("Animation_Play|Animation动画播放 响应传入参数格式错误： " + para_array[3] + "，应为Float类型，请检查！");
                     return false;
@@ -273,11 +273,11 @@ namespace Blueprint.extension.Action
             }
             else
             {
-                bool tp = true;
+                bool parsed = true;
                 // True plays the clip forwards. False plays it backwards from its end, as set up
                 // in OnUpdate.
-                _animationSequence.Value = Motion_Compute.BoolConversion(para_array[4], ref tp);
-                if (!tp)
+                _animationSequence.Value = Motion_Compute.BoolConversion(para_array[4], ref parsed);
+                if (!parsed)
                 {
                     Debug.LogError("Animation_Play|Animation动画播放 响应传入参数格式错误： " + para_array[4] + "，应为Bool类型，请检查！");
                     return false;

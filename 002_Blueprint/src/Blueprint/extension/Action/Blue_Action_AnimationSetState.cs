@@ -165,11 +165,11 @@ namespace Blueprint.extension.Action
             }
             else
             {
-                // tp is set to false by the conversion when the text is not a float, and that
+                // parsed is set to false by the conversion when the text is not a float, and that
                 // fails parsing.
-                bool tp = true;
-                _animationState.Value = Motion_Compute.FloatConversion(para_array[2], ref tp);
-                if (!tp)
+                bool parsed = true;
+                _animationState.Value = Motion_Compute.FloatConversion(para_array[2], ref parsed);
+                if (!parsed)
                 {
                     Debug.LogError("Animation_SetState|Animation动画设置状态 响应传入参数格式错误： " + para_array[2] + "，应为Float类型，请检查！");
                     return false;

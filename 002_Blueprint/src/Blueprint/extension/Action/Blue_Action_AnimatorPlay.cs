@@ -160,11 +160,11 @@ namespace Blueprint.extension.Action
             }
             else
             {
-                bool tp = true;
+                bool parsed = true;
                 // The wrap code is not range-checked here. It goes unchanged to the
                 // AnimatorManager calls.
-                _wrapType.Value = Motion_Compute.IntConversion(para_array[1], ref tp);
-                if (!tp)
+                _wrapType.Value = Motion_Compute.IntConversion(para_array[1], ref parsed);
+                if (!parsed)
                 {
                     Debug.LogError("Animator_Play|Animator动画播放 响应传入参数格式错误： " + para_array[1] + "，应为Int类型，请检查！");
                     return false;
@@ -194,10 +194,10 @@ namespace Blueprint.extension.Action
             }
             else
             {
-                bool tp = true;
-                // tp is set to false by the conversion for text that is not a float.
-                _animatorSpeed.Value = Motion_Compute.FloatConversion(para_array[2], ref tp);
-                if (!tp)
+                bool parsed = true;
+                // parsed is set to false by the conversion for text that is not a float.
+                _animatorSpeed.Value = Motion_Compute.FloatConversion(para_array[2], ref parsed);
+                if (!parsed)
                 {
                     Debug.LogError("Animator_Play|Animator动画播放 响应传入参数格式错误： " + para_array[2] + "，应为Float类型，请检查！");
                     return false;
@@ -227,11 +227,11 @@ namespace Blueprint.extension.Action
             }
             else
             {
-                bool tp = true;
+                bool parsed = true;
                 // The sequence flag is only parsed here. Its meaning is left to the
                 // AnimatorManager methods.
-                _animatorSequence.Value = Motion_Compute.BoolConversion(para_array[3], ref tp);
-                if (!tp)
+                _animatorSequence.Value = Motion_Compute.BoolConversion(para_array[3], ref parsed);
+                if (!parsed)
                 {
                     Debug.LogError("Animator_Play|Animator动画播放 响应传入参数格式错误： " + para_array[3] + "，应为Bool类型，请检查！");
                     return false;

@@ -124,10 +124,10 @@ namespace Blueprint.extension.Action
             }
             else
             {
-                bool tp = true;
-                // tp is set to false by the conversion when the text is not a float.
-                _animationState.Value = Motion_Compute.FloatConversion(para_array[1], ref tp);
-                if (!tp)
+                bool parsed = true;
+                // parsed is set to false by the conversion when the text is not a float.
+                _animationState.Value = Motion_Compute.FloatConversion(para_array[1], ref parsed);
+                if (!parsed)
                 {
                     Debug.LogError("Animator_SetState|Animator动画设置状态 响应传入参数格式错误： " + para_array[1] + "，应为Float类型，请检查！");
                     return false;

@@ -446,10 +446,10 @@ namespace Blueprint.@extension.Action
             upArrowObj.SetActive(false);
             menuRoot.SetActive(false);
 
-            var temp1 = true;
-            _acceptMouse = Motion_Compute.BoolConversion(para_array[3], ref temp1);
-            // temp1 comes back false when the text is not a valid bool.
-            if (!temp1)
+            var parsed = true;
+            _acceptMouse = Motion_Compute.BoolConversion(para_array[3], ref parsed);
+            // parsed comes back false when the text is not a valid bool.
+            if (!parsed)
             {
                 Debug.LogError("HIERARCHY_MENU|层级菜单 响应参数格式错误： " + para_array[3] + "，该变量转化成Bool出错！");
                 return false;

@@ -218,11 +218,11 @@ namespace Blueprint.extension.Action
                 }
                 else
                 {
-                    bool tmp_error_bool = true;
-                    // IntConversion clears tmp_error_bool when the text is not an integer, which
+                    bool parsed = true;
+                    // IntConversion clears parsed when the text is not an integer, which
                     // the check below turns into a parse failure.
-                    _blueInt = (BlueInt)Motion_Compute.IntConversion(para_array[3], ref tmp_error_bool);
-                    if (!tmp_error_bool)
+                    _blueInt = (BlueInt)Motion_Compute.IntConversion(para_array[3], ref parsed);
+                    if (!parsed)
                     {
                         Debug.LogError("List_AddRange|数组叠加  响应传入参数格式错误： " + para_array[3] + "，该变量转化成Int变量发生错误！");
                         return false;

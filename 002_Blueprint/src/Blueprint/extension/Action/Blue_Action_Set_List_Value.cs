@@ -122,11 +122,11 @@ namespace Blueprint.extension.Action
             }
             else
             {
-                // IntConversion clears tmp_error_bool when the text is not an integer; for
+                // IntConversion clears parsed when the text is not an integer; for
                 // example, "3" gives a fixed index of 3.
-                bool tmp_error_bool = true;
-                _blueInt = (BlueInt)Motion_Compute.IntConversion(para_array[1], ref tmp_error_bool);
-                if (!tmp_error_bool)
+                bool parsed = true;
+                _blueInt = (BlueInt)Motion_Compute.IntConversion(para_array[1], ref parsed);
+                if (!parsed)
                 {
                     Debug.LogError("SET_LIST_VALUE|设置数组单元的值  响应传入参数格式错误： " + para_array[1] + "，该变量转化成Int变量发生错误！");
                     return false;
