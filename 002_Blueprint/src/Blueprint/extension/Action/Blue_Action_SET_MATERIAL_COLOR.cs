@@ -125,10 +125,10 @@ namespace Blueprint.extension.Action
                     // A leading * marks a variable reference, so "*Door" is looked up as "Door".
                     // The variable must be exactly a BlueGameObject, because GetType is compared
                     // for equality, and its object must carry a Renderer.
-                    var btar = BlueVarManager.GetBlueVar(para_array[0].Substring(1));
-                    if (btar.GetType() == typeof(BlueGameObject))
+                    var blueVar = BlueVarManager.GetBlueVar(para_array[0].Substring(1));
+                    if (blueVar.GetType() == typeof(BlueGameObject))
                     {
-                        _renderer = ((BlueGameObject) btar).Value.GetComponent<Renderer>();
+                        _renderer = ((BlueGameObject) blueVar).Value.GetComponent<Renderer>();
                         if (!_renderer)
                         {
                             Debug.LogError("SET_MATERIAL_COLOR|设置材质球颜色 响应传入参数格式错误： " + para_array[0] + "，该物体不具有Renderer组件！");
@@ -178,12 +178,12 @@ namespace Blueprint.extension.Action
                 //判断是否存在该变量
                 if (BlueVarManager.IsCreated(para_array[1].Substring(1)))
                 {
-                    var btar = BlueVarManager.GetBlueVar(para_array[1].Substring(1));
-                    if (btar.GetType() == typeof(BlueInt))
+                    var blueVar = BlueVarManager.GetBlueVar(para_array[1].Substring(1));
+                    if (blueVar.GetType() == typeof(BlueInt))
                     {
                         // Storing the variable itself, not its current number, keeps the index
                         // tied to that variable after parsing.
-                        _materialNum = (BlueInt)btar;
+                        _materialNum = (BlueInt)blueVar;
                     }
                     else
                     {
@@ -236,8 +236,8 @@ namespace Blueprint.extension.Action
                     //判断是否存在该变量
                     if (BlueVarManager.IsCreated(para_array[2].Substring(1)))
                     {
-                        var btar = BlueVarManager.GetBlueVar(para_array[2].Substring(1));
-                        if (btar.GetType() == typeof(BlueMaterial))
+                        var blueVar = BlueVarManager.GetBlueVar(para_array[2].Substring(1));
+                        if (blueVar.GetType() == typeof(BlueMaterial))
                         {
                             // Only a "*name" reference to an exact BlueMaterial variable selects a
                             // shared material; any literal other than none or null is rejected
@@ -307,12 +307,12 @@ namespace Blueprint.extension.Action
                 //判断是否存在该变量
                 if (BlueVarManager.IsCreated(para_array[4].Substring(1)))
                 {
-                    var btar = BlueVarManager.GetBlueVar(para_array[4].Substring(1));
-                    if (btar.GetType() == typeof(BlueColor))
+                    var blueVar = BlueVarManager.GetBlueVar(para_array[4].Substring(1));
+                    if (blueVar.GetType() == typeof(BlueColor))
                     {
                         // A BlueColor variable is shared rather than copied into _blueColor, so
                         // OnUpdate applies whatever colour it holds at that moment.
-                        _blueColor = (BlueColor)btar;
+                        _blueColor = (BlueColor)blueVar;
                     }
                     else
                     {

@@ -118,10 +118,10 @@ namespace Blueprint.extension.Action
                 {
                     // A first parameter of "*Cube" names the variable "Cube". It must be exactly a
                     // BlueGameObject whose object has a Renderer; otherwise parsing stops.
-                    var btar = BlueVarManager.GetBlueVar(para_array[0].Substring(1));
-                    if (btar.GetType() == typeof(BlueGameObject))
+                    var blueVar = BlueVarManager.GetBlueVar(para_array[0].Substring(1));
+                    if (blueVar.GetType() == typeof(BlueGameObject))
                     {
-                        _renderer = ((BlueGameObject) btar).Value.GetComponent<Renderer>();
+                        _renderer = ((BlueGameObject) blueVar).Value.GetComponent<Renderer>();
                         if (!_renderer)
                         {
                             Debug.LogError("SET_MATERIAL_FLOAT|设置材质球浮点数 响应传入参数格式错误： " + para_array[0] + "，该物体不具有Renderer组件！");
@@ -171,12 +171,12 @@ namespace Blueprint.extension.Action
                 //判断是否存在该变量
                 if (BlueVarManager.IsCreated(para_array[1].Substring(1)))
                 {
-                    var btar = BlueVarManager.GetBlueVar(para_array[1].Substring(1));
-                    if (btar.GetType() == typeof(BlueInt))
+                    var blueVar = BlueVarManager.GetBlueVar(para_array[1].Substring(1));
+                    if (blueVar.GetType() == typeof(BlueInt))
                     {
                         // Keeping the BlueInt reference lets the material index change later
                         // through that variable.
-                        _materialNum = (BlueInt)btar;
+                        _materialNum = (BlueInt)blueVar;
                     }
                     else
                     {
@@ -228,8 +228,8 @@ namespace Blueprint.extension.Action
                     //判断是否存在该变量
                     if (BlueVarManager.IsCreated(para_array[2].Substring(1)))
                     {
-                        var btar = BlueVarManager.GetBlueVar(para_array[2].Substring(1));
-                        if (btar.GetType() == typeof(BlueMaterial))
+                        var blueVar = BlueVarManager.GetBlueVar(para_array[2].Substring(1));
+                        if (blueVar.GetType() == typeof(BlueMaterial))
                         {
                             // A reference to an exact BlueMaterial variable switches the target to
                             // that shared material; any literal other than none or null fails.
@@ -273,8 +273,8 @@ namespace Blueprint.extension.Action
                 //判断是否存在该变量
                 if (BlueVarManager.IsCreated(para_array[4].Substring(1)))
                 {
-                    var btar = BlueVarManager.GetBlueVar(para_array[4].Substring(1));
-                    if (btar.GetType() == typeof(BlueFloat))
+                    var blueVar = BlueVarManager.GetBlueVar(para_array[4].Substring(1));
+                    if (blueVar.GetType() == typeof(BlueFloat))
                     {
                         // The BlueFloat variable is shared, so later changes to its Value reach
                         // the material on the next OnUpdate.

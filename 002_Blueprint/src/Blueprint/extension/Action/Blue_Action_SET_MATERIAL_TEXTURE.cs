@@ -114,10 +114,10 @@ namespace Blueprint.extension.Action
                 {
                     // The text after * is the variable name, so "*Wall" gives "Wall". The variable
                     // must be exactly a BlueGameObject, and its object must have a Renderer.
-                    var btar = BlueVarManager.GetBlueVar(para_array[0].Substring(1));
-                    if (btar.GetType() == typeof(BlueGameObject))
+                    var blueVar = BlueVarManager.GetBlueVar(para_array[0].Substring(1));
+                    if (blueVar.GetType() == typeof(BlueGameObject))
                     {
-                        _renderer = ((BlueGameObject) btar).Value.GetComponent<Renderer>();
+                        _renderer = ((BlueGameObject) blueVar).Value.GetComponent<Renderer>();
                         if (!_renderer)
                         {
                             Debug.LogError("SET_MATERIAL_TEXTURE|设置材质球贴图 响应传入参数格式错误： " + para_array[0] + "，该物体不具有Renderer组件！");
@@ -167,12 +167,12 @@ namespace Blueprint.extension.Action
                 //判断是否存在该变量
                 if (BlueVarManager.IsCreated(para_array[1].Substring(1)))
                 {
-                    var btar = BlueVarManager.GetBlueVar(para_array[1].Substring(1));
-                    if (btar.GetType() == typeof(BlueInt))
+                    var blueVar = BlueVarManager.GetBlueVar(para_array[1].Substring(1));
+                    if (blueVar.GetType() == typeof(BlueInt))
                     {
                         // The variable itself is kept, so the index used by OnUpdate follows later
                         // changes to it.
-                        _materialNum = (BlueInt)btar;
+                        _materialNum = (BlueInt)blueVar;
                     }
                     else
                     {
@@ -223,8 +223,8 @@ namespace Blueprint.extension.Action
                     //判断是否存在该变量
                     if (BlueVarManager.IsCreated(para_array[2].Substring(1)))
                     {
-                        var btar = BlueVarManager.GetBlueVar(para_array[2].Substring(1));
-                        if (btar.GetType() == typeof(BlueMaterial))
+                        var blueVar = BlueVarManager.GetBlueVar(para_array[2].Substring(1));
+                        if (blueVar.GetType() == typeof(BlueMaterial))
                         {
                             // A reference to an exact BlueMaterial variable selects that shared
                             // material; other literal text fails.
@@ -267,25 +267,25 @@ namespace Blueprint.extension.Action
                 //判断是否存在该变量
                 if (BlueVarManager.IsCreated(para_array[4].Substring(1)))
                 {
-                    var btar = BlueVarManager.GetBlueVar(para_array[4].Substring(1));
-                    if (btar.GetType() == typeof(BlueString))
+                    var blueVar = BlueVarManager.GetBlueVar(para_array[4].Substring(1));
+                    if (blueVar.GetType() == typeof(BlueString))
                     {
                         // A BlueString variable is read once, here, as a Resources path, so the
                         // loaded texture stays fixed even if the string changes later.
                         // Resources.Load returns null when nothing is found at that path, which
                         // fails the parse.
-                        _texture.Value = (Texture)Resources.Load(((BlueString)btar).Value);
+                        _texture.Value = (Texture)Resources.Load(((BlueString)blueVar).Value);
                         if (_texture.Value == null)
                         {
                             Debug.LogError("SET_MATERIAL_TEXTURE|设置材质球贴图 响应传入参数路径值错误或者该路径下不存在该texture： " + para_array[4] + "，请重新填写参数！");
                             return false;
                         }
                     }
-                    else if (btar.GetType() == typeof(BlueTexture))
+                    else if (blueVar.GetType() == typeof(BlueTexture))
                     {
                         // A BlueTexture variable is shared, so later changes to it reach OnUpdate,
                         // but it must already hold a texture at parse time.
-                        _texture = (BlueTexture)btar;
+                        _texture = (BlueTexture)blueVar;
                         if (_texture.Value == null)
                         {
                             Debug.LogError("SET_MATERIAL_TEXTURE|设置材质球贴图 响应传入参数没有值： " + para_array[4] + "，请重新填写参数！");
