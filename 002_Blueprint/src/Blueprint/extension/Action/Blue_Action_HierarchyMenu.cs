@@ -223,10 +223,10 @@ namespace Blueprint.@extension.Action
             }
 
             /// <summary>第7个参数：自定义触发 </summary>
-            var inv = BlueCustomTriggerManager.GetTriggerEvent(base.ProjectName, para_array[6]);
+            var triggerEvent = BlueCustomTriggerManager.GetTriggerEvent(base.ProjectName, para_array[6]);
             // A trigger that is declared but not built yet gets SetAction queued with
             // AddDelayAction, so the action is attached later. An unknown name is an error.
-            if (inv == null)
+            if (triggerEvent == null)
             {
                 if (BlueCustomTriggerManager.ContainsCustomTrigger(base.ProjectName, para_array[6]))
                 {
@@ -240,7 +240,7 @@ namespace Blueprint.@extension.Action
             }
             else
             {
-                SetAction(inv);
+                SetAction(triggerEvent);
             }
 
             //获取第2个参数的地址
@@ -318,10 +318,10 @@ namespace Blueprint.@extension.Action
                     upArrow.transform.SetParent(menuObj.transform);
                     upArrow.transform.localScale = Vector3.one;
                     childMenu.Add(blueTable[i][3], new List<string>());
-                    var EE = menuObj.AddComponent<EventEnterExit>();
-                    EE.SetID(blueTable[i][3]);
-                    EE.onEnter += OnEnter;
-                    EE.onExit += OnExit;
+                    var enterExit = menuObj.AddComponent<EventEnterExit>();
+                    enterExit.SetID(blueTable[i][3]);
+                    enterExit.onEnter += OnEnter;
+                    enterExit.onExit += OnExit;
                     //保证第一级菜单的位置不错乱
                     menuObj.transform.SetParent(_dropDownObj.Value.transform);
                     menuObj.transform.localScale = Vector3.one;
