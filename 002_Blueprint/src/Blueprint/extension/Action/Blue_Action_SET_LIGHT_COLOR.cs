@@ -107,10 +107,10 @@ namespace Blueprint.extension.Action
             {
                 // Plain text is an object name. A missing object and an object without a Light
                 // fail with separate messages.
-                GameObject assgameobj = GameObjectTools.FindGameObject(para_array[0]);
-                if (assgameobj)
+                GameObject lightObject = GameObjectTools.FindGameObject(para_array[0]);
+                if (lightObject)
                 {
-                    this._light= assgameobj.GetComponent<Light>();
+                    this._light= lightObject.GetComponent<Light>();
                 }
                 else
                 {

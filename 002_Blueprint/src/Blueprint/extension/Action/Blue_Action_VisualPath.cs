@@ -113,11 +113,11 @@ namespace Blueprint.extension.Action
                 if (_isInitialed == false)
                 {
 
-                    bool isF = true;
+                    bool isRight = true;
                     _crSpline = new CRSpline();
                     // is_back false: the path runs forward, with rows taken relative to the
                     // target's own current transform.
-                    JsonLoad(_bluePathName, _crSpline, ref isF, _blueObj.Value.transform, false);
+                    JsonLoad(_bluePathName, _crSpline, ref isRight, _blueObj.Value.transform, false);
                     if (_crSpline.controlPoints.Count == 0)
                     {
                         _switch = false;
