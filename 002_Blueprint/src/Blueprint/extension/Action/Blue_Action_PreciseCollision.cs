@@ -384,21 +384,21 @@ namespace Blueprint.@extension.Action
 
             // Only when the target lies within 80 degrees of the travel direction can the clone be
             // jumped forward without passing it.
-            float a_m_c = Vector3.Angle(direction, _collisionObj.Value.transform.position - _moveObjClone.transform.position);
-            if (a_m_c < 80f)
+            float angleToTarget = Vector3.Angle(direction, _collisionObj.Value.transform.position - _moveObjClone.transform.position);
+            if (angleToTarget < 80f)
             {
                 // Diagonals of both bounding boxes, used as a safety margin around the jump.
-                float d1 = (_moveObj.Value.GetComponent<Collider>().bounds.max - _moveObj.Value.GetComponent<Collider>().bounds.min).magnitude;
-                float d2 = (_collisionObj.Value.GetComponent<Collider>().bounds.max - _collisionObj.Value.GetComponent<Collider>().bounds.min).magnitude;
+                float moveDiagonal = (_moveObj.Value.GetComponent<Collider>().bounds.max - _moveObj.Value.GetComponent<Collider>().bounds.min).magnitude;
+                float collisionDiagonal = (_collisionObj.Value.GetComponent<Collider>().bounds.max - _collisionObj.Value.GetComponent<Collider>().bounds.min).magnitude;
                 // Jump only when the pivots are farther apart than twice the summed diagonals.
-                // With d1=2, d2=3 and a distance of 30, the margin is 10 and the clone starts 20
+                // With moveDiagonal=2, collisionDiagonal=3 and a distance of 30, the margin is 10 and the clone starts 20
                 // units along the direction.
-                if ((_moveObj.Value.transform.position - _collisionObj.Value.transform.position).magnitude > 2f * (d1 + d2))
+                if ((_moveObj.Value.transform.position - _collisionObj.Value.transform.position).magnitude > 2f * (moveDiagonal + collisionDiagonal))
                 {
                     Ray ray = new Ray(_moveObj.Value.transform.position, direction);
                     // Ray keeps a unit direction, so GetPoint's argument is a distance in world
                     // units.
-                    _moveObjClone.transform.position = ray.GetPoint((_moveObj.Value.transform.position - _collisionObj.Value.transform.position).magnitude - 2f * (d1 + d2));
+                    _moveObjClone.transform.position = ray.GetPoint((_moveObj.Value.transform.position - _collisionObj.Value.transform.position).magnitude - 2f * (moveDiagonal + collisionDiagonal));
                 }
             }
             // Clone of the static object at its current pose; it is the body the moving clone is
