@@ -98,7 +98,7 @@ namespace Blueprint.extension.Action
                 }
                 else
                 {
-                    _blueObj.Value = ((GameObject)GameObjectTools.FindGameObject(para_array[0]));
+                    _blueObj.Value = GameObjectTools.FindGameObject(para_array[0]);
                 }
 
                 // Both paths end here, so a missing scene object and a bound variable holding null

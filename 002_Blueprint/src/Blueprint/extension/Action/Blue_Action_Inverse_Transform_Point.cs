@@ -98,7 +98,7 @@ namespace Blueprint.extension.Action
                 {
                     // Text without "*" is a scene object name, resolved once here into this node's
                     // own holder.
-                    _blueObj.Value = ((GameObject)GameObjectTools.FindGameObject(para_array[0]));
+                    _blueObj.Value = GameObjectTools.FindGameObject(para_array[0]);
                 }
 
                 // This check runs after both branches, so a bound variable whose Value is null is

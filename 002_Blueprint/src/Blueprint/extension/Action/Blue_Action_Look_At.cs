@@ -122,7 +122,7 @@ namespace Blueprint.extension.Action
                 }
                 else
                 {
-                    _blueObj.Value = ((GameObject)GameObjectTools.FindGameObject(para_array[0]));
+                    _blueObj.Value = GameObjectTools.FindGameObject(para_array[0]);
                 }
 
                 // This check runs after both branches, so a bound variable holding null is
@@ -172,7 +172,7 @@ namespace Blueprint.extension.Action
                     }
                     else
                     {
-                        _targetObj.Value = ((GameObject)GameObjectTools.FindGameObject(para_array[2]));
+                        _targetObj.Value = GameObjectTools.FindGameObject(para_array[2]);
                     }
 
                     // Checked only in object mode, where OnUpdate will read this transform.
