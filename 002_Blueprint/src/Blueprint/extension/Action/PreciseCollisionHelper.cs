@@ -83,7 +83,7 @@ namespace Blueprint.extension.Action
         public void StartMove(Vector3 move_vec, Transform move_trans)
         {
             //克隆cube，作为依子物体
-            cube_fake = (Transform)Instantiate(this.transform, this.transform.position, this.transform.rotation);
+            cube_fake = Instantiate(this.transform, this.transform.position, this.transform.rotation);
 
             //隐藏辅助cube
             cube_fake.gameObject.GetComponent<MeshRenderer>().enabled = false;
@@ -153,7 +153,7 @@ namespace Blueprint.extension.Action
 
 
             //克隆1个移动物体
-            fake = (Transform)Instantiate(move_trans, move_trans.transform.position, move_trans.transform.rotation);
+            fake = Instantiate(move_trans, move_trans.transform.position, move_trans.transform.rotation);
             // The copy mover is hidden and parented under the copy target, so it follows when the
             // copy target is moved below.
             fake.gameObject.GetComponent<MeshRenderer>().enabled = false;
