@@ -53,8 +53,8 @@ namespace Blueprint.extension.Action
             {
                 // An int switch is on for any nonzero value: 0 gives false, while 1 or -3 give
                 // true.
-                int temp_int = (int)StateVar.GetValue();
-                if (temp_int == 0)
+                int stateValue = (int)StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }
@@ -184,8 +184,8 @@ namespace Blueprint.extension.Action
             }
             else if (StateVar.ExpType == typeof(int))
             {
-                int temp_int = (int)StateVar.GetValue();
-                if (temp_int == 0)
+                int stateValue = (int)StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }
@@ -246,8 +246,8 @@ namespace Blueprint.extension.Action
             }
             else if (StateVar.ExpType == typeof(int))
             {
-                int temp_int = (int)StateVar.GetValue();
-                if (temp_int == 0)
+                int stateValue = (int)StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }
@@ -368,8 +368,8 @@ namespace Blueprint.extension.Action
             }
             else if (StateVar.ExpType == typeof(int))
             {
-                int temp_int = (int)StateVar.GetValue();
-                if (temp_int == 0)
+                int stateValue = (int)StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }
@@ -432,8 +432,8 @@ namespace Blueprint.extension.Action
             }
             else if (StateVar.ExpType == typeof(int))
             {
-                int temp_int = (int)StateVar.GetValue();
-                if (temp_int == 0)
+                int stateValue = (int)StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }
@@ -542,8 +542,8 @@ namespace Blueprint.extension.Action
             }
             else if (StateVar.ExpType == typeof(int))
             {
-                int temp_int = (int)StateVar.GetValue();
-                if (temp_int == 0)
+                int stateValue = (int)StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }
@@ -599,8 +599,8 @@ namespace Blueprint.extension.Action
             }
             else if (StateVar.ExpType == typeof(int))
             {
-                int temp_int = (int)StateVar.GetValue();
-                if (temp_int == 0)
+                int stateValue = (int)StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }
@@ -684,8 +684,8 @@ namespace Blueprint.extension.Action
             }
             else if (StateVar.ExpType == typeof(int))
             {
-                int temp_int = (int)StateVar.GetValue();
-                if (temp_int == 0)
+                int stateValue = (int)StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }
@@ -748,8 +748,8 @@ namespace Blueprint.extension.Action
             }
             else if (StateVar.ExpType == typeof(int))
             {
-                int temp_int = (int)StateVar.GetValue();
-                if (temp_int == 0)
+                int stateValue = (int)StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }
@@ -894,8 +894,8 @@ namespace Blueprint.extension.Action
             }
             else if (StateVar.ExpType == typeof(int))
             {
-                int temp_int = (int)StateVar.GetValue();
-                if (temp_int == 0)
+                int stateValue = (int)StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }
@@ -950,8 +950,8 @@ namespace Blueprint.extension.Action
             }
             else if (StateVar.ExpType == typeof(int))
             {
-                int temp_int = (int)StateVar.GetValue();
-                if (temp_int == 0)
+                int stateValue = (int)StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }
@@ -1096,8 +1096,8 @@ namespace Blueprint.extension.Action
             }
             else if (StateVar.ExpType == typeof(int))
             {
-                int temp_int = (int)StateVar.GetValue();
-                if (temp_int == 0)
+                int stateValue = (int)StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }

@@ -141,9 +141,9 @@ namespace Blueprint.@extension.Action
             }
             else if (StateVar.ExpType == typeof(int))
             {
-                int temp = (int)StateVar.GetValue();
+                int stateValue = (int)StateVar.GetValue();
                 // Any nonzero int turns the action on; for example, both 1 and -1 give true.
-                if ( temp== 0)
+                if ( stateValue== 0)
                 {
                     _switch = false;
                 }
@@ -466,8 +466,8 @@ namespace Blueprint.@extension.Action
             }
             else if (StateVar.ExpType == typeof(int))
             {
-                int temp = (int)StateVar.GetValue();
-                if (temp == 0)
+                int stateValue = (int)StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }
@@ -627,8 +627,8 @@ namespace Blueprint.@extension.Action
             }
             else if (StateVar.ExpType == typeof(int))
             {
-                int temp = (int)StateVar.GetValue();
-                if (temp == 0)
+                int stateValue = (int)StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }
@@ -840,8 +840,8 @@ namespace Blueprint.@extension.Action
             }
             else if (StateVar.ExpType == typeof(int))
             {
-                int temp = (int)StateVar.GetValue();
-                if (temp == 0)
+                int stateValue = (int)StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }
@@ -886,8 +886,8 @@ namespace Blueprint.@extension.Action
             }
             else if (StateVar.ExpType == typeof(int))
             {
-                int temp = (int)StateVar.GetValue();
-                if (temp == 0)
+                int stateValue = (int)StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }
@@ -918,8 +918,8 @@ namespace Blueprint.@extension.Action
             }
             else if (StateVar.ExpType == typeof(int))
             {
-                int temp = (int)StateVar.GetValue();
-                if (temp == 0)
+                int stateValue = (int)StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }
@@ -962,8 +962,8 @@ namespace Blueprint.@extension.Action
             }
             else if (StateVar.ExpType == typeof(int))
             {
-                int temp = (int)StateVar.GetValue();
-                if (temp == 0)
+                int stateValue = (int)StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }
@@ -1039,8 +1039,8 @@ namespace Blueprint.@extension.Action
             }
             else if (StateVar.ExpType == typeof(int))
             {
-                int temp = (int)StateVar.GetValue();
-                if (temp == 0)
+                int stateValue = (int)StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }

@@ -861,8 +861,8 @@ namespace Blueprint.extension.Action
             }
             else if (StateVar.ExpType == typeof(int))
             {
-                int valuetemp = (int)StateVar.GetValue();
-                if(valuetemp == 0)
+                int stateValue = (int)StateVar.GetValue();
+                if(stateValue == 0)
                 {
                     DisplayControl(false);
                 }
@@ -966,8 +966,8 @@ namespace Blueprint.extension.Action
             }
             else if (StateVar.ExpType == typeof(int))
             {
-                int valuetemp = (int)StateVar.GetValue();
-                if (valuetemp == 0)
+                int stateValue = (int)StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     DisplayControl(false);
                 }

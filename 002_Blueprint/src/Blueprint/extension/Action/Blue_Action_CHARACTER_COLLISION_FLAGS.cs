@@ -57,8 +57,8 @@ namespace Blueprint.extension.Action
             }
             else if (StateVar.ExpType == typeof(int))
             {
-                int _value = (int)StateVar.GetValue();
-                if (_value == 0)
+                int stateValue = (int)StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     this._switch = false;
                 }
@@ -353,8 +353,8 @@ namespace Blueprint.extension.Action
 
             else if (StateVar.ExpType == typeof(int))
             {
-                int _value = (int)StateVar.GetValue();
-                if (_value == 0)
+                int stateValue = (int)StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     this._switch = false;
                 }

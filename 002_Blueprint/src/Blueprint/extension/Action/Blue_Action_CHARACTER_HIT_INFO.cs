@@ -70,8 +70,8 @@ namespace Blueprint.extension.Action
             }
             else if (StateVar.ExpType == typeof(int))
             {
-                int _value = (int)StateVar.GetValue();
-                if (_value == 0)
+                int stateValue = (int)StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     this._switch = false;
                 }
@@ -408,8 +408,8 @@ namespace Blueprint.extension.Action
 
             else if (StateVar.ExpType == typeof(int))
             {
-                int _value = (int)StateVar.GetValue();
-                if (_value == 0)
+                int stateValue = (int)StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     this._switch = false;
                 }

@@ -38,8 +38,8 @@ namespace Blueprint.extension.Action
             {
                 // Any nonzero int, such as 2 or -1, switches on; only 0 switches off. If ExpType
                 // is neither type, _switch keeps its previous value.
-                int temp = (int)this.StateVar.GetValue();
-                if (temp == 0)
+                int stateValue = (int)this.StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     this._switch = false;
                 }
@@ -115,8 +115,8 @@ namespace Blueprint.extension.Action
             }
             else if (this.StateVar.ExpType == typeof(int))
             {
-                int temp = (int)this.StateVar.GetValue();
-                if (temp == 0)
+                int stateValue = (int)this.StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     this._switch = false;
                 }

@@ -33,8 +33,8 @@ namespace Blueprint.extension.Action
             {
                 // For example, a value of 3 turns the switch on and 0 turns it off. Any other
                 // ExpType leaves _switch as it was.
-                int temp = (int)this.StateVar.GetValue();
-                if (temp == 0)
+                int stateValue = (int)this.StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     this._switch = false;
                 }
@@ -99,8 +99,8 @@ namespace Blueprint.extension.Action
             }
             else if (this.StateVar.ExpType == typeof(int))
             {
-                int temp = (int)this.StateVar.GetValue();
-                if (temp == 0)
+                int stateValue = (int)this.StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     this._switch = false;
                 }

@@ -37,8 +37,8 @@ namespace Blueprint.extension.Action
             }
             else if (this.StateVar.ExpType == typeof(int))
             {
-                int temp = (int)this.StateVar.GetValue();
-                if (temp == 0)
+                int stateValue = (int)this.StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     this._switch = false;
                 }
@@ -109,8 +109,8 @@ namespace Blueprint.extension.Action
             }
             else if (this.StateVar.ExpType == typeof(int))
             {
-                int temp = (int)this.StateVar.GetValue();
-                if (temp == 0)
+                int stateValue = (int)this.StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     this._switch = false;
                 }

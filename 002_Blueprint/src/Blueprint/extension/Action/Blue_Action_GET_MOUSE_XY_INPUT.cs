@@ -42,8 +42,8 @@ namespace Blueprint.extension.Action
             else if (this.StateVar.ExpType == typeof(int))
             {
                 // An int StateVar maps 0 to off and every other value, such as 1 or -5, to on.
-                int temp = (int)this.StateVar.GetValue();
-                if (temp == 0)
+                int stateValue = (int)this.StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     this._switch = false;
                 }
@@ -113,8 +113,8 @@ namespace Blueprint.extension.Action
             }
             else if (this.StateVar.ExpType == typeof(int))
             {
-                int temp = (int)this.StateVar.GetValue();
-                if (temp == 0)
+                int stateValue = (int)this.StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     this._switch = false;
                 }

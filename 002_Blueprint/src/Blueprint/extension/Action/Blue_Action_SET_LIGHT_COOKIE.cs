@@ -48,8 +48,8 @@ namespace Blueprint.extension.Action
             else if (StateVar.ExpType == typeof(int))
             {
                 // Any nonzero int counts as on: 1, -1 and 5 all give true, and only 0 gives false.
-                int temp = (int)StateVar.GetValue();
-                if (temp == 0)
+                int stateValue = (int)StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }
@@ -187,8 +187,8 @@ namespace Blueprint.extension.Action
             }
             else if (StateVar.ExpType == typeof(int))
             {
-                int temp = (int)StateVar.GetValue();
-                if (temp == 0)
+                int stateValue = (int)StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }

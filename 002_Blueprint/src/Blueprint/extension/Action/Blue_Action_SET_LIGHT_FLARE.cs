@@ -40,8 +40,8 @@ namespace Blueprint.extension.Action
             else if (StateVar.ExpType == typeof(int))
             {
                 // Any nonzero value is on: 3 gives true and 0 gives false.
-                int temp = (int)StateVar.GetValue();
-                if (temp == 0)
+                int stateValue = (int)StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }
@@ -141,8 +141,8 @@ namespace Blueprint.extension.Action
             }
             else if (StateVar.ExpType == typeof(int))
             {
-                int temp = (int)StateVar.GetValue();
-                if (temp == 0)
+                int stateValue = (int)StateVar.GetValue();
+                if (stateValue == 0)
                 {
                     _switch = false;
                 }
