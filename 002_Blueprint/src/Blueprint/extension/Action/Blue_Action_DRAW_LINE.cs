@@ -119,13 +119,13 @@ namespace Blueprint.extension.Action
                 bool success = true;
                 // Text without * goes to Motion_Compute.ColorConversion. A false success flag
                 // fails the parse and leaves the previous colour in place.
-                Color value2 = Motion_Compute.ColorConversion(para_array[0], ref success);
+                Color color = Motion_Compute.ColorConversion(para_array[0], ref success);
                 if (!success)
                 {
                     Debug.LogError("DRAW_LINE|调试画线 响应传入颜色参数格式错误，请参考相关文档： " + para_array[0] + "，请检查相关变量！");
                     return false;
                 }
-                this._blueColor.Value = value2;
+                this._blueColor.Value = color;
             }
 
             //绘制线段的第一个点的参数解析
