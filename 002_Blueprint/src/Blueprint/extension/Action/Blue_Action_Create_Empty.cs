@@ -113,11 +113,11 @@ namespace Blueprint.@extension.Action
             }
             else
             {
-                bool is_execute = true;
+                bool parsed = true;
                 // Literal text goes through Motion_Compute.Vector3Conversion, which clears
-                // is_execute when it cannot parse the value.
-                _position.Value = Motion_Compute.Vector3Conversion(para_array[1], ref is_execute);
-                if (!is_execute)
+                // parsed when it cannot parse the value.
+                _position.Value = Motion_Compute.Vector3Conversion(para_array[1], ref parsed);
+                if (!parsed)
                 {
                     Debug.LogError("CREATE_EMPTY|创建空物体 响应传入参数格式错误： " + para_array[1] + "，不是Vector3类型！");
                     return false;
@@ -151,9 +151,9 @@ namespace Blueprint.@extension.Action
             }
             else
             {
-                bool is_execute = true;
-                _rotation.Value = Motion_Compute.Vector3Conversion(para_array[2], ref is_execute);
-                if (!is_execute)
+                bool parsed = true;
+                _rotation.Value = Motion_Compute.Vector3Conversion(para_array[2], ref parsed);
+                if (!parsed)
                 {
                     Debug.LogError("CREATE_EMPTY|创建空物体 响应传入参数格式错误： " + para_array[2] + "，不是Vector3类型！");
                     return false;

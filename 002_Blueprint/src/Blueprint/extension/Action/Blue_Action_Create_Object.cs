@@ -128,11 +128,11 @@ namespace Blueprint.@extension.Action
             }
             else
             {
-                bool is_execute = true;
+                bool parsed = true;
                 // The text is lower-cased and then parsed by Motion_Compute.Vector3Conversion,
-                // which clears is_execute when it cannot read it.
-                _position.Value = Motion_Compute.Vector3Conversion(para_array[2].ToLower(), ref is_execute);
-                if (!is_execute)
+                // which clears parsed when it cannot read it.
+                _position.Value = Motion_Compute.Vector3Conversion(para_array[2].ToLower(), ref parsed);
+                if (!parsed)
                 {
                     Debug.LogError("CREATE_OBJECT|创建物体 响应物体位置参数传入错误： "+para_array[2] +"，应为Vector3类型！");
                     return false;
@@ -146,9 +146,9 @@ namespace Blueprint.@extension.Action
             }
             else
             {
-                bool is_execute = true;
-                _rotation.Value = Motion_Compute.Vector3Conversion(para_array[3].ToLower(), ref is_execute);
-                if (!is_execute)
+                bool parsed = true;
+                _rotation.Value = Motion_Compute.Vector3Conversion(para_array[3].ToLower(), ref parsed);
+                if (!parsed)
                 {
                     Debug.LogError("CREATE_OBJECT|创建物体 响应物体角度参数传入错误： " + para_array[3] + "，应为Vector3类型！");
                     return false;

@@ -131,11 +131,11 @@ namespace Blueprint.extension.Action
                 }
                 else
                 {
-                    bool is_transform = true;
+                    bool parsed = true;
                     // Vector3Conversion clears the ref flag on a parse failure, which is why the
                     // flag starts true.
-                    _directionVec.Value =Motion_Compute.Vector3Conversion(para_array[1], ref is_transform);
-                    if (!is_transform)
+                    _directionVec.Value =Motion_Compute.Vector3Conversion(para_array[1], ref parsed);
+                    if (!parsed)
                     {
                         Debug.LogError("INVERSE_TRANSFORM_DIRECTION|世界坐标方向转相对坐标方向 响应中，传入参数" + para_array[1] + "不是Vector3类型！");
                         return false;

@@ -131,10 +131,10 @@ namespace Blueprint.extension.Action
                 }
                 else
                 {
-                    bool is_transform = true;
-                    // A parse failure clears is_transform instead of throwing.
-                    _directionVec.Value = Motion_Compute.Vector3Conversion(para_array[1], ref is_transform);
-                    if (!is_transform)
+                    bool parsed = true;
+                    // A parse failure clears parsed instead of throwing.
+                    _directionVec.Value = Motion_Compute.Vector3Conversion(para_array[1], ref parsed);
+                    if (!parsed)
                     {
                         Debug.LogError("INVERSE_TRANSFORM_POINT|世界坐标点转相对坐标点 响应中，传入参数" + para_array[1] + "不是Vector3类型！");
                         return false;

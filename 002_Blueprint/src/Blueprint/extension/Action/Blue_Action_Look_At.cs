@@ -206,11 +206,11 @@ namespace Blueprint.extension.Action
                     }
                     else
                     {
-                        bool is_transform = true;
+                        bool parsed = true;
                         // Vector3Conversion reports a parse failure by clearing the ref flag
                         // rather than throwing.
-                        _pointVec.Value = Motion_Compute.Vector3Conversion(para_array[2], ref is_transform);
-                        if (!is_transform)
+                        _pointVec.Value = Motion_Compute.Vector3Conversion(para_array[2], ref parsed);
+                        if (!parsed)
                         {
                             Debug.LogError("LOOK_AT|围绕一点旋转 响应中，传入参数格式错误" + para_array[2] + "，应为Vector3变量！");
                             return false;
@@ -241,9 +241,9 @@ namespace Blueprint.extension.Action
                 }
                 else
                 {
-                    bool is_transform = true;
-                    _directionVec.Value = Motion_Compute.Vector3Conversion(para_array[3], ref is_transform);
-                    if (!is_transform)
+                    bool parsed = true;
+                    _directionVec.Value = Motion_Compute.Vector3Conversion(para_array[3], ref parsed);
+                    if (!parsed)
                     {
                         Debug.LogError("LOOK_AT|围绕一点旋转 响应中，传入参数格式错误" + para_array[3] + "，应为Vector3变量！");
                         return false;

@@ -189,11 +189,11 @@ namespace Blueprint.@extension.Action
             }
             else
             {
-                bool is_execute = true;
+                bool parsed = true;
                 // A literal colour goes through Motion_Compute.ColorConversion, which clears
-                // is_execute when it cannot read the text.
-                _newColor.Value = Motion_Compute.ColorConversion(para_array[1], ref is_execute);
-                if (!is_execute)
+                // parsed when it cannot read the text.
+                _newColor.Value = Motion_Compute.ColorConversion(para_array[1], ref parsed);
+                if (!parsed)
                 {
                     Debug.LogError("MOUSE_HIGHLIGHT|鼠标移入高亮 响应传入参数格式错误： " + para_array[1] + "，应为Color类型参数，当前参数不符合，请检查！");
                     return false;

@@ -205,11 +205,11 @@ namespace Blueprint.extension.Action
             }
             else
             {
-                // isError starts true, and the text counts as unparsable only when ColorConversion
+                // parsed starts true, and the text counts as unparsable only when ColorConversion
                 // leaves it false.
-                bool isError = true;
-                _startColor.Value = Motion_Compute.ColorConversion(para_array[2], ref isError);
-                if (!isError)
+                bool parsed = true;
+                _startColor.Value = Motion_Compute.ColorConversion(para_array[2], ref parsed);
+                if (!parsed)
                 {
                     Debug.LogError("OBJ_HighLighting|物体高亮 响应传入参数格式错误： " + para_array[2] + "，应为Color类型参数，当前参数不符合，请检查！");
                     return false;
@@ -239,9 +239,9 @@ namespace Blueprint.extension.Action
             }
             else
             {
-                bool isError = true;
-                _endColor.Value = Motion_Compute.ColorConversion(para_array[3], ref isError);
-                if (!isError)
+                bool parsed = true;
+                _endColor.Value = Motion_Compute.ColorConversion(para_array[3], ref parsed);
+                if (!parsed)
                 {
                     Debug.LogError("OBJ_HighLighting|物体高亮 响应传入参数格式错误： " + para_array[3] + "，应为Color类型参数，当前参数不符合，请检查！");
                     return false;
@@ -273,11 +273,11 @@ namespace Blueprint.extension.Action
             }
             else
             {
-                // As with the colors, a false isError from BoolConversion is treated as a parse
+                // As with the colors, a false parsed from BoolConversion is treated as a parse
                 // failure.
-                bool isError = true;
-                _isRecursion.Value = Motion_Compute.BoolConversion(para_array[4], ref isError);
-                if (!isError)
+                bool parsed = true;
+                _isRecursion.Value = Motion_Compute.BoolConversion(para_array[4], ref parsed);
+                if (!parsed)
                 {
                     Debug.LogError("OBJ_HighLighting|物体高亮 响应传入参数格式错误： " + para_array[4] + "，应为Bool类型参数，当前参数不符合，请检查！");
                     return false;

@@ -325,10 +325,10 @@ namespace Blueprint.extension.Action
                     }
                     else
                     {
-                        bool is_transform = true;
+                        bool parsed = true;
                         // A parse failure clears the ref flag instead of throwing.
-                        _vecVar.Value = Motion_Compute.Vector3Conversion(para_array[1], ref is_transform);
-                        if (!is_transform)
+                        _vecVar.Value = Motion_Compute.Vector3Conversion(para_array[1], ref parsed);
+                        if (!parsed)
                         {
                             Debug.LogError("ROTATE|自转 响应传入参数格式错误： " + para_array[1] + "，应为Vector3类型，请检查！");
                             return false;
