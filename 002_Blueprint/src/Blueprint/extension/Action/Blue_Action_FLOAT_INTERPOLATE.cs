@@ -106,10 +106,10 @@ namespace Blueprint.extension.Action
             {
                 if (BlueVarManager.IsCreated(para_array[1].Substring(1)) == true)
                 {
-                    IBlueVar _mVar = BlueVarManager.GetBlueVar(para_array[1].Substring(1));
-                    if (_mVar.GetType() == typeof(BlueFloat))
+                    IBlueVar blueVar = BlueVarManager.GetBlueVar(para_array[1].Substring(1));
+                    if (blueVar.GetType() == typeof(BlueFloat))
                     {
-                        _startFloat = (BlueFloat)_mVar;
+                        _startFloat = (BlueFloat)blueVar;
                     }
                     else
                     {
@@ -141,10 +141,10 @@ namespace Blueprint.extension.Action
             {
                 if (BlueVarManager.IsCreated(para_array[2].Substring(1)) == true)
                 {
-                    IBlueVar _mVar = BlueVarManager.GetBlueVar(para_array[2].Substring(1));
-                    if (_mVar.GetType() == typeof(BlueFloat))
+                    IBlueVar blueVar = BlueVarManager.GetBlueVar(para_array[2].Substring(1));
+                    if (blueVar.GetType() == typeof(BlueFloat))
                     {
-                        _endFloat = (BlueFloat)_mVar;
+                        _endFloat = (BlueFloat)blueVar;
                     }
                     else
                     {
@@ -175,10 +175,10 @@ namespace Blueprint.extension.Action
             {
                 if (BlueVarManager.IsCreated(para_array[3].Substring(1)) == true)
                 {
-                    IBlueVar _mVar = BlueVarManager.GetBlueVar(para_array[3].Substring(1));
-                    if (_mVar.GetType() == typeof(BlueFloat))
+                    IBlueVar blueVar = BlueVarManager.GetBlueVar(para_array[3].Substring(1));
+                    if (blueVar.GetType() == typeof(BlueFloat))
                     {
-                        _timeFloat = (BlueFloat)_mVar;
+                        _timeFloat = (BlueFloat)blueVar;
                         // Zero is rejected in both the variable form and the literal form, because
                         // the duration is the divisor of the progress fraction. The check only
                         // sees the value at parse time.
@@ -223,10 +223,10 @@ namespace Blueprint.extension.Action
             {
                 if (BlueVarManager.IsCreated(para_array[4].Substring(1)) == true)
                 {
-                    IBlueVar _mVar = BlueVarManager.GetBlueVar(para_array[4].Substring(1));
-                    if (_mVar.GetType() == typeof(BlueFloat))
+                    IBlueVar blueVar = BlueVarManager.GetBlueVar(para_array[4].Substring(1));
+                    if (blueVar.GetType() == typeof(BlueFloat))
                     {
-                        _resultFloat = (BlueFloat)_mVar;
+                        _resultFloat = (BlueFloat)blueVar;
                     }
                     else
                     {

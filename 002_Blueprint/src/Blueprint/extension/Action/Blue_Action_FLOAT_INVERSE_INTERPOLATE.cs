@@ -81,10 +81,10 @@ namespace Blueprint.extension.Action
             {
                 if (BlueVarManager.IsCreated(para_array[0].Substring(1)) == true)
                 {
-                    IBlueVar _mVar = BlueVarManager.GetBlueVar(para_array[0].Substring(1));
-                    if (_mVar.GetType() == typeof(BlueFloat))
+                    IBlueVar blueVar = BlueVarManager.GetBlueVar(para_array[0].Substring(1));
+                    if (blueVar.GetType() == typeof(BlueFloat))
                     {
-                        _startFloat = (BlueFloat)_mVar;
+                        _startFloat = (BlueFloat)blueVar;
                     }
                     else
                     {
@@ -115,10 +115,10 @@ namespace Blueprint.extension.Action
             {
                 if (BlueVarManager.IsCreated(para_array[1].Substring(1)) == true)
                 {
-                    IBlueVar _mVar = BlueVarManager.GetBlueVar(para_array[1].Substring(1));
-                    if (_mVar.GetType() == typeof(BlueFloat))
+                    IBlueVar blueVar = BlueVarManager.GetBlueVar(para_array[1].Substring(1));
+                    if (blueVar.GetType() == typeof(BlueFloat))
                     {
-                        _endFloat = (BlueFloat)_mVar;
+                        _endFloat = (BlueFloat)blueVar;
                     }
                     else
                     {
@@ -149,10 +149,10 @@ namespace Blueprint.extension.Action
             {
                 if (BlueVarManager.IsCreated(para_array[2].Substring(1)) == true)
                 {
-                    IBlueVar _mVar = BlueVarManager.GetBlueVar(para_array[2].Substring(1));
-                    if (_mVar.GetType() == typeof(BlueFloat))
+                    IBlueVar blueVar = BlueVarManager.GetBlueVar(para_array[2].Substring(1));
+                    if (blueVar.GetType() == typeof(BlueFloat))
                     {
-                        _nowFloat = (BlueFloat)_mVar;
+                        _nowFloat = (BlueFloat)blueVar;
                     }
                     else
                     {
@@ -183,10 +183,10 @@ namespace Blueprint.extension.Action
             {
                 if (BlueVarManager.IsCreated(para_array[3].Substring(1)) == true)
                 {
-                    IBlueVar _mVar = BlueVarManager.GetBlueVar(para_array[3].Substring(1));
-                    if (_mVar.GetType() == typeof(BlueFloat))
+                    IBlueVar blueVar = BlueVarManager.GetBlueVar(para_array[3].Substring(1));
+                    if (blueVar.GetType() == typeof(BlueFloat))
                     {
-                        _resultFloat = (BlueFloat)_mVar;
+                        _resultFloat = (BlueFloat)blueVar;
                     }
                     else
                     {

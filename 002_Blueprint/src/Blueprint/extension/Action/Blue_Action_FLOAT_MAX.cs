@@ -78,10 +78,10 @@ namespace Blueprint.extension.Action
                 {
                     if (BlueVarManager.IsCreated(_strings[i].Substring(1)) == true)
                     {
-                        IBlueVar _mVar = BlueVarManager.GetBlueVar(_strings[i].Substring(1));
-                        if (_mVar.GetType() == typeof(BlueFloat))
+                        IBlueVar blueVar = BlueVarManager.GetBlueVar(_strings[i].Substring(1));
+                        if (blueVar.GetType() == typeof(BlueFloat))
                         {
-                            _blueFloatList.Add((BlueFloat)_mVar);
+                            _blueFloatList.Add((BlueFloat)blueVar);
                         }
                         else
                         {
@@ -115,10 +115,10 @@ namespace Blueprint.extension.Action
             {
                 if (BlueVarManager.IsCreated(para_array[1].Substring(1)) == true)
                 {
-                    IBlueVar _mVar = BlueVarManager.GetBlueVar(para_array[1].Substring(1));
-                    if (_mVar.GetType() == typeof(BlueFloat))
+                    IBlueVar blueVar = BlueVarManager.GetBlueVar(para_array[1].Substring(1));
+                    if (blueVar.GetType() == typeof(BlueFloat))
                     {
-                        _resultFloat = (BlueFloat)_mVar;
+                        _resultFloat = (BlueFloat)blueVar;
                     }
                     else
                     {
