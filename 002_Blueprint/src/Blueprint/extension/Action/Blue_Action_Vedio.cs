@@ -234,7 +234,7 @@ namespace Blueprint.@extension.Action
             else
             {
                 bool conv_succ = true;
-                // The loop flag is parsed the same way, with TypeConversion deciding which texts
+                // The loop flag is parsed the same way, with Motion_Compute.BoolConversion deciding which texts
                 // count as true or false.
                 _vedioLoop.Value = Motion_Compute.BoolConversion(para_array[3], ref conv_succ);
                 if (!conv_succ)

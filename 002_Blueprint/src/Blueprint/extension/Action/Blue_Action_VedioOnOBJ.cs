@@ -194,7 +194,7 @@ namespace Blueprint.@extension.Action
             else
             {
                 bool conv_succ = true;
-                // The loop flag text is converted by TypeConversion, which reports bad text
+                // The loop flag text is converted by Motion_Compute.BoolConversion, which reports bad text
                 // through conv_succ.
                 _vedioLoop.Value = Motion_Compute.BoolConversion(para_array[2], ref conv_succ);
                 if (!conv_succ)
