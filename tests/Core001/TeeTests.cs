@@ -62,6 +62,40 @@ namespace Tests.Core001
                 // missing element
                 new GameObject("TEE").AddComponent<Blueprint_TEE_EditorManager>();
                 Assert.Contains(Engine.Errors(), e => e.Contains("__BlueCanvas"));
+
+                // With the canvas parts its displays read, deleting table 1 of three loaded tables moves
+                // tables 2 and 3 down one number, in the sorted index list too
+                GameObject canvas = new GameObject("__BlueCanvas", typeof(RectTransform), typeof(Canvas));
+                foreach (KeyValuePair<string, System.Type> ui in new Dictionary<string, System.Type> {
+                    { "TableEditor.FunctionArea.LastTable", typeof(Button) }, { "TableEditor.FunctionArea.NextTable", typeof(Button) },
+                    { "TableEditor.FunctionArea.SaveTable", typeof(Button) }, { "TableEditor.FunctionArea.LoadTable", typeof(Button) },
+                    { "TableEditor.FunctionArea.CurrentTable", typeof(Text) }, { "TableEditor.ContentArea.ContentVertical", typeof(Scrollbar) },
+                    { "TableEditor.ContentArea.ScrollRect.Content.example.Title.Title1", typeof(InputField) },
+                    { "TableEditor.ContentArea.ScrollRect.Content.example.Row1.Edit", typeof(Button) },
+                    { "TableEditor.ContentArea.ScrollRect.Content.example.Row1.IndexBg.Index", typeof(Text) },
+                    { "TableEditor.ContentArea.ScrollRect.Content.example.Row1.Input1", typeof(InputField) },
+                    { "PlayControlWindow.StepList.ScrollRect.Content.example", typeof(Image) },
+                    { "PlayControlWindow.StepList.RenameWindow.Confirm", typeof(Button) }, { "PlayControlWindow.StepList.RenameWindow.Cancel", typeof(Button) },
+                    { "PlayControlWindow.StepList.DeleteWindow.Confirm", typeof(Button) }, { "PlayControlWindow.StepList.DeleteWindow.Cancel", typeof(Button) } })
+                {
+                    Transform node = canvas.transform;
+                    foreach (string name in ("TEEEditor.Duli." + ui.Key).Split('.'))
+                    {
+                        Transform child = node.Find(name);
+                        if (child == null) { child = new GameObject(name, typeof(RectTransform)).transform; child.SetParent(node, false); }
+                        node = child;
+                    }
+                    node.gameObject.AddComponent(ui.Value);
+                }
+                Blueprint_TEE_DataCenter center = new Blueprint_TEE_DataCenter();
+                center.SetterCallback((id, args) => { });
+                for (int t = 1; t <= 3; t++)
+                {
+                    Assert.True(center.AddTableData(t, 2, new BlueTableRow("", "2", "", "TIME", t.ToString()), "Blue" + t, ""));
+                }
+                center.TableEvent("删除表格", new TEEDataCenterEventArgs { TableIndex = 1 });
+                Assert.Equal(new[] { 1, 2 }, center._tableIndexList);
+                Assert.Equal("3", center.ConvertToBlueTable(center.GetTableIndex(1))[1][4]);
             }
         }
 

@@ -753,6 +753,7 @@ namespace Blueprint.TEE
                         _caseTableData2.Add(table_index - 1, tableRows);
                         _isModifiedData2.Add(table_index - 1, modifiedFlags);
                         _indexDic.Add(table_index - 1, rowIndices);
+                        _tableIndexList[i] = table_index - 1;
                         continue;
                     }
                     else if (table_index == e.TableIndex)
