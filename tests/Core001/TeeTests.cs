@@ -74,7 +74,9 @@ namespace Tests.Core001
                     { "TableEditor.ContentArea.ScrollRect.Content.example.Row1.Edit", typeof(Button) },
                     { "TableEditor.ContentArea.ScrollRect.Content.example.Row1.IndexBg.Index", typeof(Text) },
                     { "TableEditor.ContentArea.ScrollRect.Content.example.Row1.Input1", typeof(InputField) },
-                    { "PlayControlWindow.StepList.ScrollRect.Content.example", typeof(Image) },
+                    { "PlayControlWindow.StepList.ScrollRect.Content.example.Title1.Text", typeof(Text) },
+                    { "PlayControlWindow.StepList.ScrollRect.Content.example.Rename1", typeof(Button) },
+                    { "PlayControlWindow.StepList.ScrollRect.Content.example.Delete1", typeof(Button) },
                     { "PlayControlWindow.StepList.RenameWindow.Confirm", typeof(Button) }, { "PlayControlWindow.StepList.RenameWindow.Cancel", typeof(Button) },
                     { "PlayControlWindow.StepList.DeleteWindow.Confirm", typeof(Button) }, { "PlayControlWindow.StepList.DeleteWindow.Cancel", typeof(Button) } })
                 {
@@ -86,6 +88,7 @@ namespace Tests.Core001
                         node = child;
                     }
                     node.gameObject.AddComponent(ui.Value);
+                    if (ui.Value == typeof(Button) || ui.Value == typeof(InputField)) node.gameObject.AddComponent<Image>();   // their Graphic
                 }
                 Blueprint_TEE_DataCenter center = new Blueprint_TEE_DataCenter();
                 center.SetterCallback((id, args) => { });
@@ -93,9 +96,14 @@ namespace Tests.Core001
                 {
                     Assert.True(center.AddTableData(t, 2, new BlueTableRow("", "2", "", "TIME", t.ToString()), "Blue" + t, ""));
                 }
+                Assert.True(center.AddTableData(2, 3, new BlueTableRow("", "3", "", "TIME", "5"), "Blue2", ""));
                 center.TableEvent("删除表格", new TEEDataCenterEventArgs { TableIndex = 1 });
                 Assert.Equal(new[] { 1, 2 }, center._tableIndexList);
                 Assert.Equal("3", center.ConvertToBlueTable(center.GetTableIndex(1))[1][4]);
+
+                // Splitting table 1 (rows 2 and 3) after row 2 moves row 3 into a new table 2 and table 2 up to 3
+                center.TableEvent("分隔到新表", new TEEDataCenterEventArgs { TableIndex = 1, RowIndex = 2 });
+                Assert.Equal(new[] { 1, 2, 3 }, center._tableIndexList);
             }
         }
 

@@ -674,6 +674,8 @@ namespace Blueprint.TEE
                             _caseTableData2.Remove(target_index);
                         }
                     }
+                    _tableIndexList.Add(e.TableIndex + 1);
+                    _tableIndexList.Sort();
                     _tableNameList.Add("Blue" + (e.TableIndex + 1));
                     // All names are rebuilt from their list position, so after the split they run
                     // without gaps; with START_ROW_INDEX 2 they become Blue2, Blue3 and so on.
