@@ -104,6 +104,7 @@ namespace Tests.Core001
                 // Splitting table 1 (rows 2 and 3) after row 2 moves row 3 into a new table 2 and table 2 up to 3
                 center.TableEvent("分隔到新表", new TEEDataCenterEventArgs { TableIndex = 1, RowIndex = 2 });
                 Assert.Equal(new[] { 1, 2, 3 }, center._tableIndexList);
+                Assert.Equal("5", center.ConvertToBlueTable(2)[1][4]);                 // its row 3 is now its row 2
             }
         }
 

@@ -694,10 +694,11 @@ namespace Blueprint.TEE
                     // Starts at the position after the split row; i-- then i++ leaves i unchanged,
                     // so each RemoveAt pulls the next row into position i until the table shrinks
                     // to i rows. With START_ROW_INDEX 2 and rows 2 to 6, a split at row 3 moves
-                    // rows 4, 5 and 6 and keeps rows 2 and 3.
+                    // rows 4, 5 and 6 and keeps rows 2 and 3; the moved rows are numbered again
+                    // from START_ROW_INDEX, as the display numbers them.
                     for (int i = e.RowIndex - START_ROW_INDEX + 1; i < _indexDic[e.TableIndex].Count; i--, i++)
                     {
-                        _indexDic[e.TableIndex + 1].Add(_indexDic[e.TableIndex][i]);
+                        _indexDic[e.TableIndex + 1].Add(_indexDic[e.TableIndex + 1].Count + START_ROW_INDEX);
                         _caseMotionData2[e.TableIndex + 1].Add(_caseMotionData2[e.TableIndex][i]);
                         _isModifiedData2[e.TableIndex + 1].Add(_isModifiedData2[e.TableIndex][i]);
                         _caseTableData2[e.TableIndex + 1].Add(_caseTableData2[e.TableIndex][i]);
