@@ -65,6 +65,25 @@ endsolid tetra
                 Transform rebuiltChild = rebuilt.transform.Find("Child");
                 Assert.NotNull(rebuiltChild);
                 Assert.Equal(new Vector3(1, 7, 3), rebuiltChild.position);
+
+                // An unmarked model of more than 21845 triangles comes as two meshes, both moved by the
+                // model's centre: the last triangle, 10 m beside the others, stays 10 m beside them
+                string big = data.File("models/big.stl");
+                using (BinaryWriter writer = new BinaryWriter(File.Create(big)))
+                {
+                    writer.Write(new byte[80]);
+                    writer.Write(21846u);
+                    for (int i = 0; i < 21846; i++)
+                    {
+                        float x = i < 21845 ? 0 : 10000;
+                        foreach (float f in new[] { 0, 0, 1, x, 0, 0, x + 1000, 0, 0, x, 1000, 0 }) writer.Write(f);
+                        writer.Write((ushort)0);
+                    }
+                }
+                GameObject bigPart = models.Import(big, "Big");
+                Vector3 first = bigPart.GetComponent<MeshFilter>().mesh.vertices[0];
+                Vector3 last = bigPart.transform.Find("Big_1").GetComponent<MeshFilter>().mesh.vertices[0];
+                Assert.Equal(10f, last.x - first.x, 3);
             }
         }
     }

@@ -3,7 +3,8 @@
  * parsed as ASCII, anything else as binary. Both readers collect FaceUnit triangles and a flag set
  * by header markers. CreateMeshWithFacets then packs the triangles into meshes of at most 65535
  * vertices, giving every triangle three vertices of its own and its face normal. When the flag is
- * not set, coordinates are divided by 1000 and each mesh is centred on its own average vertex.
+ * not set, coordinates are divided by 1000 and every mesh is moved by the whole model's average
+ * vertex, so the meshes of a split model keep their places.
  */
 using System;
 using System.Collections;
@@ -241,6 +242,14 @@ namespace Blueprint.framework.impl {
             //点的索引
             int index = 0;
             Mesh newMesh;
+            //整个模型的点中心，拆分出的每个mesh都平移同一个中心
+            Vector3 sum = Vector3.zero;
+            for (int k = 0; k < facets.Count; k++) {
+                sum += facets[k].a / 1000f;
+                sum += facets[k].b / 1000f;
+                sum += facets[k].c / 1000f;
+            }
+            sum /= facets.Count * 3;
             for (int j = 0; j < facets.Count; j++) {
                 //每个三角形添加三个点
                 meshCorrdinatesList.Add(facets[j].a);
@@ -260,16 +269,13 @@ namespace Blueprint.framework.impl {
                 //如果达到了最大编码数和最后索引，则添加mesh到记录mesh集合中，方法
                 if (index == MAX_VERTEXS_PER_MESH || j == facets.Count - 1 || facets[j + 1].Attribute == ENDSOLID) {
                     // Vertices (1000,0,0) and (3000,0,0) become (1,0,0) and (3,0,0), with mean
-                    // (2,0,0), and end as (-1,0,0) and (1,0,0); each mesh of a split model is
-                    // centred on its own mean.
+                    // (2,0,0), and end as (-1,0,0) and (1,0,0); every mesh of a split model is
+                    // moved by the whole model's mean.
                     if (!is_serialized) {
                         //将点中心平移到原点后进行缩放，因为缩小10的倍数的原因，这个点等比缩小和平移中心到原点效果一样，唯一不一样的原因就是浮点
-                        Vector3 sum = Vector3.zero;
                         for (int k = 0; k < meshCorrdinatesList.Count; k++) {
                             meshCorrdinatesList[k] = meshCorrdinatesList[k] / 1000f;
-                            sum += meshCorrdinatesList[k];
                         }
-                        sum /= meshCorrdinatesList.Count;
                         for (int k = 0; k < meshCorrdinatesList.Count; k++) {
                             meshCorrdinatesList[k] -= sum;
                         }
