@@ -135,8 +135,10 @@ namespace Blueprint.Data
                 }
                 else
                 {
-                    // Only one file is streamed at a time, so the previous file's reader is closed
-                    // before another is opened.
+                    // The file is opened first, so a failed open (a locked file, say) leaves the
+                    // previous file's path and reader as they were. Only one file is streamed at a
+                    // time, so the previous file's reader is then closed.
+                    FileStream fileStream = new FileStream(file_path, FileMode.Open, FileAccess.Read);
                     if (_readLineReader != null)
                     {
                         _readLineReader.Close();
@@ -145,7 +147,6 @@ namespace Blueprint.Data
 
                     _readLinePath = file_path;
 
-                    FileStream fileStream = new FileStream(file_path, FileMode.Open, FileAccess.Read);
                     _readLineReader = new StreamReader(fileStream);
                     // The first line is read at once so that this call can return it; an empty
                     // file yields null on this first call.

@@ -64,6 +64,17 @@ namespace Tests.Core001
                 removed.RemoveRow(0);                                  // rows added after a removal take free slots
                 Assert.True(removed.AddRow("d", "13") && removed.InsertRow(0, "e", "14"));
                 Assert.Equal(new[] { "e", "b", "d" }, new[] { removed[0][0], removed[1][0], removed[2][0] });
+
+                // The line reader: a first open that fails (the file is locked) leaves no half-open
+                // state, and the next call reads the file from its start
+                string lines = data.File("t/lines.txt");
+                System.IO.File.WriteAllText(lines, "x\n");
+                using (new System.IO.FileStream(lines, System.IO.FileMode.Open, System.IO.FileAccess.ReadWrite, System.IO.FileShare.None))
+                {
+                    Assert.Throws<System.IO.IOException>(() => BlueSystemIO.ReadLine(lines));
+                }
+                Assert.Equal("x", BlueSystemIO.ReadLine(lines));
+                Assert.Null(BlueSystemIO.ReadLine(lines));
             }
         }
     }
