@@ -24,6 +24,7 @@ namespace Tests.Nodes002
                 GameObject ground = new GameObject("Ground");
                 ground.AddComponent<BoxCollider>();
                 ground.transform.localScale = new Vector3(40, 1, 40);            // top at y = 0.5
+                ground.GetComponent<BoxCollider>().sharedMaterial = new PhysicMaterial("Floor");   // named, as the hit info reads it
                 GameObject hero = new GameObject("Hero");
                 hero.transform.position = new Vector3(0, 1.5f, 0);               // standing on it
                 CharacterController cc = hero.AddComponent<CharacterController>();
@@ -38,7 +39,8 @@ namespace Tests.Nodes002
                 wall.AddComponent<MeshRenderer>();
                 new NodesProject
                 {
-                    Formulas = new[] { R("BlueVar"), R("grounded", "bool", "false"), R("hitAt", "vector3", "0,0,0") },
+                    Formulas = new[] { R("BlueVar"), R("grounded", "bool", "false"), R("hitAt", "vector3", "0,0,0"),
+                                       R("touched", "gameobject", "") },
                     // a trigger that holds every frame and a state that counts up: the walk (one Move per
                     // Active, that is per state change) runs each frame
                     Triggers = new[] { R("Go", "FLOAT_COMPARE", "1,0,0,>") },
@@ -46,6 +48,7 @@ namespace Tests.Nodes002
                         R("Walk", "CHARACTER_MOVE", "Hero,(3,0,0),World,true"),
                         R("Ground", "IS_GROUNDED", "Hero,*grounded", "true"),
                         R("Probe", "PRECISE_COLLISION", "Box,Wall,World,(1,0,0),*hitAt"),
+                        R("Hits", "CHARACTER_HIT_INFO", "Hero,*touched,none,none,none,none,none"),
                     },
                     States = new[] {
                         R("Obj", "Hero"),
@@ -53,6 +56,7 @@ namespace Tests.Nodes002
                         R("", "#响应", "Walk", "int", "0"),
                         R("", "#响应", "Ground", "bool", "true"),
                         R("", "#响应", "Probe", "bool", "true"),
+                        R("", "#响应", "Hits", "bool", "false"),
                         R("", "S", "int", "0", "ActiveTrigger==\"Obj.Go\"", "state>Obj.S + 1", "Obj.Walk>1"),
                     },
                 }.Load(data);
@@ -61,6 +65,7 @@ namespace Tests.Nodes002
                 Assert.InRange(hero.transform.position.x, 4.4f, 4.6f);            // 3 units a second
                 Assert.Equal(1.5f, hero.transform.position.y, 2);                  // held up by the ground
                 Assert.True((bool)Var("grounded"));
+                Assert.Null(Var("touched"));                                       // hit info switched off: the ground contacts are not recorded
                 // the box pushed along +x first touches the wall with its centre at x = -1
                 Vector3 hit = (Vector3)Var("hitAt");
                 Assert.True((hit - new Vector3(-1, 10, 0)).magnitude < 0.01f, "hit at " + hit);

@@ -422,11 +422,16 @@ namespace Blueprint.extension.Action
         }
 
         /// <summary>
-        /// On each call, copies every field of the contact into the six targets in a fixed order,
-        /// whether or not a slot was bound. Unbound slots write into their private placeholders.
+        /// On each call while _switch is on, copies every field of the contact into the six targets
+        /// in a fixed order, whether or not a slot was bound. Unbound slots write into their private
+        /// placeholders. While _switch is off, the contact is ignored.
         /// </summary>
         void HitInfoListener(ControllerColliderHit hit)
         {
+            if (!_switch)
+            {
+                return;
+            }
             _colliderGameObj.Value = hit.gameObject;
             // In Unity, point is the contact location in world space and normal is the surface
             // normal there. moveDirection and moveLength describe the Move call that produced the
