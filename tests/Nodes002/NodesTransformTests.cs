@@ -26,6 +26,7 @@ namespace Tests.Nodes002
                 GameObject ball = new GameObject("Ball");
                 GameObject eye = new GameObject("Eye");
                 GameObject turner = new GameObject("Turner");
+                GameObject tilter = new GameObject("Tilter");
                 new GameObject("Target").transform.position = new Vector3(10, 0, 0);
                 NodesProject p = new NodesProject
                 {
@@ -39,6 +40,8 @@ namespace Tests.Nodes002
                         R("Read", "GET_POSITION", "Box,World,vector3,*pos"),
                         // turn only, from zero rotation: 90 degrees at 45 a second
                         R("Turn", "RANDOM_MOVE", "Turner,1,45,Turner,(0,0,0),(0,90,0)", "true"),
+                        // a new x past 90 each update, y and z kept
+                        R("Tilt", "SET_RANDOM_ANGLE", "Tilter,Self,(95,100),old,old", "true"),
                     },
                     States = new[] {
                         R("Obj", "Cube"),
@@ -49,6 +52,7 @@ namespace Tests.Nodes002
                         R("", "#响应", "Look", "bool", "true"),
                         R("", "#响应", "Read", "bool", "true"),
                         R("", "#响应", "Turn", "bool", "true"),
+                        R("", "#响应", "Tilt", "bool", "true"),
                     },
                 };
                 p.Load(data);
@@ -68,6 +72,11 @@ namespace Tests.Nodes002
                 Engine.Frames(70);
                 Assert.Equal(90f, turner.transform.eulerAngles.y, 1);
                 Assert.False((bool)FrameworkFormula.GetStateVariable("P", "#响应.Obj.Turn").GetValue());
+                for (int i = 0; i < 2; i++)                                       // two updates in a row: each keeps the tilt about x alone
+                {
+                    Engine.Frames(1);
+                    Assert.InRange(Vector3.Angle(Vector3.forward, tilter.transform.forward), 94.9f, 100.1f);
+                }
             }
         }
 

@@ -88,21 +88,25 @@ namespace Blueprint.extension.Action
                 // the world eulerAngles.
                 if(_space == Space.Self)
                 {
+                    // While the rotation is still the one last written, a kept axis keeps the angle
+                    // written then: Unity may report an equivalent decomposition (for example x 100
+                    // reads back as (80, 180, 180)), which combined with a new angle would flip the
+                    // object.
+                    bool written = _tran.Value.transform.localRotation == Quaternion.Euler(_angleVector3Value);
                     if (_axisChoose[0])
                     {
                         _angleVector3Value.x = _xRange.GetValue();
                     }
-                    else
+                    else if (!written)
                     {
-                        // A kept axis reuses the angle Unity currently reports. Writing all three
-                        // back may yield a different but equivalent Euler decomposition.
+                        // Otherwise a kept axis reuses the angle Unity currently reports.
                         _angleVector3Value.x = _tran.Value.transform.localEulerAngles.x;
                     }
                     if (_axisChoose[1])
                     {
                         _angleVector3Value.y = _yRange.GetValue();
                     }
-                    else
+                    else if (!written)
                     {
                         _angleVector3Value.y = _tran.Value.transform.localEulerAngles.y;
                     }
@@ -110,7 +114,7 @@ namespace Blueprint.extension.Action
                     {
                         _angleVector3Value.z = _zRange.GetValue();
                     }
-                    else
+                    else if (!written)
                     {
                         _angleVector3Value.z = _tran.Value.transform.localEulerAngles.z;
                     }
@@ -120,11 +124,12 @@ namespace Blueprint.extension.Action
                 }
                 else
                 {
+                    bool written = _tran.Value.transform.rotation == Quaternion.Euler(_angleVector3Value);
                     if (_axisChoose[0])
                     {
                         _angleVector3Value.x = _xRange.GetValue();
                     }
-                    else
+                    else if (!written)
                     {
                         _angleVector3Value.x = _tran.Value.transform.eulerAngles.x;
                     }
@@ -132,7 +137,7 @@ namespace Blueprint.extension.Action
                     {
                         _angleVector3Value.y = _yRange.GetValue();
                     }
-                    else
+                    else if (!written)
                     {
                         _angleVector3Value.y = _tran.Value.transform.eulerAngles.y;
                     }
@@ -140,7 +145,7 @@ namespace Blueprint.extension.Action
                     {
                         _angleVector3Value.z = _zRange.GetValue();
                     }
-                    else
+                    else if (!written)
                     {
                         _angleVector3Value.z = _tran.Value.transform.eulerAngles.z;
                     }
