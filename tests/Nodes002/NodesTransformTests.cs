@@ -27,10 +27,15 @@ namespace Tests.Nodes002
                 GameObject eye = new GameObject("Eye");
                 GameObject turner = new GameObject("Turner");
                 GameObject tilter = new GameObject("Tilter");
+                GameObject plate = new GameObject("Plate");                       // turned and scaled: a vertex (1,0,0) lies at (10,0,-2)
+                plate.AddComponent<MeshFilter>().mesh = new Mesh { vertices = new[] { new Vector3(1, 0, 0) } };
+                plate.transform.position = new Vector3(10, 0, 0);
+                plate.transform.eulerAngles = new Vector3(0, 90, 0);
+                plate.transform.localScale = new Vector3(2, 2, 2);
                 new GameObject("Target").transform.position = new Vector3(10, 0, 0);
                 NodesProject p = new NodesProject
                 {
-                    Formulas = new[] { R("BlueVar"), R("pos", "vector3", "0,0,0") },
+                    Formulas = new[] { R("BlueVar"), R("pos", "vector3", "0,0,0"), R("corner", "vector3", "0,0,0") },
                     Actions = new[] {
                         R("Spin", "ROTATE", "Cube,(0,90,0),Self,false", "true"),
                         R("Move", "TRANSLATE", "Cube,(1,0,0),World,false"),
@@ -42,6 +47,7 @@ namespace Tests.Nodes002
                         R("Turn", "RANDOM_MOVE", "Turner,1,45,Turner,(0,0,0),(0,90,0)", "true"),
                         // a new x past 90 each update, y and z kept
                         R("Tilt", "SET_RANDOM_ANGLE", "Tilter,Self,(95,100),old,old", "true"),
+                        R("Corner", "GET_VERTEX_POSITION", "Plate,0,World,*corner"),
                     },
                     States = new[] {
                         R("Obj", "Cube"),
@@ -53,6 +59,7 @@ namespace Tests.Nodes002
                         R("", "#响应", "Read", "bool", "true"),
                         R("", "#响应", "Turn", "bool", "true"),
                         R("", "#响应", "Tilt", "bool", "true"),
+                        R("", "#响应", "Corner", "bool", "true"),
                     },
                 };
                 p.Load(data);
@@ -67,6 +74,7 @@ namespace Tests.Nodes002
                 Assert.Equal(4f, ball.transform.localScale.z);
                 Assert.Equal(90f, eye.transform.eulerAngles.y, 1);
                 Near(new Vector3(5, 6, 7), ((BlueVector3)BlueVarManager.GetBlueVar("pos")).Value);
+                Near(new Vector3(10, 0, -2), ((BlueVector3)BlueVarManager.GetBlueVar("corner")).Value);
                 Engine.Frames(58);                                                // about 1 s: half way round
                 Assert.InRange(turner.transform.eulerAngles.y, 40f, 50f);
                 Engine.Frames(70);

@@ -1,6 +1,6 @@
 /*
  * Copies one vertex of a mesh into a shared Vector3 variable, either in the mesh's own coordinates
- * or offset by the object's position. ParaParser resolves four parameters once: the object that
+ * or in world space through its transform. ParaParser resolves four parameters once: the object that
  * holds a MeshFilter (a scene name or a "*" variable), the vertex index (a literal or a "*" Int
  * variable), the "world"/"世界" flag, and the required "*" Vector3 output variable. Init and Active
  * turn a switch on or off from a bool or int state value. OnUpdate writes the vertex only while
@@ -250,10 +250,10 @@ namespace Blueprint.extension.Action
                 }
                 if (_isWorldAxis)
                 {
-                    // World mode adds only the object's world position to the mesh-space vertex;
-                    // the transform's rotation and scale are not applied. For example, position
-                    // (10,0,0) and vertex (0.5,1,0) give (10.5,1,0).
-                    _blueVec3.Value = _meshFilter.gameObject.transform.position + _meshFilter.mesh.vertices[_blueInt.Value];
+                    // World mode carries the mesh-space vertex through the object's transform:
+                    // scale, rotation, then position. For example, position (10,0,0) with no
+                    // rotation or scale and vertex (0.5,1,0) give (10.5,1,0).
+                    _blueVec3.Value = _meshFilter.gameObject.transform.TransformPoint(_meshFilter.mesh.vertices[_blueInt.Value]);
                 }
                 else
                 {
