@@ -1,6 +1,8 @@
 // Camera, light, material, highlight and transparency nodes; application, scene and system nodes;
 // debug; speech (the stand-in speech program) — through a project loaded as Main loads it.
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using Blueprint.framework.impl;
 using Tests.Support;
 using UnityEngine;
@@ -55,6 +57,29 @@ namespace Tests.Nodes002
                 Assert.NotNull(cube.GetComponent<CompoundObjectController>());
                 Assert.Equal(0.5f, g.material.color.a, 3);
                 Assert.Same(r.sharedMaterial, BlueVarManager.GetBlueVar("mat").GetValue());   // a literal index
+
+                // a transparency written with a dot, loaded on a machine whose culture writes a decimal comma
+                Renderer pane = new GameObject("Pane").AddComponent<MeshRenderer>();
+                pane.material = new Material(Shader.Find("Standard"));
+                CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+                Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                try
+                {
+                    new NodesProject
+                    {
+                        Triggers = p.Triggers,
+                        Actions = new[] { R("Fade", "OBJ_Transparent", "Pane,0.25") },
+                        States = new[] { R("Obj", "Pane"), R("", "#响应", "Fade", "bool", "false"), R("", "#触发", "Go", "", "Obj.S"),
+                                         R("", "S", "bool", "false", "ActiveTrigger==\"Obj.Go\"", "state>true", "Obj.Fade>true") },
+                    }.Load(data, "Q");
+                    Engine.Frames(1);
+                }
+                finally
+                {
+                    Thread.CurrentThread.CurrentCulture = culture;
+                }
+                Assert.Empty(Engine.Errors());
+                Assert.Equal(0.25f, pane.material.color.a, 3);
             }
         }
 

@@ -172,9 +172,9 @@ namespace Blueprint.extension.Action
             {
                 try
                 {
-                    // float.Parse follows the current culture's number format, and any parse
-                    // failure is caught and reported as a non-float parameter.
-                    _transparentValue.Value = float.Parse(para_array[1]);
+                    // The literal is read with a dot decimal whatever the machine's culture, and any
+                    // parse failure is caught and reported as a non-float parameter.
+                    _transparentValue.Value = float.Parse(para_array[1], System.Globalization.CultureInfo.InvariantCulture);
                 }
                 catch
                 {
