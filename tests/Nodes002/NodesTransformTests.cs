@@ -107,7 +107,8 @@ namespace Tests.Nodes002
                 NodesProject p = new NodesProject
                 {
                     Formulas = new[] { R("BlueVar"), R("found", "gameobject", ""), R("deep", "gameobject", ""),
-                                       R("made", "gameobject", "") },
+                                       R("made", "gameobject", ""), R("again", "float", "0") },
+                    Triggers = new[] { R("Again", "FLOAT_COMPARE", "*again,0,0,>") },
                     Actions = new[] {
                         R("Parent", "SET_PARENT", "(Child),Root"),
                         R("Find", "FIND", "Root,false,*found"),
@@ -132,6 +133,8 @@ namespace Tests.Nodes002
                         R("", "#响应", "Kill", "bool", "true"),
                         R("", "#响应", "Empty", "bool", "true"),
                         R("", "#响应", "Make", "bool", "true"),
+                        R("", "#触发", "Again", "", "Obj.S"),
+                        R("", "S", "bool", "false", "ActiveTrigger==\"Obj.Again\"", "state>true", "Obj.Make>true"),
                     },
                 };
                 p.Load(data);
@@ -147,6 +150,12 @@ namespace Tests.Nodes002
                 Assert.True(old == null);
                 Assert.True(box == null);
                 Assert.All(kept, k => Assert.True(k != null && k.transform.parent == null));   // every child was detached first
+                Assert.Same(GameObject.Find("Crate1"), ((BlueGameObject)BlueVarManager.GetBlueVar("made")).Value);
+                Object.Destroy(GameObject.Find("Crate1"));                        // the copy is gone, then made again
+                Engine.Frames(1);
+                ((BlueFloat)BlueVarManager.GetBlueVar("again")).Value = 1;
+                Engine.Frames(1);
+                Assert.Empty(Engine.Errors());
                 Assert.Same(GameObject.Find("Crate1"), ((BlueGameObject)BlueVarManager.GetBlueVar("made")).Value);
             }
         }

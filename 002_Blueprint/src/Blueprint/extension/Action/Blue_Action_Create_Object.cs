@@ -3,8 +3,8 @@
  * state switches on, and can rename the copy. ParaParser loads the prefab once, from a literal
  * path or a "*"-prefixed BlueString. It also parses the name, position and rotation and an
  * optional receiving BlueGameObject variable. Init and Active read the bool and, when it is true,
- * instantiate what _blueObj holds and store the copy back in _blueObj and in the receiving
- * variable.
+ * instantiate the prefab that _blueObj holds and store the copy in the receiving variable, so
+ * each copy is made from the prefab.
  */
 #pragma warning disable 0168
 using System;
@@ -203,12 +203,12 @@ namespace Blueprint.@extension.Action
                 // a quarter turn about the y axis.
                 Quaternion temp = Quaternion.Euler(_rotation.Value);
                 // Instantiate places the copy at the parsed world position with that rotation, and
-                // the copy replaces _blueObj's value and the receiving variable's.
-                _receiveObj.Value = _blueObj.Value = UnityEngine.Object.Instantiate(_blueObj.Value, _position.Value, temp);
+                // the copy replaces the receiving variable's value; _blueObj keeps the prefab.
+                _receiveObj.Value = UnityEngine.Object.Instantiate(_blueObj.Value, _position.Value, temp);
                 if (_setName)
                 {
                     // The rename runs only when a name was parsed.
-                    _blueObj.Value.name = _name.Value;
+                    _receiveObj.Value.name = _name.Value;
                 }
             }
         }
@@ -225,10 +225,10 @@ namespace Blueprint.@extension.Action
             if (_switch)
             {
                 Quaternion temp = Quaternion.Euler(_rotation.Value);
-                _receiveObj.Value = _blueObj.Value = UnityEngine.Object.Instantiate(_blueObj.Value, _position.Value, temp);
+                _receiveObj.Value = UnityEngine.Object.Instantiate(_blueObj.Value, _position.Value, temp);
                 if (_setName)
                 {
-                    _blueObj.Value.name = _name.Value;
+                    _receiveObj.Value.name = _name.Value;
                 }
             }
 
