@@ -109,6 +109,7 @@ namespace Tests.Nodes002
         [InlineData("KEY_DOWN", "NotAKey", "KEY_DOWN|键盘按下")]
         [InlineData("FLOAT_APPROXIMATELY", "1,1,Maybe", "FLOAT_APPROXIMATELY|浮点数等于")]
         [InlineData("OBJECT_COMPARE", "Host,Nope,None,true", "OBJECT_COMPARE|通用对象比较")]
+        [InlineData("GET_MATERIAL", "*nothing,0,true,*nothing", "GET_MATERIAL|获取材质球")]
         public void WrongParameter_GivesTheNodesOwnError(string type, string parameters, string id)
         {
             Engine.Reset();
@@ -119,6 +120,7 @@ namespace Tests.Nodes002
                 NodesProject p = new NodesProject
                 {
                     States = new[] { R("Obj", "Host"), trigger ? R("", "#触发", "N") : R("", "#响应", "N", "bool", "true") },
+                    Formulas = new[] { R("BlueVar"), R("nothing", "gameobject", "") },   // a variable that holds no object yet
                 };
                 if (trigger) p.Triggers = new[] { R("N", type, parameters) };
                 else p.Actions = new[] { R("N", type, parameters) };

@@ -76,7 +76,7 @@ namespace Blueprint.extension.Action
 					IBlueVar var = BlueVarManager.GetBlueVar(para_array[0].Substring(1));
 					if (var.GetType() == typeof(BlueGameObject))
 					{
-						_renderer = ((BlueGameObject)var).Value.GetComponent<Renderer>();
+						_renderer = ((BlueGameObject)var).Value ? ((BlueGameObject)var).Value.GetComponent<Renderer>() : null;
 						if (!_renderer)
 						{
 							Debug.LogError("GET_MATERIAL|获取材质球 响应传入参数格式错误： " + para_array[0] +
