@@ -68,8 +68,9 @@ namespace Tests.Nodes002
                     new NodesProject
                     {
                         Triggers = p.Triggers,
-                        Actions = new[] { R("Fade", "OBJ_Transparent", "Pane,0.25") },
+                        Actions = new[] { R("Fade", "OBJ_Transparent", "Pane,0.25"), R("Tip", "SET_RANDOM_ANGLE", "Pane,Self,(0.5,0.5),old,old") },
                         States = new[] { R("Obj", "Pane"), R("", "#响应", "Fade", "bool", "false"), R("", "#触发", "Go", "", "Obj.S"),
+                                         R("", "#响应", "Tip", "bool", "true"),
                                          R("", "S", "bool", "false", "ActiveTrigger==\"Obj.Go\"", "state>true", "Obj.Fade>true") },
                     }.Load(data, "Q");
                     Engine.Frames(1);
@@ -80,6 +81,7 @@ namespace Tests.Nodes002
                 }
                 Assert.Empty(Engine.Errors());
                 Assert.Equal(0.25f, pane.material.color.a, 3);
+                Assert.Equal(0.5f, pane.transform.localEulerAngles.x, 2);
             }
         }
 

@@ -287,9 +287,9 @@ namespace Blueprint.extension.Action
                     float firstPara = 0;
                     try
                     {
-                        // float.Parse uses the current culture and throws on bad text. In that
-                        // case nothing is stored, because AddFirst comes after the parse.
-                        firstPara = float.Parse(axisPara[0]);
+                        // float.Parse reads a dot decimal whatever the culture and throws on bad
+                        // text. In that case nothing is stored, because AddFirst comes after the parse.
+                        firstPara = float.Parse(axisPara[0], System.Globalization.CultureInfo.InvariantCulture);
                         blue_range.AddFirst(firstPara);
                     }
                     catch
@@ -325,7 +325,7 @@ namespace Blueprint.extension.Action
                     float secondPara = 0;
                     try
                     {
-                        secondPara = float.Parse(axisPara[1]);
+                        secondPara = float.Parse(axisPara[1], System.Globalization.CultureInfo.InvariantCulture);
                         blue_range.AddSecond(secondPara);
                         
                     }
