@@ -68,6 +68,10 @@ namespace Tests.Motion003
                     R("1", "1", "ToolHighlighting", "0", "true", "false", "1", "true", "255,0,0"));
                 Assert.True(Parse("PROGRAM", light[0], motions));              // no end-colour column: the default stays
                 Assert.Equal(Color.yellow, ((FunctionMotion)motions[0]).endColor);
+                BlueTable highlight = Table("PROGRAM", R("序号", "ID", "类型", "组", "", ""),
+                    R("1", "1", "HighLightByChangeMats", "Pump", "Red", "true"));
+                Assert.False(Parse("PROGRAM", highlight[0], motions));          // Pump is not in the scene
+                Assert.Contains(Engine.Errors(), e => e.Contains("物体Pump在场景中不存在"));
             }
         }
 

@@ -3,8 +3,8 @@
  * gives the highlight material, and column 5 says whether to add or remove the highlight.
  * Materials are loaded with Resources.Load from the _Sketch folder of MotionPlatformData.projectName. The
  * old and new material names and the flag are packed into valueList, the motion is queued, and in
- * editor CreateState mode one state entry is sent through the ReflectionManager. The method always
- * returns true, and input problems are only logged.
+ * editor CreateState mode one state entry is sent through the ReflectionManager. An object not in
+ * the scene is logged and the row returns false; other input problems are only logged.
  */
 using System.Collections.Generic;
 using Blueprint.Data;
@@ -28,6 +28,7 @@ namespace Motion.MotionPlatform
             if(motion_Program.highlightOBJ == null) 
             {
                 Debug.LogError("切换材质高亮里面物体" + obj_name + "在场景中不存在");
+                return false;
             }
 			// One entry, such as Red, is a single material name. Two entries, such as 1,Red, are a
 			// material slot index followed by a material name.
