@@ -72,6 +72,12 @@ namespace Tests.Motion003
                     R("1", "1", "HighLightByChangeMats", "Pump", "Red", "true"));
                 Assert.False(Parse("PROGRAM", highlight[0], motions));          // Pump is not in the scene
                 Assert.Contains(Engine.Errors(), e => e.Contains("物体Pump在场景中不存在"));
+                Obj("Screen", Vector3.zero, typeof(MeshRenderer)).GetComponent<Renderer>().material = new Material("");
+                highlight = Table("PROGRAM", R("序号", "ID", "类型", "组", "", ""),
+                    R("1", "1", "HighLightByChangeMats", "Screen", "Red", "true"), R("2", "2", "HighLightByChangeMats", "Screen", "0,1,Red", "true"));
+                Assert.False(Parse("PROGRAM", highlight[0], motions));          // no material Red
+                Assert.False(Parse("PROGRAM", highlight[1], motions));          // three entries
+                Assert.Contains(Engine.Errors(), e => e.Contains("材质0,1,Red不存在或填写错误"));
             }
         }
 

@@ -4,7 +4,8 @@
  * Materials are loaded with Resources.Load from the _Sketch folder of MotionPlatformData.projectName. The
  * old and new material names and the flag are packed into valueList, the motion is queued, and in
  * editor CreateState mode one state entry is sent through the ReflectionManager. An object not in
- * the scene is logged and the row returns false; other input problems are only logged.
+ * the scene, a material not found or a material cell of more than two entries is logged and the
+ * row returns false; other input problems are only logged.
  */
 using System.Collections.Generic;
 using Blueprint.Data;
@@ -59,6 +60,12 @@ namespace Motion.MotionPlatform
                 materials[int.Parse(mats_names[0])] = material;
                 motion_Program.colorMaterials = materials;
             }
+			// A material not found leaves a null in the array, and more than two entries leave no array.
+			if(motion_Program.colorMaterials == null || System.Array.IndexOf(motion_Program.colorMaterials, null) >= 0)
+			{
+				Debug.LogError("切换材质高亮里面材质" + data_row[4].ToString() + "不存在或填写错误");
+				return false;
+			}
 			
 			motion_Program.isHighlight = false;
 			// Any text other than true, in any case, leaves isHighlight false, which makes Init
