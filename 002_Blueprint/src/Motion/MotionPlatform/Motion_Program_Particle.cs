@@ -20,8 +20,9 @@ namespace Motion.MotionPlatform
     {
 
         /// <summary>
-        /// Every problem here is logged, but the row is still accepted. A missing object leaves obj
-        /// null, and an unparsable number falls back to 0 because TryParse writes 0 on failure.
+        /// A missing object is logged and the row is refused. Every other problem here is logged,
+        /// but the row is still accepted: an unparsable number falls back to 0 because TryParse
+        /// writes 0 on failure.
         /// </summary>
         public bool InfoGet(Blueprint.Data.BlueTableRow data_row, string row_id, Blueprint.Data.BlueTable group_table, IList<IMotion> motion_list, IList<IList<IMotion>> complex_motion_list)
         {
@@ -37,6 +38,7 @@ namespace Motion.MotionPlatform
             if (particleOBJ == null)
             {
                 Debug.LogError(data_row.Pos(3) + "，粒子特效的物体名填写错误！");
+                return false;
             }
             motion_item.obj = particleOBJ;
 
