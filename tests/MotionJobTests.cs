@@ -287,6 +287,8 @@ namespace Tests.Motion003
                 string xls = data.StreamingAssets + "/Sketch/StateControl/StateControl.xls";
                 GameObject box = Obj("Box", Vector3.zero, typeof(MeshRenderer));
                 Light lamp = Obj("Lamp", Vector3.zero, typeof(Light)).GetComponent<Light>();
+                Renderer screen = Obj("Screen", Vector3.zero, typeof(MeshRenderer)).GetComponent<Renderer>();
+                screen.material = new Material("");
                 MotionPlatformData.IsStateContinuous = true;
                 File.WriteAllText(root + "CaseStateIndex.json", "");   // an empty index file reads as an empty index
                 CaseStateManager.EquipInit(root, xls);
@@ -294,6 +296,7 @@ namespace Tests.Motion003
                 states.ParaInitialize(root, "C/", xls);
                 states.AddState("C1", 3, "State_HideShow", "Box", new Hashtable { { "IsHide", true } });
                 states.AddState("C1", 3, "State_LightControl", "Lamp", new Hashtable { { "IsLightOn", false } });
+                states.AddState("C1", 3, "State_VedioOnOBJ", "Screen", new Hashtable { { "VedioName", "clip" }, { "IsPlay", true }, { "IsLoop", false } });
 
                 CaseStateManager.TaskName = "Case1";
                 CaseStateManager.CaseInit(false);
@@ -306,6 +309,7 @@ namespace Tests.Motion003
                 CaseStateManager.CaseInit(true);
                 Assert.True(box.GetComponent<Renderer>().enabled);
                 Assert.True(lamp.enabled);
+                Assert.NotNull(screen.GetComponent<VedioOnOBJ>());                  // the case start's video entry: none playing
                 Assert.Empty(Engine.Errors());
 
                 // A state whose object is not in the scene is recorded, then restored with a logged error.

@@ -117,9 +117,9 @@ namespace Motion.StateControl
                     }
                 }
                 Hashtable state_para = new Hashtable() ;
-                state_para.Add("VedioName", state_para["VedioName"]);
-                state_para.Add("IsPlay", Convert.ToBoolean(state_para["IsPlay"]));
-                state_para.Add("IsLoop", Convert.ToBoolean(state_para["IsLoop"]));
+                state_para.Add("VedioName", string.Empty);
+                state_para.Add("IsPlay", false);
+                state_para.Add("IsLoop", false);
                 // The three-key table is stored in the case data under the object's name.
                 case_data.AddData(state_value, state_para);
 
