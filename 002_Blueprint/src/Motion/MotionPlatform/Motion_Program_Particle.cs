@@ -57,7 +57,7 @@ namespace Motion.MotionPlatform
             string sizeCompute = data_row[5].ToString();
             // A leading $ marks a variable, e.g. "$Size" reads variable Size and records it under
             // StartSize; the direct cast needs the variable to hold a boxed float.
-            if (sizeCompute[0] == '$')//大小填写的是变量的形式
+            if (sizeCompute.Length > 0 && sizeCompute[0] == '$')//大小填写的是变量的形式
             {
                 size = (float)VariableManager.GetValue(sizeCompute.Substring(1));
                 motion_item.dicRelatedVars.Add("StartSize", sizeCompute.Substring(1));
@@ -73,7 +73,7 @@ namespace Motion.MotionPlatform
             //重力影响填写
             float gravity = 0.0f;
             sizeCompute = data_row[6].ToString();
-            if (sizeCompute[0] == '$')//大小填写的是变量的形式
+            if (sizeCompute.Length > 0 && sizeCompute[0] == '$')//大小填写的是变量的形式
             {
                 // Gravity goes through ToString and float.Parse instead of a cast, so any numeric
                 // variable type converts.
@@ -90,7 +90,7 @@ namespace Motion.MotionPlatform
             //速度填写
             float rate = 0.0f;
             sizeCompute = data_row[7].ToString();
-            if (sizeCompute[0] == '$')//大小填写的是变量的形式
+            if (sizeCompute.Length > 0 && sizeCompute[0] == '$')//大小填写的是变量的形式
             {
                 // Rate uses a direct cast like size, so its variable must also hold a boxed float.
                 rate = (float)VariableManager.GetValue(sizeCompute.Substring(1));
