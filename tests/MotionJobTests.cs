@@ -269,6 +269,13 @@ namespace Tests.Motion003
                 play.SetState("C1", 6);
                 play.SetState("C1", 6);
                 Assert.Contains(Engine.Errors(), e => e.Contains("State_Transparent"));
+
+                // A particle state from an empty gravity cell is logged at the jump, and the rest is set.
+                ParticleSystem smoke = Obj("Smoke", Vector3.zero, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
+                play.AddState("C1", 7, "State_Particle", "Smoke", new Hashtable { { "IsEmit", true }, { "Size", "2" }, { "Gravity", "" }, { "Rate", "30" } });
+                play.SetState("C1", 8);
+                Assert.Equal(2f, smoke.main.startSize.constant);
+                Assert.Contains(Engine.Errors(), e => e.Contains("粒子特效的重力影响填写错误"));
             }
         }
 

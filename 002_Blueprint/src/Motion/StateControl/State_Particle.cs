@@ -70,8 +70,8 @@ namespace Motion.StateControl
                 if (is_right)
                 {
                     GameObject curGo = null;
-                    // Cached path: this runs without a try, so any exception below, such as an
-                    // empty Size string, reaches the caller.
+                    // Cached path: this runs without a try, so any exception below, such as a
+                    // null Size, reaches the caller.
                     if (CameraDic.TryGetValue(state_value, out curGo) && curGo != null)
                     {
                         #region 添加故障模块功能支持
@@ -89,9 +89,9 @@ namespace Motion.StateControl
                         float VarStartSize = 0; string VarStartSizeStr = hash_in_data["Size"].ToString();
                         // A leading '$' marks a variable. For "$Speed" the value is
                         // VariableManager.GetValue("Speed") and VarDictionary gets StartSize =
-                        // Speed; for "2.5", TryParse gives 2.5. A parse failure logs and leaves 0,
-                        // and an empty string throws on the index check.
-                        if (VarStartSizeStr[0] == '$')
+                        // Speed; for "2.5", TryParse gives 2.5. A parse failure, an empty string
+                        // included, logs and leaves 0.
+                        if (VarStartSizeStr.Length > 0 && VarStartSizeStr[0] == '$')
                         {
                             VarStartSize = (float)VariableManager.GetValue(VarStartSizeStr.Substring(1));
                             VarDictionary.Add("StartSize", VarStartSizeStr.Substring(1));
@@ -99,7 +99,7 @@ namespace Motion.StateControl
                         else if (!float.TryParse(VarStartSizeStr, out VarStartSize)) { Debug.LogError(state_value + "粒子特效的大小填写错误！"); }
                         // Gravity follows the same rule as Size and feeds GravityMultiplier.
                         float VarGravityMultiplier = 0; string VarGravityMultiplierStr = hash_in_data["Gravity"].ToString();
-                        if (VarGravityMultiplierStr[0] == '$')
+                        if (VarGravityMultiplierStr.Length > 0 && VarGravityMultiplierStr[0] == '$')
                         {
                             VarGravityMultiplier = (float)VariableManager.GetValue(VarGravityMultiplierStr.Substring(1));
                             VarDictionary.Add("GravityMultiplier", VarGravityMultiplierStr.Substring(1));
@@ -107,7 +107,7 @@ namespace Motion.StateControl
                         else if (!float.TryParse(VarGravityMultiplierStr, out VarGravityMultiplier)) { Debug.LogError(state_value + "粒子特效的重力影响填写错误！"); }
                         // Rate follows the same rule as Size.
                         float VarRate = 0; string VarRateStr = hash_in_data["Rate"].ToString();
-                        if (VarRateStr[0] == '$')
+                        if (VarRateStr.Length > 0 && VarRateStr[0] == '$')
                         {
                             VarRate = (float)VariableManager.GetValue(VarRateStr.Substring(1));
                             VarDictionary.Add("Rate", VarRateStr.Substring(1));
@@ -140,21 +140,21 @@ namespace Motion.StateControl
 
                             Dictionary<string, string> VarDictionary = new Dictionary<string, string>();
                             float VarStartSize = 0; string VarStartSizeStr = hash_in_data["Size"].ToString();
-                            if (VarStartSizeStr[0] == '$')
+                            if (VarStartSizeStr.Length > 0 && VarStartSizeStr[0] == '$')
                             {
                                 VarStartSize = (float)VariableManager.GetValue(VarStartSizeStr.Substring(1));
                                 VarDictionary.Add("StartSize", VarStartSizeStr.Substring(1));
                             }
                             else if (!float.TryParse(VarStartSizeStr, out VarStartSize)) { Debug.LogError(state_value + "粒子特效的大小填写错误！"); }
                             float VarGravityMultiplier = 0; string VarGravityMultiplierStr = hash_in_data["Gravity"].ToString();
-                            if (VarGravityMultiplierStr[0] == '$')
+                            if (VarGravityMultiplierStr.Length > 0 && VarGravityMultiplierStr[0] == '$')
                             {
                                 VarGravityMultiplier = (float)VariableManager.GetValue(VarGravityMultiplierStr.Substring(1));
                                 VarDictionary.Add("GravityMultiplier", VarGravityMultiplierStr.Substring(1));
                             }
                             else if (!float.TryParse(VarGravityMultiplierStr, out VarGravityMultiplier)) { Debug.LogError(state_value + "粒子特效的重力影响填写错误！"); }
                             float VarRate = 0; string VarRateStr = hash_in_data["Rate"].ToString();
-                            if (VarRateStr[0] == '$')
+                            if (VarRateStr.Length > 0 && VarRateStr[0] == '$')
                             {
                                 VarRate = (float)VariableManager.GetValue(VarRateStr.Substring(1));
                                 VarDictionary.Add("Rate", VarRateStr.Substring(1));
@@ -312,21 +312,21 @@ namespace Motion.StateControl
 
                     Dictionary<string, string> VarDictionary = new Dictionary<string, string>();
                     float VarStartSize = 0; string VarStartSizeStr = hash_in_data["Size"].ToString();
-                    if (VarStartSizeStr[0] == '$')
+                    if (VarStartSizeStr.Length > 0 && VarStartSizeStr[0] == '$')
                     {
                         VarStartSize = (float)VariableManager.GetValue(VarStartSizeStr.Substring(1));
                         VarDictionary.Add("StartSize", VarStartSizeStr.Substring(1));
                     }
                     else if (!float.TryParse(VarStartSizeStr, out VarStartSize)) { Debug.LogError(state_value + "粒子特效的大小填写错误！"); }
                     float VarGravityMultiplier = 0; string VarGravityMultiplierStr = hash_in_data["Gravity"].ToString();
-                    if (VarGravityMultiplierStr[0] == '$')
+                    if (VarGravityMultiplierStr.Length > 0 && VarGravityMultiplierStr[0] == '$')
                     {
                         VarGravityMultiplier = (float)VariableManager.GetValue(VarGravityMultiplierStr.Substring(1));
                         VarDictionary.Add("GravityMultiplier", VarGravityMultiplierStr.Substring(1));
                     }
                     else if (!float.TryParse(VarGravityMultiplierStr, out VarGravityMultiplier)) { Debug.LogError(state_value + "粒子特效的重力影响填写错误！"); }
                     float VarRate = 0; string VarRateStr = hash_in_data["Rate"].ToString();
-                    if (VarRateStr[0] == '$')
+                    if (VarRateStr.Length > 0 && VarRateStr[0] == '$')
                     {
                         VarRate = (float)VariableManager.GetValue(VarRateStr.Substring(1));
                         VarDictionary.Add("Rate", VarRateStr.Substring(1));
@@ -356,21 +356,21 @@ namespace Motion.StateControl
 
                         Dictionary<string, string> VarDictionary = new Dictionary<string, string>();
                         float VarStartSize = 0; string VarStartSizeStr = hash_in_data["Size"].ToString();
-                        if (VarStartSizeStr[0] == '$')
+                        if (VarStartSizeStr.Length > 0 && VarStartSizeStr[0] == '$')
                         {
                             VarStartSize = (float)VariableManager.GetValue(VarStartSizeStr.Substring(1));
                             VarDictionary.Add("StartSize", VarStartSizeStr.Substring(1));
                         }
                         else if (!float.TryParse(VarStartSizeStr, out VarStartSize)) { Debug.LogError(state_value + "粒子特效的大小填写错误！"); }
                         float VarGravityMultiplier = 0; string VarGravityMultiplierStr = hash_in_data["Gravity"].ToString();
-                        if (VarGravityMultiplierStr[0] == '$')
+                        if (VarGravityMultiplierStr.Length > 0 && VarGravityMultiplierStr[0] == '$')
                         {
                             VarGravityMultiplier = (float)VariableManager.GetValue(VarGravityMultiplierStr.Substring(1));
                             VarDictionary.Add("GravityMultiplier", VarGravityMultiplierStr.Substring(1));
                         }
                         else if (!float.TryParse(VarGravityMultiplierStr, out VarGravityMultiplier)) { Debug.LogError(state_value + "粒子特效的重力影响填写错误！"); }
                         float VarRate = 0; string VarRateStr = hash_in_data["Rate"].ToString();
-                        if (VarRateStr[0] == '$')
+                        if (VarRateStr.Length > 0 && VarRateStr[0] == '$')
                         {
                             VarRate = (float)VariableManager.GetValue(VarRateStr.Substring(1));
                             VarDictionary.Add("Rate", VarRateStr.Substring(1));
