@@ -74,6 +74,9 @@ public class Knowledge : MonoBehaviour
         ///////获取程序地址
         RegistryKey currentUser = Registry.LocalMachine;
         software = currentUser.OpenSubKey(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\CAX立体词典学习软件", false);
+        if (software == null) {
+            return;
+        }
         // DisplayIcon holds the executable path that Application.OpenURL launches.
         string softdir = software.GetValue("DisplayIcon").ToString();
         Application.OpenURL(softdir);
