@@ -1047,7 +1047,7 @@ public class MotionCoroutine : MonoBehaviour
                         if (Motion_Data.IsAutoTime)
                         {
                             int index = 0;
-                            while (index <= MotionPlatformData.mainRowNumber)
+                            while (index <= j)
                             {
                                 MotionPlatformData.mainRowNumber = index;
                                 if (_motion_data_set[Motion_Data.TeachTable][index][14].ToString().ToUpper() == "TRIGGER")

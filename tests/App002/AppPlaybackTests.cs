@@ -62,7 +62,7 @@ namespace Tests.App002
         /// records where the task's objects (ObjectName.xls) stand before each row. Then, playing:
         /// jumping to row 3 puts Box where row 3 starts; pausing holds it, resuming moves it on; a
         /// faster speed shortens what is left of the row; stopping finishes the step that plays and ends
-        /// the run there.
+        /// the run there. Last, an editor auto-time run writes each row's time into its own row.
         /// </summary>
         [Fact]
         public void Controls_JumpPauseResumeSpeedStop()
@@ -119,6 +119,28 @@ namespace Tests.App002
                 Tests.Motion003.MotionLesson.Near(new Vector3(4, 0, 0), box.transform.position);
                 Engine.Frames(60);
                 Tests.Motion003.MotionLesson.Near(new Vector3(4, 0, 0), box.transform.position);
+
+                // editor auto-time with the control-point editor on (which reads MAIN column 14): each row's time goes to its own row
+                System.IO.File.Delete(task + "/C/C1.xls");
+                string[] more = { "", "", "", "", "", "", "" };
+                Table(task, "C1", new[] { R("1", "M1", "", "", "", "EXCEL@1", "", "").Concat(more).ToArray(), R("2", "M2", "", "", "", "EXCEL@2", "", "").Concat(more).ToArray(), R("3", "M3", "", "", "", "EXCEL@3", "", "").Concat(more).ToArray() },
+                    Sheet("Group", R("组", "G0"), R("", "Box")),
+                    Sheet("EXCEL", ExcelTitle,
+                        R("1", "1", "0", "SimpleMove", "", "2", "4,0,0", "", "", "", "", "", "", ""),
+                        R("2", "2", "0", "SimpleMove", "", "2", "0,4,0", "", "", "", "", "", "", ""),
+                        R("3", "3", "0", "SimpleMove", "", "2", "0,0,4", "", "", "", "", "", "", "")));
+                Motion_Data.isEditor = true;
+                Motion_Data.SpeedRate = 1f;
+                Motion_Data.IsAutoTime = true;
+                CPControler.isOn = true;
+                PictureControler.Picture.AutoTimeLabel = true;
+                functions.st_Manager.StartMotion(1, 2);
+                PlayToEnd();
+                Motion_Data.isEditor = false;
+                CPControler.isOn = false;
+                PictureControler.Picture.AutoTimeLabel = false;
+                Blueprint.Data.BlueTable main = new NewExcelOperator().ExcelReader(task + "/C/C1.xls", "MAIN");
+                Assert.Equal(new[] { "2", "4", "6" }, new[] { main[0][7], main[1][7], main[2][7] });
             }
         }
 
