@@ -39,7 +39,7 @@ public class MouseDownTrigger : TriggerInfo
 	/// </summary>
 	bool _isDragAllow;
 	/// <summary>
-	/// Stops a second delay thread from starting for the same step; only InfoGet resets it.
+	/// Stops a second delay coroutine from starting for the same step; only InfoGet resets it.
 	/// </summary>
 	bool mouseDownThreadStarted = false;
 	float _keyHoldStart = -1;
@@ -217,17 +217,17 @@ public class MouseDownTrigger : TriggerInfo
             }
         }
         TriggerManager.triggerUnitList.Add(tempUnit);
-		// Reset for each step so that the next delayed click can start a thread.
+		// Reset for each step so that the next delayed click can start a coroutine.
 		mouseDownThreadStarted = false;
     }
 
     /// <summary>
-    /// Runs on a worker thread. It sleeps for the limit in seconds (a limit of 2 gives 2000 ms),
-    /// then tests the click and clears the limit.
+    /// Runs as a coroutine on the main thread. It waits for the limit in seconds (a limit of 2
+    /// gives 2 s), then tests the click and clears the limit.
     /// </summary>
-    void MouseDownThread(object tmpTime)
+    System.Collections.IEnumerator MouseDownThread(object tmpTime)
     {
-        System.Threading.Thread.Sleep((int)(1000*float.Parse(tmpTime.ToString())));
+        yield return new WaitForSeconds(float.Parse(tmpTime.ToString()));
         MouseEvent(tempUnit);
         TriggerManager._triggerLimitTime = 0;
     }
@@ -248,14 +248,13 @@ public class MouseDownTrigger : TriggerInfo
                         // key.
                         if (current_event.button.ToString() == tempUnit.TriggerKey[0])
                         {
-							// A positive limit delays the check by that many seconds on a separate
-							// thread instead of testing at once.
+							// A positive limit delays the check by that many seconds in a coroutine
+							// instead of testing at once.
 							if (TriggerManager._triggerLimitTime > 0)
 							{
 								if(!mouseDownThreadStarted)
 								{
-                                    System.Threading.Thread delayThread = new System.Threading.Thread(MouseDownThread);
-                                    delayThread.Start(TriggerManager._triggerLimitTime);
+                                    StartCoroutine(MouseDownThread(TriggerManager._triggerLimitTime));
                                     mouseDownThreadStarted = true;
 								}
 							}
@@ -303,8 +302,7 @@ public class MouseDownTrigger : TriggerInfo
                     {
                         if (!mouseDownThreadStarted)
                         {
-                            System.Threading.Thread delayThread = new System.Threading.Thread(MouseDownThread);
-                            delayThread.Start(TriggerManager._triggerLimitTime);
+                            StartCoroutine(MouseDownThread(TriggerManager._triggerLimitTime));
                             mouseDownThreadStarted = true;
                         }
                     }
@@ -403,8 +401,7 @@ public class MouseDownTrigger : TriggerInfo
                         {
                             if (!mouseDownThreadStarted)
                             {
-                                System.Threading.Thread delayThread = new System.Threading.Thread(MouseDownThread);
-                                delayThread.Start(TriggerManager._triggerLimitTime);
+                                StartCoroutine(MouseDownThread(TriggerManager._triggerLimitTime));
                                 mouseDownThreadStarted = true;
                             }
                         }

@@ -40,7 +40,7 @@ namespace Tests.App002
         /// <summary>
         /// A trigger row holds the guide: row 2's tip is shown and spoken and its MOUSEDOWN trigger on Box stays
         /// live (a click on another object does not end it) until the host's click on Box; then row 3 hides the tip
-        /// and the guide finishes.
+        /// and the guide finishes. A click step with a delay ends that long after the click.
         /// </summary>
         [Fact]
         public void GuideTriggerRow_WaitsForTheClickOnItsObject_ThenTheGuideFinishes()
@@ -66,6 +66,17 @@ namespace Tests.App002
                 Until(() => Finished(functions.st_basicOperate));
                 Assert.True(Finished(functions.st_basicOperate), Errors());
                 Assert.False(MotionPlatformData.triggerPlay);
+
+                // a click step with a delay of 0.5 (its ninth column) ends that long after the click, on the game's clock
+                foreach (string file in new[] { "_项目配置/下拉层级菜单.xls", "_新手上路/BP_OBJOperation.xls" }) System.IO.File.Delete(data.Root + "/Resources/_Sketch/P1/" + file);
+                Guide(data, new[] { R("1", "M1", "", "", "TRIGGER@1"), R("2", "M2", "", "", "") }, new string[0][], new[] { R("1", "1", "MOUSEDOWN", "", "0", "Box", "", "", "0.5") });
+                functions.Hierarchy("BasicOperation", "BasicOperation", "新手上路");
+                Until(() => MotionPlatformData.triggerPlay);
+                Click(box);
+                Engine.Frames(20);
+                Assert.True(MotionPlatformData.triggerPlay);
+                Engine.Frames(20);
+                Assert.False(MotionPlatformData.triggerPlay, Errors());
             }
         }
 
