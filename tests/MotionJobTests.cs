@@ -362,6 +362,20 @@ namespace Tests.Motion003
                 Near(Vector3.zero, box.transform.position);
                 Near(new Vector3(0, 1, 0), lid.transform.position);
                 Assert.Empty(Engine.Errors());
+
+                // "Arm1" moved at column 3 and "Arm" at column 13 keep their own records.
+                GameObject arm = Obj("Arm", Vector3.zero);
+                GameObject arm1 = Obj("Arm1", Vector3.zero);
+                List<string> arms = new List<string> { "Arm", "Arm1" };
+                Dictionary<string, Transform> armObjects = new Dictionary<string, Transform> { { "Arm", arm.transform }, { "Arm1", arm1.transform } };
+                writer.LocationWrite(arms, armObjects, "C2", 2, 2, root, true);
+                arm1.transform.position = new Vector3(3, 0, 0);
+                writer.LocationWrite(arms, armObjects, "C2", 3, 2, root, true);
+                arm.transform.position = new Vector3(5, 0, 0);
+                writer.LocationWrite(arms, armObjects, "C2", 13, 12, root, true);
+                reader.LocationSet(arms, armObjects, "C2", 3, root);
+                Near(new Vector3(3, 0, 0), arm1.transform.position);
+                Near(Vector3.zero, arm.transform.position);
             }
         }
 

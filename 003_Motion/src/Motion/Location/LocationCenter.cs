@@ -30,8 +30,8 @@ namespace Motion.Location {
         /// </summary>
         public Dictionary<int, LocationChain> DynamicLocationChain = new Dictionary<int, LocationChain>();
         /// <summary>
-        /// Keyed by object name with the column number appended, so "Box" recorded at column 5 is
-        /// stored under "Box5".
+        /// Keyed by object name with "_" and the column number appended, so "Box" recorded at
+        /// column 5 is stored under "Box_5".
         /// </summary>
         public Dictionary<string, LocationUnit> DynamicRecorder = new Dictionary<string, LocationUnit>();
         /// <summary>
@@ -113,9 +113,9 @@ namespace Motion.Location {
                 dynamic_index = DynamicLocationChain[last_index].IndexDic[name_key];
             }
             // With no pointer, dynamic_index stays -1 and the loop steps back column by column.
-            // Example: column 5 has no pointer, column 3 points to 3 and "Box3" exists, so that
+            // Example: column 5 has no pointer, column 3 points to 3 and "Box_3" exists, so that
             // record is returned with dynamic_index 3.
-            while (!DynamicRecorder.ContainsKey(ChangedObjRecorder[name_key] + dynamic_index.ToString()) && last_index != START_COL_NUM) {
+            while (!DynamicRecorder.ContainsKey(ChangedObjRecorder[name_key] + "_" + dynamic_index.ToString()) && last_index != START_COL_NUM) {
                 last_index = GetLastIndex(last_index, last_index - 1);
                 if (last_index <= START_COL_NUM) {
                     dynamic_index = -1;
@@ -131,7 +131,7 @@ namespace Motion.Location {
                 dynamic_index = -1;
                 return BaseLocationData[ChangedObjRecorder[name_key]];
             }
-            return DynamicRecorder[ChangedObjRecorder[name_key] + dynamic_index.ToString()];
+            return DynamicRecorder[ChangedObjRecorder[name_key] + "_" + dynamic_index.ToString()];
         }
 
         /// <summary>
@@ -175,7 +175,7 @@ namespace Motion.Location {
                                     DynamicLocationChain[table_col].IndexDic[t_key] = index;
                                 }
                                 if (last_i != index && last_i == table_col) {
-                                    DynamicRecorder.Remove(t_name + last_i.ToString());
+                                    DynamicRecorder.Remove(t_name + "_" + last_i.ToString());
                                 }
                             }
                         }
@@ -196,8 +196,8 @@ namespace Motion.Location {
                         // record is kept.
                         GetLastData(t_key, last_index, out index);
                         if (index == -1) {
-                            if (DynamicRecorder.ContainsKey(t_name + table_col.ToString())) {
-                                DynamicRecorder.Remove(t_name + table_col.ToString());
+                            if (DynamicRecorder.ContainsKey(t_name + "_" + table_col.ToString())) {
+                                DynamicRecorder.Remove(t_name + "_" + table_col.ToString());
                             }
                             DynamicLocationChain[table_col].IndexDic.Remove(t_key);
                         }
@@ -310,11 +310,11 @@ namespace Motion.Location {
         /// entry changes even though the indexer returns a struct copy.
         /// </summary>
         private void AddNewRecorder(string name, Transform trans, int table_col, int name_index) {
-            if (DynamicRecorder.ContainsKey(name + table_col.ToString())) {
-                DynamicRecorder[name + table_col.ToString()].SetNewTrans(trans);
+            if (DynamicRecorder.ContainsKey(name + "_" + table_col.ToString())) {
+                DynamicRecorder[name + "_" + table_col.ToString()].SetNewTrans(trans);
                 return;
             }
-            DynamicRecorder.Add(name + table_col.ToString(), new LocationUnit(trans));
+            DynamicRecorder.Add(name + "_" + table_col.ToString(), new LocationUnit(trans));
         }
 
         /// <summary>

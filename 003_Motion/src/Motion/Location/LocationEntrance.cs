@@ -2,7 +2,7 @@
  * Records the per-column object positions of a table into "<table>NewLocation.json" and restores
  * them later. A LocationCenter holds three things: a baseline for every controlled object
  * (BaseLocationData), a chain for each column (DynamicLocationChain), and records per object and
- * column (DynamicRecorder, keyed by object name followed by column number). LocationWrite compares
+ * column (DynamicRecorder, keyed by object name, "_" and column number). LocationWrite compares
  * each object with the baseline and keeps only the objects that moved. LocationSet first resets
  * every object to the baseline and then applies the records that the column's chain points to.
  * Both methods reload the whole file when the path changes and otherwise work on the copy already
@@ -128,14 +128,14 @@ namespace Motion.Location
                         {
                             // Removes only the records this column owns, meaning those whose chain
                             // value equals table_col. DynamicRecorder keys are the object name
-                            // followed by the column, so "Arm" in column 5 is "Arm5".
+                            // followed by "_" and the column, so "Arm" in column 5 is "Arm_5".
                             foreach (int key in _locationData.DynamicLocationChain[table_col].IndexDic.Keys)
                             {
                                 if (_locationData.DynamicLocationChain[table_col].IndexDic[key] == table_col)
                                 {
-                                    if (_locationData.DynamicRecorder.ContainsKey(_locationData.ChangedObjRecorder[key] + table_col.ToString()))
+                                    if (_locationData.DynamicRecorder.ContainsKey(_locationData.ChangedObjRecorder[key] + "_" + table_col.ToString()))
                                     {
-                                        _locationData.DynamicRecorder.Remove(_locationData.ChangedObjRecorder[key] + table_col.ToString());
+                                        _locationData.DynamicRecorder.Remove(_locationData.ChangedObjRecorder[key] + "_" + table_col.ToString());
                                     }
                                 }
                             }
@@ -302,8 +302,8 @@ namespace Motion.Location
                         {
                             // The column stored in the chain, not table_col, picks the record. For
                             // example, object "Arm" with stored column 4 reads
-                            // DynamicRecorder["Arm4"].
-                            _key_name = _locationData.ChangedObjRecorder[key] + _locationData.DynamicLocationChain[table_col].IndexDic[key].ToString();
+                            // DynamicRecorder["Arm_4"].
+                            _key_name = _locationData.ChangedObjRecorder[key] + "_" + _locationData.DynamicLocationChain[table_col].IndexDic[key].ToString();
                             if (_locationData.DynamicRecorder.ContainsKey(_key_name))
                             {
                                 try
