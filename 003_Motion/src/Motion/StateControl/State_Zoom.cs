@@ -34,7 +34,7 @@ namespace Motion.StateControl
             Hashtable _state_para = new Hashtable();
             // Example: state_value "A~B" with scales (1,1,1) and (2,0.5,1) builds
             // "1,1,1~2,0.5,1~", and the trailing "~" is cut below to give "1,1,1~2,0.5,1". An
-            // object that is not found adds nothing to the string.
+            // object that is not found adds an empty part, so later scales keep their positions.
             string[] _obj_array = state_value.Split('~');
             string _zoom_value = "";
             for (int i = 0; i < _obj_array.Length; i++)
@@ -49,10 +49,11 @@ namespace Motion.StateControl
                 else
                 {
                     Debug.LogError("State_Zoom类结构中， " + _obj_array[i] + "，该物体在场景中不存在！");
+                    _zoom_value += "~";
                 }
             }
-            // When no object was found the string is empty, and this check keeps Substring from
-            // being called on it.
+            // Every name, found or not, ends its part with "~", so the string is not empty here;
+            // this check keeps Substring from ever being called on an empty one.
             if (_zoom_value.Length > 0)
             {
                 _zoom_value = _zoom_value.Substring(0, _zoom_value.Length - 1);
