@@ -277,14 +277,19 @@ namespace Tests.Motion003
                 Assert.Equal(2f, smoke.main.startSize.constant);
                 Assert.Contains(Engine.Errors(), e => e.Contains("粒子特效的重力影响填写错误"));
 
-                // A zoom over "Gone~Holder" recorded at the start, with Gone missing, gives Holder its own scale back.
+                // A zoom over "Gone~Holder~Shade" recorded at the start, with Gone missing and Shade hidden, gives
+                // Holder its own scale back and leaves Shade's alone once shown.
+                GameObject shade = Obj("Shade", Vector3.zero);
+                shade.SetActive(false);
                 StateManager zoom = new StateManager();
                 zoom.ParaInitialize(root, "C/", xls);
-                zoom.AddState("C1", 7, "State_Zoom", "Gone~Holder", new Hashtable { { "Value", "3,3,3~3,3,3" } });
+                zoom.AddState("C1", 7, "State_Zoom", "Gone~Holder~Shade", new Hashtable { { "Value", "3,3,3~3,3,3~3,3,3" } });
                 zoom.InitState("C1", 1);
                 holder.transform.localScale = new Vector3(4, 4, 4);
+                shade.SetActive(true);
                 zoom.SetState("C1", 2);
                 Assert.Equal(Vector3.one, holder.transform.localScale);
+                Assert.Equal(Vector3.one, shade.transform.localScale);
             }
         }
 

@@ -101,17 +101,17 @@ namespace Motion.StateControl
                     if(_i_obj != null)
                     {
                         Vector3 _i_value = Vector3.zero;
-                        // If a part does not parse, the error is logged, _i_value keeps its
-                        // Vector3.zero start value, and that value is still assigned below.
+                        // If a part does not parse, such as the empty part of an object not found
+                        // when recorded, the error is logged and the scale is left unchanged.
                         try
                         {
                             _i_value = new Vector3(float.Parse(_i_zoom_array[0]), float.Parse(_i_zoom_array[1]), float.Parse(_i_zoom_array[2]));
+                            _i_obj.transform.localScale = _i_value;
                         }
                         catch
                         {
                             Debug.LogError("State_Zoom类结构中， " + _obj_array[i] + "，该物体在场景中不存在！");
                         }
-                        _i_obj.transform.localScale = _i_value;
                     }
                     else
                     {
