@@ -269,6 +269,7 @@ namespace Tests.Motion003
                 play.SetState("C1", 6);
                 play.SetState("C1", 6);
                 Assert.Contains(Engine.Errors(), e => e.Contains("State_Transparent"));
+                play.InitState("C1", 1);                                  // the start record logs it too
 
                 // A particle state from an empty gravity cell is logged at the jump, and the rest is set.
                 ParticleSystem smoke = Obj("Smoke", Vector3.zero, typeof(ParticleSystem)).GetComponent<ParticleSystem>();

@@ -132,13 +132,13 @@ namespace Motion.StateControl
                 // Recording branch: resolve the object through the cache, falling back to
                 // GameObject.Find, before its alpha is read.
                 GameObject tempGameObject = null;
-                if (!TransparentDic.TryGetValue(state_value, out tempGameObject))
+                if (!TransparentDic.TryGetValue(state_value, out tempGameObject) || tempGameObject == null)
                 {
                     try
                     {
                         tempGameObject = GameObject.Find(state_value);
                         if (tempGameObject == null) throw new NullReferenceException(state_value);
-                        TransparentDic.Add(state_value, tempGameObject);
+                        TransparentDic[state_value] = tempGameObject;
                     }
                     catch
                     {
@@ -184,13 +184,13 @@ namespace Motion.StateControl
             }
 
             GameObject tempGameObject = null;
-            if (!TransparentDic.TryGetValue(state_value, out tempGameObject))
+            if (!TransparentDic.TryGetValue(state_value, out tempGameObject) || tempGameObject == null)
             {
                 try
                 {
                     tempGameObject = GameObject.Find(state_value);
                     if (tempGameObject == null) throw new NullReferenceException(state_value);
-                    TransparentDic.Add(state_value, tempGameObject);
+                    TransparentDic[state_value] = tempGameObject;
                 }
                 catch
                 {
