@@ -78,6 +78,9 @@ namespace Tests.Motion003
                 Assert.False(Parse("PROGRAM", highlight[0], motions));          // no material Red
                 Assert.False(Parse("PROGRAM", highlight[1], motions));          // three entries
                 Assert.Contains(Engine.Errors(), e => e.Contains("材质0,1,Red不存在或填写错误"));
+                Assert.True(Parse("PROGRAM", Table("PROGRAM", R("序号", "ID", "类型", "组", "", ""),
+                    R("1", "1", "ChangeMats", "Screen", "", "Glass"))[0], motions));  // no material Glass: logged
+                Assert.Contains(Engine.Errors(), e => e.Contains("Glass") && e.Contains("不存在"));
                 BlueTable particle = Table("PROGRAM", R("序号", "ID", "类型", "组", "", "", "", ""),
                     R("1", "1", "Particle", "Smoke", "true", "2", "0.5", "30"), R("2", "2", "Particle", "Screen", "true", "2", "", "30"));
                 Assert.True(Parse("PROGRAM", particle[1], motions));            // an empty gravity cell falls back to 0

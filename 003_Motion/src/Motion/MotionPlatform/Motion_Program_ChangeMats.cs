@@ -123,8 +123,9 @@ namespace Motion.MotionPlatform
                 newMotion.newMats.Add(temp);
                 // The i-th new material replaces the i-th matched slot: with matched indices [0,2]
                 // and "A#B", slot 0 becomes A and slot 2 becomes B. Extra names beyond the matches
-                // are kept in newMats but not placed.
-                if (i < chageIndex.Count)
+                // are kept in newMats but not placed, and so is a missing material, whose slot keeps
+                // its current name in the after-state list.
+                if (i < chageIndex.Count && temp != null)
                     tempMats[chageIndex[i]] = temp;
             }
 
