@@ -244,12 +244,14 @@ namespace Blueprint.framework.impl {
             Mesh newMesh;
             //整个模型的点中心，拆分出的每个mesh都平移同一个中心
             Vector3 sum = Vector3.zero;
-            for (int k = 0; k < facets.Count; k++) {
-                sum += facets[k].a / 1000f;
-                sum += facets[k].b / 1000f;
-                sum += facets[k].c / 1000f;
+            if (!is_serialized) {
+                for (int k = 0; k < facets.Count; k++) {
+                    sum += facets[k].a / 1000f;
+                    sum += facets[k].b / 1000f;
+                    sum += facets[k].c / 1000f;
+                }
+                sum /= facets.Count * 3;
             }
-            sum /= facets.Count * 3;
             for (int j = 0; j < facets.Count; j++) {
                 //每个三角形添加三个点
                 meshCorrdinatesList.Add(facets[j].a);
