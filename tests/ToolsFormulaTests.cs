@@ -32,11 +32,13 @@ namespace Tests
                     R("Expression"),
                     R("total", "总流量", "", "flow * count", "1", "false"),
                     R("share", "占比", "", "flow / total", "", ""),
+                    R("chain", "连比", "", "flow > 2 == true", "", ""),   // regrouped to (flow > 2) == true
                     R("bad", "错误", "", "flow +", "", ""));
                 new GameObject("MainScript").AddComponent<VariableTest>();
                 Engine.Frames(1);
 
                 Assert.Equal(7.5, System.Convert.ToDouble(ExpressionManager.GetValue("total")), 5);
+                Assert.Equal(true, ExpressionManager.GetValue("chain"));
                 ExpressionManager.ChangeValue("count", 4);
                 Assert.Equal(10.0, System.Convert.ToDouble(ExpressionManager.GetValue("total")), 5);
                 Assert.Equal(0.25, System.Convert.ToDouble(ExpressionManager.GetValue("share")), 5);   // a formula over a formula, kept whole

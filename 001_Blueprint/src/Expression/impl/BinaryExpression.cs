@@ -333,8 +333,8 @@ namespace Expression.impl
         /// </summary>
         public object Evaluate()
         {
-            // This check uses the type from the last inference. A node rejected at construction
-            // therefore keeps returning null, even after its children are replaced.
+            // This check uses the type from the last inference, made at construction, by a child
+            // setter or by the previous Evaluate.
             if(ExpType == null)
             {
                 return null;
@@ -662,17 +662,19 @@ namespace Expression.impl
         }
 
         /// <summary>
-        /// Replaces a child without inferring ExpType again; the next Evaluate that gets past its
-        /// null check does that.
+        /// Replaces a child and infers ExpType again, so a node rejected at construction is typed
+        /// from its new children.
         /// </summary>
         public void SetLeftExp(ExpressionTree left_exp)
         {
             _left = left_exp;
+            ExpType = ResultAutoType(_left, _right, _op);
         }
 
         public void SetRightExp(ExpressionTree right_exp)
         {
             _right = right_exp;
+            ExpType = ResultAutoType(_left, _right, _op);
         }
 
         public BinaryOperator GetOp()

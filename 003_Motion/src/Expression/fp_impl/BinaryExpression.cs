@@ -261,8 +261,8 @@ namespace Expression.fp_impl
         /// <returns>运算后的正确表达式的解析计算得到的值</returns>
         public object Evaluate()
         {
-            // This is the type from construction or from the last evaluation; a node whose
-            // children were replaced keeps its old type until the recomputation below.
+            // This is the type from construction, from a child setter or from the last
+            // evaluation.
             if (ExpType == null)
             {
                 return null;
@@ -531,8 +531,10 @@ namespace Expression.fp_impl
         /// <param name="left_exp">左子树表达式</param>
         public void SetLeftExp(ExpressionTree left_exp)
         {
-            // The setters do not recompute ExpType; Evaluate does that on its next run.
+            // The setters infer ExpType again, so a node rejected at construction is typed from
+            // its new children.
             _left = left_exp;
+            ExpType = ResultAutoType(_left, _right, _op);
         }
 
         /// <summary>
@@ -542,6 +544,7 @@ namespace Expression.fp_impl
         public void SetRightExp(ExpressionTree right_exp)
         {
             _right = right_exp;
+            ExpType = ResultAutoType(_left, _right, _op);
         }
 
         /// <summary>
