@@ -77,6 +77,8 @@ namespace Tests.Motion003
                     R("1", "1", "HighLightByChangeMats", "Screen", "Red", "true"), R("2", "2", "HighLightByChangeMats", "Screen", "0,1,Red", "true"));
                 Assert.False(Parse("PROGRAM", highlight[0], motions));          // no material Red
                 Assert.False(Parse("PROGRAM", highlight[1], motions));          // three entries
+                Assert.False(Parse("PROGRAM", Table("PROGRAM", R("序号", "ID", "类型", "组", "", ""),
+                    R("1", "1", "HighLightByChangeMats", "Screen", "5,Red", "true"))[0], motions));  // Screen has one slot
                 Assert.Contains(Engine.Errors(), e => e.Contains("材质0,1,Red不存在或填写错误"));
                 Assert.True(Parse("PROGRAM", Table("PROGRAM", R("序号", "ID", "类型", "组", "", ""),
                     R("1", "1", "ChangeMats", "Screen", "", "Glass"))[0], motions));  // no material Glass: logged

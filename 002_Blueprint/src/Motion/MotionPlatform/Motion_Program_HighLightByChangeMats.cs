@@ -4,8 +4,8 @@
  * Materials are loaded with Resources.Load from the _Sketch folder of MotionPlatformData.projectName. The
  * old and new material names and the flag are packed into valueList, the motion is queued, and in
  * editor CreateState mode one state entry is sent through the ReflectionManager. An object not in
- * the scene, a material not found or a material cell of more than two entries is logged and the
- * row returns false; other input problems are only logged.
+ * the scene, a material not found, a bad slot index or a material cell of more than two entries
+ * is logged and the row returns false; other input problems are only logged.
  */
 using System.Collections.Generic;
 using Blueprint.Data;
@@ -55,12 +55,18 @@ namespace Motion.MotionPlatform
 				Material material = (Material)UnityEngine.Resources.Load("_Sketch/" + MotionPlatformData.projectName + "/_材质及预制件/" + mats_names[1]);
 				// Renderer.materials hands back an array that can be edited without touching the
 				// renderer. For 1,Red, slot 1 becomes Red and the other slots keep the object's
-				// current materials. int.Parse throws if the index is not a number.
+				// current materials. An index that is not a number or past the object's slots leaves
+				// no array.
 				Material[] materials = motion_Program.highlightOBJ.GetComponent<Renderer>().materials;
-                materials[int.Parse(mats_names[0])] = material;
-                motion_Program.colorMaterials = materials;
+                int slot;
+                if (int.TryParse(mats_names[0], out slot) && slot >= 0 && slot < materials.Length)
+                {
+                    materials[slot] = material;
+                    motion_Program.colorMaterials = materials;
+                }
             }
-			// A material not found leaves a null in the array, and more than two entries leave no array.
+			// A material not found leaves a null in the array; a bad slot index or more than two
+			// entries leave no array.
 			if(motion_Program.colorMaterials == null || System.Array.IndexOf(motion_Program.colorMaterials, null) >= 0)
 			{
 				Debug.LogError("切换材质高亮里面材质" + data_row[4].ToString() + "不存在或填写错误");
