@@ -1196,14 +1196,8 @@ public class MotionCoroutine : MonoBehaviour
                 }
 
                 #region  Other_Process
-                // Exercise and exam outside the editor start later tables from row 0. Everywhere
-                // else row_number keeps its value, so every later table also starts from that row.
-                if (!Motion_Data.isEditor && (
-                                   FuncPara.currentMotion == MotionState.Examining ||
-                                   FuncPara.currentMotion == MotionState.Exercising))
-                {
-                    row_number = 0;
-                }
+                // Only the first table starts mid-table; every later table starts from row 0.
+                row_number = 0;
                 #endregion Other_Process
                 #region Set_Location_Info_Quit
                 if (Motion_Data.isEditor && FuncPara.currentMotion == MotionState.Teaching)

@@ -18,7 +18,8 @@ namespace Tests.App002
         /// <summary>
         /// A task of two tables: C1 moves Box and then rotates it, C2 sets Box's position and hides Lid.
         /// Choosing the first task in the hierarchy menu starts teaching; the rows play in order over
-        /// their times, and the objects end where the rows put them.
+        /// their times, and the objects end where the rows put them. Starting again from C1's second row
+        /// plays C2 from its first row.
         /// </summary>
         [Fact]
         public void FirstTask_StartsTeaching_AndPlaysEachRowInOrder()
@@ -54,6 +55,11 @@ namespace Tests.App002
                 Tests.Motion003.MotionLesson.Near(new Vector3(1, 2, 3), box.transform.position);
                 Assert.False(lid.GetComponent<Renderer>().enabled);
                 Assert.Equal("C2", MotionPlatformData.excelName);
+
+                lid.GetComponent<Renderer>().enabled = true;
+                functions.st_Manager.StartMotion(1, 3);                   // from C1's second row: C2 then plays from its first
+                PlayToEnd();
+                Assert.False(lid.GetComponent<Renderer>().enabled);
             }
         }
 
