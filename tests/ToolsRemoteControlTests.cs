@@ -71,6 +71,12 @@ namespace Tests
                         IPEndPoint from = null;
                         Assert.True(SendUntil(listen, "CValve", () => peer.Available > 0));
                         Assert.Equal("\x04" + "CValve|1,2.5,-3\r", Encoding.ASCII.GetString(peer.Receive(ref from)));
+                        new GameObject("Pump").transform.position = Vector3.up;
+                        com.ProcessMessage("CValve\x03");                          // two replies at once: each keeps its own text
+                        com.ProcessMessage("CPump\x03");
+                        string[] replies = { Encoding.ASCII.GetString(peer.Receive(ref from)), Encoding.ASCII.GetString(peer.Receive(ref from)) };
+                        Array.Sort(replies);
+                        Assert.Equal(new[] { "\x04" + "CPump|0,1,0\r", "\x04" + "CValve|1,2.5,-3\r" }, replies);
 
                         Assert.True(SendUntil(listen, "A1", () => FuncPara.currentMotion == MotionState.Teaching));
                     }

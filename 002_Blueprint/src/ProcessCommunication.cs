@@ -55,8 +55,6 @@ class ProcessCommunication
 class CommunicationClient
 {
     private Thread _myThread;
-    string IPString;
-    int port;
     /// <summary>
     /// 发送消息
     /// </summary>
@@ -65,16 +63,16 @@ class CommunicationClient
     /// <param name="tmpRemotePort">端口号</param>
     public void SendMesage(string tmpContent, string ip, int tmpRemotePort)
     {
-        IPString = ip;
-        port = tmpRemotePort;
         ProcessCommunication._myMessage = tmpContent;
-        _myThread = new Thread(new ThreadStart(SendMsg));
+        // Each thread gets its own message and target, so a second send cannot overwrite them
+        // before the first thread reads them.
+        _myThread = new Thread(() => SendMsg(tmpContent, ip, tmpRemotePort));
         _myThread.Start();
     }
     /// <summary>
     /// 发送消息线程
     /// </summary>
-    private void SendMsg()
+    private void SendMsg(string welcome, string IPString, int port)
     {
         try
         {
@@ -82,7 +80,6 @@ class CommunicationClient
             //远程主机
             System.Net.IPEndPoint ipepClient = new System.Net.IPEndPoint(System.Net.IPAddress.Parse(IPString), port);
             System.Net.Sockets.Socket cs = new System.Net.Sockets.Socket(System.Net.Sockets.AddressFamily.InterNetwork, System.Net.Sockets.SocketType.Dgram, System.Net.Sockets.ProtocolType.Udp);
-            string welcome = ProcessCommunication._myMessage;
             byte[] messageData = System.Text.Encoding.ASCII.GetBytes(welcome);
             data = new byte[messageData.Length + 2];
             data[0] = 0x04;
