@@ -252,7 +252,7 @@ namespace Tests.Motion003
                 play.SetState("C1", 2);
                 Assert.Equal(1.5f, (float)VariableManager.GetValue("speed"));
                 Assert.True(box.GetComponent<Renderer>().enabled && box.GetComponent<Collider>().enabled);
-                Assert.True(ground.GetComponent<Terrain>().enabled);
+                Assert.True(ground.GetComponent<Terrain>().enabled && ground.GetComponent<Collider>().enabled);
                 Assert.True(cam.enabled);
                 Assert.Equal(60f, cam.fieldOfView);
                 Assert.Equal("Steel", box.GetComponent<Renderer>().materials[0].name.Replace(" (Instance)", ""));
@@ -311,6 +311,8 @@ namespace Tests.Motion003
                 Light lamp = Obj("Lamp", Vector3.zero, typeof(Light)).GetComponent<Light>();
                 Renderer screen = Obj("Screen", Vector3.zero, typeof(MeshRenderer)).GetComponent<Renderer>();
                 screen.material = new Material("");
+                GameObject ground = Obj("Ground", Vector3.zero, typeof(Terrain), typeof(BoxCollider));
+                ground.GetComponent<Terrain>().enabled = false;                     // Case1 starts with the terrain hidden
                 MotionPlatformData.IsStateContinuous = true;
                 File.WriteAllText(root + "CaseStateIndex.json", "");   // an empty index file reads as an empty index
                 CaseStateManager.EquipInit(root, xls);
@@ -319,6 +321,7 @@ namespace Tests.Motion003
                 states.AddState("C1", 3, "State_HideShow", "Box", new Hashtable { { "IsHide", true } });
                 states.AddState("C1", 3, "State_LightControl", "Lamp", new Hashtable { { "IsLightOn", false } });
                 states.AddState("C1", 3, "State_VedioOnOBJ", "Screen", new Hashtable { { "VedioName", "clip" }, { "IsPlay", true }, { "IsLoop", false } });
+                states.AddState("C1", 3, "State_HideShowTerrain", "Ground", new Hashtable { { "IsHide", false } });
 
                 CaseStateManager.TaskName = "Case1";
                 CaseStateManager.CaseInit(false);
@@ -333,6 +336,12 @@ namespace Tests.Motion003
                 Assert.True(lamp.enabled);
                 Assert.NotNull(screen.GetComponent<VedioOnOBJ>());                  // the case start's video entry: none playing
                 Assert.Empty(Engine.Errors());
+                Assert.False(ground.GetComponent<Collider>().enabled);
+                CaseStateManager.TaskName = "Case2";                                // Case2 starts with it shown
+                ground.GetComponent<Terrain>().enabled = true;
+                CaseStateManager.CaseInit(false);
+                CaseStateManager.CaseInit(true);
+                Assert.True(ground.GetComponent<Collider>().enabled);
 
                 // A state whose object is not in the scene is recorded, then restored with a logged error.
                 states.AddState("C1", 3, "State_Animator", "Gone", new Hashtable { { "IsSequence", false } });

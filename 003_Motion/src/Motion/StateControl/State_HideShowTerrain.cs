@@ -1,8 +1,9 @@
 /*
- * Shows or hides a named terrain by enabling or disabling its Terrain component, and records or
- * restores that choice as an "IsHide" flag. As with object visibility, a flag is kept per case
- * through CaseInit or per table row in StateStorage through InitState, AddState and SetState. All
- * methods share one name-to-object cache, so each name is searched in the scene until it is found.
+ * Shows or hides a named terrain by enabling or disabling its Terrain component and its Collider,
+ * and records or restores that choice as an "IsHide" flag. As with object visibility, a flag is
+ * kept per case through CaseInit or per table row in StateStorage through InitState, AddState and
+ * SetState. All methods share one name-to-object cache, so each name is searched in the scene until
+ * it is found.
  * StateStorage must be assigned before InitState or AddState will store anything; otherwise they
  * log an error and return.
  */
@@ -58,6 +59,11 @@ namespace Motion.StateControl
                             // converts to true, so the terrain is disabled; a stored false enables
                             // it. An object without a Terrain component is left alone.
                             obj.GetComponent<Terrain>().enabled = !Motion_Compute.BoolConversion(state_para["IsHide"].ToString(), ref is_success);
+                        }
+
+                        if (obj.GetComponent<Collider>() != null)
+                        {
+                            obj.GetComponent<Collider>().enabled = !Motion_Compute.BoolConversion(state_para["IsHide"].ToString(), ref is_success);
                         }
                     }
                     else
@@ -229,7 +235,7 @@ namespace Motion.StateControl
 
         /// <summary>
         /// Restores the IsHide stored for (excel_name, table_row, state_value) by setting
-        /// Terrain.enabled to its negation. When the row has no entry for the name, it logs a hint
+        /// Terrain.enabled and Collider.enabled to its negation. When the row has no entry for the name, it logs a hint
         /// and changes nothing.
         /// </summary>
         public void SetState(string excel_name, int table_row, string state_value)
@@ -249,6 +255,11 @@ namespace Motion.StateControl
                     if (obj.GetComponent<Terrain>() != null)
                     {
                         obj.GetComponent<Terrain>().enabled = !Motion_Compute.BoolConversion(state_para["IsHide"].ToString(), ref is_success);
+                    }
+
+                    if (obj.GetComponent<Collider>() != null)
+                    {
+                        obj.GetComponent<Collider>().enabled = !Motion_Compute.BoolConversion(state_para["IsHide"].ToString(), ref is_success);
                     }
 
                     return;
