@@ -105,6 +105,11 @@ namespace Tests.Core001
                 center.TableEvent("分隔到新表", new TEEDataCenterEventArgs { TableIndex = 1, RowIndex = 2 });
                 Assert.Equal(new[] { 1, 2, 3 }, center._tableIndexList);
                 Assert.Equal("5", center.ConvertToBlueTable(2)[1][4]);                 // its row 3 is now its row 2
+
+                // Loading another case after a clear pairs its tables with their own names only
+                center.Clear();
+                Assert.True(center.AddTableData(1, 2, new BlueTableRow("", "2", "", "TIME", "1"), "Other1", ""));
+                Assert.Equal(new[] { "Other1" }, center._tableNameList);
             }
         }
 

@@ -796,12 +796,15 @@ namespace Blueprint.TEE
         }
 
         /// <summary>
-        /// Empties the index list and the four dictionaries, the case name and the display, and
-        /// clears the global started-recording flag; the current table and row are left for Reset.
+        /// Empties the index, name and title lists and the four dictionaries, the case name and the
+        /// display, and clears the global started-recording flag; the current table and row are left
+        /// for Reset.
         /// </summary>
         public void Clear()
         {
             _tableIndexList.Clear();
+            _tableNameList.Clear();
+            _tableTitle.Clear();
             _indexDic.Clear();
             _caseMotionData2.Clear();
             _isModifiedData2.Clear();
