@@ -2146,8 +2146,8 @@ namespace Blueprint.Data
                     {
                         return true;
                     }
-                    // The range is clamped to row 0's first cell and one-past-last cell, but cells
-                    // beyond the range still move left by count, not by the clamped width.
+                    // The range is clamped to row 0's first cell and one-past-last cell, and cells
+                    // beyond the range move left by the clamped width.
                     if (start_column < sheet.GetRow(0).FirstCellNum)
                     {
                         start_column = sheet.GetRow(0).FirstCellNum;
@@ -2187,14 +2187,16 @@ namespace Blueprint.Data
                             // Cells left of the range keep their index, cells inside
                             // [start_column, end_column) are dropped, and cells at or past
                             // end_column move left by count; for example, removing column B (start
-                            // 1, count 1) moves C into B. Values here are copied untrimmed.
+                            // 1, count 1) moves C into B. In a row wider than row 0, cells past
+                            // row 0's last cell move by the clamped width too, so none lands on a
+                            // kept cell. Values here are copied untrimmed.
                             if (j < start_column)
                             {
                                 row_alter.CreateCell(j).SetCellValue(row.GetCell(j).ToString());
                             }
                             else if (j >= end_column)
                             {
-                                row_alter.CreateCell(j - count).SetCellValue(row.GetCell(j).ToString());
+                                row_alter.CreateCell(j - (end_column - start_column)).SetCellValue(row.GetCell(j).ToString());
                             }
                         }
                     }

@@ -60,6 +60,11 @@ namespace Tests.Core001
                 Assert.Equal(2, removed.RowCount);
                 Assert.Equal("c", removed[0][0]);
                 Assert.Equal("8", removed[0][1]);
+                string wide = data.File("t/wide" + ext);                // a row wider than the title row
+                Write(wide, "MAIN", R("h1", "h2", "h3"), R("a", "b", "c", "d", "e"));
+                Assert.True(writer.RemoveColumnRange(wide, "MAIN", 1, 3));
+                BlueTable narrowed = reader.TableReader(wide, "MAIN", false);
+                Assert.Equal(new[] { "a", "d", "e" }, new[] { narrowed[1][0], narrowed[1][1], narrowed[1][2] });
 
                 removed.RemoveRow(0);                                  // rows added after a removal take free slots
                 Assert.True(removed.AddRow("d", "13") && removed.InsertRow(0, "e", "14"));
