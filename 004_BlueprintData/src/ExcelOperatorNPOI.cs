@@ -544,11 +544,11 @@ namespace Blueprint.Data
                     }
                 }
                 //Table列检查填充基本ID
-                if (firstrow != null && table.ColumnCount < firstrow.LastCellNum)
+                if (firstrow != null && table.ColumnCount < end_column_index - start_column_index + 1)
                 {
-                    // The comparison uses the header row's full cell count, not the width of the
-                    // chosen range; widening also clears ColumnLimited.
-                    table.SetColumnCount(firstrow.LastCellNum);
+                    // The comparison uses the width of the chosen range, not the header row's full
+                    // cell count; widening also clears ColumnLimited.
+                    table.SetColumnCount(end_column_index - start_column_index + 1);
                     //更改表格列长限制模式
                     table.ColumnLimited = false;
                 }
@@ -918,9 +918,9 @@ namespace Blueprint.Data
                         }
                     }
                     //Table列检查填充基本ID
-                    if (firstrow != null && table.ColumnCount < firstrow.LastCellNum)
+                    if (firstrow != null && table.ColumnCount < end_column_index - start_column_index + 1)
                     {
-                        table.SetColumnCount(firstrow.LastCellNum);
+                        table.SetColumnCount(end_column_index - start_column_index + 1);
                         //更改表格列长限制模式
                         table.ColumnLimited = false;
                     }
@@ -1287,9 +1287,9 @@ namespace Blueprint.Data
                         }
                     }
                     //Table列检查填充基本ID
-                    if (firstrow != null && table.ColumnCount < firstrow.LastCellNum)
+                    if (firstrow != null && table.ColumnCount < end_column_index - start_column_index + 1)
                     {
-                        table.SetColumnCount(firstrow.LastCellNum);
+                        table.SetColumnCount(end_column_index - start_column_index + 1);
                         //更改表格列长限制模式
                         table.ColumnLimited = false;
                     }

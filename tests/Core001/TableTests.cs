@@ -37,6 +37,7 @@ namespace Tests.Core001
                 BlueTable part = reader.TableReader(path, "MAIN", "B", "C");
                 Assert.Equal("4", part[1][0]);            // the range starts at B
                 Assert.Equal("5", part[1]["C"]);
+                Assert.Equal(2, part.ColumnCount);                     // the range's width, not the title row's
                 BlueTableSet set = reader.TableSetReader(path);
                 Assert.Equal(2, set.Count);
                 Assert.Equal("v", set["Other"][0][0]);
