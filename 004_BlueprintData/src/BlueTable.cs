@@ -1112,8 +1112,9 @@ namespace Blueprint.Data
         /// <param name="row_data">新行的数据 array</param>
         public bool InsertRow(int row_index, string row_id, string[] row_data)
         {
-            // Only the position is checked here; row_id must not already be in use.
-            if (row_index > _rowCount)
+            // A position past the end or an ID already in use returns false and leaves the table
+            // unchanged.
+            if (row_index > _rowCount || _tableRowID2Index.ContainsKey(row_id))
             {
                 return false;
             }
@@ -1141,10 +1142,10 @@ namespace Blueprint.Data
         /// <param name="table_row">表格行</param>
         public bool InsertRow(int row_index, string row_id, BlueTableRow table_row)
         {
-            // The row is renamed to row_id before the position check, so a rejected call still
-            // changes the row's ID.
+            // The row is renamed to row_id before the position and duplicate-ID check, so a
+            // rejected call still changes the row's ID.
             table_row.ID = row_id;
-            if (row_index > _rowCount)
+            if (row_index > _rowCount || _tableRowID2Index.ContainsKey(row_id))
             {
                 return false;
             }

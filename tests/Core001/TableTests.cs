@@ -70,6 +70,8 @@ namespace Tests.Core001
                 removed.RemoveRow(0);                                  // rows added after a removal take free slots
                 Assert.True(removed.AddRow("d", "13") && removed.InsertRow(0, "e", "14"));
                 Assert.Equal(new[] { "e", "b", "d" }, new[] { removed[0][0], removed[1][0], removed[2][0] });
+                Assert.False(removed.InsertRow(1, removed[0].ID, new[] { "f", "15" }));   // an ID in use
+                Assert.Equal(3, removed.RowCount);
 
                 // The line reader: a first open that fails (the file is locked) leaves no half-open
                 // state, and the next call reads the file from its start
