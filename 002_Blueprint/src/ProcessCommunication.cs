@@ -72,13 +72,13 @@ class CommunicationClient
     /// <summary>
     /// 发送消息线程
     /// </summary>
-    private void SendMsg(string welcome, string IPString, int port)
+    private void SendMsg(string welcome, string ip, int port)
     {
         try
         {
             byte[] data = new byte[1024];
             //远程主机
-            System.Net.IPEndPoint ipepClient = new System.Net.IPEndPoint(System.Net.IPAddress.Parse(IPString), port);
+            System.Net.IPEndPoint ipepClient = new System.Net.IPEndPoint(System.Net.IPAddress.Parse(ip), port);
             System.Net.Sockets.Socket cs = new System.Net.Sockets.Socket(System.Net.Sockets.AddressFamily.InterNetwork, System.Net.Sockets.SocketType.Dgram, System.Net.Sockets.ProtocolType.Udp);
             byte[] messageData = System.Text.Encoding.ASCII.GetBytes(welcome);
             data = new byte[messageData.Length + 2];
