@@ -235,8 +235,8 @@ namespace Motion.StateControl
 
         /// <summary>
         /// Restores the IsHide stored for (excel_name, table_row, state_value) by setting
-        /// Terrain.enabled and Collider.enabled to its negation. When the row has no entry for the name, it logs a hint
-        /// and changes nothing.
+        /// Terrain.enabled and Collider.enabled to its negation. When the row has no entry for the
+        /// name, it logs a hint and changes nothing.
         /// </summary>
         public void SetState(string excel_name, int table_row, string state_value)
         {
